@@ -1,0 +1,13 @@
+using JsonFx.Json;
+using solnerex.game.model.effects;
+using core.data.JSON;
+
+/// <summary>
+/// Effect carrying a delay duration; the unit is not given here.
+/// </summary>
+[SolnerexJsonEffect]
+public class AnimationDelayEffect : EffectMessage
+{
+	[JsonName("duration")]
+	public int Duration;
+}

@@ -1,0 +1,16 @@
+using System;
+using core.data.JSON;
+using solnerex.core.archetypes;
+using solnerex.core.pack;
+using JsonFx.Json;
+
+
+/// <summary>
+/// Server reply carrying an account ID, which may be absent.
+/// </summary>
+[SolnerexJsonMessage(false)] 
+public class RequestedAID : NetworkMessageEvent
+{
+    [JsonName("accountID")]
+    public System.Guid? AccountID;
+}

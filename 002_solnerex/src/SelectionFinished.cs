@@ -1,0 +1,8 @@
+using core.data.JSON;
+using JsonFx.Json;
+
+[SolnerexJsonMessage(false)]
+public class SelectionFinished : GameMessage
+{
+    
+}

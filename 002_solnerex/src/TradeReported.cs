@@ -1,0 +1,10 @@
+using core.data.JSON;
+using JsonFx.Json;
+
+/// <summary>
+/// Carries no fields; the type alone is the signal.
+/// </summary>
+[SolnerexJsonMessage(false)]
+public class TradeReported : NetworkMessageEvent {
+    
+}

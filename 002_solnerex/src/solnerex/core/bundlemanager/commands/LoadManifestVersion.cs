@@ -1,0 +1,68 @@
+using System.Collections;
+using solnerex.core.commands;
+using UnityEngine;
+
+using solnerex.core.bundles;
+
+using System;
+using System.IO;
+
+namespace solnerex.core.bundlemanager.commands
+{
+    /// <summary>
+    /// Fetches the current manifest version number and derives the local file names for the
+    /// manifest and its version.
+    /// </summary>
+    public class LoadManifestVersion : Command, IFailable
+    {
+        private readonly BundleConfig config;
+
+        public LoadManifestVersion(BundleConfig config)
+        {
+            // Flattens the URL so it can serve as a file name: '/' becomes '_' and ':' is removed.
+            // For example "host/x/" becomes "host_x_". This changes AssetURL on the config that
+            // was passed in.
+            config.AssetURL = config.AssetURL.Replace('/', '_').Replace(":", string.Empty);
+            this.config = config;
+        }
+
+        private ErrorInfo status;
+
+        public bool Success { get { return status.Succeeded; } }
+        public string Error { get { return status.Succeeded ? null : L.LT("assetBundles.downloadError", status.Code); } }
+        public ManifestInfo ManifestInfo { get; private set; }
+
+        protected override IEnumerator execute()
+        {
+            var bundleConfig = config;
+
+            var platformSuffix = bundleConfig.PlatformFolder.Replace('/', '_');
+            // For example, with AssetURL "host_x_" and PlatformFolder "ios/" this gives
+            // "/host_x__ios_.version". LoadManifest prefixes it with persistentDataPath.
+            var manifestVersionFile = string.Format("{0}{1}_{2}.version", Path.DirectorySeparatorChar, config.AssetURL, platformSuffix);
+            var manifestFile = string.Format("{0}{1}_{2}.manifestbf", Path.DirectorySeparatorChar, config.AssetURL, platformSuffix);
+
+            // The version is read from VersionURL, while the manifest itself comes from AssetURL.
+            string manifestVersionURL = string.Format("{0}bundles/{1}manifest.version{2}", config.VersionURL, config.PlatformFolder, config.AntiCacheMechanism);
+            var www = new WWW(manifestVersionURL);
+            yield return www;
+
+            if (www.error != null)
+            {
+                status = AssetBundleErrorCodes.Get_MANIFEST_VERSION_DOWNLOAD_ERROR_PREFIX(www);
+            }
+            else
+            {
+                status = ErrorInfo.NONE;
+                // int.Parse throws if the response body is not a plain integer.
+                int version = int.Parse(www.text);
+                ManifestInfo = new ManifestInfo { File = manifestFile, VersionFile = manifestVersionFile, Version = version };
+            }
+        }
+
+        public ErrorInfo Status()
+        {
+            return status;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using solnerex.core.session.commands;
+
+namespace solnerex.core.matchmaking
+{
+	/// <summary>
+	/// Requesting is first, so a defaulted Statuses value reads as Requesting.
+	/// </summary>
+	public enum Statuses
+	{
+		Requesting,
+        Waiting,
+        Canceling,
+        Canceled,
+		InGame,
+        GameOver,
+		Error
+    }
+
+	public interface IMatchmakingSource : IVersionedModel
+	{
+        State Current { get; }
+		
+        State RequestMatch (IRequest request);
+		void CancelRequest ();
+        bool TryCancelRequest();
+		
+		void TerminateRequest(object error);
+	}
+}

@@ -1,0 +1,10 @@
+namespace solnerex.core.ui.prompt.prompts
+{
+    public interface IDismissablePrompt : IPrompt
+    {
+        /// <summary>
+        /// Takes no result, unlike IResolvablePrompt.Resolve.
+        /// </summary>
+        void Dismiss();
+    }
+}

@@ -1,0 +1,1 @@
+using solnerex.core.data.providers;using UnityEngine;public class AdventureViewPane:MonoBehaviour{[SerializeField]private string sound;private void Start(){if(DataProvider.Get<EditDeckProvider>().IsDraftPicking){AudioController.Play(sound);}}}

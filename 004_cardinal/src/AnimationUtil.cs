@@ -1,0 +1,51 @@
+using cardinal.src.ui.nav;
+
+using UnityEngine;
+
+public static class AnimationUtil {
+	public static void Play(AnimationWithDirection anim) {
+		Play(anim.Animation, anim.Clip, anim.Reverse);
+	}
+
+	/// <summary>
+	/// Reverse playback starts at the end (normalizedTime 1) with speed -1; Sample applies the
+	/// first frame immediately instead of next update.
+	/// </summary>
+	public static void Play(Animation animation, AnimationClip clip, bool reverse) {
+		AnimationState state = animation[clip.name];
+		if(reverse) {
+			state.speed = -1;
+			state.normalizedTime = 1;
+		} else {
+			state.speed = 1;
+			state.normalizedTime = 0;
+		}
+
+		animation.Play(clip.name);
+		animation.Sample();
+	}
+
+	/// <summary>
+	/// Leaves the clip posed at its start (forward) or end (reverse) and disabled, so it no longer
+	/// overrides other values.
+	/// </summary>
+	public static void Reset(Animation animation, AnimationClip clip, bool reverse) {
+		AnimationState state = animation[clip.name];
+
+		state.enabled = true;
+		state.weight = 1;
+
+		// set the proper end value for the given clip
+		if(reverse) {
+			state.normalizedTime = 1;
+		} else {
+			state.normalizedTime = 0;
+		}
+
+		// force the clip to sample at the defined end point
+		animation.Sample();
+
+		// disable animation state, letting ecs drive
+		state.enabled = false;
+	}
+}

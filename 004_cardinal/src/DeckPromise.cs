@@ -1,0 +1,5 @@
+/// <summary>
+/// Promise of a deck without naming which one.
+/// </summary>
+public class DeckPromise : RewardPromise {
+}

@@ -1,0 +1,1 @@
+using solnerex.core.draft.serialization;using hydra.enums;using JsonFx.Json;namespace hydra.adventure{public class ExternalConquestMercenarySelectionInfo:SerializableDraftSelectionInfo{[JsonName("slots")]public SlotInfo[] Slots;public ExternalConquestMercenarySelectionInfo(){}}}

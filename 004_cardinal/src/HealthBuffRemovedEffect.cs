@@ -1,0 +1,6 @@
+/// <summary>
+/// Effect for removing a health buff, reusing the shared buff-removed effect.
+/// </summary>
+public class HealthBuffRemovedEffect : BuffRemovedEffect<HydraHealth>
+{
+}

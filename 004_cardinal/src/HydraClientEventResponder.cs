@@ -1,0 +1,28 @@
+using solnerex.core.commands;
+using solnerex.core.eventTriggers;
+using solnerex.core.eventTriggers.clientActions;
+using solnerex.core.eventTriggers.clientTriggers;
+using UnityEngine;
+
+/// <summary>
+/// The factory is built from the HydraMatchData on this GameObject, which RequireComponent keeps
+/// present.
+/// </summary>
+[RequireComponent(typeof(HydraMatchData))]
+public class HydraClientEventResponder : ClientEventResponder
+{
+    private ClientActionFactory actionFactory;
+
+    private void Start()
+    {
+        actionFactory = new ClientActionFactory(GetComponent<HydraMatchData>());
+    }
+
+    /// <summary>
+    /// Hands each trigger and action pair to the factory created in Start.
+    /// </summary>
+    protected override Command getClientActionCommand(ClientTrigger trigger, ClientAction clientAction)
+    {
+        return actionFactory.Create(trigger, clientAction);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using Cardinal.UI.Buttons;
+
+/// <summary>
+/// Exposes a standard EventHandler Click event carrying ClickEventArgs to subscribers.
+/// </summary>
+public interface IButtonClickEvent {
+    event EventHandler<ClickEventArgs> Click;
+}

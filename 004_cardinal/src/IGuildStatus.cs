@@ -1,0 +1,19 @@
+using solnerex.core.data;
+using solnerex.core.data.versioned;
+using solnerex.core.net;
+
+/// <summary>
+/// A guild's rank and progress points, versioned so views can notice changes.
+/// </summary>
+public interface IGuildStatus : IVersionedModel
+{
+	string Guild { get; }
+
+	int Rank { get; }
+
+	float ProgressPercent { get; }
+
+	int CurrentProgressPoints { get; }
+
+	int MaxProgressPoints { get; }
+}

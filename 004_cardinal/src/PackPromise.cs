@@ -1,0 +1,5 @@
+/// <summary>
+/// Promise of a pack without naming which one.
+/// </summary>
+public class PackPromise : RewardPromise {
+}

@@ -1,0 +1,1 @@
+using solnerex.core.draft.serialization;using hydra.enums;using JsonFx.Json;namespace hydra.adventure{public class PacksDraftSelectionInfo:SerializableDraftSelectionInfo{public PacksDraftSelectionInfo(){}}}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// All behaviour comes from BuffEffect, driven by HydraStrength data.
+/// </summary>
+public class StrengthBuffEffect : BuffEffect<HydraStrength>
+{
+}

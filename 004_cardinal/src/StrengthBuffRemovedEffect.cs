@@ -1,0 +1,6 @@
+/// <summary>
+/// Effect for removing a strength buff, reusing the shared buff-removed effect.
+/// </summary>
+public class StrengthBuffRemovedEffect : BuffRemovedEffect<HydraStrength>
+{
+}

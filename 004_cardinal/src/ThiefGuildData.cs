@@ -1,0 +1,27 @@
+using cardinal.layout;
+using cardinal.src.ui.fti.atlas;
+using cardinal.src.ui.fti.decorations;
+using solnerex.core;
+using solnerex.core.commands;
+using solnerex.core.composition;
+using cardinal.src.cardAnimationPlayer;
+using solnerex.core.data.async;
+using solnerex.core.data.composition;
+using solnerex.core.data.providers;
+using solnerex.core.ui;
+using hydra.collection;
+using hydra.cosmetics;
+using hydra.dailyGoals;
+using hydra.enums;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Guild data fixed to the Thieves guild.
+/// </summary>
+public class ThiefGuildData : GuildData
+{
+  // Lifecycle
+  public ThiefGuildData(AccountGuildData accountData) : base(Guilds.Thieves, accountData)
+  { }
+}

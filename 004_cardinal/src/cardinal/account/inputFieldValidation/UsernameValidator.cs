@@ -1,0 +1,17 @@
+using cardinal.src.account.regex;
+using solnerex.core.ui.ugui.inputfield;
+using UnityEngine.UI;
+
+namespace cardinal.account.inputFieldValidation
+{
+    public class UsernameValidator : InputFieldValidator
+    {
+        /// <summary>
+        /// A character must pass both the BMP check and the username character set.
+        /// </summary>
+        protected override bool isValidChar(char c)
+        {
+            return Utf16BmpValidator.IsValidChar(c) && UsernameRegex.IsValidChar(c);
+        }
+    }
+}

@@ -1,0 +1,1 @@
+namespace cardinal.adventure{using solnerex.core.draft.serialization;using solnerex.core.products;using JsonFx.Json;public class ClaimingRewards:DraftSubState{[JsonName("result")]public DraftResult Result;[JsonName("rewards")]public RewardDefinition[] Rewards;[JsonName("record")]public SerializableDraftRecord Record;public ClaimingRewards(){}}}

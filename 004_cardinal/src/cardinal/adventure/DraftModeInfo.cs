@@ -1,0 +1,1 @@
+namespace cardinal.adventure{using core.data.JSON;using JsonFx.Json;[TypeHinting("name")]public abstract class DraftModeInfo{[JsonName("livesRemaining")]public int LivesRemaining;[JsonName("mapNum")]public int MapNum;[JsonName("colorComboSelected")]public AdventureModeColorSelectionStruct ColorComboSelected;}}

@@ -1,0 +1,1 @@
+namespace cardinal.adventure{using solnerex.core.draft.serialization;using JsonFx.Json;public class HydraAsyncUserDraftState:DraftUserState{[JsonName("mode")]public AdventureModes? Mode;[JsonName("modeInfo")]public DraftModeInfo ModeInfo;[JsonName("completionPercent")]public float CompletionPercent;public HydraAsyncUserDraftState(){}}}

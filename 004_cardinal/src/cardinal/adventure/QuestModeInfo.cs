@@ -1,0 +1,1 @@
+namespace cardinal.adventure{using JsonFx.Json;public class QuestModeInfo:DraftModeInfo{[JsonName("opponents")]public ExternalQuestOpponentInfo[] Opponents;public QuestModeInfo(){}}}

@@ -1,0 +1,23 @@
+using solnerex.core.data.composition;
+using solnerex.core.data.composition.lookup;
+
+namespace cardinal.match.flags
+{
+	/// <summary>
+	/// Wraps MatchIndicators so holders can query flags but get no access to the wrapped instance.
+	/// </summary>
+	public class ReadOnlyMatchIndicators
+	{
+		private readonly MatchIndicators source;
+
+		public ReadOnlyMatchIndicators(MatchIndicators source)
+		{
+			this.source = source;
+		}
+
+		public bool IsSet(Flags<MatchIndicators>.Flag flag)
+		{
+			return source.IsSet(flag);
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using solnerex.core.data.versioned;
+using solnerex.core.net;
+
+namespace cardinal.src
+{
+	/// <summary>
+	/// Session-wide options. Initialized tells whether the other values have been set yet.
+	/// </summary>
+	public interface ISessionOptions : IVersionedModel
+	{
+		bool Initialized { get; }
+
+		bool DeckValidationEnabled { get; }
+
+		string LoginTheme { get; }
+
+		TimeSpan LeaderboardBuffer { get; }
+	}
+}

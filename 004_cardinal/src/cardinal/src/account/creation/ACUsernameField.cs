@@ -1,0 +1,5 @@
+using cardinal.src.ui.inputField;
+
+namespace cardinal.src.account.creation {
+    public class ACUsernameField : InputValidator<ACUsername> {}
+}

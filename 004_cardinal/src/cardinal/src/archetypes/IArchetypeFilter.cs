@@ -1,0 +1,13 @@
+using solnerex.core.archetypes;
+using solnerex.core.data.versioned;
+
+namespace cardinal.src.archetypes
+{
+	/// <summary>
+	/// Archetype filter, versioned so users can notice when its criteria change.
+	/// </summary>
+	public interface IArchetypeFilter : IVersionedModel
+	{
+		bool Filter(ArchetypeComponent arch);
+	}
+}

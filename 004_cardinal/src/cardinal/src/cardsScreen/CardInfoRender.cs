@@ -1,0 +1,47 @@
+using cardinal.cards.ui;
+using cardinal.cards.ui.subscriptions;
+using cardinal.src.cardsScreen.data;
+using solnerex.core.data.composition;
+using SOLNEREXEvents;
+using UnityEngine;
+
+namespace cardinal.src.cardsScreen
+{
+    [RequireComponent( typeof( Instantiator ) )]
+    public class CardInfoRender : VersionedSubscriber< CardFamilyData >, IMozMarkup
+    {
+        [SerializeField]
+        private int index = 0;
+
+        private Instantiator instantiator;
+        private SubscriptionProvider card;
+
+        private void Awake()
+        {
+            instantiator = GameObjectUtil.GetComponentOrThrow< Instantiator >( gameObject );
+        }
+
+        protected override void dirtyUpdate()
+        {
+            // The card view is made lazily on the first update and reused after that, and the cast
+            // throws if the instantiator is not a TriggeredInstantiator.
+            if( this.card == null )
+            {
+                ( (TriggeredInstantiator)instantiator ).Instantiate( out this.card );
+            }
+
+            bool foundAll;
+            // The foundAll flag is ignored, so a missing stack for this index just sets whatever
+            // data the lookup returns.
+            this.card.Data = Model.GetStackByFamilyIndex( index, out foundAll );
+        }
+
+        public bool HangersOnly
+        {
+            get
+            {
+                return true;
+            }
+        }
+    }
+}

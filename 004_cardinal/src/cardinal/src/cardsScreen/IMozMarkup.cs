@@ -1,0 +1,15 @@
+using cardinal.src.archetypes;
+using solnerex.core.archetypes;
+using solnerex.core.data.composition;
+using solnerex.core.data.gob;
+
+namespace cardinal.src.cardsScreen
+{
+	/// <summary>
+	/// Markup options for a moz. HangersOnly limits it to hangers.
+	/// </summary>
+	interface IMozMarkup
+	{
+		bool HangersOnly{ get; }
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using cardinal.data;
+using cardinal.pooling;
+using solnerex.core;
+using solnerex.core.data.composition;
+using solnerex.core.sparkly;
+using cardinal.src.dialogs;
+using cardinal.src.cardsScreen.data;
+
+
+namespace cardinal.src.cardsScreen
+{
+	class MonthlyCardInstantiator : Subscriber<MonthlyCardAvailability>
+	{
+		[SerializeField]
+		private TriggeredInstantiator trigger = null;
+
+		protected override void modelChanged()
+		{
+			base.modelChanged();
+
+			// Only monthly cards spawn the triggered content; ordinary cards spawn nothing.
+			if(model.IsMonthlyCard)
+			{
+				trigger.Instantiate();
+			}
+		}
+	}
+}

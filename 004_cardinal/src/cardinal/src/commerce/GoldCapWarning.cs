@@ -1,0 +1,10 @@
+namespace cardinal.src.commerce
+{
+    public class GoldCapWarning : CurrencyCapWarning
+    {
+        /// <summary>
+        /// Pins the warning to gold.
+        /// </summary>
+        protected override int currencyName { get { return hydra.enums.CurrencyNames.Gold; } }
+    }
+}

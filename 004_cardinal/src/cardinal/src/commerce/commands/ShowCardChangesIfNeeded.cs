@@ -1,0 +1,82 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+using cardinal.src.commerce.messages.incoming;
+using cardinal.src.dialogs;
+using cardinal.src.ui.commands;
+using solnerex.core.commands;
+using solnerex.core.data.composition;
+using solnerex.core.session;
+using solnerex.core;
+using solnerex.core.notifications.messages.incoming;
+using hydra.requests;
+using solnerex.core.network.messages;
+using solnerex.core.wargServer;
+using solnerex.core.localization;
+using solnerex.core.archetypes;
+
+namespace cardinal.src.commerce.commands
+{
+    /// <summary>
+    /// Shows the dialog for the first unseen full-sellback notice, only in a live session that
+    /// requires login.
+    /// </summary>
+    public class ShowCardChangesIfNeeded : Command
+    {
+        static bool isSellbackNotice(Notification notice)
+        {
+            return notice.Payload is FullSellbackNotice;
+        }
+
+        static WargTime expiration(Notification notice)
+        {
+            return ((FullSellbackNotice)notice.Payload).Expiry;
+        }
+
+        protected override IEnumerator execute()
+        {
+            var session = Finder.FindOrThrow<SessionProvider>();
+            if (session.Required && session.Role == SessionRoles.Live)
+            {
+                var notifications = Finder.FindOrThrow<Notifications>();
+
+                // Iterates over a copy because MarkSeen changes the unseen collection during the
+                // loop.
+                foreach (var notice in notifications.Unseen.Copy())
+                {
+                    if (isSellbackNotice(notice))
+                    {
+                        var archetypes = Finder.FindOrThrow<Archetypes>();
+                        var payload = (FullSellbackNotice)notice.Payload;
+                        // Milliseconds until expiry, truncated to whole seconds. Example:
+                        // 5,430,000 ms gives 1h 30m 30s. Hours beyond 24 land in Days, which the
+                        // message does not show.
+                        var time = (payload.Expiry.milliseconds - WargTime.now.milliseconds);
+                        var fromNow = new System.TimeSpan(0, 0, (int)time/1000);
+
+                        var archetypeComponents = payload.Archetypes
+                            .Select(x => x.CreateArchetypeComponent()).ToList();
+
+                        var dialog = Finder.FindOrThrow<CommonDialogs>().CardUpdatesPrefab as IDialog;
+                        var data = new DataComposition(
+                            archetypeComponents.ToArray(),
+                            new CardUpdatesDataComponent(
+                                L.LT("cardUpdates.informationalDialog.title"), 
+                                L.LT("cardUpdates.informationalDialog.messageWithTimer", fromNow.Hours, fromNow.Minutes, fromNow.Seconds, payload.Archetypes.Count)
+                            ));
+
+                        yield return new ShowDialog(dialog, data);
+
+                        // The notice is marked seen only after the dialog closes, so closing the
+                        // app mid-dialog shows it again.
+                        notifications.MarkSeen(notice.ID);
+
+                        // only show one notice
+                        break;
+                    }
+                }
+            }
+        }
+    }
+}

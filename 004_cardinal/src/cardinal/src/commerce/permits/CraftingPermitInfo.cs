@@ -1,0 +1,22 @@
+namespace cardinal.src.commerce.permits
+{
+    using core.data.JSON;
+    using JsonFx.Json;
+    using solnerex.core.archetypes;
+    using solnerex.core.network.messages;
+
+    public class CraftingPermitInfo
+    {
+        [JsonName("archetypeID")]
+        public ArchetypeID ArchetypeID;
+
+        [JsonName("permitType")]
+        public PermitType PermitType;
+
+        public override string ToString()
+        {
+            // Used for debug output.
+            return PermitType.ToString() + " " + ArchetypeID;
+        }
+    }
+}

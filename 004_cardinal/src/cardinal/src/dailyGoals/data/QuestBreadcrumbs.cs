@@ -1,0 +1,25 @@
+using System;
+using solnerex.core.attributes;
+using solnerex.core.data.composition;
+
+namespace cardinal.src.dailyGoals.data {
+	/// <summary>
+	/// Live view of a quest's breadcrumb list; a null list contains nothing.
+	/// </summary>
+	public class QuestBreadcrumbs : DataComponent, IVersionedModel {
+		private readonly IAttribute<string[]> attribute;
+
+		public QuestBreadcrumbs(IAttribute<string[]> attribute) {
+			this.attribute = attribute;
+		}
+
+		public bool Contains(string breadcrumb) {
+			// Exact, case-sensitive string match.
+			return attribute.Value != null ? Array.IndexOf(attribute.Value, breadcrumb) >= 0 : false;
+		}
+
+		public ulong Version {
+			get { return attribute.Version; }
+		}
+	}
+}

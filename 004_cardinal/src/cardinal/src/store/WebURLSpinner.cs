@@ -1,0 +1,31 @@
+using solnerex.core;
+using cardinal.src.store.data;
+using solnerex.core.util.instantiation;
+using UnityEngine;
+
+namespace cardinal.src.store {
+	public class WebURLSpinner : VersionedSubscriber<WebURLData> {
+		ITriggeredInstantiator spinnerCreator;
+		GameObject instance;
+
+		public WebURLSpinner() {
+		}
+
+		override protected void start() {
+			this.spinnerCreator = this.gameObject.GetMonoInterfaceOrThrow<ITriggeredInstantiator>();
+		}
+
+		/// <summary>
+		/// A spinner is instantiated on every dirty update while the page is unloaded; only the
+		/// last instance is kept and hidden once loading finishes.
+		/// </summary>
+		protected override void dirtyUpdate() {
+			if(!model.PageLoaded) {
+				instance = spinnerCreator.Instantiate();
+				instance.SetActive(true);
+			} else if(instance != null) {
+				instance.SetActive(false);
+			}
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using solnerex.core.data.versioned;
+
+namespace cardinal.src.ui
+{
+	/// <summary>
+	/// Check CanIncrement or CanDecrement before calling the matching step.
+	/// </summary>
+	internal interface IPageable : IVersionedModel
+	{
+		bool CanIncrement{ get; }
+		bool CanDecrement{ get; }
+
+		void Increment();
+		void Decrement();
+	}
+}

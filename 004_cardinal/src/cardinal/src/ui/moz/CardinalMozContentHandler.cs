@@ -1,0 +1,45 @@
+using solnerex.core.ui.moz.implementations;
+using UnityEngine;
+
+namespace cardinal.src.ui.moz
+{
+	/// <summary>
+	/// Handler that pushes its serialized hanger and animation settings onto the shared content
+	/// before the base state update runs.
+	/// </summary>
+	public class CardinalMozContentHandler : MozContentHandler
+	{
+		[SerializeField]
+		private bool hangersOnly;
+		[SerializeField]
+		private HangerDirectionPreference hangersDirection;
+		[SerializeField]
+		private int animationMode;
+
+        protected override void updateContentState()
+        {
+            var method = CurrentContent as ICardinalMozContent;
+            var localsource = CurrentSource as MonoBehaviour;
+
+            cardinal.src.cardsScreen.IMozMarkup markup = null;
+
+            if(localsource != null)
+            {
+            // An IMozMarkup above the source overrides this handler's hangersOnly setting.
+            markup = localsource.GetComponentInParent<cardinal.src.cardsScreen.IMozMarkup>();
+            }
+
+            if (method != null)
+            {
+                if (method.Hangers != null)
+                {
+                    method.Hangers.HangersOnly = markup == null ? hangersOnly : markup.HangersOnly;
+                    method.Hangers.HangersDirection = hangersDirection;
+                }
+                method.SetAnimationMode(animationMode);
+            }
+            // Settings are applied before the base update so activation reads the new values.
+            base.updateContentState();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using solnerex.core;
+using solnerex.core.data.JSON;
+using solnerex.core.account;
+
+namespace cardinal.steam.messages.incoming
+{
+	//============================================================================
+	[SolnerexJsonMessageAttribute]
+	public class NoTokenForSteam : NetworkMessageEvent
+	{
+	}
+}

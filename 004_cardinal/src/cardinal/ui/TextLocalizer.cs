@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace cardinal.ui
+{
+    [RequireComponent (typeof (Text))]
+	public class TextLocalizer : MonoBehaviour
+	{
+		/// <summary>
+		/// Must be set in the inspector; it is null by default.
+		/// </summary>
+		[SerializeField]
+		string localeKey = null;
+
+        Text textField;
+
+        protected virtual void Awake()
+        {
+            textField = GetComponent<Text>();
+            //initially null to prevent a flicker in editor
+            textField.text = null;
+        }
+
+		protected virtual void Start ()
+		{
+			// The lookup waits until Start. Until then the text stays empty from Awake.
+			textField.text = L.LT(localeKey);
+		}
+	}
+}

@@ -1,0 +1,1 @@
+namespace hydra.adventure{using solnerex.core.products;using JsonFx.Json;public class ChestReward:RewardDefinition{[JsonName("chestType")]public string ChestType;[JsonName("rewards")]public RewardDefinition[] Rewards;public ChestReward(){}}}

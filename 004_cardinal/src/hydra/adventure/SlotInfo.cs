@@ -1,0 +1,1 @@
+namespace hydra.adventure{using hydra.enums;using JsonFx.Json;public class SlotInfo{[JsonName("color")]public Colors Color;[JsonName("count")]public int Count;[JsonName("unlocked")]public bool Unlocked;public SlotInfo(){}}}

@@ -1,0 +1,1 @@
+namespace hydra.adventure.messages.outgoing{using core.data.JSON;using solnerex.core.draft;using JsonFx.Json;[SolnerexJsonMessage(false)]public class HydraSelectDraftMode{[JsonName("instanceID")]public readonly DraftEntryID InstanceID;[JsonName("mode")]public readonly string Mode;public HydraSelectDraftMode(DraftEntryID instanceID,string mode){InstanceID=instanceID;Mode=mode;}}}

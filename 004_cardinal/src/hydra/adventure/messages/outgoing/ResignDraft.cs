@@ -1,0 +1,1 @@
+namespace hydra.adventure.messages.outgoing{using core.data.JSON;using solnerex.core.draft;[SolnerexJsonMessage(false)]public class ResignDraft{[JsonFx.Json.JsonName("instanceID")]public readonly DraftEntryID InstanceID;public ResignDraft(DraftEntryID instanceID){InstanceID=instanceID;}}}

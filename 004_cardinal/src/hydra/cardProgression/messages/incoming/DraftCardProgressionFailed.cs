@@ -1,0 +1,6 @@
+using core.data.JSON;
+
+namespace hydra.cardProgression.messages.incoming {
+    [SolnerexJsonMessage]
+    public class DraftCardProgressionFailed : CardProgressionFailed { }
+}

@@ -1,0 +1,15 @@
+namespace hydra.enums {
+    /// <summary>
+    /// Implicit values run from Hello 0 through Sorry 7.
+    /// </summary>
+    public enum Emotes {
+        Hello,
+        GoodGame,
+        Implore,
+        Taunt,
+        Oops,
+        NicePlay,
+        ThankYou,
+        Sorry
+    }
+}

@@ -1,0 +1,22 @@
+using solnerex.core.data.competition;
+using solnerex.core.data.fpa;
+using solnerex.promotional;
+using UnityEngine;
+using solnerex.core.endpoints;
+namespace hydra.enums
+{
+    /// <summary>
+    /// Implicit values 0 to 7. Inserting a member renumbers every later match type.
+    /// </summary>
+    public enum MatchHistoryType
+    {
+        SoloArena,
+        VersusArena,
+        ChaosArena,
+        CasualBattle,
+        RankedBattle,
+        Story,
+        Gauntlet,
+        FriendChallenge
+    }
+}

@@ -1,0 +1,13 @@
+namespace hydra.enums
+{
+    /// <summary>
+    /// Cover = 0 is the default status.
+    /// </summary>
+    public enum Statuses
+    {
+        Cover,
+        Shackle,
+        SummonSick,
+        InBeastForm
+    }
+}

@@ -1,0 +1,100 @@
+using cardinal.matchMaking;
+using cardinal.src.account;
+using solnerex.core;
+using solnerex.core.account;
+using solnerex.core.progression;
+using solnerex.core.rewardSchedule;
+using cardinal.src.match;
+using System.Collections.Generic;
+
+namespace hydra.match {
+    /// <summary>
+    /// Reads match options from string pairs; a missing or unreadable entry falls back to a
+    /// default.
+    /// </summary>
+    public class GameOptions {
+        public readonly ScenarioComponent Scenario;
+        public readonly bool IsBoss;
+        public readonly BackgroundAudioType Type;
+        public readonly bool IsBonusMatch;
+        public readonly bool IsRanked;
+
+        const string LEGEND_PREFIX = "cachedLegendRank";
+        const string CONSTELLATION_PREFIX = "rank";
+
+        public GameOptions(IDictionary<string, string> options) {
+            Scenario = parseScenario(options);
+            IsBoss = parseBool(options, "isBoss", false);
+            IsBonusMatch = parseBool(options, "isBonusMatch", false);
+            Type = parseType(options);
+        }
+
+        static bool parseBool(IDictionary<string, string> options, string key, bool defaultValue) {
+            bool result;
+            string value;
+
+            // A missing key or a value bool.TryParse rejects, e.g. "yes", yields defaultValue.
+            if (!options.TryGetValue(key, out value) || !bool.TryParse(value, out result)) {
+                result = defaultValue;
+            }
+
+            return result;
+        }
+
+        static ScenarioComponent parseScenario(IDictionary<string, string> options) {
+            ScenarioComponent result;
+            string id;
+
+            // Without ScenarioID the scenario is null; FindOrThrow throws if no Scenarios object
+            // can be found.
+            if (options.TryGetValue("ScenarioID", out id)) {
+                result = Finder.FindOrThrow<Scenarios>().All[new ScenarioID(id)];
+            } else {
+                result = null;
+            }
+
+            return result;
+        }
+
+        static BackgroundAudioType parseType(IDictionary<string, string> options) {
+            BackgroundAudioType type;
+
+            string matchType;
+
+            // Only "HydraCampaign" selects Story music; every other handler, or none at all, gets
+            // Default.
+            if (options.TryGetValue("gameHandler", out matchType)) {
+                switch (matchType) {
+                    case "HydraCampaign":
+                        type = BackgroundAudioType.Story;
+                        break;
+                    default:
+                        type = BackgroundAudioType.Default;
+                        break;
+                }
+            } else {
+                type = BackgroundAudioType.Default;
+            }
+
+            return type;
+        }
+
+        static bool tryParseAccountID(string key, string prefix, out AccountID id) {
+            bool result = false;
+            id = null;
+
+            // Replace removes the prefix wherever it occurs; what remains must be a GUID, e.g.
+            // "rank" followed by a GUID gives that GUID.
+            if (key.StartsWith(prefix)) {
+                var guid = key.Replace(prefix, string.Empty);
+
+                if (ConvertUtil.IsGuid(guid)) {
+                    id = new AccountID(guid);
+                    result = true;
+                }
+            }
+
+            return result;
+        }
+    }
+}

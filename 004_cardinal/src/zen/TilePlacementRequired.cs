@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using core.data.JSON;
+using solnerex.core.match;
+using solnerex.core.match.selection.messages;
+using solnerex.core.util.JSON;
+using JsonFx.Json;
+using Rect = cardinal.src.grid.RectI;
+
+namespace zen
+{
+	/// <summary>
+	/// Server request to place one of the listed tiles at one of the listed coordinates.
+	/// </summary>
+	[SolnerexJsonMessage]
+	public class TilePlacementRequired : SelectionMessage
+	{
+		[JsonName("tiles")]
+		public List<EntityID> Tiles;
+		[JsonName("validCoordinates")]
+		public List<Tuple<int,int>> ValidCoordinates;
+	}
+}

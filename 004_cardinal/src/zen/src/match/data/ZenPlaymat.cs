@@ -1,0 +1,15 @@
+using solnerex.core.match;
+using solnerex.gdn.match;
+using zen.match.data;
+using zen.src.match.data.cards;
+
+namespace zen.src.match.data {
+  /// <summary>
+  /// Entity object bound to the playmat component of the match entities.
+  /// </summary>
+  public class ZenPlaymat : ZenEntityObject{
+    override protected EntityComponent getEntity(){
+      return this.entities.Playmat;
+    }
+  }
+}

@@ -1,0 +1,18 @@
+using solnerex.core.networking;
+using core.animation.intents;
+using solnerex.core.subscriber;
+using System.Collections.Generic;
+using solnerex.core.animation;
+using UnityEngine;
+using solnerex.core.animation.parameters;
+using zen.src.match.monobehaviours.renderers;
+using solnerex.core.match;
+
+namespace zen.src.match.monobehaviours {
+  /// <summary>
+  /// Holds the games already visited; the list starts empty and has no logic here.
+  /// </summary>
+  public class NextGameProvider : MonoBehaviour {
+    public List<GameID> previouslyVisitedGames = new List<GameID>();
+  }
+}

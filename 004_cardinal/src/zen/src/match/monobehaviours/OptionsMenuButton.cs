@@ -1,0 +1,28 @@
+using cardinal;
+using solnerex.core;
+using solnerex.core.commands;
+using solnerex.core.notifications;
+using UnityEngine;
+using UnityEngine.UI;
+using zen.src.menus;
+using zen.src.menus.dialogs;
+using zen.cardinal.notifications;
+using zen.src.multiplayer;
+using zen.src.notifications;
+using zen.src.preferences;
+using zen.src.screenshots;
+using zen.src.match.monobehaviours.renderers.dialogs;
+
+namespace zen.src.match.monobehaviours
+{
+    /// <summary>
+    /// This is what happens when the Options button in-match is pressed.
+    /// </summary>
+    public class OptionsMenuButton : MonoBehaviour
+    {
+        public void Open()
+        {
+            CommandUtil.Execute(Finder.FindOrThrow<OptionsPlaymatRenderer>().Show());
+        }
+    }
+}

@@ -1,0 +1,568 @@
+using System;
+using System.Linq;
+using JetBrains.Annotations;
+using UnityEngine;
+using System.Collections.Generic;
+using solnerex.core;
+using solnerex.core.account;
+using solnerex.core.attributes;
+using solnerex.core.match;
+using offlinePlay;
+using offlinePlay.offlineAttributes;
+using offlinePlay.offlineActions;
+using offlinePlay.offlineEntities;
+using offlinePlay.offlineFilters;
+using zen.attributes;
+using zen.enums;
+using zen.src.match.offlinePlay.actions;
+using zen.src.match.offlinePlay.entities;
+using zen.src.match.offlinePlay.Entities;
+using zen.src.match.offlinePlay.expansionActions;
+using zen.src.match.offlinePlay.tutorial_actions;
+using zen.src.match.offlinePlay.zen;
+using zen.src.match.selection.messages;
+
+namespace zen.src.match.offlinePlay
+{
+    /// <summary>
+    /// Offline match for Zen.
+    /// </summary>
+    public class ZenOfflineMatch : OfflineMatch 
+    {
+		#region Properties
+
+        public OfflineEntity Playmat { get; private set; }
+        public OfflinePlayerEntity[] HumanPlayers { get; private set; }
+        public List<OfflinePlayerEntity> Players { get; private set; }
+        public OfflineEntity Deck { get; private set; }
+        public PondEntity Pond { get; private set; }
+		public Dictionary<Colors, OfflineEntity> LanternPiles { get; private set; }
+		public Dictionary<DedicationTypes, OfflineEntity> DedicationPiles { get; private set; }
+        
+        private string[] humanAccountNames = null;
+		
+
+		#endregion
+
+		#region Rules
+
+		/// <summary>
+		/// Returns true if the passed rule is in play
+		/// </summary>
+		/// <param name="rule">The rule to check for</param>
+		/// <returns>true if it's a rule in play</returns>
+	    public bool HasRule(Rules rule)
+	    {
+		    // A playmat without a rule list reads as an empty array, so no rule is in play.
+		    return Playmat.GetAttributeValue(ZenAttributes.RuleList, new Rules[0]).Contains(rule);
+	    }
+
+		/// <summary>
+		/// Returns if the provided rule exists as a rule in the match and 
+		/// has not yet been used in this turn
+		/// </summary>
+		/// <param name="rule">The rule to check for</param>
+		/// <returns>true if it's a valid rule</returns>
+	    public bool HasActiveRule(Rules rule)
+	    {
+		    // A missing UsedExpansionRuleThisTurn reads as false, meaning the rule is still
+		    // available this turn.
+		    return HasRule(rule) && !Playmat.GetAttributeValue(ZenAttributes.UsedExpansionRuleThisTurn, false).Value;
+	    }
+        
+	    public bool isTutorial
+        {
+            get
+            {
+                // These option casts throw if the key is absent or holds another type. Configure
+                // must supply them before any read.
+                return (bool)GameOptions["isTutorial"];
+            }
+        }
+        
+        public bool isPassAndPlay
+        {
+            get
+            {
+                return (bool)GameOptions["isPassAndPlay"];
+            }
+        }
+        
+        public int aiLevel
+        {
+            get
+            {
+                return (int)GameOptions["aiLevel"];
+            }
+        }
+
+        public bool isExpansion
+        {
+            get
+            {
+                return (bool)GameOptions["isExpansion"];
+            }
+        }
+
+		#endregion
+
+		#region Setup
+
+        /// <summary>
+        /// Before the first frame.
+        /// </summary>
+        private void Start()
+        {
+            RunMatch(GetMatch());
+        }
+
+        /// <summary>
+        /// Gets an instance of the match action for the content of this match through configuration methods.
+        /// </summary>
+        /// <returns>A match action.</returns>
+        protected OfflineAction GetMatch()
+        {
+            ZenOfflineArchetypes archetypes = Finder.FindOrThrow<ZenOfflineArchetypes>();
+
+            // The playmat.
+            Playmat = new OfflineEntity("com.sylevia.zen.rules.entities.ZenPlayMat");
+
+	        // The rule list must be set on the playmat before CreateDedications runs, because it
+	        // calls HasRule to decide on the emperor piles.
+	        if (isExpansion)
+	        {
+		        // Picks two different indices into the five-rule list below. rand is 0..4 and
+		        // rand2 starts at 0..3, and bumping rand2 when it is at or above rand skips rand's
+		        // slot. For example, rand=2, rand2=2 gives 3, while rand=3, rand2=1 stays 1, so
+		        // the two rules never match.
+		        var rand = UnityEngine.Random.Range(0, 5);
+		        var rand2 = UnityEngine.Random.Range(0, 4);
+		        if (rand <= rand2)
+		        {
+					rand2++;
+		        }
+
+		        Rules[] rules = new Rules[]
+		        {
+			        Rules.EmperorDedication,
+			        Rules.EmperorExchange,
+			        Rules.EndOfTurnDedication,
+			        Rules.FavorToHonor,
+					Rules.RotateATile,
+		        };
+
+		        if (isTutorial)
+		        {
+			        // Tutorials always use FavorToHonor and RotateATile, so scripted scenarios see
+			        // the same rules each time.
+			        Playmat.Has(ZenAttributes.RuleList, new Rules[] {rules[3], rules[4]});
+		        }
+		        else
+		        {
+					Playmat.Has(ZenAttributes.RuleList, new Rules[] {rules[rand], rules[rand2]});
+		        }
+	        }
+
+            // The pond of lilypads.
+            Pond = CreatePond(archetypes);
+
+            // Registering the players and hands.
+            Players = CreatePlayers();
+
+            HumanPlayers = Players.Where(player => !(player is IOfflineAIPlayer)).ToArray();
+            
+            // Figure out starting pond tiles
+            Pond.Children.First().Has(ZenAttributes.Orientation,
+	            (Players.First().GetAttributeValue(ZenAttributes.Orientation, 0) + 2) % 4);
+
+            // Create remaining infrastructure.
+            Deck = CreateDeck(archetypes);
+            DedicationPiles = CreateDedications(archetypes);
+            LanternPiles = CreateLanterns(archetypes);
+
+            // The expansion tutorial is checked first, because the plain tutorial test would also
+            // match it.
+            if (isTutorial && isExpansion)
+            {
+                return new MatchAction(Players, new ExpansionTutorialScenario());
+            }
+            else if (isTutorial)
+            {
+				return new MatchAction(Players, new TutorialScenario());
+            }
+			else
+            {
+				return new MatchAction(Players, null);
+            }
+        }
+
+		/// <summary>
+		/// Configure the match with the received information.
+		/// </summary>
+		public void Configure(GameID gameID, AccountID[] humanAccountIDs, string[] humanAccountNames, AccountID[] aiAccountIDs,
+			Dictionary<string, System.Object> options)
+		{
+			// Dictionary.Add throws if the caller already set isPassAndPlay. Pass-and-play is on
+			// only when more than one human is seated.
+			options.Add("isPassAndPlay", humanAccountIDs.Length > 1);
+			// Names are stored before base.Configure so that CreatePlayers can pair them with
+			// HumanAccountIDs by index. Both arrays need the same length.
+			this.humanAccountNames = humanAccountNames;
+            base.Configure(gameID, humanAccountIDs, aiAccountIDs, options);
+		}
+
+        public GameNameScorePair[] GetGameNameScoreList()
+        {
+            return Players.Select(
+                a =>
+                new GameNameScorePair(a.Name, ((OfflinePlayerEntity) a).GetAttributeValue(ZenAttributes.Points, 0).Value))
+                    .ToArray();
+        }
+		#endregion
+
+		#region Utility
+
+        /// <summary>
+        /// Creates human and AI players in the configured order.
+        /// </summary>
+        /// <returns>A competitive list of players.</returns>
+		private List<OfflinePlayerEntity> CreatePlayers()
+		{
+ // Here are the 20 names
+			string[] names = {"Aria", "Bram", "Cora", "Dex", "Elin", "Finn", "Gale", "Hale", "Iris", "Jory", "Kara", "Lior", "Mira", "Noor", "Orin", "Pia", "Quin", "Rhea", "Sol", "Tova"};
+
+			ListUtil.Shuffle(names);
+
+            // Create all players in the configured index order so that they appear correctly in the player queue.
+            // Entities will be placed in their positions after being created based on their chosen index.
+            List<OfflinePlayerEntity> unshuffledPlayers = new List<OfflinePlayerEntity>();
+            
+            var numStartingLanterns = 0;
+            var numStartingPavilions = 0;
+            
+            // Add expansion pieces
+            switch (this.AIAccountIDs.Length + this.HumanAccountIDs.Length)
+            {
+	            // Starting lanterns and pavilions per player depend on the total seat count.
+	            // Counts outside 2..4 leave both at 0.
+	            case 4:
+		            numStartingLanterns = 8;
+		            numStartingPavilions = 2;
+		            break;
+	            case 3:
+		            numStartingLanterns = 9;
+					numStartingPavilions = 2;
+					break;
+				case 2:
+		            numStartingLanterns = 11;
+		            numStartingPavilions = 3;
+					break;
+			}
+			
+			// Humans are built first but queued last, after all AI players are placed, so their
+			// slot can be chosen by mode.
+			OfflinePlayerEntity[] humanPlayers = new OfflinePlayerEntity[this.HumanAccountIDs.Length];
+			
+			for( int i = 0; i < this.HumanAccountIDs.Length; i++ )
+			{
+				humanPlayers[i] = new ZenOfflinePlayer(this.HumanAccountIDs[i], humanAccountNames[i], numStartingLanterns);
+				if (isExpansion)
+				{
+					humanPlayers[i].Has(ZenAttributes.PavilionsRemaining, numStartingPavilions);
+				}
+						
+				humanPlayers[i].MoveTo(Playmat);
+			}
+
+            int pos = 0;
+			var rnd = new System.Random();
+
+			foreach (AccountID accountId in this.AIAccountIDs)
+			{
+				// AI players take names in shuffled order, one per AI account, and humans keep
+				// their account names.
+				ZenAIPlayerEntity player = new ZenAIPlayerEntity(accountId, names[pos], numStartingLanterns, this.aiLevel);
+				if (isExpansion)
+				{
+					player.Has(ZenAttributes.PavilionsRemaining, numStartingPavilions);
+				}
+
+				player.MoveTo(Playmat);
+				unshuffledPlayers.Add(player);
+				
+				pos++;
+			}
+			
+
+			// For tutorial mode, insert Player 1 (human) player after the second AI player.
+			if (isTutorial && isExpansion)
+			{
+				// In the expansion tutorial the human always takes the first turn.
+				unshuffledPlayers.Insert(0, humanPlayers[0]);
+			}
+			else if (isTutorial)
+            {
+				// The tutorial puts the human third in the queue, which needs at least two AI
+				// players already in the list.
+				unshuffledPlayers.Insert(2, humanPlayers[0]);
+			}
+			else
+			{
+				foreach (var player in humanPlayers)
+				{
+					// The upper bound of Random.Range for ints is exclusive, so Count + 1 lets a
+					// human also land at the end of the queue.
+					unshuffledPlayers.Insert(UnityEngine.Random.Range(0, unshuffledPlayers.Count + 1), player);
+				}
+			}
+			
+
+			// Orient players around the playmat
+			if (unshuffledPlayers.Count > 2)
+			{
+				// With three or more players, the seat orientation equals the queue index (0..3).
+				for (var i = 0; i < unshuffledPlayers.Count; i++)
+				{
+					unshuffledPlayers[i].Has(ZenAttributes.Orientation, i);	
+				}
+			}
+			else
+			{
+				// Two players sit opposite each other at orientations 0 and 2. This branch assumes
+				// exactly two players, because fewer would fail at the index.
+				unshuffledPlayers[0].Has(ZenAttributes.Orientation, 0);	
+				unshuffledPlayers[1].Has(ZenAttributes.Orientation, 2);	
+			}
+				
+
+			return unshuffledPlayers;
+		}
+
+        /// <summary>
+        /// Creates the shared deck for the game.
+        /// </summary>
+        /// <param name="archetypes">The archetypes used to generate entities.</param>
+        /// <returns>A tile deck.</returns>
+        private OfflineEntity CreateDeck(ZenOfflineArchetypes archetypes)
+        {
+            // The deck, like every pile, is parented to the playmat, so Playmat must be created
+            // first.
+            OfflineEntity deck = new OfflinePile("deck").MoveTo(Playmat);
+            List<OfflineArchetype> shuffledLakeTiles = new List<OfflineArchetype>(archetypes.LakeTiles);
+
+			int numMiddleTiles = 0;
+			int numberOfPlayers = (this.AIAccountIDs.Length + HumanPlayers.Length);
+			
+	        switch (numberOfPlayers)
+	        {
+				case 4:
+		            // Deck size per player count: 4 players gives 20 + 12 = 32 tiles, 3 gives 18 +
+		            // 9 = 27, and 2 gives 16 + 6 = 22. Any other count leaves it at 0, and the
+		            // deck is empty.
+		            numMiddleTiles = 20 + numberOfPlayers * 3;
+					break;
+	            case 3:
+		            numMiddleTiles = 18 + numberOfPlayers * 3;
+					break;
+				case 2:
+		            numMiddleTiles = 16 + numberOfPlayers * 3;
+					break;
+			}
+			
+            for( int i = 0; i < numMiddleTiles; ++i )
+            {
+                // Drawing sorted tiles in order from the tutorial rules.
+                if (isTutorial && isExpansion)
+                {
+	                // Each entry of the sorted list is matched by colour sequence. Every lake
+	                // archetype with an equal ColorList is added, so one index can add several
+	                // tiles or none.
+	                List<Colors[]> sortedTiles = archetypes.GetSortedExpansionTutorialDeck();
+	                
+	                foreach (OfflineArchetype archetype in shuffledLakeTiles)
+	                {
+		                if( archetype.GetAttribute( ZenAttributes.ColorList ).Value.SequenceEqual(sortedTiles[i]))
+		                {
+                            archetypes.CreateEntity( archetype, deck );
+		                }
+	                }
+                }
+                else if (isTutorial)
+                {
+                    // The plain tutorial takes the first archetypes in their listed order with no
+                    // shuffling.
+                    archetypes.CreateEntity( shuffledLakeTiles[i], deck );
+                }
+                // Draw randomly from the deck for a normal game.
+                else
+                {
+                    // Each drawn archetype is removed, so a normal game never puts the same
+                    // archetype in the deck twice.
+                    int drawPosition = UnityEngine.Random.Range( 0, shuffledLakeTiles.Count );
+                    
+                    archetypes.CreateEntity( shuffledLakeTiles[drawPosition], deck );
+                    shuffledLakeTiles.RemoveAt( drawPosition );
+                }
+            }
+
+            return deck;
+        }
+
+        /// <summary>
+        /// Creates the shared pond for the game.
+        /// </summary>
+        /// <param name="archetypes">The archetypes used to generate entities.</param>
+        /// <returns>A pond.</returns>
+        private PondEntity CreatePond(ZenOfflineArchetypes archetypes)
+        {
+            // MoveTo is cast back to PondEntity, which relies on it returning the same entity.
+            PondEntity pond = new PondEntity().MoveTo( Playmat ) as PondEntity;
+            OfflineEntity card;
+
+            if (isExpansion)
+            {
+	            card = archetypes.CreateEntity(archetypes.StartingPavilionTile, pond);
+            }
+            else
+            {
+	            card = archetypes.CreateEntity(archetypes.StartingTile, pond);
+            }
+
+			// The starting tile anchors the pond grid at (0, 0).
+			card.Has(ZenAttributes.Coordinates, new Coordinates(){x = 0, y = 0});
+
+			if (isTutorial)
+			{
+				// Tutorials fix the starting tile's orientation at 1. GetMatch later overwrites
+				// the first pond tile's orientation from the first player's seat.
+				card.Has(ZenAttributes.Orientation, 1);
+			}
+
+			return pond;
+        }
+
+        /// <summary>
+        /// Creates the shared dedication piles for the game.
+        /// </summary>
+        /// <param name="archetypes">The archetypes used to generate entities.</param>
+        /// <returns>A set of dedication piles.</returns>
+        public Dictionary<DedicationTypes, OfflineEntity> CreateDedications(ZenOfflineArchetypes archetypes)
+        {
+            Dictionary<DedicationTypes, OfflineEntity> dedicationPiles = new Dictionary<DedicationTypes, OfflineEntity>()
+            {
+                {DedicationTypes.Four_Of_A_Kind, new OfflinePile("dedication_pile_four_of_a_kind").MoveTo(Playmat)},
+                {DedicationTypes.One_Of_Each, new OfflinePile("dedication_pile_one_of_each").MoveTo(Playmat)},
+                {DedicationTypes.Three_Pair, new OfflinePile("dedication_pile_three_pair").MoveTo(Playmat)},
+                {DedicationTypes.Five_Of_A_Kind, new OfflinePile("dedication_pile_five_of_a_kind").MoveTo(Playmat)},
+                {DedicationTypes.Full_House, new OfflinePile("dedication_pile_full_house").MoveTo(Playmat)},
+                {DedicationTypes.Five_Unique, new OfflinePile("dedication_pile_five_unique").MoveTo(Playmat)},
+            };
+
+            // An archetype with no MinPlayers attribute counts as needing 4 players, so it only
+            // enters 4-player games. Expansion-only cards are skipped in the base game.
+            foreach( OfflineArchetype dedicationArchetype in archetypes.FourOfAKind.Where( a => a.GetAttributeValue( ZenAttributes.MinPlayers, 4 ) <= this.AIAccountIDs.Length + HumanPlayers.Length 
+            && (isExpansion || !a.GetAttributeValue(ZenAttributes.ExpansionOnly, false).Value) ) )
+            {
+                archetypes.CreateEntity( dedicationArchetype, dedicationPiles[DedicationTypes.Four_Of_A_Kind] );
+            }
+            
+            foreach( OfflineArchetype dedicationArchetype in archetypes.OneOfEach.Where( a => a.GetAttributeValue( ZenAttributes.MinPlayers, 4 ) <= this.AIAccountIDs.Length + HumanPlayers.Length && (isExpansion || !a.GetAttributeValue(ZenAttributes.ExpansionOnly, false).Value) ) )
+            {
+                archetypes.CreateEntity( dedicationArchetype, dedicationPiles[DedicationTypes.One_Of_Each] );
+            }
+            
+            foreach( OfflineArchetype dedicationArchetype in archetypes.ThreePair.Where( a => a.GetAttributeValue( ZenAttributes.MinPlayers, 4 ) <= this.AIAccountIDs.Length + HumanPlayers.Length && (isExpansion || !a.GetAttributeValue(ZenAttributes.ExpansionOnly, false).Value) ) )
+            {
+                archetypes.CreateEntity( dedicationArchetype, dedicationPiles[DedicationTypes.Three_Pair] );
+            }
+
+            // The emperor piles always exist, but they are filled only when the EmperorDedication
+            // rule was drawn.
+            if( HasRule( Rules.EmperorDedication ) )
+            {
+                foreach( OfflineArchetype dedicationArchetype in archetypes.FiveOfAKind.Where( a => a.GetAttributeValue( ZenAttributes.MinPlayers, 4 ) <= this.AIAccountIDs.Length + HumanPlayers.Length ) )
+                {
+                    archetypes.CreateEntity( dedicationArchetype, dedicationPiles[DedicationTypes.Five_Of_A_Kind] );
+                }
+                
+                foreach( OfflineArchetype dedicationArchetype in archetypes.FullHouse.Where( a => a.GetAttributeValue( ZenAttributes.MinPlayers, 4 ) <= this.AIAccountIDs.Length + HumanPlayers.Length ) )
+                {
+                    archetypes.CreateEntity( dedicationArchetype, dedicationPiles[DedicationTypes.Full_House] );
+                }
+                
+                foreach( OfflineArchetype dedicationArchetype in archetypes.FiveUnique.Where( a => a.GetAttributeValue( ZenAttributes.MinPlayers, 4 ) <= this.AIAccountIDs.Length + HumanPlayers.Length ) )
+                {
+                    archetypes.CreateEntity( dedicationArchetype, dedicationPiles[DedicationTypes.Five_Unique] );
+                }
+            }
+            
+            return dedicationPiles;
+        }
+
+        /// <summary>
+        /// Creates the shared lantern piles for the game. 
+        /// </summary>
+        /// <param name="archetypes">The archetypes used to generate entities.</param>
+        /// <returns>A set of lantern piles.</returns>
+        public Dictionary<Colors, OfflineEntity> CreateLanterns(ZenOfflineArchetypes archetypes)
+        {
+            Dictionary<Colors, OfflineEntity> lanternPiles = new Dictionary<Colors, OfflineEntity>()
+            {
+                {Colors.White, new OfflinePile("lantern_pile_white").MoveTo(Playmat)},
+                {Colors.Blue, new OfflinePile("lantern_pile_blue").MoveTo(Playmat)},
+                {Colors.Red, new OfflinePile("lantern_pile_red").MoveTo(Playmat)},
+                {Colors.Green, new OfflinePile("lantern_pile_green").MoveTo(Playmat)},
+                {Colors.Black, new OfflinePile("lantern_pile_black").MoveTo(Playmat)},
+				{Colors.Orange, new OfflinePile("lantern_pile_orange").MoveTo(Playmat)},
+				{Colors.Purple, new OfflinePile("lantern_pile_purple").MoveTo(Playmat)},
+				{Colors.Rainbow, new OfflinePile("lantern_pile_rainbow").MoveTo(Playmat)},
+            };
+
+            foreach( var lanternPile in lanternPiles )
+            {
+                lanternPile.Value.Has( ZenAttributes.Color, lanternPile.Key );
+
+				var numLanterns = 8;
+				// Rainbow piles always hold 5 lanterns. Other colours hold 8, 7 (or 6 in the
+				// expansion) or 5 for 4, 3 or 2 players, and keep 8 for any other count.
+				if (lanternPile.Key == Colors.Rainbow)
+				{
+					numLanterns = 5;
+				}
+				else
+				{
+					switch (this.AIAccountIDs.Length + HumanPlayers.Length)
+					{
+						case 4:
+							numLanterns = 8;
+							break;
+						case 3:
+							if (isExpansion)
+							{
+								numLanterns = 6;
+							}
+							else
+							{
+								numLanterns = 7;
+							}
+							break;
+						case 2:
+							numLanterns = 5;
+							break;
+					}
+				}
+	           
+                for( int i = 0; i < numLanterns; i++ )
+                {
+                    OfflineEntity lantern = archetypes.CreateEntity( archetypes.Lantern, lanternPile.Value );
+                    // Each lantern carries its pile's colour as well as the pile itself.
+                    lantern.Has( ZenAttributes.Color, lanternPile.Key );
+                }
+            }
+            
+            return lanternPiles;
+        }
+
+        #endregion
+    }
+}

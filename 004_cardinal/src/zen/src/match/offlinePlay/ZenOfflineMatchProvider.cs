@@ -1,0 +1,21 @@
+using UnityEngine;
+using solnerex.core.match;
+using solnerex.core.platform.matchmaking;
+using solnerex.core.account;
+
+namespace zen.src.match.offlinePlay
+{
+    public class ZenOfflineMatchProvider : MonoBehaviour
+    {
+        [SerializeField]
+        private ZenOfflineMatch offlineMatch = null;
+
+        /// <summary>
+        /// Each call spawns a new copy of the prefab; the prefab itself is never configured.
+        /// </summary>
+        public void CreateMatch(GameID gameID, AccountID[] humanAccountIDs, string[] humanAccountNames, AccountID[] aiAccountIDs, System.Collections.Generic.Dictionary<string, object> options)
+        {
+            Instantiate(offlineMatch.gameObject).GetComponent<ZenOfflineMatch>().Configure(gameID, humanAccountIDs, humanAccountNames, aiAccountIDs, options);
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using solnerex.core.match;
+using offlinePlay.offlineActions;
+using offlinePlay.offlineContext;
+using offlinePlay.offlineEntities;
+using solnerex.core.eventTriggers;
+using solnerex.core.eventTriggers.clientActions;
+using offlinePlay.definitions;
+using offlinePlay.requirements;
+using offlinePlay.state;
+using zen.match.offlinePlay.entities.gameEntities;
+using zen.match.offlinePlay.entities.tutorials;
+using zen.src.tutorials.clientEvents;
+using zen.src.zenMatch;
+using zen.src.zenMatch.MatchObjects;
+using solnerex.core.localization.definitions;
+using solnerex.core.extensions;
+
+namespace zen.src.match.offlinePlay.actions
+{
+    /// <summary>
+    /// This step yields one TileRotation with no tile or angle given, so what turns and how far is
+    /// left to TileRotation. This class overrides no undo.
+    /// </summary>
+    public class RotateTile : OfflineAction
+    {
+        public RotateTile()
+        {
+        }
+
+        public override IEnumerable<OfflineAction> execute()
+        {
+            var rotation = new TileRotation();
+            yield return rotation;
+        }
+    }
+}

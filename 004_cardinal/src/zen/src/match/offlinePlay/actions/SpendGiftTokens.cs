@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using solnerex.core.match;
+using offlinePlay.offlineActions;
+using offlinePlay.offlineContext;
+using offlinePlay.attributes;
+using offlinePlay.offlineEntities;
+using offlinePlay.requirements;
+using zen.attributes;
+
+namespace zen.src.match.offlinePlay.actions
+{
+    public class SpendGiftTokens : CostAction
+    {
+        int number;
+
+        public SpendGiftTokens(int number)
+        {
+            this.number = number;
+        }
+
+        public override IEnumerable<OfflineAction> execute()
+        {
+            // Spending is an add of the negated count, so a cost of 2 adds -2.
+            yield return new AddToAttribute(ZenAttributes.GiftTokens.Name, -number);
+        }
+
+        public override bool CanBePaid(OfflineContext payContext)
+        {
+            // Paying the full amount held is allowed: with 3 tokens a cost of 3 passes and leaves
+            // 0.
+            return ((OfflineAttributes)payContext.Source.OwningPlayer).GetAttributeValue<int?>(ZenAttributes.GiftTokens, 0) >= number;
+        }
+    }
+}

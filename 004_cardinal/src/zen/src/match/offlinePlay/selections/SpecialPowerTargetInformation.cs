@@ -1,0 +1,31 @@
+using System;
+using offlinePlay.offlineActions;
+using offlinePlay.offlineContext;
+using offlinePlay.offlineEntities;
+using offlinePlay.offlinePlay.offlineActions;
+using zen.attributes;
+using offlinePlay.offlineContext.whereClauses;
+using zen.enums;
+using ZoneType = zen.enums.ZoneType;
+using Serialization = zen.deserialization.Serialization;
+using Object = cardinal.recordTypes.Object;
+using zen.itemTypes.spells;
+using zen.itemTypes;
+using zen.picking;
+using utilities;
+
+using src.pops;
+
+namespace zen.src.match.offlinePlay.selections
+{
+	/// <summary>
+	/// Adds nothing to the base entity list behaviour, and it exists only as a distinct type for
+	/// special power targets.
+	/// </summary>
+	public class SpecialPowerTargetInformation : EntityListTargetInformation
+	{
+		public SpecialPowerTargetInformation ()
+		{
+		}
+	}
+}

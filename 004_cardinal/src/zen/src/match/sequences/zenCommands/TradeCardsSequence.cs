@@ -1,0 +1,125 @@
+using cardinal.src.match.sequences;
+using solnerex.core;
+using solnerex.core.animations;
+using solnerex.core.animations.commands;
+using solnerex.core.commands;
+using solnerex.core.Managers;
+using solnerex.core.match.commands;
+using solnerex.core.match.sequence;
+using solnerex.core.platform;
+using System.Collections;
+using System.Collections.Generic;
+using zen.enums;
+using zen.match;
+using zen.src.challenges.definitions;
+using zen.src.match.animations.commands;
+using zen.src.match.monobehaviours;
+using JsonFx.Linq;
+
+namespace zen.src.match.sequences.zenCommands
+{
+	/// <summary>
+	/// Plays a card trade, then reports a challenge event for each card the player receives and a
+	/// lantern event sorted by the colors received.
+	/// </summary>
+	public class TradeCardsSequence : ZenSequence
+	{
+		[SequenceCommandConstructor("TradeCards")]
+		public TradeCardsSequence (SequenceID id, string name, IList<Command> sequence) : base (id, name, sequence)
+		{
+		}
+
+		// OVERRIDE - Map colors on exchange.
+		protected override IEnumerator executeSequence ()
+		{
+			yield return CommandUtil.Execute (new ZenSerialSequenceCommand (sequence, context));
+
+			var colors = new Dictionary<Colors, int> ();
+
+			foreach (var g in sequence)
+			{
+				var command = g as EntityMovedCommand;
+				// Looked up once per command; the result does not change inside the loop.
+				var data = Finder.FindOrThrow<ZenMatchData> ();
+				if (command != null)
+				{
+					// CHALLENGE: trade 1 card
+					if (command.Destination.Parent.EntityID == data.Entities.Player1.Player.EntityID)
+					{
+						// One exchange event per card that lands in any player pile, whatever its
+						// color.
+						new MadeExchangeEvent (1).Fire ();
+						if (data.Entities.Player1.LanternsBlack.EntityID == command.DestinationID)
+						{
+							// Dictionary.Add throws on a duplicate key, so receiving two lanterns
+							// of one color in a single trade raises an exception.
+							colors.Add (Colors.Black, 1);
+						}
+						else if (data.Entities.Player1.LanternsBlue.EntityID == command.DestinationID)
+						{
+							colors.Add (Colors.Blue, 1);
+						}
+						else if (data.Entities.Player1.LanternsGreen.EntityID == command.DestinationID)
+						{
+							colors.Add (Colors.Green, 1);
+						}
+						else if (data.Entities.Player1.LanternsOrange.EntityID == command.DestinationID)
+						{
+							colors.Add (Colors.Orange, 1);
+						}
+						else if (data.Entities.Player1.LanternsPurple.EntityID == command.DestinationID)
+						{
+							colors.Add (Colors.Purple, 1);
+						}
+						else if (data.Entities.Player1.LanternsRed.EntityID == command.DestinationID)
+						{
+							colors.Add (Colors.Red, 1);
+						}
+						else if (data.Entities.Player1.LanternsWhite.EntityID == command.DestinationID)
+						{
+							colors.Add (Colors.White, 1);
+						}
+						else if (data.Entities.Player1.LanternsWild.EntityID == command.DestinationID)
+						{
+							colors.Add (Colors.Rainbow, 1);
+						}
+					}
+				}
+			}
+				
+			// Two or more distinct colors, or any wild lantern, count as an emperor exchange. Red
+			// plus blue counts, and so does wild alone; a single red does not.
+			if (colors.Count >= 2 || colors.Keys.Contains (Colors.Rainbow))
+			{
+				new ReceiveLanternsEvent (colors, "EmperorExchange").Fire ();
+			}
+			else
+			{
+				new ReceiveLanternsEvent (colors, "StandardExchange").Fire ();
+			}
+
+			var provider = Finder.FindOrThrow<AnchorProvider> ();
+			var animator = provider.BankRoot;
+
+			animator.SetBool("Presented", false);
+			animator.SetBool("CloseOnClick", true);
+
+			while (true)
+			{
+				if (animator.GetCurrentAnimatorStateInfo(0).IsName("Unpresented"))
+				{
+					// On console the animator stays enabled after closing, but the loop still
+					// ends.
+					if(PlatformUtil.CurrentPlatform != Platform.Console)
+						animator.enabled = false;
+					
+					break;
+				}
+
+				yield return null;
+			}
+			provider.bankShown = false;
+			yield break;
+		}
+	}
+}

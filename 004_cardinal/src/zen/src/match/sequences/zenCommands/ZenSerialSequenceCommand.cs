@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using solnerex.core.commands;
+using zen.src.prefabs;
+
+namespace zen.src.match.sequences.zenCommands
+{
+	/// <summary>
+	/// Holds the move commands with the context they play in; it executes nothing of its own in
+	/// this form.
+	/// </summary>
+	internal class ZenSerialSequenceCommand : Command
+	{
+		private ZenKabbageContext context;
+		private IList<Command> sequence = null;
+
+		public ZenSerialSequenceCommand (IList<Command> sequence, ZenKabbageContext context)
+		{
+			this.sequence = sequence;
+			this.context = context;
+		}
+	}
+}

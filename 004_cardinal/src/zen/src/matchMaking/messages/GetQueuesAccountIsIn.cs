@@ -1,0 +1,10 @@
+using core.data.JSON;
+namespace zen.src.matchMaking.messages
+{
+    /// <summary>
+    /// Request carrying no fields; only its type is sent.
+    /// </summary>
+    [SolnerexJsonMessage(false)]
+    public class GetQueuesAccountIsIn
+    {}
+}

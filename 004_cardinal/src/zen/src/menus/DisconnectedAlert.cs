@@ -1,0 +1,72 @@
+using solnerex.core;
+using solnerex.core.commands;
+using solnerex.core.session;
+using solnerex.core.wargServer;
+using hydra.enums;
+using UnityEngine;
+using cardinal;
+using UnityEngine.UI;
+
+namespace zen.src.menus
+{
+  public class DisconnectedAlert : DialogRenderer
+  {
+    [SerializeField]
+    private Text reason = null;
+
+    private void Start()
+    {
+      var match = Finder.TryFind<global::zen.src.match.offlinePlay.ZenOfflineMatch>();
+      if (match == null) {
+        Finder.FindOrThrow<SessionProvider>().AddListener<SessionProvider.Disconnected>(this.handleDisconnect);
+      }
+    }
+
+    private void handleDisconnect(SessionProvider.Disconnected disconnected)
+    {
+      switch (Finder.FindOrThrow<MatchModel>().MatchType) {
+        case MatchType.Unknown:
+            break;
+        case MatchType.Friend:
+            break;
+        default:
+          return;
+      }
+
+      if (disconnected.Reason == WargSession.DisconnectReasons.LOGOUT)
+        return;
+      switch (disconnected.Reason)
+      {
+        case WargSession.DisconnectReasons.LOGIN_DUPLICATE_LOGIN:
+          this.reason.text = "Duplicate Login";
+          break;
+        case WargSession.DisconnectReasons.ERROR:
+          this.reason.text = "Server Error";
+          break;
+        case WargSession.DisconnectReasons.LOGOUT:
+          this.reason.text = "User Logged Out";
+          break;
+        case WargSession.DisconnectReasons.TIMEOUT:
+          this.reason.text = "Connection Timed Out";
+          break;
+        case WargSession.DisconnectReasons.ABORT:
+          this.reason.text = "Lost connection to server";
+          break;
+      }
+      CommandUtil.Execute(Show());
+    }
+
+    public void Ok()
+    {
+      Time.timeScale = 1f;
+      Hide();
+      CommandUtil.Execute(((System.Collections.IEnumerator)HydraCameraFade.GetFadeToBlack())
+       .Then((System.Collections.IEnumerator)new ChangeScene(SceneName.Menus))
+       .Then((System.Action)(() => 
+            CommandUtil.Execute(Finder.FindOrThrow<GameSelectMenu>().Show())))
+       .Then((System.Action)(() => DialogRenderer.Top.Goto<LoginForm>().ThenContinueTo<ContinueGameMenu>())
+            ).Then((System.Action)(() => HydraCameraFade.JumpToBlack())
+            ).Then((System.Collections.IEnumerator)HydraCameraFade.GetFadeFromBlack()));
+    }
+  }
+}

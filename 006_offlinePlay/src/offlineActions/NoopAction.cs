@@ -1,0 +1,25 @@
+using solnerex.core.match;
+using solnerex.core.cards;
+using solnerex.core.match.selection;
+using solnerex.core.players;
+using solnerex.core.decks;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+
+namespace offlinePlay.offlineActions
+{
+    /// <summary>
+    /// An "action" that does nothing.
+    /// </summary>
+    public class NoopAction : OfflineAction
+    {
+        public NoopAction()
+        {
+        }
+
+        public override IEnumerable<OfflineAction> execute()
+        {
+            yield break;
+        }
+    }
+}
