@@ -1,4 +1,3 @@
-using solnerex.core.commands.managerEvents;
 using solnerex.core.util;
 using System;
 using System.Collections.Generic;

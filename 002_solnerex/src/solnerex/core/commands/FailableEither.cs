@@ -16,10 +16,10 @@ namespace solnerex.core.commands{
 
         private ErrorInfo status;
 
-        public FailableEither(IFailable command, Func<IFailable> trueCommand, Func<IFailable> falseCommand){
+        public FailableEither(IFailable command, Func<IFailable> then, Func<IFailable> orElse){
             this.command = command;
-            this.trueCommand = trueCommand;
-            this.falseCommand = falseCommand;
+            this.trueCommand = then;
+            this.falseCommand = orElse;
         }
 
         public ErrorInfo Status(){

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace solnerex.core.util
+{
+    public static class SOLNEREXEnumerable
+    {
+        /// <summary>
+        /// A sequence of just this one item.
+        /// </summary>
+        public static IEnumerable<T> Only<T>(this T item)
+        {
+            yield return item;
+        }
+    }
+}

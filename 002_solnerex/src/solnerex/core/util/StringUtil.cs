@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace solnerex.core.util
+{
+    public static class StringUtil
+    {
+        public static string JoinString<T>(this IEnumerable<T> items, string separator)
+        {
+            return string.Join(separator, items);
+        }
+    }
+}

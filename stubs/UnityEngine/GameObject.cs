@@ -1,0 +1,169 @@
+// Stand-in for the game engine's GameObject: a named node holding a Transform and components.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool keptOnLoad;
+        private bool active = true;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            components.Add(new Transform { gameObject = this });
+            PlayerLoop.Register(this);
+        }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (var type in components)
+                AddComponent(type);
+        }
+
+        public Transform transform { get { return (Transform)components[0]; } }
+
+        public GameObject gameObject { get { return this; } }
+
+        public bool activeSelf { get { return active; } }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (destroyed || !active)
+                    return false;
+                var parent = transform.parent;
+                return parent == null || parent.gameObject.activeInHierarchy;
+            }
+        }
+
+        public string tag { get; set; }
+
+        public int layer { get; set; }
+
+        public void SetActive(bool value)
+        {
+            if (active == value)
+                return;
+            bool wasActive = activeInHierarchy;
+            active = value;
+            if (wasActive != activeInHierarchy)
+                PlayerLoop.ActiveChanged(this, activeInHierarchy);
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type type)
+        {
+            var component = (Component)Activator.CreateInstance(type, true);
+            component.gameObject = this;
+            component.name = name;
+            components.Add(component);
+            PlayerLoop.ComponentAdded(component);
+            return component;
+        }
+
+        public T GetComponent<T>()
+        {
+            return (T)(object)GetComponent(typeof(T));
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return components.Where(c => !c.destroyed).OfType<T>().ToArray();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return GetComponentInChildren<T>(false);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var found = new List<T>();
+            collect(this, includeInactive, found);
+            return found.ToArray();
+        }
+
+        private static void collect<T>(GameObject go, bool includeInactive, List<T> found)
+        {
+            if (!includeInactive && !go.activeInHierarchy)
+                return;
+            found.AddRange(go.GetComponents<T>());
+            foreach (var child in go.transform.children.ToList())
+                collect(child.gameObject, includeInactive, found);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent)
+            {
+                var found = t.gameObject.GetComponent<T>();
+                if (found != null)
+                    return found;
+            }
+            return default(T);
+        }
+
+        public T[] GetComponentsInParent<T>()
+        {
+            var found = new List<T>();
+            for (var t = transform; t != null; t = t.parent)
+                found.AddRange(t.gameObject.GetComponents<T>());
+            return found.ToArray();
+        }
+
+        public static GameObject Find(string name)
+        {
+            return PlayerLoop.GameObjects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+        }
+
+        internal static GameObject CloneTree(GameObject original, Transform parent)
+        {
+            var copy = new GameObject(parent == null ? original.name + "(Clone)" : original.name);
+            copy.active = false;
+            copy.tag = original.tag;
+            copy.layer = original.layer;
+            copy.transform.CopyFrom(original.transform);
+            if (parent != null)
+                copy.transform.SetParent(parent, false);
+            foreach (var component in original.components.Skip(1))
+            {
+                var clone = (Component)component.ShallowCopy();
+                clone.gameObject = copy;
+                clone.ResetLifecycle();
+                copy.components.Add(clone);
+            }
+            foreach (var child in original.transform.children.ToList())
+                CloneTree(child.gameObject, copy.transform);
+            copy.active = original.active;
+            if (parent == null && copy.activeInHierarchy)
+                PlayerLoop.ActiveChanged(copy, true);
+            return copy;
+        }
+    }
+}

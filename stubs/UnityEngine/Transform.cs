@@ -1,0 +1,58 @@
+// Stand-in for the game engine's Transform: a GameObject's place in the hierarchy.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        private Transform parentTransform;
+
+        public Transform parent
+        {
+            get { return parentTransform; }
+            set { SetParent(value); }
+        }
+
+        public Transform root
+        {
+            get { return parentTransform == null ? this : parentTransform.root; }
+        }
+
+        public int childCount { get { return children.Count; } }
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
+        }
+
+        public void SetParent(Transform newParent)
+        {
+            SetParent(newParent, true);
+        }
+
+        public void SetParent(Transform newParent, bool worldPositionStays)
+        {
+            if (parentTransform == newParent)
+                return;
+            bool wasActive = gameObject.activeInHierarchy;
+            if (parentTransform != null)
+                parentTransform.children.Remove(this);
+            parentTransform = newParent;
+            if (newParent != null)
+                newParent.children.Add(this);
+            if (wasActive != gameObject.activeInHierarchy)
+                PlayerLoop.ActiveChanged(gameObject, gameObject.activeInHierarchy);
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return new List<Transform>(children).GetEnumerator();
+        }
+
+        internal void CopyFrom(Transform other)
+        {
+        }
+    }
+}
