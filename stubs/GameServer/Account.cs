@@ -1,0 +1,12 @@
+// The game server's stand-in: one account as it keeps it in memory.
+using System;
+
+namespace GameServer
+{
+	public sealed class Account
+	{
+		public readonly Guid AccountID = Guid.NewGuid();
+		public readonly Guid Token = Guid.NewGuid();
+		public string Username;
+	}
+}

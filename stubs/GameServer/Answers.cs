@@ -1,0 +1,160 @@
+// The game server's stand-in: what it answers to each message a client job sends, per connection.
+// The first message of a connection is the session request to the gateway (any name; an optional
+// "sessionID" is a queue ticket from an earlier GatewayThrottled). After the grant it answers the
+// authentication messages and the simple requests that the client's jobs send right after login.
+// Replies are built from what the client sent and the stand-in's memory; no game rule is kept.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public sealed class Answers
+	{
+		private static readonly string[] validAuthTypes = { "Hydra", "HydraDevice", "sha1" };
+
+		private readonly ServerState state;
+		private bool granted;
+
+		public Answers(ServerState state)
+		{
+			this.state = state;
+		}
+
+		public List<JsonObject> Answer(string name, JsonNode value)
+		{
+			var replies = new List<JsonObject>();
+			var fields = value as JsonObject ?? new JsonObject();
+
+			if (!granted)
+			{
+				string ticket;
+				if (state.Admit(Text(fields["sessionID"]), out ticket))
+				{
+					granted = true;
+					replies.Add(Envelope("GrantedSession", new JsonObject
+					{
+						["version"] = "stand-in",
+						["serverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+						["options"] = new JsonObject()
+					}));
+				}
+				else
+				{
+					replies.Add(Envelope("GatewayThrottled", new JsonObject
+					{
+						["sessionID"] = ticket,
+						["positionInQueue"] = 1,
+						["waitTime"] = 1
+					}));
+				}
+				return replies;
+			}
+
+			switch (name)
+			{
+				case "RequestAuthType":
+					var types = new JsonArray();
+					foreach (var type in validAuthTypes) types.Add(type);
+					replies.Add(Envelope("RequestedAuthType", new JsonObject { ["validAuthTypes"] = types }));
+					break;
+				case "RequestDigestSalt":
+					replies.Add(Envelope("DigestSalt", new JsonObject { ["salt"] = Guid.NewGuid().ToString("N") }));
+					break;
+				case "AuthenticateHydraDeviceID":
+					replies.Add(authenticateDevice(value, Text(fields["deviceID"])));
+					break;
+				case "AnonymousAccountRegistration":
+					replies.Add(registerGuest(value, Text(fields["deviceID"])));
+					break;
+				case "ForgetDevice":
+					replies.Add(Envelope(state.ForgetDevice(Text(fields["deviceID"])) ? "ForgetDeviceAck" : "NoTokenForDeviceID", new JsonObject()));
+					break;
+				case "GetNotifications":
+					replies.Add(Envelope("NotificationsRequested", new JsonObject { ["notificationList"] = new JsonArray() }));
+					break;
+				case "GetQueuesAccountIsIn":
+					replies.Add(Envelope("QueueList", new JsonObject { ["queues"] = new JsonArray() }));
+					break;
+				case "GetPBMGames":
+					replies.Add(Envelope("PlayerInGames", new JsonObject { ["reconnectableGames"] = new JsonArray() }));
+					break;
+				case "SyncChallenges":
+					replies.Add(Envelope("SyncChallengesSuccess", new JsonObject()));
+					break;
+				default:
+					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
+						replies.Add(authenticateCredentials(value, fields));
+					break;
+			}
+			return replies;
+		}
+
+		/// <summary>Known device: its account. Unknown device: NoTokenForDeviceID. No device id: refused.</summary>
+		private JsonObject authenticateDevice(JsonNode value, string deviceID)
+		{
+			if (!(value is JsonObject)) return refusal("AuthenticationError", "login.cannotAuthenticate");
+			if (string.IsNullOrEmpty(deviceID)) return refusal("AuthenticationFailed", "login.noDeviceID");
+			var account = state.ForDevice(deviceID);
+			return account == null ? Envelope("NoTokenForDeviceID", new JsonObject()) : success(account, null);
+		}
+
+		/// <summary>A guest account per device id; its token goes back as supplementaryInfo.</summary>
+		private JsonObject registerGuest(JsonNode value, string deviceID)
+		{
+			if (!(value is JsonObject)) return refusal("AuthenticationError", "login.cannotAuthenticate");
+			if (string.IsNullOrEmpty(deviceID)) return refusal("AuthenticationFailed", "login.noDeviceID");
+			var account = state.GuestForDevice(deviceID);
+			return success(account, account.Token.ToString());
+		}
+
+		/// <summary>
+		/// Name and password, access token, game token or digest: any non-empty secret is taken, and
+		/// the account is the one of that name (or token). An empty one is refused.
+		/// </summary>
+		private JsonObject authenticateCredentials(JsonNode value, JsonObject fields)
+		{
+			if (!(value is JsonObject)) return refusal("AuthenticationError", "login.cannotAuthenticate");
+			string username = Text(fields["username"]);
+			string secret = Text(fields["password"]) ?? Text(fields["accessToken"]) ?? Text(fields["gameToken"]) ?? Text(fields["digest"]);
+			if (string.IsNullOrEmpty(secret) || username == "")
+				return refusal("AuthenticationFailed", "login.invalidCredentials");
+			string key = username != null ? "user:" + username : "token:" + secret;
+			return success(state.ForCredential(key, username, Text(fields["deviceID"])), null);
+		}
+
+		private static JsonObject success(Account account, string supplementaryInfo)
+		{
+			return Envelope("AuthenticationSuccessful", new JsonObject
+			{
+				["account"] = new JsonObject
+				{
+					["username"] = account.Username,
+					["accountID"] = account.AccountID.ToString(),
+					["attributes"] = new JsonObject()
+				},
+				["sessionID"] = Guid.NewGuid().ToString(),
+				["supplementaryInfo"] = supplementaryInfo
+			});
+		}
+
+		/// <summary>AuthenticationFailed or AuthenticationError; the reason is a localization key.</summary>
+		private static JsonObject refusal(string name, string reason)
+		{
+			return Envelope(name, new JsonObject { ["reason"] = reason });
+		}
+
+		public static JsonObject Envelope(string name, JsonNode value)
+		{
+			return new JsonObject { ["name"] = name, ["value"] = value };
+		}
+
+		/// <summary>The node's text when it is a JSON string, else null.</summary>
+		public static string Text(JsonNode node)
+		{
+			var v = node as JsonValue;
+			return v != null && v.GetValueKind() == JsonValueKind.String ? v.GetValue<string>() : null;
+		}
+	}
+}

@@ -1,0 +1,51 @@
+// The game server's stand-in: starts the loopback listener. Usage:
+//   GameServer <port> [--throttle] [--compress] [--log]
+// Port 0 picks a free port. The first line on standard output is "listening on 127.0.0.1:<port>".
+// --throttle: a session request without a queue ticket of ours gets GatewayThrottled (with a ticket).
+// --compress: every answer frame is zlib-compressed. --log: a line per message on standard output.
+// It runs until it is stopped.
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace GameServer
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			int port = -1;
+			var state = new ServerState();
+			foreach (var arg in args)
+			{
+				if (arg == "--throttle") state.Throttle = true;
+				else if (arg == "--compress") state.CompressReplies = true;
+				else if (arg == "--log") state.Log = true;
+				else if (!int.TryParse(arg, out port) || port < 0 || port > 65535)
+				{
+					Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log]");
+					return 2;
+				}
+			}
+			if (port < 0)
+			{
+				Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log]");
+				return 2;
+			}
+
+			var listener = new TcpListener(IPAddress.Loopback, port);
+			listener.Start();
+			Console.WriteLine("listening on 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+			Console.Out.Flush();
+
+			while (true)
+			{
+				var client = listener.AcceptTcpClient();
+				var connection = new ClientConnection(client, state);
+				var thread = new Thread(connection.Run) { IsBackground = true };
+				thread.Start();
+			}
+		}
+	}
+}
