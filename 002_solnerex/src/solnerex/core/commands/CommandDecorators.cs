@@ -35,6 +35,14 @@ namespace solnerex.core.commands
         }
 
         /// <summary>
+        /// The next command is made from the finished command, once it has run.
+        /// </summary>
+        public static Command Then<T>(this T command, Func<T, IEnumerator> then) where T : IEnumerator
+        {
+            return new Either<T>(command, _ => true, then, null);
+        }
+
+        /// <summary>
         /// Runs then only if the finished command passes the decision.
         /// </summary>
         public static Command Then<T>(this T command, Func<T, bool> decision, IEnumerator then) where T : IEnumerator
