@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 
-using JsonFx;
 using JsonFx.Serialization;
 using core.data.JSON;
 using UnityEngine;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Collections;
 using System.Collections.Generic;
-using JsonFx;
 using JsonFx.IO;
 using JsonFx.Json;
 using JsonFx.Model;
