@@ -9,7 +9,6 @@ using solnerex.core.match.messages;
 using solnerex.core.match.selection.messages;
 using solnerex.core.session;
 using offlinePlay.offlineActions;
-using offlinePlay.offlineActions.selections;
 using offlinePlay.offlineContext;
 using offlinePlay.offlineEntities;
 using offlinePlay.offlinePlay.offlineActions.actionDecorators;
@@ -65,6 +64,13 @@ namespace offlinePlay  {
             HumanAccountIDs = humanAccountIDs;
             AIAccountIDs = aiAccountIDs;
             GameOptions = options;
+        }
+
+        /// <summary>
+        /// Runs the match itself on the "match" thread, the one Write and Resign fall back to.
+        /// </summary>
+        public void RunMatch(OfflineAction match) {
+            Run("match", match);
         }
 
         public void Run(string thread, OfflineAction action) {

@@ -1,8 +1,6 @@
 using solnerex.core.match;
 using solnerex.core.cards;
 using solnerex.core.match.selection;
-using solnerex.core.players;
-using solnerex.core.decks;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using offlinePlay.offlineContext;
@@ -11,7 +9,6 @@ using offlinePlay.offlineEntities;
 using solnerex.core.match.selection.messages.outgoing;
 using solnerex.core.match.selection.messages;
 using solnerex.core.match.messages;
-using solnerex.core.match.selection.messages.incoming;
 using solnerex.core.localization;
 using solnerex.core.sausage;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using solnerex.core.attributes.messages;
 using offlinePlay.offlineActions;
-using offlinePlay.offlineActions.actions.tools;
 using offlinePlay.offlinePlay.offlineActions.actionDecorators;
 using offlinePlay.offlineEntities;
 

@@ -1,8 +1,6 @@
 using solnerex.core.match;
 using solnerex.core.cards;
 using solnerex.core.match.selection;
-using solnerex.core.players;
-using solnerex.core.decks;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 

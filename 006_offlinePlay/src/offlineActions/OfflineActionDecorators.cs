@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using solnerex.core.match;
 using solnerex.core.cards;
 using solnerex.core.match.selection;
-using solnerex.core.players;
-using solnerex.core.decks;
 using solnerex.core.match.messages;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineContext;
 using solnerex.core.match.messages.outgoing;
-using solnerex.core.eventTriggers.incomingMessages;
 using offlinePlay.offlineEntities;
 using offlinePlay.offlinePlay.offlineActions;
 

@@ -44,6 +44,12 @@ namespace offlinePlay.offlineActions
                 // Stamped with the current game ID before any delivery path uses it.
                 gameMessage.GameID = Match.GameID;
             }
+            // A selection is a game message too, so its fresh counter is drawn here for both
+            // paths; the answer resumes the thread parked under it.
+            if (message is SelectionMessage)
+            {
+                (message as SelectionMessage).Counter = UnityEngine.Random.Range(0, Int32.MaxValue);
+            }
             // A null player is treated like a human one, so the message is dispatched.
             if (player == null || !(player is IOfflineAIPlayer))
             {
@@ -54,10 +60,6 @@ namespace offlinePlay.offlineActions
                 }
                 else
                 {
-                    if (message is SelectionMessage)
-                    {
-                        (message as SelectionMessage).Counter = UnityEngine.Random.Range(0, Int32.MaxValue);
-                    }
                     Finder.FindOrThrow<SessionProvider>().DispatchOfflineMessage(message, true);
                 }
             }

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using solnerex.core.localization;
 using solnerex.core.match;
-using solnerex.core.match.selection.incoming;
 using solnerex.core.match.selection.messages.outgoing;
-using offlinePlayTest.offlineActions;
 
 namespace offlinePlay.offlineActions
 {

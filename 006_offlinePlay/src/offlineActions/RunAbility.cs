@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using solnerex.core.match;
 using solnerex.core.cards;
 using solnerex.core.match.selection;
-using solnerex.core.players;
-using solnerex.core.decks;
 using System.Linq.Expressions;
 using solnerex.core.match.selection.messages.outgoing;
 using offlinePlay.offlineActions;

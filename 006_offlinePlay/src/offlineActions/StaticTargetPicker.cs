@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.localization;
-using solnerex.core.match.selection.incoming;
 using solnerex.core.match.selection.messages.outgoing;
-using offlinePlayTest.offlineActions;
 
 namespace offlinePlay.offlineActions
 {

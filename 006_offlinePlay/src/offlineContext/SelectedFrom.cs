@@ -4,8 +4,6 @@ using System.Linq;
 using solnerex.core.match;
 using solnerex.core.match.selection;
 using solnerex.core.match.selection.messages.outgoing;
-using solnerex.core.player;
-using solnerex.core.match.selection.messages.incoming;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineEntities;
 

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.localization;
-using solnerex.core.match.selection.incoming;
 using solnerex.core.match.selection.messages.outgoing;
-using offlinePlayTest.offlineActions;
 
 namespace offlinePlay.offlineContext
 {
@@ -24,6 +22,14 @@ namespace offlinePlay.offlineContext
         {
             // True while at least one response remains.
             return !queue.IsEmpty();
+        }
+
+        /// <summary>
+        /// Takes the oldest remaining response as the type the caller expects.
+        /// </summary>
+        public T Dequeue<T>() where T : TargetResponse
+        {
+            return (T)queue.Dequeue();
         }
     }
 }

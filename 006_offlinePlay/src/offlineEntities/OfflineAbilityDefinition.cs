@@ -5,8 +5,6 @@ using offlinePlay.offlineActions;
 using solnerex.core;
 using solnerex.core.localization;
 using solnerex.core.match;
-using solnerex.core.match.selection.incoming;
-using solnerex.core.player;
 
 namespace offlinePlay.offlineEntities
 {

@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using solnerex.core;
 using solnerex.core.archetypes;
-using solnerex.core.serialization.dto;
 using solnerex.core.localization;
 using solnerex.core.match;
-using solnerex.core.match.selection.incoming;
-using solnerex.core.player;
 using solnerex.core.attributes;
-using solnerex.core.serialization.dto.data;
 using solnerex.core.time;
 using offlinePlay.offlinePlay.offlineActions.actionDecorators;
 

@@ -7,8 +7,6 @@ using solnerex.core.match;
 using solnerex.core.match.messages;
 using solnerex.core.util;
 using offlinePlay.offlineActions;
-using offlinePlay.offlineActions.selections;
-using offlinePlay.offlineAttributes;
 using UnityEngine;
 
 namespace offlinePlay.offlineEntities {

@@ -1,0 +1,14 @@
+// Stand-in for the game engine's Random: one shared generator.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static readonly System.Random generator = new System.Random();
+
+        /// <summary>An int from min up to but not including max; min when max is not above it.</summary>
+        public static int Range(int min, int max)
+        {
+            return max <= min ? min : generator.Next(min, max);
+        }
+    }
+}
