@@ -1,0 +1,50 @@
+namespace solnerex.core.attributes
+{
+    /// <summary>
+    /// Read access to one attribute. The values live here; MutableAttribute adds the writes.
+    /// </summary>
+    public abstract class ReadOnlyAttribute<V> : IAttribute<V>
+    {
+        private readonly int _Key;
+
+        protected V value;
+        protected V originalValue;
+        protected V modValue;
+        protected ulong version;
+
+        protected ReadOnlyAttribute(int key)
+        {
+            _Key = key;
+        }
+
+        public int Name
+        {
+            get { return this._Key; }
+        }
+
+        public V Value
+        {
+            get { return this.value; }
+        }
+
+        public V OriginalValue
+        {
+            get { return this.originalValue; }
+        }
+
+        public V ModValue
+        {
+            get { return this.modValue; }
+        }
+
+        public ulong Version
+        {
+            get { return this.version; }
+        }
+
+        object IAttribute.Value
+        {
+            get { return this.value; }
+        }
+    }
+}
