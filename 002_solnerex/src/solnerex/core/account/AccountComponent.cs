@@ -1,0 +1,40 @@
+using solnerex.core.attributes;
+using solnerex.core.data.composition;
+
+namespace solnerex.core.account {
+
+    /// <summary>
+    /// The signed-in account as a data component: its ID, name and attributes, kept up to date by
+    /// the server's pushed changes.
+    /// </summary>
+    public class AccountComponent : DataComponent {
+
+        public AccountComponent(SerializableAccount account){
+            AccountID = account.AccountID;
+            Username = account.Username;
+            attributes = account.Attributes ?? new MutableAttributes();
+        }
+
+        public AccountID AccountID { get; private set; }
+
+        public string Username { get; private set; }
+
+        public MutableAttribute<T> GetAttribute<T>(AttributeDefinition<T> definition){
+            return attributes.GetAttribute(definition);
+        }
+
+        public void UpdateWith(MutableAttributes changes){
+            attributes.UpdateWith(changes);
+        }
+
+        public void Remove(string name){
+            attributes.Remove(name);
+        }
+
+        public void UpdateUsername(string username){
+            Username = username;
+        }
+
+        private readonly MutableAttributes attributes;
+    }
+}
