@@ -14,7 +14,7 @@ namespace UnityEngine
             if (type == LogType.Log)
                 Console.WriteLine(text);
             else
-                Console.WriteLine("[{0}] {1}", type, text);
+                Console.Error.WriteLine("[{0}] {1}", type, text);
             var logged = Logged;
             if (logged != null)
                 logged(text, type);
