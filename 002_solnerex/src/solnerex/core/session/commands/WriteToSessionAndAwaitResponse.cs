@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using solnerex.core.commands;
-using solnerex.core.session.messages.outgoing;
 
 namespace solnerex.core.session.commands
 {

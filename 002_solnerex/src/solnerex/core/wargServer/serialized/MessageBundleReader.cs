@@ -1,4 +1,3 @@
-using solnerex.core.wargServer.serialized.bundles;
 
 namespace solnerex.core.wargServer.serialized
 {
