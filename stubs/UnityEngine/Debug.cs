@@ -45,5 +45,7 @@ namespace UnityEngine
         public static void Assert(bool condition) { if (!condition) write(LogType.Assert, "Assertion failed"); }
 
         public static void Assert(bool condition, object message) { if (!condition) write(LogType.Assert, message); }
+
+        public static bool isDebugBuild { get { return false; } }
     }
 }
