@@ -5,7 +5,7 @@ namespace solnerex.core.settings.playerPrefs.definitions
     /// <summary>
     /// Every member forwards to the setting returned by get(), which is asked again on each call.
     /// </summary>
-    public abstract class PrefDefinition : ISettingDefinition
+    public abstract class PrefDefinition : ISettingDefinition, IWritableSetting
     {
         private readonly string key;
         private readonly bool isAccountSetting;
