@@ -1,4 +1,3 @@
-using solnerex.core.client;
 using solnerex.core.events;
 using UnityEngine;
 

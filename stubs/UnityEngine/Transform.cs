@@ -37,11 +37,18 @@ namespace UnityEngine
             if (parentTransform == newParent)
                 return;
             bool wasActive = gameObject.activeInHierarchy;
+            Vector3 worldPosition = position;
+            Quaternion worldRotation = rotation;
             if (parentTransform != null)
                 parentTransform.children.Remove(this);
             parentTransform = newParent;
             if (newParent != null)
                 newParent.children.Add(this);
+            if (worldPositionStays)
+            {
+                position = worldPosition;
+                rotation = worldRotation;
+            }
             if (wasActive != gameObject.activeInHierarchy)
                 PlayerLoop.ActiveChanged(gameObject, gameObject.activeInHierarchy);
         }
@@ -53,6 +60,50 @@ namespace UnityEngine
 
         internal void CopyFrom(Transform other)
         {
+            localPosition = other.localPosition;
+            localRotation = other.localRotation;
+            localScale = other.localScale;
+        }
+
+        public Vector3 localPosition { get; set; }
+
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
+
+        public Vector3 localScale { get; set; } = Vector3.one;
+
+        public Vector3 position
+        {
+            get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
+            set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+            set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+        }
+
+        public Vector3 TransformPoint(Vector3 point)
+        {
+            Vector3 local = localRotation * Vector3.Scale(point, localScale) + localPosition;
+            return parentTransform == null ? local : parentTransform.TransformPoint(local);
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 point)
+        {
+            Vector3 inParent = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
+            Vector3 unrotated = Quaternion.Inverse(localRotation) * (inParent - localPosition);
+            return new Vector3(unrotated.x / localScale.x, unrotated.y / localScale.y, unrotated.z / localScale.z);
+        }
+
+        public Vector3 TransformDirection(Vector3 direction)
+        {
+            return rotation * direction;
+        }
+    
+        public Vector3 lossyScale
+        {
+            get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
         }
     }
 }

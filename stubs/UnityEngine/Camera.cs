@@ -1,0 +1,66 @@
+// Stand-in for the game engine's Camera: draws nothing, but places its view in the world and on the
+// screen the way the engine does (perspective or orthographic, looking along its transform's z).
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public float nearClipPlane { get; set; } = 0.3f;
+
+        public float farClipPlane { get; set; } = 1000f;
+
+        public float fieldOfView { get; set; } = 60f;
+
+        public bool orthographic { get; set; }
+
+        public float orthographicSize { get; set; } = 5f;
+
+        /// <summary>The part of the screen drawn to, from 0 to 1 on both axes.</summary>
+        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
+
+        public Rect pixelRect
+        {
+            get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
+            set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
+        }
+
+        public float aspect
+        {
+            get
+            {
+                Rect pixels = pixelRect;
+                return pixels.width / pixels.height;
+            }
+        }
+
+        /// <summary>Half the view's height at one unit ahead (perspective) or in all (orthographic).</summary>
+        private float halfHeight(float depth)
+        {
+            return orthographic ? orthographicSize : depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+        }
+
+        public Ray ViewportPointToRay(Vector3 position)
+        {
+            float h = halfHeight(nearClipPlane);
+            Vector3 local = new Vector3((position.x * 2f - 1f) * h * aspect, (position.y * 2f - 1f) * h, nearClipPlane);
+            Vector3 origin = transform.position + transform.rotation * local;
+            Vector3 direction = orthographic ? transform.rotation * Vector3.forward : origin - transform.position;
+            return new Ray(origin, direction);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float h = halfHeight(local.z);
+            Rect pixels = pixelRect;
+            float nx = local.x / (h * aspect);
+            float ny = local.y / h;
+            return new Vector3(pixels.x + (nx + 1f) * 0.5f * pixels.width, pixels.y + (ny + 1f) * 0.5f * pixels.height, local.z);
+        }
+    
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            Rect pixels = pixelRect;
+            return ViewportPointToRay(new Vector3((position.x - pixels.x) / pixels.width, (position.y - pixels.y) / pixels.height, position.z));
+        }
+    }
+}

@@ -1,0 +1,78 @@
+// Stand-in for the game engine's Input. There are no devices: whoever runs the frame loop (the start
+// or a test) feeds keys and the mouse position between frames, and the program reads them here as it
+// would read the engine's.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        private static readonly Dictionary<KeyCode, bool> keys = new Dictionary<KeyCode, bool>();
+        private static readonly Dictionary<KeyCode, int> changedInFrame = new Dictionary<KeyCode, int>();
+
+        public static Vector3 mousePosition { get; set; }
+
+        public static IMECompositionMode imeCompositionMode { get; set; }
+
+        /// <summary>Presses or releases a key; the next frame sees the change.</summary>
+        public static void SetKey(KeyCode key, bool down)
+        {
+            if (GetKey(key) == down)
+                return;
+            keys[key] = down;
+            changedInFrame[key] = Time.frameCount + 1;
+        }
+
+        public static bool GetKey(KeyCode key)
+        {
+            bool down;
+            return keys.TryGetValue(key, out down) && down;
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return GetKey(key) && changedThisFrame(key);
+        }
+
+        public static bool GetKeyUp(KeyCode key)
+        {
+            return !GetKey(key) && changedThisFrame(key);
+        }
+
+        private static bool changedThisFrame(KeyCode key)
+        {
+            int frame;
+            return changedInFrame.TryGetValue(key, out frame) && frame == Time.frameCount;
+        }
+    
+        private static readonly Dictionary<int, bool> buttons = new Dictionary<int, bool>();
+        private static readonly Dictionary<int, int> buttonChangedInFrame = new Dictionary<int, int>();
+
+        /// <summary>Presses or releases a mouse button (0 left, 1 right, 2 middle); the next frame sees it.</summary>
+        public static void SetMouseButton(int button, bool down)
+        {
+            if (GetMouseButton(button) == down)
+                return;
+            buttons[button] = down;
+            buttonChangedInFrame[button] = Time.frameCount + 1;
+        }
+
+        public static bool GetMouseButton(int button)
+        {
+            bool down;
+            return buttons.TryGetValue(button, out down) && down;
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            int frame;
+            return GetMouseButton(button) && buttonChangedInFrame.TryGetValue(button, out frame) && frame == Time.frameCount;
+        }
+
+        public static bool GetMouseButtonUp(int button)
+        {
+            int frame;
+            return !GetMouseButton(button) && buttonChangedInFrame.TryGetValue(button, out frame) && frame == Time.frameCount;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the game engine's KeyCode: the keys the program reads.
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        None = 0,
+        Tab = 9,
+        Escape = 27,
+        RightShift = 303,
+        LeftShift = 304
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the game engine's Screen: the size of the window the program draws to. There is no
+// window; the size is the one last set.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1280;
+
+        public static int height { get; private set; } = 720;
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the game engine's Texture: image data. Images are blank placeholders.
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+    }
+}
