@@ -80,7 +80,7 @@ public class Dragable : MonoBehaviour {
             return;
         }
 
-        if (evt.Button != MouseButtonVal.LEFT) {
+        if (evt.Button != MouseButton.LEFT) {
             return;
         }
 
@@ -107,7 +107,7 @@ public class Dragable : MonoBehaviour {
     /// </summary>
     private void handleMouseUp(MouseUpEvent evt) {
 
-        if (evt.Button != MouseButtonVal.LEFT) {
+        if (evt.Button != MouseButton.LEFT) {
             return;
         }
         Active = false;
