@@ -54,5 +54,29 @@ namespace UnityEngine
         internal void CopyFrom(Transform other)
         {
         }
-    }
+    
+        public Vector3 localPosition { get; set; }
+
+        public Vector3 localScale { get; set; } = Vector3.one;
+
+        /// <summary>World position: the local positions added up the hierarchy (no rotation or scale).</summary>
+        public Vector3 position
+        {
+            get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
+            set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
+        }
+
+        /// <summary>The descendant at a path of child names separated by '/', or null.</summary>
+        public Transform Find(string path)
+        {
+            Transform current = this;
+            foreach (var name in path.Split('/'))
+            {
+                current = current.children.Find(child => child.gameObject.name == name);
+                if (current == null)
+                    return null;
+            }
+            return current;
+        }
+}
 }
