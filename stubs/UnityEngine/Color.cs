@@ -16,6 +16,9 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
+        public Color(float r, float g, float b) : this(r, g, b, 1) { }
+
+        public static Color white { get { return new Color(1, 1, 1, 1); } }
+        public static Color black { get { return new Color(0, 0, 0, 1); } }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game engine's RequireComponent: names a component the behaviour needs beside it.
+// Stand-in for the game engine's RequireComponent: names components a behaviour needs beside it.
 using System;
 
 namespace UnityEngine
@@ -6,11 +6,10 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
+        public RequireComponent(Type requiredComponent) { }
 
-        public RequireComponent(Type requiredComponent)
-        {
-            m_Type0 = requiredComponent;
-        }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { }
+
+        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { }
     }
 }

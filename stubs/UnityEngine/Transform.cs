@@ -105,5 +105,18 @@ namespace UnityEngine
         {
             get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
         }
+
+        /// <summary>The descendant at a path of child names separated by '/', or null.</summary>
+        public Transform Find(string path)
+        {
+            Transform current = this;
+            foreach (var name in path.Split('/'))
+            {
+                current = current.children.Find(child => child.gameObject.name == name);
+                if (current == null)
+                    return null;
+            }
+            return current;
+        }
     }
 }
