@@ -1,7 +1,6 @@
 using System;
 
 using solnerex.core.ids;
-using solnerex.core.json;
 
 using JsonFx.Json;
 using JsonFx.Serialization;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using solnerex.core.json;
 using core.data.JSON;
 
 using solnerex.core.account;

@@ -1,5 +1,4 @@
 using core.data.JSON;
-using solnerex.core.json;
 
 using JsonFx.Json;
 using JsonFx.Serialization;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using solnerex.core.json;
 using core.data.JSON;
 
 using solnerex.core.match;
