@@ -1,4 +1,5 @@
-// Stand-in for the game engine's SerializeField: marks a private field the engine saves with the object.
+// Stand-in for the game engine's SerializeField: has the engine (and JsonUtility) save a
+// non-public field.
 namespace UnityEngine
 {
     [System.AttributeUsage(System.AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
