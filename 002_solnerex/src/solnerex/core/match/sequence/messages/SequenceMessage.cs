@@ -3,6 +3,7 @@ using JsonFx.Serialization;
 using JsonFx.Serialization.Resolvers;
 
 using core.data.JSON;
+using solnerex.core.attributes;
 
 namespace solnerex.core.match.sequence.messages
 {
