@@ -2,8 +2,8 @@ using JsonFx.Json;
 using JsonFx.Serialization;
 using JsonFx.Serialization.Resolvers;
 
-using solnerex.core.json;
 using core.data.JSON;
+using solnerex.core.attributes;
 
 namespace solnerex.core.match.sequence.messages
 {
