@@ -77,9 +77,11 @@ namespace UnityEngine
         /// <summary>Destroys every object and forgets every coroutine, as a new run of the program.</summary>
         public static void Reset()
         {
-            foreach (var go in gameObjects.ToList())
-                if (go.transform.parent == null)
-                    DestroyNow(go);
+            // Objects made while others are torn down (in OnDestroy) go too.
+            while (gameObjects.Any(go => go.transform.parent == null))
+                foreach (var go in gameObjects.ToList())
+                    if (go.transform.parent == null)
+                        DestroyNow(go);
             gameObjects.Clear();
             coroutines.Clear();
             pendingDestroy.Clear();
