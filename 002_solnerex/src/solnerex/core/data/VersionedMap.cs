@@ -207,7 +207,7 @@ public class VersionedMap<K, V>:
     private sealed class Projection<T> : ReadOnlyVersionedList<T> {
         private readonly VersionedMap<K, V> map;
         private readonly Func<IEnumerable<T>> items;
-        private ulong mapVersion;
+        private ulong? mapVersion;
 
         public Projection(VersionedMap<K, V> map, Func<IEnumerable<T>> items) {
             this.map = map;

@@ -6,7 +6,8 @@ using UnityEngine;
 /// </summary>
 public abstract class VersionedView<T> : MonoBehaviour where T : IVersionedModel {
     private T model;
-    private ulong cachedVersion = 0;
+    private ulong cachedVersion;
+    private bool modelDirty;
 
     /// <summary>
     /// Assigning another model calls modelChanged and forces a dirtyUpdate on the next Update.
@@ -16,7 +17,7 @@ public abstract class VersionedView<T> : MonoBehaviour where T : IVersionedModel
         set {
             if (!ReferenceEquals(model, value)) {
                 model = value;
-                cachedVersion = 0;
+                modelDirty = true;
                 modelChanged();
             }
         }
@@ -37,8 +38,9 @@ public abstract class VersionedView<T> : MonoBehaviour where T : IVersionedModel
         // Null models never trigger dirtyUpdate, so the last shown state remains.
         if (model != null) {
             ulong version = currentModelVersion;
-            if (version != cachedVersion) {
+            if (modelDirty || version != cachedVersion) {
                 cachedVersion = version;
+                modelDirty = false;
                 dirtyUpdate();
             }
         }
