@@ -1,5 +1,4 @@
 using JsonFx.Json;
-using solnerex.game.model.effects;
 using core.data.JSON;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using JsonFx.Json;
-using solnerex.game.model.effects;
 using core.data.JSON;
 
 /// <summary>

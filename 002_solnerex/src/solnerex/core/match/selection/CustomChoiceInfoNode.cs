@@ -85,7 +85,7 @@ namespace solnerex.core.match.selection
             }
         }
 
-		public solnerex.core.EntityID SourceEntity
+		public EntityID SourceEntity
 		{
 			get
 			{

@@ -136,7 +136,7 @@ namespace solnerex.core.match.sequence
                 }
             }
             else if (message.SequenceID != currentSequenceID
-                     && message.SequenceID != Guid.Empty
+                     && (Guid)message.SequenceID != Guid.Empty
                      && !(message.Msg is StartSequence))
             {
                 error = new ErrorInfo

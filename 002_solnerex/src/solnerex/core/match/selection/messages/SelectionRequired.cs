@@ -6,7 +6,6 @@ using core.data.JSON;
 using solnerex.core.match;
 using solnerex.core.match.selection;
 using solnerex.core.match.selection.messages;
-using solnerex.core.cards;
 using solnerex.core.localization;
 
 using JsonFx.Json;
