@@ -45,6 +45,11 @@ namespace solnerex.core
             return found;
         }
 
+        public static void FindOrThrow<T>(out T found) where T : class
+        {
+            found = FindOrThrow<T>();
+        }
+
         public static void ClearCache()
         {
             cache.Clear();
