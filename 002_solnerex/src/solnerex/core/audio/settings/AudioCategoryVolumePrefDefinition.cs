@@ -52,7 +52,7 @@ namespace solnerex.core.audio.settings
         {
             // Store and DeleteKeys each handle two entries per setting rather than one under Key.
             return new PrefSetting<AudioVolume>(Key, Default, TryGet, Store,
-                DeleteKeys);
+                DeleteKeys, System.Collections.Generic.EqualityComparer<AudioVolume>.Default);
         }
 
         private void Store(string key, AudioVolume value)

@@ -1,0 +1,10 @@
+// Stand-in for the audio toolkit's AudioCategory: a named group of audio items with one volume.
+
+public class AudioCategory
+{
+    public string Name;
+
+    public float Volume = 1f;
+
+    public AudioItem[] AudioItems = new AudioItem[0];
+}
