@@ -6,5 +6,10 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
+
+        public bool IsInteractable()
+        {
+            return interactable;
+        }
     }
 }
