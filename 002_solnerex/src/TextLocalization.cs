@@ -18,7 +18,8 @@ public static class TextLocalization
 		ko_KR,
 		vi_VI,
 		zh_CN,
-		zh_TW
+		zh_TW,
+		es_419
 	}
 
 	public static Locale CurrentLocale { get; set; }
