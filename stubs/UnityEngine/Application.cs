@@ -14,5 +14,21 @@ namespace UnityEngine
         {
             isQuitting = true;
         }
+
+        /// <summary>
+        /// The folder the program keeps its files in: PERSISTENT_DATA_PATH if set, else Game under
+        /// the user's local application data.
+        /// </summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = System.Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+                if (string.IsNullOrEmpty(path))
+                    path = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Game");
+                System.IO.Directory.CreateDirectory(path);
+                return path;
+            }
+        }
     }
 }

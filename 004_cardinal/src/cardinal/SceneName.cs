@@ -1,10 +1,5 @@
-using cardinal.platform.thirdPartyContent;
-using cardinal.platform.thirdPartyContent.enums;
-using cardinal.router;
 using cardinal.scenes;
-using cardinal.src.navigation;
 using cardinal.src.scenes;
-using solnerex.core.Transaction.enums;
 
 namespace cardinal {
     /// <summary>
@@ -33,6 +28,18 @@ namespace cardinal {
         Menus,
         ConventionDemo,
         ScreenOrientation,
-        Loading
+        Loading,
+        MainMenu,
+        Gauntlet,
+        Foyer,
+        StoryLanding,
+        StoryMap,
+        ScrollCinema,
+        Purgatory,
+        PacksStore,
+        TicketsStore,
+        Login,
+        FriendChallenge,
+        Debug
     }
 }
