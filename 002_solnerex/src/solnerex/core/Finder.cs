@@ -54,5 +54,10 @@ namespace solnerex.core
         {
             return (UnityEngine.Object)cached;
         }
+
+        public static void FindOrThrow<T>(out T found) where T : class
+        {
+            found = FindOrThrow<T>();
+        }
     }
 }
