@@ -46,6 +46,10 @@ public class ChangeScene : Command, IRequestHandler<SceneChangeRequest>
 		 state = getDefaultState();
 	}
 
+	public ChangeScene(SceneName scene, bool forced) : this(scene, forced, true)
+	{
+	}
+
 	public ChangeScene(SceneName scene, bool forced, bool doOutro) : this(scene, null, forced, doOutro)
 	{
 		state = getDefaultState();
