@@ -15,5 +15,13 @@ namespace UnityEngine
         public Vector3 extents { get { return size * 0.5f; } }
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
+
+        public void Encapsulate(Bounds bounds)
+        {
+            Vector3 lo = new Vector3(System.Math.Min(min.x, bounds.min.x), System.Math.Min(min.y, bounds.min.y), System.Math.Min(min.z, bounds.min.z));
+            Vector3 hi = new Vector3(System.Math.Max(max.x, bounds.max.x), System.Math.Max(max.y, bounds.max.y), System.Math.Max(max.z, bounds.max.z));
+            center = (lo + hi) * 0.5f;
+            size = hi - lo;
+        }
     }
 }

@@ -17,4 +17,8 @@ public interface IVersionedList<T> : IVersionedList, IList<T> {
     new T[] ToArray();
 
     List<T> GetRange(int index, int count);
+
+    new int Count { get; }
+
+    new T this[int index] { get; set; }
 }
