@@ -1,6 +1,8 @@
 using System.Collections;
+using System.Linq;
 using solnerex.core.commands;
 using solnerex.core.endorsement;
+using solnerex.core.layout;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +45,31 @@ namespace Game.Tests
             var exit = new ExitApplication();
             exit.Execute();
             Assert.True(PlayerLoop.RunUntil(() => Application.isQuitting, 10));
+        }
+
+        private PileArea pile(Vector3 position)
+        {
+            var go = new GameObject("Pile");
+            go.transform.localPosition = position;
+            return go.AddComponent<PileArea>();
+        }
+
+        [Fact]
+        public void HandPlacesItsCardsWithThePileForItsCountOrTheMulligan()
+        {
+            var hand = new HandLayout(pile(Vector3.zero), pile(new Vector3(10f, 0f, 0f)), pile(new Vector3(0f, 0f, 5f)), 3);
+            var card = new Bounds(Vector3.zero, Vector3.one);
+
+            hand.SetItems(new[] { card, card });
+            Assert.Equal(new[] { Vector3.zero, Vector3.up }, hand.Transforms.Select(t => t.position));
+
+            hand.SetItems(new[] { card, card, card });
+            Assert.Equal(new[] { new Vector3(10f, 0f, 0f), new Vector3(10f, 1f, 0f), new Vector3(10f, 2f, 0f) }, hand.Transforms.Select(t => t.position));
+
+            ulong version = hand.Version;
+            hand.IsMulligan = true;
+            Assert.NotEqual(version, hand.Version);
+            Assert.Equal(new Vector3(0f, 2f, 5f), hand.Transforms[2].position);
         }
     }
 }
