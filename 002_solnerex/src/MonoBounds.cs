@@ -6,4 +6,10 @@ using UnityEngine;
 public abstract class MonoBounds : MonoBehaviour
 {
 	public abstract Bounds Bounds { get; }
+
+	public Vector3 Size { get { return Bounds.size; } }
+
+	protected virtual void OnDrawGizmosSelected()
+	{
+	}
 }

@@ -51,7 +51,18 @@ public class MouseManager : MonoBehaviour, IGameManager
 		}
 	}
 
+	/// <summary>
+	/// Seconds within which a second click on the same object counts as a double click.
+	/// </summary>
+	public static float DoubleClickDuration = 0.3f;
+
 	private readonly Dictionary<MouseButton, Transform> pressed = new Dictionary<MouseButton, Transform>();
+
+	private Transform lastOver;
+
+	private Transform lastClicked;
+
+	private float lastClickTime = float.NaN;
 
 	void Update()
 	{
@@ -67,6 +78,18 @@ public class MouseManager : MonoBehaviour, IGameManager
 		CurrentCollisions.Data.Sort((a, b) => a.Hit.distance.CompareTo(b.Hit.distance));
 
 		Transform over = CurrentCollisions.Data.Count > 0 ? CurrentCollisions.Data[0].Hit.transform : null;
+		if (over != lastOver)
+		{
+			if (lastOver != null)
+			{
+				lastOver.DispatchEvent(new MouseExitedEvent(lastOver));
+			}
+			lastOver = over;
+			if (over != null)
+			{
+				over.DispatchEvent(new MouseEnteredEvent(over));
+			}
+		}
 		foreach (MouseButton button in new[] { MouseButton.LEFT, MouseButton.RIGHT, MouseButton.MIDDLE })
 		{
 			if (Input.GetMouseButtonDown((int)button))
@@ -84,7 +107,23 @@ public class MouseManager : MonoBehaviour, IGameManager
 				Transform target;
 				if (pressed.TryGetValue(button, out target) && target != null)
 				{
-					target.DispatchEvent(new MouseUpEvent(target, button));
+					// Released over the object it went down on: a click, or a double click when the
+					// same object was clicked within DoubleClickDuration.
+					if (target != over)
+					{
+						target.DispatchEvent(new MouseUpEvent(target, button));
+					}
+					else if (target == lastClicked && Time.unscaledTime < lastClickTime + DoubleClickDuration)
+					{
+						target.DispatchEvent(new DoubleClickEvent(target, button));
+						lastClicked = null;
+					}
+					else
+					{
+						target.DispatchEvent(new MouseClickEvent(target, button));
+						lastClicked = target;
+						lastClickTime = Time.unscaledTime;
+					}
 				}
 				pressed.Remove(button);
 				this.DispatchEvent(new MouseButtonEvent(button, false));

@@ -137,7 +137,7 @@ public class SOLNEREXButton : MonoBehaviour, IStyleableButton, IDisposable, IFou
 
 	private void HandleMouseDown(MouseDownEvent evt)
 	{
-		if (evt.Button == MouseButtons.Left)
+		if (evt.Button == MouseButton.LEFT)
 		    mouseDown = true;
 		// Consuming stops the event reaching parents, whatever mouse button was used.
 		if (ConsumeClicks)
@@ -150,7 +150,7 @@ public class SOLNEREXButton : MonoBehaviour, IStyleableButton, IDisposable, IFou
 		mouseDown = false;
 		
 		if (evt is MouseClickEvent)
-		    if (evt.Button == MouseButtons.Left)
+		    if (evt.Button == MouseButton.LEFT)
 			    click(evt is DoubleClickEvent);
 
 		if (ConsumeClicks)

@@ -1,4 +1,3 @@
-using solnerex.core.ui.ugui.button;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -8,5 +8,11 @@ namespace solnerex.core.util
         {
             return string.Join(separator, items);
         }
+
+        /// <summary>True for null or "".</summary>
+        public static bool IsEmpty(string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
     }
 }

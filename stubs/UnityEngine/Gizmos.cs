@@ -1,0 +1,12 @@
+// Stand-in for the game engine's Gizmos: editor drawing; nothing is drawn.
+namespace UnityEngine
+{
+    public static class Gizmos
+    {
+        public static Color color { get; set; }
+
+        public static void DrawWireCube(Vector3 center, Vector3 size)
+        {
+        }
+    }
+}
