@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using solnerex.core.events;
+using solnerex.core.match;
 using UnityEngine;
 using Xunit;
 
@@ -197,6 +198,32 @@ namespace Game.Tests
             manager.SetCursor(null);
             Assert.Null(Cursor.texture);
             Assert.Throws<KeyNotFoundException>(() => manager.GetCursor("missing"));
+        }
+
+        [Fact]
+        public void EntityMovedReadsFromItsEnvelope()
+        {
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            System.Guid entity = System.Guid.NewGuid(), destination = System.Guid.NewGuid();
+            string json = "{\"name\":\"EntityMoved\",\"value\":{\"entityID\":\"" + entity + "\",\"destinationID\":\"" + destination
+                + "\",\"positionInParent\":2,\"animDuration\":300}}";
+
+            var moved = Assert.IsType<EntityMoved>(JSON.Deserialize(json));
+
+            Assert.Equal(new EntityID(entity), moved.EntityID);
+            Assert.Equal(new EntityID(destination), moved.DestinationID);
+            Assert.Equal(2, moved.PositionInParent);
+            Assert.Equal(300, moved.AnimDuration);
+        }
+
+        [Fact]
+        public void EntityListResponsesAreEqualForTheSameEntitiesInAnyOrderOnly()
+        {
+            EntityID a = new EntityID(System.Guid.NewGuid()), b = new EntityID(System.Guid.NewGuid());
+
+            Assert.Equal(new EntityListTargetResponse(new[] { a, b }), new EntityListTargetResponse(new[] { b, a }));
+            Assert.NotEqual(new EntityListTargetResponse(new[] { a, a, b }), new EntityListTargetResponse(new[] { a, b, b }));
+            Assert.NotEqual(new EntityListTargetResponse(new[] { a }), new EntityListTargetResponse(new[] { a, b }));
         }
     }
 }

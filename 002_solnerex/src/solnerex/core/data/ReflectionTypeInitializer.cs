@@ -13,18 +13,23 @@ namespace solnerex.core.data
     public static class ReflectionTypeInitializer
     {
         private static bool initialized;
+        private static readonly object initLock = new object();
 
         public static void Initialize()
         {
-            if (initialized)
-                return;
-            initialized = true;
-            Type[] types = typeof(ReflectionTypeInitializer).Assembly.GetTypes();
-            SolnerexModelAnalyzer.RegisterJSONMessages(types.Where(t => !t.IsAbstract &&
-                (TypeHelper.HasAttribute(t, typeof(SolnerexJsonMessageAttribute)) || TypeHelper.HasAttribute(t, typeof(SolnerexJsonEffectAttribute)))));
-            SolnerexModelAnalyzer.RegisterTypeHintedClasses(types.Where(t => !t.IsAbstract && TypeHelper.HasAttribute(t, typeof(TypeHintingAttribute))));
-            SolnerexModelAnalyzer.RegisterTypeAnalyzers(types.Where(t => TypeHelper.HasAttribute(t, typeof(SolnerexTypeAnalyzerAttribute))));
-            SolnerexModelWalker.RegisterTypeTokenizers(types.Where(t => !t.IsAbstract && typeof(ISolnerexTypeTokenizer).IsAssignableFrom(t)));
+            // Callers on other threads wait until the registration is complete.
+            lock (initLock)
+            {
+                if (initialized)
+                    return;
+                initialized = true;
+                Type[] types = typeof(ReflectionTypeInitializer).Assembly.GetTypes();
+                SolnerexModelAnalyzer.RegisterJSONMessages(types.Where(t => !t.IsAbstract &&
+                    (TypeHelper.HasAttribute(t, typeof(SolnerexJsonMessageAttribute)) || TypeHelper.HasAttribute(t, typeof(SolnerexJsonEffectAttribute)))));
+                SolnerexModelAnalyzer.RegisterTypeHintedClasses(types.Where(t => !t.IsAbstract && TypeHelper.HasAttribute(t, typeof(TypeHintingAttribute))));
+                SolnerexModelAnalyzer.RegisterTypeAnalyzers(types.Where(t => TypeHelper.HasAttribute(t, typeof(SolnerexTypeAnalyzerAttribute))));
+                SolnerexModelWalker.RegisterTypeTokenizers(types.Where(t => !t.IsAbstract && typeof(ISolnerexTypeTokenizer).IsAssignableFrom(t)));
+            }
         }
     }
 }
