@@ -1,7 +1,7 @@
-// Stand-in for the game engine's IPointerDownHandler: called by the event system on pointer down.
+// Stand-in for the game engine's IPointerDownHandler: a component told of a pointer down on its object.
 namespace UnityEngine.EventSystems
 {
-    public interface IPointerDownHandler
+    public interface IPointerDownHandler : IEventSystemHandler
     {
         void OnPointerDown(PointerEventData eventData);
     }

@@ -1,7 +1,7 @@
-// Stand-in for the game engine's IPointerEnterHandler: called by the event system on pointer enter.
+// Stand-in for the game engine's IPointerEnterHandler: a component told of a pointer enter on its object.
 namespace UnityEngine.EventSystems
 {
-    public interface IPointerEnterHandler
+    public interface IPointerEnterHandler : IEventSystemHandler
     {
         void OnPointerEnter(PointerEventData eventData);
     }

@@ -1,7 +1,7 @@
-// Stand-in for the game engine's IPointerExitHandler: called by the event system on pointer exit.
+// Stand-in for the game engine's IPointerExitHandler: a component told of a pointer exit on its object.
 namespace UnityEngine.EventSystems
 {
-    public interface IPointerExitHandler
+    public interface IPointerExitHandler : IEventSystemHandler
     {
         void OnPointerExit(PointerEventData eventData);
     }

@@ -1,7 +1,7 @@
-// Stand-in for the game engine's IPointerUpHandler: called by the event system on pointer up.
+// Stand-in for the game engine's IPointerUpHandler: a component told of a pointer up on its object.
 namespace UnityEngine.EventSystems
 {
-    public interface IPointerUpHandler
+    public interface IPointerUpHandler : IEventSystemHandler
     {
         void OnPointerUp(PointerEventData eventData);
     }
