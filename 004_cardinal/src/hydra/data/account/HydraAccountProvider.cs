@@ -24,7 +24,7 @@ namespace hydra.data.account
 			AccountComponent rval = new AccountComponent( account );
 			// Pairs the component with server settings read from the account's AccountSettings
 			// attribute. The composition is not stored here.
-			DataComposition composition = new DataComposition( rval, new ServerSettingsData(account.GetAttribute<System.Collections.Generic.Dictionary<int,int>>( ZenAttributes.AccountSettings )));
+			DataComposition composition = new DataComposition( rval, new ServerSettingsData(rval.GetAttribute<System.Collections.Generic.Dictionary<int,int>>( ZenAttributes.AccountSettings )));
 
 			return rval;
 		}
