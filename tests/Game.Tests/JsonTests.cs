@@ -49,6 +49,18 @@ public class JsonTests
         Assert.Equal(value, Assert.Single(JSON.Deserialize<Dictionary<ArchetypeID, ArchetypeID[]>>(json)[key]));
     }
 
+    [Fact]
+    public void AnEffectIsReadFromItsOwnObjectWithItsName()
+    {
+        var source = Guid.NewGuid();
+        var effect = JSON.Deserialize("{\"name\":\"PlayCardEffect\",\"source\":\"" + source + "\",\"cardType\":\"" + hydra.enums.CardTypes.Spell + "\"}");
+
+        var played = Assert.IsType<hydra.match.messages.PlayCardEffect>(effect);
+        Assert.Equal(source.ToString(), played.Source.ToString());
+        Assert.Equal(hydra.enums.CardTypes.Spell, played.CardType);
+        Assert.Equal("PlayCardEffect", played.Name);
+    }
+
     [Theory]
     [InlineData("{\"name\":\"MessageBundleMessage\",\"value\":{\"messages\":[1,}}")]
     [InlineData("{\"messages\":[1,2]")]

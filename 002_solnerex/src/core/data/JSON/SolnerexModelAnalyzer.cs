@@ -291,7 +291,7 @@ namespace core.data.JSON
             // Types without SolnerexJsonMessageAttribute are read from the whole object, including any
             // hint field. Called from ConsumeObject with the hinted type, this goes back through
             // ConsumeObject, where targetType == hintedType stops further redirection.
-            return ConsumeValue(tokens, targetType, true);
+            return ConsumeObject(tokens, targetType, true);
         }
 
         public object ConsumeObject(IMorePeekableStream<Token<ModelTokenType>> tokens, Type targetType, bool useTypeHinting = true)
