@@ -6,7 +6,7 @@ using JsonFx.Serialization.GraphCycles;
 using JsonFx.Json;
 using JsonFx.Model;
 
-using solnerex.game.model;
+using solnerex.core.util;
 
 namespace solnerex.core.data.JSON.Tokenizers
 {
