@@ -14,5 +14,25 @@ namespace UnityEngine
         {
             isQuitting = true;
         }
+
+        /// <summary>The player platform of the machine the program runs on.</summary>
+        public static RuntimePlatform platform
+        {
+            get
+            {
+                if (System.OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
+                if (System.OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;
+                return RuntimePlatform.LinuxPlayer;
+            }
+        }
+
+        /// <summary>The read-only files shipped beside the program: StreamingAssets in its folder.</summary>
+        public static string streamingAssetsPath
+        {
+            get { return System.IO.Path.Combine(System.AppContext.BaseDirectory, "StreamingAssets"); }
+        }
+
+        /// <summary>How much frame time background loading may take; the stand-in only keeps it.</summary>
+        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
     }
 }

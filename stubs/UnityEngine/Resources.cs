@@ -8,5 +8,17 @@ namespace UnityEngine
         {
             return new AsyncOperation();
         }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            T asset = System.Activator.CreateInstance<T>();
+            asset.name = path;
+            return asset;
+        }
+
+        /// <summary>Frees the asset's data; the placeholder object itself stays usable.</summary>
+        public static void UnloadAsset(Object assetToUnload)
+        {
+        }
     }
 }

@@ -4,7 +4,7 @@ using System.IO;
 using solnerex.core.commands;
 using solnerex.core.data;
 using solnerex.core.util;
-using L;
+using static L;
 using UnityEngine;
 
 namespace solnerex.core.bundles {
