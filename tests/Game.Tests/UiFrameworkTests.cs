@@ -4,6 +4,8 @@ using solnerex.core.events;
 using solnerex.core.input;
 using solnerex.core.localization;
 using solnerex.core.ui.ugui.tooltips;
+using solnerex.core.bundles;
+using solnerex.u5bundles.bundles;
 using solnerex.u5bundles.bundles.caching;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -53,28 +55,76 @@ namespace Game.Tests
             Assert.Equal("OK", L.LT("common.ok"));
         }
 
-        [Fact]
-        public void CachedBlankAssetIsHeldWhileItsTrackerLivesAndReleased()
+        class TestBundleConfig : IAssetBundleConfig
+        {
+            public string AssetURL { get; set; }
+            public string VersionURL { get { return AssetURL; } }
+            public bool UseVersionedAssetNames { get { return true; } }
+            public int MaxConcurrentRequests { get { return 2; } }
+            public readonly List<string> Errors = new List<string>();
+            public void InitConfig() { }
+            public void HandleError(string request, string reason) { Errors.Add(request + ": " + reason); }
+            public void HandleReattempt(string request, int number, string status) { }
+        }
+
+        static AssetRequester bundleSetup(out TestBundleConfig config)
         {
             PlayerLoop.Reset();
+            Finder.ClearCache();
+            TextLocalization.CurrentLocale = TextLocalization.Locale.en_US;
+            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bundles-" + System.Guid.NewGuid().ToString("N")) + "/";
+            // The bundle file of version 3 that the manifest names; its content is not read.
+            System.IO.Directory.CreateDirectory(root + "bundles/pc/en_US");
+            System.IO.File.WriteAllText(root + "bundles/pc/en_US/en_US_icons_3.unity3d", "blank");
+            var go = new GameObject("bundles");
+            var bundles = go.AddComponent<DictionaryBackedAssetBundles>();
+            config = new TestBundleConfig { AssetURL = root };
+            bundles.Reset(config);
+            bundles.cacheManifest(new AssetBundleManifestV3
+            {
+                version = 7,
+                bundles = new[] { new AssetBundleDescriptorV3
+                {
+                    name = "icons",
+                    assets = new[] { new solnerex.core.bundles.Asset { name = "icon_a" } },
+                    versionings = new[] { new solnerex.core.bundles.ListingPlatformVersioning { platform = "pc", locale = "en_US", version = 3 } }
+                } }
+            }, true);
+            return go.AddComponent<AssetRequester>();
+        }
+
+        [Fact]
+        public void ALoadRequestCompletesWithTheBlankAssetAndItsTrackerReleased()
+        {
+            TestBundleConfig config;
+            bundleSetup(out config);
             var holder = new GameObject("holder").AddComponent<MonoBehaviourHolder>();
-            var tracker = new ComponentTracker(holder);
             var cache = new AssetCache();
-            var asset = new Object { name = "icon" };
+            var reference = new AssetReference<Object>(new ComponentTracker(holder), cache);
 
-            cache.Add("icon", asset);
-            Assert.True(cache.Contains("icon"));
-            Assert.Same(asset, cache.Get("icon"));
-            Assert.True(tracker.StillAlive());
+            holder.StartCoroutine(reference.Load("icon_a", null));
+            Assert.True(PlayerLoop.RunUntil(() => reference.Asset != null, 20));
+            Assert.Equal("icon_a", reference.Asset.name);
+            Assert.True(cache.Contains("icon_a"));
+            Assert.Empty(config.Errors);
 
+            // The source dies: the reference reports it and lets its asset go.
             Object.Destroy(holder);
             PlayerLoop.Frame();
-            Assert.False(tracker.StillAlive());
-            Assert.Equal("holder", tracker.GetSourceName());
+            Assert.False(reference.StillAlive());
+            reference.Dispose();
+            Assert.Null(reference.Asset);
+        }
 
-            cache.Remove("icon");
-            Assert.Equal(0, cache.Count);
-            Assert.Throws<KeyNotFoundException>(() => cache.Remove("icon"));
+        [Fact]
+        public void AnAssetInNoBundleFailsWithoutADownload()
+        {
+            TestBundleConfig config;
+            var requester = bundleSetup(out config);
+            var request = requester.Get<Object>("icon_b", RequestPriority.Normal, "icon_missing");
+            Assert.True(PlayerLoop.RunUntil(() => request.Completed, 5));
+            Assert.Equal(AssetRequestStates.Failed, request.State);
+            Assert.Null(request.Asset);
         }
 
         [Fact]

@@ -58,7 +58,7 @@ namespace solnerex.core.bundles
         /// Takes in the manifest's bundles, each for the current locale when it has one and for
         /// en_US otherwise. A new manifest also drops the requests made under the old one.
         /// </summary>
-        internal void cacheManifest(AssetBundleManifestV3 manifest, bool isNewManifest)
+        public void cacheManifest(AssetBundleManifestV3 manifest, bool isNewManifest)
         {
             if (isNewManifest)
             {
