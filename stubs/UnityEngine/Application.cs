@@ -14,5 +14,31 @@ namespace UnityEngine
         {
             isQuitting = true;
         }
+
+        /// <summary>The player platform of the machine the program runs on.</summary>
+        public static RuntimePlatform platform
+        {
+            get
+            {
+                if (System.OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
+                if (System.OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;
+                return RuntimePlatform.LinuxPlayer;
+            }
+        }
+
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        /// <summary>Raised for every message that Debug logs, on the thread that logged it.</summary>
+        public static event LogCallback logMessageReceivedThreaded;
+
+        static Application()
+        {
+            Debug.Logged += (text, type) =>
+            {
+                var received = logMessageReceivedThreaded;
+                if (received != null)
+                    received(text, string.Empty, type);
+            };
+        }
     }
 }

@@ -19,6 +19,19 @@ namespace solnerex.core.settings.playerPrefs
 
 
 		#endregion
+
+		/// <summary>
+		/// Key and IV both come from the password, so the same password reads back what it wrote.
+		/// </summary>
+		public EncryptedSetting( string key, string password, ISetting<string> namespaceSetting = null )
+			: base( key, string.Empty, PrefStorage.TryGetString, PrefStorage.SetString, PrefStorage.DeleteKey, StringComparer.Ordinal, namespaceSetting )
+		{
+			byte[] secret = SHA384.HashData( Encoding.UTF8.GetBytes( password ) );
+			rijndael = new RijndaelManaged { KeySize = KEYSIZE, BlockSize = BLOCKSIZE };
+			rijndael.Key = secret[..(KEYSIZE / 8)];
+			rijndael.IV = secret[(KEYSIZE / 8)..];
+		}
+
 		protected override void set( string value )
 		{
 			// The ciphertext is Base64 encoded because the underlying store holds text.

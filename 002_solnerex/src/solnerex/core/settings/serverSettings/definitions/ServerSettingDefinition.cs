@@ -1,5 +1,4 @@
 using System;
-using solnerex.core.enumerator;
 using JsonFx.Json;
 
 namespace solnerex.core.settings.serverSettings.definitions

@@ -1,0 +1,8 @@
+namespace solnerex.core.products {
+    /// <summary>
+    /// A reward slot that grants nothing.
+    /// </summary>
+    public class NoReward : RewardDefinition {
+        public NoReward() {}
+    }
+}
