@@ -104,5 +104,30 @@ namespace Game.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void AnEncryptedPreferenceIsStoredUnreadableAndReadBackWithItsPassword()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
+            try
+            {
+                var password = EncryptedStringPrefDefinition.SystemPref("rememberedPassword", "device-1");
+                Assert.Equal(string.Empty, (string)password);
+                password.Set("hunter2");
+
+                Assert.DoesNotContain("hunter2", File.ReadAllText(file));
+                Assert.Equal("hunter2", (string)EncryptedStringPrefDefinition.SystemPref("rememberedPassword", "device-1"));
+
+                // Another password can't decrypt it: the corrupt value is dropped and reads as empty.
+                Assert.Equal(string.Empty, (string)EncryptedStringPrefDefinition.SystemPref("rememberedPassword", "device-2"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+                File.Delete(file);
+            }
+        }
     }
 }

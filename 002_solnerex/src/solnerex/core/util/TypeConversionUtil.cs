@@ -145,7 +145,7 @@ namespace solnerex.core.util
 			{
 				// A string becomes an enum of the target type through
 				// EnumUtil.ParseEnumOrUnsetObject.
-				return x => EnumUtil.ParseEnumOrUnsetObject(targetType, x);
+				return x => EnumUtil.ParseEnumOrUnsetObject(targetType, (string)x);
 			}
 
 			return null;

@@ -49,6 +49,11 @@ namespace solnerex.core.settings.playerPrefs.definitions
             return Get().Save();
         }
 
+        public SaveRequest Delete()
+        {
+            return Get().Delete();
+        }
+
         protected abstract PrefSetting<T> createSetting();
 
         protected override IWritableSetting get()
