@@ -15,6 +15,32 @@ namespace UnityEngine
             isQuitting = true;
         }
 
+        /// <summary>The player platform of the machine the program runs on.</summary>
+        public static RuntimePlatform platform
+        {
+            get
+            {
+                if (System.OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
+                if (System.OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;
+                return RuntimePlatform.LinuxPlayer;
+            }
+        }
+
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        /// <summary>Raised for every message that Debug logs, on the thread that logged it.</summary>
+        public static event LogCallback logMessageReceivedThreaded;
+
+        static Application()
+        {
+            Debug.Logged += (text, type) =>
+            {
+                var received = logMessageReceivedThreaded;
+                if (received != null)
+                    received(text, string.Empty, type);
+            };
+        }
+
         /// <summary>
         /// The folder the program keeps its files in: PERSISTENT_DATA_PATH if set, else Game under
         /// the user's local application data.
@@ -28,17 +54,6 @@ namespace UnityEngine
                     path = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Game");
                 System.IO.Directory.CreateDirectory(path);
                 return path;
-            }
-        }
-
-        /// <summary>The player platform of the machine the program runs on.</summary>
-        public static RuntimePlatform platform
-        {
-            get
-            {
-                if (System.OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
-                if (System.OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;
-                return RuntimePlatform.LinuxPlayer;
             }
         }
 
