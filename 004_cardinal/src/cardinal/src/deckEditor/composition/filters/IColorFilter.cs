@@ -1,4 +1,3 @@
-using solnerex.core.data.versioned;
 using hydra.enums;
 
 namespace cardinal.src.deckEditor.composition.filters
