@@ -2,7 +2,6 @@ using UnityEngine;
 using cardinal.src.cardsScreen.data;
 using hydra.enums;
 using UnityEngine.UI;
-using solnerex.core.extensions;
 
 namespace cardinal.src.cardsScreen
 {

@@ -1,5 +1,4 @@
 using cardinal.src.cardsScreen.data;
-using cardinal.src.deckEditor.composition.data;
 using cardinal.src.localization;
 using solnerex.core;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using cardinal.src.archetypes;
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;
-using solnerex.core.data.gob;
 
 namespace cardinal.src.cardsScreen
 {

@@ -2,7 +2,6 @@ namespace cardinal.src.cardsScreen
 {
     using System;
     using System.Collections.Generic;
-    using hydra.carddata;
 
     public static class SearchUtil
     {

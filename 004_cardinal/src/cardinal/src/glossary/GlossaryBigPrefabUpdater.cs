@@ -1,4 +1,3 @@
-using cardinal.src.ui.views;
 using solnerex.core.events;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using solnerex.core.data.composition;
-using solnerex.core.data.gob;
 
 namespace cardinal.src.cardsScreen.paging
 {
