@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using cardinal.src.cardsScreen;
 using cardinal.src.cardsScreen.paging;
 using Xunit;
 
@@ -26,6 +27,18 @@ namespace Game.Tests
 
             Assert.False(paging.PageToIndex(3));
             Assert.Equal(0, paging.Index);
+        }
+
+        // The collection's text filter: whole words from their start, any case, markup skipped.
+        [Fact]
+        public void TextSearchMatchesWholeWordsAndSkipsMarkup()
+        {
+            const string text = "Deal 2 <b>damage</b> to a creature.";
+            Assert.True(SearchUtil.CheckWordMatch(text, "deal"));
+            Assert.True(SearchUtil.CheckWordMatch(text, "damage"));
+            Assert.True(SearchUtil.CheckWordMatch(text, "creature"));
+            Assert.False(SearchUtil.CheckWordMatch(text, "dam"));
+            Assert.False(SearchUtil.CheckWordMatch("Summon cats", "cat"));
         }
     }
 }
