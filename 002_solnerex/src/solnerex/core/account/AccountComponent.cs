@@ -27,8 +27,12 @@ namespace solnerex.core.account {
             attributes.UpdateWith(changes);
         }
 
-        public void Remove(string name){
-            attributes.Remove(name);
+        /// <summary>
+        /// The stored attribute of that key is cleared in place, so views of it see the removal.
+        /// </summary>
+        public void Remove(int name){
+            var attribute = attributes.GetAttribute(name) as IMutableAttribute;
+            if (attribute != null) attribute.Clear();
         }
 
         public void UpdateUsername(string username){

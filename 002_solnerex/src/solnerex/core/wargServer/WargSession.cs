@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Net.Sockets;
+using solnerex.core.util;
 using solnerex.core.wargServer.authentication;
 
 
