@@ -1,7 +1,11 @@
+using core.data.JSON;
+
 namespace solnerex.core.localization {
 	/// <summary>
-	/// A text given by its localization key, resolved for the current locale when shown.
+	/// A text given by its localization key, resolved for the current locale when shown. On the
+	/// wire it is the key alone.
 	/// </summary>
+	[SerializedLike(typeof(string))]
 	public class LocalizableText {
 		public string ID;
 
@@ -9,6 +13,10 @@ namespace solnerex.core.localization {
 
 		public LocalizableText(string id) {
 			ID = id;
+		}
+
+		public override string ToString() {
+			return ID;
 		}
 	}
 }
