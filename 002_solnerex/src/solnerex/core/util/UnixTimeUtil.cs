@@ -2,22 +2,24 @@ using System;
 
 namespace solnerex.core.util
 {
-    /// <summary>
-    /// Milliseconds since 1970-01-01 UTC, the form times take on the wire.
-    /// </summary>
     public static class UnixTimeUtil
     {
+        private static readonly DateTime Epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
         /// <summary>
-        /// A UTC time counts as UTC; a local or unspecified one as local time.
+        /// Milliseconds since 1970-01-01 UTC; a local time is converted to UTC first.
         /// </summary>
-        public static long ToUnixTimeMilliseconds(DateTime dateTime)
+        public static long ToUnixTimeMilliseconds(DateTime time)
         {
-            return new DateTimeOffset(dateTime).ToUnixTimeMilliseconds();
+            return (long)(time.ToUniversalTime() - Epoch).TotalMilliseconds;
         }
 
+        /// <summary>
+        /// The UTC time that many milliseconds after 1970-01-01 UTC.
+        /// </summary>
         public static DateTime DateTimeFromMilliseconds(long milliseconds)
         {
-            return DateTimeOffset.FromUnixTimeMilliseconds(milliseconds).UtcDateTime;
+            return Epoch.AddMilliseconds(milliseconds);
         }
     }
 }
