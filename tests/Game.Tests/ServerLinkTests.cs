@@ -1,0 +1,261 @@
+// Compiled once the link stack is in the build: it waits for ProtobufProcessor (RawMessage).
+#if SERVER_LINK_IN_BUILD
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using solnerex.core;
+using solnerex.core.account.messages;
+using solnerex.core.data;
+using solnerex.core.platform.websocket;
+using solnerex.core.session;
+using solnerex.core.wargServer;
+using solnerex.core.wargServer.authentication;
+using solnerex.core.wargServer.authentication.digest;
+using solnerex.core.wargServer.connectors;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The game-server link against the server stand-in (stubs/GameServer) over loopback. Each test
+    /// starts its own stand-in (built here once if needed) and stops it at the end.
+    /// </summary>
+    [Collection("Engine")]
+    public class ServerLinkTests : IDisposable
+    {
+        private static readonly object buildLock = new object();
+        private static string serverDll;
+        private readonly List<Process> servers = new List<Process>();
+
+        public ServerLinkTests()
+        {
+            PlayerLoop.Reset();
+            ReflectionTypeInitializer.Initialize();
+        }
+
+        public void Dispose()
+        {
+            PlayerLoop.Reset();
+            foreach (var server in servers)
+            {
+                if (!server.HasExited) server.Kill(true);
+                server.WaitForExit();
+                server.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TheGatewayGrantsASessionAndADigestLoginIsAccepted()
+        {
+            int port = startServer();
+            var connection = new AsyncConnection(connector(port));
+            connection.StartConnect();
+            Assert.True(waitFor(() => connection.CurrentState != AsyncConnection.State.CONNECTING));
+            Assert.Equal(AsyncConnection.State.AUTHENTICATE, connection.CurrentState);
+            Assert.Contains("sha1", connection.Session.ValidAuthTypes);
+
+            connection.StartAuthenticating(new DigestAuthenticator(), new DigestCredentials { Username = "ann", Password = "secret" });
+            Assert.True(waitFor(() => connection.CurrentState != AsyncConnection.State.AUTHENTICATING));
+            Assert.Equal(AsyncConnection.State.RUNNING, connection.CurrentState);
+            Assert.Equal("ann", connection.Session.Authentication.Success.Account.Username);
+        }
+
+        [Fact]
+        public void AThrottledConnectGetsATicketThatTheNextConnectIsAdmittedWith()
+        {
+            var gateway = connector(startServer("--throttle"));
+            ErrorInfo error;
+            var first = gateway.Connect(out error);
+            Assert.True(error.Succeeded);
+            Assert.Null(first.Session);
+            Assert.NotNull(first.GatewayThrottled.SessionID);
+
+            var second = gateway.Connect(first.GatewayThrottled.SessionID, out error);
+            Assert.True(error.Succeeded);
+            Assert.NotNull(second.Session);
+            Assert.True(second.Session.Active);
+        }
+
+        [Fact]
+        public void AGuestRegisteredOnADeviceIsAuthenticatedByThatDeviceLater()
+        {
+            var gateway = connector(startServer());
+            var session = gateway.Connect();
+            session.Write(message("AnonymousAccountRegistration", new Dictionary<string, object> { { "deviceID", "device-1" } }));
+            var guest = AuthenticationResult.FromMessage(session.Read());
+            Assert.True(guest.Succeeded);
+            Assert.NotNull(guest.Success.SupplementaryInfo);
+
+            var later = gateway.Connect();
+            later.Write(message("AuthenticateHydraDeviceID", new Dictionary<string, object> { { "deviceID", "device-1" } }));
+            var device = AuthenticationResult.FromMessage(later.Read());
+            Assert.True(device.Succeeded);
+            Assert.Equal(guest.Success.Account.AccountID, device.Success.Account.AccountID);
+        }
+
+        [Fact]
+        public void ARefusedAuthenticationIsAFailureOrAnError()
+        {
+            var session = connector(startServer()).Connect();
+            session.Write(message("AuthenticateHydraDeviceID", new Dictionary<string, object> { { "deviceID", "" } }));
+            var failed = AuthenticationResult.FromMessage(session.Read());
+            Assert.False(failed.Succeeded);
+            Assert.False(string.IsNullOrEmpty(failed.Failure.Reason.ID));
+
+            session.Write(message("AuthenticateHydraDeviceID", null));
+            var error = AuthenticationResult.FromMessage(session.Read());
+            Assert.False(error.Succeeded);
+            Assert.NotNull(error.Error);
+        }
+
+        [Fact]
+        public void RepliesReachTheListenersCompressedAndBundledAndLogoutEndsTheSession()
+        {
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            provider.Initialize(connector(startServer("--compress")).Connect());
+            var received = new List<object>();
+            provider.AddListener<DigestSalt>(m => received.Add(m));
+            provider.AddListener<RequestedAuthType>(m => received.Add(m));
+            provider.AddListener<SessionProvider.Disconnected>(m => received.Add(m));
+
+            provider.WriteSimpleMessage("RequestDigestSalt");
+            Assert.True(waitFor(() => received.Count == 1));
+            Assert.False(string.IsNullOrEmpty(((DigestSalt)received[0]).Salt));
+
+            provider.Write(new MessageBundleMessage { messages = new object[] { message("RequestAuthType", null), message("RequestDigestSalt", null) } });
+            Assert.True(waitFor(() => received.Count == 3));
+            Assert.IsType<RequestedAuthType>(received[1]);
+            Assert.IsType<DigestSalt>(received[2]);
+
+            provider.Logout();
+            var disconnected = Assert.IsType<SessionProvider.Disconnected>(received.Last());
+            Assert.Equal(WargSession.DisconnectReasons.Logout, disconnected.Reason);
+            Assert.Null(provider.Session);
+        }
+
+        [Fact]
+        public void APongEndsThePingAndItsRoundTripGoesIntoTheLatencyAverage()
+        {
+            var session = connector(startServer()).Connect();
+            var clock = Stopwatch.StartNew();
+            Assert.True(session.SendPing());
+            Assert.False(session.SendPing());
+            Assert.True(waitFor(() => session.SendPing()));
+            Assert.InRange(session.LatencyAverage, 0, (int)clock.ElapsedMilliseconds + 16);
+            session.Close();
+        }
+
+        [Fact]
+        public void ALostConnectionIsDispatchedAsDisconnectedWithItsReason()
+        {
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            provider.Initialize(connector(startServer()).Connect());
+            SessionProvider.Disconnected disconnected = null;
+            provider.AddListener<SessionProvider.Disconnected>(m => disconnected = m);
+
+            servers[0].Kill(true);
+            Assert.True(waitFor(() => disconnected != null));
+            Assert.Equal(WargSession.DisconnectReasons.UNKNOWN, disconnected.Reason);
+            Assert.False(provider.Initialized);
+        }
+
+        private sealed class ChatLine : TypedMessage {}
+        private sealed class Whisper : TypedMessage {}
+
+        private sealed class Host : MonoBehaviour {}
+
+        [Fact]
+        public void ThePlatformDispatcherHandsQueuedMessagesToTheHandlersOfTheirType()
+        {
+            var dispatcher = new TypedMessageDispatcher();
+            var lines = new List<ChatLine>();
+            dispatcher.AddHandler<ChatLine>(lines.Add);
+            new GameObject("platform").AddComponent<Host>().StartCoroutine(dispatcher.DispatchMessages());
+
+            var line = new ChatLine();
+            var socketThread = new Thread(() =>
+            {
+                ((IMessageDispatcher)dispatcher).QueueMessage(new Whisper());
+                ((IMessageDispatcher)dispatcher).QueueMessage(line);
+            });
+            socketThread.Start();
+            socketThread.Join();
+            Assert.Empty(lines);
+
+            PlayerLoop.Frame();
+            Assert.Equal(new[] { line }, lines);
+            dispatcher.Dispose();
+        }
+
+        private static ThrottledGatewayConnector connector(int port)
+        {
+            return new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null);
+        }
+
+        private static Dictionary<string, object> message(string name, object value)
+        {
+            return new Dictionary<string, object> { { "name", name }, { "value", value } };
+        }
+
+        /// <summary>
+        /// Runs frames, giving the socket threads time, until the condition holds or 10 s pass.
+        /// </summary>
+        private static bool waitFor(Func<bool> condition)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.ElapsedMilliseconds > 10000) return false;
+                PlayerLoop.Frame();
+                Thread.Sleep(1);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Starts the stand-in on a free port with the given options and returns the port.
+        /// </summary>
+        private int startServer(params string[] options)
+        {
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
+            start.ArgumentList.Add(locateServer());
+            start.ArgumentList.Add("0");
+            foreach (var option in options) start.ArgumentList.Add(option);
+            var server = Process.Start(start);
+            servers.Add(server);
+            var line = server.StandardOutput.ReadLine();
+            Assert.StartsWith("listening on 127.0.0.1:", line);
+            return int.Parse(line.Substring(line.LastIndexOf(':') + 1));
+        }
+
+        /// <summary>
+        /// Builds stubs/GameServer once per test run and returns its dll.
+        /// </summary>
+        private static string locateServer()
+        {
+            lock (buildLock)
+            {
+                if (serverDll != null) return serverDll;
+                var root = new DirectoryInfo(AppContext.BaseDirectory);
+                while (!File.Exists(Path.Combine(root.FullName, "Game.csproj"))) root = root.Parent;
+                var project = Path.Combine(root.FullName, "stubs", "GameServer");
+                var output = Path.Combine(project, "bin", "tests");
+                var build = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
+                foreach (var arg in new[] { "build", Path.Combine(project, "GameServer.csproj"), "-o", output, "-nologo", "-v", "q" }) build.ArgumentList.Add(arg);
+                using (var process = Process.Start(build))
+                {
+                    var log = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                    Assert.True(process.ExitCode == 0, log);
+                }
+                return serverDll = Path.Combine(output, "GameServer.dll");
+            }
+        }
+    }
+}
+#endif
