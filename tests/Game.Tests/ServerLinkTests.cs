@@ -9,15 +9,11 @@ using solnerex.core;
 using solnerex.core.account.messages;
 using solnerex.core.data;
 using solnerex.core.platform.websocket;
-// The server link tests compile once the link stack is in the build: it waits for
-// ProtobufProcessor (RawMessage). Then drop the #if lines.
-#if SERVER_LINK_IN_BUILD
 using solnerex.core.session;
 using solnerex.core.wargServer;
 using solnerex.core.wargServer.authentication;
 using solnerex.core.wargServer.authentication.digest;
 using solnerex.core.wargServer.connectors;
-#endif
 using UnityEngine;
 using Xunit;
 
@@ -51,7 +47,6 @@ namespace Game.Tests
             }
         }
 
-#if SERVER_LINK_IN_BUILD
         [Fact]
         public void TheGatewayGrantsASessionAndADigestLoginIsAccepted()
         {
@@ -167,7 +162,6 @@ namespace Game.Tests
             Assert.False(provider.Initialized);
         }
 
-#endif
         private sealed class ChatLine : TypedMessage {}
         private sealed class Whisper : TypedMessage {}
 
@@ -196,7 +190,6 @@ namespace Game.Tests
             dispatcher.Dispose();
         }
 
-#if SERVER_LINK_IN_BUILD
         private static ThrottledGatewayConnector connector(int port)
         {
             return new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null);
@@ -261,6 +254,5 @@ namespace Game.Tests
                 return serverDll = Path.Combine(output, "GameServer.dll");
             }
         }
-#endif
     }
 }
