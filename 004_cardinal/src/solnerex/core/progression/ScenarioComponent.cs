@@ -44,6 +44,11 @@ namespace solnerex.core.progression
 
         public IList<ScenarioComponent> Children { get; private set; }
 
+        public bool HasChildren
+        {
+            get { return childList.Count > 0; }
+        }
+
         /// <summary>
         /// Open to play once no entry requirement is left.
         /// </summary>
