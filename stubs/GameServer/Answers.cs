@@ -80,6 +80,9 @@ namespace GameServer
 				case "GetPBMGames":
 					replies.Add(Envelope("PlayerInGames", new JsonObject { ["reconnectableGames"] = new JsonArray() }));
 					break;
+				case "GetScenarios":
+					replies.Add(Envelope("ScenariosRequested", new JsonObject { ["scenarios"] = new JsonArray() }));
+					break;
 				case "SyncChallenges":
 					replies.Add(Envelope("SyncChallengesSuccess", new JsonObject()));
 					break;
