@@ -5,6 +5,9 @@ namespace cardinal.src.account.creation
 {
     public class ACConfirmPassword : ConfirmValidatedString, IFormAnalytics {
 
+        public ACConfirmPassword(ACPassword other, string value = null) : base(other, null, value) {
+        }
+
         // IFormAnalytics interface
         string IFormAnalytics.Name { get { return "PasswordConfirmation";}}
         /// <summary>
