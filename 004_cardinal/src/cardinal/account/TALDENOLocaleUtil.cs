@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
-using TextLocalization;
+using static TextLocalization;
 
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 using cardinal.src.localization;
 using solnerex.core;
-using TextLocalization;
+using static TextLocalization;
 
 namespace cardinal.narthex.data
 {

@@ -1,5 +1,5 @@
 using cardinal.narthex.data;
-using TextLocalization;
+using static TextLocalization;
 using UnityEngine;
 using UnityEngine.UI;
 

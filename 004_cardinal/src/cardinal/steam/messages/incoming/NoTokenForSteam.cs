@@ -1,4 +1,5 @@
 using solnerex.core;
+using core.data.JSON;
 using solnerex.core.data.JSON;
 using solnerex.core.account;
 

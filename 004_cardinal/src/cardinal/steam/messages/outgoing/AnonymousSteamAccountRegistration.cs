@@ -1,5 +1,6 @@
 using JsonFx.Json;
 using solnerex.core;
+using core.data.JSON;
 using solnerex.core.data.JSON;
 
 namespace cardinal.steam.messages.outgoing
