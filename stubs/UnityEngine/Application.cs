@@ -15,6 +15,32 @@ namespace UnityEngine
             isQuitting = true;
         }
 
+        /// <summary>The player platform of the machine the program runs on.</summary>
+        public static RuntimePlatform platform
+        {
+            get
+            {
+                if (System.OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
+                if (System.OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;
+                return RuntimePlatform.LinuxPlayer;
+            }
+        }
+
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        /// <summary>Raised for every message that Debug logs, on the thread that logged it.</summary>
+        public static event LogCallback logMessageReceivedThreaded;
+
+        static Application()
+        {
+            Debug.Logged += (text, type) =>
+            {
+                var received = logMessageReceivedThreaded;
+                if (received != null)
+                    received(text, string.Empty, type);
+            };
+        }
+
         /// <summary>
         /// The folder the program keeps its files in: PERSISTENT_DATA_PATH if set, else Game under
         /// the user's local application data.
@@ -30,5 +56,14 @@ namespace UnityEngine
                 return path;
             }
         }
+
+        /// <summary>The read-only files shipped beside the program: StreamingAssets in its folder.</summary>
+        public static string streamingAssetsPath
+        {
+            get { return System.IO.Path.Combine(System.AppContext.BaseDirectory, "StreamingAssets"); }
+        }
+
+        /// <summary>How much frame time background loading may take; the stand-in only keeps it.</summary>
+        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
     }
 }

@@ -33,6 +33,19 @@ namespace solnerex.core
             get { return !Succeeded; }
         }
 
+        public static explicit operator ErrorInfo(int code)
+        {
+            return new ErrorInfo { Code = code };
+        }
+
+        /// <summary>
+        /// An exception is a failure with code -1, as ExceptionHandledCommand reports it.
+        /// </summary>
+        public static implicit operator ErrorInfo(Exception exception)
+        {
+            return new ErrorInfo { Code = -1, Exception = exception };
+        }
+
         public override string ToString()
         {
             return string.Format("ErrorInfo {0}: {1}", Code, Exception == null ? "no exception" : Exception.Message);
