@@ -15,5 +15,14 @@ namespace UnityEngine.EventSystems
         public GameObject pointerEnter { get; set; }
 
         public GameObject pointerPress { get; set; }
+
+        public enum InputButton
+        {
+            Left = 0,
+            Right = 1,
+            Middle = 2
+        }
+
+        public InputButton button { get; set; }
     }
 }
