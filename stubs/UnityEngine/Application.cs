@@ -56,5 +56,11 @@ namespace UnityEngine
                 return path;
             }
         }
+
+        /// <summary>The StreamingAssets folder beside the program.</summary>
+        public static string streamingAssetsPath
+        {
+            get { return System.IO.Path.Combine(System.AppContext.BaseDirectory, "StreamingAssets"); }
+        }
     }
 }

@@ -13,5 +13,14 @@ namespace UnityEngine
             Screen.width = width;
             Screen.height = height;
         }
+
+        /// <summary>There is no display to list modes of: the window's own size is the one mode.</summary>
+        public static Resolution[] resolutions
+        {
+            get { return new[] { new Resolution { width = width, height = height } }; }
+        }
+
+        /// <summary>0: the density of a display that isn't there is unknown.</summary>
+        public static float dpi { get { return 0f; } }
     }
 }

@@ -11,5 +11,13 @@ namespace solnerex.core
         {
             return type.DeclaringType == null ? type.Name : GetTypeTree(type.DeclaringType) + "." + type.Name;
         }
+
+        /// <summary>
+        /// True on Windows when the system folder holds Wine's own configuration program.
+        /// </summary>
+        public static bool RunningInWine()
+        {
+            return OperatingSystem.IsWindows() && System.IO.File.Exists(System.IO.Path.Combine(Environment.SystemDirectory, "winecfg.exe"));
+        }
     }
 }

@@ -6,7 +6,7 @@ using solnerex.core.settings.serverSettings.definitions;
 using solnerex.core.video;
 using solnerex.core.video.settings;
 using hydra.enums;
-using TextLocalization;
+using static TextLocalization;
 
 namespace zen.src.preferences 
 {       
