@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using solnerex.core.match;
-using solnerex.core.cards;
 using solnerex.core.match.selection;
 using System.Linq.Expressions;
 using offlinePlay.offlineActions;

@@ -1,5 +1,4 @@
 using solnerex.core.match;
-using solnerex.core.cards;
 using solnerex.core.match.selection;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -10,7 +9,6 @@ using solnerex.core.match.selection.messages.outgoing;
 using solnerex.core.match.selection.messages;
 using solnerex.core.match.messages;
 using solnerex.core.localization;
-using solnerex.core.sausage;
 
 namespace offlinePlay.offlineActions
 {

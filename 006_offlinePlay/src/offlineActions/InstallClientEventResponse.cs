@@ -6,7 +6,6 @@ using solnerex.core.eventTriggers.clientEvents;
 using solnerex.core.eventTriggers.messages.incoming;
 using solnerex.core.eventTriggers;
 using solnerex.core.match;
-using solnerex.core.cards;
 using solnerex.core.match.selection;
 using solnerex.core.match.messages;
 using offlinePlay.offlineActions;

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using solnerex.core.match;
-using solnerex.core.cards;
 using solnerex.core.match.selection;
 using solnerex.core.match.messages;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineContext;
-using solnerex.core.match.messages.outgoing;
 using offlinePlay.offlineEntities;
 using offlinePlay.offlinePlay.offlineActions;
 

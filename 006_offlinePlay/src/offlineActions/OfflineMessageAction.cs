@@ -6,7 +6,6 @@ using solnerex.core.commands;
 using solnerex.core.match;
 using solnerex.core.match.selection.messages;
 using solnerex.core.match.sequence.messages;
-using solnerex.core.serialization;
 using solnerex.core.session;
 using offlinePlay.offlineEntities;
 using offlinePlay.offlinePlay.offlineActions.actionDecorators;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using solnerex.core.match;
-using solnerex.core.cards;
 using solnerex.core.match.selection;
 using System.Linq.Expressions;
 using solnerex.core.match.selection.messages.outgoing;

@@ -5,7 +5,6 @@ using solnerex.core.archetypes;
 using solnerex.core.localization;
 using solnerex.core.match;
 using solnerex.core.attributes;
-using solnerex.core.time;
 using offlinePlay.offlinePlay.offlineActions.actionDecorators;
 
 namespace offlinePlay.offlineEntities

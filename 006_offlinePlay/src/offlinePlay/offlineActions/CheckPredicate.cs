@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using solnerex.core.match;
-using solnerex.core.cards;
 using solnerex.core.match.selection;
 using solnerex.core.match.messages;
 using offlinePlay.offlineActions;

@@ -1,5 +1,4 @@
 using solnerex.core.match;
-using solnerex.core.cards;
 using solnerex.core.match.selection;
 using solnerex.core.match.messages;
 using offlinePlay.offlineActions;

@@ -1,0 +1,13 @@
+using solnerex.core.localization;
+
+namespace solnerex.core.attributes
+{
+    /// <summary>
+    /// Attribute definitions shared by every game of the framework, under the same numbers the
+    /// games' own tables give them.
+    /// </summary>
+    public static class CoreAttributes
+    {
+        public static AttributeDefinition<LocalizableText> Name = new AttributeDefinition<LocalizableText>(10140);
+    }
+}
