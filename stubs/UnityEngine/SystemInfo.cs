@@ -1,5 +1,7 @@
 // Stand-in for the game engine's SystemInfo: facts about the machine the program runs on.
 using System;
+using System.Globalization;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -14,6 +16,31 @@ namespace UnityEngine
             {
                 byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
                 return Convert.ToHexString(hash).ToLowerInvariant();
+            }
+        }
+
+        /// <summary>The machine's memory in megabytes.</summary>
+        public static int systemMemorySize
+        {
+            get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); }
+        }
+
+        public static int processorCount
+        {
+            get { return Environment.ProcessorCount; }
+        }
+
+        /// <summary>The processor's clock in MHz, as the system reports it (/proc/cpuinfo); 0 when unknown.</summary>
+        public static int processorFrequency
+        {
+            get
+            {
+                const string cpuinfo = "/proc/cpuinfo";
+                if (File.Exists(cpuinfo))
+                    foreach (var line in File.ReadLines(cpuinfo))
+                        if (line.StartsWith("cpu MHz"))
+                            return (int)double.Parse(line.Substring(line.IndexOf(':') + 1), CultureInfo.InvariantCulture);
+                return 0;
             }
         }
     }
