@@ -30,5 +30,13 @@ namespace UnityEngine
                 return path;
             }
         }
+
+        /// <summary>
+        /// The game's data folder: the folder the program runs from.
+        /// </summary>
+        public static string dataPath
+        {
+            get { return System.AppContext.BaseDirectory; }
+        }
     }
 }

@@ -1,0 +1,15 @@
+namespace solnerex.core.logging.messages
+{
+    using global::core.data.JSON;
+    using JsonFx.Json;
+
+    /// <summary>
+    /// AI info effect whose text is serialized under the JSON key "msg".
+    /// </summary>
+    [SolnerexJsonEffect]
+    public class AIInfoMessage : EffectMessage
+    {
+        [JsonName("msg")]
+        public string Message = string.Empty;
+    }
+}
