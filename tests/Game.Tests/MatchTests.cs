@@ -1,0 +1,102 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using solnerex.core;
+using solnerex.core.attributes;
+using solnerex.core.commands;
+using solnerex.core.logging.messages;
+using solnerex.core.match;
+using solnerex.core.match.commands;
+using solnerex.core.match.delorean;
+using solnerex.core.match.sequence;
+using solnerex.core.match.sequence.commands;
+using solnerex.core.match.sequence.messages;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Engine")]
+    public class MatchTests : IDisposable
+    {
+        private readonly List<string> said = new List<string>();
+        private readonly Delorean delorean;
+        private readonly GameID game = new GameID(Guid.NewGuid());
+
+        private class Sequences : SequenceCommands
+        {
+            protected override SequenceCommand Create(SequenceID id, string name, IHasAttributes attributes, IList<Command> sequence, bool isRoot)
+            {
+                return GetCommand(id, name, attributes, sequence) ?? Generic(id, name, attributes, sequence);
+            }
+
+            protected override SequenceCommand Generic(SequenceID id, string name, IHasAttributes attributes, IList<Command> sequence)
+            {
+                return new SerialSequence(id, name, sequence);
+            }
+        }
+
+        private class Blocks : ISequenceBlockage
+        {
+            public bool IsBlocker(SequenceElement sequence) { return true; }
+        }
+
+        public MatchTests()
+        {
+            PlayerLoop.Reset();
+            var match = new GameObject("Match");
+            match.AddComponent<CommandExecutor>();
+            var commands = match.AddComponent<CommandQueue>();
+            Debug.Logged += heard;
+            var factory = new SequenceCommandFactory(new Sequences(), new MessageCommands(m => false));
+            delorean = new Delorean(new IDeloreanExecutionQueue[] { new SequenceQueue(factory, commands, new Blocks(), new Type[0]) });
+            PlayerLoop.Frame();
+        }
+
+        private void heard(string text, LogType type)
+        {
+            if (text.StartsWith("I'm sorry, Dave. "))
+                said.Add(text.Substring(17));
+        }
+
+        public void Dispose()
+        {
+            Debug.Logged -= heard;
+        }
+
+        private IGameMessage info(string text)
+        {
+            return new AIInfoMessage { GameID = game, Message = text };
+        }
+
+        private void play(IGameMessage message)
+        {
+            IEnumerator wait;
+            delorean.Enqueue(message, out wait);
+            Assert.True(PlayerLoop.RunUntil(() => !wait.MoveNext(), 20));
+        }
+
+        [Fact]
+        public void ServerMessagesBecomeSequenceCommandsRunInOrder()
+        {
+            var id = new SequenceID(Guid.NewGuid());
+            play(new SequenceMessage(id, new StartSequence { GameID = game, SequenceID = id, Name = "Turn" }));
+            play(new SequenceMessage(id, info("one")));
+            play(new SequenceMessage(id, info("two")));
+            Assert.Empty(said);
+
+            play(new SequenceMessage(id, new StopSequence { GameID = game, SequenceID = id, Name = "Turn" }));
+            play(info("three"));
+
+            Assert.Equal(new[] { "one", "two", "three" }, said);
+        }
+
+        [Fact]
+        public void AStopWithNoOpenSequenceIsRefused()
+        {
+            IEnumerator wait;
+            var stop = new StopSequence { GameID = game, SequenceID = new SequenceID(Guid.NewGuid()) };
+            Assert.Throws<InvalidOperationException>(() => delorean.Enqueue(new SequenceMessage(stop.SequenceID, stop), out wait));
+        }
+    }
+}
