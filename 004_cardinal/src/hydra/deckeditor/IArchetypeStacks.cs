@@ -1,7 +1,5 @@
 using System.Collections.ObjectModel;
 using solnerex.core.archetypes;
-using solnerex.core.collections;
-using solnerex.core.data.fpa;
 using UnityEngine;
 namespace hydra.deckeditor
 {

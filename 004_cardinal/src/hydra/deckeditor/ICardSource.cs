@@ -1,11 +1,6 @@
 using System.Collections.Generic;
-using solnerex.core.collections;
-using solnerex.core.data.collections;
 using solnerex.core.data.composition;
-using solnerex.core.data.fpa;
-using solnerex.core.endpoints;
 using UnityEngine;
-using solnerex.generic.tween;
 using UnityEngine.UI;
 namespace hydra.deckeditor
 {
