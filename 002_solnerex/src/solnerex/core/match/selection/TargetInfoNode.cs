@@ -104,6 +104,14 @@ namespace solnerex.core.match.selection
             get { return info.TargetPrompt ?? Root.Prompt; }
         }
 
+        /// <summary>
+        /// This node's pick as it is sent with the selection.
+        /// </summary>
+        public TargetResponse Response
+        {
+            get { return getResponse(); }
+        }
+
         protected virtual void enter() {}
 
         protected abstract bool satisfied { get; }
