@@ -139,6 +139,22 @@ namespace solnerex.core.attributes
             }
         }
 
+        /// <summary>
+        /// A copy with its own attributes, so writes to either side don't reach the other. Values
+        /// themselves are shared, not copied.
+        /// </summary>
+        public MutableAttributes Clone()
+        {
+            var clone = new MutableAttributes(definitions);
+            foreach (var pair in data)
+            {
+                var copy = (IMutableAttribute)System.Activator.CreateInstance(pair.Value.GetType(), pair.Key);
+                copy.Set(pair.Value);
+                clone.data.Add(pair.Key, copy);
+            }
+            return clone;
+        }
+
         public IEnumerator<IAttribute> GetEnumerator()
         {
             foreach (var attribute in data.Values)
