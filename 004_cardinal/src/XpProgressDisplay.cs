@@ -1,4 +1,3 @@
-using cardinal.src.challenges.challengeProgress.commands;
 using cardinal.src.profile;
 using solnerex.core.commands;
 using solnerex.core.util.instantiation;
