@@ -1,5 +1,4 @@
 using System;
-using Cardinal.UI.Buttons;
 
 /// <summary>
 /// Exposes a standard EventHandler Click event carrying ClickEventArgs to subscribers.
