@@ -1,9 +1,12 @@
 using System.Collections;
 using System.Linq;
+using System.Reflection;
+using cardinal.src.profile;
 using solnerex.core.commands;
 using solnerex.core.endorsement;
 using solnerex.core.layout;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -70,6 +73,26 @@ namespace Game.Tests
             hand.IsMulligan = true;
             Assert.NotEqual(version, hand.Version);
             Assert.Equal(new Vector3(0f, 2f, 5f), hand.Transforms[2].position);
+        }
+
+        [Fact]
+        public void XpToastShowsTheLevelAndMarksOnlyAHigherOne()
+        {
+            var go = new GameObject("XpToast");
+            var toast = go.AddComponent<XpBarToast>();
+            var rank = go.AddComponent<Text>();
+            var levelUp = new GameObject("LevelUp");
+            typeof(XpBarToast).GetField("rankLabel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(toast, rank);
+            typeof(XpBarToast).GetField("levelUp", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(toast, levelUp);
+
+            toast.Pop(new ExperienceInfo { Level = 3 });
+            toast.ProgressFull(new ExperienceInfo { Level = 3 });
+            Assert.Equal("3", rank.text);
+            Assert.False(levelUp.activeSelf);
+
+            toast.ProgressFull(new ExperienceInfo { Level = 4 });
+            Assert.Equal("4", rank.text);
+            Assert.True(levelUp.activeSelf);
         }
     }
 }
