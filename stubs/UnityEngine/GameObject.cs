@@ -66,6 +66,15 @@ namespace UnityEngine
         {
             var component = (Component)Activator.CreateInstance(type, true);
             component.gameObject = this;
+            if (component is Transform replacement)
+            {
+                // A RectTransform takes the place of the plain Transform.
+                if (type.IsInstanceOfType(transform))
+                    return transform;
+                replacement.TakePlaceOf(transform);
+                components[0] = replacement;
+                return replacement;
+            }
             component.name = name;
             components.Add(component);
             PlayerLoop.ComponentAdded(component);
@@ -146,6 +155,8 @@ namespace UnityEngine
         {
             var copy = new GameObject(parent == null ? original.name + "(Clone)" : original.name);
             copy.active = false;
+            if (original.transform is RectTransform)
+                copy.AddComponent<RectTransform>();
             copy.tag = original.tag;
             copy.layer = original.layer;
             copy.transform.CopyFrom(original.transform);

@@ -58,7 +58,7 @@ namespace UnityEngine
             return new List<Transform>(children).GetEnumerator();
         }
 
-        internal void CopyFrom(Transform other)
+        internal virtual void CopyFrom(Transform other)
         {
             localPosition = other.localPosition;
             localRotation = other.localRotation;
@@ -117,6 +117,18 @@ namespace UnityEngine
                     return null;
             }
             return current;
+        }
+
+        /// <summary>Stands where the given Transform stood: same place, parent and children.</summary>
+        internal void TakePlaceOf(Transform old)
+        {
+            CopyFrom(old);
+            parentTransform = old.parentTransform;
+            if (parentTransform != null)
+                parentTransform.children[parentTransform.children.IndexOf(old)] = this;
+            children.AddRange(old.children);
+            foreach (var child in children)
+                child.parentTransform = this;
         }
     }
 }

@@ -6,7 +6,7 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
-        protected virtual void OnEnable()
+        protected override void OnEnable()
         {
             current = this;
         }

@@ -1,10 +1,10 @@
 // Stand-in for the game engine's UI Text: a component that shows a string.
-using UnityEngine.EventSystems;
-
 namespace UnityEngine.UI
 {
-    public class Text : UIBehaviour
+    public class Text : MaskableGraphic
     {
         public virtual string text { get; set; }
+
+        public int fontSize { get; set; } = 14;
     }
 }

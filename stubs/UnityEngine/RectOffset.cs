@@ -1,0 +1,28 @@
+// Stand-in for the game engine's RectOffset: padding on the four sides of a rectangle.
+namespace UnityEngine
+{
+    public class RectOffset
+    {
+        public RectOffset() { }
+
+        public RectOffset(int left, int right, int top, int bottom)
+        {
+            this.left = left;
+            this.right = right;
+            this.top = top;
+            this.bottom = bottom;
+        }
+
+        public int left { get; set; }
+
+        public int right { get; set; }
+
+        public int top { get; set; }
+
+        public int bottom { get; set; }
+
+        public int horizontal { get { return left + right; } }
+
+        public int vertical { get { return top + bottom; } }
+    }
+}

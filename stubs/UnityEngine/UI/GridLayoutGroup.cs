@@ -1,0 +1,10 @@
+// Stand-in for the game engine's GridLayoutGroup: children in a grid of equal cells.
+namespace UnityEngine.UI
+{
+    public class GridLayoutGroup : LayoutGroup
+    {
+        public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
+
+        public Vector2 spacing { get; set; }
+    }
+}
