@@ -65,5 +65,10 @@ namespace UnityEngine
 
         /// <summary>How much frame time background loading may take; the stand-in only keeps it.</summary>
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
+
+        public static bool isMobilePlatform
+        {
+            get { return platform == RuntimePlatform.IPhonePlayer || platform == RuntimePlatform.Android; }
+        }
     }
 }

@@ -62,5 +62,19 @@ namespace UnityEngine
             Rect pixels = pixelRect;
             return ViewportPointToRay(new Vector3((position.x - pixels.x) / pixels.width, (position.y - pixels.y) / pixels.height, position.z));
         }
+
+        /// <summary>The world point at a viewport position (0 to 1) and a depth (z) ahead of the camera.</summary>
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            float h = halfHeight(position.z);
+            Vector3 local = new Vector3((position.x * 2f - 1f) * h * aspect, (position.y * 2f - 1f) * h, position.z);
+            return transform.position + transform.rotation * local;
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            Rect pixels = pixelRect;
+            return ViewportToWorldPoint(new Vector3((position.x - pixels.x) / pixels.width, (position.y - pixels.y) / pixels.height, position.z));
+        }
     }
 }

@@ -176,5 +176,10 @@ namespace UnityEngine
                 PlayerLoop.ActiveChanged(copy, true);
             return copy;
         }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return PlayerLoop.GameObjects.Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
+        }
     }
 }

@@ -130,5 +130,18 @@ namespace UnityEngine
             foreach (var child in children)
                 child.parentTransform = this;
         }
+
+        /// <summary>Set when the transform is made; whoever reads it clears it.</summary>
+        public bool hasChanged { get; set; } = true;
+
+        public Transform FindChild(string name)
+        {
+            return Find(name);
+        }
+
+        public int GetSiblingIndex()
+        {
+            return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
+        }
     }
 }

@@ -32,6 +32,8 @@ namespace UnityEngine.EventSystems
                 if (over != null)
                     execute<IPointerEnterHandler>(over, h => h.OnPointerEnter(pointer));
             }
+            if (Input.GetMouseButtonDown(0))
+                pointer.pressPosition = pointer.position;
             if (Input.GetMouseButtonDown(0) && over != null)
                 pointer.pointerPress = execute<IPointerDownHandler>(over, h => h.OnPointerDown(pointer));
             if (Input.GetMouseButtonUp(0) && pointer.pointerPress != null)

@@ -24,5 +24,7 @@ namespace UnityEngine.EventSystems
         }
 
         public InputButton button { get; set; }
+
+        public Vector2 pressPosition { get; set; }
     }
 }

@@ -13,6 +13,8 @@ namespace UnityEngine.EventSystems
 
         protected virtual void OnDestroy() { }
 
+        protected virtual void OnRectTransformDimensionsChange() { }
+
         public virtual bool IsActive()
         {
             return isActiveAndEnabled;

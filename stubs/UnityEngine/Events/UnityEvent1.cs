@@ -22,5 +22,10 @@ namespace UnityEngine.Events
             foreach (var listener in listeners.ToArray())
                 listener(arg0);
         }
+
+        public void RemoveAllListeners()
+        {
+            listeners.Clear();
+        }
     }
 }
