@@ -100,6 +100,26 @@ namespace solnerex.core.session
 		}
 
 		/// <summary>
+		/// A listener that only needs to know that a T arrived, not the message itself.
+		/// </summary>
+		public void AddListener<T>(Action listener)
+		{
+			List<Delegate> list;
+			if (!listeners.TryGetValue(typeof(T), out list))
+			{
+				list = new List<Delegate>();
+				listeners.Add(typeof(T), list);
+			}
+			list.Add(listener);
+		}
+
+		public void RemoveListener<T>(Action listener)
+		{
+			List<Delegate> list;
+			if (listeners.TryGetValue(typeof(T), out list)) list.Remove(listener);
+		}
+
+		/// <summary>
 		/// Hands a message made on this device (offline play) to the listeners as if the server had
 		/// sent it: at once when immediately is true, else with the next frame's messages.
 		/// </summary>
@@ -163,7 +183,9 @@ namespace solnerex.core.session
 			if (!listeners.TryGetValue(message.GetType(), out list)) return;
 			foreach (var listener in list.ToArray())
 			{
-				listener.DynamicInvoke(message);
+				var plain = listener as Action;
+				if (plain != null) plain();
+				else listener.DynamicInvoke(message);
 			}
 		}
 	}

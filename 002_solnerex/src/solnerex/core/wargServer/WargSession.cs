@@ -17,7 +17,16 @@ namespace solnerex.core.wargServer
 			Logout,
 			DuplicateLogin,
 			Timeout,
-			DataError
+			DataError,
+			LoggedIn,
+			ClientException,
+			// The names another version of the program reads these reasons by; a dropped
+			// connection keeps UNKNOWN.
+			LOGOUT = Logout,
+			LOGIN_DUPLICATE_LOGIN = DuplicateLogin,
+			ERROR = Error,
+			TIMEOUT = Timeout,
+			ABORT = UNKNOWN
 		}
 
 		public WargSession(WargSocket socket, GrantedSession sessionInfo, System.Collections.Generic.IList<string> validAuthTypes)
