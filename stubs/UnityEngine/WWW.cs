@@ -51,7 +51,7 @@ namespace UnityEngine
             get
             {
                 if (!download.IsCompleted || download.IsCompletedSuccessfully)
-                    return null;
+                    return download.IsCompleted ? statusError : null;
                 Exception e = download.Exception != null ? download.Exception.GetBaseException() : null;
                 return e != null ? e.Message : "Download cancelled";
             }
@@ -73,6 +73,53 @@ namespace UnityEngine
 
         public void Dispose()
         {
+        }
+
+        /// <summary>Posts postData to url; an answer other than 2xx sets error, and text keeps its body.</summary>
+        public WWW(string url, byte[] postData) : this(url, postData, new System.Collections.Generic.Dictionary<string, string>())
+        {
+        }
+
+        /// <summary>Posts the form's fields, url-encoded.</summary>
+        public WWW(string url, WWWForm form) : this(url, form.data, form.headers)
+        {
+        }
+
+        public WWW(string url, byte[] postData, System.Collections.Generic.Dictionary<string, string> headers)
+        {
+            this.url = url;
+            download = post(postData, headers);
+        }
+
+        private string statusError;
+
+        /// <summary>The answer's headers, with its status line under STATUS; empty until it came.</summary>
+        public System.Collections.Generic.Dictionary<string, string> responseHeaders { get; private set; } =
+            new System.Collections.Generic.Dictionary<string, string>();
+
+        private async Task<byte[]> post(byte[] postData, System.Collections.Generic.Dictionary<string, string> headers)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Post, url);
+            request.Content = new ByteArrayContent(postData ?? new byte[0]);
+            foreach (var header in headers)
+            {
+                if (string.Equals(header.Key, "Content-Type", StringComparison.OrdinalIgnoreCase))
+                    request.Content.Headers.ContentType = System.Net.Http.Headers.MediaTypeHeaderValue.Parse(header.Value);
+                else
+                    request.Headers.TryAddWithoutValidation(header.Key, header.Value);
+            }
+            using (HttpResponseMessage response = await client.SendAsync(request))
+            {
+                var received = new System.Collections.Generic.Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                foreach (var header in response.Headers) received[header.Key] = string.Join(", ", header.Value);
+                foreach (var header in response.Content.Headers) received[header.Key] = string.Join(", ", header.Value);
+                received["STATUS"] = string.Format("HTTP/{0} {1} {2}", response.Version, (int)response.StatusCode, response.ReasonPhrase);
+                byte[] body = await response.Content.ReadAsByteArrayAsync();
+                if (!response.IsSuccessStatusCode)
+                    statusError = string.Format("{0} {1}", (int)response.StatusCode, response.ReasonPhrase);
+                responseHeaders = received;
+                return body;
+            }
         }
     }
 }

@@ -4,7 +4,6 @@ using solnerex.core.networking.commands;
 using solnerex.core.wargServer;
 using solnerex.core.device;
 using solnerex.core.session;
-using solnerex.core.data.message.login;
 
 namespace solnerex.core.account.registration {
 

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.commands;
 using solnerex.core.networking.commands;
-using TextLocalization;
+using static TextLocalization;
 
 namespace solnerex.core.account.registration {
 
