@@ -65,5 +65,15 @@ namespace UnityEngine
 
         /// <summary>How much frame time background loading may take; the stand-in only keeps it.</summary>
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
+
+        /// <summary>Reachable over the local network when the machine has a network up.</summary>
+        public static NetworkReachability internetReachability
+        {
+            get
+            {
+                return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable()
+                    ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+            }
+        }
     }
 }
