@@ -1,8 +1,10 @@
 // The game server's stand-in: starts the loopback listener. Usage:
-//   GameServer <port> [--throttle] [--compress] [--log]
+//   GameServer <port> [--throttle] [--compress] [--log] [--platform]
 // Port 0 picks a free port. The first line on standard output is "listening on 127.0.0.1:<port>".
 // --throttle: a session request without a queue ticket of ours gets GatewayThrottled (with a ticket).
 // --compress: every answer frame is zlib-compressed. --log: a line per message on standard output.
+// --platform: the platform's stand-in too (PlatformEndpoint); the second line is "platform on
+// http://127.0.0.1:<port>/".
 // It runs until it is stopped.
 using System;
 using System.Net;
@@ -16,27 +18,35 @@ namespace GameServer
 		public static int Main(string[] args)
 		{
 			int port = -1;
+			bool platform = false;
 			var state = new ServerState();
 			foreach (var arg in args)
 			{
 				if (arg == "--throttle") state.Throttle = true;
 				else if (arg == "--compress") state.CompressReplies = true;
 				else if (arg == "--log") state.Log = true;
+				else if (arg == "--platform") platform = true;
 				else if (!int.TryParse(arg, out port) || port < 0 || port > 65535)
 				{
-					Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log]");
+					Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log] [--platform]");
 					return 2;
 				}
 			}
 			if (port < 0)
 			{
-				Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log]");
+				Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log] [--platform]");
 				return 2;
 			}
 
 			var listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
 			Console.WriteLine("listening on 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+			if (platform)
+			{
+				var endpoint = new PlatformEndpoint(state.Log);
+				endpoint.Start();
+				Console.WriteLine("platform on http://127.0.0.1:" + endpoint.Port + "/");
+			}
 			Console.Out.Flush();
 
 			while (true)

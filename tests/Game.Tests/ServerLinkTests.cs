@@ -6,8 +6,11 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using solnerex.core;
+using solnerex.core.account;
 using solnerex.core.account.messages;
 using solnerex.core.data;
+using solnerex.core.platform.authentication;
+using solnerex.core.platform.providers;
 using solnerex.core.platform.websocket;
 using solnerex.core.session;
 using solnerex.core.wargServer;
@@ -188,6 +191,68 @@ namespace Game.Tests
             PlayerLoop.Frame();
             Assert.Equal(new[] { line }, lines);
             dispatcher.Dispose();
+        }
+
+        private sealed class Accounts : IAccountFactory
+        {
+            public AccountComponent Create(SerializableAccount account) { return new AccountComponent(account); }
+        }
+
+        [Fact]
+        public void TheAccountComesWithTheSessionAndGoesWithIt()
+        {
+            var connection = new AsyncConnection(connector(startServer()));
+            connection.StartConnect();
+            Assert.True(waitFor(() => connection.CurrentState == AsyncConnection.State.AUTHENTICATE));
+            connection.StartAuthenticating(new DigestAuthenticator(), new DigestCredentials { Username = "ann", Password = "secret" });
+            Assert.True(waitFor(() => connection.CurrentState == AsyncConnection.State.RUNNING));
+
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            var accounts = new GameObject("account").AddComponent<AccountProvider>();
+            accounts.SetFactory(new Accounts());
+            new WargAccountSource(accounts, provider);
+            int connects = 0;
+            provider.AddListener<SessionProvider.Connected>(() => connects++);
+
+            provider.Initialize(connection.Session);
+            Assert.Equal(1, connects);
+            Assert.Equal("ann", accounts.Account.Username);
+            provider.Logout();
+            Assert.False(accounts.Initialized);
+        }
+
+        [Fact]
+        public void APlatformSignInOpensTheSocketWhoseMessagesKeepTheInvitations()
+        {
+            startServer("--platform");
+            var platformLine = servers[0].StandardOutput.ReadLine();
+            string url = platformLine.Substring(platformLine.IndexOf("http://"));
+            var platform = new GameObject("platform").AddComponent<PlatformProvider>();
+            ApiStatus status = ApiStatus.UnknownError;
+            AuthResponseError refusal = null;
+            bool answered = false;
+
+            platform.GetToken(url + "auth", "ann", "", (s, e) => { status = s; refusal = e; answered = true; });
+            Assert.True(waitFor(() => answered));
+            Assert.Equal(ApiStatus.ClientError, status);
+            Assert.Equal(401, refusal.Code);
+            Assert.Null(PlatformProvider.Token);
+
+            answered = false;
+            platform.GetToken(url + "auth", "ann", "pw", (s, e) => { status = s; answered = true; });
+            Assert.True(waitFor(() => answered));
+            Assert.Equal(ApiStatus.Success, status);
+            Assert.True(PlatformProvider.Token.IsValid());
+
+            platform.Connect("ws" + url.Substring(4), "test");
+            Assert.True(waitFor(() => platform.MaxRosterLimit == 100));
+            platform.AddFriend("bob");
+            Assert.True(waitFor(() => platform.Invitations.SentInvitations.Any()));
+            Assert.Equal("bob", platform.Invitations.SentInvitations.Single().ToUsername);
+
+            platform.Disconnect();
+            Assert.True(waitFor(() => !platform.Connected));
+            Assert.Null(PlatformProvider.Token);
         }
 
         private static ThrottledGatewayConnector connector(int port)
