@@ -66,6 +66,14 @@ namespace UnityEngine
         /// <summary>How much frame time background loading may take; the stand-in only keeps it.</summary>
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
 
+        /// <summary>
+        /// The game's data folder: the folder the program runs from.
+        /// </summary>
+        public static string dataPath
+        {
+            get { return System.AppContext.BaseDirectory; }
+        }
+
         /// <summary>Reachable over the local network when the machine has a network up.</summary>
         public static NetworkReachability internetReachability
         {
