@@ -1,5 +1,6 @@
 // The platform's stand-in (--platform), on its own loopback port: a POST of username and password
-// answers a token (401 with an error body when the password is empty); a websocket answers
+// answers a token (401 with an error body when the password is empty); a JSON POST to .../create
+// makes an account of its username (409 when that username is taken); a websocket answers
 // Authenticate with Authenticated (ServerError for a token it did not hand out), GetProfile with
 // the account's invitations, and CreateInvitation with the InvitationEntry it keeps. Other
 // messages get ServerError. In memory only.
@@ -21,6 +22,7 @@ namespace GameServer
 	{
 		private readonly HttpListener listener = new HttpListener();
 		private readonly ConcurrentDictionary<string, string> usernamesByToken = new ConcurrentDictionary<string, string>();
+		private readonly ConcurrentDictionary<string, bool> created = new ConcurrentDictionary<string, bool>();
 		private readonly ConcurrentDictionary<string, List<JsonObject>> invitations = new ConcurrentDictionary<string, List<JsonObject>>();
 		private readonly bool log;
 
@@ -52,6 +54,15 @@ namespace GameServer
 			if (!context.Request.IsWebSocketRequest)
 			{
 				string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+				if (context.Request.Url.AbsolutePath.EndsWith("/create"))
+				{
+					bool made = created.TryAdd((string)JsonNode.Parse(body)["username"] ?? "", true);
+					context.Response.StatusCode = made ? 200 : 409;
+					byte[] reply = Encoding.UTF8.GetBytes(made ? "{}" : "Username taken.");
+					context.Response.OutputStream.Write(reply, 0, reply.Length);
+					context.Response.Close();
+					return;
+				}
 				var form = System.Web.HttpUtility.ParseQueryString(body);
 				string username = form["username"];
 				JsonObject answer;

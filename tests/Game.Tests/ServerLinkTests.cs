@@ -8,6 +8,8 @@ using System.Threading;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.account.messages;
+using solnerex.core.account.registration;
+using solnerex.core.commands;
 using solnerex.core.data;
 using solnerex.core.platform.authentication;
 using solnerex.core.platform.providers;
@@ -253,6 +255,27 @@ namespace Game.Tests
             platform.Disconnect();
             Assert.True(waitFor(() => !platform.Connected));
             Assert.Null(PlatformProvider.Token);
+        }
+
+        [Fact]
+        public void APlatformAccountIsRegisteredOnceForAUsername()
+        {
+            startServer("--platform");
+            var platformLine = servers[0].StandardOutput.ReadLine();
+            string url = platformLine.Substring(platformLine.IndexOf("http://"), platformLine.Length - platformLine.IndexOf("http://") - 1);
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            var request = new RegistrationRequest(url, "test", "Ann A", "ann@example.com", "pw", "ann");
+
+            var first = new RegisterNewPlatformAccount(request, TextLocalization.Locale.en_US);
+            first.Execute();
+            Assert.True(waitFor(() => first.Completed));
+            Assert.True(first.Status().Succeeded);
+
+            var second = new RegisterNewPlatformAccount(request, TextLocalization.Locale.en_US);
+            second.Execute();
+            Assert.True(waitFor(() => second.Completed));
+            Assert.Equal(409, second.Status().Code);
+            Assert.Equal("Username taken.", second.Response.ResponseContent);
         }
 
         private static ThrottledGatewayConnector connector(int port)
