@@ -78,5 +78,15 @@ namespace UnityEngine
         {
             get { return platform == RuntimePlatform.IPhonePlayer || platform == RuntimePlatform.Android; }
         }
+
+        /// <summary>Reachable over the local network when the machine has a network up.</summary>
+        public static NetworkReachability internetReachability
+        {
+            get
+            {
+                return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable()
+                    ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+            }
+        }
     }
 }
