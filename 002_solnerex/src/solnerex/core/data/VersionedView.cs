@@ -4,7 +4,7 @@ using UnityEngine;
 /// A behaviour that shows a versioned model: dirtyUpdate runs on the first Update after the model
 /// or its version changes, and at most once a frame.
 /// </summary>
-public abstract class VersionedView<T> : MonoBehaviour where T : IVersionedModel {
+public abstract class VersionedView<T> : MonoBehaviour, solnerex.core.data.IView<T> where T : IVersionedModel {
     private T model;
     private ulong cachedVersion;
     private bool modelDirty;

@@ -10,5 +10,12 @@ namespace solnerex.core.localization {
 		public LocalizableText(string id) {
 			ID = id;
 		}
+
+		/// <summary>
+		/// The text of ID for the current locale, looked up on each read.
+		/// </summary>
+		public string DisplayText {
+			get { return L.LT(ID); }
+		}
 	}
 }
