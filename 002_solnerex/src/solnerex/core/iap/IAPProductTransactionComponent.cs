@@ -1,6 +1,5 @@
 using System;
 using solnerex.core.data.composition;
-using solnerex.iap;
 
 namespace solnerex.core.iap
 {

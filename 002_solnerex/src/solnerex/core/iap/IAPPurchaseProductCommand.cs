@@ -1,6 +1,5 @@
 using System.Collections;
 using solnerex.core.commands;
-using solnerex.core.sharedassets.data_components;
 using solnerex.core.data.composition;
 
 namespace solnerex.core.iap

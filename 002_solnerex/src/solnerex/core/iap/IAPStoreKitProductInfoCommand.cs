@@ -1,8 +1,6 @@
 using System.Collections;
 using solnerex.core.commands;
-using solnerex.core.sharedassets.data_components;
 using solnerex.core.data.composition;
-using solnerex.core.managers;
 
 namespace solnerex.core.iap
 {
