@@ -2,7 +2,6 @@ using JsonFx.Json;
 using JsonFx.Serialization;
 using JsonFx.Serialization.Resolvers;
 
-using solnerex.core.json;
 using core.data.JSON;
 
 using solnerex.core.match;
