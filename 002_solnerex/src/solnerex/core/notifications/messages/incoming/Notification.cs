@@ -14,5 +14,16 @@ namespace solnerex.core.notifications.messages.incoming
 
 		[JsonName("notificationType")]
 		public NotificationTypes NotificationType;
+
+		/// <summary>
+		/// The notice's content: a message, typed by its server hint.
+		/// </summary>
+		[JsonName("payload")]
+		public object Payload;
+
+		public NotificationID ID
+		{
+			get { return NotificationID; }
+		}
 	}
 }
