@@ -65,5 +65,13 @@ namespace UnityEngine
 
         /// <summary>How much frame time background loading may take; the stand-in only keeps it.</summary>
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
+
+        /// <summary>
+        /// The game's data folder: the folder the program runs from.
+        /// </summary>
+        public static string dataPath
+        {
+            get { return System.AppContext.BaseDirectory; }
+        }
     }
 }
