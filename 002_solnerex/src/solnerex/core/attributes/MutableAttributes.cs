@@ -172,23 +172,5 @@ namespace solnerex.core.attributes
         {
             return attributes != null ? attributes.AsReadOnly : null;
         }
-
-        /// <summary>
-        /// A copy with attributes of its own: later writes to either side don't show in the other.
-        /// Keys that the definitions don't know are left out.
-        /// </summary>
-        public MutableAttributes Clone()
-        {
-            var clone = new MutableAttributes(definitions);
-            foreach (var pair in data)
-            {
-                var copy = clone.getAttribute(pair.Key, null);
-                if (copy != null)
-                {
-                    copy.Set(pair.Value);
-                }
-            }
-            return clone;
-        }
     }
 }
