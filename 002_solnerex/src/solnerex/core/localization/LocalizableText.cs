@@ -25,5 +25,12 @@ namespace solnerex.core.localization {
 		public string DisplayText {
 			get { return L.LT(ID); }
 		}
+
+		/// <summary>
+		/// The display text, as LocalizedString converts; null stays null.
+		/// </summary>
+		public static explicit operator string(LocalizableText text) {
+			return text == null ? null : text.DisplayText;
+		}
 	}
 }

@@ -4,7 +4,6 @@ using solnerex.core.account;
 using solnerex.core.account.messages.outgoing;
 using solnerex.core.commands;
 using solnerex.core.data.providers;
-using solnerex.core.loggingCore.constants.category;
 using solnerex.core.session;
 
 namespace solnerex.core.settings.serverSettings.save
