@@ -1,9 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using solnerex.core.archetypes;
+using solnerex.core.attributes;
+using solnerex.core.commerce;
 using solnerex.core.data;
+using solnerex.core.data.@async;
 using solnerex.core.data.composition;
 using solnerex.core.data.list;
+using solnerex.core.deck;
+using solnerex.core.localization;
 using solnerex.core.settings.playerPrefs.definitions;
 using UnityEngine;
 using Xunit;
@@ -128,6 +134,106 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
                 File.Delete(file);
             }
+        }
+
+
+        /// <summary>A wallet source holding gold, loaded on request, as the server's would be.</summary>
+        private sealed class GoldSource : VersionedModel, IWalletSource, ICurrencyWallet
+        {
+            private int gold;
+
+            public bool Initialized { get; private set; }
+            public WalletComponent Wallet { get { return null; } }
+            public int CurrencyName { get { return 1; } }
+            public ICurrencyWallet Get(int currencyName) { return this; }
+            public int GetValue() { return gold; }
+            public void Request() { Initialized = true; markDirty(); }
+            public void Set(int value) { gold = value; markDirty(); }
+        }
+
+        [Fact]
+        public void AWalletChangeShowsThroughTheProviderAndItsComponent()
+        {
+            var source = new GoldSource();
+            var provider = new GameObject("session").AddComponent<WalletProvider>();
+            provider.SetSource(source);
+            Assert.Throws<InvalidOperationException>(() => provider.Get(1));
+            Assert.Throws<InvalidOperationException>(() => provider.SetSource(new GoldSource()));
+
+            ((IAsyncData)provider).Request();
+            var wallet = new WalletComponent(source);
+            ulong before = wallet.Version;
+            ulong providerBefore = provider.Version;
+            source.Set(250);
+
+            Assert.Equal(250, provider.Get(1).GetValue());
+            Assert.Equal(250, wallet.GetCurrency(1));
+            Assert.True(wallet.Version > before);
+            Assert.True(provider.Version > providerBefore);
+        }
+
+        private static readonly AttributeDefinition<LocalizableText> DeckNameAttribute = new AttributeDefinition<LocalizableText>(201);
+
+        /// <summary>The player's decks as the server would list them, built as the game builds them.</summary>
+        private sealed class DeckList : VersionedModel, IDeckSource
+        {
+            private readonly Dictionary<DeckID, DeckComponent> decks = new Dictionary<DeckID, DeckComponent>();
+
+            public ReadOnlyDictionary<DeckID, DeckComponent> All { get { return new ReadOnlyDictionary<DeckID, DeckComponent>(decks); } }
+            public bool Initialized { get { return true; } }
+            public void Request() { }
+
+            public DeckComponent Create(SerializableDeck deck)
+            {
+                var component = new DeckComponent(deck.DeckID, deck.Name, Pile.GetPiles(deck), deck.DeckLocked, deck.Attributes);
+                var composition = new DataComposition();
+                composition.Add(component);
+                composition.Add(new DeckNameData(((ReadOnlyAttributes)component).GetAttribute(DeckNameAttribute)));
+                decks[component.DeckID] = component;
+                markDirty();
+                return component;
+            }
+        }
+
+        [Fact]
+        public void DecksListTheirPilesAndFollowAnUpdateOfTheSameDeck()
+        {
+            var decks = new GameObject("session").AddComponent<Decks>();
+            Assert.False(decks.Initialized);
+            decks.SetSource(new DeckList());
+
+            var fire = new ArchetypeID(Guid.NewGuid());
+            var water = new ArchetypeID(Guid.NewGuid());
+            var id = new DeckID(Guid.NewGuid());
+            var serialized = new SerializableDeck
+            {
+                DeckID = id,
+                Name = "Fire",
+                Attributes = new MutableAttributes(null),
+                Piles = new Dictionary<string, ArchetypeID[]> { { "main", new[] { fire, water, fire } } },
+            };
+            ulong listed = decks.Version;
+            var deck = decks.Create(serialized);
+
+            Assert.True(decks.Version > listed);
+            Assert.Same(deck, decks.All[id]);
+            Assert.Equal(2, deck.Piles["main"][fire]);
+            Assert.Equal("Fire", deck.GetOne<DeckNameData>().Name);
+
+            // An update of the same deck renames it and moves its version; the piles go back out
+            // in their order.
+            ulong version = deck.Version;
+            serialized.Name = "Inferno";
+            serialized.Piles["main"] = new[] { water, fire, fire };
+            deck.UpdateWith(serialized);
+            Assert.True(deck.Version > version);
+            Assert.Equal("Inferno", deck.GetOne<DeckNameData>().Name);
+            Assert.Equal(new[] { water, fire, fire }, deck.ToSerializableDeck().Piles["main"]);
+
+            // A deck with another ID can't update this one, and its name stays.
+            var other = new SerializableDeck { DeckID = new DeckID(Guid.NewGuid()), Name = "Other" };
+            Assert.Throws<InvalidOperationException>(() => deck.UpdateWith(other));
+            Assert.Equal("Inferno", deck.Name);
         }
     }
 }
