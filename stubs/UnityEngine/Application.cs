@@ -73,5 +73,10 @@ namespace UnityEngine
         {
             get { return System.AppContext.BaseDirectory; }
         }
+
+        public static bool isMobilePlatform
+        {
+            get { return platform == RuntimePlatform.IPhonePlayer || platform == RuntimePlatform.Android; }
+        }
     }
 }
