@@ -13,6 +13,8 @@ using System.Text;
 
 namespace solnerex.core.platform.providers
 {
+	using PlatformUtil = solnerex.core.platform.util.PlatformUtil;
+
 	public class PlatformProvider : MonoBehaviour
 	{
 		public static PlatformToken Token {get; private set;}
