@@ -58,6 +58,9 @@ namespace UnityEngine
                     Stop();
                     return;
                 }
+                // Stopped from inside its own step (its object destroyed or disabled).
+                if (finished)
+                    return;
                 if (!moved)
                 {
                     stack.Pop();

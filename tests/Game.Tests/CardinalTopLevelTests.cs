@@ -1,11 +1,13 @@
 using System.Collections;
 using System.Linq;
 using System.Reflection;
+using cardinal;
 using cardinal.src.profile;
 using solnerex.core.commands;
 using solnerex.core.endorsement;
 using solnerex.core.layout;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -93,6 +95,37 @@ namespace Game.Tests
             toast.ProgressFull(new ExperienceInfo { Level = 4 });
             Assert.Equal("4", rank.text);
             Assert.True(levelUp.activeSelf);
+        }
+    
+        [Fact]
+        public void ASceneChangeLoadsTheSceneDropsTheOldOneAndIsRecorded()
+        {
+            var main = new GameObject("Main");
+            Object.DontDestroyOnLoad(main);
+            main.AddComponent<CommandExecutor>();
+            main.AddComponent<CommandQueue>();
+            main.AddComponent<AudioController>();
+            var model = main.AddComponent<SceneChangeModel>();
+            main.AddComponent<SceneTransitionProvider>();
+            main.AddComponent<SceneChangeEndorser>();
+            var spinner = main.AddComponent<zen.src.menus.ZenSpinner>();
+            spinner.Animator = main.AddComponent<Animator>();
+            spinner.NonBlockingAnimator = spinner.Animator;
+            var old = new GameObject("OldSceneObject");
+            string loaded = null;
+            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> onLoaded = (scene, mode) => loaded = scene.name;
+            SceneManager.sceneLoaded += onLoaded;
+
+            var change = new ChangeScene(SceneName.Menus, false);
+            change.Execute();
+            bool done = PlayerLoop.RunUntil(() => change.Completed, 60);
+            SceneManager.sceneLoaded -= onLoaded;
+
+            Assert.True(done);
+            Assert.Equal("Menus", loaded);
+            Assert.True(old == null);
+            Assert.Equal(SceneName.Menus, model.CurrentScene);
+            Assert.Null(model.LoadingScene);
         }
     }
 }

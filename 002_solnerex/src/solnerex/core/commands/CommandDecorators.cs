@@ -68,6 +68,11 @@ namespace solnerex.core.commands
             return new InterruptingCow(command as InterruptableCommand ?? command.WithInterrupt(), seconds);
         }
 
+        public static WithAnimationParameter<T> WithAnimationParameter<T>(this T command, UnityEngine.Animator animator, string parameter, bool state) where T : IEnumerator
+        {
+            return new WithAnimationParameter<T>(command, animator, parameter, state);
+        }
+
         public static AsyncCommand AsAsync(this Command command)
         {
             return new AsyncCommand(command);

@@ -2,7 +2,6 @@ using System;
 using solnerex.core;
 using solnerex.core.commands;
 using UnityEngine;
-using zen.src.hud;
 using System.Collections;
 
 namespace zen.src.menus
