@@ -11,6 +11,23 @@ public struct LocalTransform
 
 	public Vector3 scale;
 
+	public LocalTransform(Vector3 position, Vector3 scale, Quaternion rotation)
+	{
+		this.position = position;
+		this.scale = scale;
+		this.rotation = rotation;
+	}
+
+	/// <summary>
+	/// The transform's place relative to its parent.
+	/// </summary>
+	public LocalTransform(Transform transform)
+	{
+		position = transform.localPosition;
+		scale = transform.localScale;
+		rotation = transform.localRotation;
+	}
+
 	public static LocalTransform IdentityTransform
 	{
 		get
@@ -21,5 +38,23 @@ public struct LocalTransform
 			identity.scale = Vector3.one;
 			return identity;
 		}
+	}
+
+	/// <summary>
+	/// Puts the transform here relative to its own parent.
+	/// </summary>
+	public void ApplyToTransform(Transform transform)
+	{
+		transform.localPosition = position;
+		transform.localRotation = rotation;
+		transform.localScale = scale;
+	}
+
+	/// <summary>
+	/// This place in the world, taking it as relative to the given parent.
+	/// </summary>
+	public GlobalTransform ToGlobal(Transform parent)
+	{
+		return new GlobalTransform(parent.TransformPoint(position), Vector3.Scale(parent.lossyScale, scale), parent.rotation * rotation);
 	}
 }
