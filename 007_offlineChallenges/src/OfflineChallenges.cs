@@ -350,7 +350,7 @@ namespace offlineChallenges
             }
         }
 
-        public void SyncSucceeded()
+        public void SyncSucceeded(NetworkCommands.SyncChallengesSuccess success)
         {
             // Marks the current Progress as synced, so gains made between the send and the reply
             // are treated as sent too.
