@@ -1,5 +1,26 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using offlineChallenges;
+using offlineChallenges.NetworkCommands;
+using offlineChallenges.events;
+using offlinePlay;
+using offlinePlay.offlineActions;
+using offlinePlay.offlineContext;
+using offlinePlay.offlineEntities;
+using solnerex.core.account;
+using solnerex.core.attributes;
+using solnerex.core.attributes.messages;
+using solnerex.core.commands;
+using solnerex.core.match;
+using solnerex.core.match.messages;
+using solnerex.core.match.selection.messages;
+using solnerex.core.match.selection.messages.outgoing;
+using solnerex.core.match.sequence.messages;
+using solnerex.core.session;
+using UnityEngine;
+using UnityEngine.Events;
 using Xunit;
 using zen.src.preferences;
 
@@ -25,6 +46,121 @@ namespace Game.Tests
                 Assert.Equal(4000, (int)Prefs.GatewayPort);
                 Assert.False(Prefs.DemoBuild);
                 Assert.Equal("0", Prefs.DismissedMOTD.Get().Get());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
+
+        private class TestMatch : OfflineMatch
+        {
+            public override OfflineAction GetGameResults() { return new NoopAction(); }
+            public override OfflineAction GetPreAIDecisionAction(SelectionMessage selection) { return new NoopAction(); }
+        }
+
+        // Two threads each park on a selection; answering the second one's counter resumes only
+        // that thread, and its move and attribute change reach the message stream.
+        [Fact]
+        public void ASelectionParksItsThreadUntilItsAnswerIsWritten()
+        {
+            PlayerLoop.Reset();
+            var host = new GameObject("managers");
+            host.AddComponent<CommandExecutor>();
+            var session = host.AddComponent<SessionProvider>();
+            var match = host.AddComponent<TestMatch>();
+            var stream = new List<IGameMessage>();
+            session.AddListener<SequenceMessage>(m => stream.Add(m.Msg));
+
+            var playmat = new OfflineEntity("playmat");
+            var table = new OfflineEntity("table").MoveTo(playmat);
+            var points = new AttributeDefinition<int?>(9001);
+            Func<string, OfflineEntity[]> seat = name =>
+            {
+                var player = new OfflinePlayerEntity(new AccountID(Guid.NewGuid()), name);
+                player.MoveTo(playmat);
+                var hand = new OfflineEntity(player, null, name + " hand").MoveTo(player);
+                var card = new OfflineEntity(player, null, name + " card").MoveTo(hand);
+                return new[] { player, hand, card };
+            };
+            var a = seat("a");
+            var b = seat("b");
+            Func<OfflineEntity[], OfflineAction> turn = p => new ChainedAction(
+                new Move(table).Targeting(new SelectedFrom(p[1])),
+                new ChangeAttribute<int?>(points, 3)).WithContext(p[0]);
+
+            match.Run("a", turn(a));
+            match.Run("b", turn(b));
+            var asked = stream.OfType<SelectionWithTargetsRequired>().ToList();
+            Assert.Equal(2, asked.Count);
+            Assert.True(match.Busy);
+
+            var askedB = asked.Single(s => s.SourceID == b[0].EntityID);
+            match.Write(new SelectionWithTargets(askedB, b[0].EntityID, new TargetResponse[] { new EntityListTargetResponse(new[] { b[2].EntityID }) }));
+            Assert.Same(table, b[2].Parent);
+            Assert.Same(a[1], a[2].Parent);
+            Assert.Equal(3, b[0].GetAttributeValue(points, 0));
+            Assert.Contains(stream, m => m is EntityMoved && ((EntityMoved)m).EntityID == b[2].EntityID);
+            Assert.Contains(stream, m => m is AttributeModified && ((AttributeModified)m).EntityID == b[0].EntityID);
+            Assert.True(match.Busy);
+
+            var askedA = asked.Single(s => s.SourceID == a[0].EntityID);
+            match.Write(new SelectionWithTargets(askedA, a[0].EntityID, new TargetResponse[] { new EntityListTargetResponse(new[] { a[2].EntityID }) }));
+            Assert.Same(table, a[2].Parent);
+            Assert.False(match.Busy);
+        }
+
+        private class Scored : OfflineChallenges.Event { }
+
+        private class CountScored : ChallengeDefinition
+        {
+            public CountScored() : base(7, 2) { }
+            protected override int scoreEvent(OfflineChallenges.Event evt) { return evt is Scored ? 1 : 0; }
+            public override string Icon { get { return ""; } }
+            public override string Name { get { return "scored"; } }
+        }
+
+        private class TestChallenges : OfflineChallenges
+        {
+            protected override bool ChallengesActive { get { return true; } }
+            public override UnityEvent ChallengeCompleted { get { return challengeCompleted; } }
+            protected override IEnumerable<ComplexEvent> InitialComplexEvents() { return new ComplexEvent[0]; }
+            protected override IEnumerable<ChallengeDefinition> Queue() { yield return new CountScored(); }
+            protected override int GetLevel() { return 0; }
+            protected override int GetServerLevel() { return 0; }
+            public ChallengeDefinition Only { get { return Challenges[0]; } }
+            public override IEnumerable<ChallengeDefinition> ActiveChallenges { get { return Challenges; } }
+        }
+
+        // A match's events count into the turn; a revert drops them, a save keeps and stores
+        // them, and the server's SyncChallengesSuccess marks them synced.
+        [Fact]
+        public void ChallengeProgressIsSavedAndRevertedAsTheEventsSay()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                PlayerLoop.Reset();
+                var host = new GameObject("managers");
+                var session = host.AddComponent<SessionProvider>();
+                var challenges = host.AddComponent<TestChallenges>();
+                challenges.MatchStarted(new GameID(Guid.NewGuid()));
+
+                new Scored().Fire();
+                new Scored().Fire();
+                new RevertProgressEvent().Fire();
+                Assert.Equal(0, challenges.Only.Progress);
+
+                new Scored().Fire();
+                new SaveProgressEvent().Fire();
+                new Scored().Fire();
+                new SaveProgressEvent().Fire();
+                Assert.Equal(2, challenges.Only.Progress);
+                Assert.Equal("7:2,0,0", PlayerPrefs.GetString(".ChallengeProgressV2", ""));
+
+                session.DispatchOfflineMessage(new SyncChallengesSuccess(), true);
+                Assert.Equal(2, challenges.Only.LastSyncedProgress);
             }
             finally
             {
