@@ -65,5 +65,28 @@ namespace UnityEngine
 
         /// <summary>How much frame time background loading may take; the stand-in only keeps it.</summary>
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
+
+        /// <summary>
+        /// The game's data folder: the folder the program runs from.
+        /// </summary>
+        public static string dataPath
+        {
+            get { return System.AppContext.BaseDirectory; }
+        }
+
+        public static bool isMobilePlatform
+        {
+            get { return platform == RuntimePlatform.IPhonePlayer || platform == RuntimePlatform.Android; }
+        }
+
+        /// <summary>Reachable over the local network when the machine has a network up.</summary>
+        public static NetworkReachability internetReachability
+        {
+            get
+            {
+                return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable()
+                    ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+            }
+        }
     }
 }

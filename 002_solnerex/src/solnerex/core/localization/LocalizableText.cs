@@ -18,5 +18,19 @@ namespace solnerex.core.localization {
 		public override string ToString() {
 			return ID;
 		}
+
+		/// <summary>
+		/// The text of ID for the current locale, looked up on each read.
+		/// </summary>
+		public string DisplayText {
+			get { return L.LT(ID); }
+		}
+
+		/// <summary>
+		/// The display text, as LocalizedString converts; null stays null.
+		/// </summary>
+		public static explicit operator string(LocalizableText text) {
+			return text == null ? null : text.DisplayText;
+		}
 	}
 }
