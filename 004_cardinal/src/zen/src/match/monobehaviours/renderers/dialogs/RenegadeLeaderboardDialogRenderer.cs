@@ -45,18 +45,18 @@ namespace zen.src.match.monobehaviours.renderers.dialogs {
 			foreach (ScoreboardEntry a in fetchGlobalScores.Scoreboard.scores) {
 				LeaderboardEntry entry = GameObjectUtil.Instantiate(prefab, rankingsList.transform);
 				if (prevScore == a.score) {
-					entry.SetUpLeaderBoardEntry(seenRank, a.screenname, a.score);
+					entry.SetUpLeaderBoardEntry(seenRank, a.screenname, a.score, false);
 					continue;
 				} 
 
-				entry.SetUpLeaderBoardEntry(a.rank, a.screenname, a.score);
+				entry.SetUpLeaderBoardEntry(a.rank, a.screenname, a.score, false);
 				prevScore = a.score;
 				seenRank = a.rank;
 			}
 
 			foreach (ScoreboardEntry a in fetchScores.Scoreboard.scores) {
 				LeaderboardEntry entry = GameObjectUtil.Instantiate(prefab, friendsList.transform);
-				entry.SetUpLeaderBoardEntry(a.rank, a.screenname, a.score);
+				entry.SetUpLeaderBoardEntry(a.rank, a.screenname, a.score, false);
 			}
 
 			yield return CommandUtil.Execute(base.Show());
