@@ -74,5 +74,20 @@ namespace UnityEngine
         public void Dispose()
         {
         }
+
+        public int bytesDownloaded { get { return bytes.Length; } }
+
+        /// <summary>"STATUS" holds the status line when the server answered with an HTTP error.</summary>
+        public System.Collections.Generic.Dictionary<string, string> responseHeaders
+        {
+            get
+            {
+                var headers = new System.Collections.Generic.Dictionary<string, string>();
+                var failure = download.IsFaulted ? download.Exception.GetBaseException() as HttpRequestException : null;
+                if (failure != null && failure.StatusCode != null)
+                    headers["STATUS"] = "HTTP/1.1 " + (int)failure.StatusCode + " " + failure.StatusCode;
+                return headers;
+            }
+        }
     }
 }

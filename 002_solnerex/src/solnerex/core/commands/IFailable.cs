@@ -8,5 +8,7 @@ namespace solnerex.core.commands
     public interface IFailable : IEnumerator
     {
         ErrorInfo Status();
+
+        bool Completed { get; }
     }
 }

@@ -1,9 +1,7 @@
 using cardinal.login.messages.incoming;
 using cardinal.login.messages.outgoing;
-using cardinal.src.analytics;
 using cardinal.src.foyer.commands;
 using cardinal.src.login.authentication;
-using cardinal.src.ui.commands;
 using solnerex.core;
 using solnerex.core.account.messages;
 using solnerex.core.commands;
@@ -62,17 +60,17 @@ namespace cardinal.narthex.commands
             else if (auth.Response is BeamError)
             {
                 var error = (BeamError) auth.Response;
-                status = AuthenticationErrorCodes.Get_ANON_AUTH_HTTP_ERROR(error.HttpStatus);
+                status = (ErrorInfo)AuthenticationErrorCodes.Get_ANON_AUTH_HTTP_ERROR(error.HttpStatus);
             }
             else if (auth.Response is AuthenticationFailed)
             {
                 var response = (AuthenticationFailed) auth.Response;
-                status = AuthenticationErrorCodes.Get_ANON_AUTH_FAILED(response);
+                status = (ErrorInfo)AuthenticationErrorCodes.Get_ANON_AUTH_FAILED(response);
             }
             else if (auth.Response is AuthenticationError)
             {
                 var response = (AuthenticationError) auth.Response;
-                status = AuthenticationErrorCodes.Get_ANON_AUTH_SERVER_ERROR(response);
+                status = (ErrorInfo)AuthenticationErrorCodes.Get_ANON_AUTH_SERVER_ERROR(response);
             }
             else
             {

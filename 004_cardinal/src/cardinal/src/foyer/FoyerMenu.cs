@@ -1,17 +1,12 @@
 using cardinal.src.scenes.transitions;
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.foyer;
-using solnerex.core.foyer.data;
-using solnerex.core.login;
 using UnityEngine;
 using solnerex.core.data.composition;
 using solnerex.core.account;
 using DeviceID = solnerex.core.device.DeviceUniqueIdentifier;
 using cardinal.src.login.authentication;
 using cardinal.src.data;
-using solnerex.core.timingSystem;
-using solnerex.core.sound.commands;
 
 namespace cardinal.src.foyer
 {

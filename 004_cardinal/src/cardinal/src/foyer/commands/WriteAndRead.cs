@@ -4,12 +4,9 @@ using System.Collections;
 using System.Threading;
 using cardinal.login.messages.incoming;
 
-using solnerex.core.hydra.serialize;
-using solnerex.core.jsonFx;
 using solnerex.core.commands;
 using solnerex.core.wargServer;
 using solnerex.core;
-using solnerex.core.login.messages;
 
 using UnityEngine;
 

@@ -24,6 +24,10 @@ namespace cardinal.src.login.commands
         public WargSession Session;
         public GatewayThrottled Throttle;
 
+        public Connect(ThrottledGatewayConnector connector) : this(connector, null)
+        {
+        }
+
         public Connect(ThrottledGatewayConnector connector, SessionID LQToken)
         {
             this.connector = connector;

@@ -1,5 +1,4 @@
 using core.data.JSON;
-using cardinal.foyer.messages.incoming;
 using solnerex.core.session;
 using JsonFx.Json;
 using cardinal.login.messages.incoming;
