@@ -1,5 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Threading;
+using cardinal.narthex.commands;
 using cardinal.src.account.creation;
+using cardinal.src.foyer.commands;
+using cardinal.src.login.commands;
+using solnerex.core;
+using solnerex.core.data;
+using solnerex.core.session;
+using solnerex.core.wargServer;
+using solnerex.core.wargServer.connectors;
+using solnerex.core.wargServer.authentication.digest;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using UnityEngine;
@@ -8,8 +22,11 @@ using Xunit;
 namespace Game.Tests
 {
     [Collection("Engine")]
-    public class LoginTests
+    public class LoginTests : IDisposable
     {
+        private static string serverDll;
+        private readonly List<Process> servers = new List<Process>();
+
         private readonly ACUsername username = new ACUsername();
         private readonly ACPassword password;
         private readonly ACEmail email = new ACEmail();
@@ -26,6 +43,18 @@ namespace Game.Tests
             group = new FormValidationGroup("AccountCreation", username, email, password,
                 new ACConfirmEmail(email), confirmPassword, new ACSecurityAnswer(), new ACCoppaCompliant());
             new DataComposition(group);
+            ReflectionTypeInitializer.Initialize();
+        }
+
+        public void Dispose()
+        {
+            PlayerLoop.Reset();
+            foreach (var server in servers)
+            {
+                if (!server.HasExited) server.Kill(true);
+                server.WaitForExit();
+                server.Dispose();
+            }
         }
 
         private bool valid(IValidatedData field)
@@ -88,6 +117,112 @@ namespace Game.Tests
             password.SetValue("Secret-99");
             confirmPassword.SetValue("Secret-98");
             Assert.False(valid(confirmPassword));
+        }
+
+        [Fact]
+        public void AGuestRegisteredOnTheDeviceLogsInByThatDeviceLater()
+        {
+            var gateway = connector(startServer());
+            var guestSession = connect(gateway);
+            var guest = new CreateAnonymousAccount(guestSession, "device-7");
+            run(guest);
+            Assert.True(guest.Status().Succeeded);
+
+            var device = new AuthenticateDevice(connect(gateway), "device-7");
+            run(device);
+            Assert.True(device.Status().Succeeded);
+            Assert.Equal(guestSession.Authentication.Success.Account.AccountID, device.Authentication.Account.AccountID);
+
+            // An unknown device is no failure: no authentication means a first login on it.
+            var unknown = new AuthenticateDevice(connect(gateway), "device-8");
+            run(unknown);
+            Assert.True(unknown.Status().Succeeded);
+            Assert.Null(unknown.Authentication);
+        }
+
+        [Fact]
+        public void ARefusedLoginFailsWithTheServersReason()
+        {
+            var gateway = connector(startServer());
+            var session = connect(gateway);
+            var digest = new DigestAuthenticate(session, new DigestCredentials { Username = "", Password = "secret" });
+            run(digest);
+            Assert.False(digest.Success);
+            Assert.Equal("login.invalidCredentials", session.Authentication.Failure.Reason.ID);
+
+            var guest = new CreateAnonymousAccount(connect(gateway), "");
+            run(guest);
+            Assert.Equal(4300100, guest.Status().Code);
+        }
+
+        [Fact]
+        public void AForgottenDeviceNoLongerLogsInAndLogoutEndsTheSession()
+        {
+            var gateway = connector(startServer());
+            run(new CreateAnonymousAccount(connect(gateway), "device-9"));
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            provider.Initialize(connect(gateway));
+
+            var forget = new ForgetDeviceCommand("device-9", 10f);
+            run(forget);
+            var device = new AuthenticateDevice(connect(gateway), "device-9");
+            run(device);
+            Assert.Null(device.Authentication);
+
+            provider.Logout();
+            Assert.Null(provider.Session);
+        }
+
+        /// <summary>The program's Connect command against the stand-in; the session it granted.</summary>
+        private WargSession connect(ThrottledGatewayConnector gateway)
+        {
+            var connect = new Connect(gateway);
+            run(connect);
+            Assert.True(connect.Status().Succeeded);
+            return connect.Session;
+        }
+
+        private static ThrottledGatewayConnector connector(int port)
+        {
+            return new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null);
+        }
+
+        /// <summary>Executes the command and runs frames, giving the socket threads time, until it ends.</summary>
+        private static void run(solnerex.core.commands.Command command)
+        {
+            command.Execute();
+            var clock = Stopwatch.StartNew();
+            while (!command.Completed && clock.ElapsedMilliseconds < 10000)
+            {
+                PlayerLoop.Frame();
+                Thread.Sleep(1);
+            }
+            Assert.True(command.Completed);
+        }
+
+        /// <summary>Starts the server stand-in (built once, as ServerLinkTests builds it) on a free port.</summary>
+        private int startServer()
+        {
+            if (serverDll == null)
+            {
+                var root = new DirectoryInfo(AppContext.BaseDirectory);
+                while (!File.Exists(Path.Combine(root.FullName, "Game.csproj"))) root = root.Parent;
+                var project = Path.Combine(root.FullName, "stubs", "GameServer");
+                var output = Path.Combine(project, "bin", "login-tests");
+                using (var build = Process.Start("dotnet", new[] { "build", Path.Combine(project, "GameServer.csproj"), "-o", output, "-nologo", "-v", "q" }))
+                {
+                    build.WaitForExit();
+                    Assert.Equal(0, build.ExitCode);
+                }
+                serverDll = Path.Combine(output, "GameServer.dll");
+            }
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
+            start.ArgumentList.Add(serverDll);
+            start.ArgumentList.Add("0");
+            var server = Process.Start(start);
+            servers.Add(server);
+            var line = server.StandardOutput.ReadLine();
+            return int.Parse(line.Substring(line.LastIndexOf(':') + 1));
         }
     }
 }

@@ -143,6 +143,9 @@ namespace zen.src.preferences
 			//Store the user's last decision for versus mode
 			LastVersusRanked = BoolPrefDefinition.UserPref("lastVersusRanked", false);
 
+			// The gateway is reached over SSL unless game.cfg turns it off.
+			GatewayUseSSL = new BoolConfigDefinition("GatewayUseSSL", true);
+
 		}
 
 		public static readonly StringConfigDefinition GatewayHostname;
@@ -231,5 +234,7 @@ namespace zen.src.preferences
 		public static readonly BoolConfigDefinition AnalyticsEnabled;
 		public static readonly StringConfigDefinition AnalyticsURL;
 		public static readonly StringConfigDefinition AnalyticsAuth;
+
+		public static readonly BoolConfigDefinition GatewayUseSSL;
 	}
 }

@@ -86,8 +86,9 @@ namespace cardinal.src.foyer.commands {
                 clientParams["Layout"] = "Default";
             }
 
+			// The embedded certificates are read only for an SSL connection.
 			var connector = new ThrottledGatewayConnector(hostname, port, useSSL, "1.66.1.3311",
-					clientParams, logger, getServerCerts(), getClientCerts());
+					clientParams, logger, useSSL ? getServerCerts() : null, useSSL ? getClientCerts() : null);
 			var connect = new Connect(connector, LQToken);
 			foreach (var step in connect) {
 				yield return step;

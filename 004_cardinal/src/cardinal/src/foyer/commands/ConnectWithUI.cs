@@ -9,6 +9,7 @@ using UnityEngine;
 using cardinal.src.login.commands;
 using System.Collections.Generic;
 using cardinal.src.ui.settings;
+using cardinal.preferences;
 
 namespace cardinal.src.foyer.commands
 {
@@ -51,7 +52,7 @@ namespace cardinal.src.foyer.commands
 			// reply carries a SessionID that is passed back on the next attempt.
 			while (connectIsSuccess == null)
 			{
-				connect = new ConnectToGateway(hostname, port, true, countryCode, deviceID, sessionID);
+				connect = new ConnectToGateway(hostname, port, Prefs.GatewayUseSSL.Get(), countryCode, deviceID, sessionID);
 				foreach (var step in connect)
 				{
 					yield return step;

@@ -54,7 +54,7 @@ namespace zen.src.login.commands
         protected override IEnumerator execute()
         {
 
-            ThrottledGatewayConnector client = new ThrottledGatewayConnector(Prefs.GatewayHostname.Get(), Prefs.GatewayPort.Get(), true, "1.14.1.658", new SOLNEREXSystemInfo(), new WargSocketLogger(new BasicLoggerConfig(Prefs.NetworkLogging.Get())));
+            ThrottledGatewayConnector client = new ThrottledGatewayConnector(Prefs.GatewayHostname.Get(), Prefs.GatewayPort.Get(), Prefs.GatewayUseSSL.Get(), "1.14.1.658", new SOLNEREXSystemInfo(), new WargSocketLogger(new BasicLoggerConfig(Prefs.NetworkLogging.Get())));
             yield return new Connect(client).ThenMaybe(e =>
                 {
                     // With forceDigest set, digest authentication replaces platform
