@@ -58,7 +58,7 @@ namespace UnityEngine
             return new List<Transform>(children).GetEnumerator();
         }
 
-        internal void CopyFrom(Transform other)
+        internal virtual void CopyFrom(Transform other)
         {
             localPosition = other.localPosition;
             localRotation = other.localRotation;
@@ -117,6 +117,31 @@ namespace UnityEngine
                     return null;
             }
             return current;
+        }
+
+        /// <summary>Stands where the given Transform stood: same place, parent and children.</summary>
+        internal void TakePlaceOf(Transform old)
+        {
+            CopyFrom(old);
+            parentTransform = old.parentTransform;
+            if (parentTransform != null)
+                parentTransform.children[parentTransform.children.IndexOf(old)] = this;
+            children.AddRange(old.children);
+            foreach (var child in children)
+                child.parentTransform = this;
+        }
+
+        /// <summary>Set when the transform is made; whoever reads it clears it.</summary>
+        public bool hasChanged { get; set; } = true;
+
+        public Transform FindChild(string name)
+        {
+            return Find(name);
+        }
+
+        public int GetSiblingIndex()
+        {
+            return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
         }
     }
 }
