@@ -2,7 +2,7 @@ using solnerex.core;
 using solnerex.core.data;
 using solnerex.core.commands;
 using cardinal.src.assetBundles.commands;
-using TextLocalization;
+using static TextLocalization;
 
 using HP_States = cardinal.src.assetBundles.commands.HydraPreloadBundles.States;
 

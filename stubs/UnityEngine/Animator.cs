@@ -54,5 +54,14 @@ namespace UnityEngine
             object value;
             return parameters.TryGetValue(id, out value) ? (T)value : default(T);
         }
+
+        /// <summary>
+        /// The stand-in animates nothing: whatever state is asked for has been reached and has
+        /// played through.
+        /// </summary>
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo();
+        }
     }
 }

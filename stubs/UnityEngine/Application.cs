@@ -88,5 +88,7 @@ namespace UnityEngine
                     ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
             }
         }
+
+        public static int targetFrameRate { get; set; } = -1;
     }
 }

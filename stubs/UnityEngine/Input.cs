@@ -74,5 +74,11 @@ namespace UnityEngine
             int frame;
             return !GetMouseButton(button) && buttonChangedInFrame.TryGetValue(button, out frame) && frame == Time.frameCount;
         }
+
+        /// <summary>No joysticks are connected to the stand-in.</summary>
+        public static string[] GetJoystickNames()
+        {
+            return new string[0];
+        }
     }
 }

@@ -20,5 +20,10 @@ namespace UnityEngine
         public static void UnloadAsset(Object assetToUnload)
         {
         }
+
+        public static Object Load(string path)
+        {
+            return Load<Object>(path);
+        }
     }
 }

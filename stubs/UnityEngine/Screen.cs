@@ -22,5 +22,17 @@ namespace UnityEngine
 
         /// <summary>0: the density of a display that isn't there is unknown.</summary>
         public static float dpi { get { return 0f; } }
+
+        public static int sleepTimeout { get; set; }
+
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+
+        public static bool autorotateToLandscapeLeft { get; set; }
+
+        public static bool autorotateToLandscapeRight { get; set; }
+
+        public static bool autorotateToPortrait { get; set; }
+
+        public static bool autorotateToPortraitUpsideDown { get; set; }
     }
 }

@@ -43,5 +43,10 @@ namespace UnityEngine
                 return 0;
             }
         }
+
+        public static string deviceModel
+        {
+            get { return System.Environment.MachineName; }
+        }
     }
 }

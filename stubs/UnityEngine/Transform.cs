@@ -143,5 +143,14 @@ namespace UnityEngine
         {
             return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
         }
+
+        public void SetAsLastSibling()
+        {
+            if (parentTransform != null)
+            {
+                parentTransform.children.Remove(this);
+                parentTransform.children.Add(this);
+            }
+        }
     }
 }

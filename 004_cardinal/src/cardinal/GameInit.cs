@@ -1,30 +1,22 @@
 using UnityEngine;
 using System.Collections;
-using cardinal.interaction;
-using cardinal.localization;
 using zen.src.preferences;
 using cardinal.login;
 using cardinal.account;
-using cardinal.account.details;
-using cardinal.levels;
 using cardinal.match;
 using zen.src.menus;
 using zen.src.menus.commands;
-using cardinal.log;
 using zen.src.login.commands;
-using cardinal.progression;
-using cardinal.notifications;
 using solnerex.core.session;
 using solnerex.core.settings.serverSettings;
+using solnerex.core.settings.serverSettings.storage;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.attributes;
 using solnerex.core.hockeyapp;
-using solnerex.core.pvp.connection;
 using solnerex.core.progression;
 using solnerex.core.data;
 using zen.attributes;
-using solnerex.core.gesture;
 using solnerex.core.commands;
 using solnerex.core.settings.config.definitions;
 using solnerex.core.settings.playerPrefs.definitions;
@@ -137,7 +129,7 @@ namespace cardinal
 
 		public static void InitAttributes()
 		{
-			AttributeDefinitions.Initialize(ZenAttributes.Definitions, true);
+			AttributeDefinitions.Initialize(ZenAttributes.Definitions);
 		}
 
 		public static void RegisterManagers()

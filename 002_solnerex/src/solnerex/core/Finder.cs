@@ -18,6 +18,14 @@ namespace solnerex.core
             return found;
         }
 
+        /// <summary>
+        /// The same lookup as Find: the object, or null.
+        /// </summary>
+        public static T TryFind<T>() where T : class
+        {
+            return Find<T>();
+        }
+
         public static bool TryFind<T>(out T found) where T : class
         {
             object cached;

@@ -1,11 +1,9 @@
 using solnerex.core;
-using solnerex.core.bouncer;
 using solnerex.core.commands;
 using System;
 using System.Collections;
 using UnityEngine;
 using zen.src.matchMaking.commands;
-using solnerex.core.version.CheckForUpdate;
 using UnityEngine.UI;
 using System.Linq;
 using zen.src.menus;

@@ -11,7 +11,6 @@ using solnerex.core.commands;
 using solnerex.core.networking;
 using solnerex.core.settings.playerPrefs.definitions;
 using solnerex.core.settings.playerPrefs;
-using solnerex.core.commands.coroutine;
 using solnerex.core.networking.commands;
 using solnerex.core.settings.config.definitions;
 using UnixTimeUtil = solnerex.core.util.UnixTimeUtil;
