@@ -1,4 +1,3 @@
-using solnerex.core.collections;
 namespace hydra.enums
 {
     /// <summary>

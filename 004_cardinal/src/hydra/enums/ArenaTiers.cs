@@ -1,5 +1,3 @@
-using solnerex.core.data.collections;
-using solnerex.core.endpoints;
 namespace hydra.enums
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using hydra.utility;
 
 namespace hydra.enums
 {

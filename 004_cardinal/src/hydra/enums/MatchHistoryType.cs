@@ -1,8 +1,4 @@
-using solnerex.core.data.competition;
-using solnerex.core.data.fpa;
-using solnerex.promotional;
 using UnityEngine;
-using solnerex.core.endpoints;
 namespace hydra.enums
 {
     /// <summary>

@@ -1,10 +1,4 @@
-using solnerex.core.data.fpa;
-using solnerex.vingtun.core.api;
-using solnerex.vingtun.core.api.resources;
-using solnerex.vingtun.core.api.json;
-using solnerex.core.data.network.response;
 using JsonFx.Json;
-using solnerex.core.api;
 
 namespace hydra.enums
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using hydra.utility;
 namespace hydra.enums
 {
     /// <summary>

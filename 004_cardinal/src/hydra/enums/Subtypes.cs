@@ -1,4 +1,3 @@
-using dfh.data.enums;
 
 namespace hydra.enums
 {

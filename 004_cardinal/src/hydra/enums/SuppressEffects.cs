@@ -1,4 +1,3 @@
-using hydra.core.events;
 
 namespace hydra.enums
 {
