@@ -22,7 +22,7 @@ namespace cardinal.account
 
 			}
 			
-			public BEAMID(AccountID id) : base(id)
+			public BEAMID(AccountID id) : base((Guid)id)
 			{
 
 			}

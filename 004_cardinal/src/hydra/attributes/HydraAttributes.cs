@@ -49,16 +49,6 @@ namespace hydra.attributes
       get { return CoreAttributes.Name; }
     }
 
-    public static AttributeDefinition<string> SteamCategory
-    {
-      get { return CoreAttributes.SteamCategory; }
-    }
-
-    public static AttributeDefinition<Dictionary<string, int>> SteamPrice
-    {
-      get { return CoreAttributes.SteamPrice; }
-    }
-
     public static AttributeDefinition<RewardDefinition[]> Rewards
     {
       get { return CoreAttributes.Rewards; }
@@ -890,7 +880,7 @@ namespace hydra.attributes
     {
       var attributeFields = typeof(CoreAttributes).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public);
       // Only public static fields are collected. The forwarding properties at the top (Name,
-      // SteamCategory, SteamPrice, Rewards) are properties, not fields, so they are not collected
+      // Rewards) are properties, not fields, so they are not collected
       // from this class. If CoreAttributes exposes them as public static fields, they arrive
       // through the first call instead. IsSpecialRarity is private, so it is never collected.
       // Definitions is itself a public static field, so it is collected too, and it is still null

@@ -1,4 +1,5 @@
 using solnerex.core.localization;
+using solnerex.core.products;
 
 namespace solnerex.core.attributes
 {
@@ -9,5 +10,6 @@ namespace solnerex.core.attributes
     public static class CoreAttributes
     {
         public static AttributeDefinition<LocalizableText> Name = new AttributeDefinition<LocalizableText>(10140);
+        public static AttributeDefinition<RewardDefinition[]> Rewards = new AttributeDefinition<RewardDefinition[]>(10630);
     }
 }

@@ -1,10 +1,8 @@
 using core.data.JSON;
-using core.data.types;
 using solnerex.core.deck;
 
 using JsonFx.Json;
 
-using L = cardinal.loc.Strings;
 using hydra.enums;
 
 namespace solnerex.core.progression

@@ -3,7 +3,6 @@ namespace cardinal.src.commerce.permits
     using core.data.JSON;
     using JsonFx.Json;
     using solnerex.core.archetypes;
-    using solnerex.core.network.messages;
 
     public class CraftingPermitInfo
     {

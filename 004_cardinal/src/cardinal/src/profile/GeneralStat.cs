@@ -1,0 +1,10 @@
+namespace cardinal.src.profile
+{
+	/// <summary>
+	/// One entry of a profile's general stats, as received in JSON; the kinds (int, float, string)
+	/// derive from it and each carries its own value.
+	/// </summary>
+	public abstract class GeneralStat
+	{
+	}
+}
