@@ -1,6 +1,4 @@
 using solnerex.core.data;
-using solnerex.core.data.versioned;
-using solnerex.core.net;
 
 /// <summary>
 /// A guild's rank and progress points, versioned so views can notice changes.

@@ -1,14 +1,9 @@
-using cardinal.structs;
 using solnerex.core.localization;
-using hydra.rules;
 using solnerex.core.archetypes;
-using solnerex.core.composition;
 using solnerex.core.data.composition;
 using solnerex.core.settings.config;
 using hydra;
 using hydra.adventure;
-using hydra.GameUtils;
-using hydra.data;
 using hydra.deckbuilder;
 using hydra.enums;
 

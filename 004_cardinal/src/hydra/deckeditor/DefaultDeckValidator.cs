@@ -1,15 +1,11 @@
 using cardinal.src.cardsScreen;
 using cardinal.src.cardsScreen.data;
-using cardinal.structs;
 using solnerex.core.archetypes;
 using solnerex.core.localization;
 using solnerex.core.settings;
 using solnerex.core.settings.config;
-using solnerex.core.settings.ConfigurationSettings;
 using hydra.deckbuilder;
 using hydra.enums;
-using hydra.rules;
-using hydra.systems.deckeditor.data;
 using hydra;
 
 namespace hydra.deckeditor

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.archetypes;
-using solnerex.core.networking.wargServer.messages.outgoing;
 using solnerex.core.session;
 using solnerex.core.subscriptions;
 using hydra.deckeditor;
