@@ -73,5 +73,20 @@ namespace UnityEngine
         {
             get { return System.AppContext.BaseDirectory; }
         }
+
+        public static bool isMobilePlatform
+        {
+            get { return platform == RuntimePlatform.IPhonePlayer || platform == RuntimePlatform.Android; }
+        }
+
+        /// <summary>Reachable over the local network when the machine has a network up.</summary>
+        public static NetworkReachability internetReachability
+        {
+            get
+            {
+                return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable()
+                    ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+            }
+        }
     }
 }
