@@ -13,7 +13,7 @@ namespace solnerex.core.attributes
         ulong Version { get; }
     }
 
-    public interface IAttribute<T> : IAttribute
+    public interface IAttribute<out T> : IAttribute
     {
         new T Value { get; }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using solnerex.core.attributes;
-using solnerex.core.data.container;
 using solnerex.core.data.composition;
 
 namespace cardinal.cards.data
