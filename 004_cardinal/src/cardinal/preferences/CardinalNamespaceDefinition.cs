@@ -3,7 +3,6 @@ using solnerex.core.data;
 using solnerex.core.settings;
 using solnerex.core.settings.config;
 using solnerex.core.settings.config.definitions;
-using solnerex.core.settings.config.serializers;
 using UnityEngine;
 
 namespace cardinal.preferences

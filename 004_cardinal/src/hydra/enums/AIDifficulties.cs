@@ -1,5 +1,3 @@
-using solnerex.core.data.collections;
-using dfh.data.enums;
 namespace hydra.enums
 {
     /// <summary>
