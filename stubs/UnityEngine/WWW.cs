@@ -126,5 +126,7 @@ namespace UnityEngine
         {
             return System.Uri.EscapeDataString(s);
         }
+
+        public int bytesDownloaded { get { return bytes.Length; } }
     }
 }
