@@ -1,0 +1,8 @@
+namespace solnerex.iap.store
+{
+	public enum IAPProductTypes
+	{
+		Consumable,
+		NonConsumable
+	}
+}
