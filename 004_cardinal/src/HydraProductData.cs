@@ -273,7 +273,7 @@ public class HydraProductData : DataComponent {
 			string localizedString = string.Empty;
 			string productID = null;
 			
-			string description_ = !string.IsNullOrEmpty(description.Value) ? description.Value : string.Empty;
+			string description_ = description.Value != null && !string.IsNullOrEmpty(description.Value.ID) ? description.Value.ID : string.Empty;
 			
 			// figure out where the description text is coming from
 			if (!string.IsNullOrEmpty(description_))

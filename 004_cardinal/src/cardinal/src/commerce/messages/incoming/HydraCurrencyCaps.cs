@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using core.data.JSON;
 using JsonFx.Json;
 using cardinal.src.commerce.serialization;
-using solnerex.core.network.messages;
 
 namespace cardinal.src.commerce.messages.incoming
 {
