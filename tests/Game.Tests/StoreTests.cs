@@ -1,0 +1,121 @@
+using cardinal.src.localization;
+using cardinal.src.store.iapstore;
+using hydra.attributes;
+using hydra.enums;
+using solnerex.core;
+using solnerex.core.commands;
+using solnerex.core.commerce;
+using solnerex.core.data.@async;
+using solnerex.core.attributes;
+using solnerex.iap.google;
+using solnerex.iap.store;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Engine")]
+    public class StoreTests
+    {
+        /// <summary>The player's gold, as the server's wallet would hold it.</summary>
+        private sealed class Gold : VersionedModel, IWalletSource, ICurrencyWallet
+        {
+            private int gold;
+
+            public bool Initialized { get { return true; } }
+            public WalletComponent Wallet { get { return null; } }
+            public int CurrencyName { get { return CurrencyNames.Gold; } }
+            public ICurrencyWallet Get(int currencyName) { return this; }
+            public int GetValue() { return gold; }
+            public void Request() { }
+            public void Set(int value) { gold = value; markDirty(); }
+        }
+
+        private readonly Gold gold = new Gold();
+
+        public StoreTests()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            var session = new GameObject("session");
+            session.AddComponent<WalletProvider>().SetSource(gold);
+            session.AddComponent<LocaleProvider>();
+            session.AddComponent<CommandExecutor>();
+        }
+
+        private static HydraProductData product(string googlePlayID, params int?[] goldPrices)
+        {
+            var attributes = new MutableAttributes();
+            var prices = new IAttribute<int?>[goldPrices.Length];
+            for (int i = 0; i < prices.Length; i++)
+                prices[i] = new MutableAttribute<int?>(CurrencyNames.Gold) { Value = goldPrices[i] };
+            attributes.GetAttribute(HydraAttributes.Price).Value = prices;
+            attributes.GetAttribute(HydraAttributes.IABOfferID).Value = googlePlayID;
+            var type = new MutableAttribute<ProductTypes?>(0) { Value = ProductTypes.Packs };
+            return new HydraProductData(type, null, 1, attributes);
+        }
+
+        // An offer's gold price: zero and out-of-range entries are dropped, and the player can afford
+        // it from an exact balance up.
+        [Fact]
+        public void AGoldPriceIsAffordableFromTheExactBalanceUp()
+        {
+            var offer = product(null, 0, 250, 2000000);
+
+            Assert.Single(offer.Prices);
+            Assert.Equal(250, offer.GetVirtualPrice(CurrencyNames.Gold).Price);
+            Assert.False(offer.HasRmtPrice);
+            gold.Set(249);
+            Assert.False(offer.CanAfford);
+            gold.Set(250);
+            Assert.True(offer.CanAfford);
+
+            offer.SelectPrice(0);
+            Assert.Same(offer.Prices[0], offer.SelectedPrice);
+            offer.SelectPrice(5);
+            Assert.Null(offer.SelectedPrice);
+        }
+
+        // A real-money offer gets its price from the store's catalog; buying it reaches the billing
+        // service, which leaves it unpaid, and the history keeps the failed purchase.
+        [Fact]
+        public void ARealMoneyPurchaseIsRefusedAsUnpaid()
+        {
+            var store = new GameObject("store").AddComponent<GooglePlayIAPStoreModel>();
+            var init = store.Initialize(new FakeIAPProductProvider());
+            new GameObject("runner").AddComponent<Runner>().StartCoroutine(init);
+            PlayerLoop.RunUntil(() => store.Catalog.Count > 0, 10);
+
+            var offer = product("ELCC01IODG01", 100);
+            offer.ConfigureRmtPrice();
+            Assert.True(offer.HasRmtPrice);
+            Assert.True(offer.GetRMTPrice().CanAfford);
+
+            string id;
+            Assert.True(offer.TryGetProductID(out id));
+            var purchase = store.GetPurchaseCommand(id);
+            CommandUtil.Execute(purchase);
+            Assert.True(PlayerLoop.RunUntil(() => purchase.Completed, 20));
+
+            Assert.Equal(IAPProductStatus.FAILED, purchase.Product.Status);
+            Assert.Null(purchase.Product.Receipt);
+            Assert.Contains(store.History, p => p.ProductID == id && p.Status == IAPProductStatus.FAILED);
+        }
+
+        // The placeholder store that stands when real money is switched off is not available: a
+        // purchase through it fails without reaching any billing service.
+        [Fact]
+        public void ThePlaceholderStoreRefusesEveryPurchase()
+        {
+            var store = new GameObject("store").AddComponent<PlaceholderIAPStoreModel>();
+            var item = new IAPProduct("ELCC01IODG01");
+            var steps = store.Purchase(item);
+            while (steps.MoveNext()) { }
+
+            Assert.False(store.IsStoreAvailable);
+            Assert.Equal(IAPProductStatus.FAILED, item.Status);
+        }
+
+        private sealed class Runner : MonoBehaviour {}
+    }
+}
