@@ -85,5 +85,13 @@ namespace solnerex.core.wargServer
 		{
 			return AsUtcTime.ToString("u");
 		}
+
+		/// <summary>
+		/// The time as the player's local time, in the given format and culture.
+		/// </summary>
+		public string ToString(string format, IFormatProvider provider)
+		{
+			return AsLocalTime.ToString(format, provider);
+		}
 	}
 }
