@@ -11,6 +11,8 @@ using solnerex.core.alerts;
 using solnerex.core.commands;
 using solnerex.core.localization;
 using solnerex.core.localization.service;
+using solnerex.core.localization.service.messages.incoming;
+using solnerex.core.session;
 using solnerex.core.sqlite.localization.provider;
 using UnityEngine;
 using Xunit;
@@ -33,6 +35,19 @@ namespace Game.Tests
             };
         }
 
+        private static bool run(Command command)
+        {
+            bool done = false;
+            Finder.FindOrThrow<CommandExecutor>().Execute(command.Then(() => done = true));
+            return PlayerLoop.RunUntil(() => done, 50);
+        }
+
+        // The server's reply to the provider's request for the current locale's strings.
+        private static void receive(SessionProvider session, string locale, string key, string value)
+        {
+            session.DispatchOfflineMessage(new AllLocalizationReleases { Locale = locale, Releases = release("Login", key, value), Version = "1" }, true);
+        }
+
         [Fact]
         public void ChangingTheLanguageShowsTheNewLocalesStrings()
         {
@@ -43,27 +58,27 @@ namespace Game.Tests
             try
             {
                 var go = new GameObject("localization");
-                var db = go.AddComponent<LocalizationDB>();
-                var repository = go.AddComponent<SqliteLocaleRepository>();
-                db.Init(new CardinalLocalizationDatabaseConfig(), true);
-                Assert.True(PlayerLoop.RunUntil(() => db.Initialized, 5));
-                L.Localizer = db;
+                go.AddComponent<CommandExecutor>();
+                var session = go.AddComponent<SessionProvider>();
+                go.AddComponent<LocalizationDB>();
+                go.AddComponent<SqliteLocaleRepository>();
+                var provider = go.AddComponent<LocalizationProvider>();
+                PlayerLoop.Frame();
 
-                TextLocalization.CurrentLocale = TextLocalization.Locale.en_US;
-                ErrorInfo error;
-                repository.Write(release("Login", "login.title", "Welcome"), out error);
-                Assert.True(error.Succeeded);
+                Assert.True(run(new cardinal.InitLocalization(TextLocalization.Locale.en_US)));
+                provider.Request();
+                receive(session, "en_US", "login.title", "Welcome");
+                Assert.True(provider.Initialized);
                 Assert.Equal("Welcome", L.LT("login.title"));
 
-                TextLocalization.CurrentLocale = TextLocalization.Locale.de_DE;
-                L.Localizer.Clear();
+                // The player picks German: the old strings are gone until the new locale's arrive.
+                Assert.True(run(new cardinal.InitLocalization(TextLocalization.Locale.de_DE)));
+                Assert.Equal(TextLocalization.Locale.de_DE, TextLocalization.CurrentLocale);
+                Assert.False(provider.Initialized);
                 Assert.Equal("login.title", L.LT("login.title"));
-                repository.Write(release("Login", "login.title", "Willkommen"), out error);
+                provider.Request();
+                receive(session, "de_DE", "login.title", "Willkommen");
                 Assert.Equal("Willkommen", L.LT("login.title"));
-                Assert.Equal(new[] { "Login" }, repository.GetChecksums().Keys);
-
-                db.ClearAndDeleteKeys();
-                Assert.Equal("login.title", L.LT("login.title"));
             }
             finally
             {
@@ -72,6 +87,35 @@ namespace Game.Tests
                 PlayerLoop.Reset();
                 Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", previous);
                 Directory.Delete(dir, true);
+            }
+        }
+
+        // The options menu saves the chosen language; the next start reads it back.
+        [Fact]
+        public void AChosenLanguageIsSavedAndReadBackAtTheNextStart()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                // The settings tables read game.cfg once per run; the same file as ZenTests writes.
+                Directory.CreateDirectory(Application.streamingAssetsPath);
+                File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "game.cfg"), "# test\nGatewayHostname = 127.0.0.1\nGatewayPort=4000\n");
+
+                var options = new GameObject("options").AddComponent<LocaleProvider>();
+                options.Initialize(null);
+                options.SetPreference(TextLocalization.Locale.de_DE);
+                Assert.Equal(TextLocalization.Locale.de_DE, options.Locale);
+
+                var nextStart = new GameObject("next start").AddComponent<LocaleProvider>();
+                nextStart.Initialize(null);
+                Assert.Equal(TextLocalization.Locale.de_DE, nextStart.Locale);
+                Assert.Throws<ArgumentException>(() => nextStart.SetPreference(TextLocalization.Locale.fr_FR));
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
             }
         }
 
