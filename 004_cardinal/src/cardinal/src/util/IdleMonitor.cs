@@ -35,10 +35,10 @@ namespace cardinal.src.util
 					}
 				}
 				
-				var timeout = Prefs.IdleTimeoutMinutes;
+				int timeout = Prefs.IdleTimeoutMinutes;
 				// A timeout of zero or less turns the check off. Example: 15 minutes fires once
 				// unscaled time passes lastInput + 900 seconds.
-				var timeoutTriggered = timeout.Value > 0 && Time.unscaledTime > lastInput + timeout.Value * 60;
+				var timeoutTriggered = timeout > 0 && Time.unscaledTime > lastInput + timeout * 60;
 
 				if (!timeoutTriggered)
 				{
