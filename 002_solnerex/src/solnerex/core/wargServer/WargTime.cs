@@ -87,11 +87,7 @@ namespace solnerex.core.wargServer
 		}
 
 		/// <summary>
-<<<<<<< HEAD
-		/// The local time in the given format and culture.
-=======
 		/// The time as the player's local time, in the given format and culture.
->>>>>>> shell
 		/// </summary>
 		public string ToString(string format, IFormatProvider provider)
 		{
