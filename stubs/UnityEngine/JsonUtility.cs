@@ -51,5 +51,13 @@ namespace UnityEngine
                         && !field.IsDefined(typeof(NonSerializedAttribute), false))
                         yield return field;
         }
+
+        /// <summary>A new object from the JSON, or the default for no JSON at all.</summary>
+        public static T FromJson<T>(string json)
+        {
+            if (string.IsNullOrEmpty(json))
+                return default(T);
+            return JsonSerializer.Deserialize<T>(json, new JsonSerializerOptions { IncludeFields = true });
+        }
     }
 }

@@ -1,18 +1,19 @@
 using System.Collections;
 using solnerex.core.bundlemanager.commands;
 using solnerex.core.bundles;
+using solnerex.core.commands;
 
 namespace cardinal.src.assetBundles.commands
 {
 	/// <summary>
-	/// Preload order: bundle config, manifest version, the manifest if still unloaded, home and
-	/// coin shop bundles, then match selection. The first failed bundle stops everything.
+	/// Preload order: bundle config, manifest version, the manifest if still unloaded, then the
+	/// manifest's preload bundles. The first failure stops everything.
 	/// </summary>
 	public class HydraPreloadBundles : solnerex.core.commands.Command, solnerex.core.data.IHasProgress, solnerex.core.commands.IReceivesInterrupt
 	{
 		public enum States
 		{
-		    INITIAL,
+		    Uninitialized,
 		    LoadedManifestVersion,
 			LoadedManifest,
 			LoadedLoginBundles,
@@ -40,73 +41,57 @@ namespace cardinal.src.assetBundles.commands
 
 		protected override IEnumerator execute()
 		{
-			AssetBundleManager bundleManager = new AssetBundleManager();
-			AssetManager am = new AssetManager( bundleManager );
-			BundleConfig bundleConfigCommand = new BundleConfig();
+			AssetBundleManager bundleManager = solnerex.core.Finder.FindOrThrow<AssetBundleManager>();
+			AssetManager am = AssetManager.Find();
+			BundleConfig bundleConfig = new BundleConfig
+			{
+				AssetURL = bundleManager.AssetURL,
+				VersionURL = bundleManager.VersionURL,
+				PlatformFolder = bundleManager.PlatformFolder,
+				AntiCacheMechanism = am.antiCacheMechanism
+			};
+
+			LoadManifestVersion loadManifestVersionCommand = new LoadManifestVersion( bundleConfig );
 			// subtask always holds the running command, so Interrupted can forward to it.
-			subtask = bundleConfigCommand;
+			subtask = loadManifestVersionCommand.WithInterrupt();
 			yield return subtask;
+			if ( !loadManifestVersionCommand.Success )
+			{
+				DisplayError( bundleManager, loadManifestVersionCommand.Error );
+				yield break;
+			}
 
-			LoadManifestVersion loadManifestVersionCommand = new LoadManifestVersion();
-			subtask = loadManifestVersionCommand;
-			yield return subtask;
+			state = States.LoadedManifestVersion;
+			logState();
 
-			// The full manifest is fetched only if the version step did not already load it.
-			if (!bundleManager.ManifestLoaded)
+			// The full manifest is fetched only if the bundle manager does not hold one already.
+			if (!bundleManager.Initialized)
             {
-                LoadManifest loadManifestcommand = new LoadManifest();
-                subtask = loadManifestcommand;
+                LoadManifest loadManifestcommand = new LoadManifest( bundleConfig, loadManifestVersionCommand.ManifestInfo, bundleManager );
+                subtask = loadManifestcommand.WithInterrupt();
                 yield return subtask;
+				if ( !loadManifestcommand.Success )
+				{
+					DisplayError( bundleManager, loadManifestcommand.Error );
+					yield break;
+				}
             }
 
 			state = States.LoadedManifest;
 			logState();
 
-			System.Collections.Generic.List<string> loginBundles = new System.Collections.Generic.List<string>();
-			loginBundles.Add( cardinal.src.assets.AssetTypeString.HomeScreenBundle );
-			loginBundles.Add( cardinal.src.assets.AssetTypeString.CoinShopBundle );
-
-			foreach( string bundle in loginBundles )
+			// The manifest names the bundles to preload; each is preloaded by name.
+			foreach( string bundle in new System.Collections.Generic.List<string>( bundleManager.PreloadBundles ) )
 			{
-				// Each listed bundle comes with its dependencies, and each is preloaded by
-				// descriptor name.
-				AssetBundleDescriptorV3[] descList = bundleManager.getDescriptorAndDependecies( bundle );
-				for ( int i = 0; i < descList.Length; i++ )
+				PreloadLocAndAssets preloadAssetCommand = new PreloadLocAndAssets( bundleManager, am, new[] { bundle }, new string[0] );
+				subtask = preloadAssetCommand.WithInterrupt();
+				yield return subtask;
+				if ( !preloadAssetCommand.Success )
 				{
-					AssetBundleDescriptorV3 desc = descList[i];
-					subtask = new PreloadLocAndAssets( am, desc.name );
-					yield return subtask;
-					if ( !(subtask as PreloadLocAndAssets).Success )
-					{
-						DisplayError( bundleManager, (subtask as PreloadLocAndAssets).Error );
-						// On failure the state is Complete with Success false, and the remaining
-						// bundles are skipped.
-						yield break;
-					}
-				}
-			}
-
-			state = States.LoadedLoginBundles;
-			logState();
-
-			System.Collections.Generic.List<string> playBundles = new System.Collections.Generic.List<string>();
-			playBundles.Add( cardinal.src.assets.AssetTypeString.MatchSelectionBundle );
-
-			foreach( string bundle in playBundles )
-			{
-				AssetBundleDescriptorV3[] descList = bundleManager.getDescriptorAndDependecies( bundle );
-				for ( int i = 0; i < descList.Length; i++ )
-				{
-					AssetBundleDescriptorV3 desc = descList[i];
-					PreloadLocAndAssets preloadAssetCommand = new PreloadLocAndAssets( am, desc.name );
-					subtask = preloadAssetCommand;
-					yield return subtask;
-
-					if ( !(subtask as PreloadLocAndAssets).Success )
-					{
-						DisplayError( bundleManager, (subtask as PreloadLocAndAssets).Error );
-						yield break;
-					}
+					DisplayError( bundleManager, preloadAssetCommand.Error );
+					// On failure the state is Complete with Success false, and the remaining
+					// bundles are skipped.
+					yield break;
 				}
 			}
 
@@ -115,10 +100,6 @@ namespace cardinal.src.assetBundles.commands
 
 			state = States.Complete;
 			Success = true;
-
-			// The manager is destroyed on both the success and the error path.
-			UnityEngine.Object.Destroy( bundleManager );
-			bundleManager = null;
 
 			logState();
 		}
