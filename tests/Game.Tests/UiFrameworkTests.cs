@@ -83,6 +83,7 @@ namespace Game.Tests
             bundles.cacheManifest(new AssetBundleManifestV3
             {
                 version = 7,
+                preloadBundles = new[] { "icons" },
                 bundles = new[] { new AssetBundleDescriptorV3
                 {
                     name = "icons",
@@ -114,6 +115,26 @@ namespace Game.Tests
             Assert.False(reference.StillAlive());
             reference.Dispose();
             Assert.Null(reference.Asset);
+        }
+
+        // GameInit's preloader: the manifest version answers, then the manifest's preload bundles
+        // load; with no version to read the preload ends in error instead.
+        [Fact]
+        public void APreloadForALocaleLoadsTheManifestsPreloadBundles()
+        {
+            foreach (bool versionServed in new[] { false, true })
+            {
+                TestBundleConfig config;
+                bundleSetup(out config);
+                if (versionServed)
+                    System.IO.File.WriteAllText(config.AssetURL + "bundles/pc/manifest.version", "7");
+                new GameObject("executor").AddComponent<solnerex.core.commands.CommandExecutor>();
+                var preloader = new GameObject("preloader").AddComponent<GamePreloader>();
+                preloader.PreloadForLocale(TextLocalization.Locale.en_US);
+                Assert.True(PlayerLoop.RunUntil(() => preloader.CurrentState == cardinal.src.assetBundles.commands.HydraPreloadBundles.States.Complete, 50));
+                Assert.Equal(!versionServed, preloader.Error);
+                Assert.Empty(config.Errors);
+            }
         }
 
         [Fact]
