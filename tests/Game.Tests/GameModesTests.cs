@@ -1,8 +1,15 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using cardinal.src.tutorials.commands;
 using cardinal.tutorial;
 using solnerex.core.commands;
+using solnerex.core.data;
+using solnerex.core.data.@async;
+using solnerex.core.progression;
+using solnerex.core.session;
+using solnerex.core.wargServer.connectors;
 using solnerex.core.settings.playerPrefs.definitions;
 using UnityEngine;
 using Xunit;
@@ -10,11 +17,39 @@ using Xunit;
 namespace Game.Tests
 {
     [Collection("Engine")]
-    public class GameModesTests
+    public class GameModesTests : IDisposable
     {
+        private Process server;
+
         public GameModesTests()
         {
             PlayerLoop.Reset();
+            ReflectionTypeInitializer.Initialize();
+        }
+
+        public void Dispose()
+        {
+            PlayerLoop.Reset();
+            if (server == null) return;
+            if (!server.HasExited) server.Kill(true);
+            server.WaitForExit();
+            server.Dispose();
+        }
+
+        [Fact]
+        public void TheScenariosLoadFromTheServersAnswer()
+        {
+            var session = connectedSession();
+            var scenarios = session.gameObject.AddComponent<Scenarios>();
+            scenarios.SetSource(new WargScenariosSource(session, new HydraScenarios(), null));
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            Assert.False(scenarios.Initialized);
+
+            var load = new LoadAsyncData(scenarios);
+            executor.Execute(load);
+            Assert.True(waitFor(() => load.Completed));
+            Assert.True(scenarios.Initialized);
+            Assert.Empty(scenarios.Roots);
         }
 
         [Fact]
@@ -48,6 +83,38 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
                 File.Delete(file);
             }
+        }
+    
+        /// <summary>A session provider on a fresh server stand-in (stubs/GameServer, built by the tests).</summary>
+        private SessionProvider connectedSession()
+        {
+            var root = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(root.FullName, "Game.csproj"))) root = root.Parent;
+            var project = Path.Combine(root.FullName, "stubs", "GameServer");
+            string output = Path.Combine(project, "bin", "tests");
+            var build = Process.Start("dotnet", new[] { "build", Path.Combine(project, "GameServer.csproj"), "-o", output, "-nologo", "-v", "q" });
+            build.WaitForExit();
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
+            foreach (var arg in new[] { Path.Combine(output, "GameServer.dll"), "0" }) start.ArgumentList.Add(arg);
+            server = Process.Start(start);
+            var line = server.StandardOutput.ReadLine();
+            int port = int.Parse(line.Substring(line.LastIndexOf(':') + 1));
+            var gateway = new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new System.Collections.Generic.Dictionary<string, string>(), null, null, null);
+            var session = new GameObject("session").AddComponent<SessionProvider>();
+            session.Initialize(gateway.Connect());
+            return session;
+        }
+
+        private static bool waitFor(Func<bool> condition)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.ElapsedMilliseconds > 10000) return false;
+                PlayerLoop.Frame();
+                Thread.Sleep(1);
+            }
+            return true;
         }
     }
 }
