@@ -8,7 +8,6 @@ using System.Text;
 using cardinal.cards.data;
 using cardinal.data;
 using cardinal.preferences;
-using cardinal.src.login.content;
 using cardinal.src.prefabs.tagModules;
 using cardinal.src.stories.commands;
 using cardinal.src.stories.data;
@@ -25,14 +24,12 @@ using solnerex.core.data.composition;
 using solnerex.core.ids;
 using solnerex.core.localization;
 using solnerex.core.prefabs;
-using solnerex.core.serialization;
 using solnerex.core.session;
 using solnerex.core.settings;
 using solnerex.core.settings.playerPrefs.definitions;
 using solnerex.iap.store;
 using hydra.attributes;
 using hydra.enums;
-using sausage.core;
 using UnityEngine;
 
 namespace cardinal.src.stories

@@ -8,11 +8,8 @@ using solnerex.core.data;
 using cardinal.src.campaign.cinemas;
 using solnerex.core.data.composition;
 using solnerex.core.session;
-using solnerex.core.commands.HydraCommands;
 using cardinal.src.campaign.commands;
-using cardinal.src.campaign.campaigns;
 using cardinal.src.campaign;
-using cardinal.src.campaign.nodes;
 
 namespace cardinal.src.stories.commands
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using cardinal.src.stories.messages;
-using cardinal.src.stories.messages.types;
 using solnerex.core.data;
 
 namespace cardinal.src.stories.data {
@@ -39,9 +38,9 @@ public class RootStoryStateData : StoryStateData
 		{
 
 			States state;
-			if (story.State == State.Completed || story.State == State.Current)
+			if (story.State == messages.State.Completed || story.State == messages.State.Current)
 			{
-				if (StoryRootComponent.AllNodesForStory(story).Any (node => node.State == State.Completed))
+				if (StoryRootComponent.AllNodesForStory(story).Any (node => node.State == messages.State.Completed))
 				{
 					var permitRewardDef = story.GetOne<StoryPermitRewardData> ();
 					// A story with no permit rewards counts as completed once any node is done;
