@@ -1,9 +1,14 @@
 using System.Collections;
 using System.Linq;
+using System.Reflection;
+using cardinal;
+using cardinal.src.profile;
 using solnerex.core.commands;
 using solnerex.core.endorsement;
 using solnerex.core.layout;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -70,6 +75,57 @@ namespace Game.Tests
             hand.IsMulligan = true;
             Assert.NotEqual(version, hand.Version);
             Assert.Equal(new Vector3(0f, 2f, 5f), hand.Transforms[2].position);
+        }
+
+        [Fact]
+        public void XpToastShowsTheLevelAndMarksOnlyAHigherOne()
+        {
+            var go = new GameObject("XpToast");
+            var toast = go.AddComponent<XpBarToast>();
+            var rank = go.AddComponent<Text>();
+            var levelUp = new GameObject("LevelUp");
+            typeof(XpBarToast).GetField("rankLabel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(toast, rank);
+            typeof(XpBarToast).GetField("levelUp", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(toast, levelUp);
+
+            toast.Pop(new ExperienceInfo { Level = 3 });
+            toast.ProgressFull(new ExperienceInfo { Level = 3 });
+            Assert.Equal("3", rank.text);
+            Assert.False(levelUp.activeSelf);
+
+            toast.ProgressFull(new ExperienceInfo { Level = 4 });
+            Assert.Equal("4", rank.text);
+            Assert.True(levelUp.activeSelf);
+        }
+    
+        [Fact]
+        public void ASceneChangeLoadsTheSceneDropsTheOldOneAndIsRecorded()
+        {
+            var main = new GameObject("Main");
+            Object.DontDestroyOnLoad(main);
+            main.AddComponent<CommandExecutor>();
+            main.AddComponent<CommandQueue>();
+            main.AddComponent<AudioController>();
+            var model = main.AddComponent<SceneChangeModel>();
+            main.AddComponent<SceneTransitionProvider>();
+            main.AddComponent<SceneChangeEndorser>();
+            var spinner = main.AddComponent<zen.src.menus.ZenSpinner>();
+            spinner.Animator = main.AddComponent<Animator>();
+            spinner.NonBlockingAnimator = spinner.Animator;
+            var old = new GameObject("OldSceneObject");
+            string loaded = null;
+            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> onLoaded = (scene, mode) => loaded = scene.name;
+            SceneManager.sceneLoaded += onLoaded;
+
+            var change = new ChangeScene(SceneName.Menus, false);
+            change.Execute();
+            bool done = PlayerLoop.RunUntil(() => change.Completed, 60);
+            SceneManager.sceneLoaded -= onLoaded;
+
+            Assert.True(done);
+            Assert.Equal("Menus", loaded);
+            Assert.True(old == null);
+            Assert.Equal(SceneName.Menus, model.CurrentScene);
+            Assert.Null(model.LoadingScene);
         }
     }
 }
