@@ -31,7 +31,7 @@ public class HydraCardSetData : DataComponent, IVersionedModel
 	{
 		get
 		{
-			return subset.Value;
+			return (string)subset.Value;
 		}
 	}
 
