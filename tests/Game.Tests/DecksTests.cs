@@ -9,6 +9,8 @@ using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using UnityEngine;
+using cardinal.src.deckEditor.composition.filters;
+using cardinal.src.deckEditor.composition.components;
 
 namespace Game.Tests
 {
@@ -67,12 +69,13 @@ namespace Game.Tests
             public void Request() { }
         }
 
-        static ArchetypeComponent card(Source source, string name, int? cost)
+        static ArchetypeComponent card(Source source, string name, int? cost, int? set = null)
         {
             var attributes = new MutableAttributes();
             attributes.GetAttribute(HydraAttributes.HydraCost).Value = cost;
+            attributes.GetAttribute(HydraAttributes.SetNumber).Value = set;
             var archetype = new ArchetypeComponent(new ArchetypeID(System.Guid.NewGuid()), attributes);
-            new DataComposition(new DataComponent[] { archetype, new Name(name) });
+            new DataComposition(new DataComponent[] { archetype, new Name(name), new HydraCardSetData(attributes) });
             source.all.Add(archetype.ArchetypeID, archetype);
             return archetype;
         }
@@ -94,6 +97,34 @@ namespace Game.Tests
             Assert.Equal(new[] { "Spark", "ant", "Bear", "Wolf", "Giant" },
                 collection.Items.Select(item => item.GetOne<ArchetypeStack>().Archetype.GetOne<NameLookup>().Name));
             Assert.Equal(10, collection.TotalCardCount);
+        }
+
+        // The collection's set filter: the sets on offer (multi-set products left out), and a
+        // chosen set narrows the items; the counts stay those of the whole collection.
+        [Fact]
+        public void SetFilterNarrowsTheCollectionToTheChosenSets()
+        {
+            PlayerLoop.Reset();
+            var source = new Source();
+            var archetypes = new GameObject("session").AddComponent<Archetypes>();
+            archetypes.SetSource(source);
+            var cards = new[] { card(source, "Wolf", 3, 2), card(source, "Bear", 2, 1), card(source, "Spark", 1, 2), card(source, "Box", 0, HydraCardSetData.Set_MultiSetProduct), card(source, "Token", 0) };
+            var stacks = new MutableArchetypeStacks(archetypes, ArchetypeSourceData.Sources.Collection, false);
+            foreach (var archetype in cards)
+                stacks.SetCount(archetype.ArchetypeID, 1);
+            var sets = new CardSetFilter(archetypes);
+            var collection = new CollectionSource(stacks, true, sets);
+
+            Assert.Equal(new[] { 1, 2 }, sets.SetList.ToArray());
+            Assert.Equal(5, collection.Items.Count);
+
+            new FilteredCardSetData(sets, 2).Toggle(true);
+            Assert.Equal(new[] { "Spark", "Wolf" },
+                collection.Items.Select(item => item.GetOne<ArchetypeStack>().Archetype.GetOne<NameLookup>().Name));
+            Assert.Equal(5, collection.TotalCardCount);
+
+            new FilteredCardSetData(sets, 2).Toggle(false);
+            Assert.Equal(5, collection.Items.Count);
         }
     }
 }
