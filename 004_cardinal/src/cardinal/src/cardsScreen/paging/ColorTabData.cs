@@ -6,6 +6,7 @@ namespace cardinal.src.cardsScreen.paging
     using solnerex.core.archetypes;
     using solnerex.core.data.composition;
     using hydra.enums;
+    using hydra.deckeditor;
 
     /// <summary>
     /// Splits the filtered collection into colour tabs: a card of one colour goes to that colour's
