@@ -9,6 +9,8 @@ using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using UnityEngine;
+using cardinal.data;
+using hydra.enums;
 using cardinal.src.deckEditor.composition.filters;
 using cardinal.src.deckEditor.composition.components;
 
@@ -69,13 +71,14 @@ namespace Game.Tests
             public void Request() { }
         }
 
-        static ArchetypeComponent card(Source source, string name, int? cost, int? set = null)
+        static ArchetypeComponent card(Source source, string name, int? cost, int? set = null, params Colors[] colors)
         {
             var attributes = new MutableAttributes();
+            attributes.GetAttribute(HydraAttributes.HydraColorList).Value = colors;
             attributes.GetAttribute(HydraAttributes.HydraCost).Value = cost;
             attributes.GetAttribute(HydraAttributes.SetNumber).Value = set;
             var archetype = new ArchetypeComponent(new ArchetypeID(System.Guid.NewGuid()), attributes);
-            new DataComposition(new DataComponent[] { archetype, new Name(name), new HydraCardSetData(attributes) });
+            new DataComposition(new DataComponent[] { archetype, new Name(name), new HydraCardSetData(attributes), new AttributeColorData(((ReadOnlyAttributes)attributes).GetAttribute(HydraAttributes.HydraColorList)) });
             source.all.Add(archetype.ArchetypeID, archetype);
             return archetype;
         }
@@ -125,6 +128,32 @@ namespace Game.Tests
 
             new FilteredCardSetData(sets, 2).Toggle(false);
             Assert.Equal(5, collection.Items.Count);
+        }
+
+        // The collection's colour tabs: one colour goes to its tab, several to Multicolor, none to
+        // Neutral; the first tab with cards is selected, and empty tabs can't be.
+        [Fact]
+        public void ColourTabsSplitTheCollectionByColour()
+        {
+            PlayerLoop.Reset();
+            var source = new Source();
+            var archetypes = new GameObject("session").AddComponent<Archetypes>();
+            archetypes.SetSource(source);
+            var cards = new[] { card(source, "Wolf", 3, 1, Colors.Agility), card(source, "Ogre", 4, 1, Colors.Strength, Colors.Agility),
+                card(source, "Bear", 2, 1, Colors.Agility, Colors.Neutral), card(source, "Gear", 1, 1) };
+            var stacks = new MutableArchetypeStacks(archetypes, ArchetypeSourceData.Sources.Collection, false);
+            foreach (var archetype in cards)
+                stacks.SetCount(archetype.ArchetypeID, 1);
+            var tabs = new cardinal.src.cardsScreen.paging.ColorTabData(new CollectionSource(stacks, true));
+
+            Assert.Equal(cardinal.src.cardsScreen.paging.ColorTabs.Agility, tabs.GetSelectedTab());
+            Assert.Equal(new[] { "Bear", "Wolf" }, tabs.FilteredCollection.Select(item => item.GetOne<ArchetypeStack>().Archetype.GetOne<NameLookup>().Name));
+            tabs.SelectTab(cardinal.src.cardsScreen.paging.ColorTabs.Strength);
+            Assert.Equal(cardinal.src.cardsScreen.paging.ColorTabs.Agility, tabs.GetSelectedTab());
+            tabs.SelectTab(cardinal.src.cardsScreen.paging.ColorTabs.Multicolor);
+            Assert.Equal("Ogre", tabs.FilteredCollection.Single().GetOne<ArchetypeStack>().Archetype.GetOne<NameLookup>().Name);
+            tabs.SelectTab(cardinal.src.cardsScreen.paging.ColorTabs.Neutral);
+            Assert.Equal("Gear", tabs.FilteredCollection.Single().GetOne<ArchetypeStack>().Archetype.GetOne<NameLookup>().Name);
         }
     }
 }
