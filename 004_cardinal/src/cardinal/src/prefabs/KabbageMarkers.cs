@@ -21,7 +21,8 @@ namespace cardinal.src.prefabs {
 
     public enum SequenceTags {
         ComeIntoPlay = 1,
-        Bounce = 2
+        Bounce = 2,
+        Present = 4
     }
 
     public enum TagRestrictions {
