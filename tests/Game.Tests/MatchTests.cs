@@ -98,5 +98,26 @@ namespace Game.Tests
             var stop = new StopSequence { GameID = game, SequenceID = new SequenceID(Guid.NewGuid()) };
             Assert.Throws<InvalidOperationException>(() => delorean.Enqueue(new SequenceMessage(stop.SequenceID, stop), out wait));
         }
+        [Fact]
+        public void CardGameSequencesTagTheirContextAndRunTheirChildrenInOrder()
+        {
+            var factory = new SequenceCommandFactory(new hydra.match.delorean.HydraSequenceCommands(), new MessageCommands(m => false));
+            var cardGame = new Delorean(new IDeloreanExecutionQueue[] { new SequenceQueue(factory, GameObject.Find("Match").GetComponent<CommandQueue>(), new Blocks(), new Type[0]) });
+            var root = new SequenceID(Guid.NewGuid());
+            var present = new SequenceID(Guid.NewGuid());
+            IEnumerator wait;
+            foreach (var message in new IGameMessage[] {
+                new SequenceMessage(root, new StartSequence { GameID = game, SequenceID = root, Name = "SerializedGameStateSequence" }),
+                new SequenceMessage(root, info("one")),
+                new SequenceMessage(present, new StartSequence { GameID = game, SequenceID = present, Name = "Present" }),
+                new SequenceMessage(present, info("two")),
+                new SequenceMessage(present, new StopSequence { GameID = game, SequenceID = present, Name = "Present" }),
+                new SequenceMessage(root, new StopSequence { GameID = game, SequenceID = root, Name = "SerializedGameStateSequence" }) })
+            {
+                cardGame.Enqueue(message, out wait);
+                Assert.True(PlayerLoop.RunUntil(() => !wait.MoveNext(), 20));
+            }
+            Assert.Equal(new[] { "one", "two" }, said);
+        }
     }
 }
