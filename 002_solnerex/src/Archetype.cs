@@ -1,5 +1,5 @@
 /// <summary>
-/// Card archetype with its attributes. Guid returns ArchetypeID through its implicit conversion to
+/// Card archetype with its attributes. Guid returns ArchetypeID through its explicit conversion to
 /// Guid.
 /// </summary>
 public class Archetype : IRenderableCard
@@ -16,6 +16,6 @@ public class Archetype : IRenderableCard
 		}
 		
 		public System.Guid Guid {
-			get { return this.ArchetypeID; }
+			get { return (System.Guid)this.ArchetypeID; }
 		}
 }

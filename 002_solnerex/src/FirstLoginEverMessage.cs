@@ -1,4 +1,3 @@
-using solnerex.game.model.effects;
 using core.data.JSON;
 
 /// <summary>

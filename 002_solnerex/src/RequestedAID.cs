@@ -1,7 +1,6 @@
 using System;
 using core.data.JSON;
 using solnerex.core.archetypes;
-using solnerex.core.pack;
 using JsonFx.Json;
 
 

@@ -3,7 +3,7 @@ using solnerex.core.input.ui.button;
 using UnityEngine;
 
 [ExecuteInEditMode]
-public class StretchButton : SOLNEREXButton, IFourStateButton
+public class StretchButton : SOLNEREXButton, IFourStateButton, IDWDElement
 {
 	private NineSliceStretchableControl _control;
 	[SerializeField, HideInInspector]

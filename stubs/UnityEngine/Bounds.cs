@@ -23,5 +23,14 @@ namespace UnityEngine
             center = (lo + hi) * 0.5f;
             size = hi - lo;
         }
-    }
+    
+
+        public static bool operator ==(Bounds a, Bounds b) { return a.center == b.center && a.size == b.size; }
+
+        public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
+
+        public override bool Equals(object other) { return other is Bounds && this == (Bounds)other; }
+
+        public override int GetHashCode() { return center.GetHashCode() ^ (size.GetHashCode() << 2); }
+}
 }

@@ -1,5 +1,7 @@
 // Stand-in for the game engine's Camera: draws nothing, but places its view in the world and on the
 // screen the way the engine does (perspective or orthographic, looking along its transform's z).
+using System.Linq;
+
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -76,5 +78,12 @@ namespace UnityEngine
             Rect pixels = pixelRect;
             return ViewportToWorldPoint(new Vector3((position.x - pixels.x) / pixels.width, (position.y - pixels.y) / pixels.height, position.z));
         }
-    }
+    
+
+        /// <summary>The first enabled camera tagged MainCamera.</summary>
+        public static Camera main
+        {
+            get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.isActiveAndEnabled && c.gameObject.tag == "MainCamera"); }
+        }
+}
 }

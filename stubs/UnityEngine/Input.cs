@@ -80,5 +80,20 @@ namespace UnityEngine
         {
             return new string[0];
         }
-    }
+    
+
+        private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+
+        /// <summary>Sets a named axis (as a device would), e.g. "Mouse ScrollWheel".</summary>
+        public static void SetAxis(string axisName, float value)
+        {
+            axes[axisName] = value;
+        }
+
+        public static float GetAxis(string axisName)
+        {
+            float value;
+            return axes.TryGetValue(axisName, out value) ? value : 0f;
+        }
+}
 }

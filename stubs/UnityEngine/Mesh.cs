@@ -26,5 +26,11 @@ namespace UnityEngine
             }
             bounds = new Bounds((min + max) * 0.5f, max - min);
         }
-    }
+    
+
+        /// <summary>Normals are not kept by this stand-in, which draws nothing.</summary>
+        public void RecalculateNormals()
+        {
+        }
+}
 }

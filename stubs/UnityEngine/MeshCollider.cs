@@ -8,5 +8,8 @@ namespace UnityEngine
             hitInfo = default(RaycastHit);
             return false;
         }
-    }
+    
+
+        public Mesh sharedMesh { get; set; }
+}
 }

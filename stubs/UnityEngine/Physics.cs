@@ -20,5 +20,20 @@ namespace UnityEngine
             }
             return hits.ToArray();
         }
-    }
+    
+
+        /// <summary>The hits within maxDistance on the layers of layerMask.</summary>
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+        {
+            return RaycastAll(ray).Where(h => h.distance <= maxDistance && ((1 << h.collider.gameObject.layer) & layerMask) != 0).ToArray();
+        }
+
+        /// <summary>The nearest hit within maxDistance on the layers of layerMask.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask = ~0)
+        {
+            RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
+            hitInfo = hits.OrderBy(h => h.distance).FirstOrDefault();
+            return hits.Length > 0;
+        }
+}
 }

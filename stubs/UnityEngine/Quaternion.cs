@@ -80,5 +80,34 @@ namespace UnityEngine
             float length = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
             return new Quaternion(q.x / length, q.y / length, q.z / length, q.w / length);
         }
-    }
+    
+
+        /// <summary>Turns by z degrees about z, then x about x, then y about y.</summary>
+        public static Quaternion Euler(Vector3 euler)
+        {
+            float rad = Mathf.Deg2Rad * 0.5f;
+            Quaternion qx = new Quaternion((float)Math.Sin(euler.x * rad), 0f, 0f, (float)Math.Cos(euler.x * rad));
+            Quaternion qy = new Quaternion(0f, (float)Math.Sin(euler.y * rad), 0f, (float)Math.Cos(euler.y * rad));
+            Quaternion qz = new Quaternion(0f, 0f, (float)Math.Sin(euler.z * rad), (float)Math.Cos(euler.z * rad));
+            return qy * qx * qz;
+        }
+
+        /// <summary>From a toward b by t (clamped to 0..1) at an even angular rate, the shorter way.</summary>
+        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            float cos = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+            if (cos < 0f)
+            {
+                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+                cos = -cos;
+            }
+            if (cos > 0.9995f)
+                return Lerp(a, b, t);
+            double angle = Math.Acos(cos);
+            float wa = (float)(Math.Sin((1 - t) * angle) / Math.Sin(angle));
+            float wb = (float)(Math.Sin(t * angle) / Math.Sin(angle));
+            return new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w);
+        }
+}
 }

@@ -152,5 +152,23 @@ namespace UnityEngine
                 parentTransform.children.Add(this);
             }
         }
-    }
+    
+
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
+
+        public Vector3 up { get { return rotation * Vector3.up; } }
+
+        public Vector3 right { get { return rotation * Vector3.right; } }
+
+        /// <summary>Turns the z axis towards the world position, the y axis towards world up.</summary>
+        public void LookAt(Vector3 worldPosition)
+        {
+            rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up);
+        }
+
+        public Vector3 localEulerAngles
+        {
+            set { localRotation = Quaternion.Euler(value); }
+        }
+}
 }

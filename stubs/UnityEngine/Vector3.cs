@@ -65,5 +65,16 @@ namespace UnityEngine
     
         /// <summary>From a toward b by t, t clamped to 0..1.</summary>
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-    }
+    
+
+        public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+
+        /// <summary>Multiplies this vector by scale, axis by axis.</summary>
+        public void Scale(Vector3 scale)
+        {
+            x *= scale.x;
+            y *= scale.y;
+            z *= scale.z;
+        }
+}
 }

@@ -1,0 +1,5 @@
+/// <summary>
+/// A viewport camera with a perspective projection, made by ViewportManager.
+/// </summary>
+public class PerspectiveViewportCamera : ViewportCamera {
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Comparisons and conversions of vectors.
+/// </summary>
+public static class VectorUtil {
+
+	public static bool Approximately(this Vector2 a, Vector2 b) {
+		return Mathf.Approximately(a.x, b.x) && Mathf.Approximately(a.y, b.y);
+	}
+
+	/// <summary>
+	/// The same value on all three axes.
+	/// </summary>
+	public static Vector3 ToV3(this float value) {
+		return new Vector3(value, value, value);
+	}
+
+	/// <summary>
+	/// The vector with z 0.
+	/// </summary>
+	public static Vector3 ToV3(this Vector2 value) {
+		return new Vector3(value.x, value.y, 0);
+	}
+}

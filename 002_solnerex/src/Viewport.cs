@@ -1,0 +1,86 @@
+using UnityEngine;
+using solnerex.core.events;
+
+/// <summary>
+/// A mesh that shows what a viewport camera sees. Size is the area of content shown, Scroll runs
+/// from 0 to 1 on each axis (0 is the left and top edge of the content), and ScrollAreaAnchor
+/// places content that is smaller than the viewport.
+/// </summary>
+public class Viewport : MonoBehaviour {
+	private Vector2 _scroll;
+	private Vector2 _size;
+	private bool _show = true;
+	private Material _materialOverride;
+
+	public TextAnchor ScrollAreaAnchor;
+
+	protected virtual void Awake() {
+	}
+
+	protected virtual void OnDestroy() {
+	}
+
+	public Mesh Mesh {
+		get {
+			MeshFilter filter = GetComponent<MeshFilter>();
+			return filter != null ? filter.sharedMesh : null;
+		}
+		set {
+			MeshFilter filter = GetComponent<MeshFilter>();
+			if (filter != null) {
+				filter.sharedMesh = value;
+			}
+		}
+	}
+
+	public Vector2 Scroll {
+		get {
+			return _scroll;
+		}
+		set {
+			value = new Vector2(Mathf.Clamp01(value.x), Mathf.Clamp01(value.y));
+			if (_scroll != value) {
+				_scroll = value;
+				this.DispatchEvent(new ViewportChanged());
+			}
+		}
+	}
+
+	public Vector2 Size {
+		get {
+			return _size;
+		}
+		set {
+			if (_size != value) {
+				_size = value;
+				this.DispatchEvent(new ViewportChanged());
+			}
+		}
+	}
+
+	public bool Show {
+		get {
+			return _show;
+		}
+		set {
+			_show = value;
+			Renderer shown = GetComponent<Renderer>();
+			if (shown != null) {
+				shown.enabled = value;
+			}
+		}
+	}
+
+	public Material MaterialOverride {
+		get {
+			return _materialOverride;
+		}
+		set {
+			_materialOverride = value;
+			Renderer shown = GetComponent<Renderer>();
+			if (value != null && shown != null) {
+				shown.material = value;
+			}
+		}
+	}
+}
