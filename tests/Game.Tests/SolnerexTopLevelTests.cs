@@ -225,5 +225,26 @@ namespace Game.Tests
             Assert.NotEqual(new EntityListTargetResponse(new[] { a, a, b }), new EntityListTargetResponse(new[] { a, b, b }));
             Assert.NotEqual(new EntityListTargetResponse(new[] { a }), new EntityListTargetResponse(new[] { a, b }));
         }
+    
+        [Fact]
+        public void MemoryWatchdogOnAMinSpecDeviceFreesMemoryOverItsThresholdAndRaisesItFromWhatRemains()
+        {
+            new GameObject("audio").AddComponent<AudioController>();
+            new GameObject("commands").AddComponent<solnerex.core.commands.CommandExecutor>();
+            var watchdog = new GameObject("watchdog").AddComponent<MemoryWatchdog>();
+            typeof(MemoryWatchdog).GetField("forceMinSpec", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(watchdog, true);
+            int warnings = 0;
+            watchdog.OnMemoryWarningResolution += () => warnings++;
+            var held = new byte[12 * 1024 * 1024];
+            FieldInfo valley = typeof(MemoryWatchdog).GetField("memValley", BindingFlags.NonPublic | BindingFlags.Instance);
+            FieldInfo max = typeof(MemoryWatchdog).GetField("maxMemory", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            Assert.True(PlayerLoop.RunUntil(() => (long)valley.GetValue(watchdog) > 0, 100));
+            System.GC.KeepAlive(held);
+
+            Assert.True(watchdog.isMemoryMinSpecDevice());
+            Assert.Equal(1, warnings);
+            Assert.Equal((long)valley.GetValue(watchdog) + 10 * 1024 * 1024, (long)max.GetValue(watchdog));
+        }
     }
 }
