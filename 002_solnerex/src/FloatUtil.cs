@@ -11,4 +11,9 @@ public static class FloatUtil
 	{
 		return Mathf.Clamp(value, min, max);
 	}
+
+	public static bool Approximately(float a, float b)
+	{
+		return Mathf.Approximately(a, b);
+	}
 }

@@ -90,5 +90,11 @@ namespace UnityEngine
         }
 
         public static int targetFrameRate { get; set; } = -1;
+
+        /// <summary>Opens the URL with the machine's handler for it (its web browser).</summary>
+        public static void OpenURL(string url)
+        {
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(url) { UseShellExecute = true });
+        }
     }
 }

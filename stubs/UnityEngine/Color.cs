@@ -22,5 +22,7 @@ namespace UnityEngine
         public static Color black { get { return new Color(0, 0, 0, 1); } }
 
         public static Color blue { get { return new Color(0, 0, 1, 1); } }
+
+        public static Color red { get { return new Color(1, 0, 0, 1); } }
     }
 }

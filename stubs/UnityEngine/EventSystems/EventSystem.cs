@@ -92,5 +92,17 @@ namespace UnityEngine.EventSystems
             currentSelectedGameObject = selected;
             alreadySelecting = false;
         }
+
+        /// <summary>The first enabled input module on the event system's object, or null.</summary>
+        public BaseInputModule currentInputModule
+        {
+            get
+            {
+                foreach (var module in GetComponents<BaseInputModule>())
+                    if (module.isActiveAndEnabled)
+                        return module;
+                return null;
+            }
+        }
     }
 }

@@ -8,9 +8,8 @@ using solnerex.core;
 using solnerex.core.account.registration;
 using solnerex.core.commands;
 using solnerex.core.session;
-using solnerex.core.utils;
 
-using TextLocalization;
+using static TextLocalization;
 
 using zen.src.login.commands;
 using zen.src.preferences;
@@ -234,7 +233,7 @@ namespace zen.src.menus
 		public void Register()
 		{
 			registering = true;
-			var registerPlatformAccount = new RegisterNewPlatformAccount(new RegistrationRequest( Prefs.PlatformAuthURL, "phoenix", "", emailInput.text, passwordInput.text , usernameInput.text ) );
+			var registerPlatformAccount = new RegisterNewPlatformAccount(new RegistrationRequest( Prefs.PlatformAuthURL, "phoenix", "", emailInput.text, passwordInput.text , usernameInput.text ), CurrentLocale );
 			CommandUtil.Execute( registerPlatformAccount.WithSpinner( ZenSpinner.Type.Blocking ).InterruptAfter( 30 ).ThenMaybe(WaitForConfirmation("Account created successfully!")).ThenMaybe(() => Login() ).OrElse( e =>
 			{
 				registering = false;

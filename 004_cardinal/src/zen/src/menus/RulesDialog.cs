@@ -1,13 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.commands;
-using solnerex.core.settings.playerPrefs.platforms;
 using UnityEngine;
 using UnityEngine.UI;
 using zen.menus;
 using zen.src.preferences;
 using zen.src.match.offlinePlay;
-using renvevia.platform;
 using solnerex.core.session;
 using solnerex.core;
 

@@ -6,16 +6,12 @@ using solnerex.core.commands;
 using solnerex.core.input.compositeModule;
 using solnerex.core.platform.providers;
 using solnerex.core.platform.websocket.incoming;
-using solnerex.core.services.alert;
 using solnerex.core.session;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using zen.src.game;
 using zen.src.matchMaking;
-using zen.src.modalAlert;
 using zen.src.preferences;
-using zen.src.site;
 using zen.src.ui.commands;
 
 namespace zen.src.menus.friendList {

@@ -54,5 +54,10 @@ namespace solnerex.core.settings.serverSettings.definitions
         {
             return definition.Get().Get();
         }
+
+        public save.SaveRequest Save()
+        {
+            return Get().Save();
+        }
     }
 }

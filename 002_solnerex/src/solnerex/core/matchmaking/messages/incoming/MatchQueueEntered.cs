@@ -1,0 +1,12 @@
+using core.data.JSON;
+
+namespace solnerex.core.matchmaking.messages.incoming
+{
+    /// <summary>
+    /// Server notice that the account has entered a match queue.
+    /// </summary>
+    [SolnerexJsonMessage(false)]
+    public class MatchQueueEntered : NetworkMessageEvent
+    {
+    }
+}
