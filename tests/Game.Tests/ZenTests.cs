@@ -22,6 +22,7 @@ using solnerex.core.session;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
+using zen.src.menus.commands;
 using zen.src.preferences;
 
 namespace Game.Tests
@@ -51,6 +52,21 @@ namespace Game.Tests
             {
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
             }
+        }
+
+        // The MOTD address comes from the versionURL setting; with none configured the GET fails
+        // and ShowMOTD ends there, as for any failed fetch.
+        [Fact]
+        public void ShowMOTDWithoutAnAddressEndsAsAFailedFetch()
+        {
+            PlayerLoop.Reset();
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            Assert.Null((string)Prefs.VersionURL);
+
+            var motd = new ShowMOTD();
+            CommandUtil.Execute(motd);
+
+            Assert.True(PlayerLoop.RunUntil(() => motd.Completed, 100));
         }
 
         private class TestMatch : OfflineMatch
