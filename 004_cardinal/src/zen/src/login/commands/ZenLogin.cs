@@ -19,6 +19,7 @@ using solnerex.core.wargServer;
 using solnerex.core.wargServer.connectors;
 using cardinal.match.data;
 using cardinal.matchMaking;
+using cardinal.src.login.commands;
 using offlineChallenges;
 using zen.attributes;
 using zen.src.preferences;
@@ -81,7 +82,7 @@ namespace zen.src.login.commands
                     .AndValidate(_ => !PlatformProvider.Token.IsValid() ? new ErrorInfo() { Code = -1, Exception = new Exception("Could not get token") } : ErrorInfo.NONE)
                     .ThenMaybe(new platformCore.authentication.ConnectPlatformSocket(Prefs.SocialService.Get(), "zen"))
                     .ThenMaybe(AccountSetup())
-                    .ThenMaybe(() => CommandUtil.Execute(Finder.FindOrThrow<zen.src.menus.GameSelectMenu>().GetReconnectableGames()))
+                    .ThenMaybe(() => CommandUtil.Execute(Finder.FindOrThrow<global::zen.src.menus.GameSelectMenu>().GetReconnectableGames()))
                     .ThenMaybe(() =>
                         {
                             PlayQueue playQueue = Finder.FindOrThrow<PlayQueue>();
