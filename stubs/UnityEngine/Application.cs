@@ -90,5 +90,8 @@ namespace UnityEngine
         }
 
         public static int targetFrameRate { get; set; } = -1;
+
+        /// <summary>Name of the active scene.</summary>
+        public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
     }
 }

@@ -152,5 +152,16 @@ namespace UnityEngine
                 parentTransform.children.Add(this);
             }
         }
+    
+
+        /// <summary>Moves this transform to the given place among its parent's children.</summary>
+        public void SetSiblingIndex(int index)
+        {
+            if (parentTransform != null)
+            {
+                parentTransform.children.Remove(this);
+                parentTransform.children.Insert(System.Math.Min(index, parentTransform.children.Count), this);
+            }
+        }
     }
 }

@@ -1,7 +1,5 @@
-using Cardinal.UI.Dialogs;
 using UnityEngine;
 using UnityEngine.UI;
-using solnerex.core.scenes.managers;
 
 namespace cardinal.src.dialogs {
     /// <summary>

@@ -60,7 +60,7 @@ namespace cardinal.src.dialogs {
 		/// </summary>
 		public DialogState State {
 			get {
-				if (closed) return DialogState.Closed;
+				if (closed) return DialogState.CLOSED;
 				if (closeRequested) return DialogState.Closing;
 				return DialogState.Open;
 			}

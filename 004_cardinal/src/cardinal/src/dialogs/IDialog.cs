@@ -1,6 +1,4 @@
 using solnerex.core.data.composition;
-using solnerex.core.data.gob;
-using solnerex.core.hydra;
 
 namespace cardinal.src.dialogs
 {

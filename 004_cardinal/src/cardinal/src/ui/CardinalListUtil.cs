@@ -21,10 +21,10 @@ namespace cardinal.src.ui {
             foreach (DataType datum in data) {
                 IView<DataType> prefab = prefabProvider.GetPrefab(datum);
                 if (prefab != null) {
-                    IView<DataType> objview = GameObjectUtil.Instantiate(prefab, parent);
+                    IView<DataType> objview = (IView<DataType>)GameObjectUtil.Instantiate((Component)prefab, parent);
                     // counter only advances for items actually created, so a skipped datum leaves
                     // no gap: with three data and the middle one skipped, the indices are 0 and 1.
-                    objview.transform.SetSiblingIndex(counter);
+                    ((Component)objview).transform.SetSiblingIndex(counter);
                     counter++;
                     objview.Model = datum;
                     if (createdItems != null) {

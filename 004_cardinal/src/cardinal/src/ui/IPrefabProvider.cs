@@ -1,7 +1,6 @@
 using cardinal.src.ui;
 using solnerex.core;
 using solnerex.core.data;
-using solnerex.core.local;
 using solnerex.core.prefabs;
 
 namespace cardinal.src.ui {

@@ -1,4 +1,3 @@
-using Cardinal.UI.Dialogs;
 using solnerex.core.commands;
 using cardinal.src.dialogs;
 

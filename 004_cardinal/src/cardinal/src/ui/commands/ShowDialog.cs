@@ -5,7 +5,7 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using UnityEngine;
-using IShowDialog = cardinal.src.dialogs.IShowDialog;
+using IShowDialog = cardinal.src.ui.commands.IShowDialog;
 
 namespace cardinal.src.ui.commands {
   public class ShowDialog : Command, IShowDialog {
@@ -52,7 +52,7 @@ namespace cardinal.src.ui.commands {
         }
       }
       dialog = dialogLocator.OpenDialog(isAlert, prefab, Data);
-      while (dialog.State != DialogState.Dismissed && dialog != null) {
+      while (dialog.State != DialogState.CLOSED && dialog != null) {
         // A close request made while the dialog is still opening is held until it reaches Open.
         if (closeRequested && dialog.State == DialogState.Open) {
           dialog.Close();

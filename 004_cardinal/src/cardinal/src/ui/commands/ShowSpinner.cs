@@ -22,7 +22,7 @@ namespace cardinal.src.ui.commands {
 		/// finished, for example closed during the delay.
 		/// </summary>
 		public DialogState State {
-			get { return this.spinner == null ? (this.Completed ? DialogState.Complete : DialogState.NotStarted) : this.spinner.State; }
+			get { return this.spinner == null ? (this.Completed ? DialogState.CLOSED : DialogState.Opening) : this.spinner.State; }
 		}
 		
 		/// <summary>
