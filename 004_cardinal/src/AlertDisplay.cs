@@ -78,6 +78,6 @@ public class AlertDisplay : MonoBehaviour
 		// Confirming a disconnect alert changes to the menu scene and closes popups.
 		if(alert is DisconnectAlert)
 			Finder.FindOrThrow<CommandExecutor>()
-				.Execute(new ChangeScene(cardinal.SceneName.Menus,confirm: true,closePopups: true));
+				.Execute(new ChangeScene(cardinal.SceneName.Menus,true,true));
 	}
 }

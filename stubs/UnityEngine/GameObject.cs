@@ -172,6 +172,8 @@ namespace UnityEngine
             foreach (var child in original.transform.children.ToList())
                 CloneTree(child.gameObject, copy.transform);
             copy.active = original.active;
+            if (parent == null)
+                RemapReferences(original, copy);
             if (parent == null && copy.activeInHierarchy)
                 PlayerLoop.ActiveChanged(copy, true);
             return copy;
@@ -180,6 +182,31 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return PlayerLoop.GameObjects.Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
+        }
+    
+
+        /// <summary>
+        /// As the engine's serializer does, references a copied component holds to objects of the
+        /// original tree are pointed at their copies.
+        /// </summary>
+        private static void RemapReferences(GameObject original, GameObject copy)
+        {
+            var map = new Dictionary<Object, Object>();
+            pair(original, copy, map);
+            foreach (var clone in map.Values.OfType<Component>())
+                for (var type = clone.GetType(); type != typeof(Component); type = type.BaseType)
+                    foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                        if (field.GetValue(clone) is Object value && map.TryGetValue(value, out var mapped))
+                            field.SetValue(clone, mapped);
+        }
+
+        private static void pair(GameObject original, GameObject copy, Dictionary<Object, Object> map)
+        {
+            map[original] = copy;
+            for (int i = 0; i < Math.Min(original.components.Count, copy.components.Count); i++)
+                map[original.components[i]] = copy.components[i];
+            for (int i = 0; i < original.transform.children.Count; i++)
+                pair(original.transform.children[i].gameObject, copy.transform.children[i].gameObject, map);
         }
     }
 }
