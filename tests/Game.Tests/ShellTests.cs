@@ -3,7 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using cardinal;
+using cardinal.dialogs;
+using cardinal.src.dialogs;
+using cardinal.src.dialogs.dataRenderers;
 using cardinal.src.errorHandling;
+using cardinal.src.ui.commands;
 using cardinal.src.localization;
 using cardinal.ui;
 using solnerex.core;
@@ -15,6 +19,7 @@ using solnerex.core.localization.service.messages.incoming;
 using solnerex.core.session;
 using solnerex.core.sqlite.localization.provider;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -136,6 +141,132 @@ namespace Game.Tests
             Assert.Equal(2, alerts.Count);
             Assert.Equal("error.first", alerts.Dequeue().Message.Key);
             Assert.Equal("error.second", alerts.Dequeue().Message.Key);
+        }
+
+        private static void set(object target, string field, object value)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+                if (info != null) { info.SetValue(target, value); return; }
+            }
+            throw new ArgumentException(field);
+        }
+
+        private static T child<T>(GameObject parent, string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go.AddComponent<T>();
+        }
+
+        // What the first scene holds for dialogs: the locator with its roots and modals, and the
+        // message dialog prefab (frame, content with its button row, button).
+        private static DialogLocator dialogScene()
+        {
+            // Prefabs sit under an inactive holder, so only their copies wake.
+            var prefabs = new GameObject("prefabs");
+            prefabs.SetActive(false);
+            var frame = child<Animator>(prefabs, "frame").gameObject;
+            var anchor = new GameObject("anchor");
+            anchor.transform.SetParent(frame.transform, false);
+            set(frame.AddComponent<DialogFrame>(), "contentAnchor", anchor);
+
+            var button = child<Button>(prefabs, "button").gameObject;
+            set(button.AddComponent<DialogButtonRender>(), "button", button.AddComponent<core.ui.ugui.SkinnedButton>());
+
+            var message = child<MessageDialogSounds>(prefabs, "message").gameObject;
+            var buttons = child<DialogButtons>(message, "content");
+            set(buttons, "buttonPrefab", button.GetComponent<DialogButtonRender>());
+            var dialog = message.AddComponent<Dialog>();
+            set(dialog, "framePrefab", frame.GetComponent<DialogFrame>());
+            set(dialog, "content", buttons.gameObject);
+
+            var shell = new GameObject("shell");
+            shell.SetActive(false);
+            shell.AddComponent<CommandExecutor>();
+            shell.AddComponent<AudioController>();
+            set(shell.AddComponent<CommonDialogs>(), "messagePrefab", dialog);
+            var locator = shell.AddComponent<DialogLocator>();
+            set(locator, "dialogRoot", new GameObject("dialogs").transform);
+            set(locator, "alertRoot", new GameObject("alerts").transform);
+            foreach (var name in new[] { "dialogModal", "alertModal" })
+            {
+                var holder = new GameObject(name);
+                holder.SetActive(false);
+                var modal = holder.AddComponent<DialogModal>();
+                set(modal, "modalImage", child<Image>(holder, "image"));
+                set(modal, "button", child<Button>(holder, "button"));
+                set(locator, name, modal);
+                holder.SetActive(true);
+            }
+            shell.SetActive(true);
+            PlayerLoop.Frame();
+            return locator;
+        }
+
+        // The frame's animation reports when it has opened and closed.
+        private static void animate(DialogLocator locator, Func<DialogFrame, DialogState> state, Action<DialogFrame> signal)
+        {
+            Assert.True(PlayerLoop.RunUntil(() => findFrame() != null, 20));
+            var frame = findFrame();
+            Assert.True(PlayerLoop.RunUntil(() => frame.State == state(frame), 20));
+            signal(frame);
+        }
+
+        private static DialogFrame findFrame()
+        {
+            var dialog = shown();
+            return dialog == null ? null : dialog.GetComponentInChildren<DialogFrame>();
+        }
+
+        // The dialog opened under a root, not its prefab.
+        private static Dialog shown()
+        {
+            return System.Linq.Enumerable.FirstOrDefault(UnityEngine.Object.FindObjectsOfType<Dialog>(), d => d.gameObject.activeInHierarchy);
+        }
+
+        [Fact]
+        public void ADialogIsShownAndGivesBackTheButtonThePlayerClicked()
+        {
+            var locator = dialogScene();
+            var data = MessageDialog.Create("quit.title", "quit.message", false, "common.dialog.ok", "common.dialog.cancel");
+            var show = new ShowDialog(CommonDialogs.Find().MessagePrefab, data);
+            Finder.FindOrThrow<CommandExecutor>().Execute(show);
+
+            animate(locator, f => DialogState.Opening, f => { f.ShowContent(); f.SignalOpenComplete(); });
+            Assert.True(PlayerLoop.RunUntil(() => show.State == DialogState.Open, 20));
+            Assert.True(locator.DialogOpen);
+
+            Assert.True(PlayerLoop.RunUntil(() => shown().GetComponentsInChildren<DialogButtonRender>().Length == 2, 5));
+            var buttons = shown().GetComponentsInChildren<DialogButtonRender>();
+            buttons[1].Click();
+            animate(locator, f => DialogState.Closing, f => f.SignalCloseComplete());
+
+            Assert.True(PlayerLoop.RunUntil(() => show.Completed, 20));
+            Assert.Equal(1, data.GetOne<DialogReturnData>().ClickedButtonIndex);
+            Assert.False(locator.DialogOpen);
+        }
+
+        [Fact]
+        public void AnErrorIsShownInTheMessageDialogUntilThePlayerConfirmsIt()
+        {
+            var locator = dialogScene();
+            var error = new ShowError("login.authenticationError.title", "login.authError", (ErrorInfo)1400110);
+            Finder.FindOrThrow<CommandExecutor>().Execute(error);
+
+            animate(locator, f => DialogState.Opening, f => { f.ShowContent(); f.SignalOpenComplete(); });
+            var dialog = shown();
+            Assert.True(PlayerLoop.RunUntil(() => dialog.State == DialogState.Open, 20));
+            var data = dialog.GetComponent<SubscriptionProvider>().Data;
+            Assert.Equal("login.authenticationError.title", data.GetOne<DialogTitleData>().Text.Key);
+            Assert.Equal(1400110, data.GetOne<DialogMessageData>().Text.Args[0]);
+            Assert.False(error.Completed);
+
+            Assert.True(PlayerLoop.RunUntil(() => dialog.GetComponentsInChildren<DialogButtonRender>().Length == 1, 5));
+            dialog.GetComponentsInChildren<DialogButtonRender>()[0].Click();
+            animate(locator, f => DialogState.Closing, f => f.SignalCloseComplete());
+            Assert.True(PlayerLoop.RunUntil(() => error.Completed, 20));
         }
 
         private class Visit : Command
