@@ -7,7 +7,6 @@ using solnerex.core.account;
 using solnerex.core.attributes;
 using solnerex.core.commands;
 using solnerex.core.data;
-using solnerex.core.deviceInfo;
 using solnerex.core.networking;
 using solnerex.core.networking.commands;
 using solnerex.core.networking.wargServer;
@@ -20,12 +19,8 @@ using solnerex.core.wargServer;
 using solnerex.core.wargServer.connectors;
 using cardinal.match.data;
 using cardinal.matchMaking;
-using cardinal.progression;
+using cardinal.src.login.commands;
 using offlineChallenges;
-using platformCore.communications;
-using platformCore.onlineCommunications;
-using offlineChallengesInterface;
-using solnerex.core.pushnotifications;
 using zen.attributes;
 using zen.src.preferences;
 
@@ -87,7 +82,7 @@ namespace zen.src.login.commands
                     .AndValidate(_ => !PlatformProvider.Token.IsValid() ? new ErrorInfo() { Code = -1, Exception = new Exception("Could not get token") } : ErrorInfo.NONE)
                     .ThenMaybe(new platformCore.authentication.ConnectPlatformSocket(Prefs.SocialService.Get(), "zen"))
                     .ThenMaybe(AccountSetup())
-                    .ThenMaybe(() => CommandUtil.Execute(Finder.FindOrThrow<zen.src.menus.GameSelectMenu>().GetReconnectableGames()))
+                    .ThenMaybe(() => CommandUtil.Execute(Finder.FindOrThrow<global::zen.src.menus.GameSelectMenu>().GetReconnectableGames()))
                     .ThenMaybe(() =>
                         {
                             PlayQueue playQueue = Finder.FindOrThrow<PlayQueue>();
