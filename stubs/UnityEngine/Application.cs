@@ -91,6 +91,9 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = -1;
 
+        /// <summary>Name of the active scene.</summary>
+        public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
+
         /// <summary>Opens the URL with the machine's handler for it (its web browser).</summary>
         public static void OpenURL(string url)
         {

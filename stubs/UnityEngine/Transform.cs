@@ -170,5 +170,15 @@ namespace UnityEngine
         {
             set { localRotation = Quaternion.Euler(value); }
         }
-}
+
+        /// <summary>Moves this transform to the given place among its parent's children.</summary>
+        public void SetSiblingIndex(int index)
+        {
+            if (parentTransform != null)
+            {
+                parentTransform.children.Remove(this);
+                parentTransform.children.Insert(System.Math.Min(index, parentTransform.children.Count), this);
+            }
+        }
+    }
 }
