@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using cardinal.src.localization;
-using solnerex.core.server.data;
 using UnityEngine;
 
 namespace cardinal.src.login

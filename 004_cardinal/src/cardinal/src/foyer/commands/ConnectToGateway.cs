@@ -52,7 +52,7 @@ namespace cardinal.src.foyer.commands {
 			// Logs out first so the new connection starts without a previous session.
 			sessionProvider.Logout();
 
-			var logger = new solnerex.core.wargServer.WargSocketLogConfiguration(Prefs.NetworkLogging.Get(), solnerex.core.wargServer.LogType.FILE);
+			var logger = new solnerex.core.wargServer.WargSocketLogConfiguration(Prefs.NetworkLogging.Get(), solnerex.core.wargServer.LogType.None);
             UnityEngine.Debug.Log("Connecting to hostname: "+hostname);
 			var clientParams = new Dictionary<string, string>();
 			new SOLNEREXSystemInfo().FillParameters(clientParams);
@@ -80,7 +80,7 @@ namespace cardinal.src.foyer.commands {
                 }
             }
 
-            if (PlatformUtil.CurrentPlatform == solnerex.core.platform.RuntimePlatform.Phone) {
+            if (PlatformUtil.CurrentPlatform == cardinal.src.platform.CardinalPlatformUtil.PHONE) {
                 clientParams["Layout"] = "Phone";
             } else {
                 clientParams["Layout"] = "Default";
