@@ -93,5 +93,11 @@ namespace UnityEngine
 
         /// <summary>Name of the active scene.</summary>
         public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
+
+        /// <summary>Opens the URL with the machine's handler for it (its web browser).</summary>
+        public static void OpenURL(string url)
+        {
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(url) { UseShellExecute = true });
+        }
     }
 }

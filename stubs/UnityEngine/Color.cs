@@ -54,5 +54,7 @@ namespace UnityEngine
         {
             return (r, g, b, a).GetHashCode();
         }
+
+        public static Color red { get { return new Color(1, 0, 0, 1); } }
     }
 }

@@ -3,6 +3,16 @@ using System.Linq;
 using cardinal.src.cardsScreen;
 using cardinal.src.cardsScreen.paging;
 using Xunit;
+using hydra.attributes;
+using hydra.deckeditor;
+using solnerex.core.archetypes;
+using solnerex.core.attributes;
+using solnerex.core.data.composition;
+using UnityEngine;
+using cardinal.data;
+using hydra.enums;
+using cardinal.src.deckEditor.composition.filters;
+using cardinal.src.deckEditor.composition.components;
 
 namespace Game.Tests
 {
@@ -39,6 +49,111 @@ namespace Game.Tests
             Assert.True(SearchUtil.CheckWordMatch(text, "creature"));
             Assert.False(SearchUtil.CheckWordMatch(text, "dam"));
             Assert.False(SearchUtil.CheckWordMatch("Summon cats", "cat"));
+        }
+    }
+
+    [Collection("Engine")]
+    public class DeckEditorTests
+    {
+        class Name : NameLookup
+        {
+            readonly string text;
+            public Name(string text) { this.text = text; }
+            protected override string name() { return text; }
+        }
+
+        class Source : IArchetypeSource
+        {
+            public readonly System.Collections.Generic.Dictionary<ArchetypeID, ArchetypeComponent> all = new System.Collections.Generic.Dictionary<ArchetypeID, ArchetypeComponent>();
+            public ReadOnlyDictionary<ArchetypeID, ArchetypeComponent> All { get { return new ReadOnlyDictionary<ArchetypeID, ArchetypeComponent>(all); } }
+            public bool Initialized { get { return true; } }
+            public ulong Version { get { return 1; } }
+            public void Request() { }
+        }
+
+        static ArchetypeComponent card(Source source, string name, int? cost, int? set = null, params Colors[] colors)
+        {
+            var attributes = new MutableAttributes();
+            attributes.GetAttribute(HydraAttributes.HydraColorList).Value = colors;
+            attributes.GetAttribute(HydraAttributes.HydraCost).Value = cost;
+            attributes.GetAttribute(HydraAttributes.SetNumber).Value = set;
+            var archetype = new ArchetypeComponent(new ArchetypeID(System.Guid.NewGuid()), attributes);
+            new DataComposition(new DataComponent[] { archetype, new Name(name), new HydraCardSetData(attributes), new AttributeColorData(((ReadOnlyAttributes)attributes).GetAttribute(HydraAttributes.HydraColorList)) });
+            source.all.Add(archetype.ArchetypeID, archetype);
+            return archetype;
+        }
+
+        // The collection in the deck editor lists its stacks by cost (none counts as 0), then name.
+        [Fact]
+        public void SortedCollectionListsCardsByCostThenName()
+        {
+            PlayerLoop.Reset();
+            var source = new Source();
+            var archetypes = new GameObject("session").AddComponent<Archetypes>();
+            archetypes.SetSource(source);
+            var cards = new[] { card(source, "Wolf", 3), card(source, "Bear", 3), card(source, "Spark", null), card(source, "Giant", 7), card(source, "ant", 1) };
+            var stacks = new MutableArchetypeStacks(archetypes, ArchetypeSourceData.Sources.Collection, false);
+            foreach (var archetype in cards)
+                stacks.SetCount(archetype.ArchetypeID, 2);
+
+            var collection = new CollectionSource(stacks, true);
+            Assert.Equal(new[] { "Spark", "ant", "Bear", "Wolf", "Giant" },
+                collection.Items.Select(item => item.GetOne<ArchetypeStack>().Archetype.GetOne<NameLookup>().Name));
+            Assert.Equal(10, collection.TotalCardCount);
+        }
+
+        // The collection's set filter: the sets on offer (multi-set products left out), and a
+        // chosen set narrows the items; the counts stay those of the whole collection.
+        [Fact]
+        public void SetFilterNarrowsTheCollectionToTheChosenSets()
+        {
+            PlayerLoop.Reset();
+            var source = new Source();
+            var archetypes = new GameObject("session").AddComponent<Archetypes>();
+            archetypes.SetSource(source);
+            var cards = new[] { card(source, "Wolf", 3, 2), card(source, "Bear", 2, 1), card(source, "Spark", 1, 2), card(source, "Box", 0, HydraCardSetData.Set_MultiSetProduct), card(source, "Token", 0) };
+            var stacks = new MutableArchetypeStacks(archetypes, ArchetypeSourceData.Sources.Collection, false);
+            foreach (var archetype in cards)
+                stacks.SetCount(archetype.ArchetypeID, 1);
+            var sets = new CardSetFilter(archetypes);
+            var collection = new CollectionSource(stacks, true, sets);
+
+            Assert.Equal(new[] { 1, 2 }, sets.SetList.ToArray());
+            Assert.Equal(5, collection.Items.Count);
+
+            new FilteredCardSetData(sets, 2).Toggle(true);
+            Assert.Equal(new[] { "Spark", "Wolf" },
+                collection.Items.Select(item => item.GetOne<ArchetypeStack>().Archetype.GetOne<NameLookup>().Name));
+            Assert.Equal(5, collection.TotalCardCount);
+
+            new FilteredCardSetData(sets, 2).Toggle(false);
+            Assert.Equal(5, collection.Items.Count);
+        }
+
+        // The collection's colour tabs: one colour goes to its tab, several to Multicolor, none to
+        // Neutral; the first tab with cards is selected, and empty tabs can't be.
+        [Fact]
+        public void ColourTabsSplitTheCollectionByColour()
+        {
+            PlayerLoop.Reset();
+            var source = new Source();
+            var archetypes = new GameObject("session").AddComponent<Archetypes>();
+            archetypes.SetSource(source);
+            var cards = new[] { card(source, "Wolf", 3, 1, Colors.Agility), card(source, "Ogre", 4, 1, Colors.Strength, Colors.Agility),
+                card(source, "Bear", 2, 1, Colors.Agility, Colors.Neutral), card(source, "Gear", 1, 1) };
+            var stacks = new MutableArchetypeStacks(archetypes, ArchetypeSourceData.Sources.Collection, false);
+            foreach (var archetype in cards)
+                stacks.SetCount(archetype.ArchetypeID, 1);
+            var tabs = new cardinal.src.cardsScreen.paging.ColorTabData(new CollectionSource(stacks, true));
+
+            Assert.Equal(cardinal.src.cardsScreen.paging.ColorTabs.Agility, tabs.GetSelectedTab());
+            Assert.Equal(new[] { "Bear", "Wolf" }, tabs.FilteredCollection.Select(item => item.GetOne<ArchetypeStack>().Archetype.GetOne<NameLookup>().Name));
+            tabs.SelectTab(cardinal.src.cardsScreen.paging.ColorTabs.Strength);
+            Assert.Equal(cardinal.src.cardsScreen.paging.ColorTabs.Agility, tabs.GetSelectedTab());
+            tabs.SelectTab(cardinal.src.cardsScreen.paging.ColorTabs.Multicolor);
+            Assert.Equal("Ogre", tabs.FilteredCollection.Single().GetOne<ArchetypeStack>().Archetype.GetOne<NameLookup>().Name);
+            tabs.SelectTab(cardinal.src.cardsScreen.paging.ColorTabs.Neutral);
+            Assert.Equal("Gear", tabs.FilteredCollection.Single().GetOne<ArchetypeStack>().Archetype.GetOne<NameLookup>().Name);
         }
     }
 }
