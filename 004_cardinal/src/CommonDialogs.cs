@@ -126,4 +126,13 @@ public sealed class CommonDialogs : MonoBehaviour {
 	{
 		return solnerex.core.Finder.FindOrThrow<CommonDialogs>();
 	}
+
+	[SerializeField]
+	private Dialog loginQueue = null;
+
+	public Dialog LoginQueue {
+		get {
+			return this.loginQueue;
+		}
+	}
 }

@@ -216,5 +216,8 @@ namespace cardinal.preferences
 		public static readonly BoolServerSettingDefinition NagAnonymousStoreUse;
 		public static readonly BoolServerSettingDefinition ShowChapterSelectPostIntroMovie;
 		public static readonly BoolServerSettingDefinition ShowWelcomeMessage;
+
+		// Forwarded to zen's table, where the gateway address and its SSL switch are read.
+		public static readonly BoolConfigDefinition GatewayUseSSL = zen.src.preferences.Prefs.GatewayUseSSL;
 	}
 }

@@ -8,7 +8,6 @@ using cardinal.src.ui.commands;
 using UnityEngine;
 using cardinal.src.login.commands;
 using System.Collections.Generic;
-using cardinal.src.ui.settings;
 using cardinal.preferences;
 
 namespace cardinal.src.foyer.commands
