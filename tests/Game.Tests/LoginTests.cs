@@ -173,6 +173,24 @@ namespace Game.Tests
             Assert.Null(provider.Session);
         }
 
+        [Fact]
+        public void AQueuedGatewayConnectRetriesWithItsTicketAndGetsASession()
+        {
+            int port = startServer("--throttle");
+            new GameObject("session").AddComponent<SessionProvider>();
+            new GameObject("args").AddComponent<cardinal.src.login.CommandLineArgs>();
+
+            var queued = new ConnectToGateway("127.0.0.1", port, false, "US", "device-q", null);
+            run(queued);
+            Assert.NotNull(queued.Throttle);
+            Assert.Null(queued.Session);
+
+            var retry = new ConnectToGateway("127.0.0.1", port, false, "US", "device-q", queued.Throttle.SessionID);
+            run(retry);
+            Assert.True(retry.Status().Succeeded);
+            Assert.Contains("Hydra", retry.Session.ValidAuthTypes);
+        }
+
         /// <summary>The program's Connect command against the stand-in; the session it granted.</summary>
         private WargSession connect(ThrottledGatewayConnector gateway)
         {
@@ -201,7 +219,7 @@ namespace Game.Tests
         }
 
         /// <summary>Starts the server stand-in (built once, as ServerLinkTests builds it) on a free port.</summary>
-        private int startServer()
+        private int startServer(params string[] flags)
         {
             if (serverDll == null)
             {
@@ -219,6 +237,7 @@ namespace Game.Tests
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
             start.ArgumentList.Add(serverDll);
             start.ArgumentList.Add("0");
+            foreach (var flag in flags) start.ArgumentList.Add(flag);
             var server = Process.Start(start);
             servers.Add(server);
             var line = server.StandardOutput.ReadLine();
