@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using solnerex.core.deck;
 using hydra.enums;
-using hydra.ui.utils;
 using solnerex.core.ids;
 
 public static class ArchetypeUtil {

@@ -55,12 +55,12 @@ public class HydraCardTypeData : DataComponent, IVersionedModel, IHasCachedData
     /// </summary>
     private static readonly HashSet<Subtypes> displaySubtypeBlackList = new HashSet<Subtypes>(SubtypeComparer.Default)
                                                                         {
-                                                                            Subtypes.Artifact,
-                                                                            Subtypes.Asset,
-                                                                            Subtypes.Ongoing,
-                                                                            Subtypes.Trap,
-                                                                            Subtypes.Uses,
-                                                                            Subtypes.Shout,
+                                                                            hydra.enums.Subtypes.Artifact,
+                                                                            hydra.enums.Subtypes.Asset,
+                                                                            hydra.enums.Subtypes.Ongoing,
+                                                                            hydra.enums.Subtypes.Trap,
+                                                                            hydra.enums.Subtypes.Uses,
+                                                                            hydra.enums.Subtypes.Shout,
                                                                         };
 
     /// <summary>
@@ -68,8 +68,8 @@ public class HydraCardTypeData : DataComponent, IVersionedModel, IHasCachedData
     /// </summary>
     private static readonly HashSet<Subtypes> searchSubtypeBlackList = new HashSet<Subtypes>(SubtypeComparer.Default)
                                                                        {
-                                                                           Subtypes.Artifact,
-                                                                           Subtypes.Asset,
+                                                                           hydra.enums.Subtypes.Artifact,
+                                                                           hydra.enums.Subtypes.Asset,
                                                                        };
 
     /// <summary>

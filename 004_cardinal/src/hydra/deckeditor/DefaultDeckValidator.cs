@@ -7,6 +7,8 @@ using solnerex.core.settings.config;
 using hydra.deckbuilder;
 using hydra.enums;
 using hydra;
+using hydra.adventure;
+using cardinal.data;
 
 namespace hydra.deckeditor
 {
@@ -78,12 +80,12 @@ namespace hydra.deckeditor
                     var cardColors = archetype.GetOne<ColorsData>();
                     var deckColors = model.Composition.GetOne<ColorsData>();
                     var newColorCount = deckColors.Count;
-                    // Counts the card's colours the deck lacks, ignoring None. Example: deck with
+                    // Counts the card's colours the deck lacks, ignoring Neutral. Example: deck with
                     // 2 colours, card with one new colour gives 3, which is refused if
                     // MaxDeckColors is 2.
                     foreach (var color in cardColors)
                     {
-                        if (color != Colors.None && !deckColors.Contains(color))
+                        if (color != Colors.Neutral && !deckColors.Contains(color))
                             ++newColorCount;
                     }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.session;
+using solnerex.core.networking.wargServer.messages.outgoing;
 using solnerex.core.subscriptions;
 using hydra.deckeditor;
 using UnityEngine;
@@ -28,7 +29,7 @@ namespace cardinal.src.cardsScreen.data {
 		public int Get(ArchetypeComponent archetype) {
 			this.updateCounts();
 			
-			var progenitor = archetype.FindArchetypeProgenitor();
+			var progenitor = ArchetypeUtil.FindArchetypeProgenitor(archetype);
 			int count;
 			this.progenitorCounts.TryGetValue(progenitor.ArchetypeID, out count);
 			return count;
@@ -42,7 +43,7 @@ namespace cardinal.src.cardsScreen.data {
 					// Archetypes already reached through an earlier progenitor's reprint tree are
 					// skipped, so each progenitor is added once.
 					if (!this.counted.Contains(pack.Archetype.ArchetypeID)) {
-						var progenitor = pack.Archetype.FindArchetypeProgenitor();
+						var progenitor = ArchetypeUtil.FindArchetypeProgenitor(pack.Archetype);
 						var count = this.recurseCountPrints(progenitor);
                         this.progenitorCounts.Add(progenitor.ArchetypeID, count);
 					}
