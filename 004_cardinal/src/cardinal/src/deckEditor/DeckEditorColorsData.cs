@@ -2,6 +2,7 @@ using solnerex.core.archetypes;
 using solnerex.core.data.composition;
 using hydra.deckeditor;
 using hydra.enums;
+using cardinal.data;
 
 namespace cardinal.src.deckEditor
 {
