@@ -49,3 +49,112 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    using System.Linq;
+    using cardinal.data;
+    using cardinal.src.cardsScreen.data;
+    using cardinal.src.deckEditor;
+    using hydra.deckbuilder;
+    using hydra.deckeditor;
+    using hydra.enums;
+    using solnerex.core.archetypes;
+    using solnerex.core.data.composition;
+    using solnerex.core.deck;
+    using UnityEngine;
+
+    [Collection("Engine")]
+    public class HydraDeckRulesTests
+    {
+        class Source : IArchetypeSource
+        {
+            public readonly Dictionary<ArchetypeID, ArchetypeComponent> all = new Dictionary<ArchetypeID, ArchetypeComponent>();
+            public ReadOnlyDictionary<ArchetypeID, ArchetypeComponent> All { get { return new ReadOnlyDictionary<ArchetypeID, ArchetypeComponent>(all); } }
+            public bool Initialized { get { return true; } }
+            public ulong Version { get { return 1; } }
+            public void Request() { }
+        }
+
+        // The deck being edited, as the editor hands it to the validator.
+        class Deck : ISavableDeckEditor
+        {
+            public readonly MutableArchetypeStacks Stacks;
+            public Deck(Archetypes archetypes)
+            {
+                Stacks = new MutableArchetypeStacks(archetypes, ArchetypeSourceData.Sources.Collection, false);
+                Composition = new DataComposition(new DataComponent[] { new DeckEditorColorsData(Stacks) });
+                DeckReprintCounts = new ReprintCounts(archetypes, Stacks);
+            }
+            public DataComposition Composition { get; private set; }
+            public ReprintCounts DeckReprintCounts { get; private set; }
+            public int TotalDeckCount { get { return Stacks.Counts.Values.Sum(); } }
+            public DeckID DeckID { get { return null; } }
+            public bool CanSave { get { return true; } }
+            public SerializableDeck AsSerializableDeck() { throw new NotSupportedException(); }
+            public bool IsCardAvailable(ArchetypeID card) { throw new NotSupportedException(); }
+            public bool MoveToDeck(ArchetypeID card) { throw new NotSupportedException(); }
+            public bool MoveFromDeck(ArchetypeID card) { throw new NotSupportedException(); }
+            public bool CardIsDraggable(ArchetypeStack stack) { throw new NotSupportedException(); }
+            public void SignalCollectionPaged() { }
+            public void SignalSoulTrap() { }
+        }
+
+        static ArchetypeComponent card(Source source, Colors[] colors, Supertypes[] supertypes = null, ArchetypeID id = null, ArchetypeID parent = null, ArchetypeID reprint = null)
+        {
+            var attributes = new MutableAttributes();
+            ReadOnlyAttributes read = attributes;
+            attributes.GetAttribute(HydraAttributes.HydraColorList).Value = colors;
+            attributes.GetAttribute(HydraAttributes.HydraCardType).Value = CardTypes.Creature;
+            attributes.GetAttribute(HydraAttributes.HydraSupertypeList).Value = supertypes;
+            attributes.GetAttribute(HydraAttributes.Parent).Value = parent;
+            attributes.GetAttribute(HydraAttributes.OtherVersions).Value = reprint == null ? null : new[] { reprint };
+            var archetype = new ArchetypeComponent(id ?? new ArchetypeID(Guid.NewGuid()), attributes);
+            new DataComposition(new DataComponent[] { archetype, new HydraCardTypeData(read), new ArchetypeTags(read), new AttributeColorData(read.GetAttribute(HydraAttributes.HydraColorList)) });
+            source.all.Add(archetype.ArchetypeID, archetype);
+            return archetype;
+        }
+
+        // A deck built from the collection under the default rules: 3 copies of a card (its
+        // reprints counted with it), 1 of a unique card, 2 colours (neutral free), 50 to 70 cards.
+        [Fact]
+        public void DeckRulesLimitCopiesColoursAndSize()
+        {
+            PlayerLoop.Reset();
+            var source = new Source();
+            var session = new GameObject("session");
+            var archetypes = session.AddComponent<Archetypes>();
+            archetypes.SetSource(source);
+            var reprintID = new ArchetypeID(Guid.NewGuid());
+            var red = card(source, new[] { Colors.Strength }, reprint: reprintID);
+            var redReprint = card(source, new[] { Colors.Strength }, id: reprintID, parent: red.ArchetypeID);
+            var blue = card(source, new[] { Colors.Intelligence });
+            var hero = card(source, new[] { Colors.Intelligence }, new[] { Supertypes.Unique });
+            var green = card(source, new[] { Colors.Willpower });
+            var neutral = card(source, new[] { Colors.Neutral });
+            var deck = new Deck(archetypes);
+            var validator = new DefaultDeckValidator(DeckConstants.Default, deck, session.AddComponent<HydraSessionOptions>());
+            LocalizedString failure;
+
+            foreach (var archetype in new[] { red, red, redReprint, blue, hero })
+            {
+                Assert.True(validator.IsAddValid(archetype, out failure));
+                deck.Stacks.AddToCount(archetype.ArchetypeID, 1);
+            }
+            Assert.False(validator.IsAddValid(red, out failure));
+            Assert.Equal("deckbuilder.ui.cardmax.default.body", failure.Key);
+            Assert.True(validator.CardMaxInDeck(redReprint));
+            Assert.False(validator.IsAddValid(hero, out failure));
+            Assert.Equal("deckbuilder.ui.cardmax.unique.body", failure.Key);
+            Assert.False(validator.IsAddValid(green, out failure));
+            Assert.Equal("deckbuilder.ui.colormax.body", failure.Key);
+            Assert.True(validator.IsAddValid(neutral, out failure));
+
+            Assert.False(validator.DeckMeetsMinimumCount());
+            deck.Stacks.SetCount(neutral.ArchetypeID, 65);
+            Assert.True(validator.DeckMeetsMinimumCount());
+            Assert.False(validator.IsAddValid(blue, out failure));
+            Assert.Equal("deckbuilder.ui.deckmax.default.body", failure.Key);
+        }
+    }
+}
