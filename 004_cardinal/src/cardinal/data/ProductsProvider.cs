@@ -1,17 +1,16 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using JsonFx.Linq;
+using System.Linq;
 using solnerex.core.data.providers;
 using solnerex.core.account;
-using TextLocalization;
+using static TextLocalization;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;
 using solnerex.core.ids;
 using solnerex.core.session;
 using solnerex.core.commands;
-using solnerex.core.serialization.json;
 using solnerex.core.localization;
 
 using solnerex.core.errorInfo;

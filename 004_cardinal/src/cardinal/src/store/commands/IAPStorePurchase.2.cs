@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using cardinal.src.commands;
 using cardinal.src.dialogs;
-using cardinal.src.dialogs.commands;
-using cardinal.src.iap.extensions;
-using cardinal.src.services.commands;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.endorsement;
@@ -11,7 +7,6 @@ using solnerex.iap.store;
 using hydra.attributes;
 using JsonFx.Json;
 using UnityEngine;
-using IAPStoreProduct = solnerex.iap.store.IAPStoreProduct;
 
 
 namespace cardinal.src.store.commands

@@ -1,4 +1,5 @@
 using System;
+using zen.src.menus;
 
 namespace cardinal.src.store.iapstore
 {
