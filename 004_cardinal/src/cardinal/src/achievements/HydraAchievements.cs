@@ -8,7 +8,6 @@ using hydra.enums;
 using cardinal.data;
 using cardinal.src.rewards.data;
 using cardinal.src.dailyGoals.data;
-using solnerex.core.json;
 
 namespace cardinal.src.achievements
 {
