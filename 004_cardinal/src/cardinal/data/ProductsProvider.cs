@@ -82,7 +82,7 @@ namespace cardinal.data {
 				collection.Initialized &&
 				requestCommand != null && 
 				requestCommand.Completed &&
-				cachedLocale ==TextLocalization.TextLocalization.CurrentLocale &&
+				cachedLocale ==TextLocalization.CurrentLocale &&
 				countryProvider.Initialized &&
 				cachedCountryCode == countryProvider.CountryCode &&
 				!awaitingAvailableProducts;
