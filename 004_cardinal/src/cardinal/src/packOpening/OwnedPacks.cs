@@ -1,6 +1,5 @@
 using cardinal.data;
 using cardinal.util;
-using cardinal.util.archetypes;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.collection;
@@ -8,10 +7,7 @@ using solnerex.core.collection.messages.incoming;
 using solnerex.core.data;
 using solnerex.core.data.providers;
 using solnerex.core.session;
-using solnerex.core.utility;
-using hydra.commerce.archetypes;
 using hydra.commerce.data;
-using hydra.commerce.deckeditor;
 using hydra.deckeditor;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,8 +2,6 @@ using System;
 using cardinal.data;
 using solnerex.core;
 using solnerex.core.matchmaking.messages.incoming;
-using hydra.commerce.archetypes;
-using hydra.commerce.deckeditor;
 using UnityEngine;
 
 namespace cardinal.src.packOpening

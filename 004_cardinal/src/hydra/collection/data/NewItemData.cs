@@ -1,6 +1,5 @@
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;
-using solnerex.core.data.composition.tags;
 
 namespace hydra.collection.data
 {

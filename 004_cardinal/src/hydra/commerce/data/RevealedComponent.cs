@@ -1,4 +1,3 @@
-using solnerex.core.content;
 using solnerex.core.data.composition;
 
 namespace hydra.commerce.data {

@@ -1,11 +1,8 @@
 using System.Linq;
 using solnerex.core.collection;
-using cardinal.src.collection;
-using cardinal.src.collection.data;
 using hydra.deckeditor;
 using solnerex.core.archetypes;
 using System.Collections.Generic;
-using solnerex.core.archetypes.data;
 using hydra.attributes;
 using solnerex.core.data.composition;
 using cardinal.src.deck;

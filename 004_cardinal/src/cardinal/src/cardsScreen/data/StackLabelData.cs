@@ -3,7 +3,6 @@ using solnerex.core.archetypes;
 using solnerex.core.collection;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
-using hydra.data.composition;
 using UnityEngine;
 
 namespace cardinal.src.cardsScreen.data
