@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using solnerex.core.archetypes;
 using solnerex.core.attributes;
+using solnerex.core.collection;
 using solnerex.core.commerce;
 using solnerex.core.data;
 using solnerex.core.data.@async;
@@ -10,6 +11,7 @@ using solnerex.core.data.composition;
 using solnerex.core.data.list;
 using solnerex.core.deck;
 using solnerex.core.localization;
+using solnerex.core.session;
 using solnerex.core.settings.playerPrefs.definitions;
 using UnityEngine;
 using Xunit;
@@ -234,6 +236,36 @@ namespace Game.Tests
             var other = new SerializableDeck { DeckID = new DeckID(Guid.NewGuid()), Name = "Other" };
             Assert.Throws<InvalidOperationException>(() => deck.UpdateWith(other));
             Assert.Equal("Inferno", deck.Name);
+        }
+
+        [Fact]
+        public void TheCollectionFillsFromTheServersCountsAndShowsThem()
+        {
+            ReflectionTypeInitializer.Initialize();
+            var session = new GameObject("session").AddComponent<SessionProvider>();
+            var collection = session.gameObject.AddComponent<Collection>();
+            collection.SetSource(new WargCollectionSource(session));
+            Assert.False(collection.Initialized);
+
+            var fire = new ArchetypeID(Guid.NewGuid());
+            var water = new ArchetypeID(Guid.NewGuid());
+            object found = JSON.Deserialize("{\"name\":\"CollectionCountFound\",\"value\":{\"collectionCountList\":["
+                + "{\"archetypeID\":\"" + fire + "\",\"tradable\":2,\"nontradable\":1}]}}");
+            ulong version = collection.Version;
+            session.DispatchOfflineMessage(found, true);
+
+            Assert.True(collection.Initialized);
+            Assert.True(collection.Version > version);
+            Assert.Same(collection, Collection.Find());
+            Assert.Equal(3, collection.GetTotalCount(fire));
+            Assert.Equal(2, collection.CardCounts[fire].Tradable);
+            Assert.Equal(0, collection.GetTotalCount(water));
+
+            // A later list replaces the earlier one whole.
+            session.DispatchOfflineMessage(JSON.Deserialize("{\"name\":\"CollectionCountFound\",\"value\":{\"collectionCountList\":["
+                + "{\"archetypeID\":\"" + water + "\",\"tradable\":0,\"nontradable\":4}]}}"), true);
+            Assert.Equal(4, collection.GetTotalCount(water));
+            Assert.Equal(0, collection.GetTotalCount(fire));
         }
     }
 }
