@@ -95,5 +95,20 @@ namespace UnityEngine
             float value;
             return axes.TryGetValue(axisName, out value) ? value : 0f;
         }
+
+        /// <summary>True in the frame in which any key or mouse button went down.</summary>
+        public static bool anyKeyDown
+        {
+            get
+            {
+                foreach (var key in keys.Keys)
+                    if (GetKeyDown(key))
+                        return true;
+                foreach (var button in buttons.Keys)
+                    if (GetMouseButtonDown(button))
+                        return true;
+                return false;
+            }
+        }
 }
 }
