@@ -26,5 +26,20 @@ namespace UnityEngine
             }
             return bounds ?? new Bounds(Vector3.zero, Vector3.zero);
         }
+
+        /// <summary>A world point on the screen; with no camera (a screen-space overlay canvas) world x/y are pixels.</summary>
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
+        {
+            return cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
+        }
+
+        /// <summary>A screen point in the rectangle's local space, taken on the rectangle's own depth.</summary>
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            float depth = rect.position.z;
+            Vector3 world = cam == null ? new Vector3(screenPoint.x, screenPoint.y, depth) : cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, depth - cam.transform.position.z));
+            localPoint = rect.InverseTransformPoint(world);
+            return true;
+        }
     }
 }
