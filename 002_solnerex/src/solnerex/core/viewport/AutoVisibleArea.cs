@@ -24,7 +24,7 @@ namespace solnerex.core.viewport
 		private void Update()
 		{
 			// Reassigned every frame so that Area follows any change to the bounds.
-			Area = bounds;
+			Area = bounds.Bounds;
 		}
 	}
 }
