@@ -3,5 +3,7 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
+        public int width { get; set; }
+        public int height { get; set; }
     }
 }
