@@ -17,5 +17,13 @@ namespace solnerex.core.input
 			this.UnscaledTime = unscaledTime;
 			this.Hit = hit;
 		}
+
+		/// <summary>
+		/// True when the pointer hit the transform here.
+		/// </summary>
+		public bool Contains(Transform transform)
+		{
+			return this.Hit.HasValue && System.Array.IndexOf(this.Hit.Value.Transforms, transform) >= 0;
+		}
 	}
 }

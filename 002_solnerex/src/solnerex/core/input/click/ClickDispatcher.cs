@@ -99,7 +99,7 @@ namespace solnerex.core.input.click
 				{
 					Transform.DispatchEvent(new LongPressEndedEvent(evt.Press, Transform));
 				}
-				else if(evt.Press.IsClick(dispatcher) && releasedOver(evt.Press.Up.Value))
+				else if(evt.Press.IsClick(dispatcher) && evt.Press.Up.Value.Contains(Transform))
 				{
 					int count = dispatcher.countClick(Transform, evt.Press.Up.Value.UnscaledTime);
 					Transform.DispatchEvent(new ClickedEvent(evt.Press, Transform, count));
@@ -115,11 +115,6 @@ namespace solnerex.core.input.click
 					longPressed = true;
 					Transform.DispatchEvent(new LongPressStartedEvent(press, Transform));
 				}
-			}
-
-			private bool releasedOver(InputSample up)
-			{
-				return up.Hit.HasValue && System.Array.IndexOf(up.Hit.Value.Transforms, Transform) >= 0;
 			}
 		}
 	}
