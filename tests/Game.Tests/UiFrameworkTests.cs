@@ -189,6 +189,45 @@ namespace Game.Tests
             Assert.Null(activator.ActiveTooltip);
         }
 
+        [Fact]
+        public void AClickOnAControlReachesItsClickHandlerButADraggedPressDoesNot()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            var cam = new GameObject("camera").AddComponent<Camera>();
+            var input = new GameObject("input").AddComponent<InputManager>();
+            input.gameObject.AddComponent<solnerex.core.input.click.ClickDispatcher>();
+            var audio = new GameObject("audio").AddComponent<AudioController>();
+            var category = new AudioCategory { Name = "ui" };
+            category.AudioItems = new[] { new AudioItem { Name = "slider_click", category = category } };
+            audio.AudioCategories.Add(category);
+            var control = new GameObject("slider");
+            control.transform.position = new Vector3(0, 0, 10);
+            control.AddComponent<BoxCollider>();
+            var handler = control.AddComponent<UISliderClick>();
+            typeof(PlayAudioSound).GetField("SoundName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(handler, "slider_click");
+            System.Func<int> plays = () => Object.FindObjectsOfType<AudioObject>().Length;
+            PlayerLoop.Frame();
+
+            Vector3 over = cam.WorldToScreenPoint(control.transform.position);
+            Input.mousePosition = over;
+            Input.SetMouseButton(0, true);
+            PlayerLoop.Frame();
+            Input.SetMouseButton(0, false);
+            PlayerLoop.Frame();
+            Assert.Equal(1, plays());
+
+            // Released over the control, but after moving further than the click slop: no click.
+            Input.SetMouseButton(0, true);
+            PlayerLoop.Frame();
+            Input.mousePosition = over + new Vector3(0, 20, 0);
+            PlayerLoop.Frame();
+            Assert.True(input.IsMouseOver(control.transform));
+            Input.SetMouseButton(0, false);
+            PlayerLoop.Frame();
+            Assert.Equal(1, plays());
+        }
+
         public class MonoBehaviourHolder : MonoBehaviour
         {
         }
