@@ -95,5 +95,35 @@ namespace UnityEngine
             float value;
             return axes.TryGetValue(axisName, out value) ? value : 0f;
         }
+
+        private static readonly Dictionary<string, bool> virtualButtons = new Dictionary<string, bool>();
+        private static readonly Dictionary<string, int> virtualButtonChangedInFrame = new Dictionary<string, int>();
+
+        /// <summary>Presses or releases a named button (as a device would), e.g. "Submit"; the next frame sees it.</summary>
+        public static void SetButton(string buttonName, bool down)
+        {
+            if (isButtonDown(buttonName) == down)
+                return;
+            virtualButtons[buttonName] = down;
+            virtualButtonChangedInFrame[buttonName] = Time.frameCount + 1;
+        }
+
+        private static bool isButtonDown(string buttonName)
+        {
+            bool down;
+            return virtualButtons.TryGetValue(buttonName, out down) && down;
+        }
+
+        public static bool GetButtonDown(string buttonName)
+        {
+            int frame;
+            return isButtonDown(buttonName) && virtualButtonChangedInFrame.TryGetValue(buttonName, out frame) && frame == Time.frameCount;
+        }
+
+        public static bool GetButtonUp(string buttonName)
+        {
+            int frame;
+            return !isButtonDown(buttonName) && virtualButtonChangedInFrame.TryGetValue(buttonName, out frame) && frame == Time.frameCount;
+        }
 }
 }
