@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace solnerex.core.input
 {
     class FilterPressWithinHierarchy : PressFilter
