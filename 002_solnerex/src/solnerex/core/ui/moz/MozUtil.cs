@@ -1,0 +1,42 @@
+using UnityEngine;
+
+namespace solnerex.core.ui.moz
+{
+	/// <summary>
+	/// Conversions between screen space and the space of a screen-filling canvas, whose origin is the
+	/// middle of the screen and whose units are screen pixels divided by the canvas' scale factor.
+	/// </summary>
+	public static class MozUtil
+	{
+		public static Vector2 ScreenPointToCanvasPoint(Vector2 screenPoint, Canvas canvas)
+		{
+			Vector2 screenCenter = new Vector2(Screen.width, Screen.height) * 0.5f;
+			return (screenPoint - screenCenter) / canvas.scaleFactor;
+		}
+
+		public static Rect ScreenRectToCanvasRect(ScreenRect screenRect, Canvas canvas)
+		{
+			Vector2 min = ScreenPointToCanvasPoint(new Vector2(screenRect.Left, screenRect.Bottom), canvas);
+			return new Rect(min, screenRect.Size / canvas.scaleFactor);
+		}
+
+		/// <summary>
+		/// The canvas area covered, as seen by the main camera, by the world bounds.
+		/// </summary>
+		public static Rect GetCanvasRect(MonoBounds bounds, Canvas canvas)
+		{
+			Bounds world = bounds.Bounds;
+			Vector2 min = new Vector2(float.MaxValue, float.MaxValue);
+			Vector2 max = new Vector2(float.MinValue, float.MinValue);
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 corner = world.center + Vector3.Scale(world.extents,
+					new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
+				Vector2 screen = Camera.main.WorldToScreenPoint(corner);
+				min = new Vector2(Mathf.Min(min.x, screen.x), Mathf.Min(min.y, screen.y));
+				max = new Vector2(Mathf.Max(max.x, screen.x), Mathf.Max(max.y, screen.y));
+			}
+			return ScreenRectToCanvasRect(new ScreenRect(min.x, min.y, max.x - min.x, max.y - min.y), canvas);
+		}
+	}
+}
