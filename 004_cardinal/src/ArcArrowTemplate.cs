@@ -1,8 +1,5 @@
-using solnerex.core.dependency;
 using solnerex.core.input;
-using solnerex.core.Vectrosity;
 using solnerex.core.layout;
-using solnerex.core.timescale;
 using UnityEngine;
 
 public class ArcArrowTemplate : MonoBehaviour

@@ -2,7 +2,6 @@ using solnerex.core;
 using solnerex.core.settings;
 using UnityEngine;
 using zen.src.preferences;
-using cardinal.src.audio.model;
 using solnerex.core.settings.playerPrefs.definitions;
 
 /// <summary>

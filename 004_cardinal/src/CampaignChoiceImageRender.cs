@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using UnityEngine.UI;
 using cardinal.src.dialogs.dataComponents;
-using Vectrosity;
 
 [RequireComponent(typeof(Image))]
 class CampaignChoiceImageRender : Subscriber<DialogImageData>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using solnerex.core.Pool;
-using solnerex.core.UI;
 using hydra.deckeditor;
 
 public class CardItemHintRenderer : VersionedSubscriber<DeckEditorHint> {

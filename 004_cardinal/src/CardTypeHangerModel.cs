@@ -1,9 +1,6 @@
 using solnerex.core;
 using solnerex.core.data.composition;
-using solnerex.core.layout.configData;
 using solnerex.core.layout.itemlist;
-using solnerex.core.layout.itemlist.configData;
-using solnerex.core.layout.moz.states.hanger;
 using hydra.enums;
 using System;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using cardinal.src.combatants.data;
 using solnerex.core.data;
 using solnerex.core.data.composition;
 

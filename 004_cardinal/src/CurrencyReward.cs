@@ -1,6 +1,4 @@
-using cardinal.src.products.reward;
 using solnerex.core.archetypes;
-using solnerex.core.cards;
 using solnerex.core.deck;
 using solnerex.core.products;
 using JsonFx.Json;

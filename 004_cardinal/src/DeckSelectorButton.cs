@@ -4,7 +4,6 @@ using solnerex.core.events;
 using solnerex.core.input.ui.button.FourState;
 using solnerex.core.input.ui.button.events;
 using hydra.data;
-using hydra.viewController;
 using UnityEngine;
 using hydra.deckeditor.data;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using solnerex.core.Util;
 using cardinal;
 using solnerex.core.match;
 using solnerex.core.logging;

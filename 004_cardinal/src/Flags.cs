@@ -1,6 +1,5 @@
 using System;
 using solnerex.core;
-using sausage.core.model;
 using UnityEngine;
 
 /// <summary>

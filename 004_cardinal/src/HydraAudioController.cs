@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using cardinal.src.audio.model;
 using solnerex.core;
 using solnerex.core.audio;
 using solnerex.core.data.providers;

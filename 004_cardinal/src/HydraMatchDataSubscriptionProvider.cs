@@ -1,6 +1,5 @@
 using solnerex.core.data;
 using solnerex.core.data.providers;
-using solnerex.core.delegates;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using solnerex.core.data.versioned;
 
 /// <summary>
 /// Title, description and instance count shown on a moz hanger.

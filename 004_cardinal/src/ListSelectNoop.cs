@@ -1,8 +1,6 @@
 using UnityEngine;
 using solnerex.core.layout.itemlist;
 using System.Collections.Generic;
-using solnerex.core.Util;
-using solnerex.core.collections;
 
 /// <summary>
 /// Selection that ignores every change and only logs a warning.

@@ -2,8 +2,6 @@ using UnityEngine;
 using solnerex.core.layout.itemlist;
 using System.Collections.Generic;
 using System.Linq;
-using solnerex.core.Util;
-using solnerex.core.collections;
 using System;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using solnerex.core.layers;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using cardinal.src.ui.styling;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
 

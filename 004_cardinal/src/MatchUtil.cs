@@ -6,7 +6,6 @@ using solnerex.core.match.messages;
 
 using zen.attributes;
 
-using solnerex.core.dictionary;
 
 using System.Linq;
 

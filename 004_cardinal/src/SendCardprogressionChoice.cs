@@ -8,7 +8,6 @@ using solnerex.core.session;
 using solnerex.core.account;
 using cardinal.src.account;
 using hydra.cardProgression.messages.outgoing;
-using cardinal.core.events;
 using solnerex.core.archetypes;
 using solnerex.core.events;
 using UnityEngine;
