@@ -1,17 +1,11 @@
-using cardinal.src.ui.fti.atlas;
 using solnerex.core.commands;
-using solnerex.core.composition;
-using cardinal.src.cardAnimationPlayer;
 using solnerex.core.data.async;
 using cardinal.layout;
-using cardinal.src.ui.fti.decorations;
 using solnerex.core.data.composition;
 using solnerex.core.data.providers;
 using solnerex.core.ui;
 using UnityEngine.UI;
 using solnerex.core;
-using hydra.collection;
-using hydra.cosmetics;
 using hydra.dailyGoals;
 using hydra.enums;
 using solnerex.core.commerce;
