@@ -2,7 +2,11 @@ using System.Collections;
 using System.Linq;
 using System.Reflection;
 using cardinal;
+using cardinal.src.localization;
 using cardinal.src.profile;
+using hydra.enums;
+using solnerex.core;
+using solnerex.core.commerce;
 using solnerex.core.commands;
 using solnerex.core.endorsement;
 using solnerex.core.layout;
@@ -126,6 +130,40 @@ namespace Game.Tests
             Assert.True(old == null);
             Assert.Equal(SceneName.Menus, model.CurrentScene);
             Assert.Null(model.LoadingScene);
+        }
+
+        /// <summary>The player's gold, as the server's wallet would hold it.</summary>
+        private sealed class Gold : VersionedModel, IWalletSource, ICurrencyWallet
+        {
+            private int gold;
+
+            public bool Initialized { get { return true; } }
+            public WalletComponent Wallet { get { return null; } }
+            public int CurrencyName { get { return CurrencyNames.Gold; } }
+            public ICurrencyWallet Get(int currencyName) { return this; }
+            public int GetValue() { return gold; }
+            public void Request() { }
+            public void Set(int value) { gold = value; markDirty(); }
+        }
+
+        [Fact]
+        public void TheGoldDisplayShowsTheWalletInTheLocalesNumberFormat()
+        {
+            Finder.ClearCache();
+            var gold = new Gold();
+            gold.Set(1234);
+            managers.AddComponent<WalletProvider>().SetSource(gold);
+            managers.AddComponent<LocaleProvider>().Initialize(TextLocalization.Locale.de_DE);
+            var label = new GameObject("Gold").AddComponent<Text>();
+            label.gameObject.AddComponent<GoldRendererUGUI>();
+
+            PlayerLoop.Frame();
+            PlayerLoop.Frame();
+            Assert.Equal("1.234", label.text);
+
+            gold.Set(2500000);
+            PlayerLoop.Frame();
+            Assert.Equal("2.500.000", label.text);
         }
     }
 }
