@@ -1,6 +1,5 @@
 using solnerex.core.data.composition;
 using solnerex.core.layout.itemlist;
-using solnerex.deckbuilding.data;
 using UnityEngine;
 
 /// <summary>
