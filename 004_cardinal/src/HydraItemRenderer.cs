@@ -1,4 +1,5 @@
 using UnityEngine;
+using solnerex.core;
 using solnerex.core.layout.itemlist;
 using solnerex.core.input.click;
 using System;

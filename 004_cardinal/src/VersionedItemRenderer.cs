@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using solnerex.core;
 using solnerex.core.layout.itemlist;
 using solnerex.core.input.click;
 
