@@ -10,8 +10,6 @@ using UnityEngine.UI;
 using cardinal.data;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
-using solnerex.core.presentation;
-using solnerex.core.utils.AssetUIUtil;
 using JsonFx.Json;
 using UnityEngine.EventSystems;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using cardinal.src.account.creation;
-using solnerex.core.ui.ugui.SutroRiders;
 
 namespace cardinal.src.ui.inputField
 {
