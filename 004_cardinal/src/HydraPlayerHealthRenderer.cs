@@ -1,5 +1,4 @@
 using cardinal.src.ui;
-using FreeTypePluginUnity;
 using UnityEngine;
 
 [RequireComponent(typeof(FreeTypePluginTextArea))]

@@ -1,5 +1,4 @@
 using cardinal.src.ui;
-using FreeTypePluginUnity;
 using hydra.deckeditor;
 using UnityEngine;
 
