@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using solnerex.core._3rdParty.AudioToolkit;
+using solnerex.core;
 using solnerex.core.bundles;
 using System.Linq;
 using System.IO;
