@@ -299,5 +299,29 @@ namespace Game.Tests
             model.AddPreviousSceneState(new CommandPreviousSceneState(new Visit("campaign"), true));
             Assert.Equal(1, model.PreviousStateCount);
         }
+
+        [Fact]
+        public void ASoundIsPlayedByIdAfterItsDelayAndCategoryVolumesFollowTheAudioSettings()
+        {
+            var main = new GameObject("main");
+            main.AddComponent<CommandExecutor>();
+            var audio = main.AddComponent<AudioController>();
+            var ui = new AudioCategory { Name = "UI" };
+            ui.AudioItems = new[] { new AudioItem { Name = "click", category = ui } };
+            audio.AudioCategories.Add(ui);
+            var volumes = main.AddComponent<HydraAudioController>();
+            PlayerLoop.Frame();
+
+            var play = new cardinal.src.audio.commands.PlaySoundWithDelay("click", 0.5f);
+            play.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<AudioObject>() != null, 200));
+            Assert.True(Time.time >= 0.5f);
+            Assert.Equal("click", UnityEngine.Object.FindObjectOfType<AudioObject>().audioItem.Name);
+            Assert.True(PlayerLoop.RunUntil(() => play.Completed, 20));
+
+            volumes.Model.SFXMuted = !volumes.Model.SFXMuted;
+            PlayerLoop.Frame();
+            Assert.Equal(volumes.Model.SFXMuted ? 0f : volumes.Model.SFXVolume, ui.Volume);
+        }
     }
 }
