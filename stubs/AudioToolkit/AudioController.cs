@@ -29,6 +29,10 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
         var obj = go.AddComponent<AudioObject>();
         obj.audioItem = item;
         obj.subItem = item.subItems.Length > 0 ? item.subItems[0] : null;
+        // The scene's resolver, beside the controller, loads a clip that is not loaded yet.
+        var resolver = Instance.GetComponent<solnerex.core._3rdParty.AudioToolkit.AudioToolkit.IResolver>();
+        if (resolver != null && obj.subItem != null && obj.subItem.SubItemType == AudioSubItemType.Clip && obj.subItem.Clip == null)
+            resolver.Resolve(obj.subItem);
         obj.Play(0f);
         return obj;
     }
