@@ -53,6 +53,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AProtobufFrameIsReadAsItsFieldsByNumber()
+        {
+            // field 1: varint 150; field 2: the bytes "hi"; field 1 again: varint 1
+            var body = new byte[] { 0x08, 0x96, 0x01, 0x12, 0x02, 0x68, 0x69, 0x08, 0x01 };
+            var frame = new solnerex.core.wargServer.raw.RawMessage(7, new solnerex.core.wargServer.raw.RawFlags(2), body);
+
+            var fields = Assert.IsType<Dictionary<int, List<object>>>(frame.Deserialize(null, new byte[64]));
+
+            Assert.Equal(new object[] { 150UL, 1UL }, fields[1]);
+            Assert.Equal("hi", System.Text.Encoding.UTF8.GetString((byte[])Assert.Single(fields[2])));
+        }
+
+        [Fact]
         public void TheGatewayGrantsASessionAndADigestLoginIsAccepted()
         {
             int port = startServer();
