@@ -88,14 +88,8 @@ namespace Game.Tests
         /// <summary>A session provider on a fresh server stand-in (stubs/GameServer, built by the tests).</summary>
         private SessionProvider connectedSession()
         {
-            var root = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(root.FullName, "Game.csproj"))) root = root.Parent;
-            var project = Path.Combine(root.FullName, "stubs", "GameServer");
-            string output = Path.Combine(project, "bin", "tests");
-            var build = Process.Start("dotnet", new[] { "build", Path.Combine(project, "GameServer.csproj"), "-o", output, "-nologo", "-v", "q" });
-            build.WaitForExit();
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
-            foreach (var arg in new[] { Path.Combine(output, "GameServer.dll"), "0" }) start.ArgumentList.Add(arg);
+            foreach (var arg in new[] { ServerLinkTests.locateServer(), "0" }) start.ArgumentList.Add(arg);
             server = Process.Start(start);
             var line = server.StandardOutput.ReadLine();
             int port = int.Parse(line.Substring(line.LastIndexOf(':') + 1));

@@ -24,7 +24,6 @@ namespace Game.Tests
     [Collection("Engine")]
     public class LoginTests : IDisposable
     {
-        private static string serverDll;
         private readonly List<Process> servers = new List<Process>();
 
         private readonly ACUsername username = new ACUsername();
@@ -218,24 +217,11 @@ namespace Game.Tests
             Assert.True(command.Completed);
         }
 
-        /// <summary>Starts the server stand-in (built once, as ServerLinkTests builds it) on a free port.</summary>
+        /// <summary>Starts the server stand-in (built once by ServerLinkTests) on a free port.</summary>
         private int startServer(params string[] flags)
         {
-            if (serverDll == null)
-            {
-                var root = new DirectoryInfo(AppContext.BaseDirectory);
-                while (!File.Exists(Path.Combine(root.FullName, "Game.csproj"))) root = root.Parent;
-                var project = Path.Combine(root.FullName, "stubs", "GameServer");
-                var output = Path.Combine(project, "bin", "login-tests");
-                using (var build = Process.Start("dotnet", new[] { "build", Path.Combine(project, "GameServer.csproj"), "-o", output, "-nologo", "-v", "q" }))
-                {
-                    build.WaitForExit();
-                    Assert.Equal(0, build.ExitCode);
-                }
-                serverDll = Path.Combine(output, "GameServer.dll");
-            }
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
-            start.ArgumentList.Add(serverDll);
+            start.ArgumentList.Add(ServerLinkTests.locateServer());
             start.ArgumentList.Add("0");
             foreach (var flag in flags) start.ArgumentList.Add(flag);
             var server = Process.Start(start);

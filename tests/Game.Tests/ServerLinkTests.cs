@@ -335,7 +335,8 @@ namespace Game.Tests
         /// <summary>
         /// Builds stubs/GameServer once per test run and returns its dll.
         /// </summary>
-        private static string locateServer()
+        /// <summary>The stand-in's program, built once a test run (the other test classes use it too).</summary>
+        internal static string locateServer()
         {
             lock (buildLock)
             {
