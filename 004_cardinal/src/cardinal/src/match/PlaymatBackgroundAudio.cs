@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using solnerex.core.Conversions;
 using solnerex.core.audio;
 using solnerex.core.audio.components;
 using solnerex.core;
