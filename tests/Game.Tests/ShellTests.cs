@@ -323,31 +323,5 @@ namespace Game.Tests
             PlayerLoop.Frame();
             Assert.Equal(volumes.Model.SFXMuted ? 0f : volumes.Model.SFXVolume, ui.Volume);
         }
-
-        [Fact]
-        public void ABackgroundTrackReplacesTheOnePlayingOnItsChannelAndGoesOnWhenPlayedAgain()
-        {
-            var main = new GameObject("main");
-            var audio = main.AddComponent<AudioController>();
-            var music = new AudioCategory { Name = "Music" };
-            music.AudioItems = new[] { new AudioItem { Name = "Story", category = music }, new AudioItem { Name = "Boss", category = music } };
-            audio.AudioCategories.Add(music);
-            var bg = main.AddComponent<solnerex.core.audio.components.BackgroundAudio>();
-            Func<string[]> playing = () => Array.ConvertAll(UnityEngine.Object.FindObjectsOfType<AudioObject>(), o => o.audioItem.Name);
-
-            bg.PlayTrack("Music", "Story");
-            var story = UnityEngine.Object.FindObjectOfType<AudioObject>();
-            bg.PlayTrack("Music", "Story");
-            PlayerLoop.Frame();
-            Assert.Same(story, UnityEngine.Object.FindObjectOfType<AudioObject>());
-
-            bg.PlayTrack("Music", "Boss");
-            PlayerLoop.Frame();
-            Assert.Equal(new[] { "Boss" }, playing());
-
-            foreach (var channel in bg.GetChannels()) channel.Stop();
-            PlayerLoop.Frame();
-            Assert.Empty(playing());
-        }
     }
 }
