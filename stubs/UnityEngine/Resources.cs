@@ -25,5 +25,12 @@ namespace UnityEngine
         {
             return Load<Object>(path);
         }
+
+        public static Object Load(string path, System.Type systemTypeInstance)
+        {
+            var asset = (Object)System.Activator.CreateInstance(systemTypeInstance);
+            asset.name = path;
+            return asset;
+        }
     }
 }
