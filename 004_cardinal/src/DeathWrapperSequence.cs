@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using cardinal.src;
 using cardinal.src.match.sequences;
-using cardinal.src.rendererManagement;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
@@ -12,7 +11,7 @@ using solnerex.core.match.commands;
 using solnerex.core.match.sequence;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
-using JsonFx.Linq;
+using System.Linq;
 
 /// <summary>
 /// Sequence that wraps multiple death sequences so that we animate all card movement
