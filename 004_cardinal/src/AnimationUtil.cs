@@ -1,4 +1,3 @@
-using cardinal.src.ui.nav;
 
 using UnityEngine;
 

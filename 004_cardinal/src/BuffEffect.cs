@@ -1,6 +1,5 @@
 using UnityEngine;
 using solnerex.core.localization;
-using solnerex.core.data.model;
 using cardinal.src.audio;
 
 /// <summary>

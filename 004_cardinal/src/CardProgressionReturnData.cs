@@ -3,12 +3,9 @@ using cardinal.src.dialogs;
 using cardinal.src.ui.commands;
 using solnerex.core;
 using solnerex.core.archetypes;
-using solnerex.core.content;
 using solnerex.core.data.composition;
 using solnerex.core.input;
 using solnerex.core.input.click;
-using solnerex.core.ui.windowmanager;
-using solnerex.core.ui.windowmanager.data;
 
 /// <summary>
 /// Holds the player's selection. The dialog fills it in and the offer command polls Committed.

@@ -5,7 +5,6 @@ using solnerex.core;
 using solnerex.core.audio;
 using solnerex.core.commands;
 using hydra.enums;
-using Loc;
 using UnityEngine;
 using UnityEngine.UI;
 

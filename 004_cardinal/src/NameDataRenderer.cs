@@ -1,11 +1,6 @@
 using solnerex.core.data;
 using solnerex.core.layout;
-using solnerex.core.layout.composers;
-using solnerex.core.layout.composers.recycled;
 using solnerex.core.data.composition;
-using solnerex.core.data.composition.lookup;
-using solnerex.core.layout.grid.cell;
-using cardinal.interaction;
 using UnityEngine;
 
 /// <summary>

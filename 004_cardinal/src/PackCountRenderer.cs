@@ -1,4 +1,3 @@
-using solnerex.core.content;
 using System;
 using UnityEngine;
 

@@ -2,8 +2,6 @@ using System;
 using cardinal.src.dialogs;
 using System.Collections.Generic;
 using System.Collections;
-using hydra.commands;
-using hydra.fragments.input;
 using UnityEngine;
 using cardinal.src.ui;
 using cardinal.src.ui.commands;
