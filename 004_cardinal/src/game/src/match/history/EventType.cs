@@ -1,4 +1,3 @@
-using dfh.data.enums;
 namespace game.src.match.history
 {
     /// <summary>
