@@ -1,6 +1,4 @@
-using solnerex.core.settings.options;
 using UnityEngine.EventSystems;
-using hydra.src.scripts.mouseCursor;
 
 namespace hydra {
     /// <summary>

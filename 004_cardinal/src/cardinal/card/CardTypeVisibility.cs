@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Linq;
 
-using solnerex.core.imageCache;
 
 using hydra.enums;
 

@@ -1,14 +1,11 @@
 using UnityEngine;
 using solnerex.core;
 using solnerex.core.account;
-using solnerex.core.inventory;
 using cardinal.src.data;
 using solnerex.core.ui.ugui.tooltips;
 using cardinal.src.account;
-using solnerex.core.hydra.commands.wsr;
 using cardinal.src.stories;
 using solnerex.core.commands;
-using cardinal.src.stories.commands.wsr;
 using solnerex.core.data.composition;
 
 namespace cardinal.landing

@@ -1,5 +1,4 @@
 using hydra.enums;
-using solnerex.core.debugging;
 using solnerex.core;
 using System.Linq;
 

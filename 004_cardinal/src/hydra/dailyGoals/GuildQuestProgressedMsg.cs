@@ -1,6 +1,3 @@
-using hydra.dailyGoals.data;
-using hydra.random;
-using types;
 using core.data.JSON;
 
 namespace hydra.dailyGoals {

@@ -1,8 +1,6 @@
 using cardinal.src.archetypes;
 using solnerex.core.data;
 using solnerex.core.data.composition;
-using solnerex.core.data.versioned;
-using solnerex.core.net;
 
 namespace cardinal.card.data
 {

@@ -2,7 +2,6 @@ using cardinal.login.messages.incoming;
 using cardinal.login.messages.outgoing;
 using cardinal.src.login;
 using cardinal.src.login.authentication;
-using cardinal.src.utils;
 using solnerex.core.wargServer.authentication;
 using JsonFx.Json;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using cardinal.src.util;
 using solnerex.core.data;
-using solnerex.core.data.versioned;
 using solnerex.core.wargServer.authentication;
 
 namespace cardinal.login.authentication

@@ -1,5 +1,4 @@
 using solnerex.core.data.composition;
-using solnerex.core.data.composition.lookup;
 
 namespace cardinal.match.flags
 {

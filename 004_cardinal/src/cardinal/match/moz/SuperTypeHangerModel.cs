@@ -1,4 +1,3 @@
-using cardinal.prefabs;
 using solnerex.core.data;
 using solnerex.core.data.composition;
 using hydra.enums;

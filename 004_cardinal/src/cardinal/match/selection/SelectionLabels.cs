@@ -1,4 +1,3 @@
-using solnerex.core.button.hover;
 using UnityEngine;
 
 namespace cardinal.match.selection {

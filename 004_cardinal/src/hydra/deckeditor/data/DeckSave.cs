@@ -1,5 +1,4 @@
 using solnerex.core.data.composition;
-using solnerex.core.utils;
 
 namespace hydra.deckeditor.data
 {

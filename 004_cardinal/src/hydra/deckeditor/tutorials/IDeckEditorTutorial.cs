@@ -1,4 +1,3 @@
-using solnerex.core.collections;
 using UnityEngine;
 namespace hydra.deckeditor.tutorials
 {

@@ -1,9 +1,7 @@
 using System;
 using core.data.JSON;
 using solnerex.core.match;
-using DorbeDex.SOLNEREX.Core.Match.Startup;
 using hydra.enums;
-using hydra.logic;
 using JsonFx.Json;
 
 namespace hydra.match.effects {

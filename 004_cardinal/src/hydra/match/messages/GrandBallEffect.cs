@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using core.data.JSON;
 using solnerex.core.match;
-using DorbeDex.SOLNEREX.Core.Match.Startup;
-using hydra.entities;
 using hydra.enums;
-using hydra.logic;
 using JsonFx.Json;
 
 namespace hydra.match.messages {

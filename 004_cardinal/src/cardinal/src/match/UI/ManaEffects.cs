@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using solnerex.core.ui.mortar;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,4 +1,3 @@
-using cardinal.src.prefabs.matchEffect;
 using hydra.match.effects;
 using UnityEngine;
 

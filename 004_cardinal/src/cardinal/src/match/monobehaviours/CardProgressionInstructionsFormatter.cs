@@ -1,6 +1,5 @@
 using System.Linq;
 
-using cardinal.archetypes.CardProgressionSelect;
 
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;

@@ -1,4 +1,3 @@
-using solnerex.core.hydra;
 using UnityEngine;
 
 namespace cardinal.src.match.moz

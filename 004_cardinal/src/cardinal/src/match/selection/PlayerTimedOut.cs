@@ -1,6 +1,5 @@
 using core.data.JSON;
 using solnerex.core.account;
-using solnerex.core.messages.network.incoming;
 
 namespace cardinal.src.match.selection
 {

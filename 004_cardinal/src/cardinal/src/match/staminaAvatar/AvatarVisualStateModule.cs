@@ -1,6 +1,4 @@
-using cardinal.src.match.serviceContainers;
 using solnerex.core;
-using solnerex.core.services;
 using UnityEngine;
 
 namespace cardinal.src.match.staminaAvatar

@@ -1,4 +1,3 @@
-using solnerex.core.data.gob;
 
 namespace cardinal.src.match.staminaAvatar
 {

@@ -1,6 +1,5 @@
 using core.data.JSON;
 using solnerex;
-using solnerex.core.data.transformation.messages;
 
 namespace hydra.adventure.messages.outgoing
 {

@@ -3,7 +3,6 @@ using cardinal.src.match.sequences;
 using solnerex.core.commands;
 using solnerex.core.match.commands;
 using solnerex.core.match.sequence;
-using solnerex.core.match.sequences.commands;
 
 namespace hydra.match.commands.sequences
 {

@@ -4,12 +4,8 @@ using cardinal.src.match.messages.effects;
 using solnerex.core.commands;
 using solnerex.core.match;
 using solnerex.core.match.commands;
-using solnerex.core.match.commands.composition;
-using solnerex.core.match.commands.misc;
 using solnerex.core.match.sequence;
 using hydra.match.commands;
-using hydra.src.match;
-using hydra.src.match.actions;
 
 namespace cardinal.src.match.sequences.commands
 {
