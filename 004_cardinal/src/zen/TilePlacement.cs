@@ -2,7 +2,6 @@ using core.data.JSON;
 using solnerex.core.match;
 using solnerex.core.match.selection.messages;
 using JsonFx.Json;
-using println.core.util;
 using zen.src.match.selection.messages;
 
 namespace zen

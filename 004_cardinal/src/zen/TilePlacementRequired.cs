@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using core.data.JSON;
 using solnerex.core.match;
 using solnerex.core.match.selection.messages;
-using solnerex.core.util.JSON;
 using JsonFx.Json;
-using Rect = cardinal.src.grid.RectI;
 
 namespace zen
 {

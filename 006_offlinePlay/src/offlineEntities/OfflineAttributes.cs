@@ -49,7 +49,7 @@ namespace offlinePlay.offlineEntities
             return defaultValue;
         }
 
-        public T GetAttributeValue<T>(AttributeDefinition<T?> definition, T defaultValue) where T : struct
+        public T? GetAttributeValue<T>(AttributeDefinition<T?> definition, T defaultValue) where T : struct
         {
             if (actualAttributes.Contains(definition.Key))
             {

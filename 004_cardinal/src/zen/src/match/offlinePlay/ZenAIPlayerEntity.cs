@@ -63,19 +63,13 @@ namespace zen.src.match.offlinePlay {
         System.Collections.IEnumerator IOfflineAIPlayer.SelectFrom(SelectionMessage selection, OfflineMatch match)
         {
             var zenMatch = match as ZenOfflineMatch;
+            // The answer is written a frame later, once the match has parked its thread on the
+            // selection.
+            yield return null;
             if (selection is TradeTargetsRequired)
             {
             }
-            else if (selection is ExpansionDedicationTargetsRequired)
-            {
-            }
-            else if (selection is DiscardTargetsRequired)
-            {
-            }
             else if (selection is CustomChoiceRequired)
-            {
-            }
-            else if (selection is TileRotationRequired)
             {
             }
             else if (selection is TilePlacementRequired)
@@ -86,7 +80,8 @@ namespace zen.src.match.offlinePlay {
                 // decides the fallback placement below.
                 var coordinates =
                     (from tileID in tileSelection.Tiles
-                     from coordinate in tileRestriction.GetValidCoordinates(tileID)
+                     where tileRestriction.IsValid(tileID)
+                     from coordinate in tileSelection.ValidCoordinates
                      select Tuple.Create(coordinate, tileID))
                      .ToList();    
 
@@ -115,38 +110,19 @@ namespace zen.src.match.offlinePlay {
                 }
 
                 // We want to place in a location where we expect to maximize ROI on our tile play.
-                foreach (var play in plays)
+                // The best play is answered; after all plays which give us scores have been
+                // exhausted, fall back to the last valid placement with the first allowed
+                // orientation. Nothing is answered when no coordinate is valid.
+                if (plays.Count > 0)
                 {
-                    var selectedRotation = play.Item3;
-
-                    // One message per ranked play, so the match can take the next one if a
-                    // placement is refused.
-                    yield return new SelectionMessage()
-                    {
-                        entityToClickID = play.Item2,
-                        selectorID = this.entityID,
-                        targetID = play.Item1.Item1,
-                        targetID2 = play.Item1.Item2,
-                        targetID3 = selectedRotation,
-                    };
+                    var play = plays.First();
+                    match.Write(new TilePlacement(match.GameID, play.Item2, play.Item1.Item1, play.Item1.Item2, play.Item3) { counter = selection.Counter });
                 }
-
-                // After all plays which give us scores have been exhausted, fall back to the last valid placement.
-                if (coordinates.Count() > 0)
+                else if (coordinates.Count() > 0)
                 {
-                    // Uses the last pair with the first allowed orientation; nothing is yielded
-                    // when no coordinate is valid.
                     var lastPlay = coordinates.Last().Item1;
-                    yield return new SelectionMessage()
-                    {
-                        entityToClickID = coordinates.Last().Item2,
-                        selectorID = this.entityID,
-                        targetID = lastPlay.Item1,
-                        targetID2 = lastPlay.Item2,
-                        targetID3 = validOrientations.First(),
-                    };
+                    match.Write(new TilePlacement(match.GameID, coordinates.Last().Item2, lastPlay.Item1, lastPlay.Item2, validOrientations.First()) { counter = selection.Counter });
                 }
-               
             }
             yield break;
         }

@@ -8,19 +8,17 @@ using solnerex.core.account;
 using solnerex.core.attributes;
 using solnerex.core.match;
 using offlinePlay;
-using offlinePlay.offlineAttributes;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineEntities;
-using offlinePlay.offlineFilters;
 using zen.attributes;
 using zen.enums;
 using zen.src.match.offlinePlay.actions;
 using zen.src.match.offlinePlay.entities;
-using zen.src.match.offlinePlay.Entities;
-using zen.src.match.offlinePlay.expansionActions;
-using zen.src.match.offlinePlay.tutorial_actions;
 using zen.src.match.offlinePlay.zen;
 using zen.src.match.selection.messages;
+using zen.src.challenges.events;
+using offlineChallenges;
+using solnerex.core.match.selection.messages;
 
 namespace zen.src.match.offlinePlay
 {
@@ -182,18 +180,10 @@ namespace zen.src.match.offlinePlay
 
             // The expansion tutorial is checked first, because the plain tutorial test would also
             // match it.
-            if (isTutorial && isExpansion)
-            {
-                return new MatchAction(Players, new ExpansionTutorialScenario());
-            }
-            else if (isTutorial)
-            {
-				return new MatchAction(Players, new TutorialScenario());
-            }
-			else
-            {
-				return new MatchAction(Players, null);
-            }
+            // The scripted tutorial scenarios (TutorialScenario, ExpansionTutorialScenario) are not
+            // built: they need a client action to take a popup down that this program lacks, and
+            // the expansion one is from another version. A tutorial plays its fixed deck and seats.
+            return new MatchAction(Players, null);
         }
 
 		/// <summary>
@@ -218,6 +208,154 @@ namespace zen.src.match.offlinePlay
                 new GameNameScorePair(a.Name, ((OfflinePlayerEntity) a).GetAttributeValue(ZenAttributes.Points, 0).Value))
                     .ToArray();
         }
+		#endregion
+
+		#region Turns
+
+        /// <summary>
+        /// One turn: the player places a tile from their hand next to the pond, everyone takes the
+        /// lanterns the placement gives them, the player dedicates what they can and draws a tile.
+        /// </summary>
+        public IEnumerable<OfflineAction> PlayerTurn(ZenOfflinePlayer player)
+        {
+            Playmat.Has(ZenAttributes.CurrentTurnPlayer, player.AccountID);
+            var occupied = Pond.Children.Select(tile => tile.GetAttributeValue(ZenAttributes.Coordinates, new Coordinates(0, 0))).ToList();
+            var valid = occupied
+                .SelectMany(c => new[] { c + new Coordinates(0, 1), c + new Coordinates(1, 0), c + new Coordinates(0, -1), c + new Coordinates(-1, 0) })
+                .Where(c => !occupied.Contains(c)).Distinct()
+                .Select(c => Tuple.Create(c.x, c.y)).ToList();
+            yield return new OfflineMessageAction(new TilePlacementRequired
+            {
+                Tiles = player.Hand.Children.Select(tile => tile.EntityID).ToList(),
+                ValidCoordinates = valid,
+            }, player);
+
+            foreach (var action in TileSelectionFinished(player, (TilePlacement)SelectionResponse))
+            {
+                yield return action;
+            }
+            foreach (var action in Dedicate(player))
+            {
+                yield return action;
+            }
+            if (Deck.Children.Any())
+            {
+                yield return new Move(player.Hand).Targeting(Deck.Children.First());
+            }
+        }
+
+        /// <summary>
+        /// Places the chosen tile and hands out the lanterns: one for each side that matches its
+        /// neighbour, and one to every player for the side facing them, while the supply lasts. A
+        /// match against a tile with a platform also gives a favor token.
+        /// </summary>
+        public IEnumerable<OfflineAction> TileSelectionFinished(ZenOfflinePlayer player, TilePlacement placement)
+        {
+            var tile = Entities[placement.tile];
+            var coordinates = new Coordinates(placement.locationX, placement.locationY);
+            var rewards = Pond.GetRewardsForPlay(player, tile, coordinates, placement.orientation);
+            tile.Has(ZenAttributes.Coordinates, coordinates);
+            tile.Has(ZenAttributes.Orientation, placement.orientation);
+            yield return new Move(Pond, -1).Targeting(tile);
+            foreach (var reward in rewards)
+            {
+                var supply = LanternPiles[reward.Item3];
+                if (supply.Children.Any())
+                {
+                    yield return new Move(reward.Item1.LanternPiles[reward.Item3]).Targeting(supply.Children.First());
+                }
+                if (reward.Item2 != null)
+                {
+                    yield return new ChangeAttribute<int?>(ZenAttributes.FavorTokens, reward.Item1.GetAttributeValue(ZenAttributes.FavorTokens, 0) + 1).Targeting(reward.Item1);
+                }
+            }
+        }
+
+        /// <summary>
+        /// While the player holds the lanterns for a set whose pile still has tokens, they pay the
+        /// lanterns back to the supply and take the top token, the most valuable set first; the
+        /// token's points add to theirs.
+        /// </summary>
+        public IEnumerable<OfflineAction> Dedicate(ZenOfflinePlayer player)
+        {
+            var sets = new Dictionary<DedicationTypes, int[]>
+            {
+                { DedicationTypes.Four_Of_A_Kind, new[] { 4 } },
+                { DedicationTypes.Three_Pair, new[] { 2, 2, 2 } },
+                { DedicationTypes.One_Of_Each, new[] { 1, 1, 1, 1, 1, 1, 1 } },
+            };
+            while (true)
+            {
+                var choice = sets
+                    .Where(set => DedicationPiles[set.Key].Children.Any() && Pay(player, set.Value) != null)
+                    .OrderByDescending(set => DedicationPiles[set.Key].Children.First().GetAttributeValue(ZenAttributes.Points, 0))
+                    .Select(set => set.Key).Cast<DedicationTypes?>().FirstOrDefault();
+                if (choice == null)
+                {
+                    yield break;
+                }
+                foreach (var lantern in Pay(player, sets[choice.Value]))
+                {
+                    yield return new Move(LanternPiles[lantern.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(lantern);
+                }
+                var token = DedicationPiles[choice.Value].Children.First();
+                yield return new Move(player.Dedications).Targeting(token);
+                yield return new ChangeAttribute<int?>(ZenAttributes.Points, player.GetAttributeValue(ZenAttributes.Points, 0) + token.GetAttributeValue(ZenAttributes.Points, 0)).Targeting(player);
+            }
+        }
+
+        /// <summary>
+        /// The lanterns that pay for a set, each count from a different colour (the fullest
+        /// colours first, rainbow lanterns making up what a colour lacks), or null if the player
+        /// can't pay.
+        /// </summary>
+        private List<OfflineEntity> Pay(ZenOfflinePlayer player, int[] counts)
+        {
+            var rainbow = player.LanternPiles[Colors.Rainbow].Children.ToList();
+            var colours = player.LanternPiles.Where(pile => pile.Key != Colors.Rainbow)
+                .Select(pile => pile.Value.Children.ToList()).OrderByDescending(pile => pile.Count).ToList();
+            var paid = new List<OfflineEntity>();
+            for (var i = 0; i < counts.Length; i++)
+            {
+                var own = i < colours.Count ? colours[i].Take(counts[i]).ToList() : new List<OfflineEntity>();
+                var wild = counts[i] - own.Count;
+                if (wild > rainbow.Count)
+                {
+                    return null;
+                }
+                paid.AddRange(own);
+                paid.AddRange(rainbow.Take(wild));
+                rainbow = rainbow.Skip(wild).ToList();
+            }
+            return paid;
+        }
+
+        /// <summary>
+        /// The final standings: every player's points, and the game's end for the challenges of
+        /// the human players.
+        /// </summary>
+        public override OfflineAction GetGameResults()
+        {
+            return new AnonymousAction(context =>
+            {
+                var standings = GetGameNameScoreList();
+                var best = standings.Max(pair => pair.Score);
+                foreach (var human in HumanPlayers)
+                {
+                    var points = human.GetAttributeValue(ZenAttributes.Points, 0).Value;
+                    new GameFinished(points == best, points, 0).Fire();
+                }
+            });
+        }
+
+        /// <summary>
+        /// The AI decides on the match as it stands; nothing is prepared first.
+        /// </summary>
+        public override OfflineAction GetPreAIDecisionAction(SelectionMessage selection)
+        {
+            return new NoopAction();
+        }
+
 		#endregion
 
 		#region Utility

@@ -1,6 +1,5 @@
 using UnityEngine;
 using solnerex.core.match;
-using solnerex.core.platform.matchmaking;
 using solnerex.core.account;
 
 namespace zen.src.match.offlinePlay

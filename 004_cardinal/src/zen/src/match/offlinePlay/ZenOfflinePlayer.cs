@@ -2,7 +2,6 @@ using offlinePlay.offlineEntities;
 using System.Collections.Generic;
 using zen.attributes;
 using zen.enums;
-using zen.src.match.offlinePlay.Entities;
 using zen.src.match.offlinePlay.zen;
 using solnerex.core;
 using solnerex.core.account;

@@ -6,7 +6,6 @@ using offlinePlay.offlineEntities;
 using offlinePlay.offlineTriggers;
 using zen.enums;
 using zen.generated;
-using zen.src.match.offlinePlay.Entities;
 
 namespace zen.src.match.offlinePlay.actions
 {

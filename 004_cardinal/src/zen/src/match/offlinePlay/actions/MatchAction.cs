@@ -1,21 +1,16 @@
 using System.Collections.Generic;
 using System.Linq;
 using offlinePlay.offlineActions;
+using offlinePlay.offlineContext;
 using offlinePlay.offlineEntities;
 using zen.attributes;
-using zen.enums;
 using zen.src.match.offlinePlay;
-using zen.src.match.offlinePlay.Entities;
-using zen.src.match.selection.messages;
-using Renvenex;
-using solnerex.core.localization;
-using solnerex.core.match;
 
 namespace zen.src.match.offlinePlay.actions
 {
     /// <summary>
-    /// Ends the offline match: sets the phase to complete and records each counted player's final
-    /// score.
+    /// The whole offline match: the scenario setup, the deal, turns in seat order until every
+    /// hand is empty, then the game results.
     /// </summary>
     public class MatchAction : OfflineAction
     {
@@ -29,37 +24,31 @@ namespace zen.src.match.offlinePlay.actions
 
         public override IEnumerable<OfflineAction> execute()
         {
-            // The current phase's value becomes the localization key of the closing phase title.
-            var phase = Match.attributes["Phase"];
-
-            Dictionary<string, object> targetAttributes = new Dictionary<string, object>()
+            var match = (ZenOfflineMatch)Match;
+            if (ScenarioSetup != null)
             {
-                { ZenAttributes.FinishedAt, Match.Time},
-                { ZenAttributes.Phase, MatchPhases.MatchComplete },
-                { ZenAttributes.PhaseTitle, new LocalizableText.Builder().key((string)phase).build() },
-                { ZenAttributes.PhaseState, GameStates.MATCH_COMPLETE},
-            };
+                yield return ScenarioSetup;
+            }
 
-            // A player missing TurnsRemaining reads as 8, so such players count; only a negative
-            // value excludes a player.
-            var playersWithTurns = players.FindAll(player => player.GetAttributeValue<int?>(ZenAttributes.TurnsRemaining, 8).HasValue && player.GetAttributeValue<int?>(ZenAttributes.TurnsRemaining, 8) >= 0);
-            var matchResults = playersWithTurns.Select(player =>
+            // Each hand starts with three tiles.
+            foreach (ZenOfflinePlayer player in players)
             {
-                var result = new GameNameScorePair();
-                result.GameName = player.GetAttributeValue(ZenAttributes.PlayerName, "");
-                // Cast assumes every counted player has a Score set.
-                result.Score = (int)player.GetAttributeValue(ZenAttributes.Score);
-                return result;
-            })
-            .ToArray();
+                yield return new Move(player.Hand).Targeting(new TakeFrom(3, match.Deck));
+            }
 
-            targetAttributes.Add(ZenAttributes.PlayerOffline, "Offline");
-            targetAttributes.Add(ZenAttributes.XP, 999);
-            targetAttributes.Add(ZenAttributes.GP, 999);
-            targetAttributes.Add(ZenAttributes.MatchResults, matchResults);
+            // A player whose hand is empty has no turn left; the match ends when no one has one.
+            while (players.Any(player => ((ZenOfflinePlayer)player).Hand.Children.Any()))
+            {
+                foreach (ZenOfflinePlayer player in players.Where(player => ((ZenOfflinePlayer)player).Hand.Children.Any()))
+                {
+                    foreach (var action in match.PlayerTurn(player))
+                    {
+                        yield return action;
+                    }
+                }
+            }
 
-            // Every end-of-match attribute is applied in one action.
-            yield return new SetAttributeOffline(null, targetAttributes, Match.attributes);
+            yield return match.GetGameResults();
         }
     }
 }

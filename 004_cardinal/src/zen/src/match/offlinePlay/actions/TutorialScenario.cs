@@ -4,7 +4,6 @@ using offlinePlay.offlineEntities;
 using zen.attributes;
 using zen.enums;
 using solnerex.core.match;
-using zen.src.match.offlinePlay.Entities;
 using zen.src.match.offlinePlay.airestrictions;
 
 namespace zen.src.match.offlinePlay.actions

@@ -2,7 +2,6 @@ using offlinePlay.offlineEntities;
 using offlinePlay.offlineActions;
 using zen.enums;
 using zen.attributes;
-using zen.rules.artificialIntelligence.actions.aiActions;
 
 namespace zen.src.match.offlinePlay.archetypes
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using solnerex.core;
 using offlinePlay.offlineEntities;
-using zen.src.match.offlinePlay.Entities;
 using zen.attributes;
 using zen.enums;
 

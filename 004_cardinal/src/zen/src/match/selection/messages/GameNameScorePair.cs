@@ -1,8 +1,6 @@
 using UnityEngine;
 using solnerex.core.networking;
-using solnerex.core.match.entities;
 using solnerex.core;
-using zen.match.data;
 
 
 namespace zen.src.match.selection.messages {

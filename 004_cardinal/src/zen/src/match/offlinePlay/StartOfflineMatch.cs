@@ -1,0 +1,47 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using solnerex.core;
+using solnerex.core.account;
+using solnerex.core.commands;
+using solnerex.core.match;
+
+namespace zen.src.match.offlinePlay
+{
+    /// <summary>
+    /// Starts a match on the device: one seat for each human name, the other seats taken by AI
+    /// players of the given level.
+    /// </summary>
+    public class StartOfflineMatch : Command
+    {
+        private readonly int players;
+        private readonly string[] humanNames;
+        private readonly bool isTutorial;
+        private readonly int aiLevel;
+        private readonly bool isExpansion;
+
+        public StartOfflineMatch(int players, string[] humanNames, bool isTutorial, int aiLevel, bool isExpansion)
+        {
+            this.players = players;
+            this.humanNames = humanNames;
+            this.isTutorial = isTutorial;
+            this.aiLevel = aiLevel;
+            this.isExpansion = isExpansion;
+        }
+
+        protected override IEnumerator execute()
+        {
+            var humans = humanNames.Select(name => new AccountID(Guid.NewGuid())).ToArray();
+            var ais = Enumerable.Range(0, players - humans.Length).Select(i => new AccountID(Guid.NewGuid())).ToArray();
+            var options = new Dictionary<string, object>
+            {
+                { "isTutorial", isTutorial },
+                { "aiLevel", aiLevel },
+                { "isExpansion", isExpansion },
+            };
+            Finder.FindOrThrow<ZenOfflineMatchProvider>().CreateMatch(new GameID(Guid.NewGuid()), humans, humanNames, ais, options);
+            yield break;
+        }
+    }
+}
