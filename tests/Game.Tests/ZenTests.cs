@@ -22,6 +22,12 @@ using solnerex.core.session;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
+using zen;
+using zen.attributes;
+using zen.src.challenges.events;
+using zen.src.match.offlinePlay;
+using zen.src.match.offlinePlay.airestrictions;
+using zen.src.match.offlinePlay.zen;
 using zen.src.menus.commands;
 using zen.src.preferences;
 
@@ -177,6 +183,61 @@ namespace Game.Tests
 
                 session.DispatchOfflineMessage(new SyncChallengesSuccess(), true);
                 Assert.Equal(2, challenges.Only.LastSyncedProgress);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
+
+        // A 2-player match against the AI, started as the game-select menu starts it, plays to
+        // its end under the frame loop: the human answers each tile placement, the AI its own,
+        // every hand empties, and the standings hold the points the dedications gave.
+        [Fact]
+        public void AnOfflineMatchAgainstTheAIPlaysToItsEnd()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                PlayerLoop.Reset();
+                solnerex.core.data.ReflectionTypeInitializer.Initialize();
+                var host = new GameObject("managers");
+                host.AddComponent<CommandExecutor>();
+                var session = host.AddComponent<SessionProvider>();
+                host.AddComponent<ZenOfflineArchetypes>();
+                host.AddComponent<ZenOfflineMatchProvider>();
+                var challenges = host.AddComponent<TestChallenges>();
+                challenges.MatchStarted(new GameID(Guid.NewGuid()));
+                var asked = new Queue<TilePlacementRequired>();
+                session.AddListener<SequenceMessage>(m => { if (m.Msg is TilePlacementRequired) asked.Enqueue((TilePlacementRequired)m.Msg); });
+                var finished = new List<GameFinished>();
+
+                CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+                ZenOfflineMatch match = null;
+                int placed = 0;
+                Assert.True(PlayerLoop.RunUntil(() =>
+                {
+                    match = match ?? UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>();
+                    if (asked.Count > 0)
+                    {
+                        var ask = asked.Dequeue();
+                        var at = new AITileRestriction().GetValidCoordinates(ask.Tiles.First()).First();
+                        match.Write(new TilePlacement(ask.GameID, ask.Tiles.First(), at.Item1, at.Item2, 0) { counter = ask.Counter });
+                        placed++;
+                    }
+                    return match != null && match.Players != null && !match.Busy;
+                }, 5000));
+
+                Assert.Equal(2, match.Players.Count);
+                Assert.All(match.Players, p => Assert.Empty(((ZenOfflinePlayer)p).Hand.Children));
+                Assert.True(match.Deck.Children.Count() == 0);
+                Assert.Equal(22 + 1, match.Pond.Children.Count());
+                Assert.Equal(11, placed);
+                var standings = match.GetGameNameScoreList();
+                Assert.Equal(match.Players.Select(p => p.GetAttributeValue(ZenAttributes.Points, 0).Value).ToArray(), standings.Select(s => s.Score).ToArray());
+                Assert.Equal(match.Players.Sum(p => ((ZenOfflinePlayer)p).Dedications.Children.Sum(d => d.GetAttributeValue(ZenAttributes.Points, 0).Value)), standings.Sum(s => s.Score));
+                Assert.True(standings.Sum(s => s.Score) > 0);
             }
             finally
             {

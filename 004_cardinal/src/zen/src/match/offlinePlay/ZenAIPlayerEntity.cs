@@ -80,8 +80,7 @@ namespace zen.src.match.offlinePlay {
                 // decides the fallback placement below.
                 var coordinates =
                     (from tileID in tileSelection.Tiles
-                     where tileRestriction.IsValid(tileID)
-                     from coordinate in tileSelection.ValidCoordinates
+                     from coordinate in tileRestriction.GetValidCoordinates(tileID)
                      select Tuple.Create(coordinate, tileID))
                      .ToList();    
 

@@ -219,15 +219,9 @@ namespace zen.src.match.offlinePlay
         public IEnumerable<OfflineAction> PlayerTurn(ZenOfflinePlayer player)
         {
             Playmat.Has(ZenAttributes.CurrentTurnPlayer, player.AccountID);
-            var occupied = Pond.Children.Select(tile => tile.GetAttributeValue(ZenAttributes.Coordinates, new Coordinates(0, 0))).ToList();
-            var valid = occupied
-                .SelectMany(c => new[] { c + new Coordinates(0, 1), c + new Coordinates(1, 0), c + new Coordinates(0, -1), c + new Coordinates(-1, 0) })
-                .Where(c => !occupied.Contains(c)).Distinct()
-                .Select(c => Tuple.Create(c.x, c.y)).ToList();
             yield return new OfflineMessageAction(new TilePlacementRequired
             {
                 Tiles = player.Hand.Children.Select(tile => tile.EntityID).ToList(),
-                ValidCoordinates = valid,
             }, player);
 
             foreach (var action in TileSelectionFinished(player, (TilePlacement)SelectionResponse))

@@ -14,7 +14,9 @@ namespace zen.src.match.offlinePlay
         /// </summary>
         public void CreateMatch(GameID gameID, AccountID[] humanAccountIDs, string[] humanAccountNames, AccountID[] aiAccountIDs, System.Collections.Generic.Dictionary<string, object> options)
         {
-            Instantiate(offlineMatch.gameObject).GetComponent<ZenOfflineMatch>().Configure(gameID, humanAccountIDs, humanAccountNames, aiAccountIDs, options);
+            // With no scene to hold the prefab, a new match object stands in for its copy.
+            var match = offlineMatch != null ? Instantiate(offlineMatch.gameObject).GetComponent<ZenOfflineMatch>() : new GameObject("ZenOfflineMatch").AddComponent<ZenOfflineMatch>();
+            match.Configure(gameID, humanAccountIDs, humanAccountNames, aiAccountIDs, options);
         }
     }
 }

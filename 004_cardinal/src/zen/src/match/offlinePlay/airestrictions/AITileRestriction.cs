@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using solnerex.core;
+using zen.attributes;
 using solnerex.core.match;
 
 namespace zen.src.match.offlinePlay.airestrictions
@@ -19,6 +22,20 @@ namespace zen.src.match.offlinePlay.airestrictions
 		public bool IsValid (EntityID entity)
 		{
 			return CollectionUtil.IsEmpty(TilesToUse) || TilesToUse.Contains (entity);
+		}
+
+		/// <summary>
+		/// The empty squares next to the pond's tiles where the tile may go; none for a tile the
+		/// restriction rules out.
+		/// </summary>
+		public IEnumerable<Tuple<int, int>> GetValidCoordinates (EntityID tile)
+		{
+			if (!IsValid (tile)) {
+				return new Tuple<int, int>[0];
+			}
+			var occupied = Finder.FindOrThrow<ZenOfflineMatch> ().Pond.Children.Select (a => a.GetAttributeValue (ZenAttributes.Coordinates, new Coordinates (0, 0))).ToList ();
+			return occupied.SelectMany (a => new[] { a + new Coordinates (0, 1), a + new Coordinates (1, 0), a + new Coordinates (0, -1), a + new Coordinates (-1, 0) })
+				.Where (a => !occupied.Contains (a)).Distinct ().Select (a => Tuple.Create (a.x, a.y)).ToList ();
 		}
 
 		/// <summary>
