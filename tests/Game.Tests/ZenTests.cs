@@ -211,7 +211,6 @@ namespace Game.Tests
                 challenges.MatchStarted(new GameID(Guid.NewGuid()));
                 var asked = new Queue<TilePlacementRequired>();
                 session.AddListener<SequenceMessage>(m => { if (m.Msg is TilePlacementRequired) asked.Enqueue((TilePlacementRequired)m.Msg); });
-                var finished = new List<GameFinished>();
 
                 CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
                 ZenOfflineMatch match = null;
@@ -235,6 +234,7 @@ namespace Game.Tests
                 Assert.Equal(22 + 1, match.Pond.Children.Count());
                 Assert.Equal(11, placed);
                 var standings = match.GetGameNameScoreList();
+                Assert.Contains(standings, s => s.Name == "You");
                 Assert.Equal(match.Players.Select(p => p.GetAttributeValue(ZenAttributes.Points, 0).Value).ToArray(), standings.Select(s => s.Score).ToArray());
                 Assert.Equal(match.Players.Sum(p => ((ZenOfflinePlayer)p).Dedications.Children.Sum(d => d.GetAttributeValue(ZenAttributes.Points, 0).Value)), standings.Sum(s => s.Score));
                 Assert.True(standings.Sum(s => s.Score) > 0);

@@ -7,6 +7,7 @@ using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.attributes;
 using solnerex.core.match;
+using solnerex.core.localization;
 using offlinePlay;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineEntities;
@@ -205,7 +206,7 @@ namespace zen.src.match.offlinePlay
         {
             return Players.Select(
                 a =>
-                new GameNameScorePair(a.Name, ((OfflinePlayerEntity) a).GetAttributeValue(ZenAttributes.Points, 0).Value))
+                new GameNameScorePair(a.GetAttributeValue(ZenAttributes.Name, new LocalizableText("")).ID, ((OfflinePlayerEntity) a).GetAttributeValue(ZenAttributes.Points, 0).Value))
                     .ToArray();
         }
 		#endregion
