@@ -3,11 +3,9 @@ using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.match.selection.messages;
 using JsonFx.Json;
-using println.core.util;
 using solnerex.core.match.delorean;
 using System.Collections.Generic;
 using System.Linq;
-using solnerex.core.match.selection.data;
 
 namespace zen
 {

@@ -3,7 +3,6 @@ using solnerex.core.commands;
 using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.match.selection;
-using solnerex.core.match.selection.data;
 using solnerex.core.match.selection.messages;
 using zen.src.match.selection.messages;
 

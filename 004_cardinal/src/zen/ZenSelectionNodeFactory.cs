@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using cardinal.src.match.selection;
-using core.network.submission;
 using solnerex.core;
 using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.match.selection;
 using solnerex.core.match.selection.messages;
 using solnerex.core.session;
-using solnerex.core.time;
 using solnerex.core.util;
 using solnerex.core.localization;
 using offlinePlay;

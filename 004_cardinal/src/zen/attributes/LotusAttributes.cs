@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 
 using solnerex.core.attributes;
-using solnerex.core.attributes.converters;
 
 using solnerex.core.account;
 using solnerex.core.achievements;
@@ -17,11 +16,9 @@ using solnerex.core.localization;
 using solnerex.core.match;
 using solnerex.core.progression;
 using solnerex.core.products;
-using solnerex.core.sync;
 using solnerex.core.timers;
 using solnerex.core.tournament;
 
-using zen.decks;
 
 
 namespace zen.attributes
