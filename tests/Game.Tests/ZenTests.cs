@@ -191,8 +191,9 @@ namespace Game.Tests
         }
 
         // A 2-player match against the AI, started as the game-select menu starts it, plays to
-        // its end under the frame loop: the human answers each tile placement, the AI its own,
-        // every hand empties, and the standings hold the points the dedications gave.
+        // its end under the frame loop: the human answers each tile placement and dedication,
+        // the AI its own, every hand empties, and the standings hold the points the dedications
+        // gave.
         [Fact]
         public void AnOfflineMatchAgainstTheAIPlaysToItsEnd()
         {
@@ -209,21 +210,30 @@ namespace Game.Tests
                 host.AddComponent<ZenOfflineMatchProvider>();
                 var challenges = host.AddComponent<TestChallenges>();
                 challenges.MatchStarted(new GameID(Guid.NewGuid()));
-                var asked = new Queue<TilePlacementRequired>();
-                session.AddListener<SequenceMessage>(m => { if (m.Msg is TilePlacementRequired) asked.Enqueue((TilePlacementRequired)m.Msg); });
+                var asked = new Queue<SelectionMessage>();
+                session.AddListener<SequenceMessage>(m => { if (m.Msg is SelectionMessage) asked.Enqueue((SelectionMessage)m.Msg); });
 
                 CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
                 ZenOfflineMatch match = null;
-                int placed = 0;
+                int placed = 0, dedicated = 0;
                 Assert.True(PlayerLoop.RunUntil(() =>
                 {
                     match = match ?? UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>();
-                    if (asked.Count > 0)
+                    var ask = asked.Count > 0 ? asked.Dequeue() : null;
+                    if (ask is TilePlacementRequired)
                     {
-                        var ask = asked.Dequeue();
-                        var at = new AITileRestriction().GetValidCoordinates(ask.Tiles.First()).First();
-                        match.Write(new TilePlacement(ask.GameID, ask.Tiles.First(), at.Item1, at.Item2, 0) { counter = ask.Counter });
+                        var tile = ((TilePlacementRequired)ask).Tiles.First();
+                        var at = new AITileRestriction().GetValidCoordinates(tile).First();
+                        match.Write(new TilePlacement(ask.GameID, tile, at.Item1, at.Item2, 0) { counter = ask.Counter });
                         placed++;
+                    }
+                    else if (ask is DedicationTargetsRequired)
+                    {
+                        // The first dedication offered, paid from the fullest colours.
+                        var offer = ((DedicationTargetsRequired)ask).Requirements.First();
+                        var colours = offer.ValidColors.OrderByDescending(id => match.Entities[id].Children.Count()).Take(offer.NumColorsToPick);
+                        match.Write(new DedicationTargets(ask, offer.Dedication, new TargetResponse[] { new EntityListTargetResponse(colours) }));
+                        dedicated++;
                     }
                     return match != null && match.Players != null && !match.Busy;
                 }, 5000));
@@ -235,6 +245,8 @@ namespace Game.Tests
                 Assert.Equal(11, placed);
                 var standings = match.GetGameNameScoreList();
                 Assert.Contains(standings, s => s.Name == "You");
+                var you = (ZenOfflinePlayer)match.Players.Single(p => !(p is IOfflineAIPlayer));
+                Assert.Equal(dedicated, you.Dedications.Children.Count());
                 Assert.Equal(match.Players.Select(p => p.GetAttributeValue(ZenAttributes.Points, 0).Value).ToArray(), standings.Select(s => s.Score).ToArray());
                 Assert.Equal(match.Players.Sum(p => ((ZenOfflinePlayer)p).Dedications.Children.Sum(d => d.GetAttributeValue(ZenAttributes.Points, 0).Value)), standings.Sum(s => s.Score));
                 Assert.True(standings.Sum(s => s.Score) > 0);

@@ -215,7 +215,7 @@ namespace zen.src.match.offlinePlay
 
         /// <summary>
         /// One turn: the player places a tile from their hand next to the pond, everyone takes the
-        /// lanterns the placement gives them, the player dedicates what they can and draws a tile.
+        /// lanterns the placement gives them, the player makes their dedications and draws a tile.
         /// </summary>
         public IEnumerable<OfflineAction> PlayerTurn(ZenOfflinePlayer player)
         {
@@ -267,52 +267,99 @@ namespace zen.src.match.offlinePlay
         }
 
         /// <summary>
-        /// While the player holds the lanterns for a set whose pile still has tokens, they pay the
-        /// lanterns back to the supply and take the top token, the most valuable set first; the
-        /// token's points add to theirs.
+        /// The lanterns each set takes, one count per colour.
+        /// </summary>
+        private static readonly Dictionary<DedicationTypes, int[]> Sets = new Dictionary<DedicationTypes, int[]>
+        {
+            { DedicationTypes.Four_Of_A_Kind, new[] { 4 } },
+            { DedicationTypes.Three_Pair, new[] { 2, 2, 2 } },
+            { DedicationTypes.One_Of_Each, new[] { 1, 1, 1, 1, 1, 1, 1 } },
+        };
+
+        /// <summary>
+        /// The dedications the player can make now: a set whose pile still has tokens and whose
+        /// lanterns they hold.
+        /// </summary>
+        private List<DedicationTypes> ValidDedications(ZenOfflinePlayer player)
+        {
+            return Sets.Keys.Where(type => DedicationPiles[type].Children.Any() && Pay(player, Sets[type], ColoursByCount(player)) != null).ToList();
+        }
+
+        /// <summary>
+        /// An AI player makes every dedication it can, the most valuable token first. A human is
+        /// asked which dedication to make and with which colours, until they make none or can
+        /// make no more; colours that can't pay for the set are asked again.
         /// </summary>
         public IEnumerable<OfflineAction> Dedicate(ZenOfflinePlayer player)
         {
-            var sets = new Dictionary<DedicationTypes, int[]>
+            for (var valid = ValidDedications(player); valid.Any(); valid = ValidDedications(player))
             {
-                { DedicationTypes.Four_Of_A_Kind, new[] { 4 } },
-                { DedicationTypes.Three_Pair, new[] { 2, 2, 2 } },
-                { DedicationTypes.One_Of_Each, new[] { 1, 1, 1, 1, 1, 1, 1 } },
-            };
-            while (true)
-            {
-                var choice = sets
-                    .Where(set => DedicationPiles[set.Key].Children.Any() && Pay(player, set.Value) != null)
-                    .OrderByDescending(set => DedicationPiles[set.Key].Children.First().GetAttributeValue(ZenAttributes.Points, 0))
-                    .Select(set => set.Key).Cast<DedicationTypes?>().FirstOrDefault();
-                if (choice == null)
+                DedicationTypes type;
+                List<OfflineEntity> colours;
+                if (player is IOfflineAIPlayer)
                 {
-                    yield break;
+                    type = valid.OrderByDescending(t => DedicationPiles[t].Children.First().GetAttributeValue(ZenAttributes.Points, 0)).First();
+                    colours = ColoursByCount(player);
                 }
-                foreach (var lantern in Pay(player, sets[choice.Value]))
+                else
+                {
+                    yield return new OfflineMessageAction(new DedicationTargetsRequired
+                    {
+                        Requirements = valid.Select(t => new DedicationRequirements
+                        {
+                            Dedication = DedicationPiles[t].EntityID,
+                            ValidColors = player.LanternPiles.Where(pile => pile.Key != Colors.Rainbow).Select(pile => pile.Value.EntityID).ToList(),
+                            NumColorsToPick = Sets[t].Length,
+                        }).ToList(),
+                    }, player);
+                    var answer = (DedicationTargets)SelectionResponse;
+                    if (answer.dedication == null)
+                    {
+                        yield break;
+                    }
+                    type = DedicationPiles.First(pile => pile.Value.EntityID.Equals(answer.dedication[0])).Key;
+                    colours = ((IEnumerable<EntityID>)answer.dedication[1]).Select(id => Entities[id]).ToList();
+                }
+                var paid = Pay(player, Sets[type], colours);
+                if (paid == null)
+                {
+                    continue;
+                }
+                foreach (var lantern in paid)
                 {
                     yield return new Move(LanternPiles[lantern.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(lantern);
                 }
-                var token = DedicationPiles[choice.Value].Children.First();
+                var token = DedicationPiles[type].Children.First();
                 yield return new Move(player.Dedications).Targeting(token);
                 yield return new ChangeAttribute<int?>(ZenAttributes.Points, player.GetAttributeValue(ZenAttributes.Points, 0) + token.GetAttributeValue(ZenAttributes.Points, 0)).Targeting(player);
             }
         }
 
         /// <summary>
-        /// The lanterns that pay for a set, each count from a different colour (the fullest
-        /// colours first, rainbow lanterns making up what a colour lacks), or null if the player
-        /// can't pay.
+        /// The player's colour piles, the fullest first.
         /// </summary>
-        private List<OfflineEntity> Pay(ZenOfflinePlayer player, int[] counts)
+        private List<OfflineEntity> ColoursByCount(ZenOfflinePlayer player)
         {
+            return player.LanternPiles.Where(pile => pile.Key != Colors.Rainbow).Select(pile => pile.Value)
+                .OrderByDescending(pile => pile.Children.Count()).ToList();
+        }
+
+        /// <summary>
+        /// The lanterns that pay for a set, each count from its own colour pile in the given
+        /// order, rainbow lanterns making up what a colour lacks; null if the piles can't pay or
+        /// a colour is named twice.
+        /// </summary>
+        private List<OfflineEntity> Pay(ZenOfflinePlayer player, int[] counts, List<OfflineEntity> colours)
+        {
+            if (colours.Distinct().Count() != colours.Count || colours.Any(pile => pile.Parent != player || pile == player.LanternPiles[Colors.Rainbow]))
+            {
+                return null;
+            }
             var rainbow = player.LanternPiles[Colors.Rainbow].Children.ToList();
-            var colours = player.LanternPiles.Where(pile => pile.Key != Colors.Rainbow)
-                .Select(pile => pile.Value.Children.ToList()).OrderByDescending(pile => pile.Count).ToList();
             var paid = new List<OfflineEntity>();
             for (var i = 0; i < counts.Length; i++)
             {
-                var own = i < colours.Count ? colours[i].Take(counts[i]).ToList() : new List<OfflineEntity>();
+                var own = i < colours.Count ? colours[i].Children.Take(counts[i]).ToList() : new List<OfflineEntity>();
                 var wild = counts[i] - own.Count;
                 if (wild > rainbow.Count)
                 {
