@@ -227,6 +227,10 @@ namespace Game.Tests
                         match.Write(new TilePlacement(ask.GameID, tile, at.Item1, at.Item2, 0) { counter = ask.Counter });
                         placed++;
                     }
+                    else if (ask is TradeTargetsRequired)
+                    {
+                        match.Write(new TradeTargets(ask));
+                    }
                     else if (ask is DedicationTargetsRequired)
                     {
                         // The first dedication offered, paid from the fullest colours.

@@ -220,6 +220,10 @@ namespace zen.src.match.offlinePlay
         public IEnumerable<OfflineAction> PlayerTurn(ZenOfflinePlayer player)
         {
             Playmat.Has(ZenAttributes.CurrentTurnPlayer, player.AccountID);
+            foreach (var action in Exchange(player))
+            {
+                yield return action;
+            }
             yield return new OfflineMessageAction(new TilePlacementRequired
             {
                 Tiles = player.Hand.Children.Select(tile => tile.EntityID).ToList(),
@@ -236,6 +240,33 @@ namespace zen.src.match.offlinePlay
             if (Deck.Children.Any())
             {
                 yield return new Move(player.Hand).Targeting(Deck.Children.First());
+            }
+        }
+
+        /// <summary>
+        /// While a human holds two favor tokens, they may give a lantern back to the supply for one
+        /// of another colour from it, paying the two tokens; an empty trade ends the exchanges.
+        /// </summary>
+        public IEnumerable<OfflineAction> Exchange(ZenOfflinePlayer player)
+        {
+            while (!(player is IOfflineAIPlayer) && player.GetAttributeValue(ZenAttributes.FavorTokens, 0) >= 2)
+            {
+                yield return new OfflineMessageAction(new TradeTargetsRequired
+                {
+                    ValidInHand = player.LanternPiles.Values.Where(pile => pile.Children.Any()).Select(pile => pile.EntityID).ToList(),
+                    ValidInBank = LanternPiles.Values.Where(pile => pile.Children.Any()).Select(pile => pile.EntityID).ToList(),
+                    CanMakeEmperorExchanges = HasActiveRule(Rules.EmperorExchange),
+                }, player);
+                var trade = ((TradeTargets)SelectionResponse).trade;
+                if (trade == null || trade.Length != 2)
+                {
+                    yield break;
+                }
+                var bank = Entities[trade[0]];
+                var hand = Entities[trade[1]];
+                yield return new Move(LanternPiles[hand.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(hand.Children.First());
+                yield return new Move(player.LanternPiles[bank.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(bank.Children.First());
+                yield return new ChangeAttribute<int?>(ZenAttributes.FavorTokens, player.GetAttributeValue(ZenAttributes.FavorTokens, 0) - 2).Targeting(player);
             }
         }
 
