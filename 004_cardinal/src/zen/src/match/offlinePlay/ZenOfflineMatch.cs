@@ -18,7 +18,6 @@ using zen.src.match.offlinePlay.entities;
 using zen.src.match.offlinePlay.zen;
 using zen.src.match.selection.messages;
 using zen.src.challenges.events;
-using offlineChallenges;
 using solnerex.core.match.selection.messages;
 
 namespace zen.src.match.offlinePlay
@@ -179,8 +178,6 @@ namespace zen.src.match.offlinePlay
             DedicationPiles = CreateDedications(archetypes);
             LanternPiles = CreateLanterns(archetypes);
 
-            // The expansion tutorial is checked first, because the plain tutorial test would also
-            // match it.
             // The scripted tutorial scenarios (TutorialScenario, ExpansionTutorialScenario) are not
             // built: they need a client action to take a popup down that this program lacks, and
             // the expansion one is from another version. A tutorial plays its fixed deck and seats.
@@ -219,7 +216,7 @@ namespace zen.src.match.offlinePlay
         /// </summary>
         public IEnumerable<OfflineAction> PlayerTurn(ZenOfflinePlayer player)
         {
-            Playmat.Has(ZenAttributes.CurrentTurnPlayer, player.AccountID);
+            yield return new ChangeAttribute<AccountID>(ZenAttributes.CurrentTurnPlayer, player.AccountID).Targeting(Playmat);
             foreach (var action in Exchange(player))
             {
                 yield return action;
