@@ -5,6 +5,7 @@ using solnerex.core.input;
 using solnerex.core.localization;
 using solnerex.core.ui.ugui.tooltips;
 using solnerex.core.bundles;
+using solnerex.core.commands;
 using solnerex.u5bundles.bundles;
 using solnerex.u5bundles.bundles.caching;
 using UnityEngine;
@@ -226,6 +227,32 @@ namespace Game.Tests
             Input.SetMouseButton(0, false);
             PlayerLoop.Frame();
             Assert.Equal(1, plays());
+        }
+
+        [Fact]
+        public void AnErrorInfoFromAFailedCommandReachesTheErrorHandler()
+        {
+            PlayerLoop.Reset();
+            new GameObject("Managers").AddComponent<CommandExecutor>();
+            var logged = new List<string>();
+            System.Action<string, LogType> onLog = (message, type) => { if (type == LogType.Error) logged.Add(message); };
+            Debug.Logged += onLog;
+            try
+            {
+                var failing = new AtomicAction(() => { throw new System.InvalidOperationException("bundle lost"); }).WithExceptionHandling();
+                var chain = failing.OrHandleError(new solnerex.core.errorInfo.ErrorLogger());
+                chain.AsCommand().Execute();
+                PlayerLoop.RunUntil(() => logged.Count > 0, 10);
+
+                Assert.Single(logged);
+                Assert.Contains("bundle lost", logged[0]);
+                // The handler took the failure, so the chain itself ends well.
+                Assert.True(chain.Status().Succeeded);
+            }
+            finally
+            {
+                Debug.Logged -= onLog;
+            }
         }
 
         public class MonoBehaviourHolder : MonoBehaviour
