@@ -32,5 +32,10 @@ namespace UnityEngine
             asset.name = path;
             return asset;
         }
+
+        public static ResourceRequest LoadAsync(string path)
+        {
+            return new ResourceRequest { asset = Load(path) };
+        }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using solnerex.core.data.readonlyWrappers;
-using JsonFx.Linq;
+using System.Linq;
 
 namespace solnerex.core.U5bundles.bundlemanager
 {

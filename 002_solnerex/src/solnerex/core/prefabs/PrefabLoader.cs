@@ -1,6 +1,5 @@
 namespace solnerex.core.prefabs
 {
-	using global::solnerex.core.linkedMetadata;
 	using System;
 	using UnityEngine;
 

@@ -2,7 +2,6 @@ namespace solnerex.core.prefabs.implementations.byflavor
 {
 	using core;
 	using core.prefabs;
-	using global::solnerex.core.linkedMetadata;
 	using System;
 	using System.Collections.Generic;
 	using UnityEngine;

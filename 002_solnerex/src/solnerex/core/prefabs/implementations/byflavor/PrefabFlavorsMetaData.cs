@@ -1,7 +1,6 @@
 namespace solnerex.core.prefabs.implementations.byflavor
 {
 	using core.prefabs;
-	using global::solnerex.core.linkedMetadata;
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;

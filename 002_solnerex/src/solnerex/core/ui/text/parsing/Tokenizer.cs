@@ -57,7 +57,7 @@ namespace solnerex.core.ui.text.parsing
 					{
 						if(currentToken.Length > 0)
 						{
-							yield return new Token(){Type = Token.TokenType.String, Value = currentToken.ToString()};
+							yield return new Token(){Type = TokenType.String, Value = currentToken.ToString()};
 							currentToken.Length = 0;
 						}
 						consumed = true;
@@ -69,7 +69,7 @@ namespace solnerex.core.ui.text.parsing
 					if(parenthesisStack == 1)
 					{
 						// "[]" yields an Expression with an empty value.
-						yield return new Token(){Type = Token.TokenType.Expression, Value = currentToken.ToString()};
+						yield return new Token(){Type = TokenType.Expression, Value = currentToken.ToString()};
 						currentToken.Length = 0;
 						consumed = true;
 					}
@@ -87,7 +87,7 @@ namespace solnerex.core.ui.text.parsing
 			// Text after an unclosed open bracket comes out here as a String, without the bracket.
 			if(currentToken.Length > 0)
 			{
-				yield return new Token(){Type = Token.TokenType.String, Value = currentToken.ToString()};
+				yield return new Token(){Type = TokenType.String, Value = currentToken.ToString()};
 			}
         }
     }

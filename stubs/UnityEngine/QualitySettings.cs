@@ -1,0 +1,14 @@
+// Stand-in for the game engine's QualitySettings: the named quality levels and the one in use.
+// The stand-in has one level, "Default", and it is in use.
+namespace UnityEngine
+{
+    public static class QualitySettings
+    {
+        public static string[] names { get; } = { "Default" };
+
+        public static int GetQualityLevel()
+        {
+            return 0;
+        }
+    }
+}
