@@ -43,5 +43,7 @@ namespace UnityEngine
         public void SetTextureOffset(string name, Vector2 value) { properties[name + "_ST.offset"] = value; }
 
         public void SetTextureScale(string name, Vector2 value) { properties[name + "_ST.scale"] = value; }
+
+        public float GetFloat(string name) { object v; return properties.TryGetValue(name, out v) ? (float)v : 0f; }
     }
 }

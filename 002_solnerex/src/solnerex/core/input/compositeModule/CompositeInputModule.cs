@@ -13,5 +13,13 @@ namespace solnerex.core.input.compositeModule
         private string typeIdentifier = string.Empty;
 
         public string TypeIdentifier { get { return this.typeIdentifier; } }
+
+        /// <summary>
+        /// Whether a selection made while this module is current may stay selected.
+        /// </summary>
+        [SerializeField]
+        private bool allowPersistentSelection;
+
+        public bool AllowPersistentSelection { get { return this.allowPersistentSelection; } }
     }
 }
