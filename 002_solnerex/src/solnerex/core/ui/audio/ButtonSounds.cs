@@ -129,7 +129,7 @@ namespace solnerex.core.ui.audio
 			if (withinLoop != null)
 			{
 				// Only looping sounds are stopped; a one-shot hover sound is left to finish.
-				if (withinLoop.audioItem.Loop != Loop.None) withinLoop.Stop();
+				if (withinLoop.audioItem.Loop != AudioItem.LoopMode.DoNotLoop) withinLoop.Stop();
 				withinLoop = null;
 			}
 		}
