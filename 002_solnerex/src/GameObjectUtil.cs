@@ -255,9 +255,9 @@ public static class GameObjectUtil
 		return owner.GetComponents<T>();
 	}
 
-	public static IEnumerable<T> GetMonoInterfacesInScene<T>() where T : class
+	public static List<T> GetMonoInterfacesInScene<T>() where T : class
 	{
-		return Object.FindObjectsOfType<MonoBehaviour>().OfType<T>();
+		return Object.FindObjectsOfType<MonoBehaviour>().OfType<T>().ToList();
 	}
 
 	public static T GetMonoInterfaceOnAncestor<T>(this Transform transform) where T : class

@@ -82,5 +82,13 @@ namespace solnerex.core.commands
         {
             return new WaitFor(command);
         }
+
+        /// <summary>
+        /// One command that starts all of these together and completes when every one has.
+        /// </summary>
+        public static Command Parallel(this System.Collections.Generic.IEnumerable<Command> commands)
+        {
+            return new ExecuteParallel(commands);
+        }
     }
 }
