@@ -15,5 +15,10 @@ namespace UnityEngine
         {
             return true;
         }
+
+        public static bool ClearAllCachedVersions(string assetBundleName)
+        {
+            return true;
+        }
     }
 }

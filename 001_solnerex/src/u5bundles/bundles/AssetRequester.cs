@@ -22,5 +22,13 @@ namespace solnerex.u5bundles.bundles
         {
             return Get<T>(assetName, priority, defaultAsset, asyncGet);
         }
+
+        /// <summary>
+        /// Hands the bundle manager a new config; it forgets its manifest until one is cached again.
+        /// </summary>
+        public void Reset(IAssetBundleConfig config)
+        {
+            Finder.FindOrThrow<AssetBundleManager>().Reset(config);
+        }
     }
 }

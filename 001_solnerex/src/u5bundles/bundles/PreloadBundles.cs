@@ -3,6 +3,8 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data;
 using solnerex.core.U5bundles.bundlemanager;
+using solnerex.core.bundlemanager.commands;
+using solnerex.core.bundles;
 using solnerex.u5bundles.bundles.caching;
 using UnityEngine;
 
@@ -106,7 +108,7 @@ namespace solnerex.u5bundles.bundles
             }
 
             State = States.LoadedManifest;
-            var preload = new PreloadAssetBundles(loadManifest.Manifest.preloadBundles, assetManager);
+            var preload = new PreloadAssetBundles(loadManifest.Manifest.preloadBundles, bundleManager, assetManager);
             subtask = preload.WithInterrupt();
             foreach (var step in subtask)
             {
@@ -115,9 +117,9 @@ namespace solnerex.u5bundles.bundles
                 percent = preload.GetPercent();
                 yield return step;
             }
-            if (preload.Status().Failed)
+            if (!preload.Success)
             {
-                displayError(bundleManager, preload.Status());
+                displayError(bundleManager, new System.Exception(preload.Error));
                 yield break;
             }
             percent = 1;

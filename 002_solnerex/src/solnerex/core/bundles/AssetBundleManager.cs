@@ -165,7 +165,7 @@ namespace solnerex.core.bundles
             request.Loaded = true;
         }
 
-        public void HandleError(string request, string reason)
+        public virtual void HandleError(string request, string reason)
         {
             config.HandleError(request, reason);
         }
