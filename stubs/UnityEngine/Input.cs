@@ -140,5 +140,8 @@ namespace UnityEngine
             int frame;
             return !isButtonDown(buttonName) && virtualButtonChangedInFrame.TryGetValue(buttonName, out frame) && frame == Time.frameCount;
         }
+    
+        /// <summary>The fingers on the screen this frame; whoever runs the frame loop sets them.</summary>
+        public static Touch[] touches { get; set; } = new Touch[0];
     }
 }
