@@ -1,3 +1,4 @@
+using System.Linq;
 using solnerex.core.ui.ugui;
 
 using UnityEngine;
