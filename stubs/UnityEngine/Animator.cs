@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        private readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
+        private readonly Dictionary<int, object> values = new Dictionary<int, object>();
 
         public bool isInitialized { get { return true; } }
 
@@ -17,9 +17,9 @@ namespace UnityEngine
             return name.GetHashCode();
         }
 
-        public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
+        public void SetBool(string name, bool value) { values[StringToHash(name)] = value; }
 
-        public void SetBool(int id, bool value) { parameters[id] = value; }
+        public void SetBool(int id, bool value) { values[id] = value; }
 
         public bool GetBool(string name) { return GetBool(StringToHash(name)); }
 
@@ -27,21 +27,21 @@ namespace UnityEngine
 
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
 
-        public void SetTrigger(int id) { parameters[id] = true; }
+        public void SetTrigger(int id) { values[id] = true; }
 
         public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
 
-        public void ResetTrigger(int id) { parameters[id] = false; }
+        public void ResetTrigger(int id) { values[id] = false; }
 
-        public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
+        public void SetInteger(string name, int value) { values[StringToHash(name)] = value; }
 
-        public void SetInteger(int id, int value) { parameters[id] = value; }
+        public void SetInteger(int id, int value) { values[id] = value; }
 
         public int GetInteger(string name) { return get<int>(StringToHash(name)); }
 
-        public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
+        public void SetFloat(string name, float value) { values[StringToHash(name)] = value; }
 
-        public void SetFloat(int id, float value) { parameters[id] = value; }
+        public void SetFloat(int id, float value) { values[id] = value; }
 
         public float GetFloat(string name) { return get<float>(StringToHash(name)); }
 
@@ -52,7 +52,7 @@ namespace UnityEngine
         private T get<T>(int id)
         {
             object value;
-            return parameters.TryGetValue(id, out value) ? (T)value : default(T);
+            return values.TryGetValue(id, out value) ? (T)value : default(T);
         }
 
         /// <summary>
@@ -62,6 +62,25 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo();
+        }
+    
+        /// <summary>
+        /// The stand-in has no controller asset: its parameters are those given a value, typed by
+        /// that value.
+        /// </summary>
+        public AnimatorControllerParameter[] parameters
+        {
+            get
+            {
+                var result = new List<AnimatorControllerParameter>();
+                foreach (var pair in this.values)
+                {
+                    var type = pair.Value is int ? AnimatorControllerParameterType.Int
+                        : pair.Value is float ? AnimatorControllerParameterType.Float : AnimatorControllerParameterType.Bool;
+                    result.Add(new AnimatorControllerParameter { nameHash = pair.Key, type = type });
+                }
+                return result.ToArray();
+            }
         }
     }
 }
