@@ -55,6 +55,11 @@ namespace solnerex.core.commands
             return new Either<T>(command, decision, _ => new AtomicAction(then), _ => new Noop());
         }
 
+        public static Command Then<T>(this T command, Func<T, bool> decision, Action<T> then) where T : IEnumerator
+        {
+            return new Either<T>(command, decision, c => new AtomicAction<T>(then, c), _ => new Noop());
+        }
+
         public static InterruptableCommand WithInterrupt(this IEnumerator command)
         {
             return new InterruptableCommand(command);
