@@ -11,6 +11,7 @@ public class Viewport : MonoBehaviour {
 	private Vector2 _size;
 	private bool _show = true;
 	private Material _materialOverride;
+	private ViewportCamera _camera;
 
 	public TextAnchor ScrollAreaAnchor;
 
@@ -18,6 +19,21 @@ public class Viewport : MonoBehaviour {
 	}
 
 	protected virtual void OnDestroy() {
+	}
+
+	/// <summary>
+	/// The camera whose view this viewport shows; setting it makes this its viewport.
+	/// </summary>
+	public ViewportCamera Camera {
+		get {
+			return _camera;
+		}
+		set {
+			_camera = value;
+			if (value != null) {
+				value.Viewport = this;
+			}
+		}
 	}
 
 	public Mesh Mesh {

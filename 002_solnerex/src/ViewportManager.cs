@@ -28,6 +28,30 @@ public static class ViewportManager {
 		return cam;
 	}
 
+	/// <summary>
+	/// An orthographic camera on a GameObject of its own.
+	/// </summary>
+	public static Camera CreateOrtho(float orthographicSize, float nearClipPlane, float farClipPlane) {
+		Camera cam = new GameObject("ViewportCamera", typeof(Camera)).GetComponent<Camera>();
+		cam.orthographic = true;
+		cam.orthographicSize = orthographicSize;
+		cam.nearClipPlane = nearClipPlane;
+		cam.farClipPlane = farClipPlane;
+		return cam;
+	}
+
+	/// <summary>
+	/// A perspective camera on a GameObject of its own.
+	/// </summary>
+	public static Camera CreatePerspective(float fieldOfView, float nearClipPlane, float farClipPlane) {
+		Camera cam = new GameObject("ViewportCamera", typeof(Camera)).GetComponent<Camera>();
+		cam.orthographic = false;
+		cam.fieldOfView = fieldOfView;
+		cam.nearClipPlane = nearClipPlane;
+		cam.farClipPlane = farClipPlane;
+		return cam;
+	}
+
 	private static T create<T>() where T : ViewportCamera {
 		GameObject go = new GameObject(typeof(T).Name, typeof(Camera));
 		return go.AddComponent<T>();

@@ -1,4 +1,3 @@
-using solnerex.core.util.log;
 using UnityEngine;
 
 namespace solnerex.core.viewport
