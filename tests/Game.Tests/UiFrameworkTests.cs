@@ -138,6 +138,34 @@ namespace Game.Tests
             }
         }
 
+        // The session's preload: manifest version, then the gzipped manifest downloaded from the
+        // asset URL (which the version step must leave intact), then its preload bundles.
+        [Fact]
+        public void TheSessionPreloadDownloadsTheManifestAndItsPreloadBundles()
+        {
+            TestBundleConfig config;
+            bundleSetup(out config);
+            System.IO.File.WriteAllText(config.AssetURL + "bundles/pc/manifest.version", "8");
+            using (var gz = new System.IO.Compression.GZipStream(System.IO.File.Create(config.AssetURL + "bundles/pc/manifest_8.manifest"), System.IO.Compression.CompressionLevel.Fastest))
+            using (var w = new System.IO.StreamWriter(gz))
+                w.Write("{\"version\":8,\"preloadBundles\":[\"icons\"],\"bundles\":[{\"name\":\"icons\",\"assets\":[{\"name\":\"icon_a\"}],\"versionings\":[{\"platform\":\"pc\",\"locale\":\"en_US\",\"version\":3}]}]}");
+            Object.Destroy(Finder.FindOrThrow<AssetBundleManager>());
+            new GameObject("audio").AddComponent<AudioController>();
+            new GameObject("executor").AddComponent<solnerex.core.commands.CommandExecutor>();
+            new GameObject("session").AddComponent<solnerex.core.U5bundles.bundlemanager.BundleManager>().Reset(config);
+            Finder.ClearCache();
+            var preload = new PreloadBundles(config);
+            preload.Execute();
+            for (int i = 0; i < 400 && preload.State != PreloadBundles.States.Complete; i++)
+            {
+                PlayerLoop.Frame();
+                System.Threading.Thread.Sleep(5);
+            }
+            Assert.True(preload.Status().Succeeded, preload.Status().ToString());
+            Assert.Equal(1f, preload.GetPercent());
+            Assert.Equal(8, Finder.FindOrThrow<AssetBundleManager>().ManifestVersion);
+        }
+
         [Fact]
         public void AnAssetInNoBundleFailsWithoutADownload()
         {

@@ -19,10 +19,6 @@ namespace solnerex.core.bundlemanager.commands
 
         public LoadManifestVersion(BundleConfig config)
         {
-            // Flattens the URL so it can serve as a file name: '/' becomes '_' and ':' is removed.
-            // For example "host/x/" becomes "host_x_". This changes AssetURL on the config that
-            // was passed in.
-            config.AssetURL = config.AssetURL.Replace('/', '_').Replace(":", string.Empty);
             this.config = config;
         }
 
@@ -36,11 +32,15 @@ namespace solnerex.core.bundlemanager.commands
         {
             var bundleConfig = config;
 
+            // Flattens the URL so it can serve as a file name: '/' becomes '_' and ':' is removed.
+            // For example "host/x/" becomes "host_x_". The config keeps the URL, which the
+            // manifest download needs.
+            var urlPart = config.AssetURL.Replace('/', '_').Replace(":", string.Empty);
             var platformSuffix = bundleConfig.PlatformFolder.Replace('/', '_');
             // For example, with AssetURL "host_x_" and PlatformFolder "ios/" this gives
             // "/host_x__ios_.version". LoadManifest prefixes it with persistentDataPath.
-            var manifestVersionFile = string.Format("{0}{1}_{2}.version", Path.DirectorySeparatorChar, config.AssetURL, platformSuffix);
-            var manifestFile = string.Format("{0}{1}_{2}.manifestbf", Path.DirectorySeparatorChar, config.AssetURL, platformSuffix);
+            var manifestVersionFile = string.Format("{0}{1}_{2}.version", Path.DirectorySeparatorChar, urlPart, platformSuffix);
+            var manifestFile = string.Format("{0}{1}_{2}.manifestbf", Path.DirectorySeparatorChar, urlPart, platformSuffix);
 
             // The version is read from VersionURL, while the manifest itself comes from AssetURL.
             string manifestVersionURL = string.Format("{0}bundles/{1}manifest.version{2}", config.VersionURL, config.PlatformFolder, config.AntiCacheMechanism);
