@@ -66,7 +66,7 @@ namespace zen.src.login.commands
                             Finder.FindOrThrow<PlatformProvider>().Disconnect(true);
                         }).Validate(_ => ErrorInfo.NONE)
                     .ThenMaybe(
-            new solnerex.platformCore.authentication.AuthenticatePlatform(e.Session, Prefs.PlatformAuthURL.Get() + "/account/v1/zen/auth", username, password),
+            new solnerex.platformCore.authentication.AuthenticatePlatform(e.Session, Prefs.PlatformAuthURL.Get() + "/account/v1/zen/auth", username, password)).ThenMaybe(
                     new AtomicAction(
                             () =>
                             {
