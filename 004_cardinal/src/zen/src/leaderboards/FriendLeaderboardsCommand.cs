@@ -55,7 +55,7 @@ namespace zen.src.leaderboards {
 		/// longer reaches this command.
 		/// </summary>
 		private void HandleFailure(LeaderBoardQueryFailed msg){
-			status = ErrorInfo.COUNT;
+			status = ErrorInfo.ERROR_GENERIC;
 			session.RemoveListener <LeaderBoardRankings>( HandleFriendLeaderboardRankings);
 			session.RemoveListener <LeaderBoardQueryFailed>( HandleFailure);
 		}

@@ -4,7 +4,6 @@ using System.Collections;
 using solnerex.core.session;
 using solnerex.core.data.leaderboards;
 using System.Collections.Generic;
-using solnerex.core.profiles;
 using solnerex.core.util;
 using solnerex.core.account;
 using solnerex.core;
