@@ -58,6 +58,9 @@ namespace Game.Tests
             // The game-select and opponent-select menus are internal to the game.
             var select = dialog(menuType("GameSelectMenu"));
             var solo = dialog(menuType("SoloGameOpponentSelectMenu"));
+            var toggles = solo.gameObject;
+            solo.GetType().GetField("difficultyToggles").SetValue(solo, new[] { toggles.AddComponent<UnityEngine.UI.Toggle>(), toggles.AddComponent<UnityEngine.UI.Toggle>(), toggles.AddComponent<UnityEngine.UI.Toggle>() });
+            solo.GetType().GetField("expansionToggle").SetValue(solo, toggles.AddComponent<UnityEngine.UI.Toggle>());
             var online = (OnlineGameSelect)dialog(typeof(OnlineGameSelect));
             dialog(typeof(PromptForExpansionTutorial));
             dialog(typeof(PromptForTutorialMenu));
