@@ -103,6 +103,22 @@ namespace Game.Tests
             PlatformProvider.ClearToken();
         }
 
+        // With the gateway out of reach the login fails: the error is kept for Status() and the
+        // remembered auto-login is turned off, so the next start does not retry.
+        [Fact]
+        public void AFailedLoginKeepsItsErrorAndTurnsOffAutoLogin()
+        {
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            zen.src.preferences.Prefs.RememberAutoLogin.Set(true);
+
+            var login = new zen.src.login.commands.ZenLogin("ann", "pw");
+            CommandUtil.Execute(login);
+            Assert.True(waitFor(() => login.Completed));
+
+            Assert.False(login.Status().Succeeded);
+            Assert.False(zen.src.preferences.Prefs.RememberAutoLogin.Get());
+        }
+
         private static Type menuType(string name)
         {
             return typeof(DialogRenderer).Assembly.GetType("zen.src.menus." + name, true);
