@@ -119,6 +119,28 @@ namespace Game.Tests
             Assert.False(zen.src.preferences.Prefs.RememberAutoLogin.Get());
         }
 
+        // The friends' ranks come back in the server's order and are shown best rank first. The
+        // server stand-in does not answer leaderboard queries, so the reply is handed to the
+        // session's listeners as if it had come from the server.
+        [Fact]
+        public void FriendRanksAreShownBestRankFirst()
+        {
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            var session = new GameObject("session").AddComponent<solnerex.core.session.SessionProvider>();
+            new GameObject("platform").AddComponent<PlatformProvider>();
+            var me = new solnerex.core.account.AccountID(Guid.NewGuid());
+            var type = typeof(zen.src.leaderboards.ShowAndUpdateLeaderboards).Assembly.GetType("zen.src.leaderboards.FriendLeaderboardsCommand", true);
+            var friends = (Command)Activator.CreateInstance(type, me);
+
+            CommandUtil.Execute(friends);
+            session.DispatchOfflineMessage(new LeaderBoardRankings { Entries = new Dictionary<string, LeaderBoardEntry[]> {
+                { "zen", new[] { new LeaderBoardEntry { Rank = 7, Username = "bob" }, new LeaderBoardEntry { Rank = 2, AccountID = me, Username = "ann" } } } } }, false);
+            Assert.True(PlayerLoop.RunUntil(() => friends.Completed, 100));
+
+            var entries = (LeaderBoardEntry[])type.GetField("Entries").GetValue(friends);
+            Assert.Equal(new[] { "ann", "bob" }, Array.ConvertAll(entries, e => e.Username));
+        }
+
         private static Type menuType(string name)
         {
             return typeof(DialogRenderer).Assembly.GetType("zen.src.menus." + name, true);
