@@ -6,6 +6,7 @@ using solnerex.core.match;
 using solnerex.core.rendererManagement.configData;
 using System.Collections.Generic;
 using cardinal.src.match.interaction;
+using cardinal.match.selection;
 
 namespace cardinal.match.interaction
 {
