@@ -32,5 +32,10 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Bounds && this == (Bounds)other; }
 
         public override int GetHashCode() { return center.GetHashCode() ^ (size.GetHashCode() << 2); }
+        public bool Contains(Vector3 point)
+        {
+            Vector3 lo = min, hi = max;
+            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
+        }
 }
 }

@@ -46,5 +46,20 @@ namespace UnityEngine
             hitInfo.collider = this;
             return true;
         }
-    }
+            public Bounds bounds
+        {
+            get
+            {
+                Vector3 first = transform.TransformPoint(center - size * 0.5f);
+                Bounds result = new Bounds(first, Vector3.zero);
+                for (int i = 1; i < 8; i++)
+                {
+                    Vector3 corner = new Vector3((i & 1) == 0 ? -0.5f : 0.5f, (i & 2) == 0 ? -0.5f : 0.5f, (i & 4) == 0 ? -0.5f : 0.5f);
+                    Vector3 world = transform.TransformPoint(center + new Vector3(corner.x * size.x, corner.y * size.y, corner.z * size.z));
+                    result.Encapsulate(new Bounds(world, Vector3.zero));
+                }
+                return result;
+            }
+        }
+}
 }

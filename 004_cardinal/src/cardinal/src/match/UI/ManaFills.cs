@@ -1,12 +1,8 @@
 using solnerex.core;
 using solnerex.core.data.readonlyWrappers;
-using solnerex.core.infrastructure;
 using solnerex.core.rendererManagement.configData;
-using solnerex.core.ui.mortar;
-using hydra.mana;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 namespace cardinal.src.match.UI {
 	/// <summary>
