@@ -119,5 +119,36 @@ namespace Game.Tests
             }
             Assert.Equal(new[] { "one", "two" }, said);
         }
-    }
+            private class ByKind : cardinal.match.data.entityStacking.IEntityGrouper
+        {
+            public readonly Dictionary<EntityComponent, string> Kind = new Dictionary<EntityComponent, string>();
+            public IEnumerable<IEnumerable<EntityComponent>> Group(IEnumerable<EntityComponent> entities)
+            {
+                return System.Linq.Enumerable.GroupBy(entities, e => Kind[e]);
+            }
+        }
+
+        [Fact]
+        public void AttachmentStacksKeepTheirObjectWhenAChildJoinsThem()
+        {
+            var owner = new solnerex.core.account.AccountID(Guid.NewGuid());
+            Func<string, EntityComponent> entity = n => new EntityComponent(new EntityID(Guid.NewGuid()), owner, new MutableAttributes());
+            var parent = entity("parent");
+            var grouper = new ByKind();
+            var stacks = new cardinal.match.data.entityStacking.EntityStacks(parent, grouper);
+            var a = entity("a");
+            grouper.Kind[a] = "shield";
+            parent.AddChild(a);
+            var stack = stacks.Stacks[0];
+            Assert.Equal(1, stack.Count);
+
+            var b = entity("b");
+            grouper.Kind[b] = "shield";
+            parent.AddChild(b);
+
+            Assert.Single(stacks.Stacks);
+            Assert.Same(stack, stacks.Stacks[0]);
+            Assert.Equal(2, stack.Count);
+        }
+}
 }
