@@ -6,14 +6,11 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.session;
-using solnerex.core.session.messages.incoming;
 using cardinal.login.messages.incoming;
 using cardinal.src.login;
 using cardinal.src.login.legaldocs;
-using cardinal.login.legaldocs;
 using cardinal.src.ui.commands;
 using cardinal.src.dialogs;
-using cardinal.src.prefabs.xmlPanels;
 
 namespace cardinal.login.authentication
 {

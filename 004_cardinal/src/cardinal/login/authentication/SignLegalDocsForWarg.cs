@@ -9,7 +9,6 @@ using solnerex.core.commands;
 using solnerex.core.wargServer;
 using solnerex.core.wargServer.authentication;
 using solnerex.core.wargServer.connectors;
-using solnerex.core.wargServer.messages.outgoing;
 using UnityEngine;
 
 namespace cardinal.login.authentication

@@ -6,9 +6,7 @@ using solnerex.core.archetypes;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.session;
-using solnerex.core.hydra;
 using solnerex.core.util;
-using hydra.email.commands;
 
 namespace cardinal.narthex.commands
 {

@@ -9,12 +9,9 @@ using solnerex.u5bundles.bundles;
 
 using hydra.attributes;
 
-using com.ea.starwarsbg.attributes;
-using com.ea.starwarsbg.players;
 
 using UnityEngine;
 
-using cardinal.src.avatars;
 
 namespace cardinal.src.account
 {

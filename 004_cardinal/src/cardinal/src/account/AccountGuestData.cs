@@ -2,15 +2,12 @@ using System;
 
 using cardinal.src.campaign.data;
 
-using com.ea.starwarsbg.attributes;
-using com.ea.starwarsbg.players;
 
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.data;
-using solnerex.core.data.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.progression;
 using solnerex.u5bundles.bundles;

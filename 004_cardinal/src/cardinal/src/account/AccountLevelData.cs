@@ -8,7 +8,6 @@ using solnerex.core.account;
 using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.data;
-using solnerex.core.data.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.ids;
 using solnerex.core.progression;
@@ -16,8 +15,6 @@ using solnerex.core.progression;
 using UnityEngine;
 using UnityEngine.UI;
 
-using com.ea.starwarsbg.attributes;
-using com.ea.starwarsbg.players;
 
 
 namespace cardinal.src.account

@@ -5,7 +5,6 @@ using solnerex.core.account;
 using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.data;
-using solnerex.core.data.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.ids;
 using solnerex.core.progression;
@@ -14,8 +13,6 @@ using solnerex.u5bundles.bundles;
 using hydra.attributes;
 using hydra.enums;
 
-using com.ea.starwarsbg.attributes;
-using com.ea.starwarsbg.players;
 
 using UnityEngine;
 using UnityEngine.UI;

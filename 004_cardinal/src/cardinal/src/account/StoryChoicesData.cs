@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
-using solnerex.core.Enums;
 using solnerex.core.localization;
 using solnerex.core.progression;
 using hydra.attributes;

@@ -1,9 +1,6 @@
 using System.Collections;
 using cardinal.src.scenes.transitions;
 using solnerex.core.commands;
-using solnerex.core.foyer;
-using solnerex.core.login;
-using solnerex.pooling;
 
 namespace cardinal.src.foyer
 {

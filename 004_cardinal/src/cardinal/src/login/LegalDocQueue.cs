@@ -7,7 +7,6 @@ using cardinal.login.messages.incoming;
 using cardinal.login.messages.outgoing;
 using solnerex.core;
 using solnerex.core.session;
-using hydra.login.messages.incoming;
 using UnityEngine;
 
 namespace cardinal.src.login

@@ -1,5 +1,4 @@
 using System;
-using solnerex.core.ui.mortar;
 
 namespace cardinal.src.login
 {

@@ -1,14 +1,11 @@
 using solnerex.core;
-using solnerex.core.data.entitlement;
 using solnerex.core.data.providers;
-using solnerex.core.tutorial;
 using solnerex.core.archetypes;
 using solnerex.core.commands;
 using solnerex.core.session;
 
 using solnerex.core.data.async;
 
-using solnerex.core.utility.coroutine;
 
 using cardinal.src.test;
 using cardinal.src.dailyGoals;
@@ -21,7 +18,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 
-using hydra.messages.outgoing;
 
 
 namespace cardinal.src.profile {

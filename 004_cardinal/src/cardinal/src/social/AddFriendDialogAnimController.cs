@@ -1,6 +1,4 @@
 using System.Collections;
-using cardinal.src.social.controller;
-using cardinal.src.social.model;
 using UnityEngine;
 using UnityEngine.UI;
 

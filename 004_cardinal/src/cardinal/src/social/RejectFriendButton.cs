@@ -1,6 +1,5 @@
 using UnityEngine;
 using cardinal.src.dialogs;
-using cardinal.src.social.commands;
 using solnerex.core.data.composition;
 using cardinal.src.ui.commands;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using cardinal.src.social.commands;
 using solnerex.core.commands;
 using cardinal.src.social.data;
 

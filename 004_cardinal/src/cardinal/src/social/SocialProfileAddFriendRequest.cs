@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using solnerex.core;
 using cardinal.src.social.provider;
 using solnerex.core.localization;
-using cardinal.src.social.commands;
 using cardinal.account;
 using cardinal.src.social.data;
 

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using cardinal.src.social.data;
 using System.Collections;
 using cardinal.account;
-using cardinal.src.social.commands;
 using cardinal.data.components;
 using solnerex.core;
 using solnerex.core.localization;

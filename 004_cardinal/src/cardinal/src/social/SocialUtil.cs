@@ -2,7 +2,6 @@ using cardinal;
 using cardinal.account;
 using cardinal.preferences;
 using cardinal.src.matchMaking.commands;
-using cardinal.src.matchMaking.usecases;
 using cardinal.src.social.provider;
 using System;
 using System.Collections.Generic;

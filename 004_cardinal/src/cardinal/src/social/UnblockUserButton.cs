@@ -1,9 +1,7 @@
 using UnityEngine;
 using solnerex.core;
-using solnerex.core.model;
 using cardinal.src.social.data;
 using solnerex.core.social;
-using cardinal.src.framework;
 using cardinal.src.social.provider;
 
 namespace cardinal.src.social

@@ -3,7 +3,6 @@ namespace cardinal.src.social
     using solnerex.core.commands;
     using cardinal.src.social.data;
     using UnityEngine;
-    using profile.messages.commands;
 
     public class ViewUserProfileOnSelect : Subscriber<Friend>
     {

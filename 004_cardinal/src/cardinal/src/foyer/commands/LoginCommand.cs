@@ -4,15 +4,11 @@ using cardinal.login.messages.outgoing;
 using cardinal.src.analytics;
 using cardinal.src.commerce.commands;
 using cardinal.src.login;
-using cardinal.src.login.exceptions;
-using cardinal.src.login.queryparams;
-using cardinal.src.popup;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.session;
 using solnerex.core.settings.config.definitions;
-using solnerex.net.rest.endpoints;
 using System;
 using System.Collections;
 

@@ -4,8 +4,6 @@ using System.Collections;
 using UnityEngine;
 using solnerex.core.commands;
 using solnerex.core.wargServer;
-using solnerex.core.ui.serverMessaging;
-using solnerex.core.html;
 using solnerex.core;
 using solnerex.core.account.messages;
 using solnerex.core.wargServer.authentication;

@@ -6,15 +6,12 @@ using cardinal.src.dialogs;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
-using solnerex.core.data.composition.events;
 using solnerex.core.session;
-using solnerex.core.session.messages.incoming;
 using cardinal.src.login.anonymous.commands;
 using cardinal.login.messages.incoming;
 using cardinal.src.login.legaldocs;
 using cardinal.src.login.messages.outgoing;
 using cardinal.login.authentication;
-using cardinal.src.uiPools;
 using cardinal.src.analytics;
 using cardinal.src.foyer;
 

@@ -5,7 +5,6 @@ using cardinal.src.login.messages.outgoing;
 using cardinal.src.localization;
 using solnerex.core.account;
 using solnerex.core.session;
-using solnerex.core.session.messages.incoming;
 using cardinal.src.ui.commands;
 
 namespace cardinal.src.login.anonymous

@@ -3,15 +3,11 @@ using cardinal.src.account;
 using cardinal.src.campaign.data;
 using cardinal.data;
 using cardinal.src.login;
-using cardinal.src.matchWatching;
 using solnerex.core;
 using solnerex.core.account;
-using solnerex.core.ApiClient;
 using solnerex.core.data.async;
 using solnerex.core.matchmaking;
 using solnerex.core.match;
-using cardinal.src.partyMatch;
-using solnerex.core.assets.commands;
 using cardinal.src.profile.messages.commands;
 using solnerex.iap.store;
 using System.Collections.Generic;
@@ -21,7 +17,6 @@ using cardinal.src.match;
 using cardinal.src.match.commands.rewards;
 using cardinal.preferences;
 using cardinal.src.rewards.commands;
-using cardinal.src.profile.currency.commands;
 
 
 namespace cardinal.src.login.commands

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using cardinal.login.messages.incoming;
 using cardinal.src.login;
 using cardinal.src.login.authentication;
-using cardinal.src.utils;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.wargServer;

@@ -1,4 +1,3 @@
-using cardinal.src.localization.data;
 using hydra.enums;
 using UnityEngine;
 using UnityEngine.UI;

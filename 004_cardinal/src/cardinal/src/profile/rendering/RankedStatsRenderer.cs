@@ -13,7 +13,6 @@ using solnerex.core;
 
 using cardinal.src.profile;
 
-using solnerex.core.data.serialization;
 
 namespace cardinal.src.profile.rendering {
 

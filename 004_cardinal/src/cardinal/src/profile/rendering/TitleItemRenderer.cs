@@ -3,7 +3,6 @@ namespace cardinal.src.profile.rendering
 	using solnerex.core;
 	using solnerex.core.achievements;
 	using hydra.attributes;
-	using src.data;
 	using UnityEngine;
 	using UnityEngine.EventSystems;
 	using UnityEngine.UI;

@@ -1,7 +1,5 @@
 namespace cardinal.src.profile.rendering
 {
-	using src.messages.outgoing;
-	using src.profile.messages.incoming;
 	using cardinal.profile.rendering;
 	using solnerex.core;
 	using solnerex.core.achievements;

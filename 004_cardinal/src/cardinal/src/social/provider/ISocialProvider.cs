@@ -5,7 +5,6 @@ using cardinal.account;
 using cardinal.src.social.data;
 using solnerex.core;
 using solnerex.core.localization;
-using solnerex.core.net;
 
 namespace cardinal.src.social.provider
 {

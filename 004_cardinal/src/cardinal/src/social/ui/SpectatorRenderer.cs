@@ -1,7 +1,6 @@
 using cardinal.data;
 using solnerex.core;
 using solnerex.core.data.composition;
-using solnerex.core.zone;
 using UnityEngine;
 using UnityEngine.UI;
 using cardinal.src.social;

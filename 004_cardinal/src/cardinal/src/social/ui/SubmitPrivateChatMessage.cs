@@ -4,10 +4,8 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using UI = UnityEngine.UI;
 using solnerex.core.ui;
-using solnerex.core.social.events.outgoing;
 using cardinal.src.social.data;
 using solnerex.core.data;
-using solnerex.core.social.notices;
 using solnerex.core.account;
 using solnerex.core.social;
 

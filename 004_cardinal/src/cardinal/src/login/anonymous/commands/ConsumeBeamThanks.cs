@@ -4,7 +4,6 @@ using cardinal.src.account.messages.incoming;
 using solnerex.core.commands;
 using solnerex.core.notifications;
 using solnerex.core.notifications.messages.incoming;
-using solnerex.core.work;
 using UnityEngine;
 
 namespace cardinal.src.login.anonymous.commands

@@ -1,6 +1,5 @@
 using core.data.JSON;
 using solnerex.core.session;
-using solnerex.core.session.messages.incoming;
 using cardinal.src.login.messages.outgoing;
 using cardinal.src.login;
 using JsonFx.Json;

@@ -1,7 +1,6 @@
 using core.data.JSON;
 using solnerex.core.account;
 using solnerex.core.session;
-using solnerex.core.session.messages.incoming;
 using cardinal.src.login.messages.outgoing;
 using cardinal.src.login;
 using JsonFx.Json;

@@ -1,6 +1,3 @@
-using cardinal.adventure.modes.chaos;
-using cardinal.adventure.modes.conquest;
-using cardinal.adventure.modes.quest;
 using cardinal.cards.data;
 using cardinal.preferences;
 using cardinal.src.account;
@@ -8,7 +5,6 @@ using cardinal.src.campaign;
 using cardinal.src.campaign.cinemas;
 using cardinal.src.campaign.commands;
 using cardinal.src.campaign.data;
-using cardinal.src.cards.deckSelect;
 using cardinal.src.deck.selection;
 using cardinal.src.matchMaking.commands;
 using cardinal.src.movies.commands;
@@ -20,7 +16,6 @@ using solnerex.core.data.composition;
 using solnerex.core.deck;
 using solnerex.core.matchmaking;
 using solnerex.core.progression;
-using solnerex.core.settings.serverSettings.locations;
 using System.Collections;
 
 namespace cardinal.src.profile.messages.commands {

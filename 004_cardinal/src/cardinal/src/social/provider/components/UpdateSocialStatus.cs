@@ -2,13 +2,11 @@ using UnityEngine;
 using solnerex.core.session;
 using solnerex.core.matchmaking;
 using solnerex.core.account;
-using solnerex.core.client;
 
 using solnerex.core.matchmaking.messages.incoming;
 using cardinal.src.account;
 using cardinal.src.social.ui;
 using cardinal.src.social.data;
-using cardinal.src.social.data.Friend;
 using hydra.enums;
 
 namespace cardinal.src.social.provider.components
