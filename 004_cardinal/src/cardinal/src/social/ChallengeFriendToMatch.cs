@@ -107,13 +107,13 @@ namespace cardinal.src.social {
 				case Statuses.Decline:
 					if (matchRejectionMessage != null) {
 						switch (matchRejectionMessage.FailureType) {
-							case MatchRequestFailureType.REJECTED:
+							case MatchRequestFailureType.Rejected:
 								Result = FriendChallengeResult.Rejected;
 								break;
-							case MatchRequestFailureType.CANCELLED:
+							case MatchRequestFailureType.Canceled:
 								Result = FriendChallengeResult.Canceled;
 								break;
-							case MatchRequestFailureType.TIMEOUT:
+							case MatchRequestFailureType.Timeout:
 								Result = FriendChallengeResult.Timeout;
 								break;
 							default:

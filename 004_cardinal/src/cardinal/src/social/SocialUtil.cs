@@ -1,7 +1,6 @@
 using cardinal;
 using cardinal.account;
 using cardinal.preferences;
-using cardinal.src.matchMaking.commands;
 using cardinal.src.social.provider;
 using System;
 using System.Collections.Generic;
@@ -315,9 +314,7 @@ namespace cardinal.src.social {
 
 			LabelForSocialStatus labelClass = SocialStatusLookup[status];
 
-			// SubStatusLabels is null for every status except Online, so this line throws for
-			// Idle, Offline and DoNotDisturb.
-			if (labelClass.SubStatusLabels.ContainsKey(richStatus)) {
+			if (labelClass.SubStatusLabels != null && labelClass.SubStatusLabels.ContainsKey(richStatus)) {
 				try {
 					return labelClass.SubStatusLabels[richStatus];
 				} catch (Exception e) {

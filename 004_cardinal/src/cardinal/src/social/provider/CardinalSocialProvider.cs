@@ -27,7 +27,6 @@ using cardinal.preferences;
 using cardinal.src.social.data;
 using cardinal.src.social.messages.incoming;
 using cardinal.src.social.provider.taldeno;
-using cardinal.src.social.provider.taldeno.messages.response;
 using cardinal.src.account;
 using cardinal.src.deckBuilder.commands;
 using cardinal.src.ui.commands;

@@ -9,7 +9,6 @@ using solnerex.core.localization;
 using solnerex.core.networking.commands;
 using solnerex.core.util;
 using UnityEngine;
-using EnumUtil = cardinal.common.EnumUtil;
 
 namespace cardinal.src.social.provider.taldeno {
     public class TALDENOFriendsService {
