@@ -14,8 +14,11 @@ namespace GameServer
 	{
 		private static readonly string[] validAuthTypes = { "Hydra", "HydraDevice", "sha1" };
 
+		private static readonly int[] legalDocIDs = { 1 };
+
 		private readonly ServerState state;
 		private bool granted;
+		private Account account;
 
 		public Answers(ServerState state)
 		{
@@ -83,6 +86,13 @@ namespace GameServer
 				case "GetScenarios":
 					replies.Add(Envelope("ScenariosRequested", new JsonObject { ["scenarios"] = new JsonArray() }));
 					break;
+				case "AcceptHydraLegalDoc":
+					if (account == null) break;
+					var doc = fields["docVersionID"] as JsonValue;
+					int docID;
+					if (doc != null && doc.TryGetValue(out docID)) account.SignedDocs.Add(docID);
+					replies.Add(legalDocs());
+					break;
 				case "SyncChallenges":
 					replies.Add(Envelope("SyncChallengesSuccess", new JsonObject()));
 					break;
@@ -91,7 +101,19 @@ namespace GameServer
 						replies.Add(authenticateCredentials(value, fields));
 					break;
 			}
+			if (replies.Count == 1 && Text(replies[0]["name"]) == "AuthenticationSuccessful")
+				replies.Add(legalDocs());
 			return replies;
+		}
+
+		/// <summary>The required documents the session's account has not signed yet.</summary>
+		private JsonObject legalDocs()
+		{
+			var docs = new JsonArray();
+			foreach (var id in legalDocIDs)
+				if (!account.SignedDocs.Contains(id))
+					docs.Add(new JsonObject { ["id"] = id, ["docType"] = "EULA", ["fullName"] = "End User Licence Agreement", ["url"] = "about:blank" });
+			return Envelope("RequiredLegalDocs", new JsonObject { ["legalDocs"] = docs });
 		}
 
 		/// <summary>Known device: its account. Unknown device: NoTokenForDeviceID. No device id: refused.</summary>
@@ -127,8 +149,9 @@ namespace GameServer
 			return success(state.ForCredential(key, username, Text(fields["deviceID"])), null);
 		}
 
-		private static JsonObject success(Account account, string supplementaryInfo)
+		private JsonObject success(Account account, string supplementaryInfo)
 		{
+			this.account = account;
 			return Envelope("AuthenticationSuccessful", new JsonObject
 			{
 				["account"] = new JsonObject

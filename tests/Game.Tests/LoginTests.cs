@@ -190,6 +190,36 @@ namespace Game.Tests
             Assert.Contains("Hydra", retry.Session.ValidAuthTypes);
         }
 
+        [Fact]
+        public void SignedLegalDocumentsLeaveTheQueueAndAreNotAskedForAgain()
+        {
+            var gateway = connector(startServer());
+            run(new CreateAnonymousAccount(connect(gateway), "device-l"));
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            var queue = new GameObject("docs").AddComponent<cardinal.src.login.LegalDocQueue>();
+            PlayerLoop.Frame();
+
+            // As the program does: authenticate, then hand the session to the provider.
+            var session = connect(gateway);
+            run(new AuthenticateDevice(session, "device-l"));
+            provider.Initialize(session);
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return queue.Initialized; }, 3000));
+            Assert.True(queue.HasUnsignedDoc);
+            var eula = queue.GetNextDoc();
+            Assert.Equal("EULA", eula.docType);
+
+            queue.Sign(eula, "device-l");
+            Assert.False(queue.HasUnsignedDoc);
+            Assert.Contains(eula.id.ToString(), queue.SignedDocs);
+
+            // The next login's list no longer holds the signed document.
+            session = connect(gateway);
+            run(new AuthenticateDevice(session, "device-l"));
+            provider.Initialize(session);
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return queue.Initialized; }, 3000));
+            Assert.False(queue.HasUnsignedDoc);
+        }
+
         /// <summary>The program's Connect command against the stand-in; the session it granted.</summary>
         private WargSession connect(ThrottledGatewayConnector gateway)
         {

@@ -1,3 +1,5 @@
+using JsonFx.Json;
+
 namespace cardinal.login.messages.incoming
 {
     /// <summary>
@@ -12,9 +14,13 @@ namespace cardinal.login.messages.incoming
         /// <summary>
         /// The id of this version of the document, sent back when it is signed.
         /// </summary>
+        [JsonName("id")]
         public int id;
+        [JsonName("docType")]
         public string docType;
+        [JsonName("fullName")]
         public string fullName;
+        [JsonName("url")]
         public string url;
     }
 }
