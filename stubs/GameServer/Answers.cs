@@ -93,6 +93,10 @@ namespace GameServer
 					if (doc != null && doc.TryGetValue(out docID)) account.SignedDocs.Add(docID);
 					replies.Add(legalDocs());
 					break;
+				case "ResendEmailVerification":
+					bool known = account != null && account.Username != null && account.Username == Text(fields["username"]);
+					replies.Add(Envelope("IsEmailInUse", new JsonObject { ["inUse"] = known }));
+					break;
 				case "SyncChallenges":
 					replies.Add(Envelope("SyncChallengesSuccess", new JsonObject()));
 					break;

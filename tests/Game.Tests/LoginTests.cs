@@ -9,6 +9,7 @@ using cardinal.src.account.creation;
 using cardinal.src.foyer.commands;
 using cardinal.src.login.commands;
 using solnerex.core;
+using solnerex.core.account;
 using solnerex.core.data;
 using solnerex.core.session;
 using solnerex.core.wargServer;
@@ -218,6 +219,50 @@ namespace Game.Tests
             provider.Initialize(session);
             Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return queue.Initialized; }, 3000));
             Assert.False(queue.HasUnsignedDoc);
+        }
+
+        private sealed class Name : NameLookup
+        {
+            public string Text;
+            protected override string name() { return Text; }
+        }
+
+        [Fact]
+        public void ResendingTheVerificationMailShowsWhetherTheServerKnowsTheAccount()
+        {
+            var gateway = connector(startServer());
+            var session = connect(gateway);
+            var login = new DigestAuthenticate(session, new DigestCredentials { Username = "rook", Password = "secret" });
+            run(login);
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            var accounts = new GameObject("account").AddComponent<AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            new WargAccountSource(accounts, provider);
+            provider.Initialize(session);
+            var name = new Name { Text = accounts.Account.Username };
+            accounts.Account.Add(name);
+
+            // The dialog's controller (internal), wired as its panel wires it.
+            var type = typeof(SessionProvider).Assembly.GetType("cardinal.src.login.EmailVerificationController");
+            var controller = new GameObject("verify").AddComponent(type);
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var marks = new[] { "resendSuccess", "resendFailure", "spinner" }.Select(field =>
+            {
+                var mark = new GameObject(field);
+                type.GetField(field, flags).SetValue(controller, mark);
+                return mark;
+            }).ToArray();
+            Action resend = () => type.GetMethod("Event_ResendClicked").Invoke(controller, null);
+            PlayerLoop.Frame();
+
+            resend();
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return !marks[2].activeSelf; }, 3000));
+            Assert.True(marks[0].activeSelf);
+
+            name.Text = "someone-else";
+            resend();
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return !marks[2].activeSelf; }, 3000));
+            Assert.True(marks[1].activeSelf);
         }
 
         /// <summary>The program's Connect command against the stand-in; the session it granted.</summary>
