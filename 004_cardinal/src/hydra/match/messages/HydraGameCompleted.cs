@@ -24,5 +24,8 @@ namespace hydra.match.messages
 
     [JsonName("timestamp")]
     public DateTime Timestamp;
+
+    [JsonName("questDeltas")]
+    public hydra.dailyGoals.GuildQuestDelta[] QuestDeltas;
   }
 }
