@@ -1,4 +1,3 @@
-using solnerex.core.consumables;
 using solnerex.core.data.composition;
 using solnerex.core.layout;
 using solnerex.core.rendererManagement;

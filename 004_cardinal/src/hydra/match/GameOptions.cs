@@ -3,7 +3,6 @@ using cardinal.src.account;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.progression;
-using solnerex.core.rewardSchedule;
 using cardinal.src.match;
 using System.Collections.Generic;
 

@@ -4,7 +4,6 @@ namespace hydra.deckeditor.commands {
 	using System.Linq;
 	using cardinal;
 	using cardinal.scenes;
-	using cardinal.src.@base.infrastructure.commands;
 	using cardinal.src.ui.commands;
 	using solnerex.core;
 	using solnerex.core.commands;

@@ -1,5 +1,4 @@
 using cardinal.src.cardsScreen;
-using cardinal.src.deckEditor.composition.commands;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.commands;
