@@ -76,5 +76,11 @@ namespace UnityEngine
             y *= scale.y;
             z *= scale.z;
         }
+
+        /// <summary>Makes this vector its own normalized form (zero when too short).</summary>
+        public void Normalize()
+        {
+            this = normalized;
+        }
 }
 }

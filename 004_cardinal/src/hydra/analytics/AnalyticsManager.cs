@@ -146,7 +146,7 @@ namespace hydra.analytics
 		{
 			get
 			{
-				var salt = (ConfigDefinition<string>)Prefs.AnalyticsSignatureSalt;
+				string salt = (ConfigDefinition<string>)Prefs.AnalyticsSignatureSalt;
 				// Two bytes per char in machine byte order, so a 5-character salt gives a 10-byte
 				// HMAC key.
 				var bytes = new byte[salt.Length * sizeof(char)];
