@@ -15,7 +15,7 @@ namespace cardinal.src.scenes.transitions
 			HydraCameraFade.JumpToBlack();
         }
 
-        protected override IEnumerator fadeOut(hydra.enums.SceneTransitionType targetSceneType)
+        protected override IEnumerator fadeOut(SceneTransitionType targetSceneType)
         {
             yield return CommandUtil.Execute(HydraCameraFade.GetFadeToBlack());
         }

@@ -74,6 +74,8 @@ namespace cardinal.src.scenes.transitions {
 		}
 
 		//What layer does this transition play on?
-		public virtual int Layer { get { return 1; } }
+		public int Layer { get { return FadeInLayer; } }
+		public virtual int FadeInLayer { get { return 1; } }
+		public virtual int FadeOutLayer { get { return 1; } }
 	}
 }

@@ -160,5 +160,9 @@ namespace cardinal.src.scenes.transitions.scenetransitions {
         public int FadeInLayer {
             get { return 9; }
         }
+
+        public int Layer {
+            get { return FadeInLayer; }
+        }
     }
 }
