@@ -48,5 +48,30 @@ namespace UnityEngine
         {
             get { return System.Environment.MachineName; }
         }
+
+        /// <summary>The processor's name, as the system reports it (/proc/cpuinfo); its architecture when unknown.</summary>
+        public static string processorType
+        {
+            get
+            {
+                const string cpuinfo = "/proc/cpuinfo";
+                if (File.Exists(cpuinfo))
+                    foreach (var line in File.ReadLines(cpuinfo))
+                        if (line.StartsWith("model name"))
+                            return line.Substring(line.IndexOf(':') + 1).Trim();
+                return System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString();
+            }
+        }
+
+        /// <summary>Nothing is drawn here, so there is no graphics device: no name and id 0.</summary>
+        public static string graphicsDeviceName
+        {
+            get { return "Null Device"; }
+        }
+
+        public static int graphicsDeviceID
+        {
+            get { return 0; }
+        }
     }
 }

@@ -31,6 +31,11 @@ namespace solnerex.core.platform
 			get { return Instance.CurrentPlatform; }
 		}
 
+		public static string CurrentPlatformAsString
+		{
+			get { return Instance.CurrentPlatformAsString; }
+		}
+
 		/// <summary>
 		/// The screen's diagonal in inches, from its pixel size and DPI.
 		/// </summary>

@@ -4,7 +4,6 @@ using solnerex.core.data.composition;
 using solnerex.core.data.providers;
 using solnerex.core.wargServer;
 using solnerex.core.appsflyer;
-using solnerex.core.log;
 using cardinal.account;
 using solnerex.core.session;
 using solnerex.core.account;

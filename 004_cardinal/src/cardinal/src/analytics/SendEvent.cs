@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 
 using solnerex.core.commands;
-using solnerex.core.extensions;
 
 using cardinal.preferences;
 
@@ -27,7 +26,7 @@ namespace cardinal.src.analytics {
 				yield break;
 			}
 			Uri url = new Uri(new Uri(baseURL), eventName);
-			string data = JSON.ToJSON(json);
+			string data = JSON.ToJSON(json, false);
 
 			if (Application.isEditor && Prefs.DebugAnalytics) {
 				Debug.LogFormat("Analytics {0} POST {1}", url, data);
