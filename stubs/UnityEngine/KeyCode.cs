@@ -7,6 +7,8 @@ namespace UnityEngine
         Tab = 9,
         Escape = 27,
         RightShift = 303,
-        LeftShift = 304
+        LeftShift = 304,
+        F7 = 288,
+        F8 = 289
     }
 }

@@ -1,6 +1,5 @@
 using cardinal;
 using cardinal.scenes;
-using cardinal.scenes.common.scripts;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.commands;
