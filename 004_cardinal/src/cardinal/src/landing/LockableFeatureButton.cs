@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using cardinal.src.tutorials;
+using cardinal.src.ui.tooltips;
 using Switchboard = solnerex.core.switchboard;
 
 namespace cardinal.src.landing
@@ -16,7 +17,7 @@ namespace cardinal.src.landing
 	/// its own icon and tooltip.
 	/// </summary>
 	[RequireComponent(typeof(StringTooltipSource))]
-	[RequireComponent(typeof(TooltipReporter))]
+	[RequireComponent(typeof(UGUITooltipReporter))]
 	[RequireComponent(typeof(Selectable))]
 	public class LockableFeatureButton : MonoBehaviour, IPointerClickHandler
 	{

@@ -1,4 +1,4 @@
-using solnerex.core.ui.tooltips;
+using solnerex.core.ui.ugui.tooltips;
 using UnityEngine;
 using UnityEngine.UI;
 using cardinal.match.data;

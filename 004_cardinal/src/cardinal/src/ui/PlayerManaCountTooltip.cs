@@ -1,5 +1,5 @@
 using UnityEngine;
-using solnerex.core.ui.tooltips;
+using solnerex.core.ui.ugui.tooltips;
 
 
 namespace cardinal.src.ui {

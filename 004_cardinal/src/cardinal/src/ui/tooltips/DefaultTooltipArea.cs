@@ -1,6 +1,6 @@
 using UnityEngine;
 using cardinal.layout;
-using solnerex.core.ui.tooltips;
+using solnerex.core.ui.ugui.tooltips;
 
 namespace cardinal.src.ui.tooltips
 {

@@ -1,6 +1,6 @@
 using System;
 using solnerex;
-using solnerex.core.ui.tooltips;
+using solnerex.core.ui.ugui.tooltips;
 using UnityEngine;
 
 namespace cardinal.src.ui.tooltips

@@ -1,6 +1,6 @@
 using UZ = UnityEngine;
 using solnerex.core.localization;
-using solnerex.core.ui.tooltips;
+using solnerex.core.ui.ugui.tooltips;
 using solnerex.core.data.composition;
 using solnerex.core.match;
 

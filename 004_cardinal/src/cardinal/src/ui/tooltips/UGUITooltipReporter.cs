@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using solnerex.core.commands;
 using solnerex.core;
-using solnerex.core.ui.tooltips;
+using solnerex.core.ui.ugui.tooltips;
 
 namespace cardinal.src.ui.tooltips
 {
