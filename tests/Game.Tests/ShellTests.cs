@@ -323,5 +323,39 @@ namespace Game.Tests
             PlayerLoop.Frame();
             Assert.Equal(volumes.Model.SFXMuted ? 0f : volumes.Model.SFXVolume, ui.Volume);
         }
+
+        private static cardinal.src.scenes.transitions.SceneTransitionDelay transition(GameObject go, int layer, float fadeInDelay)
+        {
+            var t = go.AddComponent<cardinal.src.scenes.transitions.SceneTransitionDelay>();
+            typeof(cardinal.src.scenes.transitions.SceneTransitionDelay).GetField("transitionLayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(t, layer);
+            typeof(cardinal.src.scenes.transitions.SceneTransitionDelay).GetField("fadeInDelay", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(t, fadeInDelay);
+            return t;
+        }
+
+        private static IEnumerator then(IEnumerator routine, Action done)
+        {
+            yield return routine;
+            done();
+        }
+
+        [Fact]
+        public void SceneTransitionsFadeInLayerByLayer()
+        {
+            var go = new GameObject("session");
+            var executor = go.AddComponent<CommandExecutor>();
+            var provider = go.AddComponent<SceneTransitionProvider>();
+            var portal = transition(go, 1, 0.5f);
+            var overlay = transition(go, 3, 0f);
+
+            bool done = false;
+            executor.Execute(then(provider.FadeIn(), () => done = true));
+            PlayerLoop.RunUntil(() => Time.time >= 0.25f, 100);
+            Assert.False(portal.FadeInComplete);
+            Assert.False(overlay.FadeInComplete);
+
+            Assert.True(PlayerLoop.RunUntil(() => done, 200));
+            Assert.True(portal.FadeInComplete && overlay.FadeInComplete);
+            Assert.True(Time.time >= 0.5f);
+        }
     }
 }
