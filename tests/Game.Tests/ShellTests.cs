@@ -357,5 +357,18 @@ namespace Game.Tests
             Assert.True(portal.FadeInComplete && overlay.FadeInComplete);
             Assert.True(Time.time >= 0.5f);
         }
+
+        [Fact]
+        public void AnAnalyticsEventIsSentWithItsCategoryAndCannotGoWithoutOne()
+        {
+            var data = new cardinal.src.analytics.SOLNEREXAnalyticsEventData("applicationStarted");
+            Assert.Contains("\"category\":\"applicationStarted\"", JSON.ToJSON(data, false));
+            var appsFlyer = new Dictionary<string, string>();
+            data.GetAppsFlyerData(appsFlyer);
+            Assert.Equal("applicationStarted", appsFlyer["category"]);
+            Assert.False(appsFlyer.ContainsKey("solnerexAccountId"));
+
+            Assert.Throws<ArgumentException>(() => new cardinal.src.analytics.SOLNEREXAnalyticsEventData(""));
+        }
     }
 }
