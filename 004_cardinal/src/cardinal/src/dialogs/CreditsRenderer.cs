@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.data;
-using solnerex.core.data.bindings;
-using solnerex.core.localization.commands;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System;
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.data.bindings;
 using solnerex.core.data.composition;
 using solnerex.core.events;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using solnerex.core.data.gob;
 using System.Collections;
 using UnityEngine.UI;
 

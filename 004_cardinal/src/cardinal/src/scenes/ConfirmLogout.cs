@@ -1,5 +1,4 @@
 using cardinal.src.dialogs.dataComponents;
-using cardinal.src.ui.data;
 using solnerex.core.data.composition;
 
 namespace cardinal.src.scenes

@@ -3,7 +3,6 @@ namespace cardinal.src.scenes
   using System.Collections;
   using cardinal.src.dialogs;
   using cardinal.src.ui.commands;
-  using cardinal.src.ui.styling;
   using solnerex.core.commands;
   using solnerex.core;
   using solnerex.core.data.composition;
