@@ -10,5 +10,8 @@ namespace UnityEngine
         {
             return 0;
         }
+
+        // How many screen refreshes a frame waits for; 0 turns waiting off.
+        public static int vSyncCount { get; set; } = 1;
     }
 }

@@ -5,6 +5,7 @@ using solnerex.core;
 using solnerex.core.cheats;
 using solnerex.core.commands;
 using solnerex.core.session;
+using cardinal;
 
 namespace game.src.cheats
 {
