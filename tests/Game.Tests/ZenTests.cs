@@ -260,5 +260,27 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
             }
         }
+
+        // The cheat console: typed text finds the cheat's definition and the command whose
+        // constructor carries its name, and runs it with the typed arguments; a required
+        // argument left out runs nothing.
+        [Fact]
+        public void TheCheatConsoleRunsACommandWithItsArguments()
+        {
+            PlayerLoop.Reset();
+            var host = new GameObject("console");
+            host.AddComponent<CommandExecutor>();
+            var cheats = host.AddComponent<solnerex.core.cheats.Cheats>();
+            Application.targetFrameRate = -1;
+
+            cheats.RunCheat("SetTargetFPS");
+            PlayerLoop.Frame();
+            Assert.Equal(-1, Application.targetFrameRate);
+
+            cheats.RunCheat("settargetfps 30");
+            PlayerLoop.Frame();
+            Assert.Equal(30, Application.targetFrameRate);
+            Assert.Equal(0, QualitySettings.vSyncCount);
+        }
     }
 }
