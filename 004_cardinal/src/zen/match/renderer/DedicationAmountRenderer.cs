@@ -1,14 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using solnerex.core.Extensions;
 using solnerex.core.match;
 using solnerex.core.match.messages;
 
 using zen.data;
 using solnerex.core.match.commands;
 using solnerex.core.util;
-using cardinal.match.animations.animators;
 
 namespace zen.match.renderer
 {

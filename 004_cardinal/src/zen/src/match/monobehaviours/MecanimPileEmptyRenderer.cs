@@ -1,7 +1,6 @@
 using UnityEngine;
 using solnerex.core;
 using solnerex.core.match;
-using solnerex.core.match.players;
 
 namespace zen.src.match.monobehaviours {
   [RequireComponent(typeof(Animator))]

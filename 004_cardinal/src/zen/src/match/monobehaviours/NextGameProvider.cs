@@ -1,10 +1,7 @@
 using solnerex.core.networking;
-using core.animation.intents;
-using solnerex.core.subscriber;
 using System.Collections.Generic;
 using solnerex.core.animation;
 using UnityEngine;
-using solnerex.core.animation.parameters;
 using zen.src.match.monobehaviours.renderers;
 using solnerex.core.match;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using solnerex.core;
 using solnerex.core.match;
-using solnerex.sausageset.signals;
 using UnityEngine.UI;
 using zen.data;
 

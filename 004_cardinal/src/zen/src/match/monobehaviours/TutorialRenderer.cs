@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using solnerex.core.input;
-using solnerex.core.Unity;
 using UnityEngine.UI;
 
 namespace zen.src.match.monobehaviours

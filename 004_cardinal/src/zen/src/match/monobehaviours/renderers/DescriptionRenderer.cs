@@ -4,7 +4,6 @@ using solnerex.core.match;
 using UnityEngine;
 using UnityEngine.UI;
 using zen.src.zen.match;
-using zen.src.zen.match.monobehaviours.renderers;
 using zen.attributes;
 
 namespace zen.src.match.monobehaviours.renderers {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using solnerex.core.account;
-using zen.src.match.gameConfig;
 using JsonFx.Json;
 
 namespace zen.src.match.selection.messages

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using zen.src.menus;
-using zen.src.menus.allNotes;
 namespace zen.src.match.monobehaviours.renderers.dialogs
 {
 	internal class SoundOptionsRenderer : DialogRenderer
