@@ -7,12 +7,10 @@ using cardinal.src.account;
 using cardinal.src.adventure.adventureMap;
 using cardinal.src.analytics;
 using cardinal.src.dailyGoals;
-using cardinal.src.enums;
 using cardinal.src.rewards.rendering.stingers;
 using cardinal.src.scenes.transitions;
 using cardinal.src.scenes.transitions.scenetransitions;
 using cardinal.src.util;
-using cardinal.rewards;
 using Cardinal.Rewards.Hero;
 using solnerex.core;
 using solnerex.core.account;
@@ -22,16 +20,12 @@ using solnerex.core.input;
 using solnerex.core.matchmaking;
 using solnerex.core.matchmaking.messages.outgoing;
 using solnerex.core.session;
-using solnerex.core.transition;
-using hydra.commands;
-using hydra.definitions;
 using hydra.enums;
 using solnerex.core.matchmaking.messages.incoming;
 
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
-using cardinal.src.doorGame;
 
 
 /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
-using solnerex.core.Pool;
 using solnerex.core.data.composition;
 using game;
-using game.service;
 using hydra.deckeditor;
 using cardinal.card;
 using solnerex.core.rendererManagement.configData;

@@ -1,13 +1,10 @@
 using cardinal.src.match.moz;
 using solnerex.core;
 using solnerex.core.data.composition;
-using solnerex.core.layout.configData;
 using solnerex.core.layout.itemlist;
-using solnerex.core.layout.itemlist.configData;
 using solnerex.core.layout.moz.states.hanger;
 using solnerex.core.match;
 using UnityEngine;
-using hydra.api;
 using hydra.enums;
 using cardinal.cards.data;
 

@@ -1,6 +1,5 @@
 using System.Collections;
 using solnerex.core.match.commands;
-using solnerex.core.match.effects;
 
 /// <summary>
 /// Plays nothing; the message only needs a command.

@@ -1,4 +1,3 @@
-using cardinal.src.localization.data;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using cardinal.src.avatars;
 using cardinal.src.scenes.transitions.scenetransitions;
 using hydra.attributes;
 using hydra.enums;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using solnerex.core;
 using solnerex.core.archetypes;
-using solnerex.core.cheats;
 using solnerex.core.ids;
 using solnerex.core.localization;
 using solnerex.core.match;

@@ -1,6 +1,5 @@
 using cardinal.src.dialogs.dataComponents;
 using cardinal.src.scenes;
-using cardinal.src.ui.data;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.endorsement;

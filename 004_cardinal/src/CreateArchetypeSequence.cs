@@ -11,7 +11,6 @@ using solnerex.core.data.composition;
 using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.match.commands;
-using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.sequence;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;

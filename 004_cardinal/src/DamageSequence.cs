@@ -15,7 +15,6 @@ using solnerex.core.data.composition;
 using solnerex.core.data.providers;
 using solnerex.core.match;
 using solnerex.core.match.commands;
-using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.sequence;
 using hydra.attributes;
 using hydra.enums;

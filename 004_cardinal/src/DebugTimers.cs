@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using cardinal.match.data;
 using cardinal.preferences;
 using solnerex.core;
-using solnerex.core.cheats;
 using solnerex.core.data.composition;
 using solnerex.core.session;
 using UnityEngine;

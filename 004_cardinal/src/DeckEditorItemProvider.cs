@@ -4,7 +4,6 @@ using solnerex.core;
 using solnerex.core.layout.itemlist;
 using solnerex.core.rendererManagement.configData;
 using GameContent.RendererProviders;
-using solnerex.core.Pool;
 using solnerex.core.data.composition;
 
 /// <summary>

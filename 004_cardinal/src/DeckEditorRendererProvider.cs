@@ -5,8 +5,6 @@ using hydra.deckeditor.data;
 using cardinal.renderer.configData;
 using solnerex.core;
 using solnerex.core.data;
-using solnerex.core.Pool;
-using solnerex.core.client;
 using solnerex.core.data.composition;
 using solnerex.core.data.composition.subscription;
 using solnerex.core.rendererManagement;

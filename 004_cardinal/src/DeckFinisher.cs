@@ -1,7 +1,5 @@
 using cardinal.data;
 using solnerex.core.data.composition;
-using solnerex.data;
-using solnerex.core.pools;
 using solnerex.core.archetypes;
 using hydra.deckeditor;
 using hydra.deckbuilder;

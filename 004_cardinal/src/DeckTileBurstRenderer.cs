@@ -1,7 +1,5 @@
 using UnityEngine;
 using cardinal.src.card;
-using solnerex.unity;
-using hydra.audio;
 using hydra.deckeditor.commands;
 using game;
 

@@ -8,7 +8,6 @@ using solnerex.core.deck;
 
 using hydra.enums;
 
-using cardinal.config;
 using cardinal.src;
 using cardinal.src.data;
 using cardinal.data;

@@ -1,6 +1,5 @@
 using solnerex.core.layout;
 using solnerex.core.layout.itemlist;
-using cardinal.interaction;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using cardinal;
 using cardinal.cards;
-using cardinal.commands;
 using solnerex.core.data.composition;
 using solnerex.core.data.composition.subscription;
 using solnerex.core.commands;

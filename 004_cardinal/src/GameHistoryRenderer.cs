@@ -1,4 +1,3 @@
-using cardinal.src.profile.data;
 using UnityEngine;
 
 using solnerex.core.data.composition;

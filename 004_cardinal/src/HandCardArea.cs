@@ -4,7 +4,6 @@ using UnityEngine;
 
 using solnerex.core.match;
 using solnerex.core.commands;
-using solnerex.core.appearance;
 using solnerex.core.rendererManagement.configData;
 using solnerex.core.data.composition;
 using cardinal.src.match.moz;

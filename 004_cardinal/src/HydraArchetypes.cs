@@ -13,7 +13,6 @@ using hydra.enums;
 
 using cardinal.src;
 using cardinal.src.data;
-using cardinal.config;
 using cardinal.src.cardsScreen;
 using cardinal.store;
 using cardinal.src.commerce.permits;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using cardinal.match.render;
 using UnityEngine;
 using solnerex.core;
 using solnerex.core.match;

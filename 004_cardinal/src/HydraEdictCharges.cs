@@ -3,7 +3,6 @@ using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.events;
 using cardinal.src.data;
-using solnerex.core.sausage;
 using hydra.adventure;
 using hydra.attributes;
 using hydra;

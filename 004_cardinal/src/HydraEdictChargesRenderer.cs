@@ -1,6 +1,5 @@
 using solnerex.core.data;
 using solnerex.core.logging;
-using hydra.GameUtils;
 using hydra.systems.edicts.data;
 using hydra.systems.match.data;
 using hydra.systems.edicts;

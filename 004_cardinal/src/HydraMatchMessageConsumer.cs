@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using cardinal.preferences;
 using cardinal.src.match;
 using cardinal.src.match.sequences;
-using solnerex.core.client;
 using solnerex.core.commands;
 using solnerex.core.match.delorean;
 using solnerex.core.match.selection.messages;

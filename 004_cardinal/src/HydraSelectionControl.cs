@@ -25,7 +25,6 @@ using hydra.enums;
 using hydra.match;
 using hydra.match.commands;
 using hydra.tutorials;
-using cardinal.audio;
 using cardinal.cards.data;
 using cardinal.match.drag;
 using cardinal.match.selection;

@@ -1,5 +1,3 @@
-using solnerex.core.layout.interfaces;
-using solnerex.core.match.entity;
 using solnerex.core.match;
 using solnerex.core.layout;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using cardinal.src.match.moz;
-using solnerex.core.layout.moz;
 using hydra.enums;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using System.Collections;
 using cardinal;
-using cardinal.src.account.messages.commands;
 using cardinal.src.dialogs;
-using cardinal.src.scenes.internaltransitions;
 using cardinal.src.scenes.transitions.scenetransitions;
 using solnerex;
 using solnerex.core;
@@ -10,7 +8,6 @@ using solnerex.core.commands;
 using UnityEngine;
 using cardinal.src.landing;
 using cardinal.src.ui;
-using cardinal.src.ui.controllerinput;
 using solnerex.core.events;
 
 public class LandingButton : MonoBehaviour

@@ -9,12 +9,10 @@ using System.Collections;
 using cardinal.src.ui;
 using solnerex.core.data.async;
 using solnerex.core.settings.serverSettings.definitions;
-using solnerex.core.tutorial;
 using hydra.attributes;
 using UnityEngine;
 using cardinal.preferences;
 using cardinal.src.ranked;
-using solnerex.core.football;
 using hydra.dailyGoals;
 using cardinal.src.commerce.commands;
 

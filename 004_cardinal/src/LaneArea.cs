@@ -2,7 +2,6 @@ using solnerex.core;
 using solnerex.core.data.composition;
 using solnerex.core.match;
 using solnerex.core.rendererManagement.configData;
-using hydra.players;
 
 using System.Collections.Generic;
 

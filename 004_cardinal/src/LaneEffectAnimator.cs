@@ -1,5 +1,4 @@
 using UnityEngine;
-using cardinal.src.asset;
 
 public class LaneEffectAnimator : EffectAnimator
 {

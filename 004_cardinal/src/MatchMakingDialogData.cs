@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using cardinal.src.avatars;
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;
 using solnerex.core.localization;

@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using cardinal.extensions;
 
 using cardinal.src.adventure.map_walk.data;
 using cardinal.src.cardProgression;
-using cardinal.src.dev;
 
 using cardinal.src.match.commands.rewards;
 using cardinal.src.products;
 using cardinal.src.rewards.data;
-using cardinal.src.rewards.helpers;
 
 using solnerex.core.archetypes;
 using solnerex.core.products;

@@ -5,10 +5,6 @@ using solnerex.core.archetypes;
 using solnerex.core;
 using solnerex.core.localization;
 
-using cardinal.src.ids;
-using cardinal.src.fx;
-using cardinal.src.entity;
-using cardinal.src.avatars;
 
 public static class MatchmakingDialog
 {

@@ -4,7 +4,6 @@ using cardinal.match.commands;
 using cardinal.src.match.curves;
 using cardinal.src.match.effects;
 using solnerex.core;
-using solnerex.core.archetypes.utils;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.data.providers;

@@ -2,7 +2,6 @@ using solnerex.core.match;
 using solnerex.core.match.sequence;
 using System.Collections;
 using solnerex.core.commands;
-using solnerex.core.match.commands.messageCommands;
 using System.Collections.Generic;
 using System;
 using solnerex.core.match.commands;
@@ -11,7 +10,6 @@ using cardinal.src.match.animations.commands;
 using cardinal.src.match.sequences;
 using solnerex.core.data.providers;
 using solnerex.core.match.messages;
-using solnerex.core.match.util;
 
 /// <summary>
 /// Plays a server-sent lane move, wrapping the moved entity's own move in a flight animation unless

@@ -3,7 +3,6 @@ using UnityEngine;
 using cardinal.data;
 using cardinal.src.data;
 using cardinal.src.match.moz;
-using cardinal.src.match.moz.strings;
 using solnerex.core.data;
 using hydra.enums;
 

@@ -1,6 +1,4 @@
 using cardinal.mulligan.configData;
-using cardinal.src.match.commandShortcuts;
-using solnerex.core.actions;
 using solnerex.core.ui.ugui.tooltips;
 using System;
 using System.Collections;

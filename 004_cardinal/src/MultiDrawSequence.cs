@@ -2,13 +2,11 @@ using solnerex.core.match;
 using solnerex.core.match.sequence;
 using System.Collections;
 using solnerex.core.commands;
-using solnerex.core.match.commands.messageCommands;
 using System.Collections.Generic;
 using solnerex.core.match.commands;
 using solnerex.core.data;
 using solnerex.core.data.providers;
 using solnerex.core.match.messages;
-using solnerex.core.match.util;
 using cardinal.src.match.sequences;
 
 public class MultiDrawSequence : CardinalSequence {

@@ -4,24 +4,19 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.deck;
-using solnerex.core.celebration;
 using solnerex.core.archetypes;
 using solnerex.core.account;
 using solnerex.core.preferences.definitions;
 using solnerex.core.settings.serverSettings.definitions;
-using solnerex.toolkit;
 using cardinal;
 using cardinal.preferences;
 using cardinal.src.account;
 using cardinal.src.archetypes;
 using cardinal.src.deck;
-using cardinal.src.deck.display;
 using cardinal.src.commerce;
 using cardinal.src.commerce.openPacks;
 using cardinal.cards;
-using cardinal.celebration;
 using cardinal.ui;
-using cardinal.ui.toast;
 
 
 /// <summary>

@@ -9,8 +9,6 @@ using solnerex.core.rendererManagement.configData;
 using hydra.match.commands.sequences;
 using UnityEngine;
 using solnerex.core.data.composition;
-using solnerex.core.match.data;
-using solnerex.core.match.commands.messageCommands;
 using hydra.attributes;
 using cardinal.src.match.commands.misc;
 using cardinal.match.prediction;

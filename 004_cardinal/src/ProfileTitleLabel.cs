@@ -4,7 +4,6 @@ using cardinal.src.social.data;
 using cardinal.src.social.provider;
 
 using solnerex.core;
-using solnerex.core.ui.ugui.dataProviders;
 using solnerex.core.ui.ugui.tooltips;
 
 using UnityEngine;

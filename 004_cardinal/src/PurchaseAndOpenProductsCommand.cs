@@ -6,7 +6,6 @@ using solnerex.core.archetypes;
 using solnerex.core.commands;
 using solnerex.core.commerce;
 using solnerex.core.commerce.messages.incoming;
-using solnerex.core.commerce.mtx;
 using solnerex.core.commerce.mtx.data;
 using solnerex.core.commerce.mtx.instructions;
 using solnerex.core.commerce.mtx.messages.outgoing;
@@ -15,16 +14,12 @@ using solnerex.core.data.providers;
 using solnerex.core.localization;
 using solnerex.core.products;
 using solnerex.core.session;
-using solnerex.core.store;
 using solnerex.core.store.data;
 using solnerex.core.store.messages.incoming;
 using solnerex.core.surveys.data;
-using solnerex.core.utils;
 
 using hydra.backpack.model;
-using hydra.broadcast;
 using hydra.commerce;
-using hydra.store;
 using hydra.store.commands;
 using hydra.store.data;
 

@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.cheats;
 using solnerex.core.data.providers;
 using hydra.match.messages.outgoing;
-using solnerex.core.cheats;
 
 using hydra.match.messages.outgoing;
 using zen.src;

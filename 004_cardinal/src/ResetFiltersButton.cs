@@ -1,9 +1,7 @@
 using System.Collections;
 using BuildTools.code;
 using cardinal.src.cardsScreen.data;
-using cardinal.src.cardsScreen.views;
 using solnerex.core;
-using solnerex.core.assetLoading;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.events;

@@ -7,7 +7,6 @@ using cardinal.src.match.commands.rewards;
 using cardinal.src.products;
 using cardinal.src.rewards;
 using cardinal.src.rewards.data;
-using cardinal.src.rewards.helpers;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.products;

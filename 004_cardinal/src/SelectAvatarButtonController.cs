@@ -1,9 +1,7 @@
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;
-using solnerex.core.data.entitlement;
 using solnerex.core.session;
-using solnerex.core.appsflyer;
 using cardinal.src.profile.messages.incoming;
 using cardinal.src.profile.messages.outgoing;
 using System.Collections.Generic;
@@ -11,7 +9,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using solnerex.core.data.serialization;
 using hydra.attributes;
 using hydra.enums;
 

@@ -9,9 +9,7 @@ using solnerex.core.data.async;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
 using solnerex.core.settings.serverSettings.definitions;
-using solnerex.core.utils;
 
-using cardinal.src.data.composition;
 using cardinal.src.dailyGoals;
 using cardinal.src.dailyGoals.data;
 using cardinal.src.dailyGoals.models;

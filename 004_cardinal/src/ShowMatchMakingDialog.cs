@@ -9,10 +9,7 @@ using solnerex.core.endorsement;
 using solnerex.core.match;
 using solnerex.core.matchmaking;
 using solnerex.core.platform;
-using solnerex.core.Utilities;
 using solnerex.core.data.providers;
-using solnerex.core.enums;
-using cardinal.src.ui.commands.dialogCommands;
 using solnerex.core.Utilities.Cardinal;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using solnerex.core;
 using solnerex.core.account;
-using solnerex.core.asynctournament;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.data.providers;
@@ -11,7 +10,6 @@ using System.Collections;
 using cardinal;
 using cardinal.narthex.data;
 using cardinal.src.account;
-using cardinal.src.common.sandbox;
 using cardinal.src.dialogs;
 using cardinal.src.localization;
 using cardinal.src.match;

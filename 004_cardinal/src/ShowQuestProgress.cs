@@ -7,15 +7,11 @@ using solnerex.core.achievements;
 using solnerex.core.commands;
 using solnerex.core.data.async;
 using solnerex.core.data.composition;
-using solnerex.core.utils;
 using solnerex.core.settings.serverSettings.definitions;
 
-using cardinal.src.data.composition;
-using cardinal.src.dailyGoals.behaviors;
 using cardinal.src.dailyGoals.data;
 using cardinal.src.ui.commands;
 
-using cardinal.indexing;
 using cardinal.preferences;
 using cardinal.dailyGoals;
 

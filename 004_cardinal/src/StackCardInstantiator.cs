@@ -1,7 +1,6 @@
 using BuildTools.code;
 using hydra.deckeditor;
 using UnityEngine;
-using solnerex.core.assetLoading;
 
 /// <summary>
 /// For the instantiator that adds the SCY for the stack. Not sure syncing is even necessary here, since culling and such.

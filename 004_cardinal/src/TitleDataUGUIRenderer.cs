@@ -1,5 +1,4 @@
 using cardinal.src.account;
-using cardinal.utils;
 
 using solnerex.core.account;
 using solnerex.core.data.composition;

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.bundles;
-using solnerex.core.cheats;
 using solnerex.core.commands;
 using solnerex.core.session;
 using UnityEngine;
