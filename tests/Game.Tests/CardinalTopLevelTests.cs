@@ -165,5 +165,31 @@ namespace Game.Tests
             PlayerLoop.Frame();
             Assert.Equal("2.500.000", label.text);
         }
+            [Fact]
+        public void AClickOnACardReachesItsListenersAsACardClickedWithTheCardsData()
+        {
+            Finder.ClearCache();
+            var cam = new GameObject("camera").AddComponent<Camera>();
+            var input = new GameObject("input").AddComponent<solnerex.core.input.InputManager>();
+            input.gameObject.AddComponent<solnerex.core.input.click.ClickDispatcher>();
+            var card = new GameObject("card");
+            card.transform.position = new Vector3(0, 0, 10);
+            card.AddComponent<BoxCollider>();
+            var data = new solnerex.core.data.composition.DataComposition();
+            card.AddComponent<SubscriptionProvider>().Data = data;
+            card.AddComponent<CardClickDispatcher>();
+            var clicked = new System.Collections.Generic.List<cardinal.cards.data.CardClicked>();
+            solnerex.core.events.EventExtensions.AddListener<cardinal.cards.data.CardClicked>(card.transform, clicked.Add);
+            PlayerLoop.Frame();
+
+            Input.mousePosition = cam.WorldToScreenPoint(card.transform.position);
+            Input.SetMouseButton(0, true);
+            PlayerLoop.Frame();
+            Input.SetMouseButton(0, false);
+            PlayerLoop.Frame();
+
+            Assert.Single(clicked);
+            Assert.Same(data, clicked[0].Card);
+        }
     }
 }
