@@ -7,20 +7,18 @@ using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.attributes;
 using solnerex.core.match;
+using solnerex.core.localization;
 using offlinePlay;
-using offlinePlay.offlineAttributes;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineEntities;
-using offlinePlay.offlineFilters;
 using zen.attributes;
 using zen.enums;
 using zen.src.match.offlinePlay.actions;
 using zen.src.match.offlinePlay.entities;
-using zen.src.match.offlinePlay.Entities;
-using zen.src.match.offlinePlay.expansionActions;
-using zen.src.match.offlinePlay.tutorial_actions;
 using zen.src.match.offlinePlay.zen;
 using zen.src.match.selection.messages;
+using zen.src.challenges.events;
+using solnerex.core.match.selection.messages;
 
 namespace zen.src.match.offlinePlay
 {
@@ -180,20 +178,10 @@ namespace zen.src.match.offlinePlay
             DedicationPiles = CreateDedications(archetypes);
             LanternPiles = CreateLanterns(archetypes);
 
-            // The expansion tutorial is checked first, because the plain tutorial test would also
-            // match it.
-            if (isTutorial && isExpansion)
-            {
-                return new MatchAction(Players, new ExpansionTutorialScenario());
-            }
-            else if (isTutorial)
-            {
-				return new MatchAction(Players, new TutorialScenario());
-            }
-			else
-            {
-				return new MatchAction(Players, null);
-            }
+            // The scripted tutorial scenarios (TutorialScenario, ExpansionTutorialScenario) are not
+            // built: they need a client action to take a popup down that this program lacks, and
+            // the expansion one is from another version. A tutorial plays its fixed deck and seats.
+            return new MatchAction(Players, null);
         }
 
 		/// <summary>
@@ -215,9 +203,229 @@ namespace zen.src.match.offlinePlay
         {
             return Players.Select(
                 a =>
-                new GameNameScorePair(a.Name, ((OfflinePlayerEntity) a).GetAttributeValue(ZenAttributes.Points, 0).Value))
+                new GameNameScorePair(a.GetAttributeValue(ZenAttributes.Name, new LocalizableText("")).ID, ((OfflinePlayerEntity) a).GetAttributeValue(ZenAttributes.Points, 0).Value))
                     .ToArray();
         }
+		#endregion
+
+		#region Turns
+
+        /// <summary>
+        /// One turn: the player places a tile from their hand next to the pond, everyone takes the
+        /// lanterns the placement gives them, the player makes their dedications and draws a tile.
+        /// </summary>
+        public IEnumerable<OfflineAction> PlayerTurn(ZenOfflinePlayer player)
+        {
+            yield return new ChangeAttribute<AccountID>(ZenAttributes.CurrentTurnPlayer, player.AccountID).Targeting(Playmat);
+            foreach (var action in Exchange(player))
+            {
+                yield return action;
+            }
+            yield return new OfflineMessageAction(new TilePlacementRequired
+            {
+                Tiles = player.Hand.Children.Select(tile => tile.EntityID).ToList(),
+            }, player);
+
+            foreach (var action in TileSelectionFinished(player, (TilePlacement)SelectionResponse))
+            {
+                yield return action;
+            }
+            foreach (var action in Dedicate(player))
+            {
+                yield return action;
+            }
+            if (Deck.Children.Any())
+            {
+                yield return new Move(player.Hand).Targeting(Deck.Children.First());
+            }
+        }
+
+        /// <summary>
+        /// While a human holds two favor tokens, they may give a lantern back to the supply for one
+        /// of another colour from it, paying the two tokens; an empty trade ends the exchanges.
+        /// </summary>
+        public IEnumerable<OfflineAction> Exchange(ZenOfflinePlayer player)
+        {
+            while (!(player is IOfflineAIPlayer) && player.GetAttributeValue(ZenAttributes.FavorTokens, 0) >= 2)
+            {
+                yield return new OfflineMessageAction(new TradeTargetsRequired
+                {
+                    ValidInHand = player.LanternPiles.Values.Where(pile => pile.Children.Any()).Select(pile => pile.EntityID).ToList(),
+                    ValidInBank = LanternPiles.Values.Where(pile => pile.Children.Any()).Select(pile => pile.EntityID).ToList(),
+                    CanMakeEmperorExchanges = HasActiveRule(Rules.EmperorExchange),
+                }, player);
+                var trade = ((TradeTargets)SelectionResponse).trade;
+                if (trade == null || trade.Length != 2)
+                {
+                    yield break;
+                }
+                var bank = Entities[trade[0]];
+                var hand = Entities[trade[1]];
+                yield return new Move(LanternPiles[hand.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(hand.Children.First());
+                yield return new Move(player.LanternPiles[bank.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(bank.Children.First());
+                yield return new ChangeAttribute<int?>(ZenAttributes.FavorTokens, player.GetAttributeValue(ZenAttributes.FavorTokens, 0) - 2).Targeting(player);
+            }
+        }
+
+        /// <summary>
+        /// Places the chosen tile and hands out the lanterns: one for each side that matches its
+        /// neighbour, and one to every player for the side facing them, while the supply lasts. A
+        /// match against a tile with a platform also gives a favor token.
+        /// </summary>
+        public IEnumerable<OfflineAction> TileSelectionFinished(ZenOfflinePlayer player, TilePlacement placement)
+        {
+            var tile = Entities[placement.tile];
+            var coordinates = new Coordinates(placement.locationX, placement.locationY);
+            var rewards = Pond.GetRewardsForPlay(player, tile, coordinates, placement.orientation);
+            tile.Has(ZenAttributes.Coordinates, coordinates);
+            tile.Has(ZenAttributes.Orientation, placement.orientation);
+            yield return new Move(Pond, -1).Targeting(tile);
+            foreach (var reward in rewards)
+            {
+                var supply = LanternPiles[reward.Item3];
+                if (supply.Children.Any())
+                {
+                    yield return new Move(reward.Item1.LanternPiles[reward.Item3]).Targeting(supply.Children.First());
+                }
+                if (reward.Item2 != null)
+                {
+                    yield return new ChangeAttribute<int?>(ZenAttributes.FavorTokens, reward.Item1.GetAttributeValue(ZenAttributes.FavorTokens, 0) + 1).Targeting(reward.Item1);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The lanterns each set takes, one count per colour.
+        /// </summary>
+        private static readonly Dictionary<DedicationTypes, int[]> Sets = new Dictionary<DedicationTypes, int[]>
+        {
+            { DedicationTypes.Four_Of_A_Kind, new[] { 4 } },
+            { DedicationTypes.Three_Pair, new[] { 2, 2, 2 } },
+            { DedicationTypes.One_Of_Each, new[] { 1, 1, 1, 1, 1, 1, 1 } },
+        };
+
+        /// <summary>
+        /// The dedications the player can make now: a set whose pile still has tokens and whose
+        /// lanterns they hold.
+        /// </summary>
+        private List<DedicationTypes> ValidDedications(ZenOfflinePlayer player)
+        {
+            return Sets.Keys.Where(type => DedicationPiles[type].Children.Any() && Pay(player, Sets[type], ColoursByCount(player)) != null).ToList();
+        }
+
+        /// <summary>
+        /// An AI player makes every dedication it can, the most valuable token first. A human is
+        /// asked which dedication to make and with which colours, until they make none or can
+        /// make no more; colours that can't pay for the set are asked again.
+        /// </summary>
+        public IEnumerable<OfflineAction> Dedicate(ZenOfflinePlayer player)
+        {
+            for (var valid = ValidDedications(player); valid.Any(); valid = ValidDedications(player))
+            {
+                DedicationTypes type;
+                List<OfflineEntity> colours;
+                if (player is IOfflineAIPlayer)
+                {
+                    type = valid.OrderByDescending(t => DedicationPiles[t].Children.First().GetAttributeValue(ZenAttributes.Points, 0)).First();
+                    colours = ColoursByCount(player);
+                }
+                else
+                {
+                    yield return new OfflineMessageAction(new DedicationTargetsRequired
+                    {
+                        Requirements = valid.Select(t => new DedicationRequirements
+                        {
+                            Dedication = DedicationPiles[t].EntityID,
+                            ValidColors = player.LanternPiles.Where(pile => pile.Key != Colors.Rainbow).Select(pile => pile.Value.EntityID).ToList(),
+                            NumColorsToPick = Sets[t].Length,
+                        }).ToList(),
+                    }, player);
+                    var answer = (DedicationTargets)SelectionResponse;
+                    if (answer.dedication == null)
+                    {
+                        yield break;
+                    }
+                    type = DedicationPiles.First(pile => pile.Value.EntityID.Equals(answer.dedication[0])).Key;
+                    colours = ((IEnumerable<EntityID>)answer.dedication[1]).Select(id => Entities[id]).ToList();
+                }
+                var paid = Pay(player, Sets[type], colours);
+                if (paid == null)
+                {
+                    continue;
+                }
+                foreach (var lantern in paid)
+                {
+                    yield return new Move(LanternPiles[lantern.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(lantern);
+                }
+                var token = DedicationPiles[type].Children.First();
+                yield return new Move(player.Dedications).Targeting(token);
+                yield return new ChangeAttribute<int?>(ZenAttributes.Points, player.GetAttributeValue(ZenAttributes.Points, 0) + token.GetAttributeValue(ZenAttributes.Points, 0)).Targeting(player);
+            }
+        }
+
+        /// <summary>
+        /// The player's colour piles, the fullest first.
+        /// </summary>
+        private List<OfflineEntity> ColoursByCount(ZenOfflinePlayer player)
+        {
+            return player.LanternPiles.Where(pile => pile.Key != Colors.Rainbow).Select(pile => pile.Value)
+                .OrderByDescending(pile => pile.Children.Count()).ToList();
+        }
+
+        /// <summary>
+        /// The lanterns that pay for a set, each count from its own colour pile in the given
+        /// order, rainbow lanterns making up what a colour lacks; null if the piles can't pay or
+        /// a colour is named twice.
+        /// </summary>
+        private List<OfflineEntity> Pay(ZenOfflinePlayer player, int[] counts, List<OfflineEntity> colours)
+        {
+            if (colours.Distinct().Count() != colours.Count || colours.Any(pile => pile.Parent != player || pile == player.LanternPiles[Colors.Rainbow]))
+            {
+                return null;
+            }
+            var rainbow = player.LanternPiles[Colors.Rainbow].Children.ToList();
+            var paid = new List<OfflineEntity>();
+            for (var i = 0; i < counts.Length; i++)
+            {
+                var own = i < colours.Count ? colours[i].Children.Take(counts[i]).ToList() : new List<OfflineEntity>();
+                var wild = counts[i] - own.Count;
+                if (wild > rainbow.Count)
+                {
+                    return null;
+                }
+                paid.AddRange(own);
+                paid.AddRange(rainbow.Take(wild));
+                rainbow = rainbow.Skip(wild).ToList();
+            }
+            return paid;
+        }
+
+        /// <summary>
+        /// The final standings: every player's points, and the game's end for the challenges of
+        /// the human players.
+        /// </summary>
+        public override OfflineAction GetGameResults()
+        {
+            return new AnonymousAction(context =>
+            {
+                var standings = GetGameNameScoreList();
+                var best = standings.Max(pair => pair.Score);
+                foreach (var human in HumanPlayers)
+                {
+                    var points = human.GetAttributeValue(ZenAttributes.Points, 0).Value;
+                    new GameFinished(points == best, points, 0).Fire();
+                }
+            });
+        }
+
+        /// <summary>
+        /// The AI decides on the match as it stands; nothing is prepared first.
+        /// </summary>
+        public override OfflineAction GetPreAIDecisionAction(SelectionMessage selection)
+        {
+            return new NoopAction();
+        }
+
 		#endregion
 
 		#region Utility
