@@ -2,16 +2,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using cardinal.account;
-using cardinal.clearinghouse.BeamServices;
 using cardinal.preferences;
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.config.services;
 using solnerex.core.localization;
 using solnerex.core.networking.commands;
 using solnerex.core.util;
 using UnityEngine;
-using EnumUtil = cardinal.common.EnumUtil;
 
 namespace cardinal.src.social.provider.taldeno {
     public class TALDENOFriendsService {
