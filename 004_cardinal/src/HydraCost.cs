@@ -24,6 +24,10 @@ public class HydraCost : VersionedDataComponent,
         get { return attribute.Value; }
     }
 
+    object IAttributeComponent.Value { get { return Value; } }
+
+    IAttribute IAttributeComponent.Attribute { get { return Attribute; } }
+
     protected virtual void destroy()
     {
         // After this, Version throws because it reads attribute.Version.
