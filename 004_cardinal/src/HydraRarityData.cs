@@ -34,7 +34,7 @@ public class HydraRarityData : AttributeComponent<Rarities?>
 		{
 			if (!stringLookup.TryGetValue(rarity.Value.Value, out stringValue))
 			{
-				stringValue = rarity.Value.Value.LocalizeValue().ToLower();
+				stringValue = EnumUtil.LocalizeValue(rarity.Value.Value).ToLower();
 				stringLookup.Add(rarity.Value.Value, stringValue);
 			}
 		}
