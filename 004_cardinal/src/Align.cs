@@ -1,0 +1,8 @@
+/// <summary>
+/// Which side a sliding panel rests on.
+/// </summary>
+public enum Align
+{
+    Left,
+    Right
+}
