@@ -1,6 +1,6 @@
 namespace solnerex.core.match.selection
 {
-    using data.composition;
+    using solnerex.core.data.composition;
     using localization;
     using System;
     using System.Collections.Generic;
