@@ -10,7 +10,7 @@ namespace solnerex.core.match.commands
 {
     /// <summary>
     /// Turns server sequences into sequence commands: a sequence whose name a constructor marked
-    /// with SequenceCommandConstructor claims is built by that constructor (ID, name, children).
+    /// with SequenceCommandConstructor claims is built by that constructor (ID, name, children); one constructor may claim several names.
     /// Subclasses decide what Create does with it and what Generic builds for unclaimed names.
     /// The games share one assembly, so where several constructors claim a name, the one whose
     /// namespace shares the longest start with the subclass's own is taken.
@@ -76,12 +76,12 @@ namespace solnerex.core.match.commands
                             continue;
                         foreach (ConstructorInfo constructor in type.GetConstructors())
                         {
-                            var marker = (SequenceCommandConstructorAttribute)Attribute.GetCustomAttribute(constructor, typeof(SequenceCommandConstructorAttribute));
-                            if (marker == null)
-                                continue;
-                            if (!found.ContainsKey(marker.Name))
-                                found[marker.Name] = new List<ConstructorInfo>();
-                            found[marker.Name].Add(constructor);
+                            foreach (SequenceCommandConstructorAttribute marker in Attribute.GetCustomAttributes(constructor, typeof(SequenceCommandConstructorAttribute)))
+                            {
+                                if (!found.ContainsKey(marker.Name))
+                                    found[marker.Name] = new List<ConstructorInfo>();
+                                found[marker.Name].Add(constructor);
+                            }
                         }
                     }
                     constructors = found;

@@ -6,7 +6,7 @@ namespace solnerex.core.match.sequence
     /// Marks the constructor that builds a sequence command for the server sequences of the given
     /// name; the constructor takes the sequence's ID, name and child commands.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Constructor, Inherited = false, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Constructor, Inherited = false, AllowMultiple = true)]
     public class SequenceCommandConstructorAttribute : Attribute
     {
         public SequenceCommandConstructorAttribute(string name)
