@@ -48,11 +48,12 @@ namespace solnerex.core.match.commands
                             continue;
                         foreach (ConstructorInfo constructor in type.GetConstructors())
                         {
-                            if (!Attribute.IsDefined(constructor, typeof(MessageCommandConstructorAttribute)))
+                            var marker = (MessageCommandConstructorAttribute)Attribute.GetCustomAttribute(constructor, typeof(MessageCommandConstructorAttribute));
+                            if (marker == null)
                                 continue;
                             ParameterInfo[] parameters = constructor.GetParameters();
-                            if (parameters.Length == 1 && !found.ContainsKey(parameters[0].ParameterType))
-                                found.Add(parameters[0].ParameterType, constructor);
+                            if (parameters.Length == 1 && (marker.IsOverride || !found.ContainsKey(parameters[0].ParameterType)))
+                                found[parameters[0].ParameterType] = constructor;
                         }
                     }
                     constructors = found;
