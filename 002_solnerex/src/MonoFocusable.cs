@@ -1,5 +1,6 @@
 using solnerex.core.events;
 using UnityEngine;
+using solnerex.core.client;
 
 public abstract class MonoFocusable : MonoBehaviour, IFocusable, IDWDElement, IApplicationQuitHandler, IGameObject
 {

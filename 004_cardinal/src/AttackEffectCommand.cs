@@ -1,5 +1,6 @@
 using System.Collections;
 using solnerex.core.match.commands;
+using solnerex.core.match.effects;
 
 /// <summary>
 /// Plays nothing; the message only needs a command.

@@ -8,6 +8,7 @@ using solnerex.core.ids;
 using solnerex.core.localization;
 using solnerex.core.match;
 using solnerex.core.util;
+using solnerex.core.cheats;
 
 public class CardinalCheatParser : ICheatParser
 {

@@ -20,6 +20,7 @@ using hydra.match;
 using hydra.match.commands;
 using hydra.match.commands.sequences;
 using hydra.match.messages;
+using solnerex.core.match.commands.messageCommands;
 
 /// <summary>
 /// Sequence for a created card: sets flags on the nested play or draw sequence, shows the created

@@ -20,6 +20,7 @@ using hydra.attributes;
 using hydra.enums;
 using hydra.match.commands;
 using hydra.match.effects;
+using solnerex.core.match.commands.messageCommands;
 
 /// <summary>
 /// Sequence used to play an animation whenever damage is done to a Unit.

@@ -6,6 +6,7 @@ using solnerex.core.data.composition;
 using solnerex.core.session;
 using UnityEngine;
 using UnityEngine.UI;
+using solnerex.core.cheats;
 
 /// <summary>
 /// Debug overlay listing named timers for both players and the playmat, shown only when the

@@ -11,6 +11,7 @@ using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
 using Stopwatch = System.Diagnostics.Stopwatch;
 using Debug = UnityEngine.Debug;
+using solnerex.core.client;
 
 /// <summary>
 /// Picks a prefab for each card from its renderer mode, and greys out cards that are empty or

@@ -24,6 +24,7 @@ using hydra.attributes;
 using hydra.enums;
 using hydra.match;
 using hydra.match.commands;
+using solnerex.core.match.commands.messageCommands;
 
 
 /// <summary>

@@ -10,6 +10,7 @@ using hydra.dailyGoals;
 using hydra.enums;
 using solnerex.core.commerce;
 using hydra.attributes;
+using hydra.collection;
 
 /// <summary>
 /// Currency entry bound to the gold key from HydraAttributes within the given wallet.

@@ -18,6 +18,7 @@ using cardinal.src.ui.commands;
 using solnerex.core.match.sequence.commands;
 using solnerex.core.matchmaking.messages.incoming;
 using hydra.match.delorean;
+using solnerex.core.client;
 
 [RequireComponent(typeof(CommandQueue))]
 public class HydraMatchMessageConsumer : MonoBehaviour

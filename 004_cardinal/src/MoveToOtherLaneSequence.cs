@@ -10,6 +10,7 @@ using cardinal.src.match.animations.commands;
 using cardinal.src.match.sequences;
 using solnerex.core.data.providers;
 using solnerex.core.match.messages;
+using solnerex.core.match.commands.messageCommands;
 
 /// <summary>
 /// Plays a server-sent lane move, wrapping the moved entity's own move in a flight animation unless

@@ -8,6 +8,7 @@ using solnerex.core.data;
 using solnerex.core.data.providers;
 using solnerex.core.match.messages;
 using cardinal.src.match.sequences;
+using solnerex.core.match.commands.messageCommands;
 
 public class MultiDrawSequence : CardinalSequence {
     [SequenceCommandConstructor("MultiDraw")]

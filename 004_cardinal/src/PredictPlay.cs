@@ -13,6 +13,8 @@ using hydra.attributes;
 using cardinal.src.match.commands.misc;
 using cardinal.match.prediction;
 using cardinal.src.match;
+using solnerex.core.match.data;
+using solnerex.core.match.commands.messageCommands;
 
 /// <summary>
 /// Predicts a card play onto a pile, or starts overflow selection when the pile is already full in

@@ -9,6 +9,7 @@ using hydra.match.messages.outgoing;
 using hydra.match.messages.outgoing;
 using zen.src;
 using solnerex.core.session;
+using solnerex.core.cheats;
 
 
 /// <summary>

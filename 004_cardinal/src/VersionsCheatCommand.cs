@@ -5,6 +5,7 @@ using solnerex.core.bundles;
 using solnerex.core.commands;
 using solnerex.core.session;
 using UnityEngine;
+using solnerex.core.cheats;
 
 public class VersionsCheatCommand : Command {
 

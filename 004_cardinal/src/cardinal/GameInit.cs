@@ -23,6 +23,7 @@ using solnerex.core.settings.playerPrefs.definitions;
 using solnerex.core.notifications;
 using solnerex.core.notifications.messages.incoming;
 using solnerex.core.appirater;
+using cardinal.localization;
 
 namespace cardinal
 {

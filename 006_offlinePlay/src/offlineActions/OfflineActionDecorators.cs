@@ -7,6 +7,7 @@ using offlinePlay.offlineActions;
 using offlinePlay.offlineContext;
 using offlinePlay.offlineEntities;
 using offlinePlay.offlinePlay.offlineActions;
+using solnerex.core.match.messages.outgoing;
 
 namespace offlinePlay.offlineActions
 {

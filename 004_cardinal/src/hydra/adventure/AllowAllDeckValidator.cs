@@ -6,6 +6,7 @@ using hydra;
 using hydra.adventure;
 using hydra.deckbuilder;
 using hydra.enums;
+using hydra.data;
 
 
 

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using solnerex.core.ui.ugui.button;
 
 namespace core.ui.ugui
 {

@@ -1,5 +1,6 @@
 using System;
 using solnerex.core.data.composition;
+using solnerex.iap;
 
 namespace solnerex.core.iap
 {

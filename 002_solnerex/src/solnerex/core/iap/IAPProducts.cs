@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using solnerex.core.data.providers;
 using solnerex.core.data.composition;
+using solnerex.iap;
 
 namespace solnerex.core.iap
 {

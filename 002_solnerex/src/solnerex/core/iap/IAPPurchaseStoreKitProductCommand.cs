@@ -1,6 +1,7 @@
 using System.Collections;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
+using solnerex.iap;
 
 namespace solnerex.core.iap
 {

@@ -20,12 +20,6 @@ namespace solnerex.core.timers
             this.data = data;
         }
 
-        public void Update(SerializableTimer data)
-        {
-            this.data = data;
-            version++;
-        }
-
         public ulong Version
         {
             get { return version; }

@@ -5,8 +5,7 @@ namespace solnerex.core.timers
 {
     /// <summary>
     /// The session's server timers by ID, found in the scene. Entities name their timers
-    /// (NamedTimer) and look them up here. Set takes the server's report of timers: a known
-    /// timer is updated in place, so whoever holds it sees its new version.
+    /// (NamedTimer) and look them up here.
     /// </summary>
     public sealed class Timers : MonoBehaviour, IAsyncData, IVersionedModel
     {
@@ -30,8 +29,7 @@ namespace solnerex.core.timers
         }
 
         /// <summary>
-        /// The client has no request for timers, so they are ready at once, empty until Set brings
-        /// the server's.
+        /// The client has no request for timers, so they are ready at once.
         /// </summary>
         void IAsyncData.Request()
         {
@@ -40,24 +38,6 @@ namespace solnerex.core.timers
                 initialized = true;
                 version++;
             }
-        }
-
-        public void Set(SerializableTimer[] timers)
-        {
-            foreach (SerializableTimer data in timers)
-            {
-                Timer timer;
-                if (all.TryGetValue(data.ID, out timer))
-                {
-                    timer.Update(data);
-                    version++;
-                }
-                else
-                {
-                    all[data.ID] = new Timer(data);
-                }
-            }
-            initialized = true;
         }
     }
 }

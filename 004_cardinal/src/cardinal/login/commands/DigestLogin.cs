@@ -17,6 +17,7 @@ using solnerex.core.archetypes;
 using solnerex.core.data.@async;
 using solnerex.core.progression;
 using solnerex.core.localization.service;
+using solnerex.core.cheats;
 
 namespace cardinal.login.commands
 {

@@ -9,6 +9,8 @@ using solnerex.core.wargServer;
 using solnerex.core.wargServer.authentication;
 using System;
 using System.Collections;
+using cardinal.src.analytics;
+using cardinal.src.ui.commands;
 
 namespace cardinal.narthex.commands
 {

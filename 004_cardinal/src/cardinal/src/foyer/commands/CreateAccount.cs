@@ -14,6 +14,7 @@ using solnerex.core.data.composition;
 using solnerex.core.endorsement;
 using solnerex.core.wargServer;
 using UnityEngine;
+using solnerex.core.client;
 
 namespace cardinal.src.foyer.commands
 {

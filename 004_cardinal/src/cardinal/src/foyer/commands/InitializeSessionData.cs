@@ -32,6 +32,7 @@ using solnerex.core.data.providers;
 using solnerex.core.products;
 using solnerex.core.commerce;
 using solnerex.core.hockeyapp;
+using solnerex.core.cheats;
 
 namespace cardinal.src.foyer.commands
 {

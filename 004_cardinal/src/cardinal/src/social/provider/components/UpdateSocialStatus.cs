@@ -8,6 +8,7 @@ using cardinal.src.account;
 using cardinal.src.social.ui;
 using cardinal.src.social.data;
 using hydra.enums;
+using solnerex.core.client;
 
 namespace cardinal.src.social.provider.components
 {

@@ -5,6 +5,10 @@ using offlinePlay.offlineContext;
 using offlinePlay.offlineEntities;
 using zen.attributes;
 using zen.src.match.offlinePlay;
+using zen.enums;
+using zen.src.match.selection.messages;
+using solnerex.core.localization;
+using solnerex.core.match;
 
 namespace zen.src.match.offlinePlay.actions
 {
