@@ -97,6 +97,12 @@ namespace GameServer
 					bool known = account != null && account.Username != null && account.Username == Text(fields["username"]);
 					replies.Add(Envelope("IsEmailInUse", new JsonObject { ["inUse"] = known }));
 					break;
+				case "JoinAsyncTournament":
+					var tournament = Text(fields["tournamentID"]);
+					replies.Add(string.IsNullOrEmpty(tournament)
+						? Envelope("JoinAsyncTournamentError", new JsonObject { ["error"] = new JsonObject { ["key"] = "gauntlet.error.noTournament" } })
+						: Envelope("AsyncTournamentJoined", new JsonObject { ["tournamentID"] = tournament }));
+					break;
 				case "SyncChallenges":
 					replies.Add(Envelope("SyncChallengesSuccess", new JsonObject()));
 					break;
