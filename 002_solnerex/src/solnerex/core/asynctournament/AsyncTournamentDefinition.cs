@@ -1,0 +1,43 @@
+using JsonFx.Json;
+using solnerex.core.localization;
+using solnerex.core.wargServer;
+
+namespace solnerex.core.asynctournament
+{
+    /// <summary>
+    /// A tournament as the server defines it: its names, its run rules and the times of its
+    /// phases (shown, open, entries closed, resolved, gone).
+    /// </summary>
+    public class AsyncTournamentDefinition
+    {
+        [JsonName("tournamentID")]
+        public TournamentID ID;
+
+        [JsonName("name")]
+        public string Name;
+
+        [JsonName("title")]
+        public LocalizedString Title;
+
+        [JsonName("maxRuns")]
+        public int MaxRuns;
+
+        [JsonName("run")]
+        public AsyncTournamentRunRules Run;
+
+        [JsonName("previewTime")]
+        public WargTime PreviewTime;
+
+        [JsonName("startTime")]
+        public WargTime StartTime;
+
+        [JsonName("entryClosingTime")]
+        public WargTime EntryClosingTime;
+
+        [JsonName("resolutionTime")]
+        public WargTime ResolutionTime;
+
+        [JsonName("disappearTime")]
+        public WargTime DisappearTime;
+    }
+}
