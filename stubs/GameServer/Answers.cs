@@ -19,6 +19,7 @@ namespace GameServer
 		private readonly ServerState state;
 		private bool granted;
 		private Account account;
+		private readonly List<string> joinedTournaments = new List<string>();
 
 		public Answers(ServerState state)
 		{
@@ -102,6 +103,12 @@ namespace GameServer
 					replies.Add(string.IsNullOrEmpty(tournament)
 						? Envelope("JoinAsyncTournamentError", new JsonObject { ["error"] = new JsonObject { ["key"] = "gauntlet.error.noTournament" } })
 						: Envelope("AsyncTournamentJoined", new JsonObject { ["tournamentID"] = tournament }));
+					if (!string.IsNullOrEmpty(tournament) && !joinedTournaments.Contains(tournament)) joinedTournaments.Add(tournament);
+					break;
+				case "GetAsyncTournaments":
+					var runs = new JsonArray();
+					foreach (var id in joinedTournaments) runs.Add(new JsonObject { ["tournamentID"] = id, ["wins"] = 0, ["losses"] = 0 });
+					replies.Add(Envelope("AsyncTournaments", new JsonObject { ["tournaments"] = new JsonArray(), ["progress"] = runs }));
 					break;
 				case "SyncChallenges":
 					replies.Add(Envelope("SyncChallengesSuccess", new JsonObject()));

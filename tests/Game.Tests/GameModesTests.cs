@@ -4,6 +4,8 @@ using System.IO;
 using System.Threading;
 using cardinal.src.tutorials.commands;
 using cardinal.tutorial;
+using solnerex.core.asynctournament;
+using solnerex.core.asynctournament.commands;
 using solnerex.core.commands;
 using solnerex.core.data;
 using solnerex.core.data.@async;
@@ -50,6 +52,24 @@ namespace Game.Tests
             Assert.True(waitFor(() => load.Completed));
             Assert.True(scenarios.Initialized);
             Assert.Empty(scenarios.Roots);
+        }
+
+        [Fact]
+        public void JoiningATournamentMakesTheAccountAParticipant()
+        {
+            var session = connectedSession();
+            var tournaments = session.gameObject.AddComponent<AsyncTournamentsProvider>();
+            PlayerLoop.Frame();
+            ((IAsyncData)tournaments).Request();
+            Assert.True(waitFor(() => tournaments.Initialized));
+            var id = new TournamentID(Guid.NewGuid());
+            Assert.False(tournaments.IsParticipating(id));
+
+            bool joined = false;
+            session.AddListener<AsyncTournamentJoined>(j => joined = j.TournamentID == id);
+            session.Write(new JoinAsyncTournament(id, "1", null));
+            Assert.True(waitFor(() => joined && tournaments.IsParticipating(id)));
+            Assert.Equal(States.Unknown, tournaments.GetTournamentState(id));
         }
 
         [Fact]
