@@ -1,5 +1,4 @@
 using cardinal.src.demo;
-using cardinal.src.demo.configs;
 using cardinal.preferences;
 
 namespace cardinal.dailyGoals

@@ -1,4 +1,3 @@
-using solnerex.core.messages;
 using solnerex.core.wargServer;
 
 namespace cardinal.src.ranked 

@@ -1,7 +1,6 @@
 using JsonFx.Json;
 using core.data.JSON;
 using solnerex;
-using solnerex.core.data.transformation.messages;
 
 namespace cardinal.adventure.messages.incoming
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using cardinal.data;
-using cardinal.src.rewards.launcher.models;
 using hydra.enums;
 using UnityEngine;
 

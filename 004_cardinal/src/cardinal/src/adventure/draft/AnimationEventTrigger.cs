@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using solnerex.core.gui;
 
 namespace cardinal.src.adventure.draft
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using cardinal.src.chatpanel;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.ids;
@@ -8,7 +7,6 @@ using solnerex.core.progression;
 
 using cardinal.src.campaign.data;
 using solnerex.core.session;
-using solnerex.core.control;
 using hydra.attributes;
 using hydra.enums;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using cardinal.src.stories.data;
 using solnerex.core.ui.ugui.button;
-using solnerex.core.ui.ugui.label;
 using solnerex.core.localization;
 
 namespace cardinal.src.stories.renderers

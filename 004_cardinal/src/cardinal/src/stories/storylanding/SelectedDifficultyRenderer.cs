@@ -1,9 +1,6 @@
-using cardinal.src.cards.renderer;
 using cardinal.src.stories.data;
 using solnerex.core.data;
 using solnerex.core.data.composition;
-using solnerex.core.serialization;
-using solnerex.core.serialization.json;
 using hydra.enums;
 using UnityEngine;
 using UnityEngine.Events;

@@ -2,7 +2,6 @@ using JsonFx.Json;
 using core.data.JSON;
 using solnerex;
 using solnerex.core.draft;
-using solnerex.core.data.transformation.messages;
 
 namespace cardinal.src.adventure.messages.outgoing
 {

@@ -1,7 +1,6 @@
 namespace cardinal.src.ranked.messages.incoming
 {
     using core.data.JSON;
-    using solnerex.core.data.serialization;
     using solnerex.core.products;
     using JsonFx.Json;
     using System.Collections.Generic;
