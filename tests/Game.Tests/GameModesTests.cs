@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using cardinal.src.campaign.data;
 using cardinal.src.tutorials.commands;
 using cardinal.tutorial;
 using solnerex.core.asynctournament;
@@ -52,6 +53,25 @@ namespace Game.Tests
             Assert.True(waitFor(() => load.Completed));
             Assert.True(scenarios.Initialized);
             Assert.Empty(scenarios.Roots);
+        }
+
+        [Fact]
+        public void TheCampaignSelectsItsLatestChapterOnlyOnceTheScenariosLoaded()
+        {
+            var session = connectedSession();
+            var scenarios = session.gameObject.AddComponent<Scenarios>();
+            scenarios.SetSource(new WargScenariosSource(session, new HydraScenarios(), null));
+            var campaign = session.gameObject.AddComponent<CampaignProvider>();
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            PlayerLoop.Frame();
+            Assert.Throws<InvalidOperationException>(() => campaign.Selected);
+
+            var load = new LoadAsyncData(scenarios);
+            executor.Execute(load);
+            Assert.True(waitFor(() => load.Completed));
+            campaign.UpdateSelectedToLatest();
+            Assert.Null(campaign.Selected);
+            Assert.Equal(-1, campaign.SelectedChapterIndex);
         }
 
         [Fact]
