@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using cardinal.src.campaign.data;
+using cardinal.src.ranked;
+using cardinal.src.ranked.messages.incoming;
 using cardinal.src.tutorials.commands;
 using cardinal.tutorial;
 using solnerex.core.asynctournament;
@@ -12,6 +14,7 @@ using solnerex.core.data;
 using solnerex.core.data.@async;
 using solnerex.core.progression;
 using solnerex.core.session;
+using solnerex.core.wargServer;
 using solnerex.core.wargServer.connectors;
 using solnerex.core.settings.playerPrefs.definitions;
 using UnityEngine;
@@ -72,6 +75,20 @@ namespace Game.Tests
             campaign.UpdateSelectedToLatest();
             Assert.Null(campaign.Selected);
             Assert.Equal(-1, campaign.SelectedChapterIndex);
+        }
+
+        [Fact]
+        public void RankProgressGivesTheConstellationAndItsStarsOrALegendPlace()
+        {
+            var table = new System.Collections.Generic.Dictionary<uint, uint> { { 0, 200 }, { 1, 105 }, { 2, 100 }, { 3, 0 } };
+            var ranks = new RankDefinition(new System.Collections.Generic.List<RankDetails>(), table, 2, WargTime.FromMilliseconds(0));
+
+            var rank = Assert.IsType<ConstellationRank>(ranks.CalculateRank(null, 102));
+            Assert.Equal(2u, rank.Constellation);
+            Assert.Equal(1, rank.Stars);
+            Assert.Equal(4, rank.MaxStars);
+            Assert.IsType<LegendaryRank>(ranks.CalculateRank(5, 150));
+            Assert.Null(ranks.CalculateRank(null, null));
         }
 
         [Fact]
