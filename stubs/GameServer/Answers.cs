@@ -105,6 +105,9 @@ namespace GameServer
 						: Envelope("AsyncTournamentJoined", new JsonObject { ["tournamentID"] = tournament }));
 					if (!string.IsNullOrEmpty(tournament) && !joinedTournaments.Contains(tournament)) joinedTournaments.Add(tournament);
 					break;
+				case "GetTopRankedStandings":
+					replies.Add(Envelope("AsyncTournamentLeaderboardTopRankedStandings", new JsonObject { ["tournamentID"] = Text(fields["tournamentID"]), ["standings"] = new JsonArray(), ["playerRank"] = 0 }));
+					break;
 				case "GetAsyncTournaments":
 					var runs = new JsonArray();
 					foreach (var id in joinedTournaments) runs.Add(new JsonObject { ["tournamentID"] = id, ["wins"] = 0, ["losses"] = 0 });

@@ -9,6 +9,8 @@ using cardinal.src.tutorials.commands;
 using cardinal.tutorial;
 using solnerex.core.asynctournament;
 using solnerex.core.asynctournament.commands;
+using solnerex.core.asynctournament.messages;
+using solnerex.core.session.commands;
 using solnerex.core.commands;
 using solnerex.core.data;
 using solnerex.core.data.@async;
@@ -107,6 +109,21 @@ namespace Game.Tests
             session.Write(new JoinAsyncTournament(id, "1", null));
             Assert.True(waitFor(() => joined && tournaments.IsParticipating(id)));
             Assert.Equal(States.Unknown, tournaments.GetTournamentState(id));
+        }
+
+        [Fact]
+        public void ATournamentsLeaderboardComesBackForTheTournamentAsked()
+        {
+            var session = connectedSession();
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            var id = new TournamentID(Guid.NewGuid());
+            var ask = new WriteToSessionAndAwaitResponse<AsyncTournamentLeaderboardTopRankedStandings, JoinAsyncTournamentError>(session, new GetTopRankedStandings(id, 20), null, null);
+            executor.Execute(ask);
+            Assert.True(waitFor(() => ask.Completed));
+            Assert.Equal(SessionResponseResult.Success, ask.ResponseResult);
+            var board = new cardinal.src.gauntlet.TopRankedLeaderboardData(ask.SuccessResponse);
+            Assert.Equal(id, board.Leaderboard.TournamentID);
+            Assert.Null(board.Leaderboard.PlayerStanding);
         }
 
         [Fact]
