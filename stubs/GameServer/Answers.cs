@@ -19,6 +19,7 @@ namespace GameServer
 		private readonly ServerState state;
 		private bool granted;
 		private Account account;
+		private readonly List<string> joinedTournaments = new List<string>();
 
 		public Answers(ServerState state)
 		{
@@ -96,6 +97,21 @@ namespace GameServer
 				case "ResendEmailVerification":
 					bool known = account != null && account.Username != null && account.Username == Text(fields["username"]);
 					replies.Add(Envelope("IsEmailInUse", new JsonObject { ["inUse"] = known }));
+					break;
+				case "JoinAsyncTournament":
+					var tournament = Text(fields["tournamentID"]);
+					replies.Add(string.IsNullOrEmpty(tournament)
+						? Envelope("JoinAsyncTournamentError", new JsonObject { ["error"] = new JsonObject { ["key"] = "gauntlet.error.noTournament" } })
+						: Envelope("AsyncTournamentJoined", new JsonObject { ["tournamentID"] = tournament }));
+					if (!string.IsNullOrEmpty(tournament) && !joinedTournaments.Contains(tournament)) joinedTournaments.Add(tournament);
+					break;
+				case "GetTopRankedStandings":
+					replies.Add(Envelope("AsyncTournamentLeaderboardTopRankedStandings", new JsonObject { ["tournamentID"] = Text(fields["tournamentID"]), ["standings"] = new JsonArray(), ["playerRank"] = 0 }));
+					break;
+				case "GetAsyncTournaments":
+					var runs = new JsonArray();
+					foreach (var id in joinedTournaments) runs.Add(new JsonObject { ["tournamentID"] = id, ["wins"] = 0, ["losses"] = 0 });
+					replies.Add(Envelope("AsyncTournaments", new JsonObject { ["tournaments"] = new JsonArray(), ["progress"] = runs }));
 					break;
 				case "SyncChallenges":
 					replies.Add(Envelope("SyncChallengesSuccess", new JsonObject()));

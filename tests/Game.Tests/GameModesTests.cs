@@ -2,13 +2,21 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using cardinal.src.campaign.data;
+using cardinal.src.ranked;
+using cardinal.src.ranked.messages.incoming;
 using cardinal.src.tutorials.commands;
 using cardinal.tutorial;
+using solnerex.core.asynctournament;
+using solnerex.core.asynctournament.commands;
+using solnerex.core.asynctournament.messages;
+using solnerex.core.session.commands;
 using solnerex.core.commands;
 using solnerex.core.data;
 using solnerex.core.data.@async;
 using solnerex.core.progression;
 using solnerex.core.session;
+using solnerex.core.wargServer;
 using solnerex.core.wargServer.connectors;
 using solnerex.core.settings.playerPrefs.definitions;
 using UnityEngine;
@@ -50,6 +58,72 @@ namespace Game.Tests
             Assert.True(waitFor(() => load.Completed));
             Assert.True(scenarios.Initialized);
             Assert.Empty(scenarios.Roots);
+        }
+
+        [Fact]
+        public void TheCampaignSelectsItsLatestChapterOnlyOnceTheScenariosLoaded()
+        {
+            var session = connectedSession();
+            var scenarios = session.gameObject.AddComponent<Scenarios>();
+            scenarios.SetSource(new WargScenariosSource(session, new HydraScenarios(), null));
+            var campaign = session.gameObject.AddComponent<CampaignProvider>();
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            PlayerLoop.Frame();
+            Assert.Throws<InvalidOperationException>(() => campaign.Selected);
+
+            var load = new LoadAsyncData(scenarios);
+            executor.Execute(load);
+            Assert.True(waitFor(() => load.Completed));
+            campaign.UpdateSelectedToLatest();
+            Assert.Null(campaign.Selected);
+            Assert.Equal(-1, campaign.SelectedChapterIndex);
+        }
+
+        [Fact]
+        public void RankProgressGivesTheConstellationAndItsStarsOrALegendPlace()
+        {
+            var table = new System.Collections.Generic.Dictionary<uint, uint> { { 0, 200 }, { 1, 105 }, { 2, 100 }, { 3, 0 } };
+            var ranks = new RankDefinition(new System.Collections.Generic.List<RankDetails>(), table, 2, WargTime.FromMilliseconds(0));
+
+            var rank = Assert.IsType<ConstellationRank>(ranks.CalculateRank(null, 102));
+            Assert.Equal(2u, rank.Constellation);
+            Assert.Equal(1, rank.Stars);
+            Assert.Equal(4, rank.MaxStars);
+            Assert.IsType<LegendaryRank>(ranks.CalculateRank(5, 150));
+            Assert.Null(ranks.CalculateRank(null, null));
+        }
+
+        [Fact]
+        public void JoiningATournamentMakesTheAccountAParticipant()
+        {
+            var session = connectedSession();
+            var tournaments = session.gameObject.AddComponent<AsyncTournamentsProvider>();
+            PlayerLoop.Frame();
+            ((IAsyncData)tournaments).Request();
+            Assert.True(waitFor(() => tournaments.Initialized));
+            var id = new TournamentID(Guid.NewGuid());
+            Assert.False(tournaments.IsParticipating(id));
+
+            bool joined = false;
+            session.AddListener<AsyncTournamentJoined>(j => joined = j.TournamentID == id);
+            session.Write(new JoinAsyncTournament(id, "1", null));
+            Assert.True(waitFor(() => joined && tournaments.IsParticipating(id)));
+            Assert.Equal(States.Unknown, tournaments.GetTournamentState(id));
+        }
+
+        [Fact]
+        public void ATournamentsLeaderboardComesBackForTheTournamentAsked()
+        {
+            var session = connectedSession();
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            var id = new TournamentID(Guid.NewGuid());
+            var ask = new WriteToSessionAndAwaitResponse<AsyncTournamentLeaderboardTopRankedStandings, JoinAsyncTournamentError>(session, new GetTopRankedStandings(id, 20), null, null);
+            executor.Execute(ask);
+            Assert.True(waitFor(() => ask.Completed));
+            Assert.Equal(SessionResponseResult.Success, ask.ResponseResult);
+            var board = new cardinal.src.gauntlet.TopRankedLeaderboardData(ask.SuccessResponse);
+            Assert.Equal(id, board.Leaderboard.TournamentID);
+            Assert.Null(board.Leaderboard.PlayerStanding);
         }
 
         [Fact]
