@@ -44,7 +44,7 @@ public class SceneTransitionProvider : MonoBehaviour {
             // Execute scene fade-ins for this layer in parallel
             foreach (IHandleSceneTransition t in transitions)
             {
-                if (t.Layer == i)
+                if (t.FadeInLayer == i)
                 {
                     executor.Execute(t.FadeIn());
                 }
@@ -58,7 +58,7 @@ public class SceneTransitionProvider : MonoBehaviour {
                 doneWithFadeIns = true;
                 foreach (IHandleSceneTransition t in transitions)
                 {
-                    if (!t.FadeInComplete && t.Layer == i)
+                    if (!t.FadeInComplete && t.FadeInLayer == i)
                     {
                         // There is no timeout. Past 1000 frames the blocking transition is logged
                         // on every frame while the wait goes on.
@@ -89,7 +89,7 @@ public class SceneTransitionProvider : MonoBehaviour {
             // Execute scene fade-outs for this layer in parallel
             foreach (IHandleSceneTransition t in transitions)
             {
-                if (t.Layer == i)
+                if (t.FadeOutLayer == i)
                 {
                     executor.Execute(t.FadeOut(targetSceneType));
                 }
@@ -103,7 +103,7 @@ public class SceneTransitionProvider : MonoBehaviour {
                 doneWithFadeOuts = true;
                 foreach (IHandleSceneTransition t in transitions)
                 {
-                    if (!t.FadeOutComplete && t.Layer == i)
+                    if (!t.FadeOutComplete && t.FadeOutLayer == i)
                     {
                         if (waitFrames > 1000)
                         {

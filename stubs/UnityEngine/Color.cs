@@ -55,5 +55,13 @@ namespace UnityEngine
         {
             return (r, g, b, a).GetHashCode();
         }
+
+        public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
+        public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f, 1); } }
+
+        public static Color operator *(Color c, float f)
+        {
+            return new Color(c.r * f, c.g * f, c.b * f, c.a * f);
+        }
     }
 }

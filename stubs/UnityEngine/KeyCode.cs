@@ -5,6 +5,7 @@ namespace UnityEngine
     {
         None = 0,
         Tab = 9,
+        Return = 13,
         Escape = 27,
         RightShift = 303,
         LeftShift = 304,

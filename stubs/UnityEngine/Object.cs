@@ -138,5 +138,16 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             return copy;
         }
+
+        private static int lastInstanceID;
+        private int instanceID;
+
+        /// <summary>A number that tells this object apart from every other live one.</summary>
+        public int GetInstanceID()
+        {
+            if (instanceID == 0)
+                instanceID = System.Threading.Interlocked.Increment(ref lastInstanceID);
+            return instanceID;
+        }
     }
 }

@@ -10,5 +10,8 @@ namespace UnityEngine
         {
             return max <= min ? min : generator.Next(min, max);
         }
+
+        /// <summary>A float from 0 to 1, both included.</summary>
+        public static float value { get { return (float)generator.NextDouble(); } }
     }
 }

@@ -8,12 +8,6 @@ namespace cardinal.src.scenes {
     /// FadeOut and FadeIn are coroutines, and their Complete flags let callers poll progress
     /// between frames.
     /// </summary>
-    public interface IHandleSceneTransition {
-        bool FadeInComplete { get; }
-        bool FadeOutComplete { get; }
-        IEnumerator FadeOut(SceneTransitionType targetSceneType);
-        IEnumerator FadeIn();
-
-        int Layer { get; }
+    public interface IHandleSceneTransition : IHandleScreenIntroTransition, IHandleScreenOutroTransition {
     }
 }
