@@ -358,6 +358,42 @@ namespace Game.Tests
             Assert.True(Time.time >= 0.5f);
         }
 
+        // The escape key's event is held back while the screen changes, and comes through again
+        // once the next screen has faded in.
+        [Fact]
+        public void TheEscapeKeyIsHeldBackWhileTheSceneChanges()
+        {
+            var go = new GameObject("session");
+            go.AddComponent<CommandExecutor>();
+            var provider = go.AddComponent<SceneTransitionProvider>();
+            var managerType = typeof(EscapeButtonBehaviour).Assembly.GetType("cardinal.src.common.EventNotifierManager");
+            var manager = go.AddComponent(managerType);
+            int pressed = 0;
+            managerType.GetMethod("Register").Invoke(manager, new object[] { EscapeButtonBehaviour.EscapePressed, 0, (Func<bool>)(() => { pressed++; return true; }) });
+            provider.RegisterSceneTransition(go.AddComponent<EscapeButtonBehaviour>());
+            PlayerLoop.Frame();
+
+            Action press = () =>
+            {
+                Input.SetKey(KeyCode.Escape, true);
+                PlayerLoop.Frame();
+                Input.SetKey(KeyCode.Escape, false);
+                PlayerLoop.Frame();
+                PlayerLoop.Frame();
+            };
+            bool done = false;
+            Finder.FindOrThrow<CommandExecutor>().Execute(then(provider.FadeOut(SceneTransitionType.FadeToBlack), () => done = true));
+            Assert.True(PlayerLoop.RunUntil(() => done, 50));
+            press();
+            Assert.Equal(0, pressed);
+
+            done = false;
+            Finder.FindOrThrow<CommandExecutor>().Execute(then(provider.FadeIn(), () => done = true));
+            Assert.True(PlayerLoop.RunUntil(() => done, 50));
+            press();
+            Assert.Equal(1, pressed);
+        }
+
         [Fact]
         public void AnAnalyticsEventIsSentWithItsCategoryAndCannotGoWithoutOne()
         {

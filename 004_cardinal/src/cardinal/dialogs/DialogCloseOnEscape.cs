@@ -49,7 +49,7 @@ namespace cardinal.dialogs
 			}
 			switch (dialog.State)
 			{
-				case DialogState.Closed:
+				case DialogState.CLOSED:
 				case DialogState.Closing:
 					return false;
 			}

@@ -52,13 +52,13 @@ namespace cardinal.ui
         {
             // Escape events are blocked for the scene change and unblocked on the next fade-in.
             // Both calls use the same key and instance ID so they pair up.
-            eventNotifierManager.Block("EscapeButton", GetInstanceID());
+            eventNotifierManager.Block(EscapePressed, GetInstanceID());
             yield break;
         }
 
         IEnumerator IHandleScreenIntroTransition.FadeIn()
         {
-            eventNotifierManager.UnBlock("EscapeButton", GetInstanceID());
+            eventNotifierManager.UnBlock(EscapePressed, GetInstanceID());
             yield break;
         }
 

@@ -149,7 +149,7 @@ namespace cardinal.src.dialogs
 
 		private static bool nullOrClosed(IDialog dialog)
 		{
-			return !dialog.Exists() || dialog.State == DialogState.Closed;
+			return !dialog.Exists() || dialog.State == DialogState.CLOSED;
 		}
 
 		public bool AnyOpen

@@ -29,7 +29,7 @@ namespace cardinal.src.dialogs
         {
             instance = prefab.Instantiate(root);
             instance.Open(data);
-            while (instance.State != DialogState.Closed)
+            while (instance.State != DialogState.CLOSED)
             {
                 yield return null;
             }
@@ -41,7 +41,7 @@ namespace cardinal.src.dialogs
         public DialogState State
         {
             // Before execute runs there is no instance, so the panel reports Closed.
-            get { return instance!=null ? instance.State : DialogState.Closed; }
+            get { return instance!=null ? instance.State : DialogState.CLOSED; }
         }
 
         public void Close()
