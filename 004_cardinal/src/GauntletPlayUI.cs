@@ -11,6 +11,7 @@ using solnerex.core.wargServer;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using solnerex.core.asynctournament;
 
 /// <summary>
 /// Encapsulates the functionality of the arena when a player zones into the queue screen.

@@ -15,6 +15,7 @@ using cardinal.src.localization;
 using cardinal.src.match;
 using cardinal.src.settings;
 using cardinal.src.ui.commands;
+using solnerex.core.asynctournament;
 
 public class ShowOptionsMenu : Command, IPausePoolSource, IReceivesInterrupt
 {

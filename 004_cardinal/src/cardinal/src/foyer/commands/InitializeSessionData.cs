@@ -33,6 +33,7 @@ using solnerex.core.products;
 using solnerex.core.commerce;
 using solnerex.core.hockeyapp;
 using solnerex.core.cheats;
+using solnerex.core.asynctournament;
 
 namespace cardinal.src.foyer.commands
 {
