@@ -37,5 +37,11 @@ namespace UnityEngine
         {
             return new ResourceRequest { asset = Load(path) };
         }
+
+        /// <summary>All assets of the type in the folder at path; there are no asset files, so none.</summary>
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            return new T[0];
+        }
     }
 }

@@ -4,7 +4,6 @@ using solnerex.core.localization;
 
 using cardinal.src.ui.commands;
 
-using hydra.ui.buttons;
 
 using System.Collections;
 

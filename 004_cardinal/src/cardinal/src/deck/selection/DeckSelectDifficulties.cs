@@ -49,7 +49,7 @@ namespace cardinal.src.deck.selection
         {
             // Locked-reason tooltips are set only outside demo mode. Each button must carry a
             // StringTooltipSource.
-            if ((DemoModeFlavors)Prefs.DemoMode == DemoModeFlavors.None)
+            if ((DemoModeFlavors)Prefs.DemoMode == DemoModeFlavors.NONE)
             {
                 if (!easyButton.interactable)
                 {
