@@ -156,4 +156,79 @@ namespace Game.Tests
             Assert.Equal("Gear", tabs.FilteredCollection.Single().GetOne<ArchetypeStack>().Archetype.GetOne<NameLookup>().Name);
         }
     }
+    [Collection("Engine")]
+    public class DeckChoiceTests
+    {
+        private static readonly solnerex.core.attributes.AttributeDefinition<solnerex.core.localization.LocalizableText> DeckNameAttribute = new solnerex.core.attributes.AttributeDefinition<solnerex.core.localization.LocalizableText>(201);
+
+        private sealed class DeckList : VersionedModel, solnerex.core.deck.IDeckSource
+        {
+            private readonly Dictionary<solnerex.core.deck.DeckID, solnerex.core.deck.DeckComponent> decks = new Dictionary<solnerex.core.deck.DeckID, solnerex.core.deck.DeckComponent>();
+            public ReadOnlyDictionary<solnerex.core.deck.DeckID, solnerex.core.deck.DeckComponent> All { get { return new ReadOnlyDictionary<solnerex.core.deck.DeckID, solnerex.core.deck.DeckComponent>(decks); } }
+            public bool Initialized { get { return true; } }
+            public void Request() { }
+
+            public solnerex.core.deck.DeckComponent Create(solnerex.core.deck.SerializableDeck deck)
+            {
+                var component = new solnerex.core.deck.DeckComponent(deck.DeckID, deck.Name, solnerex.core.deck.Pile.GetPiles(deck), deck.DeckLocked, deck.Attributes);
+                new DataComposition(new DataComponent[] { component, new solnerex.core.deck.DeckNameData(((ReadOnlyAttributes)component).GetAttribute(DeckNameAttribute)) });
+                decks[component.DeckID] = component;
+                markDirty();
+                return component;
+            }
+        }
+
+        // A new or copied deck's name is made unique: a taken name gets the next free number,
+        // an existing number counts on, and a long name is cut so the whole stays 24 characters.
+        [Fact]
+        public void ANewDecksNameGetsTheNextFreeNumber()
+        {
+            PlayerLoop.Reset();
+            var decks = new GameObject("session").AddComponent<solnerex.core.deck.Decks>();
+            decks.SetSource(new DeckList());
+            foreach (var name in new[] { "Red", "Red(2)", "Blue(3)", "Twenty-four letters long" })
+                decks.Create(new solnerex.core.deck.SerializableDeck { DeckID = new solnerex.core.deck.DeckID(System.Guid.NewGuid()), Name = name, Attributes = new MutableAttributes(null), Piles = new Dictionary<string, ArchetypeID[]>() });
+            var names = new cardinal.src.deck.DeckNameUniquifier(decks);
+
+            Assert.Equal("Red(3)", names.Uniquify("Red"));
+            Assert.Equal("Blue(4)", names.Uniquify("Blue(3)"));
+            Assert.Equal("Green", names.Uniquify("Green"));
+            Assert.Equal("Twenty-four letters l(2)", names.Uniquify("Twenty-four letters long"));
+            Assert.Throws<System.ArgumentException>(() => names.Uniquify(""));
+        }
+
+        // Picking the AI difficulty: a saved difficulty above what the account unlocked is lowered
+        // to it, and only the unlocked buttons can be pressed; a locked one says why.
+        [Fact]
+        public void OnlyUnlockedDifficultiesCanBePicked()
+        {
+            PlayerLoop.Reset();
+            var dialog = new GameObject("deckSelect");
+            dialog.SetActive(false);
+            var provider = dialog.AddComponent<SubscriptionProvider>();
+            var difficulties = dialog.AddComponent<cardinal.src.deck.selection.DeckSelectDifficulties>();
+            var buttons = new Dictionary<string, UnityEngine.UI.Button>();
+            foreach (var name in new[] { "easyButton", "mediumButton", "hardButton" })
+            {
+                var button = new GameObject(name);
+                button.transform.SetParent(dialog.transform);
+                buttons[name] = button.AddComponent<UnityEngine.UI.Button>();
+                button.AddComponent<solnerex.core.ui.ugui.tooltips.StringTooltipSource>();
+                typeof(cardinal.src.deck.selection.DeckSelectDifficulties).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(difficulties, buttons[name]);
+            }
+            dialog.SetActive(true);
+            Assert.False(buttons["easyButton"].interactable);
+
+            var selected = new cardinal.src.deck.selection.SelectedAIDifficulty(AIDifficulties.Hard, AIDifficulties.Medium);
+            provider.Data = new DataComposition(selected);
+            PlayerLoop.Frame();
+            PlayerLoop.Frame();
+
+            Assert.Equal(AIDifficulties.Medium, selected.Selected);
+            Assert.True(buttons["easyButton"].interactable);
+            Assert.True(buttons["mediumButton"].interactable);
+            Assert.False(buttons["hardButton"].interactable);
+            Assert.Equal("deckselect.hard.locked.reason", buttons["hardButton"].GetComponent<solnerex.core.ui.ugui.tooltips.StringTooltipSource>().TooltipString);
+        }
+    }
 }
