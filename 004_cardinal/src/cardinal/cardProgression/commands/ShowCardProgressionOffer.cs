@@ -1,17 +1,13 @@
-using cardinal.errorHandling;
-using cardinal.hydra.http.messages;
 using cardinal.preferences;
 using cardinal.src.cardProgression;
 using cardinal.src.dialogs;
 using cardinal.src.errorHandling;
 using cardinal.src.ui.commands;
-using core.animation.command;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.errorInfo;
-using solnerex.core.ui.commands;
 using hydra.cardProgression.messages.incoming;
 using System.Collections;
 using System.Collections.Generic;
