@@ -1,5 +1,4 @@
 using solnerex.core.ids;
-using solnerex.core.persistence;
 using solnerex.core.commands;
 using hydra.deckeditor;
 using hydra.deckeditor.commands;

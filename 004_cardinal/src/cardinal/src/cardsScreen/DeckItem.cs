@@ -1,6 +1,5 @@
 using cardinal.src.ui;
 using solnerex.core.data;
-using solnerex.core.data.deck;
 using solnerex.core.deck;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,9 +1,5 @@
-using cardinal.src.core;
-using cardinal.src.editing;
 using solnerex.core.archetypes;
-using solnerex.core.collections;
 using solnerex.core.commands;
-using hydra.archetypes;
 using hydra.deckeditor.data;
 using hydra.enums;
 using UnityEngine;

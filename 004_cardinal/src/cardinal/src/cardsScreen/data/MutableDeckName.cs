@@ -1,7 +1,6 @@
 using cardinal.src.card;
 using cardinal.src.deck;
 using solnerex.core.archetypes;
-using solnerex.core.components;
 using hydra.deckeditor.data;
 using UnityEngine;
 using UnityEngine.UI;
