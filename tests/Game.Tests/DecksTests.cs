@@ -197,6 +197,34 @@ namespace Game.Tests
             Assert.Throws<System.ArgumentException>(() => names.Uniquify(""));
         }
 
+        // Deleting a deck from its info dialog: the trash button works only for a deck that may be
+        // deleted, and one click asks for the delete and disables the button.
+        [Fact]
+        public void TheTrashButtonAsksOnceToDeleteADeletableDeck()
+        {
+            PlayerLoop.Reset();
+            var dialog = new GameObject("deckInfo");
+            var provider = dialog.AddComponent<SubscriptionProvider>();
+            var trash = new GameObject("trash");
+            trash.transform.SetParent(dialog.transform);
+            var button = trash.AddComponent<UnityEngine.UI.Button>();
+            trash.AddComponent<cardinal.src.cardsScreen.DeleteDeckButton>();
+
+            var locked = new cardinal.src.cardsScreen.data.DeleteDeckData(false);
+            provider.Data = new DataComposition(locked);
+            PlayerLoop.Frame();
+            PlayerLoop.Frame();
+            Assert.False(button.interactable);
+
+            var deletable = new cardinal.src.cardsScreen.data.DeleteDeckData(true);
+            provider.Data = new DataComposition(deletable);
+            PlayerLoop.Frame();
+            Assert.True(button.interactable);
+            button.onClick.Invoke();
+            Assert.True(deletable.DeleteRequested);
+            Assert.False(button.interactable);
+        }
+
         // Picking the AI difficulty: a saved difficulty above what the account unlocked is lowered
         // to it, and only the unlocked buttons can be pressed; a locked one says why.
         [Fact]
