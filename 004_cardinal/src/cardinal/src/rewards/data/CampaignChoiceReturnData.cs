@@ -1,19 +1,15 @@
 using cardinal.src.campaign.messages.outgoing;
 using cardinal.src.localization;
-using solnerex.core.analytics;
-using solnerex.core.analytics.tracking;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.data;
 using solnerex.core.session;
 using solnerex.core.account;
 using solnerex.core.data.async;
-using solnerex.core.images;
 using solnerex.core.input;
 using solnerex.core.ui;
 using solnerex.core.localization;
 using solnerex.core.logging;
-using hydra.ui;
 using UnityEngine;
 using solnerex.core;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using core.data.JSON;
 using JsonFx.Json;
 using solnerex.core.wargServer;
-using solnerex.core.network.messages;
 using solnerex.core.archetypes;
 
 namespace cardinal.src.commerce.messages.incoming
