@@ -100,6 +100,10 @@ namespace GameServer
 				case "SyncChallenges":
 					replies.Add(Envelope("SyncChallengesSuccess", new JsonObject()));
 					break;
+				case "RedeemCode":
+					// The stand-in holds no codes: every code is refused, named as the client sent it.
+					replies.Add(Envelope("CodeRedemptionFailure", new JsonObject { ["code"] = Text(fields["code"]), ["reason"] = "coderedemption.unknown" }));
+					break;
 				default:
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
 						replies.Add(authenticateCredentials(value, fields));
