@@ -116,6 +116,40 @@ namespace Game.Tests
             Assert.Equal(IAPProductStatus.FAILED, item.Status);
         }
 
+        // A code is sent over the session and the server's refusal comes back as the failure key.
+        [Fact]
+        public void ARefusedCodeGivesTheServersReason()
+        {
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            var start = new System.Diagnostics.ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
+            start.ArgumentList.Add(ServerLinkTests.locateServer());
+            start.ArgumentList.Add("0");
+            using (var server = System.Diagnostics.Process.Start(start))
+            {
+                try
+                {
+                    var line = server.StandardOutput.ReadLine();
+                    var gateway = new solnerex.core.wargServer.connectors.ThrottledGatewayConnector("127.0.0.1", int.Parse(line.Substring(line.LastIndexOf(':') + 1)), false, "test", new System.Collections.Generic.Dictionary<string, string>(), null, null, null);
+                    new GameObject("connection").AddComponent<solnerex.core.session.SessionProvider>().Initialize(gateway.Connect());
+                    var redeem = new cardinal.src.store.commands.RedeemStoreCodeThroughWarg("NOSUCHCODE");
+                    CommandUtil.Execute(redeem);
+
+                    var clock = System.Diagnostics.Stopwatch.StartNew();
+                    while (!redeem.Completed && clock.ElapsedMilliseconds < 10000)
+                    {
+                        PlayerLoop.Frame();
+                        System.Threading.Thread.Sleep(1);
+                    }
+
+                    Assert.Equal("coderedemption.failcode.coderedemption.unknown", redeem.FailureReason);
+                }
+                finally
+                {
+                    server.Kill(true);
+                }
+            }
+        }
+
         private sealed class Runner : MonoBehaviour {}
     }
 }
