@@ -401,21 +401,22 @@ namespace zen.src.match.offlinePlay
         }
 
         /// <summary>
-        /// The final standings: every player's points, and the game's end for the challenges of
-        /// the human players.
+        /// The game's end for the challenges of the human players, whose match progress is then
+        /// kept, and the final standings: every player's points, favor tokens and lanterns.
         /// </summary>
         public override OfflineAction GetGameResults()
         {
-            return new AnonymousAction(context =>
+            return new ChainedAction(new AnonymousAction(context =>
             {
                 var standings = GetGameNameScoreList();
                 var best = standings.Max(pair => pair.Score);
                 foreach (var human in HumanPlayers)
                 {
                     var points = human.GetAttributeValue(ZenAttributes.Points, 0).Value;
-                    new GameFinished(points == best, points, 0).Fire();
+                    new ZenMatchEndedEvent(points == best, points, isExpansion).Fire();
                 }
-            });
+                new offlineChallenges.events.SaveProgressEvent().Fire();
+            }), new global::zen.src.match.selection.messages.GameResults { results = Players.Cast<ZenOfflinePlayer>().Select(p => new GameResultsEntry(p.AccountID, p.GetAttributeValue(ZenAttributes.Points, 0).Value, p.GetAttributeValue(ZenAttributes.FavorTokens, 0).Value, p.LanternPiles.Values.Sum(pile => pile.Children.Count()))).ToArray() }.Send());
         }
 
         /// <summary>
