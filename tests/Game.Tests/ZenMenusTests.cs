@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using solnerex.core.commands;
@@ -13,6 +14,19 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 using zen.src.menus;
+using offlinePlay.offlineEntities;
+using solnerex.core.match;
+using solnerex.core.match.selection.messages;
+using solnerex.core.match.selection.messages.outgoing;
+using solnerex.core.match.sequence.messages;
+using zen;
+using zen.attributes;
+using zen.src.challenges;
+using zen.src.challenges.definitions;
+using zen.src.match.offlinePlay;
+using zen.src.match.offlinePlay.airestrictions;
+using zen.src.match.offlinePlay.zen;
+using GameResults = zen.src.match.selection.messages.GameResults;
 
 namespace Game.Tests
 {
@@ -139,6 +153,81 @@ namespace Game.Tests
 
             var entries = (LeaderBoardEntry[])type.GetField("Entries").GetValue(friends);
             Assert.Equal(new[] { "ann", "bob" }, Array.ConvertAll(entries, e => e.Username));
+        }
+
+        // A won or lost offline match counts for the active "win a game" challenge when it
+        // ends, the match's progress is kept, and the final standings go out as GameResults.
+        [Fact]
+        public void AnOfflineMatchEndCountsForTheActiveChallengeAndSendsTheStandings()
+        {
+            var host = new GameObject("managers");
+            host.AddComponent<CommandExecutor>();
+            var session = host.AddComponent<solnerex.core.session.SessionProvider>();
+            host.AddComponent<MatchModel>();
+            host.AddComponent<ZenOfflineArchetypes>();
+            host.AddComponent<ZenOfflineMatchProvider>();
+            var challenges = host.AddComponent<ZenChallenges>();
+            challenges.CheatChallengeToActive(150);
+            var win = challenges.ActiveChallenges.Last();
+            Assert.IsType<WinAGame>(win);
+            challenges.MatchStarted(new GameID(Guid.NewGuid()));
+            var asked = new Queue<SelectionMessage>();
+            GameResults results = null;
+            session.AddListener<SequenceMessage>(m =>
+            {
+                if (m.Msg is SelectionMessage) asked.Enqueue((SelectionMessage)m.Msg);
+                if (m.Msg is GameResults) results = (GameResults)m.Msg;
+            });
+
+            CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+            ZenOfflineMatch match = null;
+            Assert.True(PlayerLoop.RunUntil(() =>
+            {
+                match = match ?? UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>();
+                var ask = asked.Count > 0 ? asked.Dequeue() : null;
+                if (ask is TilePlacementRequired)
+                {
+                    var tile = ((TilePlacementRequired)ask).Tiles.First();
+                    var at = new AITileRestriction().GetValidCoordinates(tile).First();
+                    match.Write(new TilePlacement(ask.GameID, tile, at.Item1, at.Item2, 0) { counter = ask.Counter });
+                }
+                else if (ask is TradeTargetsRequired)
+                {
+                    match.Write(new TradeTargets(ask));
+                }
+                else if (ask is DedicationTargetsRequired)
+                {
+                    var offer = ((DedicationTargetsRequired)ask).Requirements.First();
+                    var colours = offer.ValidColors.OrderByDescending(id => match.Entities[id].Children.Count()).Take(offer.NumColorsToPick);
+                    match.Write(new DedicationTargets(ask, offer.Dedication, new TargetResponse[] { new EntityListTargetResponse(colours) }));
+                }
+                return results != null;
+            }, 5000));
+
+            var scores = match.Players.ToDictionary(p => ((OfflinePlayerEntity)p).AccountID, p => p.GetAttributeValue(ZenAttributes.Points, 0).Value);
+            Assert.Equal(scores, results.results.ToDictionary(r => r.AccountID, r => r.Score));
+            var you = ((OfflinePlayerEntity)match.Players.Single(p => !(p is IOfflineAIPlayer))).AccountID;
+            Assert.Equal(scores[you] == scores.Values.Max() ? 1 : 0, win.Progress);
+            Assert.Equal(0, win.TurnProgress);
+        }
+
+        // The player's level comes from the completed challenges: 14 done is level 2, 9 into the
+        // 10 it takes to reach level 3.
+        [Fact]
+        public void ThePlayerLevelFollowsTheCompletedChallenges()
+        {
+            var host = new GameObject("managers");
+            host.AddComponent<solnerex.core.session.SessionProvider>();
+            var challenges = host.AddComponent<ZenChallenges>();
+            var levels = host.AddComponent(typeof(ZenChallenges).Assembly.GetType("zen.src.challenges.LevelUtil", true));
+            challenges.CheatChallengeToActive(150);
+            challenges.MarkAllProgressAsChecked();
+            PlayerLoop.Frame();
+
+            Func<string, object> call = name => levels.GetType().GetMethod(name).Invoke(levels, null);
+            Assert.Equal(2, ((ZenLevel)call("GetCurrentLevel")).Level);
+            Assert.Equal(10, call("GetChallengesRequiredAtCurrentLevel"));
+            Assert.Equal(9, call("GetChallengesCompletedForLevel"));
         }
 
         private static Type menuType(string name)
