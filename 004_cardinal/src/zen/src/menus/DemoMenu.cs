@@ -1,6 +1,4 @@
 using UnityEngine;
-using zen.src.action.sequenceManagement;
-using zen.src.match.monobehaviours.renderers.gameObjects.actions;
 using solnerex.core.commands;
 using zen.src.match.offlinePlay;
 using hydra.enums;
