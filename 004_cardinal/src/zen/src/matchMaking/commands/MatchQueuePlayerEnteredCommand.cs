@@ -1,13 +1,11 @@
 using zen.src.matchMaking.messages;
 using offlineChallenges;
 using solnerex.core.match;
-using offlineChallengesInterface;
 using UnityEngine;
 using cardinal.matchMaking;
 using solnerex.core.commands;
 using System.Collections;
 using solnerex.core.progression;
-using solnerex.core.challenges;
 using cardinal.scenes;
 using cardinal.match.data;
 using solnerex.core.data;
