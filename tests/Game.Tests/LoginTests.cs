@@ -265,6 +265,24 @@ namespace Game.Tests
             Assert.True(marks[1].activeSelf);
         }
 
+        [Fact]
+        public void ANewPlayerConnectsThroughNarthexAndPlaysAsAGuestOfThatDevice()
+        {
+            int port = startServer();
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            new GameObject("args").AddComponent<cardinal.src.login.CommandLineArgs>();
+
+            var connection = new NarthexConnect("127.0.0.1", port, "US", "device-n");
+            run(connection);
+            Assert.True(connection.Status().Succeeded);
+            run(new NarthexNewPlayerLogin(provider, connection));
+            Assert.True(provider.Session.Authentication.Succeeded);
+
+            var device = new AuthenticateDevice(connect(connector(port)), "device-n");
+            run(device);
+            Assert.Equal(connection.Session.Authentication.Success.Account.AccountID, device.Authentication.Account.AccountID);
+        }
+
         /// <summary>The program's Connect command against the stand-in; the session it granted.</summary>
         private WargSession connect(ThrottledGatewayConnector gateway)
         {

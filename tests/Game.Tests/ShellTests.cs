@@ -105,7 +105,7 @@ namespace Game.Tests
             {
                 // The settings tables read game.cfg once per run; the same file as ZenTests writes.
                 Directory.CreateDirectory(Application.streamingAssetsPath);
-                File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "game.cfg"), "# test\nGatewayHostname = 127.0.0.1\nGatewayPort=4000\n");
+                File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "game.cfg"), "# test\nGatewayHostname = 127.0.0.1\nGatewayPort=4000\nGatewayUseSSL=false\n");
 
                 var options = new GameObject("options").AddComponent<LocaleProvider>();
                 options.Initialize(null);

@@ -47,7 +47,7 @@ namespace Game.Tests
             {
                 string dir = UnityEngine.Application.streamingAssetsPath;
                 Directory.CreateDirectory(dir);
-                File.WriteAllText(Path.Combine(dir, "game.cfg"), "# test\nGatewayHostname = 127.0.0.1\nGatewayPort=4000\n");
+                File.WriteAllText(Path.Combine(dir, "game.cfg"), "# test\nGatewayHostname = 127.0.0.1\nGatewayPort=4000\nGatewayUseSSL=false\n");
 
                 Assert.Equal("127.0.0.1", (string)Prefs.GatewayHostname);
                 Assert.Equal(4000, (int)Prefs.GatewayPort);
