@@ -10,5 +10,7 @@ namespace GameServer
 		public readonly Guid Token = Guid.NewGuid();
 		public string Username;
 		public readonly HashSet<int> SignedDocs = new HashSet<int>();
+		/// <summary>Writes a message to the connection that last logged in to this account; null when none.</summary>
+		public Action<System.Text.Json.Nodes.JsonObject> Deliver;
 	}
 }

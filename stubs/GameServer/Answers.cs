@@ -2,6 +2,7 @@
 // The first message of a connection is the session request to the gateway (any name; an optional
 // "sessionID" is a queue ticket from an earlier GatewayThrottled). After the grant it answers the
 // authentication messages and the simple requests that the client's jobs send right after login.
+// A private chat goes to the target account's connection and back to its sender.
 // Replies are built from what the client sent and the stand-in's memory; no game rule is kept.
 using System;
 using System.Collections.Generic;
@@ -17,12 +18,14 @@ namespace GameServer
 		private static readonly int[] legalDocIDs = { 1 };
 
 		private readonly ServerState state;
+		private readonly Action<JsonObject> push;
 		private bool granted;
 		private Account account;
 
-		public Answers(ServerState state)
+		public Answers(ServerState state, Action<JsonObject> push)
 		{
 			this.state = state;
+			this.push = push;
 		}
 
 		public List<JsonObject> Answer(string name, JsonNode value)
@@ -97,6 +100,10 @@ namespace GameServer
 					bool known = account != null && account.Username != null && account.Username == Text(fields["username"]);
 					replies.Add(Envelope("IsEmailInUse", new JsonObject { ["inUse"] = known }));
 					break;
+				case "PrivateChat":
+					if (account == null) break;
+					replies.Add(privateChat(fields));
+					break;
 				case "SyncChallenges":
 					replies.Add(Envelope("SyncChallengesSuccess", new JsonObject()));
 					break;
@@ -153,9 +160,36 @@ namespace GameServer
 			return success(state.ForCredential(key, username, Text(fields["deviceID"])), null);
 		}
 
+		/// <summary>
+		/// Delivers the message to the target account's connection when it is online; the sender gets
+		/// the same notification back, saying whether the target was online.
+		/// </summary>
+		private JsonObject privateChat(JsonObject fields)
+		{
+			var target = state.ForID(Text(fields["accountID"]));
+			Func<bool, JsonObject> notify = online => Envelope("NotifyPrivateChat", new JsonObject
+			{
+				["userInfo"] = new JsonObject { ["accountID"] = account.AccountID.ToString(), ["displayName"] = account.Username },
+				["toUserInfo"] = new JsonObject { ["accountID"] = Text(fields["accountID"]), ["displayName"] = target?.Username },
+				["message"] = Text(fields["message"]),
+				["purpose"] = Text(fields["purpose"]),
+				["targetWasOnline"] = online
+			});
+			var deliver = target?.Deliver;
+			bool online = false;
+			if (deliver != null)
+			{
+				// The target's connection may have closed since it logged in.
+				try { deliver(notify(true)); online = true; }
+				catch (Exception) {}
+			}
+			return notify(online);
+		}
+
 		private JsonObject success(Account account, string supplementaryInfo)
 		{
 			this.account = account;
+			account.Deliver = push;
 			return Envelope("AuthenticationSuccessful", new JsonObject
 			{
 				["account"] = new JsonObject

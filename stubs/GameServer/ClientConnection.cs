@@ -24,7 +24,7 @@ namespace GameServer
 		{
 			this.client = client;
 			this.state = state;
-			answers = new Answers(state);
+			answers = new Answers(state, reply => send(reply, state.CompressReplies));
 			who = client.Client.RemoteEndPoint.ToString();
 		}
 
@@ -121,7 +121,7 @@ namespace GameServer
 		private void sendPong()
 		{
 			var pong = Answers.Envelope("Pong", new JsonObject { ["timestamp"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
-			Frame.Write(stream, nextRequestID++, Frame.PingPong, Encoding.UTF8.GetBytes(pong.ToJsonString()));
+			lock (this) Frame.Write(stream, nextRequestID++, Frame.PingPong, Encoding.UTF8.GetBytes(pong.ToJsonString()));
 		}
 
 		private void send(JsonObject envelope, bool compress)
@@ -129,7 +129,8 @@ namespace GameServer
 			log(who + " -> " + Answers.Text(envelope["name"]) + (compress ? " (compressed)" : ""));
 			var body = Encoding.UTF8.GetBytes(envelope.ToJsonString());
 			if (compress) body = Frame.Deflate(body);
-			Frame.Write(stream, nextRequestID++, compress ? Frame.Compressed : 0, body);
+			// Another connection's thread may deliver a message here (a private chat) while this one answers.
+			lock (this) Frame.Write(stream, nextRequestID++, compress ? Frame.Compressed : 0, body);
 		}
 	}
 }

@@ -77,6 +77,19 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>The account of that id, or null.</summary>
+		public Account ForID(string accountID)
+		{
+			lock (gate)
+			{
+				foreach (var account in accountsByCredential.Values)
+					if (account.AccountID.ToString() == accountID) return account;
+				foreach (var account in accountsByDevice.Values)
+					if (account.AccountID.ToString() == accountID) return account;
+				return null;
+			}
+		}
+
 		public bool ForgetDevice(string deviceID)
 		{
 			lock (gate)
