@@ -6,5 +6,19 @@ namespace UnityEngine.UI
         public virtual string text { get; set; }
 
         public int fontSize { get; set; } = 14;
+
+        // Nothing is drawn: the size the text would take, at half the font size a character and
+        // the font size a line.
+        public float preferredWidth
+        {
+            get
+            {
+                int longest = 0;
+                foreach (var line in (text ?? "").Split('\n')) longest = System.Math.Max(longest, line.Length);
+                return longest * fontSize * 0.5f;
+            }
+        }
+
+        public float preferredHeight { get { return string.IsNullOrEmpty(text) ? 0f : (text.Split('\n').Length) * fontSize; } }
     }
 }
