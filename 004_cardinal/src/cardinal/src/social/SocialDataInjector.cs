@@ -113,7 +113,7 @@ namespace cardinal.src.social
 			if (friendList.Count > 0)
 			{
 				var lastFriend = friendList[friendList.Count - 1];
-				friendList.RemoveAt(friendList.Count - 1);
+				((IList<Friend>)friendList).RemoveAt(friendList.Count - 1);
 				friendList.Add(lastFriend);
 			}
 		}
