@@ -312,6 +312,43 @@ namespace Game.Tests
             Assert.Equal(mine.Authentication.Success.Account.AccountID, lines[1].SenderID);
         }
 
+        [Fact]
+        public void AFriendComingOnlineIsAnnouncedOnceASessionAndJoinsTheFriendsList()
+        {
+            new GameObject("social").AddComponent<cardinal.src.social.FriendsListsViewModel>();
+            var alert = new GameObject("alert").AddComponent<cardinal.src.social.DisplaySocialNotification>();
+            var label = new GameObject("label").AddComponent<UnityEngine.UI.Text>();
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            typeof(cardinal.src.social.DisplaySocialNotification).GetField("alertLabel", flags).SetValue(alert, label);
+            typeof(cardinal.src.social.DisplaySocialNotification).GetField("animator", flags).SetValue(alert, new GameObject("a").AddComponent<Animator>());
+            var pane = new GameObject("pane");
+            pane.AddComponent<SubscriptionProvider>();
+            var injector = pane.AddComponent<cardinal.src.social.SocialDataInjector>();
+            typeof(cardinal.src.social.SocialDataInjector).GetField("displaySocialNotification", flags).SetValue(injector, alert);
+            PlayerLoop.Frame();
+
+            var rook = new cardinal.src.social.data.Friend(new cardinal.account.BEAMID(Guid.NewGuid()), "rook", cardinal.src.social.data.Friend.FriendPresenceStatus.Offline);
+            injector.OnSocialDataInitialized(new List<cardinal.src.social.data.Friend> { rook }, true,
+                new List<cardinal.src.social.data.Friend>(), new List<cardinal.src.social.data.FriendRequest>());
+            var added = new cardinal.src.social.data.Friend(new cardinal.account.BEAMID(Guid.NewGuid()), "pawn");
+            injector.OnFriendAdded(added);
+            var friends = pane.GetComponent<SubscriptionProvider>().Data.GetOne<solnerex.core.data.list.ListData<cardinal.src.social.data.Friend>>().List;
+            Assert.Equal(new[] { rook, added }, friends);
+
+            rook.CurrentPresenceStatus = cardinal.src.social.data.Friend.FriendPresenceStatus.Online;
+            injector.OnFriendStatusChanged(rook);
+            Assert.False(string.IsNullOrEmpty(label.text));
+
+            // Offline and back again in the same session: no second alert.
+            label.text = "";
+            alert.Event_DisplayFinished();
+            rook.CurrentPresenceStatus = cardinal.src.social.data.Friend.FriendPresenceStatus.Offline;
+            injector.OnFriendStatusChanged(rook);
+            rook.CurrentPresenceStatus = cardinal.src.social.data.Friend.FriendPresenceStatus.Online;
+            injector.OnFriendStatusChanged(rook);
+            Assert.Equal("", label.text);
+        }
+
         /// <summary>The program's Connect command against the stand-in; the session it granted.</summary>
         private WargSession connect(ThrottledGatewayConnector gateway)
         {
