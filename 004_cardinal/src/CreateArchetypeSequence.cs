@@ -11,7 +11,6 @@ using solnerex.core.data.composition;
 using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.match.commands;
-using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.sequence;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
@@ -21,6 +20,7 @@ using hydra.match;
 using hydra.match.commands;
 using hydra.match.commands.sequences;
 using hydra.match.messages;
+using solnerex.core.match.commands.messageCommands;
 
 /// <summary>
 /// Sequence for a created card: sets flags on the nested play or draw sequence, shows the created

@@ -15,12 +15,12 @@ using solnerex.core.data.composition;
 using solnerex.core.data.providers;
 using solnerex.core.match;
 using solnerex.core.match.commands;
-using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.sequence;
 using hydra.attributes;
 using hydra.enums;
 using hydra.match.commands;
 using hydra.match.effects;
+using solnerex.core.match.commands.messageCommands;
 
 /// <summary>
 /// Sequence used to play an animation whenever damage is done to a Unit.

@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using cardinal.match.data;
 using cardinal.preferences;
 using solnerex.core;
-using solnerex.core.cheats;
 using solnerex.core.data.composition;
 using solnerex.core.session;
 using UnityEngine;
 using UnityEngine.UI;
+using solnerex.core.cheats;
 
 /// <summary>
 /// Debug overlay listing named timers for both players and the playmat, shown only when the

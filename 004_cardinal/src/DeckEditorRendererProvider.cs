@@ -5,14 +5,13 @@ using hydra.deckeditor.data;
 using cardinal.renderer.configData;
 using solnerex.core;
 using solnerex.core.data;
-using solnerex.core.Pool;
-using solnerex.core.client;
 using solnerex.core.data.composition;
 using solnerex.core.data.composition.subscription;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
 using Stopwatch = System.Diagnostics.Stopwatch;
 using Debug = UnityEngine.Debug;
+using solnerex.core.client;
 
 /// <summary>
 /// Picks a prefab for each card from its renderer mode, and greys out cards that are empty or

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using cardinal;
-using cardinal.assets;
 using cardinal.attributes;
 using cardinal.match.commands;
 using cardinal.src.match.commands;
@@ -10,7 +9,6 @@ using cardinal.src.match.commands.effectCommands;
 using cardinal.src.match.effects;
 using cardinal.src.match.messages.effects;
 using cardinal.src.match.sequences;
-using cardinal.src.rendererManagement;
 using UnityEngine;
 using solnerex.core;
 using solnerex.core.commands;
@@ -18,7 +16,6 @@ using solnerex.core.data.composition;
 using solnerex.core.data.providers;
 using solnerex.core.match;
 using solnerex.core.match.commands;
-using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.sequence;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
@@ -27,6 +24,7 @@ using hydra.attributes;
 using hydra.enums;
 using hydra.match;
 using hydra.match.commands;
+using solnerex.core.match.commands.messageCommands;
 
 
 /// <summary>

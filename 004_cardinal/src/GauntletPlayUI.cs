@@ -2,11 +2,8 @@ using cardinal.src;
 using cardinal.src.data;
 using cardinal.src.gauntlet;
 using cardinal.src.scenes.transitions.scenetransitions;
-using cardinal.src.sounds;
-using cardinal.src.ui.reused;
 using cardinal.src.util;
 using solnerex.core;
-using solnerex.core.asynctournament;
 using solnerex.core.commands;
 using solnerex.core.data;
 using solnerex.core.session;
@@ -14,6 +11,7 @@ using solnerex.core.wargServer;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using solnerex.core.asynctournament;
 
 /// <summary>
 /// Encapsulates the functionality of the arena when a player zones into the queue screen.

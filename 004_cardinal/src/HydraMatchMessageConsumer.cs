@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using cardinal.preferences;
 using cardinal.src.match;
 using cardinal.src.match.sequences;
-using solnerex.core.client;
 using solnerex.core.commands;
 using solnerex.core.match.delorean;
 using solnerex.core.match.selection.messages;
@@ -19,6 +18,7 @@ using cardinal.src.ui.commands;
 using solnerex.core.match.sequence.commands;
 using solnerex.core.matchmaking.messages.incoming;
 using hydra.match.delorean;
+using solnerex.core.client;
 
 [RequireComponent(typeof(CommandQueue))]
 public class HydraMatchMessageConsumer : MonoBehaviour

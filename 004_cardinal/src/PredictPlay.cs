@@ -9,12 +9,12 @@ using solnerex.core.rendererManagement.configData;
 using hydra.match.commands.sequences;
 using UnityEngine;
 using solnerex.core.data.composition;
-using solnerex.core.match.data;
-using solnerex.core.match.commands.messageCommands;
 using hydra.attributes;
 using cardinal.src.match.commands.misc;
 using cardinal.match.prediction;
 using cardinal.src.match;
+using solnerex.core.match.data;
+using solnerex.core.match.commands.messageCommands;
 
 /// <summary>
 /// Predicts a card play onto a pile, or starts overflow selection when the pile is already full in

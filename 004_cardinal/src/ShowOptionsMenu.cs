@@ -1,6 +1,5 @@
 using solnerex.core;
 using solnerex.core.account;
-using solnerex.core.asynctournament;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.data.providers;
@@ -11,12 +10,12 @@ using System.Collections;
 using cardinal;
 using cardinal.narthex.data;
 using cardinal.src.account;
-using cardinal.src.common.sandbox;
 using cardinal.src.dialogs;
 using cardinal.src.localization;
 using cardinal.src.match;
 using cardinal.src.settings;
 using cardinal.src.ui.commands;
+using solnerex.core.asynctournament;
 
 public class ShowOptionsMenu : Command, IPausePoolSource, IReceivesInterrupt
 {

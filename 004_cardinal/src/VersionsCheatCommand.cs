@@ -2,10 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.bundles;
-using solnerex.core.cheats;
 using solnerex.core.commands;
 using solnerex.core.session;
 using UnityEngine;
+using solnerex.core.cheats;
 
 public class VersionsCheatCommand : Command {
 

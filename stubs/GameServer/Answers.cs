@@ -21,6 +21,7 @@ namespace GameServer
 		private readonly Action<JsonObject> push;
 		private bool granted;
 		private Account account;
+		private readonly List<string> joinedTournaments = new List<string>();
 
 		public Answers(ServerState state, Action<JsonObject> push)
 		{
@@ -104,8 +105,27 @@ namespace GameServer
 					if (account == null) break;
 					replies.Add(privateChat(fields));
 					break;
+				case "JoinAsyncTournament":
+					var tournament = Text(fields["tournamentID"]);
+					replies.Add(string.IsNullOrEmpty(tournament)
+						? Envelope("JoinAsyncTournamentError", new JsonObject { ["error"] = new JsonObject { ["key"] = "gauntlet.error.noTournament" } })
+						: Envelope("AsyncTournamentJoined", new JsonObject { ["tournamentID"] = tournament }));
+					if (!string.IsNullOrEmpty(tournament) && !joinedTournaments.Contains(tournament)) joinedTournaments.Add(tournament);
+					break;
+				case "GetTopRankedStandings":
+					replies.Add(Envelope("AsyncTournamentLeaderboardTopRankedStandings", new JsonObject { ["tournamentID"] = Text(fields["tournamentID"]), ["standings"] = new JsonArray(), ["playerRank"] = 0 }));
+					break;
+				case "GetAsyncTournaments":
+					var runs = new JsonArray();
+					foreach (var id in joinedTournaments) runs.Add(new JsonObject { ["tournamentID"] = id, ["wins"] = 0, ["losses"] = 0 });
+					replies.Add(Envelope("AsyncTournaments", new JsonObject { ["tournaments"] = new JsonArray(), ["progress"] = runs }));
+					break;
 				case "SyncChallenges":
 					replies.Add(Envelope("SyncChallengesSuccess", new JsonObject()));
+					break;
+				case "RedeemCode":
+					// The stand-in holds no codes: every code is refused, named as the client sent it.
+					replies.Add(Envelope("CodeRedemptionFailure", new JsonObject { ["code"] = Text(fields["code"]), ["reason"] = "coderedemption.unknown" }));
 					break;
 				default:
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))

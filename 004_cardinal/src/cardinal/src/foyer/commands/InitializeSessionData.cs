@@ -32,6 +32,8 @@ using solnerex.core.data.providers;
 using solnerex.core.products;
 using solnerex.core.commerce;
 using solnerex.core.hockeyapp;
+using solnerex.core.cheats;
+using solnerex.core.asynctournament;
 
 namespace cardinal.src.foyer.commands
 {
