@@ -13,5 +13,11 @@ namespace UnityEngine
         {
             get { return float.PositiveInfinity; }
         }
+
+        // Nothing is animated: a state takes no time.
+        public float length
+        {
+            get { return 0f; }
+        }
     }
 }
