@@ -265,6 +265,90 @@ namespace Game.Tests
             Assert.True(marks[1].activeSelf);
         }
 
+        [Fact]
+        public void ANewPlayerConnectsThroughNarthexAndPlaysAsAGuestOfThatDevice()
+        {
+            int port = startServer();
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            new GameObject("args").AddComponent<cardinal.src.login.CommandLineArgs>();
+
+            var connection = new NarthexConnect("127.0.0.1", port, "US", "device-n");
+            run(connection);
+            Assert.True(connection.Status().Succeeded);
+            run(new NarthexNewPlayerLogin(provider, connection));
+            Assert.True(provider.Session.Authentication.Succeeded);
+
+            var device = new AuthenticateDevice(connect(connector(port)), "device-n");
+            run(device);
+            Assert.Equal(connection.Session.Authentication.Success.Account.AccountID, device.Authentication.Account.AccountID);
+        }
+
+        [Fact]
+        public void PrivateChatReachesTheFriendAndBothSidesKeepTheConversation()
+        {
+            var gateway = connector(startServer());
+            var friend = connect(gateway);
+            run(new CreateAnonymousAccount(friend, "device-c1"));
+            var mine = connect(gateway);
+            run(new CreateAnonymousAccount(mine, "device-c2"));
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            var chat = new GameObject("chat").AddComponent<solnerex.core.chat.provider.ChatProvider>();
+            provider.Initialize(mine);
+            PlayerLoop.Frame();
+            var friendID = friend.Authentication.Success.Account.AccountID;
+
+            friend.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(mine.Authentication.Success.Account.AccountID, "hello"));
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return chat.GetPrivateMessageHistory(friendID).Any(); }, 3000));
+            provider.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(friendID, "hi back"));
+            // An emote rides on private chat with a purpose: no line of the conversation.
+            provider.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(friendID, "Wave", "PLAYMAT_EMOTE"));
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return chat.GetPrivateMessageHistory(friendID).Count() == 2; }, 3000));
+            Thread.Sleep(50);
+            PlayerLoop.Frame();
+
+            var lines = chat.GetPrivateMessageHistory(friendID).ToList();
+            Assert.Equal(new[] { "hello", "hi back" }, lines.Select(line => line.Message));
+            Assert.Equal(friendID, lines[0].SenderID);
+            Assert.Equal(mine.Authentication.Success.Account.AccountID, lines[1].SenderID);
+        }
+
+        [Fact]
+        public void AFriendComingOnlineIsAnnouncedOnceASessionAndJoinsTheFriendsList()
+        {
+            new GameObject("social").AddComponent<cardinal.src.social.FriendsListsViewModel>();
+            var alert = new GameObject("alert").AddComponent<cardinal.src.social.DisplaySocialNotification>();
+            var label = new GameObject("label").AddComponent<UnityEngine.UI.Text>();
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            typeof(cardinal.src.social.DisplaySocialNotification).GetField("alertLabel", flags).SetValue(alert, label);
+            typeof(cardinal.src.social.DisplaySocialNotification).GetField("animator", flags).SetValue(alert, new GameObject("a").AddComponent<Animator>());
+            var pane = new GameObject("pane");
+            pane.AddComponent<SubscriptionProvider>();
+            var injector = pane.AddComponent<cardinal.src.social.SocialDataInjector>();
+            typeof(cardinal.src.social.SocialDataInjector).GetField("displaySocialNotification", flags).SetValue(injector, alert);
+            PlayerLoop.Frame();
+
+            var rook = new cardinal.src.social.data.Friend(new cardinal.account.BEAMID(Guid.NewGuid()), "rook", cardinal.src.social.data.Friend.FriendPresenceStatus.Offline);
+            injector.OnSocialDataInitialized(new List<cardinal.src.social.data.Friend> { rook }, true,
+                new List<cardinal.src.social.data.Friend>(), new List<cardinal.src.social.data.FriendRequest>());
+            var added = new cardinal.src.social.data.Friend(new cardinal.account.BEAMID(Guid.NewGuid()), "pawn");
+            injector.OnFriendAdded(added);
+            var friends = pane.GetComponent<SubscriptionProvider>().Data.GetOne<solnerex.core.data.list.ListData<cardinal.src.social.data.Friend>>().List;
+            Assert.Equal(new[] { rook, added }, friends);
+
+            rook.CurrentPresenceStatus = cardinal.src.social.data.Friend.FriendPresenceStatus.Online;
+            injector.OnFriendStatusChanged(rook);
+            Assert.False(string.IsNullOrEmpty(label.text));
+
+            // Offline and back again in the same session: no second alert.
+            label.text = "";
+            alert.Event_DisplayFinished();
+            rook.CurrentPresenceStatus = cardinal.src.social.data.Friend.FriendPresenceStatus.Offline;
+            injector.OnFriendStatusChanged(rook);
+            rook.CurrentPresenceStatus = cardinal.src.social.data.Friend.FriendPresenceStatus.Online;
+            injector.OnFriendStatusChanged(rook);
+            Assert.Equal("", label.text);
+        }
+
         /// <summary>The program's Connect command against the stand-in; the session it granted.</summary>
         private WargSession connect(ThrottledGatewayConnector gateway)
         {
