@@ -1,12 +1,41 @@
+using System;
 using solnerex.core;
-using solnerex.core.data.providers;
+using solnerex.core.account;
+using solnerex.core.match;
+using solnerex.core.match.data;
+using solnerex.core.match.messages;
+using hydra.match;
 
 /// <summary>
-/// The running match's data, found in the scene like the other data providers.
+/// The running match's data, found in the scene like the other data providers. It hands the
+/// match's HydraEntities to the scene as its EntitiesProvider.
 /// </summary>
-public class HydraMatchData : DataProvider
+public class HydraMatchData : EntitiesProvider
 {
-    public static HydraMatchData Find()
+    public new HydraEntities Entities
+    {
+        get { return (HydraEntities)base.Entities; }
+    }
+
+    public GameID GameID { get; private set; }
+
+    public AccountID Player1AccountID { get; private set; }
+
+    public AccountID Player2AccountID { get; private set; }
+
+    /// <summary>
+    /// The viewing account is Player1, the other account of the game state Player2.
+    /// </summary>
+    public void Configure(SerializedGameState state, AccountID yourAccountID)
+    {
+        AccountID other = Array.Find(state.PlayerAccounts, a => a != yourAccountID);
+        GameID = state.GameID;
+        Player1AccountID = yourAccountID;
+        Player2AccountID = other;
+        Initialize(HydraEntities.Create(new[] { yourAccountID, other }, state.Entities));
+    }
+
+    public static new HydraMatchData Find()
     {
         return Finder.FindOrThrow<HydraMatchData>();
     }

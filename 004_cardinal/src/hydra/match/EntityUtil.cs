@@ -1,5 +1,4 @@
 using solnerex.core.data.composition;
-using solnerex.core.data.show;
 
 using solnerex.core.localization;
 using solnerex.core.match;
