@@ -17,6 +17,8 @@ public class HydraMatchData : EntitiesProvider
         get { return (HydraEntities)base.Entities; }
     }
 
+    public readonly MatchEndModel MatchEnd = new MatchEndModel();
+
     public GameID GameID { get; private set; }
 
     public AccountID Player1AccountID { get; private set; }
