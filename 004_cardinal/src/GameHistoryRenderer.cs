@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using solnerex.core.data.composition;
+using cardinal.src.profile.data;
 
 /// <summary>
 /// Rebuilds the history list from scratch on every change, showing at most maxDisplayed entries in
