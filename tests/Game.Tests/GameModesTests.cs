@@ -159,6 +159,29 @@ namespace Game.Tests
             }
         }
     
+        [Fact]
+        public void ATutorialPromptThatClosesItselfIsRemovedAndTheNextMessageReplacesTheLast()
+        {
+            new GameObject("audio").AddComponent<AudioController>();
+            var type = typeof(cardinal.src.tutorials.AnimatedPrompt).Assembly.GetType("cardinal.src.tutorials.TutorialMessageControl", true);
+            var control = new GameObject("tutorials").AddComponent(type);
+            var prefab = new GameObject("prompt").AddComponent<cardinal.src.tutorials.AnimatedPrompt>();
+            Func<bool> showing = () => (bool)type.GetProperty("IsShowingMessage").GetValue(control);
+            Action<bool> show = autoClose => type.GetMethod("ShowMessage").Invoke(control, new object[] { "tutorial.deckEditor.modDeck.VO4", true, autoClose, prefab, control.transform });
+
+            show(false);
+            var first = control.GetComponentInChildren<cardinal.src.tutorials.AnimatedPrompt>();
+            Assert.Equal(cardinal.src.tutorials.AnimatedPrompt.States.OPEN, first.State);
+            show(true);
+            PlayerLoop.Frame();
+            Assert.True(first == null);
+            Assert.True(showing());
+
+            // Without a voice-over the prompt closes itself after its delay and is then destroyed.
+            Assert.True(PlayerLoop.RunUntil(() => !showing(), 1000));
+            Assert.Null(control.GetComponentInChildren<cardinal.src.tutorials.AnimatedPrompt>());
+        }
+
         /// <summary>A session provider on a fresh server stand-in (stubs/GameServer, built by the tests).</summary>
         private SessionProvider connectedSession()
         {

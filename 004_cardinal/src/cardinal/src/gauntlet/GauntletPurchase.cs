@@ -1,7 +1,5 @@
 using solnerex.core.deck;
-using solnerex.core.hydra;
 using solnerex.core.asynctournament;
-using solnerex.core.tournaments;
 
 namespace cardinal.src.gauntlet
 {

@@ -1,5 +1,4 @@
 using System;
-using solnerex.core.messages;
 
 using solnerex.core.session;
 using solnerex.core.wargServer;
@@ -9,7 +8,6 @@ using solnerex.core.localization;
 using hydra.attributes;
 
 using UnityEngine;
-using solnerex.core.messages.outgoing;
 using cardinal.src.ranked.messages.incoming;
 using cardinal.src.ranked.messages.outgoing;
 using cardinal.src.ranked.messages;

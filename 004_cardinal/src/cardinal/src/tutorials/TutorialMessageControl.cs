@@ -1,8 +1,6 @@
 using System.Collections;
 using solnerex.core.localization;
 using UnityEngine;
-using cardinal.src.characters;
-using cardinal.src.session;
 
 namespace cardinal.src.tutorials
 {
