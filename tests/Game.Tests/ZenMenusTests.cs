@@ -170,7 +170,6 @@ namespace Game.Tests
             challenges.CheatChallengeToActive(150);
             var win = challenges.ActiveChallenges.Last();
             Assert.IsType<WinAGame>(win);
-            challenges.MatchStarted(new GameID(Guid.NewGuid()));
             var asked = new Queue<SelectionMessage>();
             GameResults results = null;
             session.AddListener<SequenceMessage>(m =>

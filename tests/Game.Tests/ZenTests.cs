@@ -208,8 +208,8 @@ namespace Game.Tests
                 var session = host.AddComponent<SessionProvider>();
                 host.AddComponent<ZenOfflineArchetypes>();
                 host.AddComponent<ZenOfflineMatchProvider>();
+                host.AddComponent<MatchModel>();
                 var challenges = host.AddComponent<TestChallenges>();
-                challenges.MatchStarted(new GameID(Guid.NewGuid()));
                 var asked = new Queue<SelectionMessage>();
                 session.AddListener<SequenceMessage>(m => { if (m.Msg is SelectionMessage) asked.Enqueue((SelectionMessage)m.Msg); });
 

@@ -6,6 +6,7 @@ using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.commands;
 using solnerex.core.match;
+using offlineChallenges;
 
 namespace zen.src.match.offlinePlay
 {
@@ -40,7 +41,17 @@ namespace zen.src.match.offlinePlay
                 { "aiLevel", aiLevel },
                 { "isExpansion", isExpansion },
             };
-            Finder.FindOrThrow<ZenOfflineMatchProvider>().CreateMatch(new GameID(Guid.NewGuid()), humans, humanNames, ais, options);
+            var gameID = new GameID(Guid.NewGuid());
+            // As a found match does: the match model takes the kind of match, and the challenges
+            // take the match before its events fire.
+            if (isTutorial)
+                MatchModel.Find().ConfigureForTutorial(gameID);
+            else if (humans.Length > 1)
+                MatchModel.Find().ConfigureForPassAndPlay(gameID);
+            else
+                MatchModel.Find().ConfigureForSolo(gameID);
+            Finder.FindOrThrow<OfflineChallenges>().MatchStarted(gameID);
+            Finder.FindOrThrow<ZenOfflineMatchProvider>().CreateMatch(gameID, humans, humanNames, ais, options);
             yield break;
         }
     }
