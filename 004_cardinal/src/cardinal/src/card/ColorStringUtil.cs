@@ -32,7 +32,7 @@ namespace cardinal.src.card
 				var allColors = EnumUtil.Values<Colors>();
 				// Walks colors in enum order, skips Neutral and keeps at most two, so the name
 				// order does not depend on the input order.
-				for (int j = 0; j < allColors.Count && i < 2; j++)
+				for (int j = 0; j < allColors.Length && i < 2; j++)
 				{
 					Colors color = allColors[j];
 					if (color == Colors.Neutral)

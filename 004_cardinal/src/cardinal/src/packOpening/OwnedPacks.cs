@@ -66,7 +66,7 @@ namespace cardinal.src.packOpening
                 // changes with time.
                 return (uint)Stacks
                         .Where(x => x.Archetype.GetOne<OpenableData>().IsOpenable(session.Session.ServerTimeNow()))
-                        .Select(x => x.GetCount())
+                        .Select(x => x.Count)
                         .Sum();
             }
         }
