@@ -5,7 +5,6 @@ using solnerex.core.archetypes;
 using solnerex.core.data;
 using solnerex.core.deck;
 using solnerex.core.ids;
-using hydra.core.helper;
 using hydra.enums;
 using UnityEngine;
 
