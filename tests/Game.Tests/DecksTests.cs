@@ -62,7 +62,7 @@ namespace Game.Tests
             protected override string name() { return text; }
         }
 
-        class Source : IArchetypeSource
+        internal class Source : IArchetypeSource
         {
             public readonly System.Collections.Generic.Dictionary<ArchetypeID, ArchetypeComponent> all = new System.Collections.Generic.Dictionary<ArchetypeID, ArchetypeComponent>();
             public ReadOnlyDictionary<ArchetypeID, ArchetypeComponent> All { get { return new ReadOnlyDictionary<ArchetypeID, ArchetypeComponent>(all); } }
@@ -257,6 +257,54 @@ namespace Game.Tests
             Assert.True(buttons["mediumButton"].interactable);
             Assert.False(buttons["hardButton"].interactable);
             Assert.Equal("deckselect.hard.locked.reason", buttons["hardButton"].GetComponent<solnerex.core.ui.ugui.tooltips.StringTooltipSource>().TooltipString);
+        }
+    }
+
+    [Collection("Engine")]
+    public class PackOpeningTests
+    {
+        static ArchetypeComponent product(DeckEditorTests.Source source, long? openableOn)
+        {
+            var attributes = new MutableAttributes();
+            attributes.GetAttribute(HydraAttributes.ProductType).Value = ProductTypes.Packs;
+            attributes.GetAttribute(HydraAttributes.OpenableOnDate).Value = openableOn == null ? (solnerex.core.wargServer.WargTime?)null : solnerex.core.wargServer.WargTime.FromMilliseconds(openableOn.Value);
+            var archetype = new ArchetypeComponent(new ArchetypeID(System.Guid.NewGuid()), attributes);
+            var parts = new List<DataComponent> { archetype, new HydraProductData(attributes.GetAttribute(HydraAttributes.ProductType), archetype.ArchetypeID.ToString(), 1, attributes) };
+            if (openableOn != null)
+                parts.Add(new OpenableData(attributes.GetAttribute(HydraAttributes.OpenableOnDate)));
+            new DataComposition(parts.ToArray());
+            source.all.Add(archetype.ArchetypeID, archetype);
+            return archetype;
+        }
+
+        // The pack opening screen's owned packs: only owned products with an opening date count,
+        // and a pack opens once the server time reaches that date.
+        [Fact]
+        public void OwnedPacksCountOwnedOpenableProducts()
+        {
+            PlayerLoop.Reset();
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            var source = new DeckEditorTests.Source();
+            var session = new GameObject("session").AddComponent<solnerex.core.session.SessionProvider>();
+            var archetypes = session.gameObject.AddComponent<Archetypes>();
+            archetypes.SetSource(source);
+            var collection = session.gameObject.AddComponent<solnerex.core.collection.Collection>();
+            collection.SetSource(new solnerex.core.collection.WargCollectionSource(session));
+            var pack = product(source, 1000);
+            var later = product(source, 5000);
+            var other = product(source, null);
+            var notOwned = product(source, 1000);
+            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"CollectionCountFound\",\"value\":{\"collectionCountList\":["
+                + "{\"archetypeID\":\"" + pack.ArchetypeID + "\",\"tradable\":2,\"nontradable\":1},"
+                + "{\"archetypeID\":\"" + later.ArchetypeID + "\",\"tradable\":0,\"nontradable\":1},"
+                + "{\"archetypeID\":\"" + other.ArchetypeID + "\",\"tradable\":0,\"nontradable\":4}]}}"), true);
+
+            var owned = new cardinal.src.packOpening.OwnedPacks(archetypes, collection);
+            Assert.Equal(4u, owned.TotalCount);
+            Assert.Equal(new[] { pack, later }.OrderBy(a => a.ArchetypeID.ToString()), owned.Stacks.Select(s => s.Archetype).OrderBy(a => a.ArchetypeID.ToString()));
+            var now = solnerex.core.wargServer.WargTime.FromMilliseconds(3000);
+            Assert.True(pack.GetOne<OpenableData>().IsOpenable(now));
+            Assert.False(later.GetOne<OpenableData>().IsOpenable(now));
         }
     }
 }
