@@ -3,6 +3,7 @@ using cardinal.src.localization;
 using solnerex.core.localization;
 using solnerex.core.subscriptions;
 using solnerex.core.util;
+using cardinal.data;
 
 namespace cardinal.src.cardsScreen.data
 {

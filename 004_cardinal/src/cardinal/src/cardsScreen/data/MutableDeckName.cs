@@ -4,6 +4,7 @@ using solnerex.core.archetypes;
 using hydra.deckeditor.data;
 using UnityEngine;
 using UnityEngine.UI;
+using cardinal.data;
 
 namespace cardinal.src.cardsScreen.data
 {
