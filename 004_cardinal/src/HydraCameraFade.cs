@@ -8,6 +8,8 @@ public static partial class HydraCameraFade
 {
   static float currentFade = 0f;
 
+  const float DEFAULT_FADE_SECONDS = 0.5f;
+
   public static Command GetFadeToBlack()
   {
     return new ExecuteEnumerator(defaultFade(true));
@@ -52,6 +54,19 @@ public static partial class HydraCameraFade
         // currentFade changes only when at least one fadable camera exists.
         currentFade = toCover ? 1 : 0;
       }
+  }
+
+  /// <summary>
+  /// Fades every camera that has a FadableCamera into or out of black over the default time.
+  /// </summary>
+  private static System.Collections.IEnumerator defaultFade(bool toCover)
+  {
+    var fadableCameras = Camera.allCameras
+      .Select( camera => camera.GetComponent<FadableCamera>() )
+      .Where( fader => fader != null );
+    yield return new CameraFade(fadableCameras, Color.black, toCover ? 0 : 1, toCover ? 1 : 0, DEFAULT_FADE_SECONDS, Mathf.Lerp);
+    if (!toCover)
+      currentFade = 0;
   }
 
 }

@@ -85,5 +85,11 @@ namespace UnityEngine
         {
             get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.isActiveAndEnabled && c.gameObject.tag == "MainCamera"); }
         }
+
+        /// <summary>Every enabled camera in the scene.</summary>
+        public static Camera[] allCameras
+        {
+            get { return FindObjectsOfType<Camera>().Where(c => c.isActiveAndEnabled).ToArray(); }
+        }
 }
 }

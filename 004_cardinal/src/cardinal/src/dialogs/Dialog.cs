@@ -8,7 +8,7 @@ using solnerex.core.events;
 namespace cardinal.src.dialogs
 {
     [RequireComponent(typeof(SubscriptionProvider))]
-    public class Dialog : MonoBehaviour
+    public class Dialog : MonoBehaviour, IDialog
     {
         [SerializeField]
         DialogFrame framePrefab = null;

@@ -19,8 +19,8 @@ namespace cardinal.src.dialogs
         [SerializeField]
         DialogModal alertModal = null;
 
-        readonly List<Dialog> dialogs = new List<Dialog>();
-        readonly List<Dialog> alerts = new List<Dialog>();
+        readonly List<IDialog> dialogs = new List<IDialog>();
+        readonly List<IDialog> alerts = new List<IDialog>();
         
         private void Awake()
         {
@@ -61,9 +61,9 @@ namespace cardinal.src.dialogs
         /// Opens the dialog.
         /// </summary>
         /// <param name="data">the data to be rendered</param>
-        public Dialog OpenDialog(bool isAlert, Dialog dialogPrefab, DataComposition data)
+        public IDialog OpenDialog(bool isAlert, IDialog dialogPrefab, DataComposition data)
         {
-            Dialog instance;
+            IDialog instance;
             if (isAlert)
             {
                 instance = open(alerts, alertRoot, dialogPrefab, data, alertModal);
@@ -77,7 +77,7 @@ namespace cardinal.src.dialogs
             return instance;
         }
 
-        private Dialog open(List<Dialog> list, Transform root, Dialog prefab, DataComposition data, DialogModal modal)
+        private IDialog open(List<IDialog> list, Transform root, IDialog prefab, DataComposition data, DialogModal modal)
         {
             list.RemoveAll(nullOrClosed);
 
@@ -87,7 +87,7 @@ namespace cardinal.src.dialogs
                 Debug.LogError("Other dialogs are already open!");
             }
 
-            var instance = GameObjectUtil.Instantiate(prefab, root);
+            var instance = GameObjectUtil.Instantiate(prefab.gameObject, root).GetMonoInterface<IDialog>();
             list.Add(instance);
 
             instance.Open(data);
@@ -123,15 +123,19 @@ namespace cardinal.src.dialogs
             // is asked to cancel.
             if (dialogs.Count > 0 && !dialogModal.Animating)
             {
-                dialogs[dialogs.Count-1].ModalClicked();
+                var dialog = dialogs[dialogs.Count-1] as Dialog;
+                if (dialog != null)
+                {
+                    dialog.ModalClicked();
+                }
             }
         }
 
-        private static bool nullOrClosed(Dialog dialog)
+        private static bool nullOrClosed(IDialog dialog)
         {
             // Unity's overloaded equality makes destroyed dialogs compare equal to null, so they
             // are pruned too.
-            return dialog == null || dialog.State == DialogState.CLOSED;
+            return (dialog as Object) == null || dialog.State == DialogState.CLOSED;
         }
     }
 }

@@ -10,15 +10,15 @@ using IShowDialog = cardinal.src.ui.commands.IShowDialog;
 namespace cardinal.src.ui.commands {
   public class ShowDialog : Command, IShowDialog {
     private readonly bool isAlert;
-    private readonly Dialog prefab;
+    private readonly IDialog prefab;
     public readonly DataComposition Data;
-    private Dialog dialog;
+    private IDialog dialog;
     private bool closeRequested;
 
-    public ShowDialog(Dialog prefab, DataComposition data) : this(prefab, data, false) {
+    public ShowDialog(IDialog prefab, DataComposition data) : this(prefab, data, false) {
     }
 
-    public ShowDialog(Dialog prefab, DataComposition data, bool isAlert) {
+    public ShowDialog(IDialog prefab, DataComposition data, bool isAlert) {
       if (prefab == null) {
         throw new ArgumentNullException("Prefab cannot be null!");
       }
@@ -52,7 +52,7 @@ namespace cardinal.src.ui.commands {
         }
       }
       dialog = dialogLocator.OpenDialog(isAlert, prefab, Data);
-      while (dialog.State != DialogState.CLOSED && dialog != null) {
+      while (dialog.State != DialogState.CLOSED && (dialog as UnityEngine.Object) != null) {
         // A close request made while the dialog is still opening is held until it reaches Open.
         if (closeRequested && dialog.State == DialogState.Open) {
           dialog.Close();
@@ -60,7 +60,7 @@ namespace cardinal.src.ui.commands {
           yield return null;
         }
       }
-      if (dialog != null) {
+      if ((dialog as UnityEngine.Object) != null) {
         GameObjectUtil.Destroy(dialog.gameObject);
       }
     }
