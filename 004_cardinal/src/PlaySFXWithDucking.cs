@@ -4,6 +4,7 @@ using solnerex.core;
 using solnerex.core.audio;
 using solnerex.core.commands;
 using UnityEngine;
+using AudioUtil = cardinal.src.audio.AudioUtil;
 
 /// <summary>
 /// Plays a sound and ducks the music under it, then restores the music unless told to stay ducked.

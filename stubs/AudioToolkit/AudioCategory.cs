@@ -7,4 +7,10 @@ public class AudioCategory
     public float Volume = 1f;
 
     public AudioItem[] AudioItems = new AudioItem[0];
+
+    /// <summary>The scene's one controller, which holds every category.</summary>
+    public AudioController audioController
+    {
+        get { return AudioController.Instance; }
+    }
 }

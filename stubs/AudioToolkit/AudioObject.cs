@@ -33,4 +33,17 @@ public class AudioObject : MonoBehaviour
         playing = false;
         Destroy(gameObject);
     }
+
+    public AudioCategory category
+    {
+        get { return audioItem.category; }
+    }
+
+    /// <summary>
+    /// The sound ends fadeOutLength seconds from now, or sooner if its clip does.
+    /// </summary>
+    public void FadeOut(float fadeOutLength)
+    {
+        startTime = Mathf.Min(startTime, Time.time + fadeOutLength - clipLength);
+    }
 }
