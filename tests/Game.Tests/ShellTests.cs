@@ -394,6 +394,54 @@ namespace Game.Tests
             Assert.Equal(1, pressed);
         }
 
+        // A screen that starts black fades its cameras back in when the scene's intro runs.
+        [Fact]
+        public void TheSceneIntroFadesTheCamerasInFromBlack()
+        {
+            var go = new GameObject("session");
+            go.AddComponent<CommandExecutor>();
+            go.AddComponent<SceneTransitionProvider>();
+            var camera = new GameObject("camera");
+            camera.AddComponent<Camera>();
+            var fader = camera.AddComponent<solnerex.core.ui.camera.FadableCamera>();
+#pragma warning disable 618
+            go.AddComponent<cardinal.src.scenes.transitions.CardHandleSceneTransition>();
+#pragma warning restore 618
+            PlayerLoop.Frame();
+            Assert.True(HydraCameraFade.IsBlack());
+            Assert.Equal(1f, fader.CoverPercent);
+
+            var intro = new ChangeSceneIntro();
+            intro.Execute();
+            PlayerLoop.Frame();
+            Assert.True(fader.CoverPercent > 0f);
+            Assert.True(PlayerLoop.RunUntil(() => intro.Completed, 200));
+            Assert.Equal(0f, fader.CoverPercent);
+            Assert.False(HydraCameraFade.IsBlack());
+        }
+
+        // A dialog that only offers IDialog (not the framed Dialog) is opened and closed the same way.
+        [Fact]
+        public void AFlatDialogIsShownUntilItSignalsThatItHasClosed()
+        {
+            var locator = dialogScene();
+            var holder = new GameObject("prefabs");
+            holder.SetActive(false);
+            var prefab = child<FlatDialog>(holder, "flat");
+            var show = new ShowDialog(prefab, new solnerex.core.data.composition.DataComposition(new DialogMessageData("credits.text", true)));
+            show.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => show.State == DialogState.Open, 20));
+            Assert.True(locator.DialogOpen);
+
+            var flat = System.Linq.Enumerable.First(UnityEngine.Object.FindObjectsOfType<FlatDialog>(), d => d.gameObject.activeInHierarchy);
+            show.Close();
+            Assert.True(PlayerLoop.RunUntil(() => flat.State == DialogState.Closing, 20));
+            Assert.False(show.Completed);
+            flat.Event_SignalClosed();
+            Assert.True(PlayerLoop.RunUntil(() => show.Completed, 20));
+            Assert.False(locator.DialogOpen);
+        }
+
         [Fact]
         public void AnAnalyticsEventIsSentWithItsCategoryAndCannotGoWithoutOne()
         {
