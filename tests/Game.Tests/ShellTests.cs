@@ -394,6 +394,30 @@ namespace Game.Tests
             Assert.Equal(1, pressed);
         }
 
+        // A voiceover ducks the music by its category's configuration, and can leave it ducked.
+        [Fact]
+        public void AVoiceoverDucksTheMusicByItsCategory()
+        {
+            var main = new GameObject("main");
+            main.AddComponent<CommandExecutor>();
+            var audio = main.AddComponent<AudioController>();
+            var vo = new AudioCategory { Name = "VO" };
+            vo.AudioItems = new[] { new AudioItem { Name = "arena.intro", category = vo, subItems = new[] { new AudioSubItem() } } };
+            audio.AudioCategories.Add(vo);
+            var config = new cardinal.src.audio.AudioDuckingConfiguration { DuckPercent = 0.3f, DuckDownDuration = 0.2f };
+            set(config, "categoryName", "VO");
+            set(main.AddComponent<cardinal.src.audio.AudioCategoryDuckingDictionary>(), "configurations", new List<cardinal.src.audio.AudioDuckingConfiguration> { config });
+            var volumes = main.AddComponent<HydraAudioController>();
+            PlayerLoop.Frame();
+            volumes.Model.MusicMuted = false;
+
+            var play = new PlaySFXWithDucking("arena.intro", stayDucked: true);
+            play.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => play.Completed, 100));
+            PlayerLoop.Frame();
+            Assert.Equal(volumes.Model.MusicVolume * 0.3f, audio.AudioCategories.Find(c => c.Name == "Music").Volume, 3);
+        }
+
         // A screen that starts black fades its cameras back in when the scene's intro runs.
         [Fact]
         public void TheSceneIntroFadesTheCamerasInFromBlack()
