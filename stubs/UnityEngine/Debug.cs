@@ -47,5 +47,7 @@ namespace UnityEngine
         public static void Assert(bool condition, object message) { if (!condition) write(LogType.Assert, message); }
 
         public static bool isDebugBuild { get { return false; } }
+
+        public static void LogErrorFormat(Object context, string format, params object[] args) { write(LogType.Error, string.Format(format, args)); }
     }
 }
