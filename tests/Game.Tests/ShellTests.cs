@@ -466,6 +466,28 @@ namespace Game.Tests
             Assert.False(locator.DialogOpen);
         }
 
+        // A panel opens under its own root and is removed once it has closed.
+        [Fact]
+        public void APanelIsShownUnderItsRootAndRemovedWhenClosed()
+        {
+            new GameObject("session").AddComponent<CommandExecutor>();
+            var root = new GameObject("root").AddComponent<RectTransform>();
+            var holder = new GameObject("prefabs");
+            holder.SetActive(false);
+            var prefab = child<FlatDialog>(holder, "panel");
+            var show = new ShowPanel(root, prefab, new solnerex.core.data.composition.DataComposition());
+            show.Execute();
+            PlayerLoop.Frame();
+            var panel = root.GetComponentInChildren<FlatDialog>();
+            Assert.NotNull(panel);
+
+            panel.Close();
+            panel.Event_SignalClosed();
+            Assert.True(PlayerLoop.RunUntil(() => show.Completed, 20));
+            PlayerLoop.Frame();
+            Assert.Null(root.GetComponentInChildren<FlatDialog>());
+        }
+
         [Fact]
         public void AnAnalyticsEventIsSentWithItsCategoryAndCannotGoWithoutOne()
         {
