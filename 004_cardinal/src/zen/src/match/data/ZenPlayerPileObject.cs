@@ -1,4 +1,3 @@
-using solnerex.core.inject;
 using solnerex.core.ids;
 using solnerex.core.account;
 using solnerex.core.match;

@@ -1,7 +1,5 @@
 using solnerex.core.match;
-using solnerex.gdn.match;
 using zen.match.data;
-using zen.src.match.data.cards;
 
 namespace zen.src.match.data {
   /// <summary>
