@@ -1,6 +1,7 @@
 using solnerex.core.data.composition;
 using solnerex.core.match;
 using zen.match;
+using cardinal.match.data;
 
 namespace zen.data
 {

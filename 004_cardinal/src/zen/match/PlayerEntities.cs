@@ -22,5 +22,24 @@ namespace zen.match {
 		public EntityComponent LanternsBlack { get { return source.LanternsBlack; } }
 		public EntityComponent LanternsOrange { get { return source.LanternsOrange; } }
 		public EntityComponent LanternsPurple { get { return source.LanternsPurple; } }
+		/// <summary>
+		/// The seat's pile of that kind; NONE, and a pile not yet introduced, give null.
+		/// </summary>
+		public EntityComponent Get(PlayerPiles pile) {
+			switch (pile) {
+			case PlayerPiles.Hand: return source.Hand;
+			case PlayerPiles.PointPile: return source.PointPile;
+			case PlayerPiles.TokenPile: return source.TokenPile;
+			case PlayerPiles.LanternPileBlack: return source.LanternsBlack;
+			case PlayerPiles.LanternPileBlue: return source.LanternsBlue;
+			case PlayerPiles.LanternPileGreen: return source.LanternsGreen;
+			case PlayerPiles.LanternPileOrange: return source.LanternsOrange;
+			case PlayerPiles.LanternPilePurple: return source.LanternsPurple;
+			case PlayerPiles.LanternPileRed: return source.LanternsRed;
+			case PlayerPiles.LanternPileWhite: return source.LanternsWhite;
+			case PlayerPiles.LanternPileWild: return source.LanternsWild;
+			default: return null;
+			}
+		}
 	}
 }

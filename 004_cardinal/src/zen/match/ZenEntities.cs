@@ -14,6 +14,8 @@ using zen.attributes;
 using zen.data;
 using zen.enums;
 using zen.src.match.data;
+using cardinal.cards.data;
+using cardinal.match.data;
 
 namespace zen.match {
 	/// <summary>

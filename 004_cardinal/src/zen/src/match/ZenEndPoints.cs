@@ -66,7 +66,7 @@ namespace zen.src.match
 		/// </summary>
 		public static EndPoint EndPointFor(EntityComponent entity)
 		{
-			string name = entity.GetOne<NameData>().Value;
+			string name = entity.GetOne<NameData>().UnlocalizedName;
 		    if (name == null)
 		    {
 		        return EndPointFor(entity.Parent);
