@@ -9,8 +9,6 @@ using solnerex.core.commands;
 using solnerex.core.data.providers;
 using solnerex.core.match;
 using cardinal.match.selectionUnblocking;
-using zen.match.sequence.messages;
-using solnerex.core.Utils;
 using solnerex.core.match.sequence.messages;
 using zen.src.match.commands;
 

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.commands;
 using zen.src.prefabs;
@@ -5,8 +6,7 @@ using zen.src.prefabs;
 namespace zen.src.match.sequences.zenCommands
 {
 	/// <summary>
-	/// Holds the move commands with the context they play in; it executes nothing of its own in
-	/// this form.
+	/// Holds the move commands with the context they play in and runs them one after another.
 	/// </summary>
 	internal class ZenSerialSequenceCommand : Command
 	{
@@ -17,6 +17,14 @@ namespace zen.src.match.sequences.zenCommands
 		{
 			this.sequence = sequence;
 			this.context = context;
+		}
+
+		protected override IEnumerator execute()
+		{
+			foreach (Command command in sequence)
+			{
+				yield return command.Execute();
+			}
 		}
 	}
 }
