@@ -4,6 +4,7 @@ using System.Text;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match;
+using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.data;
 using solnerex.core.data.composition;
 using cardinal.src.match;

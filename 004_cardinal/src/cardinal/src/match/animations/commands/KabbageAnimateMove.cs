@@ -7,6 +7,7 @@ using solnerex.core.commands;
 using solnerex.core.concurrency.promise;
 using solnerex.core.data.composition;
 using solnerex.core.match;
+using solnerex.core.match.commands.messageCommands;
 using solnerex.core.rendererManagement.configData;
 using solnerex.core.validation;
 using UnityEngine;

@@ -2,6 +2,7 @@ using System.Collections;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match;
+using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.commands;
 using solnerex.core.match.messages;
 using hydra.match.commands;

@@ -5,6 +5,7 @@ using solnerex.core.commands;
 using solnerex.core.data.readonlyWrappers;
 using solnerex.core.ids;
 using solnerex.core.match;
+using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.data;
 using solnerex.core.rendererManagement.configData;
 using solnerex.core.util;

@@ -5,6 +5,7 @@ using cardinal.src.match.messages.effects;
 using solnerex.core.commands;
 using solnerex.core.ids;
 using solnerex.core.match;
+using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.commands;
 using solnerex.core.match.commands.misc;
 using solnerex.core.match.sequence;

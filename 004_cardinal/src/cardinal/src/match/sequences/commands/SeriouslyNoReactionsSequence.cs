@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.data.providers;
 using solnerex.core.match;
+using solnerex.core.match.commands.messageCommands;
 using UnityEngine;
 
 namespace cardinal.src.match.sequences.commands
