@@ -1,15 +1,11 @@
 using System.Collections;
 
-using solnerex.auracle.local.settings;
-using solnerex.auracle.local.settings.session;
-using solnerex.auracle.mesages;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.matchmaking;
 using solnerex.core.match;
 using solnerex.core.match.messages.outgoing;
 using solnerex.core.ids;
-using solnerex.core.hydra.login;
 using solnerex.core.session;
 
 namespace cardinal.match.commands {

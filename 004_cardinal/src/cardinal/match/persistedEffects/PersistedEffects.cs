@@ -6,7 +6,6 @@ using solnerex.core.data.composition;
 using cardinal.match.effects;
 using System.Collections.Generic;
 using solnerex.core.rendererManagement.configData;
-using solnerex.core.Extensions.Transforms;
 using solnerex.core.rendererManagement;
 
 

@@ -10,7 +10,6 @@ using solnerex.core.match.selection.messages;
 
 using hydra.match;
 using hydra.enums;
-using solnerex.core.match.selection.components;
 using cardinal.renderer.configData;
 
 namespace cardinal.match.selection

@@ -4,7 +4,6 @@ using cardinal.src.prefabs.tagModules;
 using solnerex.core.commands;
 using solnerex.core.animation;
 using solnerex.core.match.commands;
-using solnerex.core.resources.assets;
 using UnityEngine;
 
 namespace cardinal.match.commands.effectCommands

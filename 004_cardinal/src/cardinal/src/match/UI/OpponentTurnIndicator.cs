@@ -3,8 +3,6 @@ using cardinal.src.match;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.data.readonlyWrappers;
-using solnerex.core.ui.mortar;
-using solnerex.core.util.updateScheduler;
 using UnityEngine;
 using UnityEngine.Serialization;
 

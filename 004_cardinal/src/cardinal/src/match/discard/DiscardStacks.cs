@@ -6,7 +6,7 @@ using solnerex.core.data;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
 using solnerex.core.match;
-using JsonFx.Linq;
+using System.Linq;
 
 namespace cardinal.src.match.discard
 {

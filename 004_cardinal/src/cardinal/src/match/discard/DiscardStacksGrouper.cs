@@ -8,7 +8,7 @@ using solnerex.core.data.composition;
 using solnerex.core.match;
 using solnerex.core.localization;
 using hydra.enums;
-using JsonFx.Linq;
+using System.Linq;
 
 namespace cardinal.src.match.discard
 {

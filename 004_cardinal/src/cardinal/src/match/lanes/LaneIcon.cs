@@ -2,8 +2,6 @@ using UnityEngine;
 using cardinal.src.assetBundles;
 using solnerex.core.ui;
 using solnerex.core.events;
-using hydra.match.view;
-using hydra.match.view.events;
 
 namespace cardinal.src.match.lanes
 {
@@ -16,7 +14,7 @@ namespace cardinal.src.match.lanes
 		{
 			// Builds a lowercase asset name. For example, Image "Swamp" loads
 			// "swamp_lanerules_tga".
-			string prefabName = string.Format("{0}_lanerules_tga", model.Image).ToLower();
+			string prefabName = string.Format("{0}_lanerules_tga", model.Value).ToLower();
 			abt.LoadAsset(prefabName);
 		}
 	}

@@ -3,7 +3,6 @@ using UnityEngine;
 using cardinal.src.match.history;
 using solnerex.core;
 using solnerex.core.data.readonlyWrappers;
-using solnerex.core.io.json;
 using solnerex.core.match.data;
 
 namespace cardinal.src.match.staminaAvatar {

@@ -4,12 +4,10 @@ using cardinal.src.prefabs;
 using solnerex.core;
 using solnerex.core.animation.paths;
 using solnerex.core.commands;
-using solnerex.core.concurrency.promise;
 using solnerex.core.data.composition;
 using solnerex.core.match;
 using solnerex.core.match.commands.messageCommands;
 using solnerex.core.rendererManagement.configData;
-using solnerex.core.validation;
 using UnityEngine;
 using Vectrosity;
 

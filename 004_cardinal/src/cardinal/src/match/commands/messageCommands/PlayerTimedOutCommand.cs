@@ -5,7 +5,6 @@ using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.commands;
 using solnerex.core.match.commands;
-using solnerex.core.match.message;
 using cardinal.src.match.selection;
 using hydra.enums;
 using UnityEngine;

@@ -3,7 +3,6 @@ using solnerex.core;
 using solnerex.core.animation;
 using solnerex.core.data.composition;
 using solnerex.core.rendererManagement.configData;
-using solnerex.core.rendererManagement.rendererData;
 using solnerex.core.util;
 using hydra.match;
 using System.Collections;

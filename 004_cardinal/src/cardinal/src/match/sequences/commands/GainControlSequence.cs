@@ -7,12 +7,8 @@ using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.commands;
-using solnerex.core.match.commands.misc;
 using solnerex.core.match.sequence;
-using solnerex.core.match.view;
 using hydra.match.commands;
-using hydra.src.match;
-using hydra.src.match.actions;
 using UnityEngine;
 
 namespace cardinal.src.match.sequences.commands

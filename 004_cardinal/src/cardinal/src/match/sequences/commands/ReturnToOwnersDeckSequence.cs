@@ -11,16 +11,11 @@ using hydra.enums;
 using solnerex.core.data.providers;
 using DG.Tweening;
 using cardinal.src.match.animations;
-using hydra.visuals.animations;
 using UnityEngine;
 using cardinal.match.selection;
-using hydra.data.spawnInfo;
 using solnerex.core.data.composition;
-using hydra.visuals;
 using hydra.attributes;
 using solnerex.core.match.commands.messageCommands;
-using cardinal.match.spells;
-using cardinal.src.visuals.data.logic;
 using solnerex.core.util;
 using cardinal.src.match.commands;
 

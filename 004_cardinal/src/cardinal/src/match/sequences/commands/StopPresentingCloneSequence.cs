@@ -5,13 +5,9 @@ using solnerex.core.commands;
 using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.match.commands;
-using solnerex.core.match.commands.composition;
 using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.sequence;
-using solnerex.core.math.datatypes;
 using hydra.attributes;
-using hydra.src.match;
-using hydra.src.match.actions;
 using UnityEngine;
 
 namespace cardinal.src.match.sequences.commands
