@@ -150,5 +150,21 @@ namespace Game.Tests
             Assert.Same(stack, stacks.Stacks[0]);
             Assert.Equal(2, stack.Count);
         }
+
+        [Fact]
+        public void ASelectionWithTargetsGoesOutWithEachTargetInOrder()
+        {
+            var card = new EntityID(Guid.NewGuid());
+            var target = new EntityID(Guid.NewGuid());
+            var json = JSON.ToJSON(cardinal.match.messages.Outgoing.SelectionWithTargets(game, card,
+                new TargetResponse[] { new EntityListTargetResponse(new[] { target }), new IntTargetResponse(3) }, 7), false);
+            var sent = Newtonsoft.Json.Linq.JObject.Parse(json);
+
+            Assert.Equal("SelectionWithTargets", (string)sent["name"]);
+            Assert.Equal(7, (int)sent["value"]["counter"]);
+            var responses = sent["value"]["selection"]["targetResponses"];
+            Assert.Equal("EntityListTargetResponse", (string)responses[0]["name"]);
+            Assert.Equal(3, (int)responses[1]["amount"]);
+        }
 }
 }
