@@ -105,7 +105,7 @@ namespace Game.Tests
             {
                 // The settings tables read game.cfg once per run; the same file as ZenTests writes.
                 Directory.CreateDirectory(Application.streamingAssetsPath);
-                File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "game.cfg"), "# test\nGatewayHostname = 127.0.0.1\nGatewayPort=4000\n");
+                File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "game.cfg"), "# test\nGatewayHostname = 127.0.0.1\nGatewayPort=4000\nGatewayUseSSL=false\n");
 
                 var options = new GameObject("options").AddComponent<LocaleProvider>();
                 options.Initialize(null);
@@ -392,6 +392,100 @@ namespace Game.Tests
             Assert.True(PlayerLoop.RunUntil(() => done, 50));
             press();
             Assert.Equal(1, pressed);
+        }
+
+        // A voiceover ducks the music by its category's configuration, and can leave it ducked.
+        [Fact]
+        public void AVoiceoverDucksTheMusicByItsCategory()
+        {
+            var main = new GameObject("main");
+            main.AddComponent<CommandExecutor>();
+            var audio = main.AddComponent<AudioController>();
+            var vo = new AudioCategory { Name = "VO" };
+            vo.AudioItems = new[] { new AudioItem { Name = "arena.intro", category = vo, subItems = new[] { new AudioSubItem() } } };
+            audio.AudioCategories.Add(vo);
+            var config = new cardinal.src.audio.AudioDuckingConfiguration { DuckPercent = 0.3f, DuckDownDuration = 0.2f };
+            set(config, "categoryName", "VO");
+            set(main.AddComponent<cardinal.src.audio.AudioCategoryDuckingDictionary>(), "configurations", new List<cardinal.src.audio.AudioDuckingConfiguration> { config });
+            var volumes = main.AddComponent<HydraAudioController>();
+            PlayerLoop.Frame();
+            volumes.Model.MusicMuted = false;
+
+            var play = new PlaySFXWithDucking("arena.intro", stayDucked: true);
+            play.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => play.Completed, 100));
+            PlayerLoop.Frame();
+            Assert.Equal(volumes.Model.MusicVolume * 0.3f, audio.AudioCategories.Find(c => c.Name == "Music").Volume, 3);
+        }
+
+        // A screen that starts black fades its cameras back in when the scene's intro runs.
+        [Fact]
+        public void TheSceneIntroFadesTheCamerasInFromBlack()
+        {
+            var go = new GameObject("session");
+            go.AddComponent<CommandExecutor>();
+            go.AddComponent<SceneTransitionProvider>();
+            var camera = new GameObject("camera");
+            camera.AddComponent<Camera>();
+            var fader = camera.AddComponent<solnerex.core.ui.camera.FadableCamera>();
+#pragma warning disable 618
+            go.AddComponent<cardinal.src.scenes.transitions.CardHandleSceneTransition>();
+#pragma warning restore 618
+            PlayerLoop.Frame();
+            Assert.True(HydraCameraFade.IsBlack());
+            Assert.Equal(1f, fader.CoverPercent);
+
+            var intro = new ChangeSceneIntro();
+            intro.Execute();
+            PlayerLoop.Frame();
+            Assert.True(fader.CoverPercent > 0f);
+            Assert.True(PlayerLoop.RunUntil(() => intro.Completed, 200));
+            Assert.Equal(0f, fader.CoverPercent);
+            Assert.False(HydraCameraFade.IsBlack());
+        }
+
+        // A dialog that only offers IDialog (not the framed Dialog) is opened and closed the same way.
+        [Fact]
+        public void AFlatDialogIsShownUntilItSignalsThatItHasClosed()
+        {
+            var locator = dialogScene();
+            var holder = new GameObject("prefabs");
+            holder.SetActive(false);
+            var prefab = child<FlatDialog>(holder, "flat");
+            var show = new ShowDialog(prefab, new solnerex.core.data.composition.DataComposition(new DialogMessageData("credits.text", true)));
+            show.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => show.State == DialogState.Open, 20));
+            Assert.True(locator.DialogOpen);
+
+            var flat = System.Linq.Enumerable.First(UnityEngine.Object.FindObjectsOfType<FlatDialog>(), d => d.gameObject.activeInHierarchy);
+            show.Close();
+            Assert.True(PlayerLoop.RunUntil(() => flat.State == DialogState.Closing, 20));
+            Assert.False(show.Completed);
+            flat.Event_SignalClosed();
+            Assert.True(PlayerLoop.RunUntil(() => show.Completed, 20));
+            Assert.False(locator.DialogOpen);
+        }
+
+        // A panel opens under its own root and is removed once it has closed.
+        [Fact]
+        public void APanelIsShownUnderItsRootAndRemovedWhenClosed()
+        {
+            new GameObject("session").AddComponent<CommandExecutor>();
+            var root = new GameObject("root").AddComponent<RectTransform>();
+            var holder = new GameObject("prefabs");
+            holder.SetActive(false);
+            var prefab = child<FlatDialog>(holder, "panel");
+            var show = new ShowPanel(root, prefab, new solnerex.core.data.composition.DataComposition());
+            show.Execute();
+            PlayerLoop.Frame();
+            var panel = root.GetComponentInChildren<FlatDialog>();
+            Assert.NotNull(panel);
+
+            panel.Close();
+            panel.Event_SignalClosed();
+            Assert.True(PlayerLoop.RunUntil(() => show.Completed, 20));
+            PlayerLoop.Frame();
+            Assert.Null(root.GetComponentInChildren<FlatDialog>());
         }
 
         [Fact]

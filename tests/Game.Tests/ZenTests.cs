@@ -47,7 +47,7 @@ namespace Game.Tests
             {
                 string dir = UnityEngine.Application.streamingAssetsPath;
                 Directory.CreateDirectory(dir);
-                File.WriteAllText(Path.Combine(dir, "game.cfg"), "# test\nGatewayHostname = 127.0.0.1\nGatewayPort=4000\n");
+                File.WriteAllText(Path.Combine(dir, "game.cfg"), "# test\nGatewayHostname = 127.0.0.1\nGatewayPort=4000\nGatewayUseSSL=false\n");
 
                 Assert.Equal("127.0.0.1", (string)Prefs.GatewayHostname);
                 Assert.Equal(4000, (int)Prefs.GatewayPort);
@@ -208,8 +208,8 @@ namespace Game.Tests
                 var session = host.AddComponent<SessionProvider>();
                 host.AddComponent<ZenOfflineArchetypes>();
                 host.AddComponent<ZenOfflineMatchProvider>();
+                host.AddComponent<MatchModel>();
                 var challenges = host.AddComponent<TestChallenges>();
-                challenges.MatchStarted(new GameID(Guid.NewGuid()));
                 var asked = new Queue<SelectionMessage>();
                 session.AddListener<SequenceMessage>(m => { if (m.Msg is SelectionMessage) asked.Enqueue((SelectionMessage)m.Msg); });
 
