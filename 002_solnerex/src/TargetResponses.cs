@@ -6,6 +6,15 @@ using solnerex.core.match;
 public abstract class TargetResponse
 {
     protected TargetResponse() {}
+
+    /// <summary>
+    /// The response as it is written into an outgoing message: by default itself, its JsonName
+    /// fields.
+    /// </summary>
+    public virtual object ToJSON()
+    {
+        return this;
+    }
 }
 
 /// <summary>

@@ -39,9 +39,9 @@ namespace cardinal.match.messages
 				{
 					var list = new List<object>();
 					jsonResponses["targetResponses"] = list;
-					// Each target is written as itself (its JsonName fields), keeping the given order.
+					// Each target is converted with its own ToJSON, keeping the given order.
 					foreach(var response in targetResponses)
-						list.Add(response);
+						list.Add(response.ToJSON());
 				}
 			}
 			return new Dictionary<string,object>

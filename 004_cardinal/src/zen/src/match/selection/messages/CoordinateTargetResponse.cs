@@ -17,7 +17,7 @@ namespace zen.src.match.selection.messages
         /// These key names are what the match server receives, so renaming any of them changes the
         /// message it gets.
         /// </summary>
-        public object ToJSON()
+        public override object ToJSON()
         {
             Dictionary<string, object> json = new Dictionary<string, object>();
             json.Add("name", "CoordinateTargetResponse");
