@@ -125,7 +125,7 @@ namespace cardinal.store.commands
 
             // The spinner was only executed for gold purchases, so its state is checked before
             // closing.
-            if (this.spinner.State != DialogState.Closed)
+            if (this.spinner.State != DialogState.CLOSED)
             {
                 yield return this.spinner.CloseAndWait();
             }
