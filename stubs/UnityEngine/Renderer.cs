@@ -20,5 +20,7 @@ namespace UnityEngine
             }
             set { instanceMaterial = value; }
         }
+
+        public Material[] sharedMaterials { get; set; } = new Material[0];
     }
 }
