@@ -150,6 +150,56 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The account's achievements, as the server would have sent them.</summary>
+        private sealed class KnownAchievements : VersionedModel, solnerex.core.achievements.IAchievementsSource
+        {
+            private readonly System.Collections.Generic.Dictionary<solnerex.core.achievements.AchievementID, solnerex.core.achievements.AchievementComponent> all = new System.Collections.Generic.Dictionary<solnerex.core.achievements.AchievementID, solnerex.core.achievements.AchievementComponent>();
+
+            public KnownAchievements(params solnerex.core.achievements.AchievementComponent[] achievements)
+            {
+                foreach (var achievement in achievements) all.Add(achievement.AchievementID, achievement);
+                All = new ReadOnlyDictionary<solnerex.core.achievements.AchievementID, solnerex.core.achievements.AchievementComponent>(all, all.GetEnumerator);
+            }
+
+            public bool Initialized { get { return true; } }
+            public ReadOnlyDictionary<solnerex.core.achievements.AchievementID, solnerex.core.achievements.AchievementComponent> All { get; private set; }
+            public void Request() { }
+        }
+
+        // A title earned is drawn with the advanced materials only when its achievement is flagged
+        // advanced; an ordinary title keeps the basic ones.
+        [Fact]
+        public void AnAdvancedTitleIsDrawnWithTheAdvancedMaterials()
+        {
+            var advancedID = new solnerex.core.achievements.AchievementID(System.Guid.NewGuid());
+            var plainID = new solnerex.core.achievements.AchievementID(System.Guid.NewGuid());
+            var flags = new MutableAttributes();
+            flags.GetAttribute(HydraAttributes.AdvancedTitle).Value = true;
+            var achievements = GameObject.Find("session").AddComponent<solnerex.core.achievements.Achievements>();
+            achievements.SetSource(new KnownAchievements(
+                new solnerex.core.achievements.AchievementComponent(advancedID, null, flags),
+                new solnerex.core.achievements.AchievementComponent(plainID, null, new MutableAttributes())));
+
+            var scroll = new GameObject("titleScroll");
+            var provider = scroll.AddComponent<SubscriptionProvider>();
+            var renderer = scroll.AddComponent<Renderer>();
+            var materials = scroll.AddComponent<cardinal.src.achievements.TitleMaterials>();
+            var basic = new[] { new Material((Shader)null) };
+            var advanced = new[] { new Material((Shader)null) };
+            typeof(cardinal.src.achievements.TitleMaterials).GetField("basicMaterials", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(materials, basic);
+            typeof(cardinal.src.achievements.TitleMaterials).GetField("advancedMaterials", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(materials, advanced);
+
+            provider.Data = new solnerex.core.data.composition.DataComposition(new AchievementTitleData(advancedID));
+            PlayerLoop.Frame();
+            PlayerLoop.Frame();
+            Assert.True(renderer.enabled);
+            Assert.Same(advanced, renderer.sharedMaterials);
+
+            provider.Data = new solnerex.core.data.composition.DataComposition(new AchievementTitleData(plainID));
+            PlayerLoop.Frame();
+            Assert.Same(basic, renderer.sharedMaterials);
+        }
+
         private sealed class Runner : MonoBehaviour {}
     }
 }
