@@ -1,6 +1,7 @@
 using UnityEngine;
 using solnerex.core.networking;
 using solnerex.core;
+using zen.match.data;
 
 
 namespace zen.src.match.selection.messages {
