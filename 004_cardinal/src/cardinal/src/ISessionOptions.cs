@@ -1,6 +1,4 @@
 using System;
-using solnerex.core.data.versioned;
-using solnerex.core.net;
 
 namespace cardinal.src
 {
