@@ -45,5 +45,7 @@ namespace UnityEngine
         public void SetTextureScale(string name, Vector2 value) { properties[name + "_ST.scale"] = value; }
 
         public float GetFloat(string name) { object v; return properties.TryGetValue(name, out v) ? (float)v : 0f; }
+
+        public void SetTexture(string name, Texture value) { properties[name] = value; }
     }
 }
