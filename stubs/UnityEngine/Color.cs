@@ -63,5 +63,7 @@ namespace UnityEngine
         {
             return new Color(c.r * f, c.g * f, c.b * f, c.a * f);
         }
+
+        public static Color green { get { return new Color(0, 1, 0, 1); } }
     }
 }
