@@ -191,5 +191,35 @@ namespace Game.Tests
             Assert.Single(clicked);
             Assert.Same(data, clicked[0].Card);
         }
+
+        private sealed class Session : cardinal.src.ISessionOptions
+        {
+            public bool Initialized => true;
+            public bool DeckValidationEnabled { get; set; }
+            public string LoginTheme => null;
+            public System.TimeSpan LeaderboardBuffer => System.TimeSpan.Zero;
+            public ulong Version { get; set; }
+        }
+
+        [Fact]
+        public void DeckIsValidOnlyForItsFormatsWhenValidatingAndNeverWhenLocked()
+        {
+            var session = new Session { DeckValidationEnabled = true };
+            var validatedFor = new solnerex.core.attributes.AttributeDefinition<string[]>(9001).Factory(new[] { "Nonsense" });
+            var shadowFor = new solnerex.core.attributes.AttributeDefinition<solnerex.core.deck.DeckID>(9002).Factory(null);
+            var description = new solnerex.core.attributes.AttributeDefinition<solnerex.core.localization.LocalizableText>(9003).Factory(null);
+            var deck = new DeckValidationData(validatedFor, shadowFor, description, session);
+
+            Assert.False(deck.IsValidFor(hydra.enums.DeckFormat.Standard));
+            validatedFor.Value = new[] { "Standard" };
+            Assert.True(deck.IsValidFor(hydra.enums.DeckFormat.Standard));
+
+            session.DeckValidationEnabled = false;
+            validatedFor.Value = new string[0];
+            Assert.True(deck.IsValidFor(hydra.enums.DeckFormat.Standard));
+
+            shadowFor.Value = new solnerex.core.deck.DeckID(System.Guid.NewGuid());
+            Assert.False(deck.IsValidFor(hydra.enums.DeckFormat.Standard));
+        }
     }
 }
