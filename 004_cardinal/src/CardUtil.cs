@@ -1,9 +1,4 @@
 using cardinal.card.data;
-using cardinal.draw.data;
-using cardinal.energy.data;
-using cardinal.locations.data;
-using cardinal.portraits.data;
-using cardinal.src.combatants.data;
 using solnerex.core.data.composition;
 
 public static class CardUtil

@@ -17,8 +17,6 @@ public class MatchEndModel : VersionedModel
 
     public HydraGameCompleted GameCompletedNotification { get; private set; }
 
-    public MatchRewardsModel Rewards { get; private set; }
-
     public bool GameEnded
     {
         get { return Outcome.HasValue; }
