@@ -158,3 +158,68 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    using hydra.attributes;
+    using hydra.match;
+    using solnerex.core;
+    using solnerex.core.account;
+    using solnerex.core.attributes;
+    using solnerex.core.commands;
+    using solnerex.core.localization;
+    using solnerex.core.match;
+    using solnerex.core.match.commands;
+    using solnerex.core.match.messages;
+    using UnityEngine;
+
+    [Collection("Engine")]
+    public class HydraMatchTests
+    {
+        // Ids are Guids on the wire; each name gives its own.
+        static System.Guid Id(string name)
+        {
+            var bytes = new byte[16];
+            System.Text.Encoding.ASCII.GetBytes(name).CopyTo(bytes, 0);
+            return new System.Guid(bytes);
+        }
+
+        static SerializedEntity entity(string id, string owner, string className, string name, params SerializedEntity[] children)
+        {
+            var attributes = new MutableAttributes(HydraAttributes.Definitions);
+            if (name != null)
+                attributes.SetAttribute(HydraAttributes.Name.Factory(new LocalizableText(name)));
+            return new SerializedEntity { EntityID = new EntityID(Id(id)), OwningPlayerID = owner == null ? null : new AccountID(Id(owner)), EntityName = className, Attributes = attributes, Children = children };
+        }
+
+        [Fact]
+        public void AMatchMessageUpdatesTheMatchDataModel()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            var managers = new GameObject("managers");
+            managers.AddComponent<CommandExecutor>();
+            var match = new GameObject("match").AddComponent<HydraMatchData>();
+            var state = new SerializedGameState
+            {
+                PlayerAccounts = new[] { new AccountID(Id("them")), new AccountID(Id("me")) },
+                Entities = entity("mat", null, "com.sylevia.hydra.rules.entities.HydraPlayMat", null,
+                    entity("p1", "me", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null,
+                        entity("hand1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand")),
+                    entity("p2", "them", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null,
+                        entity("hand2", "them", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand")))
+            };
+            match.Configure(state, new AccountID(Id("me")));
+
+            var added = new EntityAdded { EntityID = new EntityID(Id("card")), OwningPlayerID = new AccountID(Id("me")), ParentEntityID = new EntityID(Id("hand1")) };
+            var command = new MessageCommands(m => false).Create(added);
+            command.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 10));
+
+            Assert.True(match.Initialized);
+            Assert.Equal(new AccountID(Id("them")), match.Player2AccountID);
+            Assert.Single(HydraMatchData.Find().Entities.Player1.Hand.Children);
+            Assert.Empty(match.Entities.Player2.Hand.Children);
+        }
+    }
+}
