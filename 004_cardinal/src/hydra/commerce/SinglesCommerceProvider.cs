@@ -4,7 +4,6 @@ namespace hydra.commerce
     using solnerex.core;
     using solnerex.core.archetypes;
     using solnerex.core.collection;
-    using solnerex.core.cross.exceptions;
     using solnerex.core.data;
     using solnerex.core.data.@async;
     using solnerex.core.data.composition;
@@ -14,7 +13,6 @@ namespace hydra.commerce
     using UnityEngine;
     using System.Collections.Generic;
     using cardinal.data;
-    using cardinal.deckeditor.data;
     using solnerex.core.data.readonlyWrappers;
 
     /// <summary>
