@@ -13,7 +13,10 @@ namespace solnerex.core.matchmaking
         Canceled,
 		InGame,
         GameOver,
-		Error
+		Error,
+		QUEUED,
+		RESPONDED,
+		Found
     }
 
 	public interface IMatchmakingSource : IVersionedModel

@@ -15,6 +15,19 @@ namespace solnerex.core.matchmaking
 
         public Statuses Status { get; set; }
 
-        public object Error { get; set; }
+        public ErrorInfo Error { get; set; }
+
+        /// <summary>
+        /// Set while the request waits in a server queue.
+        /// </summary>
+        public QueueWait Wait { get; set; }
+
+        /// <summary>
+        /// Until the request is canceled, ended by an error or its game is over.
+        /// </summary>
+        public bool IsActive
+        {
+            get { return Status != Statuses.Canceled && Status != Statuses.Error && Status != Statuses.GameOver; }
+        }
     }
 }

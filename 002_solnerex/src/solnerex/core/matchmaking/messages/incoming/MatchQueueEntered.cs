@@ -1,4 +1,5 @@
 using core.data.JSON;
+using JsonFx.Json;
 
 namespace solnerex.core.matchmaking.messages.incoming
 {
@@ -8,5 +9,10 @@ namespace solnerex.core.matchmaking.messages.incoming
     [SolnerexJsonMessage(false)]
     public class MatchQueueEntered : NetworkMessageEvent
     {
+        /// <summary>
+        /// The server's estimate of the wait, in seconds.
+        /// </summary>
+        [JsonName("estimatedWait")]
+        public int EstimatedWait;
     }
 }
