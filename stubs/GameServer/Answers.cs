@@ -123,6 +123,12 @@ namespace GameServer
 				case "SyncChallenges":
 					replies.Add(Envelope("SyncChallengesSuccess", new JsonObject()));
 					break;
+				case "RequestQueueMatch":
+					replies.Add(Envelope("MatchQueueEntered", new JsonObject()));
+					break;
+				case "CancelMatchRequest":
+					replies.Add(Envelope("MatchQueueLeft", new JsonObject()));
+					break;
 				case "RedeemCode":
 					// The stand-in holds no codes: every code is refused, named as the client sent it.
 					replies.Add(Envelope("CodeRedemptionFailure", new JsonObject { ["code"] = Text(fields["code"]), ["reason"] = "coderedemption.unknown" }));

@@ -183,6 +183,25 @@ namespace Game.Tests
         }
 
         /// <summary>A session provider on a fresh server stand-in (stubs/GameServer, built by the tests).</summary>
+        [Fact]
+        public void AQueuedMatchRequestIsQueuedThenCanceledByTheServer()
+        {
+            var session = connectedSession();
+            var matchmaking = session.gameObject.AddComponent<solnerex.core.matchmaking.MatchmakingProvider>();
+            matchmaking.SetSource(new cardinal.matchMaking.CardinalMatchmakingSource(session));
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            var request = new cardinal.src.matchMaking.commands.RequestMatch(new solnerex.core.matchmaking.messages.outgoing.RequestQueueMatch(null, "versus", null));
+            executor.Execute(request);
+            Assert.True(waitFor(() => request.State != null && request.State.Status == solnerex.core.matchmaking.Statuses.QUEUED));
+            Assert.NotNull(matchmaking.Current.Wait);
+
+            Assert.True(matchmaking.TryCancelRequest());
+            Assert.False(matchmaking.TryCancelRequest());
+            Assert.True(waitFor(() => request.Completed));
+            Assert.Equal(solnerex.core.matchmaking.Statuses.Canceled, matchmaking.Current.Status);
+            Assert.False(matchmaking.Current.IsActive);
+        }
+
         private SessionProvider connectedSession()
         {
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
