@@ -1,5 +1,4 @@
 using cardinal.scenes;
-using cardinal.commands;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.providers;
