@@ -12,6 +12,7 @@ using solnerex.core.ids;
 using solnerex.core.matchmaking;
 using solnerex.core.session;
 using cardinal.src.social.data;
+using cardinal.src.matchMaking.commands;
 
 namespace cardinal.src.social {
 	public static class SocialUtil {
