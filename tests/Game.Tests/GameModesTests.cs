@@ -55,7 +55,7 @@ namespace Game.Tests
 
             var load = new LoadAsyncData(scenarios);
             executor.Execute(load);
-            Assert.True(waitFor(() => load.Completed));
+            Assert.True(ServerLinkTests.waitFor(() => load.Completed));
             Assert.True(scenarios.Initialized);
             Assert.Empty(scenarios.Roots);
         }
@@ -73,7 +73,7 @@ namespace Game.Tests
 
             var load = new LoadAsyncData(scenarios);
             executor.Execute(load);
-            Assert.True(waitFor(() => load.Completed));
+            Assert.True(ServerLinkTests.waitFor(() => load.Completed));
             campaign.UpdateSelectedToLatest();
             Assert.Null(campaign.Selected);
             Assert.Equal(-1, campaign.SelectedChapterIndex);
@@ -100,14 +100,14 @@ namespace Game.Tests
             var tournaments = session.gameObject.AddComponent<AsyncTournamentsProvider>();
             PlayerLoop.Frame();
             ((IAsyncData)tournaments).Request();
-            Assert.True(waitFor(() => tournaments.Initialized));
+            Assert.True(ServerLinkTests.waitFor(() => tournaments.Initialized));
             var id = new TournamentID(Guid.NewGuid());
             Assert.False(tournaments.IsParticipating(id));
 
             bool joined = false;
             session.AddListener<AsyncTournamentJoined>(j => joined = j.TournamentID == id);
             session.Write(new JoinAsyncTournament(id, "1", null));
-            Assert.True(waitFor(() => joined && tournaments.IsParticipating(id)));
+            Assert.True(ServerLinkTests.waitFor(() => joined && tournaments.IsParticipating(id)));
             Assert.Equal(States.Unknown, tournaments.GetTournamentState(id));
         }
 
@@ -119,7 +119,7 @@ namespace Game.Tests
             var id = new TournamentID(Guid.NewGuid());
             var ask = new WriteToSessionAndAwaitResponse<AsyncTournamentLeaderboardTopRankedStandings, JoinAsyncTournamentError>(session, new GetTopRankedStandings(id, 20), null, null);
             executor.Execute(ask);
-            Assert.True(waitFor(() => ask.Completed));
+            Assert.True(ServerLinkTests.waitFor(() => ask.Completed));
             Assert.Equal(SessionResponseResult.Success, ask.ResponseResult);
             var board = new cardinal.src.gauntlet.TopRankedLeaderboardData(ask.SuccessResponse);
             Assert.Equal(id, board.Leaderboard.TournamentID);
@@ -192,39 +192,24 @@ namespace Game.Tests
             var executor = new GameObject("executor").AddComponent<CommandExecutor>();
             var request = new cardinal.src.matchMaking.commands.RequestMatch(new solnerex.core.matchmaking.messages.outgoing.RequestQueueMatch(null, "versus", null));
             executor.Execute(request);
-            Assert.True(waitFor(() => request.State != null && request.State.Status == solnerex.core.matchmaking.Statuses.QUEUED));
+            Assert.True(ServerLinkTests.waitFor(() => request.State != null && request.State.Status == solnerex.core.matchmaking.Statuses.QUEUED));
             Assert.NotNull(matchmaking.Current.Wait);
 
             Assert.True(matchmaking.TryCancelRequest());
             Assert.False(matchmaking.TryCancelRequest());
-            Assert.True(waitFor(() => request.Completed));
+            Assert.True(ServerLinkTests.waitFor(() => request.Completed));
             Assert.Equal(solnerex.core.matchmaking.Statuses.Canceled, matchmaking.Current.Status);
             Assert.False(matchmaking.Current.IsActive);
         }
 
         private SessionProvider connectedSession()
         {
-            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
-            foreach (var arg in new[] { ServerLinkTests.locateServer(), "0" }) start.ArgumentList.Add(arg);
-            server = Process.Start(start);
-            var line = server.StandardOutput.ReadLine();
-            int port = int.Parse(line.Substring(line.LastIndexOf(':') + 1));
+            int port;
+            server = ServerLinkTests.launchServer(out port);
             var gateway = new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new System.Collections.Generic.Dictionary<string, string>(), null, null, null);
             var session = new GameObject("session").AddComponent<SessionProvider>();
             session.Initialize(gateway.Connect());
             return session;
-        }
-
-        private static bool waitFor(Func<bool> condition)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!condition())
-            {
-                if (clock.ElapsedMilliseconds > 10000) return false;
-                PlayerLoop.Frame();
-                Thread.Sleep(1);
-            }
-            return true;
         }
     }
 }

@@ -377,16 +377,11 @@ namespace Game.Tests
         }
 
         /// <summary>Starts the server stand-in (built once by ServerLinkTests) on a free port.</summary>
-        private int startServer(params string[] flags)
+        private int startServer(params string[] options)
         {
-            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
-            start.ArgumentList.Add(ServerLinkTests.locateServer());
-            start.ArgumentList.Add("0");
-            foreach (var flag in flags) start.ArgumentList.Add(flag);
-            var server = Process.Start(start);
-            servers.Add(server);
-            var line = server.StandardOutput.ReadLine();
-            return int.Parse(line.Substring(line.LastIndexOf(':') + 1));
+            int port;
+            servers.Add(ServerLinkTests.launchServer(out port, options));
+            return port;
         }
     }
 }

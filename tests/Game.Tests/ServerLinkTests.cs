@@ -304,7 +304,8 @@ namespace Game.Tests
         /// <summary>
         /// Runs frames, giving the socket threads time, until the condition holds or 10 s pass.
         /// </summary>
-        private static bool waitFor(Func<bool> condition)
+        /// <summary>Runs frames until the condition holds, for at most 10 s (the other test classes use it too).</summary>
+        internal static bool waitFor(Func<bool> condition)
         {
             var clock = Stopwatch.StartNew();
             while (!condition())
@@ -321,20 +322,25 @@ namespace Game.Tests
         /// </summary>
         private int startServer(params string[] options)
         {
+            int port;
+            servers.Add(launchServer(out port, options));
+            return port;
+        }
+
+        /// <summary>Starts the stand-in on a free port with the given options (the other test classes use it too).</summary>
+        internal static Process launchServer(out int port, params string[] options)
+        {
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
             start.ArgumentList.Add(locateServer());
             start.ArgumentList.Add("0");
             foreach (var option in options) start.ArgumentList.Add(option);
             var server = Process.Start(start);
-            servers.Add(server);
             var line = server.StandardOutput.ReadLine();
             Assert.StartsWith("listening on 127.0.0.1:", line);
-            return int.Parse(line.Substring(line.LastIndexOf(':') + 1));
+            port = int.Parse(line.Substring(line.LastIndexOf(':') + 1));
+            return server;
         }
 
-        /// <summary>
-        /// Builds stubs/GameServer once per test run and returns its dll.
-        /// </summary>
         /// <summary>The stand-in's program, built once a test run (the other test classes use it too).</summary>
         internal static string locateServer()
         {

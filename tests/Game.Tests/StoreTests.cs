@@ -121,26 +121,17 @@ namespace Game.Tests
         public void ARefusedCodeGivesTheServersReason()
         {
             solnerex.core.data.ReflectionTypeInitializer.Initialize();
-            var start = new System.Diagnostics.ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
-            start.ArgumentList.Add(ServerLinkTests.locateServer());
-            start.ArgumentList.Add("0");
-            using (var server = System.Diagnostics.Process.Start(start))
+            int port;
+            using (var server = ServerLinkTests.launchServer(out port))
             {
                 try
                 {
-                    var line = server.StandardOutput.ReadLine();
-                    var gateway = new solnerex.core.wargServer.connectors.ThrottledGatewayConnector("127.0.0.1", int.Parse(line.Substring(line.LastIndexOf(':') + 1)), false, "test", new System.Collections.Generic.Dictionary<string, string>(), null, null, null);
+                    var gateway = new solnerex.core.wargServer.connectors.ThrottledGatewayConnector("127.0.0.1", port, false, "test", new System.Collections.Generic.Dictionary<string, string>(), null, null, null);
                     new GameObject("connection").AddComponent<solnerex.core.session.SessionProvider>().Initialize(gateway.Connect());
                     var redeem = new cardinal.src.store.commands.RedeemStoreCodeThroughWarg("NOSUCHCODE");
                     CommandUtil.Execute(redeem);
 
-                    var clock = System.Diagnostics.Stopwatch.StartNew();
-                    while (!redeem.Completed && clock.ElapsedMilliseconds < 10000)
-                    {
-                        PlayerLoop.Frame();
-                        System.Threading.Thread.Sleep(1);
-                    }
-
+                    ServerLinkTests.waitFor(() => redeem.Completed);
                     Assert.Equal("coderedemption.failcode.coderedemption.unknown", redeem.FailureReason);
                 }
                 finally

@@ -104,13 +104,13 @@ namespace Game.Tests
 
             var refused = new solnerex.platformCore.authentication.AuthenticatePlatform(gateway.Connect(), url, "ann", "");
             CommandUtil.Execute(refused);
-            Assert.True(waitFor(() => refused.Completed));
+            Assert.True(ServerLinkTests.waitFor(() => refused.Completed));
             Assert.False(refused.Status().Succeeded);
 
             WargSession session = gateway.Connect();
             var signIn = new solnerex.platformCore.authentication.AuthenticatePlatform(session, url, "ann", "pw");
             CommandUtil.Execute(signIn);
-            Assert.True(waitFor(() => signIn.Completed));
+            Assert.True(ServerLinkTests.waitFor(() => signIn.Completed));
             Assert.True(signIn.Status().Succeeded);
             Assert.True(session.Authentication.Succeeded);
             Assert.Equal("ann", session.Authentication.Success.Account.Username);
@@ -127,7 +127,7 @@ namespace Game.Tests
 
             var login = new zen.src.login.commands.ZenLogin("ann", "pw");
             CommandUtil.Execute(login);
-            Assert.True(waitFor(() => login.Completed));
+            Assert.True(ServerLinkTests.waitFor(() => login.Completed));
 
             Assert.False(login.Status().Succeeded);
             Assert.False(zen.src.preferences.Prefs.RememberAutoLogin.Get());
@@ -256,29 +256,11 @@ namespace Game.Tests
             throw new MissingFieldException(target.GetType().Name, field);
         }
 
-        private static bool waitFor(Func<bool> condition)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!condition())
-            {
-                if (clock.ElapsedMilliseconds > 10000) return false;
-                PlayerLoop.Frame();
-                Thread.Sleep(1);
-            }
-            return true;
-        }
-
         private int startServer(params string[] options)
         {
-            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
-            start.ArgumentList.Add(ServerLinkTests.locateServer());
-            start.ArgumentList.Add("0");
-            foreach (var option in options) start.ArgumentList.Add(option);
-            var server = Process.Start(start);
-            servers.Add(server);
-            var line = server.StandardOutput.ReadLine();
-            Assert.StartsWith("listening on 127.0.0.1:", line);
-            return int.Parse(line.Substring(line.LastIndexOf(':') + 1));
+            int port;
+            servers.Add(ServerLinkTests.launchServer(out port, options));
+            return port;
         }
     }
 }
