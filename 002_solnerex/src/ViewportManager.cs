@@ -32,11 +32,8 @@ public static class ViewportManager {
 	/// An orthographic camera on a GameObject of its own.
 	/// </summary>
 	public static Camera CreateOrtho(float orthographicSize, float nearClipPlane, float farClipPlane) {
-		Camera cam = new GameObject("ViewportCamera", typeof(Camera)).GetComponent<Camera>();
-		cam.orthographic = true;
+		Camera cam = createCamera(true, nearClipPlane, farClipPlane);
 		cam.orthographicSize = orthographicSize;
-		cam.nearClipPlane = nearClipPlane;
-		cam.farClipPlane = farClipPlane;
 		return cam;
 	}
 
@@ -44,9 +41,14 @@ public static class ViewportManager {
 	/// A perspective camera on a GameObject of its own.
 	/// </summary>
 	public static Camera CreatePerspective(float fieldOfView, float nearClipPlane, float farClipPlane) {
-		Camera cam = new GameObject("ViewportCamera", typeof(Camera)).GetComponent<Camera>();
-		cam.orthographic = false;
+		Camera cam = createCamera(false, nearClipPlane, farClipPlane);
 		cam.fieldOfView = fieldOfView;
+		return cam;
+	}
+
+	private static Camera createCamera(bool orthographic, float nearClipPlane, float farClipPlane) {
+		Camera cam = new GameObject("ViewportCamera", typeof(Camera)).GetComponent<Camera>();
+		cam.orthographic = orthographic;
 		cam.nearClipPlane = nearClipPlane;
 		cam.farClipPlane = farClipPlane;
 		return cam;
