@@ -44,12 +44,13 @@ namespace zen.src.match.offlinePlay
             var gameID = new GameID(Guid.NewGuid());
             // As a found match does: the match model takes the kind of match, and the challenges
             // take the match before its events fire.
+            var matchModel = MatchModel.Find();
             if (isTutorial)
-                MatchModel.Find().ConfigureForTutorial(gameID);
+                matchModel.ConfigureForTutorial(gameID);
             else if (humans.Length > 1)
-                MatchModel.Find().ConfigureForPassAndPlay(gameID);
+                matchModel.ConfigureForPassAndPlay(gameID);
             else
-                MatchModel.Find().ConfigureForSolo(gameID);
+                matchModel.ConfigureForSolo(gameID);
             Finder.FindOrThrow<OfflineChallenges>().MatchStarted(gameID);
             Finder.FindOrThrow<ZenOfflineMatchProvider>().CreateMatch(gameID, humans, humanNames, ais, options);
             yield break;
