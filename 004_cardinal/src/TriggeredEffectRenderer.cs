@@ -1,4 +1,5 @@
 using cardinal.card.data;
+using solnerex.core.match;
 using UnityEngine;
 
 /// <summary>

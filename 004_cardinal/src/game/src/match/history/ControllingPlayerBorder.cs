@@ -1,4 +1,5 @@
 using hydra.match;
+using solnerex.core.match;
 using UnityEngine;
 
 
