@@ -161,8 +161,8 @@ public static class RewardUtil {
                     Debug.LogWarning("Unexpected currency: " + x.CurrencyType);
                 }
             }
-            else if (reward is HydraCurrencyRangeReward) {
-                var x = (HydraCurrencyRangeReward)reward;
+            else if (reward is HydraCurrencyRewardRange) {
+                var x = (HydraCurrencyRewardRange)reward;
                 if (x.CurrencyType == HydraAttributes.GoldCurrency.Key) {
                     // A range counts as a known amount only when both ends match, e.g. 50..50
                     // gives 50 while 50..100 gives null.

@@ -1,4 +1,5 @@
 using core.data.JSON;
+using JsonFx.Json;
 
 namespace solnerex.core.products {
     /// <summary>
@@ -7,6 +8,10 @@ namespace solnerex.core.products {
     /// </summary>
     [TypeHinting("name")]
     public abstract class RewardDefinition {
+        [JsonName("name")] public string RewardType;
+        [JsonName("rewardAmount")] public int RewardAmount;
+        [JsonName("flavor")] public string Flavor;
+
         protected RewardDefinition() {}
     }
 }

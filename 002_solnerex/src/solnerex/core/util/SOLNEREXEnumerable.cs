@@ -11,5 +11,14 @@ namespace solnerex.core.util
         {
             yield return item;
         }
+    
+
+        /// <summary>
+        /// A sequence of just these items, in the order given.
+        /// </summary>
+        public static IEnumerable<T> Only<T>(params T[] items)
+        {
+            return items;
+        }
     }
 }

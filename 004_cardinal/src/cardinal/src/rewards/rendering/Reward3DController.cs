@@ -1,5 +1,4 @@
 using cardinal.data;
-using cardinal.projectSettings;
 using cardinal.src.cardsScreen;
 using cardinal.src.rewards.data;
 using solnerex.core;
