@@ -46,10 +46,10 @@ public class DeckColorsData : ColorsData {
                         this.archetypes = Finder.FindOrThrow<Archetypes>();
                     foreach (ArchetypeID id in generalPile.Keys) {
                         ArchetypeComponent archetype;
-                        // IDs with no known archetype are skipped, and Colors.None is never added.
+                        // IDs with no known archetype are skipped, and Colors.Neutral is never added.
                         if (this.archetypes.All.TryGetValue(id, out archetype)) {
                             foreach (Colors color in archetype.GetOne<ColorsData>()) {
-                                if (color != Colors.None)
+                                if (color != Colors.Neutral)
                                     this.newColors.Add(color);
                             }
                         }

@@ -22,6 +22,9 @@ namespace cardinal.ui
         [SerializeField]
         bool forceGotoLanding = false;
 
+        /// <summary>When set, a click leads to this scene instead of back through the history.</summary>
+        public SceneName? ManualDestination { get; set; }
+
         public BackButton()
         { }
 
@@ -50,7 +53,11 @@ namespace cardinal.ui
         void buttonClicked()
         {
             // Does nothing when there is no history and the current scene is already Landing.
-            if (model.PreviousStateCount > 0)
+            if (ManualDestination.HasValue)
+            {
+                Finder.FindOrThrow<CommandExecutor>().Execute(new ChangeScene(ManualDestination.Value));
+            }
+            else if (model.PreviousStateCount > 0)
             {
                 model.RestorePreviousState();
             }

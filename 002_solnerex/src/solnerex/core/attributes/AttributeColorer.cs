@@ -58,7 +58,22 @@ namespace solnerex.core.attributes
             BaseGreaterThanOriginal = 1,
             BaseLessThanOriginal = 2,
             ValueLessThanBase = 3,
-            ValueGreaterThanBase = 4
+            ValueGreaterThanBase = 4,
+
+            // The names the renderers use: a value moved from its base is the plain change (up or
+            // down); a base moved from its original is the change from data (the mixed ones).
+            Positive = ValueGreaterThanBase,
+            Negative = ValueLessThanBase,
+            PositiveFromData = BaseGreaterThanOriginal,
+            NegativeFromData = BaseLessThanOriginal,
+            ModUp = ValueGreaterThanBase,
+            ModDown = ValueLessThanBase,
+            ModUpDown = BaseGreaterThanOriginal,
+            ModDownUp = BaseLessThanOriginal,
+            ModifiedUp = ValueGreaterThanBase,
+            ModifiedDown = ValueLessThanBase,
+            Overridden = BaseGreaterThanOriginal,
+            Disabled = BaseLessThanOriginal
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace solnerex.core.util
 {
@@ -21,6 +22,14 @@ namespace solnerex.core.util
         public static bool IsEmpty(string value)
         {
             return string.IsNullOrEmpty(value);
+        }
+
+        /// <summary>The color as #RRGGBB, as rich text color tags take it; alpha is left out.</summary>
+        public static string ToHex24(Color color)
+        {
+            return "#" + ((int)(Mathf.Clamp01(color.r) * 255f + 0.5f)).ToString("X2") +
+                ((int)(Mathf.Clamp01(color.g) * 255f + 0.5f)).ToString("X2") +
+                ((int)(Mathf.Clamp01(color.b) * 255f + 0.5f)).ToString("X2");
         }
     }
 }

@@ -21,7 +21,7 @@ namespace solnerex.core.input.click
 			return touch != null && touch.FingerID == 0;
 		}
 
-		public static bool IsPrimaryPress(PressEvent evt)
+		public static bool IsPrimaryPress(this PressEvent evt)
 		{
 			return IsPrimaryPress(evt.Press);
 		}
