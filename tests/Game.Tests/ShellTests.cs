@@ -500,5 +500,35 @@ namespace Game.Tests
 
             Assert.Throws<ArgumentException>(() => new cardinal.src.analytics.SOLNEREXAnalyticsEventData(""));
         }
+
+        [Fact]
+        public void ABackButtonWithAManualDestinationGoesThereInsteadOfBackThroughTheHistory()
+        {
+            var main = new GameObject("Main");
+            UnityEngine.Object.DontDestroyOnLoad(main);
+            main.AddComponent<CommandExecutor>();
+            main.AddComponent<CommandQueue>();
+            main.AddComponent<AudioController>();
+            var model = main.AddComponent<SceneChangeModel>();
+            main.AddComponent<SceneTransitionProvider>();
+            main.AddComponent<SceneChangeEndorser>();
+            var spinner = main.AddComponent<zen.src.menus.ZenSpinner>();
+            spinner.Animator = main.AddComponent<Animator>();
+            spinner.NonBlockingAnimator = spinner.Animator;
+            Visit.Visited.Clear();
+            model.AddPreviousSceneState(new CommandPreviousSceneState(new Visit("store")));
+
+            var go = new GameObject("back");
+            UnityEngine.Object.DontDestroyOnLoad(go);
+            var button = go.AddComponent<Button>();
+            var back = go.AddComponent<BackButton>();
+            back.ManualDestination = SceneName.MainMenu;
+            PlayerLoop.Frame();
+            button.onClick.Invoke();
+
+            Assert.True(PlayerLoop.RunUntil(() => model.CurrentScene == SceneName.MainMenu && model.LoadingScene == null, 60));
+            Assert.Empty(Visit.Visited);
+            Assert.Equal(1, model.PreviousStateCount);
+        }
     }
 }
