@@ -16,7 +16,8 @@ namespace solnerex.core.matchmaking
 		Error,
 		QUEUED,
 		RESPONDED,
-		Found
+		Found,
+		PLAYING
     }
 
 	public interface IMatchmakingSource : IVersionedModel
