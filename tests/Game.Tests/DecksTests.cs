@@ -362,4 +362,72 @@ namespace Game.Tests
             Assert.False(later.GetOne<OpenableData>().IsOpenable(now));
         }
     }
+    [Collection("Engine")]
+    public class GlossaryAndProgressionTests
+    {
+        static object make(string type, params (string, object)[] fields)
+        {
+            var t = typeof(cardinal.src.glossary.GlossaryTermData).Assembly.GetType("cardinal.src.glossary." + type);
+            var o = System.Activator.CreateInstance(t, true);
+            foreach (var (name, value) in fields)
+                t.GetField(name).SetValue(o, value);
+            return o;
+        }
+
+        // The glossary tab: plain terms keep the file's order and come first, then the terms
+        // flagged to be ordered by title, sorted by their shown (localized) title.
+        [Fact]
+        public void GlossaryTabListsPlainTermsThenTermsSortedByTitle()
+        {
+            solnerex.core.localization.LocalizationTable.Shared.SetPairs(new Dictionary<string, string> { { "decks.glossary.a", "Ward" }, { "decks.glossary.b", "Breakthrough" } });
+            var termType = typeof(cardinal.src.glossary.GlossaryTermData).Assembly.GetType("cardinal.src.glossary.GlossaryTerm");
+            var terms = System.Array.CreateInstance(termType, 4);
+            terms.SetValue(make("GlossaryTerm", ("title", "Zeal"), ("orderByTitle", false)), 0);
+            terms.SetValue(make("GlossaryTerm", ("title", "decks.glossary.a"), ("orderByTitle", true)), 1);
+            terms.SetValue(make("GlossaryTerm", ("title", "Armor"), ("orderByTitle", false)), 2);
+            terms.SetValue(make("GlossaryTerm", ("title", "decks.glossary.b"), ("orderByTitle", true)), 3);
+            var tab = make("GlossaryTab", ("tabIdentifier", "keywords"), ("terms", terms));
+            var comparer = make("CompareGlossaryTermDataByTitle");
+            var data = System.Activator.CreateInstance(termType.Assembly.GetType("cardinal.src.glossary.GlossaryTabData"), tab, comparer);
+
+            var ordered = (System.Collections.ObjectModel.ReadOnlyCollection<cardinal.src.glossary.GlossaryTermData>)data.GetType().GetField("terms").GetValue(data);
+            Assert.Equal(new[] { "Zeal", "Armor", "Breakthrough", "Ward" }, ordered.Select(term => (string)term.title));
+        }
+
+        // Levelling a card: the offer's archetype IDs become the cards the dialog shows, and the
+        // choice can be committed only once both the card and its upgrade are picked.
+        [Fact]
+        public void CardProgressionOfferShowsTheCardsAndCommitsAChoice()
+        {
+            PlayerLoop.Reset();
+            var source = new DeckEditorTests.Source();
+            var archetypes = new GameObject("session").AddComponent<Archetypes>();
+            archetypes.SetSource(source);
+            ArchetypeComponent card()
+            {
+                var archetype = new ArchetypeComponent(new ArchetypeID(System.Guid.NewGuid()), new MutableAttributes());
+                source.all.Add(archetype.ArchetypeID, archetype);
+                return archetype;
+            }
+            var from = card();
+            var up1 = card();
+            var up2 = card();
+            var serial = new cardinal.src.cardProgression.SerializableCardProgressionOffer
+            {
+                UpgradeOptions = new Dictionary<ArchetypeID, ArchetypeID[]> { { from.ArchetypeID, new[] { up1.ArchetypeID, up2.ArchetypeID } }, { up1.ArchetypeID, null } }
+            };
+
+            var select = new CardProgressionSelectData(serial);
+            Assert.Equal(new[] { from }, select.Offer.Keys);
+            Assert.Equal(new[] { up1, up2 }, select.Offer[from]);
+
+            var choice = new CardProgressionReturnData();
+            choice.UpgradeFrom = from;
+            Assert.Throws<System.InvalidOperationException>(() => choice.Commit());
+            Assert.False(choice.Committed);
+            choice.UpgradeTo = select.Offer[from][1];
+            choice.Commit();
+            Assert.True(choice.Committed);
+        }
+    }
 }
