@@ -1,5 +1,4 @@
 using solnerex.core.archetypes;
-using solnerex.core.data.versioned;
 
 namespace cardinal.src.archetypes
 {

@@ -1,5 +1,4 @@
 using hydra.deckeditor.data;
-using hydra.deckeditor.filters;
 
 namespace cardinal.src.deckEditor
 {

@@ -1,5 +1,4 @@
 using cardinal.src.cardsScreen.data;
-using hydra.uGUI;
 using UnityEngine;
 using UnityEngine.UI;
 
