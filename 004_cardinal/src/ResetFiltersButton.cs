@@ -1,5 +1,4 @@
 using System.Collections;
-using BuildTools.code;
 using cardinal.src.cardsScreen.data;
 using solnerex.core;
 using solnerex.core.commands;

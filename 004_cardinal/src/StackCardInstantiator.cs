@@ -1,4 +1,3 @@
-using BuildTools.code;
 using hydra.deckeditor;
 using UnityEngine;
 
