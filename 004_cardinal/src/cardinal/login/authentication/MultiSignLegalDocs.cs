@@ -49,7 +49,7 @@ namespace cardinal.login.authentication
 			}
 			if(!documents.Initialized)
 			{
-				status = ErrorCode.RequiredDocInitializeFailure;
+				status = ErrorInfo.LEGAL_DOCS_TIMEOUT_ERROR;
 			}
 			else if(documents.HasUnsignedDoc)
 			{
@@ -77,9 +77,9 @@ namespace cardinal.login.authentication
 
                 // Any button other than Confirm, including closing the dialog, counts as a
                 // dismissal and nothing is signed.
-                if (result.ClickedButtonIndex != (int)DocsConfirmButtonIndex.Confirm)
+                if (result.ClickedButtonIndex != (int)DialogReturnType.POSITIVE)
                 {
-                    status = ErrorCode.RequiredDocDismissed;
+                    status = ErrorInfo.USER_REJECTED_DOC_ERROR;
                     yield break;
                 }
 
