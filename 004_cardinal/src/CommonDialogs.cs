@@ -135,4 +135,21 @@ public sealed class CommonDialogs : MonoBehaviour {
 			return this.loginQueue;
 		}
 	}
+
+	[SerializeField]
+	private Dialog[] namedDialogs = null;
+
+	/// <summary>
+	/// The assigned dialog prefab whose object has this name; null when none has it.
+	/// </summary>
+	public Dialog GetDialog(string name) {
+		if (namedDialogs != null) {
+			foreach (Dialog dialog in namedDialogs) {
+				if (dialog != null && dialog.name == name) {
+					return dialog;
+				}
+			}
+		}
+		return null;
+	}
 }
