@@ -6,6 +6,7 @@ using solnerex.core.data.composition;
 using solnerex.core.input;
 using hydra.deckeditor.data;
 using System.Collections;
+using cardinal.src.deckEditor.composition.commands;
 
 namespace hydra.deckeditor.commands
 {
