@@ -58,6 +58,7 @@ namespace Game.Tests
     using cardinal.src.deckEditor;
     using hydra.deckbuilder;
     using hydra.deckeditor;
+    using hydra.deckeditor.data;
     using hydra.enums;
     using solnerex.core.archetypes;
     using solnerex.core.data.composition;
@@ -155,6 +156,61 @@ namespace Game.Tests
             Assert.True(validator.DeckMeetsMinimumCount());
             Assert.False(validator.IsAddValid(blue, out failure));
             Assert.Equal("deckbuilder.ui.deckmax.default.body", failure.Key);
+        }
+
+        class Owned : solnerex.core.collection.ICollectionSource
+        {
+            public readonly Dictionary<ArchetypeID, solnerex.core.collection.CardCount> counts = new Dictionary<ArchetypeID, solnerex.core.collection.CardCount>();
+            public bool Initialized { get { return true; } }
+            public ReadOnlyDictionary<ArchetypeID, solnerex.core.collection.CardCount> CardCounts { get { return new ReadOnlyDictionary<ArchetypeID, solnerex.core.collection.CardCount>(counts); } }
+            public ulong Version { get { return 1; } }
+            public void Request() { }
+        }
+
+        class NoDecks : IDeckSource
+        {
+            public ReadOnlyDictionary<DeckID, DeckComponent> All { get { return new ReadOnlyDictionary<DeckID, DeckComponent>(new Dictionary<DeckID, DeckComponent>()); } }
+            public bool Initialized { get { return true; } }
+            public ulong Version { get { return 1; } }
+            public void Request() { }
+            public DeckComponent Create(SerializableDeck deck) { throw new NotSupportedException(); }
+        }
+
+        // The collection editor moves a card into the deck only while the player owns more copies
+        // than the deck holds, and saves the deck's general pile with the other piles kept.
+        [Fact]
+        public void ADeckFromTheCollectionTakesOnlyOwnedCopies()
+        {
+            PlayerLoop.Reset();
+            var source = new Source();
+            var session = new GameObject("session");
+            var archetypes = session.AddComponent<Archetypes>();
+            archetypes.SetSource(source);
+            var red = card(source, new[] { Colors.Strength });
+            var owned = new Owned();
+            owned.counts[red.ArchetypeID] = new solnerex.core.collection.CardCount { Tradable = 1, Nontradable = 1 };
+            solnerex.core.Finder.ClearCache();
+            session.AddComponent<CardinalNewArchetypes>();
+            var collection = session.AddComponent<solnerex.core.collection.Collection>();
+            collection.SetSource(owned);
+            var avatar = new ArchetypeID(Guid.NewGuid());
+            var saved = new DeckComponent(new DeckID(Guid.NewGuid()), "mine", new Dictionary<string, Pile> { { DeckConstants.AVATAR_PILE, new Pile(DeckConstants.AVATAR_PILE, new[] { avatar }) } }, null, new MutableAttributes());
+            var decks = session.AddComponent<Decks>();
+            decks.SetSource(new NoDecks());
+            var editor = new EditDeckFromCollection(archetypes, collection, DeckConstants.Default, null, null, decks);
+            editor.Load(saved);
+
+            Assert.True(editor.MoveToDeck(red.ArchetypeID));
+            Assert.True(editor.MoveToDeck(red.ArchetypeID));
+            Assert.False(editor.MoveToDeck(red.ArchetypeID));
+            Assert.True(editor.MoveFromDeck(red.ArchetypeID));
+            Assert.True(editor.Composition.GetOne<DeckSave>().UnsavedChanges);
+
+            SerializableDeck deck = editor.AsSerializableDeck();
+            Assert.Equal(saved.DeckID, deck.DeckID);
+            Assert.Equal("mine", deck.Name);
+            Assert.Equal(new[] { red.ArchetypeID }, deck.Piles[DeckConstants.GENERAL_PILE]);
+            Assert.Equal(new[] { avatar }, deck.Piles[DeckConstants.AVATAR_PILE]);
         }
     }
 }

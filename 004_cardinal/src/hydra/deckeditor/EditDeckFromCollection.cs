@@ -156,6 +156,8 @@ namespace hydra.deckeditor
         {
             int owned;
             int used;
+            // The collection's counts are rebuilt when its Version is read.
+            _ = collectionStacks.Version;
             collectionStacks.Counts.TryGetValue(card, out owned);
             deckStacks.Counts.TryGetValue(card, out used);
             return owned > used;
