@@ -8,6 +8,7 @@ using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.data.providers;
 using solnerex.core.match;
+using solnerex.core.match.commands.messageCommands;
 using solnerex.core.rendererManagement;
 using hydra.match;
 using UnityEngine;

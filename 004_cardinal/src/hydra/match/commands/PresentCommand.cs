@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using cardinal.match.curves;
 using cardinal.src.data;
 using cardinal.src.match.commands.misc;
 using cardinal.src.match.messages.effects;

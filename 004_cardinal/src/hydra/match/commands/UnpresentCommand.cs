@@ -1,5 +1,4 @@
 using System.Collections;
-using cardinal.match.curves;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
