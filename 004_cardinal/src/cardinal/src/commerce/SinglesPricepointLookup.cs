@@ -1,12 +1,9 @@
 using solnerex.core.archetypes;
-using solnerex.core.archetypes.attributeMapping;
 using solnerex.core.attributes;
 using solnerex.core.commerce.singles;
 using solnerex.core.data.composition;
-using solnerex.core.terms;
 using hydra.attributes;
 using hydra.enums;
-using hydra.message.commerce;
 
 namespace cardinal.src.commerce {
 	/// <summary>
