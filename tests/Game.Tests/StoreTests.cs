@@ -191,6 +191,56 @@ namespace Game.Tests
             Assert.Same(basic, renderer.sharedMaterials);
         }
 
+        // A chest of rewards becomes one reward of its container: gold adds up, and the flavor of
+        // the last reward read is the one shown.
+        [Fact]
+        public void AChestOfGoldIsShownAsOneRewardWithTheSum()
+        {
+            int goldKey = HydraAttributes.GoldCurrency.Key;
+            var chest = new hydra.adventure.ChestReward
+            {
+                ChestType = "HighBook",
+                Rewards = new solnerex.core.products.RewardDefinition[]
+                {
+                    new hydra.products.HydraCurrencyReward(50, goldKey, false) { Flavor = "plain" },
+                    new hydra.products.HydraCurrencyReward(25, goldKey, true) { Flavor = "shiny" }
+                }
+            };
+
+            var reward = cardinal.src.rewards.data.RewardComponent.Create(chest);
+
+            Assert.Equal(cardinal.src.rewards.data.RewardContainers.HighBook, reward.Container);
+            Assert.Equal(cardinal.src.rewards.data.InternalRewardType.Type.Gold, reward.ContentType);
+            Assert.Equal(75, reward.GetOne<cardinal.src.rewards.data.AmountEarned>().Value);
+            Assert.Equal("shiny", reward.ContentFlavor);
+        }
+
+        // A single card's price tier follows its rarity and whether it is premium; a card without
+        // a rarity has none.
+        [Fact]
+        public void ACardsPriceTierFollowsRarityAndPremium()
+        {
+            var source = new DeckEditorTests.Source();
+            var archetypes = GameObject.Find("session").AddComponent<solnerex.core.archetypes.Archetypes>();
+            archetypes.SetSource(source);
+            System.Func<Rarities?, bool?, solnerex.core.archetypes.ArchetypeID> card = (rarity, premium) =>
+            {
+                var attributes = new MutableAttributes();
+                ReadOnlyAttributes read = attributes;
+                attributes.GetAttribute(HydraAttributes.HydraRarity).Value = rarity;
+                attributes.GetAttribute(HydraAttributes.IsPremium).Value = premium;
+                var archetype = new solnerex.core.archetypes.ArchetypeComponent(new solnerex.core.archetypes.ArchetypeID(System.Guid.NewGuid()), attributes);
+                new solnerex.core.data.composition.DataComposition(new solnerex.core.data.composition.DataComponent[] { archetype, new HydraRarityData(read), new PremiumCardData(read) });
+                source.all.Add(archetype.ArchetypeID, archetype);
+                return archetype.ArchetypeID;
+            };
+            var lookup = new cardinal.src.commerce.SinglesPricepointLookup(archetypes);
+
+            Assert.Equal("Value7", lookup.GetPricepoint(card(Rarities.Rare, true)));
+            Assert.Equal("Value1", lookup.GetPricepoint(card(Rarities.Common, false)));
+            Assert.Null(lookup.GetPricepoint(card(null, false)));
+        }
+
         private sealed class Runner : MonoBehaviour {}
     }
 }
