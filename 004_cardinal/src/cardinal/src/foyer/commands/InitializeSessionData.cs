@@ -34,6 +34,7 @@ using solnerex.core.commerce;
 using solnerex.core.hockeyapp;
 using solnerex.core.cheats;
 using solnerex.core.asynctournament;
+using solnerex.core.commerce.singles;
 
 namespace cardinal.src.foyer.commands
 {
