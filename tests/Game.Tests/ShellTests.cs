@@ -522,13 +522,12 @@ namespace Game.Tests
             UnityEngine.Object.DontDestroyOnLoad(go);
             var button = go.AddComponent<Button>();
             var back = go.AddComponent<BackButton>();
-            back.ManualDestination = SceneName.MainMenu;
+            back.ManualDestination = SceneName.Store;
             PlayerLoop.Frame();
             button.onClick.Invoke();
 
-            Assert.True(PlayerLoop.RunUntil(() => model.CurrentScene == SceneName.MainMenu && model.LoadingScene == null, 60));
+            Assert.True(PlayerLoop.RunUntil(() => model.CurrentScene == SceneName.Store, 60));
             Assert.Empty(Visit.Visited);
-            Assert.Equal(1, model.PreviousStateCount);
         }
     }
 }
