@@ -27,7 +27,6 @@ using solnerex.core.match.sequence.commands;
 using solnerex.core.match.sequence.messages;
 using solnerex.core.match.selection.messages;
 
-using zen.match.selection.messages;
 using zen.enums;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using cardinal.src.match.pile;
-using cardinal.src.match.selection.data;
 using cardinal.src.match.selection;
 using core.data.JSON;
 using solnerex.core;
@@ -8,23 +6,13 @@ using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.match.delorean;
 using solnerex.core.match.selection;
-using solnerex.core.match.selection.data;
 using solnerex.core.match.selection.messages;
-using solnerex.core.notifications.push;
-using solnerex.core.notifications.push.data;
-using solnerex.core.time;
 using solnerex.core.util;
-using solnerex.core.util.JSON;
 using JsonFx.Json;
-using println.core.util;
 using solnerex.core.localization;
-using offlinePlay.src.match.selection;
 using UnityEngine;
 using zen.src.match.selection;
-using zen.src.match.selection.data;
 using zen.src.match.selection.messages;
-using zen.src.match.pile;
-using zen.match.pile;
 
 namespace zen.match.selection
 {
