@@ -151,6 +151,17 @@ namespace UnityEngine
             return PlayerLoop.GameObjects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
         }
 
+        /// <summary>A prefab asset holding one component: outside the scene, so the loop neither finds nor runs it.</summary>
+        internal static GameObject Asset(string name, Type component)
+        {
+            var go = new GameObject(name);
+            go.active = false;
+            go.AddComponent(component);
+            PlayerLoop.Unregister(go);
+            go.active = true;
+            return go;
+        }
+
         internal static GameObject CloneTree(GameObject original, Transform parent)
         {
             var copy = new GameObject(parent == null ? original.name + "(Clone)" : original.name);

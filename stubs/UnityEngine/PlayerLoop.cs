@@ -101,6 +101,11 @@ namespace UnityEngine
             gameObjects.Add(go);
         }
 
+        internal static void Unregister(GameObject go)
+        {
+            gameObjects.Remove(go);
+        }
+
         private static List<MonoBehaviour> liveBehaviours()
         {
             var found = new List<MonoBehaviour>();

@@ -1,5 +1,6 @@
 // Stand-in for the game engine's Resources: assets shipped with the program. There are no asset
-// files; what is loaded is a blank placeholder of the asked type, named by its path.
+// files; what is loaded is a blank placeholder of the asked type, named by its path (a component
+// comes on a placeholder prefab of its own).
 namespace UnityEngine
 {
     public static class Resources
@@ -11,6 +12,8 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object
         {
+            if (typeof(Component).IsAssignableFrom(typeof(T)))
+                return (T)(Object)GameObject.Asset(path, typeof(T)).GetComponent(typeof(T));
             T asset = System.Activator.CreateInstance<T>();
             asset.name = path;
             return asset;
@@ -28,6 +31,8 @@ namespace UnityEngine
 
         public static Object Load(string path, System.Type systemTypeInstance)
         {
+            if (typeof(Component).IsAssignableFrom(systemTypeInstance))
+                return GameObject.Asset(path, systemTypeInstance).GetComponent(systemTypeInstance);
             var asset = (Object)System.Activator.CreateInstance(systemTypeInstance);
             asset.name = path;
             return asset;
