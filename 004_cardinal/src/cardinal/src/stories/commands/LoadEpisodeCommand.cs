@@ -3,7 +3,6 @@ using cardinal.src.stories.map;
 using cardinal.src.stories.messages;
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.commands.HydraCommands;
 using System.Collections;
 using hydra.enums;
 using System.Linq;

@@ -5,7 +5,6 @@ using cardinal.src.movies.commands;
 using cardinal.src.stories.data;
 using cardinal.src.stories.messages;
 using solnerex.core.commands;
-using solnerex.core.commands.HydraCommands;
 using cardinal.src.rewards.commands;
 using cardinal.src.rewards.data;
 using solnerex.core.data;
