@@ -9,7 +9,6 @@ using solnerex.core.commerce;
 using solnerex.core.data.@async;
 using solnerex.core.switchboard;
 using hydra.enums;
-using JsonFx.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;

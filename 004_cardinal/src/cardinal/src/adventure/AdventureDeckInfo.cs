@@ -1,15 +1,10 @@
 using System.Collections.ObjectModel;
 using cardinal.adventure;
-using cardinal.adventure.classes;
 using cardinal.cards;
 using cardinal.cards.data;
-using cardinal.src.cards;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.archetypes;
-using solnerex.core.data.rows;
-using hydra.data.serverSettings;
-using Rng = solnerex.core.Rng.Rng;
 using solnerex.core.localization;
 using hydra.enums;
 
