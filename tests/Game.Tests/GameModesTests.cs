@@ -184,6 +184,31 @@ namespace Game.Tests
 
         /// <summary>A session provider on a fresh server stand-in (stubs/GameServer, built by the tests).</summary>
         [Fact]
+        public void AStorysPermitsCountAsEarnedOnceTheirEpisodesAreCompleted()
+        {
+            new GameObject("session").AddComponent<SessionProvider>();
+            var permit = new solnerex.core.products.RewardDefinition[] { new cardinal.products.CraftingPermitReward() };
+            Func<cardinal.src.stories.messages.State, cardinal.src.stories.messages.SerializableStoryNode> episode = state =>
+            {
+                var attributes = new solnerex.core.attributes.MutableAttributes();
+                attributes.SetAttribute(hydra.attributes.HydraAttributes.Rewards.Factory(permit));
+                return new cardinal.src.stories.messages.SerializableStoryNode { StoryNodeID = new cardinal.src.stories.StoryNodeID(Guid.NewGuid()), State = state, Attributes = attributes };
+            };
+            var landing = cardinal.src.stories.Stories.Create(new cardinal.src.stories.messages.SerializableStoryNode
+            {
+                StoryNodeID = new cardinal.src.stories.StoryNodeID(Guid.NewGuid()),
+                State = cardinal.src.stories.messages.State.Current,
+                Children = new[] { episode(cardinal.src.stories.messages.State.Completed), episode(cardinal.src.stories.messages.State.Current) }
+            });
+
+            var permits = landing.GetOne<cardinal.src.stories.data.StoryPermitRewardData>();
+            Assert.Equal(2, permits.TotalCount);
+            Assert.Equal(1, permits.GetEarnedCount());
+            Assert.Equal(1, landing.Children[1].GetOne<cardinal.src.stories.data.StoryPermitRewardData>().TotalCount);
+            Assert.Equal(0, landing.Children[1].GetOne<cardinal.src.stories.data.StoryPermitRewardData>().GetEarnedCount());
+        }
+
+        [Fact]
         public void AQueuedMatchRequestIsQueuedThenCanceledByTheServer()
         {
             var session = connectedSession();

@@ -77,6 +77,8 @@ namespace cardinal
 
 			Notifications notifications = session.gameObject.AddComponent<Notifications>();
 			notifications.SetSource(new WargNotificationsSource(session, WargNotificationsSource.NEVER_AUTO_ACKNOWLEDGE));
+			solnerex.core.matchmaking.MatchmakingProvider matchmaking = session.gameObject.AddComponent<solnerex.core.matchmaking.MatchmakingProvider>();
+			matchmaking.SetSource(new cardinal.matchMaking.CardinalMatchmakingSource(session));
 			session.gameObject.AddComponent<ReconnectModel>();
 			session.gameObject.AddComponent<MatchModel>();
 			session.gameObject.AddComponent<SceneChangeModel>();
