@@ -1,5 +1,4 @@
 using solnerex.core;
-using solnerex.core.customizeUi.graphics;
 using solnerex.core.settings;
 using solnerex.core.video;
 using solnerex.core.video.settings;

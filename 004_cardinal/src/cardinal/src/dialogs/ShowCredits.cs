@@ -33,7 +33,7 @@ namespace cardinal.src.dialogs
                     {"Pragma", "no-cache"},
                     {"Expires", "0"}
                 };
-            HttpGetRequest request = new HttpGetRequest(url.LT(), noCacheHeaders);
+            HttpGetRequest request = new HttpGetRequest(L.LT(url), noCacheHeaders);
             yield return request.WithSpinner().Execute();
             if (request.Status().Succeeded)
             {

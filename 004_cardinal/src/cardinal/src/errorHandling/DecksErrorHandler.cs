@@ -1,5 +1,4 @@
 using solnerex.core;
-using hydra.error;
 using solnerex.core.errorInfo;
 
 namespace cardinal.src.errorHandling {

@@ -4,7 +4,6 @@ using cardinal.src.account;
 using cardinal.src.adventure;
 using solnerex.core;
 using solnerex.core.account;
-using solnerex.core.timingSystem;
 
 namespace cardinal.src.landing
 {

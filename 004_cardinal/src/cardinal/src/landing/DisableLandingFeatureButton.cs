@@ -4,7 +4,6 @@ using solnerex.core.account;
 using solnerex.core.switchboard;
 using solnerex.core.ui.ugui.tooltips;
 using UnityEngine;
-using solnerex.core.timingSystem;
 
 namespace cardinal.src.landing
 {

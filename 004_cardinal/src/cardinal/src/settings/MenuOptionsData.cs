@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using solnerex.core.data.composition;
-using solnerex.core.data.structure.tree;
 using solnerex.core.localization;
 using UnityEngine.Assertions;
 
