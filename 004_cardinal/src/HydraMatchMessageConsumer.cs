@@ -18,7 +18,11 @@ using cardinal.src.ui.commands;
 using solnerex.core.match.sequence.commands;
 using solnerex.core.matchmaking.messages.incoming;
 using hydra.match.delorean;
+using zen.match;
 using solnerex.core.client;
+using solnerex.core.account;
+using solnerex.core.match.messages;
+using System.Collections;
 
 [RequireComponent(typeof(CommandQueue))]
 public class HydraMatchMessageConsumer : MonoBehaviour
@@ -58,6 +62,48 @@ public class HydraMatchMessageConsumer : MonoBehaviour
 	
 	#region lifecycle
 	
+	/// <summary>
+	/// Takes the match messages one at a time, each handed on to the sequence and selection
+	/// queues, and waits for one to play out before taking the next.
+	/// </summary>
+	private IEnumerator Start()
+	{
+		var session = Finder.FindOrThrow<SessionProvider>();
+		session.AddListener<SessionProvider.Disconnected>(evt => handleDisconnect());
+
+		Finder.FindOrThrow(out messageQueue);
+		commandQueue = gameObject.GetComponent<MatchCommandQueue>();
+		var commandExecutor = Finder.FindOrThrow<CommandExecutor>();
+		initializeDelorean();
+
+		selectionModel = new TrueTimelineMatchData(AccountProvider.Find().Account.AccountID);
+		deloreanBlock = new DeloreanRules(selectionModel);
+		var sequenceQueue = new SequenceQueue(sequenceFactory, commandQueue, deloreanBlock, new[] { typeof(SerializedGameState) });
+		var selectionQueue = new SelectionQueue(selectionModel, commandExecutor, SelectionFactory.Instance);
+		var delorean = new Delorean(new IDeloreanExecutionQueue[] { sequenceQueue, selectionQueue });
+		Initialized = true;
+
+		while (running)
+		{
+			while (running && messageQueue.Count > 0)
+			{
+				IEnumerator wait;
+				try
+				{
+					delorean.Enqueue(messageQueue.Dequeue(), out wait);
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+					wait = null;
+				}
+				while (running && wait != null && wait.MoveNext())
+					yield return wait.Current;
+			}
+			yield return null;
+		}
+	}
+
 	private void handleDisconnect()
 	{
 		running = false;

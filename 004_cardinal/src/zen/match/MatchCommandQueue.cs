@@ -42,6 +42,18 @@ namespace zen.match
             }
         }
 
+        /// <summary>
+        /// Drops the pending commands the predicate rejects, and interrupts the running command
+        /// if the predicate rejects it too.
+        /// </summary>
+        public void TerminateEarly(Func<Command, bool> keepPredicate)
+        {
+            RemoveWhere(keepPredicate);
+            var current = CurrentCommand as IInterruptable;
+            if (current != null && !keepPredicate(CurrentCommand))
+                current.Interrupt();
+        }
+
         public void Register(IPauseCommandQueue pauser)
         {
             pausers.Add(pauser);

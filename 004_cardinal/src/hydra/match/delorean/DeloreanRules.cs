@@ -14,6 +14,11 @@ namespace hydra.match.delorean
         }
 
         /// <summary>
+        /// Why the queue is held back; empty while nothing holds it.
+        /// </summary>
+        public string BlockReason { get; private set; }
+
+        /// <summary>
         /// Every sequence element counts as a blocker, whatever it contains.
         /// </summary>
         bool ISequenceBlockage.IsBlocker (SequenceElement sequence)
