@@ -107,7 +107,7 @@ namespace cardinal.adventure
             // Every mode with no active draft gets InitAdventureless, so no mode is left with
             // stale or missing state.
             var enumValues = EnumUtil.Values<AdventureModes>();
-            for (int i = 0; i < enumValues.Count; ++i)
+            for (int i = 0; i < enumValues.Length; ++i)
             {
                 var mode = enumValues[i];
                 if (!modesHandled.Contains(mode))

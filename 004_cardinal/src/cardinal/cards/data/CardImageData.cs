@@ -20,6 +20,8 @@ namespace cardinal.cards.data
 		{
 		}
 
+		public string Image { get { return Value; } }
+
 		public override string ToString ()
 		{
 			// An empty or null image falls back to the base description.
