@@ -129,6 +129,13 @@ namespace GameServer
 				case "CancelMatchRequest":
 					replies.Add(Envelope("MatchQueueLeft", new JsonObject()));
 					break;
+				case "GetActiveDrafts":
+					// The stand-in runs no drafts: the account is in none.
+					replies.Add(Envelope("ActiveDrafts", new JsonObject { ["states"] = new JsonObject() }));
+					break;
+				case "RequestChaosArenaStatus":
+					replies.Add(Envelope("ChaosArenaStatusUpdated", new JsonObject { ["status"] = "NotVisible" }));
+					break;
 				case "RedeemCode":
 					// The stand-in holds no codes: every code is refused, named as the client sent it.
 					replies.Add(Envelope("CodeRedemptionFailure", new JsonObject { ["code"] = Text(fields["code"]), ["reason"] = "coderedemption.unknown" }));

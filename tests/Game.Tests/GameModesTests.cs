@@ -227,6 +227,28 @@ namespace Game.Tests
             Assert.False(matchmaking.Current.IsActive);
         }
 
+        [Fact]
+        public void TheAdventuresTakeTheirStateFromTheServersMessages()
+        {
+            var session = connectedSession();
+            session.gameObject.AddComponent<solnerex.core.archetypes.Archetypes>().SetSource(new DeckEditorTests.Source());
+            new GameObject("executor").AddComponent<CommandExecutor>();
+            var adventures = session.gameObject.AddComponent<AdventureProvider>();
+            PlayerLoop.Frame();
+            ((IAsyncData)adventures).Request();
+            Assert.True(ServerLinkTests.waitFor(() => adventures.Initialized));
+            Assert.Equal(cardinal.adventure.AdventureModel.States.NONE, adventures.Quest.State);
+            Assert.Equal(cardinal.src.adventure.ChaosArenaAvailablility.States.Off, adventures.ChaosAvailability.State);
+
+            var id = Guid.NewGuid();
+            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"DraftStateUpdated\",\"value\":{\"instanceID\":\"" + id + "\",\"state\":{\"name\":\"HydraAsyncUserDraftState\",\"mode\":\"Quest\","
+                + "\"modeInfo\":{\"name\":\"QuestModeInfo\",\"livesRemaining\":2,\"mapNum\":1,\"opponents\":[]},\"collection\":[],"
+                + "\"currentSubState\":{\"name\":\"Playing\",\"record\":{\"wins\":1,\"losses\":0}}}}}"), true);
+            Assert.Equal(cardinal.adventure.AdventureModel.States.Playing, adventures.Quest.State);
+            Assert.Same(adventures.Quest, adventures[new solnerex.core.draft.DraftEntryID(id)]);
+            Assert.Equal(cardinal.adventure.AdventureModel.States.NONE, adventures.Conquest.State);
+        }
+
         private SessionProvider connectedSession()
         {
             int port;
