@@ -1,8 +1,8 @@
 using System;
 using System.Collections;
 using cardinal.src.cardsScreen.commands;
-using cardinal.src.dialogs;
 using cardinal.src.personalProgression.data;
+using cardinal.src.dialogs;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.commands;

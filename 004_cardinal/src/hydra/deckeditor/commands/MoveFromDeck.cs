@@ -1,4 +1,3 @@
-using cardinal.src.deckEditor.data;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.commands;

@@ -1,3 +1,4 @@
+using cardinal.data;
 using solnerex.core.data.composition;
 
 namespace hydra.deckeditor.data

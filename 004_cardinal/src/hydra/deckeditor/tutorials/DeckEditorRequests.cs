@@ -1,29 +1,17 @@
 using cardinal.src.cardsScreen;
 using cardinal.src.cardsScreen.data;
-using cardinal.src.cardsScreen.dataExperimental;
-using cardinal.structs;
 using UnityEngine;
 using solnerex.core.archetypes;
 using solnerex.core.commands;
 using solnerex.core.events;
 using cardinal;
-using cardinal.src.description;
 using cardinal.src.tutorials;
 using solnerex;
 using solnerex.core;
 using solnerex.core.data;
-using solnerex.core.events.animation;
 using solnerex.core.input;
-using solnerex.core.sausage;
-using hydra.cardpool;
-using hydra.campaign.commands;
-using hydra.campaign.deckbuilderRules;
 using hydra.data;
 using hydra.deckeditor.data;
-using hydra.deckeditor.data.experimental;
-using hydra.deckeditor.ingame;
-using hydra.systems.campaign.data;
-using hydra.GameUtils;
 
 namespace hydra.deckeditor.tutorials
 {

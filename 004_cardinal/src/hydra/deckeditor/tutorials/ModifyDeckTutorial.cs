@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using BuildTools.code;
 
 using cardinal.preferences;
 using cardinal.src.cardsScreen.data;

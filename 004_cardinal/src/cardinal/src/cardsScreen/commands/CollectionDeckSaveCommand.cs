@@ -1,6 +1,5 @@
 using solnerex.core.commands;
 using cardinal.src.dialogs;
-using solnerex.core.commands.meta;
 using cardinal.src.dialogs.dataComponents;
 using cardinal.src.ui.commands;
 using solnerex.core.deck.commands;
@@ -9,7 +8,6 @@ using solnerex.core.deck;
 using solnerex.core.localization;
 using hydra.deckeditor;
 using hydra.deckeditor.data;
-using hydra.deckeditor.info;
 
 namespace cardinal.src.cardsScreen.commands
 {

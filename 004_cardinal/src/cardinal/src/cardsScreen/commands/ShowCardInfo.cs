@@ -14,15 +14,12 @@ using hydra.collection.data;
 using solnerex.core.collection;
 using hydra.commerce;
 using cardinal.src.ui.commands;
-using solnerex.core.archetypes.data;
 using solnerex.core.data.composition;
 using hydra.enums;
 using solnerex.core.commerce;
-using hydra.commerce.prices;
 using cardinal.src.dailyGoals;
 using cardinal.src.dailyGoals.models;
 using cardinal.src.deck;
-using solnerex.core.commerce.currency;
 
 namespace cardinal.src.cardsScreen.commands {
     public class ShowCardInfo : Command {

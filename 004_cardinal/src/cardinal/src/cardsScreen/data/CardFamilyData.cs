@@ -2,13 +2,11 @@ using solnerex.core.collection;
 using hydra.attributes;
 using hydra.deckeditor;
 using cardinal.src.dailyGoals;
-using solnerex.core.commerce.events;
 using solnerex.core.archetypes;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using cardinal.src.personalProgression.data;
 using solnerex.core.data.composition;
-using cardinal.src.personalProgression;
 
 namespace cardinal.src.cardsScreen.data {
     /// <summary>

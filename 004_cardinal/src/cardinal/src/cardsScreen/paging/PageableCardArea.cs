@@ -12,7 +12,6 @@ namespace cardinal.src.cardsScreen.paging
     using solnerex.core.input.drag;
     using solnerex.core.rendererManagement;
     using solnerex.u5bundles.bundles.caching;
-    using solnerex.u5bundles.integration.bundle;
     using hydra.deckeditor;
     using hydra.deckeditor.data;
     using UnityEngine;
