@@ -71,7 +71,7 @@ namespace Game.Tests
             public void Request() { }
         }
 
-        static ArchetypeComponent card(Source source, string name, int? cost, int? set = null, params Colors[] colors)
+        internal static ArchetypeComponent card(Source source, string name, int? cost, int? set = null, params Colors[] colors)
         {
             var attributes = new MutableAttributes();
             attributes.GetAttribute(HydraAttributes.HydraColorList).Value = colors;
@@ -161,7 +161,7 @@ namespace Game.Tests
     {
         private static readonly solnerex.core.attributes.AttributeDefinition<solnerex.core.localization.LocalizableText> DeckNameAttribute = new solnerex.core.attributes.AttributeDefinition<solnerex.core.localization.LocalizableText>(201);
 
-        private sealed class DeckList : VersionedModel, solnerex.core.deck.IDeckSource
+        internal sealed class DeckList : VersionedModel, solnerex.core.deck.IDeckSource
         {
             private readonly Dictionary<solnerex.core.deck.DeckID, solnerex.core.deck.DeckComponent> decks = new Dictionary<solnerex.core.deck.DeckID, solnerex.core.deck.DeckComponent>();
             public ReadOnlyDictionary<solnerex.core.deck.DeckID, solnerex.core.deck.DeckComponent> All { get { return new ReadOnlyDictionary<solnerex.core.deck.DeckID, solnerex.core.deck.DeckComponent>(decks); } }
@@ -428,6 +428,63 @@ namespace Game.Tests
             choice.UpgradeTo = select.Offer[from][1];
             choice.Commit();
             Assert.True(choice.Committed);
+        }
+    }
+
+    [Collection("Engine")]
+    public class DeckSaveTests
+    {
+        sealed class Owned : VersionedModel, solnerex.core.collection.ICollectionSource
+        {
+            public readonly Dictionary<ArchetypeID, solnerex.core.collection.CardCount> counts = new Dictionary<ArchetypeID, solnerex.core.collection.CardCount>();
+            public bool Initialized { get { return true; } }
+            public ReadOnlyDictionary<ArchetypeID, solnerex.core.collection.CardCount> CardCounts { get { return new ReadOnlyDictionary<ArchetypeID, solnerex.core.collection.CardCount>(counts); } }
+            public void Request() { }
+        }
+
+        // Editing a deck from the cards scene: cards move in while the collection has copies
+        // left, and the save sends the deck and takes the server's stored copy and its ID.
+        [Fact]
+        public void AnEditedDeckIsSavedToTheServer()
+        {
+            PlayerLoop.Reset();
+            var session = new GameObject("session");
+            var source = new DeckEditorTests.Source();
+            session.AddComponent<Archetypes>().SetSource(source);
+            var attributes = new MutableAttributes();
+            attributes.GetAttribute(HydraAttributes.HydraCardType).Value = CardTypes.Creature;
+            attributes.GetAttribute(HydraAttributes.HydraColorList).Value = new[] { Colors.Agility };
+            var wolf = new ArchetypeComponent(new ArchetypeID(System.Guid.NewGuid()), attributes);
+            new DataComposition(new DataComponent[] { wolf, new HydraCardTypeData(attributes), new ArchetypeTags(attributes), new AttributeColorData(((ReadOnlyAttributes)attributes).GetAttribute(HydraAttributes.HydraColorList)) });
+            source.all.Add(wolf.ArchetypeID, wolf);
+            var owned = new Owned();
+            owned.counts[wolf.ArchetypeID] = new solnerex.core.collection.CardCount { Tradable = 50 };
+            session.AddComponent<solnerex.core.collection.Collection>().SetSource(owned);
+            session.AddComponent<solnerex.core.deck.Decks>().SetSource(new DeckChoiceTests.DeckList());
+            session.AddComponent<HydraSessionOptions>();
+            var server = session.AddComponent<solnerex.core.session.SessionProvider>();
+            session.AddComponent<CardinalNewArchetypes>();
+
+            var editor = new EditDeckFromCardsScene();
+            editor.Load(null);
+            for (var i = 0; i < 50; i++)
+                Assert.True(editor.MoveToDeck(wolf.ArchetypeID));
+            Assert.False(editor.MoveToDeck(wolf.ArchetypeID));
+            var saveData = editor.Composition.GetOne<hydra.deckeditor.data.DeckSave>();
+            Assert.True(saveData.UnsavedChanges);
+            Assert.Equal(50, editor.AsSerializableDeck().Piles[hydra.deckbuilder.DeckConstants.GENERAL_PILE].Length);
+
+            var save = new cardinal.src.cardsScreen.commands.CollectionDeckSaveCommand(null, saveData);
+            session.AddComponent<solnerex.core.commands.CommandExecutor>().Execute(save);
+            PlayerLoop.Frame();
+            Assert.False(save.Completed);
+            var stored = new solnerex.core.deck.DeckID(System.Guid.NewGuid());
+            server.DispatchOfflineMessage(new solnerex.core.deck.commands.DeckSaved { Deck = new solnerex.core.deck.SerializableDeck { DeckID = stored, Name = "Wolves" } }, false);
+            PlayerLoop.RunUntil(() => save.Completed, 10);
+
+            Assert.True(save.Success);
+            Assert.Equal(stored, save.SavedDeckID);
+            Assert.False(saveData.UnsavedChanges);
         }
     }
 }
