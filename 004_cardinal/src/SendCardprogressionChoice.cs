@@ -54,7 +54,7 @@ public class SendCardProgressionChoice : Command, IFailable
 
 		var offer = account.Account.GetOne<CardProgressionOfferData>();
 
-		if (offer == null)
+		if (offer.Offer == null)
 		{
 			while (sessionProvider.Initialized && offer.Offer == null)
 			{
