@@ -47,4 +47,17 @@ public static class AnimationUtil {
 		// disable animation state, letting ecs drive
 		state.enabled = false;
 	}
+
+	/// <summary>
+	/// Whether the animator has a parameter of the given name.
+	/// </summary>
+	public static bool HasParameter(Animator animator, string name) {
+		int hash = Animator.StringToHash(name);
+		foreach(AnimatorControllerParameter parameter in animator.parameters) {
+			if(parameter.nameHash == hash) {
+				return true;
+			}
+		}
+		return false;
+	}
 }

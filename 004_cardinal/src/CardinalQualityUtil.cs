@@ -69,7 +69,6 @@ public static class CardinalQualityUtil
 
 		switch(quality)
 		{
-			case QualitySetting.VeryLow:
 			case QualitySetting.Low:
 				maximumLod = 250;
                 break;

@@ -10,6 +10,7 @@ namespace UnityEngine
         RightShift = 303,
         LeftShift = 304,
         F7 = 288,
-        F8 = 289
+        F8 = 289,
+        Space = 32
     }
 }

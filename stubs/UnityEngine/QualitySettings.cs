@@ -13,5 +13,15 @@ namespace UnityEngine
 
         // How many screen refreshes a frame waits for; 0 turns waiting off.
         public static int vSyncCount { get; set; } = 1;
+
+        /// <summary>Changes the level in use; the stand-in has one level, so it stays "Default".</summary>
+        public static void SetQualityLevel(int index)
+        {
+        }
+
+        // Multisampling samples: 0, 2, 4 or 8.
+        public static int antiAliasing { get; set; }
+
+        public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
     }
 }

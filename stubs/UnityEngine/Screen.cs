@@ -34,5 +34,8 @@ namespace UnityEngine
         public static bool autorotateToPortrait { get; set; }
 
         public static bool autorotateToPortraitUpsideDown { get; set; }
+
+        /// <summary>Whether the window covers the whole screen; there is no window, so it is only kept.</summary>
+        public static bool fullScreen { get; set; }
     }
 }

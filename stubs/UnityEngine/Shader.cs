@@ -3,5 +3,7 @@ namespace UnityEngine
 {
     public class Shader : Object
     {
+        // The highest shader level of detail in use; the engine starts with every level allowed.
+        public static int globalMaximumLOD { get; set; } = int.MaxValue;
     }
 }

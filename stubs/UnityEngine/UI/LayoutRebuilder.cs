@@ -7,5 +7,10 @@ namespace UnityEngine.UI
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
         {
         }
+
+        /// <summary>Marks a layout to be rebuilt at the end of the frame; nothing is laid out here.</summary>
+        public static void MarkLayoutForRebuild(RectTransform rect)
+        {
+        }
     }
 }

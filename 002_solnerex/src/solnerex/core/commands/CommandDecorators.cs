@@ -95,5 +95,13 @@ namespace solnerex.core.commands
         {
             return new ExecuteParallel(commands);
         }
+
+        /// <summary>
+        /// Waits the given seconds of scaled time, then runs the command.
+        /// </summary>
+        public static Command DelayFor(this IEnumerator command, float time)
+        {
+            return new DelayFor(command, time);
+        }
     }
 }

@@ -11,5 +11,13 @@ namespace solnerex.core.video
         {
             return Screen.width * 3 == Screen.height * 4;
         }
+
+        /// <summary>
+        /// Whether the screen is 4K, 3840x2160 or more.
+        /// </summary>
+        public static bool Is4K
+        {
+            get { return Screen.width >= 3840 && Screen.height >= 2160; }
+        }
     }
 }

@@ -350,8 +350,8 @@ namespace cardinal.src.rewards.rendering
 			}
 			var quality =CardinalQualityUtil.AutoDetectSettings();
 			// On low and mid quality the next open waits for the reward's VFX delay as well.
-			if(quality == hydra.enums.QualitySetting.LOW ||
-			   quality == hydra.enums.QualitySetting.MID) {
+			if(quality == hydra.enums.QualitySetting.Low ||
+			   quality == hydra.enums.QualitySetting.Medium) {
 				float vfxDelay = reward.VFXDelay;
 				yield return CommandUtil.Execute(new DelayCommand(vfxDelay));
 			}
