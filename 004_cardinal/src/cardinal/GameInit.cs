@@ -79,6 +79,8 @@ namespace cardinal
 			notifications.SetSource(new WargNotificationsSource(session, WargNotificationsSource.NEVER_AUTO_ACKNOWLEDGE));
 			solnerex.core.matchmaking.MatchmakingProvider matchmaking = session.gameObject.AddComponent<solnerex.core.matchmaking.MatchmakingProvider>();
 			matchmaking.SetSource(new cardinal.matchMaking.CardinalMatchmakingSource(session));
+			solnerex.core.commerce.singles.SinglesProvider singles = session.gameObject.AddComponent<solnerex.core.commerce.singles.SinglesProvider>();
+			singles.SetSource(new cardinal.src.commerce.ZombieSinglesSource());
 			session.gameObject.AddComponent<ReconnectModel>();
 			session.gameObject.AddComponent<MatchModel>();
 			session.gameObject.AddComponent<SceneChangeModel>();
