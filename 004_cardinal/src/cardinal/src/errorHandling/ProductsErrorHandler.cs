@@ -1,4 +1,3 @@
-using cardinal.hydra.error;
 using solnerex.core;
 using solnerex.core.errorInfo;
 
