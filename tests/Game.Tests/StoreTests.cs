@@ -242,5 +242,55 @@ namespace Game.Tests
         }
 
         private sealed class Runner : MonoBehaviour {}
+
+        /// <summary>The country the player's store prices are for, as the lookup would find it.</summary>
+        private sealed class Country : cardinal.src.commerce.CountryCodeProvider
+        {
+            protected override string countryCode { get { return "US"; } }
+            protected override void request() { }
+            public override ErrorInfo Status() { return null; }
+        }
+
+        // The store's pack list: once the server has named the available products, the packs for
+        // sale are listed by their sort order, those without one last; an offer not for sale is left out.
+        [Fact]
+        public void TheStoreListsItsPacksInSortOrder()
+        {
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            var archetypes = new DeckEditorTests.Source();
+            var link = new GameObject("link").AddComponent<solnerex.core.session.SessionProvider>();
+            link.gameObject.AddComponent<solnerex.core.archetypes.Archetypes>().SetSource(archetypes);
+            var collection = link.gameObject.AddComponent<solnerex.core.collection.Collection>();
+            collection.SetSource(new solnerex.core.collection.WargCollectionSource(link));
+            link.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+            link.gameObject.AddComponent<cardinal.src.errorHandling.ErrorQueue>();
+            link.gameObject.AddComponent<Country>();
+            var store = link.gameObject.AddComponent<cardinal.data.ProductsProvider>();
+            System.Func<int?, bool, solnerex.core.archetypes.ArchetypeID> pack = (order, forSale) =>
+            {
+                var attributes = new MutableAttributes();
+                attributes.GetAttribute(HydraAttributes.ProductSortOrder).Value = order;
+                attributes.GetAttribute(HydraAttributes.Purchaseable).Value = forSale;
+                attributes.GetAttribute(HydraAttributes.Price).Value = new IAttribute<int?>[] { new MutableAttribute<int?>(CurrencyNames.Gold) { Value = 100 } };
+                var archetype = new solnerex.core.archetypes.ArchetypeComponent(new solnerex.core.archetypes.ArchetypeID(System.Guid.NewGuid()), attributes);
+                var offer = new HydraProductData(new MutableAttribute<ProductTypes?>(0) { Value = ProductTypes.Packs }, null, 1, attributes);
+                new solnerex.core.data.composition.DataComposition(archetype, new cardinal.data.SortOrderData(attributes), offer);
+                archetypes.all.Add(archetype.ArchetypeID, archetype);
+                return archetype.ArchetypeID;
+            };
+            var last = pack(null, true);
+            var second = pack(2, true);
+            var first = pack(1, true);
+            var withdrawn = pack(0, false);
+            PlayerLoop.Frame();
+
+            store.Request();
+            link.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"CollectionCountFound\",\"value\":{\"collectionCountList\":[]}}"), true);
+            Assert.False(PlayerLoop.RunUntil(() => store.Initialized, 10));
+            link.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"AvailableProducts\",\"value\":{\"availableProducts\":[\"" + first + "\",\"" + second + "\",\"" + last + "\",\"" + withdrawn + "\"]}}"), true);
+            Assert.True(PlayerLoop.RunUntil(() => store.Initialized, 10));
+
+            Assert.Equal(new[] { first, second, last }, System.Linq.Enumerable.Select(store.PackProducts, offer => offer.ArchetypeID));
+        }
     }
 }
