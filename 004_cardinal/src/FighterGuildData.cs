@@ -1,6 +1,4 @@
 using cardinal.layout;
-using cardinal.src.ui.fti.atlas;
-using cardinal.src.ui.fti.decorations;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.async;

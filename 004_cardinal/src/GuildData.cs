@@ -1,6 +1,4 @@
 using cardinal.layout;
-using cardinal.src.ui.fti.atlas;
-using cardinal.src.ui.fti.decorations;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.async;
@@ -39,6 +37,7 @@ public abstract class GuildData : VersionedModel, IGuildStatus
   }
 
   public Guilds Guild { get { return guild; } }
+  string IGuildStatus.Guild { get { return guild.ToString(); } }
 
   public int Rank
   {

@@ -14,13 +14,10 @@ using cardinal.src.dailyGoals;
 using cardinal.src.dailyGoals.data;
 using cardinal.src.dailyGoals.models;
 using cardinal.src.dialogs;
-using cardinal.src.dialogs.utility.contents;
 using cardinal.src.ui.commands;
-using cardinal.src.ui.populators.dialogContents;
 
 using cardinal.preferences;
 using cardinal.dailyGoals;
-using cardinal.src.version2.dailyGoals.data;
 
 using UnityEngine;
 

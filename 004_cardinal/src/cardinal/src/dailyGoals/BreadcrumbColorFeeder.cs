@@ -1,7 +1,7 @@
 using solnerex.core.data.composition;
+using cardinal.data;
 using UnityEngine;
 using cardinal.src.dailyGoals.rendering;
-using cardinal.src.soc;
 
 namespace cardinal.src.dailyGoals {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Collections;
 using cardinal.src.dailyGoals.messages.incoming;
-using cardinal.src.dailyGoals.rendering.wrappers;
 using solnerex.core;
 using solnerex.core.achievements;
 using solnerex.core.commands;

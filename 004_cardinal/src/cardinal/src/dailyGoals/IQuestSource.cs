@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using solnerex.core.achievements;
 using solnerex.core.data;
 using solnerex.core.data.async;
-using solnerex.core.data.versioned;
 
 namespace cardinal.src.dailyGoals
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using solnerex.core;
 using solnerex.core.data.composition;
-using solnerex.core.ui.tooltips;
 using UnityEngine;
 using UnityEngine.UI;
 using cardinal.src.ui.tooltips;

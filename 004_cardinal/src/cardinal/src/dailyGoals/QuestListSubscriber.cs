@@ -5,7 +5,6 @@ using cardinal.data;
 using UnityEngine.UI;
 using cardinal.src.dailyGoals.data;
 using cardinal.src.audio;
-using cardinal.src.character.progression;
 using cardinal.src.dialogs;
 using cardinal.src.tutorials;
 using solnerex.core;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using solnerex.core.transform;
 using solnerex.core.ui.ugui;
 using solnerex.core.util.Instantiation;
 

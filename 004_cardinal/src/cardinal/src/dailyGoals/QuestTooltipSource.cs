@@ -1,7 +1,6 @@
 using cardinal.layout;
 using cardinal.src.dailyGoals.data;
 using solnerex.core.attributes;
-using solnerex.core.cardgamelogic.cards;
 using solnerex.core.ids;
 using solnerex.core.ui.ugui.tooltips;
 

@@ -8,7 +8,6 @@ using solnerex.core.attributes;
 using solnerex.core.commerce;
 using solnerex.core.data.composition;
 using solnerex.core.data.readonlyWrappers;
-using solnerex.core.guilds.data;
 using solnerex.core.localization;
 using solnerex.core.session;
 using hydra.enums;

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
 using cardinal.src.profile;
 using cardinal.src.test;
 using solnerex.core.achievements;
 using solnerex.core.data.composition;
-using JsonFx.Linq;
 using UnityEngine;
 
 namespace cardinal.src.dailyGoals.data

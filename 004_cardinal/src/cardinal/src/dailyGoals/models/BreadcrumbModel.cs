@@ -1,7 +1,7 @@
 using System.Linq;
+using cardinal.data;
 using cardinal.src.dailyGoals;
 using cardinal.src.dailyGoals.data;
-using cardinal.src.dailyGoals.rendering.wrappers;
 using cardinal.src.profile;
 using solnerex.core;
 using solnerex.core.achievements;

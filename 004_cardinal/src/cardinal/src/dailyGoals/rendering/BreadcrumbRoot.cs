@@ -1,4 +1,5 @@
 using System;
+using cardinal.data;
 using cardinal.src.data;
 using cardinal.src.dailyGoals.models;
 using cardinal.src.prefabs.tagModules;

@@ -1,11 +1,8 @@
 using cardinal.src.dailyGoals.data;
 using solnerex.core;
 using solnerex.core.account;
-using solnerex.core.account.events;
 using solnerex.core.data.composition;
 using solnerex.core.data.providers;
-using solnerex.core.maintenance;
-using solnerex.core.maintenance.events;
 using cardinal.src.test;
 using solnerex.u5bundles.bundles;
 using solnerex.u5bundles.bundles.caching;

@@ -1,7 +1,6 @@
 using System.Collections;
 using cardinal.src.dailyGoals.data;
 using cardinal.src.profile;
-using solnerex.core.animation.mecanim;
 using solnerex.core.events;
 using solnerex.core.input;
 using solnerex.core.ui.ugui;
