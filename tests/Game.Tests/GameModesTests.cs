@@ -249,6 +249,50 @@ namespace Game.Tests
             Assert.Equal(cardinal.adventure.AdventureModel.States.NONE, adventures.Conquest.State);
         }
 
+        private sealed class GuildAccounts : solnerex.core.account.IAccountFactory
+        {
+            public solnerex.core.account.AccountComponent Create(solnerex.core.account.SerializableAccount account)
+            {
+                var component = new solnerex.core.account.AccountComponent(account);
+                var attributes = new solnerex.core.attributes.MutableAttributes();
+                new solnerex.core.data.composition.DataComposition(new solnerex.core.data.composition.DataComponent[] { component, new AccountGuildData(attributes.GetAttribute(hydra.attributes.HydraAttributes.GuildPointsMap)) });
+                return component;
+            }
+        }
+
+        [Fact]
+        public void TheDailyGoalsFollowTheServersQuestMessages()
+        {
+            var session = connectedSession();
+            session.gameObject.AddComponent<solnerex.core.archetypes.Archetypes>().SetSource(new DeckEditorTests.Source());
+            var accounts = session.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new GuildAccounts());
+            accounts.Initialize(new solnerex.core.account.SerializableAccount());
+            var goals = session.gameObject.AddComponent<hydra.dailyGoals.WargDailyGoals>();
+            PlayerLoop.Frame();
+            ((IAsyncData)goals).Request();
+            Func<string, int, string> quest = (id, progress) => "{\"id\":\"" + id + "\",\"guild\":\"Mages\",\"currentProgress\":" + progress + ",\"maxProgress\":3,\"reward\":[]}";
+            Action<string, string> receive = (name, value) => session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"" + name + "\",\"value\":" + value + "}"), true);
+            string first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+
+            receive("GuildQuestDetails", "{\"info\":[" + quest(first, 0) + "]}");
+            Assert.False(goals.Initialized);
+            receive("GuildQuestOffer", "{\"info\":[]}");
+            Assert.True(goals.Initialized);
+            Assert.Single(goals.Quests);
+            Assert.Empty(goals.QuestChoiceOffers);
+
+            receive("GuildQuestGranted", "{\"info\":" + quest(second, 0) + "}");
+            receive("HydraGameCompleted", "{\"questDeltas\":[{\"name\":\"GuildQuestProgressed\",\"info\":" + quest(first, 2) + "}]}");
+            Assert.Equal(2, goals.Quests.Count);
+            Assert.Equal(2, goals.RecentProgress.Count);
+            Assert.Equal(2, goals.Quests[new solnerex.core.achievements.AchievementID(first)].CurrentProgress);
+
+            receive("HydraGameCompleted", "{\"questDeltas\":[{\"name\":\"GuildQuestCompleted\",\"info\":" + quest(first, 3) + "}]}");
+            goals.ClearCompletedQuests();
+            Assert.Equal(new solnerex.core.achievements.AchievementID(second), Assert.Single(goals.Quests).Key);
+        }
+
         private SessionProvider connectedSession()
         {
             int port;
