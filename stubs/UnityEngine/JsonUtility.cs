@@ -59,5 +59,21 @@ namespace UnityEngine
                 return default(T);
             return JsonSerializer.Deserialize<T>(json, new JsonSerializerOptions { IncludeFields = true });
         }
+
+        /// <summary>A new object of the given type from the JSON.</summary>
+        public static object FromJson(string json, Type type)
+        {
+            if (string.IsNullOrEmpty(json))
+                return null;
+            return JsonSerializer.Deserialize(json, type, new JsonSerializerOptions { IncludeFields = true });
+        }
+
+        public static string ToJson(object obj, bool prettyPrint)
+        {
+            if (!prettyPrint)
+                return ToJson(obj);
+            using (var document = JsonDocument.Parse(ToJson(obj)))
+                return JsonSerializer.Serialize(document.RootElement, new JsonSerializerOptions { WriteIndented = true });
+        }
     }
 }

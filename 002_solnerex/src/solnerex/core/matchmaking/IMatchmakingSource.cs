@@ -17,7 +17,16 @@ namespace solnerex.core.matchmaking
 		QUEUED,
 		RESPONDED,
 		Found,
-		PLAYING
+		PLAYING,
+		WaitingForMatch,
+		AwaitingSetup,
+		Decline,
+		InMatch,
+		InTeardown,
+		Unknown,
+		Dequeueing,
+		Matched,
+		NoMatchFound
     }
 
 	public interface IMatchmakingSource : IVersionedModel

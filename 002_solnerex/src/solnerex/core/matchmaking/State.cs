@@ -18,6 +18,11 @@ namespace solnerex.core.matchmaking
         public ErrorInfo Error { get; set; }
 
         /// <summary>
+        /// The game the request was matched into, once the server has found it.
+        /// </summary>
+        public match.GameID GameID { get; set; }
+
+        /// <summary>
         /// Set while the request waits in a server queue.
         /// </summary>
         public QueueWait Wait { get; set; }

@@ -23,7 +23,7 @@ namespace solnerex.core.matchmaking
 
             sessionProvider.AddListener<MatchQueueEntered>(handle);
             sessionProvider.AddListener<MatchRequestSent>(_ => setStatus(Statuses.RESPONDED));
-            sessionProvider.AddListener<MatchFound>(_ => setStatus(Statuses.Found));
+            sessionProvider.AddListener<MatchFound>(evt => { if (Current != null && Current.IsActive) Current.GameID = evt.GameID; setStatus(Statuses.Found); });
             sessionProvider.AddListener<MatchQueueLeft>(_ => { if (Current != null && Current.Status != Statuses.Found) setStatus(Statuses.Canceled); });
             sessionProvider.AddListener<MatchQueueJoinFailed>(evt => TerminateRequest(evt.Reason));
             sessionProvider.AddListener<DeckNotValidForQueue>(_ => TerminateRequest("Deck not valid for queue"));

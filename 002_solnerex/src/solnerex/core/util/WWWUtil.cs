@@ -19,5 +19,23 @@ namespace solnerex.core.util
 			int code;
 			return parts.Length > 1 && int.TryParse(parts[1], out code) ? code : 0;
 		}
+
+		/// <summary>
+		/// The url with the parameters appended as an escaped query string ("?a=1&amp;b=2"); the url as
+		/// it is when there are none.
+		/// </summary>
+		public static string BuildGetQueryURL(string url, params System.Collections.Generic.KeyValuePair<string, string>[] queryParams)
+		{
+			if (queryParams == null || queryParams.Length == 0)
+			{
+				return url;
+			}
+			var pairs = new string[queryParams.Length];
+			for (int i = 0; i < queryParams.Length; i++)
+			{
+				pairs[i] = System.Uri.EscapeDataString(queryParams[i].Key) + "=" + System.Uri.EscapeDataString(queryParams[i].Value ?? "");
+			}
+			return url + (url.Contains("?") ? "&" : "?") + string.Join("&", pairs);
+		}
 	}
 }

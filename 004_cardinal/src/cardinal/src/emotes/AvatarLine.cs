@@ -21,7 +21,7 @@ namespace cardinal.src.emotes
         public AvatarLine(hydra.enums.Emotes emote)
         {
             // The display key is the emote's localization key plus ".display".
-            Display = (LocalizedString)(emote.GetLocalizationKey() + ".display");
+            Display = (LocalizedString)(EnumUtil.GetLocalizationKey(emote) + ".display");
             Sound = EmoteRenderer.GetEmoteSound(emote);
         }
 

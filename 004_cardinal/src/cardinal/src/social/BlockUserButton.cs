@@ -22,7 +22,7 @@ namespace cardinal.src.social
         {
             // The dialog opens only for friends who are not blocked yet, so clicking an already
             // blocked friend does nothing.
-            if(model.Selected.CurrentBlockedUserStatus == Friend.BlockedUserStatus.NotBlocked)
+            if(model.Selected.CurrentBlockedUserStatus == Friend.BlockedUserStatus.Unblocked)
             {
                 base.Event_OnClick();
             }

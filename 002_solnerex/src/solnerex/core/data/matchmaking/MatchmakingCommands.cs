@@ -13,7 +13,7 @@ namespace solnerex.core.data.matchmaking
 		/// <summary>
 		/// Accepts a match with one opponent and sends the chosen deck.
 		/// </summary>
-		public class AcceptMatchWithSpecificClient : NetworkMessageEvent, IWargRequest
+		public class AcceptMatchWithSpecificClient : NetworkMessageEvent, IWargRequest, IRequest
 		{ 
 			public AcceptMatchWithSpecificClient(string path, AccountID opponentID, SerializableDeck deck)
 			{

@@ -36,7 +36,7 @@ namespace solnerex.core.networking.commands
 			Task<string> body = null;
 			try
 			{
-				var request = new HttpRequestMessage(HttpMethod.Get, url);
+				var request = createRequest(url);
 				if (headers != null)
 				{
 					foreach (var header in headers)
@@ -78,6 +78,11 @@ namespace solnerex.core.networking.commands
 					status = new ErrorInfo { Code = StatusCode.Value, Exception = new HttpRequestException(string.Format("{0} {1}: {2}", StatusCode.Value, answer.Result.ReasonPhrase, url)) };
 				}
 			}
+		}
+
+		protected virtual HttpRequestMessage createRequest(string url)
+		{
+			return new HttpRequestMessage(HttpMethod.Get, url);
 		}
 
 		public ErrorInfo Status()

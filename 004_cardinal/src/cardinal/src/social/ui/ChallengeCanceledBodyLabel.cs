@@ -25,11 +25,11 @@ namespace cardinal.src.social.ui
 			// outgoing text.
 			switch (model.CanceledChallengeData.FailureType)
 			{
-                case MatchRequestFailureType.ChallengerCanceled:
+                case MatchRequestFailureType.Canceled:
 					GetComponent<Text>().text = string.Format(L.LT(formattedIncomingChallengeKey, model.CanceledChallengeData.Challenger.Username));
 				    break;
 
-                case MatchRequestFailureType.ChallengeeTimeout:
+                case MatchRequestFailureType.Timeout:
 					GetComponent<Text>().text = string.Format(L.LT(formattedIncomingChallengeKey_Timeout, model.CanceledChallengeData.Challenger.Username));
 					break;
 

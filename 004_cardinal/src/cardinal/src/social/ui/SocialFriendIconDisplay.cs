@@ -52,7 +52,7 @@ namespace cardinal.src.social.ui
 			// An offline friend, or one not playing any game, shows the spacer instead of a game
 			// icon.
 			if (model.CurrentPresenceStatus == Friend.FriendPresenceStatus.Offline ||
-			    model.CurrentGameBeingPlayed == Friend.GameBeingPlayed.NoGame)
+			    model.CurrentGameBeingPlayed == Friend.GameBeingPlayed.NONE)
 			{
 				friendIcon.SetActive(false);
 				spacerForActionIcons.SetActive(true);

@@ -3,7 +3,7 @@ using solnerex.core.achievements;
 using solnerex.core.archetypes;
 using solnerex.core.localization;
 
-namespace cardinal.src.profile.data
+namespace cardinal.src.profile
 {
 	/// <summary>
 	/// The avatar part of a profile, as received in JSON: name, portrait, level and active title.

@@ -1,7 +1,7 @@
 using solnerex.core.achievements;
 using solnerex.core.data.composition;
 
-namespace cardinal.src.profile.data
+namespace cardinal.src.profile
 {
 	/// <summary>
 	/// The title shown with an avatar; null for none. Each assignment raises the version.
