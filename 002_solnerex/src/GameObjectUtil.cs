@@ -283,4 +283,14 @@ public static class GameObjectUtil
 		return found;
 	}
 	#endregion
+
+	/// <summary>
+	/// Instantiates the provider's prefab under the parent and hands the copy the data.
+	/// </summary>
+	public static SubscriptionProvider InstantiateWithDataComposition(SubscriptionProvider original, Transform parent, solnerex.core.data.composition.DataComposition data)
+	{
+		SubscriptionProvider instance = Instantiate(original, parent);
+		instance.Data = data;
+		return instance;
+	}
 }
