@@ -134,6 +134,7 @@ namespace GameServer
 					replies.Add(Envelope("CodeRedemptionFailure", new JsonObject { ["code"] = Text(fields["code"]), ["reason"] = "coderedemption.unknown" }));
 					break;
 				default:
+					if (Challenges.Answer(state, account, name, fields, replies)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
 						replies.Add(authenticateCredentials(value, fields));
 					break;

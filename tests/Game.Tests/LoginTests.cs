@@ -349,6 +349,32 @@ namespace Game.Tests
             Assert.Equal("", label.text);
         }
 
+        [Fact]
+        public void AFriendsChallengeIsAnsweredByAcceptingItAndBothFindTheGame()
+        {
+            var gateway = connector(startServer());
+            var challenger = connect(gateway);
+            run(new CreateAnonymousAccount(challenger, "device-f1"));
+            var mine = connect(gateway);
+            run(new CreateAnonymousAccount(mine, "device-f2"));
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            provider.Initialize(mine);
+            var source = new solnerex.core.matchmaking.WargMatchmakingSource(provider);
+            solnerex.core.matchmaking.messages.incoming.MatchRequested challenge = null;
+            provider.AddListener<solnerex.core.matchmaking.messages.incoming.MatchRequested>(msg => challenge = msg);
+            PlayerLoop.Frame();
+            var challengerID = challenger.Authentication.Success.Account.AccountID;
+
+            challenger.Write(new solnerex.core.data.matchmaking.MatchmakingCommands.RequestMatchWithSpecificClient(
+                mine.Authentication.Success.Account.AccountID, null, new Dictionary<string, string>()));
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return challenge != null; }, 3000));
+            Assert.Equal(challengerID, challenge.OpponentID);
+
+            var state = source.RequestMatch(new solnerex.core.data.matchmaking.MatchmakingCommands.AcceptMatchWithSpecificClient(challenge.Path, challengerID, null));
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return state.Status == solnerex.core.matchmaking.Statuses.Found; }, 3000));
+            Assert.NotNull(state.GameID);
+        }
+
         /// <summary>The program's Connect command against the stand-in; the session it granted.</summary>
         private WargSession connect(ThrottledGatewayConnector gateway)
         {
