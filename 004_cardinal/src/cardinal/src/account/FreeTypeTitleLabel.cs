@@ -3,7 +3,7 @@ using UnityEngine;
 namespace cardinal.src.account
 {
     public class FreeTypeTitleLabel
-        : solnerex.core.VersionedSubscriber<TitleData>
+        : VersionedSubscriber<TitleData>
     {
 
         [SerializeField] private FreeTypePluginTextArea text;
