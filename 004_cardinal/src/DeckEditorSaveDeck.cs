@@ -13,6 +13,7 @@ using hydra.deckeditor.data;
 using JetBrains.Annotations;
 using UnityEngine;
 using CommandUtil = solnerex.core.commands.CommandUtil;
+using solnerex.core.deck.commands;
 
 /// <summary>
 /// Saves the edited deck to the server and, for a new deck, points the editor at the ID the server

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using cardinal.src.personalProgression.data;
 using solnerex.core.data.composition;
+using cardinal.src.personalProgression;
 
 namespace cardinal.src.cardsScreen.data {
     /// <summary>

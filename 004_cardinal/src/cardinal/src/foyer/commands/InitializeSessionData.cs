@@ -35,6 +35,7 @@ using solnerex.core.hockeyapp;
 using solnerex.core.cheats;
 using solnerex.core.asynctournament;
 using solnerex.core.commerce.singles;
+using cardinal.src.personalProgression.data;
 
 namespace cardinal.src.foyer.commands
 {
