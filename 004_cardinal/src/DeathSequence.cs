@@ -7,7 +7,6 @@ using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.match.commands;
 using solnerex.core.match.sequence;
-using solnerex.core.match.sequences.commands;
 using hydra.match.commands.sequences;
 
 /// <summary>

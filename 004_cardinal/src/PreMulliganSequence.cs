@@ -10,6 +10,7 @@ using solnerex.core.data.providers;
 using solnerex.core.match;
 using solnerex.core.match.commands;
 using solnerex.core.match.sequence;
+using solnerex.core.match.commands.messageCommands;
 using solnerex.core.rendererManagement.configData;
 using UnityEngine;
 

@@ -109,5 +109,24 @@ namespace UnityEngine
             float wb = (float)(Math.Sin(t * angle) / Math.Sin(angle));
             return new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w);
         }
-}
+
+        /// <summary>The turn as angles in degrees (0 to 360) about x, y and z, in the order Euler takes them.</summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                float sinX = Mathf.Clamp(2f * (w * x - y * z), -1f, 1f);
+                float ex = (float)Math.Asin(sinX);
+                float ey = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
+                float ez = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
+                return new Vector3(degrees(ex), degrees(ey), degrees(ez));
+            }
+        }
+
+        private static float degrees(float radians)
+        {
+            float result = radians * Mathf.Rad2Deg % 360f;
+            return result < 0f ? result + 360f : result;
+        }
+    }
 }

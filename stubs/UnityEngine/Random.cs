@@ -13,5 +13,11 @@ namespace UnityEngine
 
         /// <summary>A float from 0 to 1, both included.</summary>
         public static float value { get { return (float)generator.NextDouble(); } }
+    
+        /// <summary>A float from min to max, both included.</summary>
+        public static float Range(float min, float max)
+        {
+            return min + (max - min) * value;
+        }
     }
 }

@@ -36,6 +36,11 @@ namespace solnerex.core.platform
 			get { return Instance.CurrentPlatformAsString; }
 		}
 
+		public static uint DefaultPlatform
+		{
+			get { return Instance.DefaultPlatform; }
+		}
+
 		/// <summary>
 		/// The screen's diagonal in inches, from its pixel size and DPI.
 		/// </summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using cardinal.attributes;
 using solnerex.core.commands;
-using hydra.core.cardparsing;
 using hydra.match.messages;
 using cardinal.src.match.effects;
 using solnerex.core.match.commands;

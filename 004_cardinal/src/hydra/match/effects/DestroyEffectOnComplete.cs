@@ -1,0 +1,28 @@
+using System.Collections;
+using solnerex.core.commands;
+using UnityEngine;
+
+namespace hydra.match.effects
+{
+    /// <summary>
+    /// Waits for a match effect to complete, then destroys it.
+    /// </summary>
+    public class DestroyEffectOnComplete : Command
+    {
+        private readonly MatchEffectsArea effect;
+
+        public DestroyEffectOnComplete(MatchEffectsArea effect)
+        {
+            this.effect = effect;
+        }
+
+        protected override IEnumerator execute()
+        {
+            while (!effect.Completed)
+            {
+                yield return null;
+            }
+            Object.Destroy(effect.gameObject);
+        }
+    }
+}
