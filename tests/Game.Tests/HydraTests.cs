@@ -277,5 +277,32 @@ namespace Game.Tests
             Assert.Single(HydraMatchData.Find().Entities.Player1.Hand.Children);
             Assert.Empty(match.Entities.Player2.Hand.Children);
         }
+    
+        [Fact]
+        public void AnEffectMessagePlaysTheEffectItNamesAndClearsIt()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            var match = new GameObject("match").AddComponent<HydraMatchData>();
+            match.Configure(new SerializedGameState
+            {
+                PlayerAccounts = new[] { new AccountID(Id("them")), new AccountID(Id("me")) },
+                Entities = entity("mat", null, "com.sylevia.hydra.rules.entities.HydraPlayMat", null,
+                    entity("p1", "me", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null,
+                        entity("hand1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand")),
+                    entity("p2", "them", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null))
+            }, new AccountID(Id("me")));
+
+            var summon = new hydra.match.messages.SummonEffect { Source = new EntityID(Id("hand1")) };
+            var command = new MessageCommands(m => false).Create(summon);
+            Assert.IsType<DeployEffectCommand>(command);
+            command.Execute();
+
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 200));
+            var area = Object.FindObjectOfType<MatchEffectsArea>();
+            Assert.Equal("matchEffects/trigger", area.GetComponentInChildren<MatchEffectConfig>().name);
+            Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<MatchEffectsArea>() == null, 10));
+        }
     }
 }
