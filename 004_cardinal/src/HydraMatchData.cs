@@ -25,6 +25,10 @@ public class HydraMatchData : EntitiesProvider
 
     public AccountID Player2AccountID { get; private set; }
 
+    public GameOptions Options { get; private set; }
+
+    public MulliganModel Mulligan { get; private set; }
+
     /// <summary>
     /// The viewing account is Player1, the other account of the game state Player2.
     /// </summary>
@@ -34,7 +38,11 @@ public class HydraMatchData : EntitiesProvider
         GameID = state.GameID;
         Player1AccountID = yourAccountID;
         Player2AccountID = other;
+        Options = new GameOptions(state.GameOptions ?? new System.Collections.Generic.Dictionary<string, string>());
         Initialize(HydraEntities.Create(new[] { yourAccountID, other }, state.Entities));
+        HydraPlaymatData playmat;
+        Entities.Playmat.TryGetOne(out playmat);
+        Mulligan = new MulliganModel(playmat);
     }
 
     public static new HydraMatchData Find()

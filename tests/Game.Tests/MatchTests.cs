@@ -166,5 +166,71 @@ namespace Game.Tests
             Assert.Equal("EntityListTargetResponse", (string)responses[0]["name"]);
             Assert.Equal(3, (int)responses[1]["amount"]);
         }
-}
+
+        static solnerex.core.account.AccountID account(string name)
+        {
+            var bytes = new byte[16];
+            System.Text.Encoding.ASCII.GetBytes(name).CopyTo(bytes, 0);
+            return new solnerex.core.account.AccountID(new Guid(bytes));
+        }
+
+        static solnerex.core.match.messages.SerializedEntity entity(string className, solnerex.core.account.AccountID owner, params solnerex.core.match.messages.SerializedEntity[] children)
+        {
+            var attributes = new MutableAttributes(hydra.attributes.HydraAttributes.Definitions);
+            if (className.EndsWith("PlayArea"))
+                attributes.SetAttribute(hydra.attributes.HydraAttributes.Name.Factory(new solnerex.core.localization.LocalizableText("hand")));
+            return new solnerex.core.match.messages.SerializedEntity { EntityID = new EntityID(Guid.NewGuid()), OwningPlayerID = owner, EntityName = "com.sylevia.hydra.rules.entities." + className, Attributes = attributes, Children = children };
+        }
+
+        private HydraMatchData startMatch(Dictionary<string, string> options)
+        {
+            Finder.ClearCache();
+            var match = new GameObject("Hydra match").AddComponent<HydraMatchData>();
+            match.Configure(new solnerex.core.match.messages.SerializedGameState
+            {
+                PlayerAccounts = new[] { account("them"), account("me") },
+                GameOptions = options,
+                Entities = entity("HydraPlayMat", null,
+                    entity("HydraPlayerEntity", account("me"), entity("HydraPlayArea", account("me"))),
+                    entity("HydraPlayerEntity", account("them"), entity("HydraPlayArea", account("them"))))
+            }, account("me"));
+            return match;
+        }
+
+        [Fact]
+        public void TheMulliganIsOfferedAtTheStartUntilItEndsUnlessTheMatchHasNone()
+        {
+            var match = startMatch(null);
+            Assert.True(match.Mulligan.Active);
+            match.Mulligan.End();
+            Assert.False(match.Mulligan.Active);
+
+            match.Configure(new solnerex.core.match.messages.SerializedGameState
+            {
+                PlayerAccounts = new[] { account("them"), account("me") },
+                GameOptions = new Dictionary<string, string> { { "playerHasNoMulligan", "true" } },
+                Entities = entity("HydraPlayMat", null,
+                    entity("HydraPlayerEntity", account("me"), entity("HydraPlayArea", account("me"))),
+                    entity("HydraPlayerEntity", account("them"), entity("HydraPlayArea", account("them"))))
+            }, account("me"));
+            Assert.False(match.Mulligan.Active);
+        }
+
+        [Fact]
+        public void TheGameCompletedMessageGivesTheViewerTheOutcome()
+        {
+            var match = startMatch(null);
+            var completed = new hydra.match.messages.HydraGameCompleted
+            {
+                GameResults = new Dictionary<solnerex.core.account.AccountID, string> { { account("me"), "WIN" }, { account("them"), "LOSS" } }
+            };
+            var command = new MessageCommands(m => false).Create(completed);
+            Assert.IsType<cardinal.match.HydraGameCompletedCommand>(command);
+            command.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 10));
+
+            Assert.True(match.MatchEnd.Ready);
+            Assert.Equal(MatchEndModel.Outcomes.Win, match.MatchEnd.Outcome);
+        }
+    }
 }

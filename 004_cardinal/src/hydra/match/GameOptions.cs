@@ -17,6 +17,7 @@ namespace hydra.match {
         public readonly BackgroundAudioType Type;
         public readonly bool IsBonusMatch;
         public readonly bool IsRanked;
+        public readonly bool PlayerHasNoMulligan;
 
         const string LEGEND_PREFIX = "cachedLegendRank";
         const string CONSTELLATION_PREFIX = "rank";
@@ -25,6 +26,7 @@ namespace hydra.match {
             Scenario = parseScenario(options);
             IsBoss = parseBool(options, "isBoss", false);
             IsBonusMatch = parseBool(options, "isBonusMatch", false);
+            PlayerHasNoMulligan = parseBool(options, "playerHasNoMulligan", false);
             Type = parseType(options);
         }
 
