@@ -7,6 +7,7 @@ using cardinal.src.cardsScreen.data;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.deck;
+using solnerex.core.deck.commands;
 using solnerex.core.ids;
 using hydra.deckeditor;
 using hydra.deckeditor.data;
