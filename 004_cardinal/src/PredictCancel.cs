@@ -9,6 +9,7 @@ using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
 using hydra.attributes;
 using solnerex.core.attributes.messages;
+using solnerex.core.match.commands.messageCommands;
 
 /// <summary>
 /// Predicts a cancelled play: the card moves back to a pile and InPlay is cleared, with the given
