@@ -186,7 +186,15 @@ namespace Game.Tests
             shell.SetActive(false);
             shell.AddComponent<CommandExecutor>();
             shell.AddComponent<AudioController>();
-            set(shell.AddComponent<CommonDialogs>(), "messagePrefab", dialog);
+            var common = shell.AddComponent<CommonDialogs>();
+            set(common, "messagePrefab", dialog);
+            set(common, "credits", dialog);
+            var spinner = new GameObject("spinner");
+            spinner.transform.SetParent(prefabs.transform, false);
+            var spinnerDialog = spinner.AddComponent<Dialog>();
+            set(spinnerDialog, "framePrefab", frame.GetComponent<DialogFrame>());
+            set(spinnerDialog, "content", new GameObject("empty"));
+            set(common, "spinnerPrefab", spinnerDialog);
             var locator = shell.AddComponent<DialogLocator>();
             set(locator, "dialogRoot", new GameObject("dialogs").transform);
             set(locator, "alertRoot", new GameObject("alerts").transform);
@@ -528,6 +536,93 @@ namespace Game.Tests
 
             Assert.True(PlayerLoop.RunUntil(() => model.CurrentScene == SceneName.Store, 60));
             Assert.Empty(Visit.Visited);
+        }
+            // Every dialog frame on screen plays its opening and closing animation to the end.
+        private static void playFrames()
+        {
+            foreach (var frame in UnityEngine.Object.FindObjectsOfType<DialogFrame>())
+            {
+                if (!frame.gameObject.activeInHierarchy) continue;
+                if (frame.State == DialogState.Opening) { frame.ShowContent(); frame.SignalOpenComplete(); }
+                else if (frame.State == DialogState.Closing) frame.SignalCloseComplete();
+            }
+        }
+
+        private static DialogMessageData message(Dialog dialog)
+        {
+            var provider = dialog.GetComponent<SubscriptionProvider>();
+            return provider == null || provider.Data == null ? null : provider.Data.TryGetOne<DialogMessageData>();
+        }
+
+        // The options menu's credits: the page the localized address names is fetched (behind a
+        // spinner) and its text shown in the credits dialog.
+        [Fact]
+        public void TheCreditsPageIsFetchedAndShownInTheCreditsDialog()
+        {
+            var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            port.Start();
+            string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)port.LocalEndpoint).Port + "/credits/";
+            port.Stop();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add(url);
+            server.Start();
+            server.GetContextAsync().ContinueWith(t =>
+            {
+                var body = System.Text.Encoding.UTF8.GetBytes("Made by the team");
+                t.Result.Response.OutputStream.Write(body, 0, body.Length);
+                t.Result.Response.Close();
+            });
+            var localizer = L.Localizer;
+            try
+            {
+                var table = new LocalizationTable();
+                table.BeginTransaction();
+                table.SetPairs(new[] { new KeyValuePair<string, string>("url.credits", url) });
+                table.EndTransaction();
+                L.Localizer = table;
+                dialogScene();
+
+                var credits = new cardinal.src.dialogs.ShowCredits("url.credits");
+                credits.Execute();
+                Dialog dialog = null;
+                Assert.True(PlayerLoop.RunUntil(() =>
+                {
+                    playFrames();
+                    dialog = System.Linq.Enumerable.FirstOrDefault(UnityEngine.Object.FindObjectsOfType<Dialog>(), d => d.gameObject.activeInHierarchy && message(d) != null);
+                    return dialog != null && dialog.State == DialogState.Open;
+                }, 2000));
+                Assert.Equal("Made by the team", message(dialog).Text.Key);
+            }
+            finally
+            {
+                L.Localizer = localizer;
+                server.Close();
+            }
+        }
+
+        // A landing button follows the server's switchboard: shown as bulwarked while its feature
+        // is switched off, available again once it is back on.
+        [Fact]
+        public void ALandingFeatureIsLockedWhileTheServerHasItSwitchedOff()
+        {
+            var main = new GameObject("main");
+            var session = main.AddComponent<SessionProvider>();
+            var switchboard = main.AddComponent<solnerex.core.switchboard.FeatureSwitchboard>();
+            ((solnerex.core.data.@async.IAsyncData)switchboard).Request();
+            var go = new GameObject("stories");
+            var lockIcon = go.AddComponent<Animator>();
+            set(go.AddComponent<cardinal.landing.StorySelectLockStatus>(), "featureName", "stories");
+            PlayerLoop.Frame();
+            Assert.Equal(0, lockIcon.GetInteger("LockStatus"));
+
+            var feature = new solnerex.core.switchboard.messages.Feature { FeatureName = "stories" };
+            session.DispatchOfflineMessage(new solnerex.core.switchboard.messages.FeatureIsClosed { Feature = feature }, true);
+            PlayerLoop.Frame();
+            Assert.Equal(2, lockIcon.GetInteger("LockStatus"));
+
+            session.DispatchOfflineMessage(new solnerex.core.switchboard.messages.FeatureIsOpen { Feature = feature }, true);
+            PlayerLoop.Frame();
+            Assert.Equal(0, lockIcon.GetInteger("LockStatus"));
         }
     }
 }
