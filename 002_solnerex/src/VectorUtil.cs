@@ -22,4 +22,8 @@ public static class VectorUtil {
 	public static Vector3 ToV3(this Vector2 value) {
 		return new Vector3(value.x, value.y, 0);
 	}
+
+	public static bool Approximately(this Vector3 a, Vector3 b) {
+		return Mathf.Approximately(a.x, b.x) && Mathf.Approximately(a.y, b.y) && Mathf.Approximately(a.z, b.z);
+	}
 }

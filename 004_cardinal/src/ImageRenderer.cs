@@ -28,7 +28,7 @@ public class ImageRenderer : MonoBehaviour
 	
 	void OnDestroy() {
 		if(cachedMaterial.Exists()) {
-			cachedMaterial.Destroy();
+			GameObjectUtil.Destroy(cachedMaterial);
 			cachedMaterial = null;
 		}
 	}
