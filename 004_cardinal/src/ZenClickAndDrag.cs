@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using InControl;
 using solnerex.core;
 using solnerex.core.ids;
 using solnerex.core.util;
@@ -18,14 +17,12 @@ using solnerex.core.rendererManagement.configData;
 using solnerex.core.input.context;
 using solnerex.core.input.compositeModule.inputDetection;
 using zen;
-using zen.action;
 using zen.match;
 using zen.match.camera;
 using zen.src.match.data;
-using zen.src.audio;
 using System.Collections;
-using solnerex.core.tutorial;
 using zen.src.match;
+using zen.src.audio;
 
 /// <summary>
 /// Allow the player to select a clickable object or move an object on the field.

@@ -12,5 +12,9 @@ namespace UnityEngine
         public static void DrawLine(Vector3 from, Vector3 to)
         {
         }
+
+        public static void DrawSphere(Vector3 center, float radius)
+        {
+        }
     }
 }

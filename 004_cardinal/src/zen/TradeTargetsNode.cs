@@ -112,29 +112,29 @@ namespace zen
 		}
 
 		//EntityListSelection
-		public IEnumerable<EntityID> AvailableSelections
+		public IList<EntityID> AvailableSelections
 		{
 			get
 			{
 				if (!IsBankSelected)
 				{
-					return ValidInBank;
+					return ValidInBank.ToList();
 				}
 				else
 				{
 					// Once the bank step is done, both hand and bank lanterns are offered, less
 					// any filtered out.
-					return ValidInHand.Union(ValidInBank).Where(x => !filteredOutSelections.Contains(x));
+					return ValidInHand.Union(ValidInBank).Where(x => !filteredOutSelections.Contains(x)).ToList();
 				}
 			}
 		}
 		
-		public IEnumerable<EntityID> PreviousSelections
+		public IList<EntityID> PreviousSelections
 		{
 			get {return previousSelections;}
 		}
 
-		public IEnumerable<EntityID> ForcedSelections 
+		public IList<EntityID> ForcedSelections 
 		{
 			get {return new EntityID[0];}
 		}

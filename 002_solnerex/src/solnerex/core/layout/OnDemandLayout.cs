@@ -25,7 +25,7 @@ namespace solnerex.core.layout
         {
             get
             {
-                update();
+                recalculateIfNeeded();
                 return transforms;
             }
         }
@@ -34,7 +34,7 @@ namespace solnerex.core.layout
         {
             get
             {
-                update();
+                recalculateIfNeeded();
                 return version;
             }
         }
@@ -79,7 +79,7 @@ namespace solnerex.core.layout
         /// </summary>
         protected abstract void recalculate();
 
-        private void update()
+        protected void recalculateIfNeeded()
         {
             if (dirty)
             {

@@ -1,9 +1,6 @@
 using solnerex.core.networking;
-using core.animation.intents;
-using solnerex.core.subscriber;
 using solnerex.core.animation;
 using UnityEngine;
-using solnerex.core.animation.parameters;
 using zen.src.match.monobehaviours.renderers;
 
 namespace zen.src.match.monobehaviours {

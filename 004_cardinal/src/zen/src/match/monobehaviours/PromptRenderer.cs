@@ -5,12 +5,9 @@ using solnerex.core.match;
 using solnerex.core.match.selection;
 using U = UnityEngine.UI;
 using Vec3 = UnityEngine.Vector3;
-using solnerex.core.match.entities;
 using zen.data;
-using zen.match.selection.data;
 using zen.src.match.selection.components;
 using solnerex.core.commands;
-using solnerex.core.commands.view;
 using System.Collections.Generic;
 
 namespace zen.src.match.monobehaviours {

@@ -8,8 +8,6 @@ using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.match;
 using solnerex.core.platform;
-using solnerex.core.platform.pools;
-using zen.match.disposableRequesters;
 using zen.src.prefabs;
 using zen.src.zen.match.disposableRequesters;
 

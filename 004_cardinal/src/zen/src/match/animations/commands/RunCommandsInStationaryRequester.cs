@@ -4,7 +4,6 @@ using System.Linq;
 using cardinal.src.prefabs;
 using solnerex.core.commands;
 using solnerex.core.match;
-using zen.match.disposableRequesters;
 using zen.src.prefabs;
 using zen.src.zen.match.disposableRequesters;
 

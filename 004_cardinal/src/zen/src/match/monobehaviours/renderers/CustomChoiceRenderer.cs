@@ -1,14 +1,8 @@
 using UnityEngine;
 using solnerex.core.networking;
-using core.animation.intents;
-using solnerex.core.subscriber;
 using UnityEngine.UI;
-using solnerex.core.messages;
-using zen.match.messages;
 using solnerex.core.animation;
 using solnerex.core;
-using solnerex.core.animation.parameters;
-using zen.src.challenges.messages;
 using System;
 using zen.match.data;
 

@@ -1,29 +1,21 @@
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.Analytics;
 using UnityEngine;
 using System.Linq;
 
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match.selection;
-using solnerex.core.ui.extensions;
 using solnerex.core.data.composition;
-using solnerex.core.selection.match;
 using solnerex.core.selection.selectionNodeCommands;
 
 using zen.attributes;
 using zen.src.challenges.events;
-using zen.src.match.selection.nodes;
 using zen.src.match.monobehaviours;
-using zen.src.match.monobehaviours.players;
 using zen.src.match.monobehaviours.renderers;
-using zen.src.match.monobehaviours.uiRenderers;
 using zen.data;
 using zen.enums;
-using zen.match.actions;
 using zen.match;
-using zen.messaging;
 
 namespace zen.src.match.selection.commands
 {

@@ -3,13 +3,11 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.eventTriggers.clientTriggers;
 using solnerex.core.match.selection;
-using solnerex.core.multiControlCommand;
 using solnerex.core.selection.selectionNodeCommands;
 using UnityEngine;
 using zen.src.challenges.events;
 using zen.src.match.monobehaviours;
 using zen.src.match.monobehaviours.renderers;
-using zen.src.tutorials.triggers;
 
 namespace zen.src.match.selection.commands
 {

@@ -3,7 +3,6 @@ using solnerex.core;
 using solnerex.core.match;
 using solnerex.core.match.data;
 using solnerex.core.match.selection;
-using solnerex.core.multiControlCommand;
 using solnerex.core.selection.selectionNodeCommands;
 using solnerex.core.input.compositeModule;
 using UnityEngine;
@@ -13,8 +12,6 @@ using System.Linq;
 using zen.attributes;
 using zen.src.match.monobehaviours;
 using zen.src.zen.match.pile;
-using meltavan.infrastructure.platform.mouseAndTouch;
-using src.infrastructure.platform.mouseAndTouch;
 using zen.src.challenges.events;
 
 namespace zen.src.match.selection.commands

@@ -1,35 +1,18 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using zen.animations.climbers;
-using zen.data.info.Bubbles;
 using zen.src.prefabs;
 using zen.src.match.animations.commands;
-using ZenEndPoints;
 using zen.src.match.sequences.commands;
-using zen.src.match.bonuses.abilities.commands;
-using zen.src.status_effect.commands;
 using solnerex.core;
-using solnerex.core.Animations;
 using solnerex.core.commands;
-using solnerex.core.Exceptions;
 using solnerex.core.match;
 using solnerex.core.match.selection;
 using solnerex.core.selection.selectionNodeCommands;
-using solnerex.core.tweenables;
-using solnerex.core.Unity;
 using zen.data;
-using zen.data.info;
 using zen.enums;
-using zen.Locale_Keys;
 using zen.match;
-using zen.src.components.explodables;
-using zen.src.components.managers;
-using zen.match.endpoints;
-using zen.match.eventResponders.babbleResponders;
-using zen.src.Climbers;
 using zen.src.match.data;
-using zen.src.match.log.entries.turns;
 using zen.src.match.monobehaviours;
 using zen.src.match.monobehaviours.renderers;
 using zen.src.zen.match.pile;
@@ -124,7 +107,7 @@ namespace zen.src.match.selection.commands
         {
             // Returning from a later step: the dropped tile is animated back within the pond, then
             // the dropped reference is cleared when the curve ends.
-            yield return CommandUtil.Execute(new RunCommandsInCurve(this.clickAndDrag.dropped, new ZenKabbageContext().WithStart(EndPoint.Pond).WithEnd(EndPoint.Pond), new AtomicAction(() => this.clickAndDrag.dropped = null)));
+            yield return CommandUtil.Execute(new RunCommandsInCurve(this.clickAndDrag.dropped, new ZenKabbageContext().WithStart(ZenEndPoints.EndPoint.Pond).WithEnd(ZenEndPoints.EndPoint.Pond), new AtomicAction(() => this.clickAndDrag.dropped = null)));
             // Defers the actual cancel to idle so it runs after the return animation has finished.
             this.cancelImmedidate = true;
         }
@@ -229,7 +212,7 @@ namespace zen.src.match.selection.commands
                     }
                     else
                     {
-                        yield return CommandUtil.Execute(new RunCommandsInCurve(this.clickAndDrag.dropped, new ZenKabbageContext().WithStart(EndPoint.Pond).WithEnd(EndPoint.Pond), new AtomicAction(() => this.clickAndDrag.dropped = null)));
+                        yield return CommandUtil.Execute(new RunCommandsInCurve(this.clickAndDrag.dropped, new ZenKabbageContext().WithStart(ZenEndPoints.EndPoint.Pond).WithEnd(ZenEndPoints.EndPoint.Pond), new AtomicAction(() => this.clickAndDrag.dropped = null)));
                         coordinatedNode.Root.Cancel();
                     }
                 }

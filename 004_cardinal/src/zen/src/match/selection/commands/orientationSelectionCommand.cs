@@ -5,9 +5,6 @@ using solnerex.core.eventTriggers.clientTriggers;
 using solnerex.core.match;
 using solnerex.core.match.selection;
 using solnerex.core.selection.selectionNodeCommands;
-using solnerex.core.tweenables;
-using solnerex.core.Unity;
-using zen.animations.climbers;
 using zen.data;
 using zen.enums;
 using zen.match;
@@ -19,9 +16,7 @@ using zen.src.match.monobehaviours.renderers.dialogs;
 using zen.src.match.sequences.commands;
 using zen.src.match.sequences.zenCommands;
 using zen.src.prefabs;
-using zen.src.tutorials.triggers;
 using zen.src.zen.match.pile;
-using ZenEndPoints;
 
 namespace zen.src.match.selection.commands
 {
@@ -115,8 +110,8 @@ namespace zen.src.match.selection.commands
                     }
                     yield return new RunCommandsInCurve(this.clickAndDrag.dropped, new ZenKabbageContext()
                             .WithSequence(ZenSequenceTags.PlacePondTile)
-                            .WithStart(EndPoint.Player1Hand)
-                            .WithEnd(EndPoint.Pond),
+                            .WithStart(ZenEndPoints.EndPoint.Player1Hand)
+                            .WithEnd(ZenEndPoints.EndPoint.Pond),
                              new AtomicAction(() =>
                                 {
                                     var playMatPondArea = Finder.FindOrThrow<PondArea>();

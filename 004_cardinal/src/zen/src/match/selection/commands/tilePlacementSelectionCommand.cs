@@ -1,16 +1,11 @@
 using System.Collections;
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.Exceptions;
 using solnerex.core.match;
 using solnerex.core.match.selection;
 using solnerex.core.selection.selectionNodeCommands;
-using solnerex.core.tweenables;
-using solnerex.core.Unity;
-using zen.animations.climbers;
 using zen.src.match.monobehaviours;
 using zen.src.match.monobehaviours.renderers;
-using ZenEndPoints;
 
 namespace zen.src.match.selection.commands
 {

@@ -7,9 +7,7 @@ using zen.src.matchMaking.messages;
 using zen.src.match;
 using solnerex.core;
 using solnerex.core.commands;
-using zen.src.menus.dialogs.surrender;
 using solnerex.core.session;
-using hydra.protogen;
 using zen.src.preferences;
 
 

@@ -1,7 +1,6 @@
 using System;
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.commands.decorators;
 using solnerex.core.match;
 using solnerex.core.notifications;
 using UnityEngine;
