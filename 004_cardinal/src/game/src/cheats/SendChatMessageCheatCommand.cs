@@ -5,7 +5,6 @@ namespace game.src.cheats
     using System.Linq;
     using solnerex.core;
     using solnerex.core.account;
-    using solnerex.core.chat.commands;
     using solnerex.core.cheats;
     using solnerex.core.commands;
 

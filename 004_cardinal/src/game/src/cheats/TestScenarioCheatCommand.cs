@@ -2,7 +2,6 @@ using solnerex.core.cheats;
 using solnerex.core.commands;
 using solnerex.core.deck;
 using solnerex.core.session;
-using solnerex.core.cheats.messages.outgoing;
 using cardinal.src.deck.selection;
 using Dictionary = System.Collections.Generic.Dictionary<string, string>;
 

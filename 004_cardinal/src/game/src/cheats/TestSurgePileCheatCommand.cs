@@ -4,7 +4,6 @@ using System;
 using UnityEngine;
 using solnerex.core.cheats;
 using solnerex.core.commands;
-using cardinal.match.finishingActions;
 using solnerex.core;
 using solnerex.core.match;
 

@@ -3,7 +3,6 @@ namespace zen.src.challenges {
   using solnerex.core;
   using solnerex.core.account;
   using solnerex.core.data.composition;
-  using solnerex.core.rng;
   using solnerex.core.session;
   using definitions;
   using UnityEngine;

@@ -4,7 +4,6 @@ using solnerex.core.session;
 using solnerex.core.settings.playerPrefs;
 using UnityEngine.UI;
 using zen.menus;
-using zen.src.challenges.commands;
 using zen.src.match.monobehaviours.renderers.dialogs;
 using zen.src.menus.friendList;
 using zen.src.preferences;

@@ -1,15 +1,12 @@
 using System.Linq;
 
 using solnerex.core;
-using solnerex.core.libraries.lib.sql;
 using solnerex.core.match;
 
 using offlineChallenges;
 
 using zen.attributes;
 using zen.enums;
-using zen.libraries;
-using zen.localization;
 using zen.src.zen.match;
 
 namespace zen.src.challenges.events {

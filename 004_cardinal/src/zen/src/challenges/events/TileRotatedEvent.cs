@@ -1,7 +1,5 @@
 using offlineChallenges;
 using zen.enums;
-using zen.src.states;
-using zen.dtos;
 
 namespace zen.src.challenges.events
 {

@@ -7,7 +7,6 @@ using solnerex.core.util;
 using UnityEngine;
 using UnityEngine.UI;
 using zen.src.challenges;
-using zen.src.challenges.commands;
 using zen.src.preferences;
 namespace zen.src.match.monobehaviours
 {

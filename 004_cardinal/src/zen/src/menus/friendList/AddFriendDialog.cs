@@ -1,11 +1,9 @@
 using solnerex.core.commands;
 using solnerex.core.platform.providers;
-using platformCore.friend;
 using System;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
-using zen.src.modalAlert;
 using zen.src.ui.commands;
 
 namespace zen.src.menus.friendList {

@@ -1,9 +1,7 @@
 using solnerex.core.match;
-using solnerex.core.match.matchData;
 using solnerex.core.platform.websocket.incoming;
 using UnityEngine;
 using UnityEngine.UI;
-using zen.src.entities;
 
 namespace zen.src.menus.friendList
 {

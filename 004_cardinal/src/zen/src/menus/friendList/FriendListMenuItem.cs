@@ -2,7 +2,6 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.platform.providers;
 using solnerex.core.platform.websocket.incoming;
-using platformCore.friend;
 using UnityEngine;
 using UnityEngine.UI;
 

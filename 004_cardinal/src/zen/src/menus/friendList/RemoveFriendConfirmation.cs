@@ -2,10 +2,8 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.platform.providers;
 using solnerex.core.platform.websocket.incoming;
-using platformCore.friend;
 using UnityEngine;
 using UnityEngine.UI;
-using zen.src.modalAlert;
 using zen.src.ui.commands;
 
 namespace zen.src.menus.friendList {

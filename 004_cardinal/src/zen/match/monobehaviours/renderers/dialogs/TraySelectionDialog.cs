@@ -3,7 +3,6 @@ using System.Collections;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.settings.playerPrefs.definitions;
-using JsonFx.Linq;
 using offlineChallenges;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,8 +3,6 @@ using solnerex.core;
 using UnityEngine.UI;
 using zen.src.challenges;
 using UnityEngine.Events;
-using zen.match.messages;
-using solnerex.core.client.task.events;
 using solnerex.core.client;
 
 namespace zen.src.match.monobehaviours.renderers {

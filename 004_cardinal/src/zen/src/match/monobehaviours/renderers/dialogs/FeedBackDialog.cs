@@ -1,13 +1,11 @@
 using System.Collections;
 using cardinal;
 using solnerex.core.commands;
-using solnerex.core.hockeyapp.feedback;
 using solnerex.core.settings.config.definitions;
 using solnerex.core.settings.playerPrefs.definitions;
 using UnityEngine;
 using UnityEngine.UI;
 using zen.src.menus;
-using zen.src.menus.events;
 using zen.src.preferences;
 
 namespace zen.src.match.monobehaviours.renderers.dialogs

@@ -1,6 +1,5 @@
 using cardinal;
 using solnerex.core.commands;
-using zen.src.challenges.commands;
 using zen.src.menus;
 namespace zen.src.match.monobehaviours.renderers.dialogs
 {

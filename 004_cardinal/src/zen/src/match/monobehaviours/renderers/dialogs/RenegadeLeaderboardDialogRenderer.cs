@@ -5,7 +5,6 @@ using System.Linq;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.platform.providers;
-using platformCore.scoreboard;
 using zen.src.leaderboards;
 using zen.src.menus;
 
