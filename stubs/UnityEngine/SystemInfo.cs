@@ -73,5 +73,18 @@ namespace UnityEngine
         {
             get { return 0; }
         }
+    
+
+        /// <summary>The operating system's name and version, as the runtime reports it.</summary>
+        public static string operatingSystem
+        {
+            get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; }
+        }
+
+        /// <summary>This runs on a desktop machine.</summary>
+        public static DeviceType deviceType
+        {
+            get { return DeviceType.Desktop; }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using solnerex.core.device;
+using solnerex.core.util;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -2,8 +2,8 @@ namespace zen.src.level {
     using System.Collections;
     using System.Collections.Generic;
     using solnerex.core;
-    using zen.match;
-    using zen.src.challenges;
+    using global::zen.match;
+    using global::zen.src.challenges;
     using UnityEngine;
     
     /// <summary>

@@ -4,7 +4,7 @@ namespace zen.src.level {
     using solnerex.core;
     using solnerex.core.data.composition;
     using solnerex.core.match;
-    using zen.match;
+    using global::zen.match;
     using UnityEngine;
 
     /// <summary>
