@@ -59,4 +59,10 @@ public class TriggeredInstantiator : MonoBehaviour, ITriggeredInstantiator
 	protected virtual void configureInstance(GameObject created)
 	{
 	}
+
+	public GameObject Prefab
+	{
+		get { return prefab; }
+		set { prefab = value; }
+	}
 }

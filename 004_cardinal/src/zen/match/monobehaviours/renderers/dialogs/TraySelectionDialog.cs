@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.settings.playerPrefs.definitions;
