@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using InControl;
 using solnerex.core;
 using solnerex.core.ids;
 using solnerex.core.util;

@@ -92,7 +92,7 @@ public class ZenHinter : RenderRequester
 		}
 		else if(card.TryGetOne<NameData>(out n1))
 		{
-		    string name = n1.Value;
+		    string name = n1.Value.ID;
 			if (name.Contains("dedication_pile"))
 			{
 				return dedicationPrefab;

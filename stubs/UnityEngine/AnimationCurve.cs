@@ -40,5 +40,12 @@ namespace UnityEngine
             return (2 * t3 - 3 * t2 + 1) * values[i] + (t3 - 2 * t2 + t) * dt * tangents[i]
                 + (-2 * t3 + 3 * t2) * values[i + 1] + (t3 - t2) * dt * tangents[i + 1];
         }
-    }
+    
+
+        /// <summary>A curve through the keys, in time order as given; each key keeps its out tangent.</summary>
+        public AnimationCurve(params Keyframe[] keys)
+            : this(System.Array.ConvertAll(keys, k => k.time), System.Array.ConvertAll(keys, k => k.value), System.Array.ConvertAll(keys, k => k.outTangent))
+        {
+        }
+}
 }

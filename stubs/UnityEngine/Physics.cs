@@ -40,5 +40,11 @@ namespace UnityEngine
         {
             return Raycast(ray, out hitInfo, float.PositiveInfinity);
         }
+
+        /// <summary>Whether anything on the layers of layerMask lies within maxDistance along the ray.</summary>
+        public static bool Raycast(Ray ray, float maxDistance, int layerMask)
+        {
+            return RaycastAll(ray, maxDistance, layerMask).Length > 0;
+        }
 }
 }

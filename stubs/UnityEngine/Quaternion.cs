@@ -109,5 +109,34 @@ namespace UnityEngine
             float wb = (float)(Math.Sin(t * angle) / Math.Sin(angle));
             return new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w);
         }
+
+        /// <summary>The Euler angles in degrees (0..360) that Euler turns back into this rotation.</summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                double sx = 2.0 * (w * x - y * z);
+                sx = Math.Max(-1.0, Math.Min(1.0, sx));
+                double ex = Math.Asin(sx);
+                double ey = Math.Atan2(2.0 * (w * y + x * z), 1.0 - 2.0 * (x * x + y * y));
+                double ez = Math.Atan2(2.0 * (w * z + x * y), 1.0 - 2.0 * (x * x + z * z));
+                return new Vector3(Wrap360(ex), Wrap360(ey), Wrap360(ez));
+            }
+        }
+
+        private static float Wrap360(double radians)
+        {
+            double d = radians * Mathf.Rad2Deg % 360.0;
+            return (float)(d < 0 ? d + 360.0 : d);
+        }
+
+        /// <summary>A turn of angle degrees about axis.</summary>
+        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        {
+            Vector3 n = axis.normalized;
+            double half = angle * Mathf.Deg2Rad * 0.5;
+            float s = (float)Math.Sin(half);
+            return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
+        }
 }
 }
