@@ -110,25 +110,25 @@ namespace UnityEngine
             return new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w);
         }
 
-        /// <summary>The Euler angles in degrees (0..360) that Euler turns back into this rotation.</summary>
+        /// <summary>The turn as angles in degrees (0 to 360) about x, y and z, in the order Euler takes them.</summary>
         public Vector3 eulerAngles
         {
             get
             {
-                double sx = 2.0 * (w * x - y * z);
-                sx = Math.Max(-1.0, Math.Min(1.0, sx));
-                double ex = Math.Asin(sx);
-                double ey = Math.Atan2(2.0 * (w * y + x * z), 1.0 - 2.0 * (x * x + y * y));
-                double ez = Math.Atan2(2.0 * (w * z + x * y), 1.0 - 2.0 * (x * x + z * z));
-                return new Vector3(Wrap360(ex), Wrap360(ey), Wrap360(ez));
+                float sinX = Mathf.Clamp(2f * (w * x - y * z), -1f, 1f);
+                float ex = (float)Math.Asin(sinX);
+                float ey = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
+                float ez = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
+                return new Vector3(degrees(ex), degrees(ey), degrees(ez));
             }
         }
 
-        private static float Wrap360(double radians)
+        private static float degrees(float radians)
         {
-            double d = radians * Mathf.Rad2Deg % 360.0;
-            return (float)(d < 0 ? d + 360.0 : d);
+            float result = radians * Mathf.Rad2Deg % 360f;
+            return result < 0f ? result + 360f : result;
         }
+    
 
         /// <summary>A turn of angle degrees about axis.</summary>
         public static Quaternion AngleAxis(float angle, Vector3 axis)
