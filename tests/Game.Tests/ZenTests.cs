@@ -282,5 +282,31 @@ namespace Game.Tests
             Assert.Equal(30, Application.targetFrameRate);
             Assert.Equal(0, QualitySettings.vSyncCount);
         }
-    }
+    
+
+        // Placed lake tiles lie on the pond's grid: tile (x, y) sits x cells along X and y along
+        // Z, each cell one tile plus the gap.
+        [Fact]
+        public void PlacedTilesAreLaidOutOnThePondGridByTheirCoordinates()
+        {
+            var owner = new AccountID(Guid.NewGuid());
+            var tiles = new VersionedList<EntityComponent>((EqualityComparer<EntityComponent>)null);
+            foreach (var c in new[] { new Coordinates { x = 0, y = 0 }, new Coordinates { x = 2, y = 1 } })
+            {
+                var tile = new EntityComponent(new EntityID(Guid.NewGuid()), owner, new MutableAttributes());
+                var water = new zen.data.WaterTileData(new MutableAttributes().AsReadOnly);
+                new solnerex.core.data.composition.DataComposition().Add(tile, water);
+                water.Override(0, c);
+                tiles.Add(tile);
+            }
+            var layout = new zen.match.pile.GridLayout { Gap = 0.1f };
+            var size = new Bounds(Vector3.zero, new Vector3(1, 0.2f, 1.5f));
+            layout.SetItems(new List<Bounds> { size, size });
+            layout.SetCards(tiles);
+
+            Assert.Equal(new Vector3(0.5f, 0, 0), layout.Transforms[0].position);
+            Assert.Equal(2.2f + 0.5f, layout.Transforms[1].position.x, 3);
+            Assert.Equal(1.6f, layout.Transforms[1].position.z, 3);
+        }
+}
 }
