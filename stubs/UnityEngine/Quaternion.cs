@@ -128,5 +128,15 @@ namespace UnityEngine
             float result = radians * Mathf.Rad2Deg % 360f;
             return result < 0f ? result + 360f : result;
         }
-    }
+    
+
+        /// <summary>A turn of angle degrees about axis.</summary>
+        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        {
+            Vector3 n = axis.normalized;
+            double half = angle * Mathf.Deg2Rad * 0.5;
+            float s = (float)Math.Sin(half);
+            return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
+        }
+}
 }

@@ -1,9 +1,9 @@
 using System;
 using System.Collections;
+using System.Linq;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.settings.playerPrefs.definitions;
-using JsonFx.Linq;
 using offlineChallenges;
 using UnityEngine;
 using UnityEngine.UI;
