@@ -13,6 +13,7 @@ using solnerex.core.localization;
 using UnityEngine;
 using zen.src.match.selection;
 using zen.src.match.selection.messages;
+using zen.match.pile;
 
 namespace zen.match.selection
 {
