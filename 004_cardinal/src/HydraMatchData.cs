@@ -5,6 +5,9 @@ using solnerex.core.match;
 using solnerex.core.match.data;
 using solnerex.core.match.messages;
 using hydra.match;
+using cardinal.match.spectator.data;
+using cardinal.src.emotes;
+using cardinal.src.match.interaction;
 
 /// <summary>
 /// The running match's data, found in the scene like the other data providers. It hands the
@@ -30,6 +33,28 @@ public class HydraMatchData : EntitiesProvider
     public MulliganModel Mulligan { get; private set; }
 
     /// <summary>
+    /// The local account, which is neither player while observing.
+    /// </summary>
+    public AccountID SelfAccountID { get; private set; }
+
+    public ObserverModel ObserverModel { get; private set; }
+
+    public readonly OpponentInteractionModel InteractionModel = new OpponentInteractionModel();
+
+    /// <summary>
+    /// The line is queued on the player's emote data; a player without one (or a blocked one) shows nothing.
+    /// </summary>
+    public void EnqueueEmote(AccountID player, AvatarLine line)
+    {
+        EntityComponent playerEntity = player == Player1AccountID ? Entities.Player1.Player : Entities.Player2.Player;
+        EmoteData emotes;
+        if (playerEntity != null && playerEntity.TryGetOne(out emotes))
+        {
+            emotes.Enqueue(line);
+        }
+    }
+
+    /// <summary>
     /// The viewing account is Player1, the other account of the game state Player2.
     /// </summary>
     public void Configure(SerializedGameState state, AccountID yourAccountID)
@@ -38,6 +63,8 @@ public class HydraMatchData : EntitiesProvider
         GameID = state.GameID;
         Player1AccountID = yourAccountID;
         Player2AccountID = other;
+        SelfAccountID = AccountProvider.Find().Account.AccountID;
+        ObserverModel = new ObserverModel(Player1AccountID, Player2AccountID);
         Options = new GameOptions(state.GameOptions ?? new System.Collections.Generic.Dictionary<string, string>());
         Initialize(HydraEntities.Create(new[] { yourAccountID, other }, state.Entities));
         HydraPlaymatData playmat;
