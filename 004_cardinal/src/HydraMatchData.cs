@@ -37,7 +37,15 @@ public class HydraMatchData : EntitiesProvider
     /// </summary>
     public AccountID SelfAccountID { get; private set; }
 
-    public ObserverModel ObserverModel { get; private set; }
+    private ObserverModel observerModel;
+
+    /// <summary>
+    /// Built on first use, once the local account is known.
+    /// </summary>
+    public ObserverModel ObserverModel
+    {
+        get { return observerModel ?? (observerModel = new ObserverModel(Player1AccountID, Player2AccountID)); }
+    }
 
     public readonly OpponentInteractionModel InteractionModel = new OpponentInteractionModel();
 
@@ -63,8 +71,8 @@ public class HydraMatchData : EntitiesProvider
         GameID = state.GameID;
         Player1AccountID = yourAccountID;
         Player2AccountID = other;
-        SelfAccountID = AccountProvider.Find().Account.AccountID;
-        ObserverModel = new ObserverModel(Player1AccountID, Player2AccountID);
+        SelfAccountID = yourAccountID;
+        observerModel = null;
         Options = new GameOptions(state.GameOptions ?? new System.Collections.Generic.Dictionary<string, string>());
         Initialize(HydraEntities.Create(new[] { yourAccountID, other }, state.Entities));
         HydraPlaymatData playmat;
