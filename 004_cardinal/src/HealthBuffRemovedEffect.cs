@@ -1,3 +1,5 @@
+using cardinal.match.effects;
+
 /// <summary>
 /// Effect for removing a health buff, reusing the shared buff-removed effect.
 /// </summary>

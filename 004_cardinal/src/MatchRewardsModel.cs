@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
-using cardinal.src.adventure.map_walk.data;
 using cardinal.src.cardProgression;
 
 using cardinal.src.match.commands.rewards;
@@ -105,7 +104,7 @@ public class MatchRewardsModel {
 		// A difficulty unlock shows as a stinger-only batch with an empty reward list.
 		if (difficultyUnlock.HasValue) {
 			unlockRewardBatches.Add(new RewardBatch {
-				Stinger = new GenericRewardsStinger(new LocalizedString("RewardsStinger.DifficultyUnlocked", difficultyUnlock.Value.LocalizeValue())),
+				Stinger = new GenericRewardsStinger(new LocalizedString("RewardsStinger.DifficultyUnlocked", EnumUtil.LocalizeValue(difficultyUnlock.Value))),
 				Rewards = new List<RewardComponent>().AsReadOnly()
 			});
 		}

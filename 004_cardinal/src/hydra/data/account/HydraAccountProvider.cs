@@ -2,6 +2,7 @@ using solnerex.core.account;
 using solnerex.core.data.composition;
 using zen.attributes;
 using solnerex.core.settings.serverSettings;
+using hydra.attributes;
 
 namespace hydra.data.account
 {
@@ -23,8 +24,9 @@ namespace hydra.data.account
 		{
 			AccountComponent rval = new AccountComponent( account );
 			// Pairs the component with server settings read from the account's AccountSettings
-			// attribute. The composition is not stored here.
-			DataComposition composition = new DataComposition( rval, new ServerSettingsData(rval.GetAttribute<System.Collections.Generic.Dictionary<int,int>>( ZenAttributes.AccountSettings )));
+			// attribute and the guild points read from its GuildPointsMap. The composition is not stored here.
+			DataComposition composition = new DataComposition( rval, new ServerSettingsData(rval.GetAttribute<System.Collections.Generic.Dictionary<int,int>>( ZenAttributes.AccountSettings )),
+				new AccountGuildData( rval.GetAttribute( HydraAttributes.GuildPointsMap )));
 
 			return rval;
 		}

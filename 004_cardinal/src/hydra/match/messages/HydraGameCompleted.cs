@@ -27,5 +27,11 @@ namespace hydra.match.messages
 
     [JsonName("questDeltas")]
     public hydra.dailyGoals.GuildQuestDelta[] QuestDeltas;
+
+    [JsonName("experienceGained")]
+    public ExperienceGained ExperienceGained;
+
+    [JsonName("campaignChoice")]
+    public hydra.campaign.messages.incoming.CampaignChoiceMoment CampaignChoice;
   }
 }

@@ -5,7 +5,6 @@ using cardinal;
 using cardinal.match.UI;
 using cardinal.src.match.commands;
 using cardinal.src.match.sequences;
-using cardinal.src.rendererManagement;
 using UnityEngine;
 using solnerex.core;
 using solnerex.core.account;
