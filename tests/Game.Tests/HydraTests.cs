@@ -306,3 +306,82 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    using cardinal.src.rewards.data;
+    using hydra.dailyGoals;
+    using hydra.enums;
+    using hydra.match.messages;
+    using solnerex.core;
+    using solnerex.core.achievements;
+    using solnerex.core.attributes;
+    using solnerex.core.data;
+    using solnerex.core.data.async;
+    using solnerex.core.session;
+    using UnityEngine;
+
+    [Collection("Engine")]
+    public class HydraGoalsTests
+    {
+        // A title earned in a match comes back in the game result's quest deltas and shows as the
+        // results screen's titles batch, first in order.
+        // The account's known achievements, as the server's achievements list gives them.
+        class Known : VersionedModel, IAchievementsSource
+        {
+            public Known(AchievementComponent achievement)
+            {
+                var all = new Dictionary<AchievementID, AchievementComponent> { { achievement.AchievementID, achievement } };
+                All = new ReadOnlyDictionary<AchievementID, AchievementComponent>(all);
+            }
+            public bool Initialized { get { return true; } }
+            public ReadOnlyDictionary<AchievementID, AchievementComponent> All { get; private set; }
+            public void Request() { }
+        }
+
+        [Fact]
+        public void AnAchievementCompletedInAMatchGivesATitleReward()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            ReflectionTypeInitializer.Initialize();
+            string title = Guid.NewGuid().ToString(), next = Guid.NewGuid().ToString();
+            new GameObject("session").AddComponent<Achievements>().SetSource(new Known(new AchievementComponent(new AchievementID(title), new solnerex.core.localization.LocalizableText("champion"))));
+            var message = (HydraGameCompleted)global::JSON.Deserialize("{\"name\":\"HydraGameCompleted\",\"value\":{\"questDeltas\":["
+                + "{\"name\":\"HydraAchievementCompleted\",\"id\":\"" + title + "\"},"
+                + "{\"name\":\"GuildQuestProgressed\",\"info\":{\"id\":\"" + next + "\",\"guild\":\"Mages\",\"currentProgress\":1,\"maxProgress\":3}}]}}");
+
+            var rewards = new MatchRewardsModel(message);
+
+            Assert.True(rewards.Any);
+            var reward = Assert.Single(Assert.Single(rewards.Batches).Rewards);
+            Assert.Equal(new AchievementID(title), reward.Composition.GetOne<AchievementTitleData>().TitleID);
+        }
+
+        // The account built by the program's own account factory carries the guild points the
+        // daily goals read, and the goals load from the quest messages.
+        [Fact]
+        public void DailyGoalsLoadOnTheFactorysAccount()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            ReflectionTypeInitializer.Initialize();
+            var session = new GameObject("session").AddComponent<SessionProvider>();
+            var accounts = session.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            var attributes = new MutableAttributes();
+            attributes.GetAttribute(hydra.attributes.HydraAttributes.GuildPointsMap).Value = new Dictionary<string, int> { { "Mages", 7 } };
+            accounts.Initialize(new solnerex.core.account.SerializableAccount { Attributes = attributes });
+            var goals = session.gameObject.AddComponent<WargDailyGoals>();
+            PlayerLoop.Frame();
+
+            ((IAsyncData)goals).Request();
+            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"GuildQuestDetails\",\"value\":{\"info\":[]}}"), true);
+            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"GuildQuestOffer\",\"value\":{\"info\":[]}}"), true);
+
+            Assert.True(goals.Initialized);
+            Assert.Equal(7, accounts.Account.GetOne<AccountGuildData>().GetGuildPoints(Guilds.Mages));
+            Assert.Equal("Mages", goals.GetGuild(Guilds.Mages).Guild);
+        }
+    }
+}
