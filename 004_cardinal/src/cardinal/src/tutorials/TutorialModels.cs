@@ -7,8 +7,21 @@ namespace cardinal.src.tutorials
 {
     public struct TutorialMessageModel : IEquatable<TutorialMessageModel>
     {
+        /// <summary>
+        /// How the player closes the message: with its OK button, by itself (after the
+        /// voice-over), or with a click anywhere.
+        /// </summary>
+        public enum TutorialCloseMethod
+        {
+            OK,
+            Auto,
+            OnClick
+        }
+
         public LocalizedString Text;
         public bool CloseAfterVO;
+        public bool HasVO;
+        public TutorialCloseMethod CloseMethod;
         /// <summary>
         /// The voiceover is looked up by the same key as the message text; null when there is no
         /// text.
@@ -18,7 +31,7 @@ namespace cardinal.src.tutorials
         #region IEquatable<TutorialMessageModel> Implementation
         public bool Equals( TutorialMessageModel other )
         {
-            return Text == other.Text && CloseAfterVO == other.CloseAfterVO;
+            return Text == other.Text && CloseAfterVO == other.CloseAfterVO && HasVO == other.HasVO && CloseMethod == other.CloseMethod;
         }
         #endregion
     }

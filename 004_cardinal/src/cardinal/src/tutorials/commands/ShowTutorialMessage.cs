@@ -12,12 +12,22 @@ namespace cardinal.src.tutorials.commands
 	{
 		readonly IWritableSetting<bool> setting;
         readonly LocalizedString message;
+        readonly bool withoutVO;
+        readonly TutorialMessageModel.TutorialCloseMethod closeMethod;
 
-		public ShowTutorialMessage( IWritableSetting<bool> setting, LocalizedString message )
+		public ShowTutorialMessage( IWritableSetting<bool> setting, LocalizedString message, bool withoutVO, TutorialMessageModel.TutorialCloseMethod closeMethod )
 		{
 			this.message = message;
 			this.setting = setting;
+			this.withoutVO = withoutVO;
+			this.closeMethod = closeMethod;
 		}
+
+        public ShowTutorialMessage( IWritableSetting<bool> setting, string message, bool withoutVO, TutorialMessageModel.TutorialCloseMethod closeMethod ) : this( setting, new LocalizedString( message ), withoutVO, closeMethod )
+        { }
+
+		public ShowTutorialMessage( IWritableSetting<bool> setting, LocalizedString message ) : this( setting, message, false, TutorialMessageModel.TutorialCloseMethod.OK )
+		{ }
 
         public ShowTutorialMessage( IWritableSetting<bool> setting, string message ) : this( setting, new LocalizedString( message ) )
         { }
@@ -34,7 +44,7 @@ namespace cardinal.src.tutorials.commands
 
 			var provider = TutorialProvider.Find();
 
-			provider.Message = new TutorialMessageModel() { Text = message };
+			provider.Message = new TutorialMessageModel() { Text = message, HasVO = !withoutVO, CloseMethod = closeMethod };
 			// The flag is cleared right after the message is assigned, and the command waits for
 			// the save to finish. A failed save is only logged, so the message may show again
 			// later.
