@@ -45,7 +45,7 @@ public abstract class ListClickBehaviour : MonoBehaviour
 			// before any renderer counts.
 			var list = press.Down.Hit.Value.Transforms;
 			bool foundListObject = false;
-			for(int i = list.Count - 1; i >= 0; i--)
+			for(int i = list.Length - 1; i >= 0; i--)
 			{
 				var hitObject = list[i];
 				if(foundListObject)

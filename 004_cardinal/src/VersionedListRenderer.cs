@@ -239,7 +239,7 @@ public class VersionedListRenderer : VersionedView<IVersionedList>
 				if (item == null)
 					itemsBounds.Add (new Bounds (Vector3.zero, Vector3.zero));
 				else
-					itemsBounds.Add (item);
+					itemsBounds.Add (item.Bounds);
 			}
 
 			layout.SetItems(itemsBounds);
@@ -257,13 +257,13 @@ public class VersionedListRenderer : VersionedView<IVersionedList>
 	{
 		if(renderer.Exists())
 		{
-			renderer.gameObject.Destroy ();
+			Destroy (renderer.gameObject);
 		}
 	}
 	
 	protected virtual IHydraItemRenderer getRenderer()
 	{
-		return ItemRenderer.Instantiate<IHydraItemRenderer>(transform);
+		return GameObjectUtil.Instantiate(ItemRenderer.gameObject, transform).GetComponent<IHydraItemRenderer>();
 	}
 
 	public int IndexOfRenderer(IHydraItemRenderer renderer)

@@ -23,5 +23,10 @@ namespace UnityEngine
         public static int antiAliasing { get; set; }
 
         public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
+
+        /// <summary>Changes the level in use, costly changes too when asked; the stand-in has one level.</summary>
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges)
+        {
+        }
     }
 }

@@ -9,6 +9,7 @@ namespace UnityEngine
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13
+        LinuxPlayer = 13,
+        WebGLPlayer = 17
     }
 }

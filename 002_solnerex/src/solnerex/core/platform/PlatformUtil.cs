@@ -50,5 +50,13 @@ namespace solnerex.core.platform
 			float height = Screen.height;
 			return Mathf.Sqrt(width * width + height * height) / ScreenResolution.DPI;
 		}
+
+		/// <summary>
+		/// Whether the program runs in a web browser.
+		/// </summary>
+		public static bool IsWebGL
+		{
+			get { return Application.platform == RuntimePlatform.WebGLPlayer; }
+		}
 	}
 }

@@ -11,5 +11,14 @@ namespace solnerex.core.video
         {
             QualitySettings.SetQualityLevel(level);
         }
+
+        /// <summary>
+        /// As Apply(level), also making the changes that are costly to make (such as anti-aliasing)
+        /// when applyExpensiveChanges is set.
+        /// </summary>
+        public static void Apply(int level, bool applyExpensiveChanges)
+        {
+            QualitySettings.SetQualityLevel(level, applyExpensiveChanges);
+        }
     }
 }

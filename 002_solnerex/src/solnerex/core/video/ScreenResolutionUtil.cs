@@ -1,4 +1,5 @@
 using UnityEngine;
+using solnerex.core.video.settings;
 
 namespace solnerex.core.video
 {
@@ -18,6 +19,22 @@ namespace solnerex.core.video
         public static bool Is4K
         {
             get { return Screen.width >= 3840 && Screen.height >= 2160; }
+        }
+
+        /// <summary>
+        /// Whether width by height has a 16:9 aspect, as 1920x1080 has.
+        /// </summary>
+        public static bool Is16By9(int width, int height)
+        {
+            return width * 9 == height * 16;
+        }
+
+        /// <summary>
+        /// Puts the settings' resolution on the screen, full screen unless they are windowed.
+        /// </summary>
+        public static void Apply(ScreenSettings settings)
+        {
+            Screen.SetResolution(settings.Resolution.Width, settings.Resolution.Height, !settings.IsWindowed);
         }
     }
 }
