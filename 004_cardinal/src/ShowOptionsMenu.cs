@@ -47,7 +47,7 @@ public class ShowOptionsMenu : Command, IPausePoolSource, IReceivesInterrupt
 		HydraMatchData matchData = Finder.TryFind<HydraMatchData>();
 		// A null matchmaking state inside the match scene still counts as playing; otherwise the
 		// match must be in progress and not observed.
-		bool playingMatch = sceneChangeModel.CurrentScene == SceneName.Match && (matchState == null || (matchState.Status == Statuses.InProgress && matchData !=null && !matchData.ObserverModel.IsObserving));
+		bool playingMatch = sceneChangeModel.CurrentScene == SceneName.Match && (matchState == null || (matchState.Status == Statuses.Found && matchData !=null && !matchData.ObserverModel.IsObserving));
 		bool observing = sceneChangeModel.CurrentScene == SceneName.Match && matchData != null && matchData.ObserverModel.IsObserving; 
 		bool inLanding = sceneChangeModel.CurrentScene == SceneName.MainMenu;
 		SessionProvider session = Finder.FindOrThrow<SessionProvider>();
