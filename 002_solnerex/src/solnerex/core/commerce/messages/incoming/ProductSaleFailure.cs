@@ -1,0 +1,15 @@
+using core.data.JSON;
+using JsonFx.Json;
+
+
+namespace solnerex.core.commerce.messages.incoming {
+/// <summary>
+/// Server reply when a sale fails, carrying a localizable error.
+/// </summary>
+[SolnerexJsonMessage(false)]
+public class ProductSaleFailure : NetworkMessageEvent 
+{
+    [JsonName("error")]
+    public solnerex.core.localization.LocalizableText Error;
+  }
+}

@@ -1,0 +1,82 @@
+// The game server stand-in's answers to buying and selling cards: each account's cards are kept
+// in memory. A purchase in a game currency adds the cards it names; any other purchase type is
+// real money, which the stand-in never takes: it answers unpaid. A sale takes only cards owned.
+// After a change the account's whole collection goes back as CollectionCountFound.
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public static class Commerce
+	{
+		private static readonly string[] gameCurrencies = { "GoldCurrency", "OreCurrency", "ArenaTicket" };
+
+		private static readonly ConditionalWeakTable<Account, Dictionary<string, int>> collections = new ConditionalWeakTable<Account, Dictionary<string, int>>();
+
+		/// <summary>Adds the replies for a purchase or sale message; false for any other message.</summary>
+		public static bool Answer(Account account, string name, JsonObject fields, List<JsonObject> replies)
+		{
+			if (account == null || (name != "PurchaseProducts" && name != "SellProducts"))
+				return false;
+			var cards = collections.GetOrCreateValue(account);
+			var products = new List<string>();
+			foreach (var node in fields["products"] as JsonArray ?? new JsonArray())
+				products.Add(Answers.Text(node));
+			lock (cards)
+			{
+				if (name == "PurchaseProducts")
+				{
+					if (Array.IndexOf(gameCurrencies, Answers.Text(fields["purchaseType"])) < 0)
+					{
+						replies.Add(Answers.Envelope("ProductPurchaseFailure", new JsonObject { ["error"] = "commerce.error.unpaid" }));
+						return true;
+					}
+					var items = new JsonArray();
+					foreach (var id in products)
+					{
+						cards[id] = count(cards, id) + 1;
+						items.Add(new JsonObject
+						{
+							["itemID"] = Guid.NewGuid().ToString(),
+							["ownerID"] = account.AccountID.ToString(),
+							["archetypeID"] = id,
+							["created"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+							["isTradable"] = false
+						});
+					}
+					replies.Add(Answers.Envelope("ProductsPurchased", new JsonObject { ["invoiceID"] = Guid.NewGuid().ToString(), ["items"] = items }));
+				}
+				else
+				{
+					var wanted = new Dictionary<string, int>();
+					foreach (var id in products) wanted[id] = count(wanted, id) + 1;
+					foreach (var pair in wanted)
+					{
+						if (count(cards, pair.Key) < pair.Value)
+						{
+							replies.Add(Answers.Envelope("ProductSaleFailure", new JsonObject { ["error"] = "commerce.error.sale.notOwned" }));
+							return true;
+						}
+					}
+					foreach (var pair in wanted) cards[pair.Key] -= pair.Value;
+					var sold = new JsonArray();
+					foreach (var id in products) sold.Add(id);
+					replies.Add(Answers.Envelope("ProductsSold", new JsonObject { ["products"] = sold }));
+				}
+				var counts = new JsonArray();
+				foreach (var pair in cards)
+					counts.Add(new JsonObject { ["archetypeID"] = pair.Key, ["tradable"] = 0, ["nontradable"] = pair.Value });
+				replies.Add(Answers.Envelope("CollectionCountFound", new JsonObject { ["collectionCountList"] = counts }));
+			}
+			return true;
+		}
+
+		private static int count(Dictionary<string, int> counts, string id)
+		{
+			int n;
+			return id != null && counts.TryGetValue(id, out n) ? n : 0;
+		}
+	}
+}
