@@ -241,6 +241,92 @@ namespace Game.Tests
             Assert.Null(lookup.GetPricepoint(card(null, false)));
         }
 
+        /// <summary>Singles prices as the server would send them: 100 a copy to buy, the first
+        /// copy sold brings 30 and each further one 20.</summary>
+        private sealed class Prices : VersionedModel, solnerex.core.commerce.singles.ISinglesSource
+        {
+            public bool Initialized { get { return true; } }
+            public void Request() { }
+            public System.Collections.Generic.IEnumerable<solnerex.core.commerce.singles.PriceInfo> GetBuyPrices(solnerex.core.archetypes.ArchetypeID id, uint count)
+            {
+                yield return new solnerex.core.commerce.singles.PriceInfo { ArchetypeID = id, Quantity = count, Cost = 100 * (int)count };
+            }
+            public System.Collections.Generic.IEnumerable<solnerex.core.commerce.singles.PriceInfo> GetSellPrices(solnerex.core.archetypes.ArchetypeID id, uint count)
+            {
+                yield return new solnerex.core.commerce.singles.PriceInfo { ArchetypeID = id, Quantity = 1, Cost = 30 };
+                if (count > 1) yield return new solnerex.core.commerce.singles.PriceInfo { ArchetypeID = id, Quantity = count - 1, Cost = 20 * ((int)count - 1) };
+            }
+            public int GetDefaultBuyPrice(solnerex.core.archetypes.ArchetypeID id) { return 100; }
+            public int GetDefaultSellPrice(solnerex.core.archetypes.ArchetypeID id) { return 20; }
+        }
+
+        /// <summary>A session logged in as a new guest on a fresh server stand-in, with the collection it pushes.</summary>
+        private static solnerex.core.collection.Collection guestWithCollection(System.Diagnostics.Process server, int port)
+        {
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            var gateway = new solnerex.core.wargServer.connectors.ThrottledGatewayConnector("127.0.0.1", port, false, "test", new System.Collections.Generic.Dictionary<string, string>(), null, null, null);
+            var connect = new cardinal.src.login.commands.Connect(gateway);
+            CommandUtil.Execute(connect);
+            Assert.True(ServerLinkTests.waitFor(() => connect.Completed));
+            var guest = new cardinal.narthex.commands.CreateAnonymousAccount(connect.Session, "device-store");
+            CommandUtil.Execute(guest);
+            Assert.True(ServerLinkTests.waitFor(() => guest.Completed));
+            var link = new GameObject("link").AddComponent<solnerex.core.session.SessionProvider>();
+            link.Initialize(connect.Session);
+            var collection = link.gameObject.AddComponent<solnerex.core.collection.Collection>();
+            collection.SetSource(new solnerex.core.collection.WargCollectionSource(link));
+            return collection;
+        }
+
+        // Crafting and selling a card: the pending deal is priced from the singles prices (a sale
+        // undone costs what it brought), and the server adds the crafted copies and takes the sold one.
+        [Fact]
+        public void ACardIsCraftedAndOneSoldAtThePricesComputed()
+        {
+            int port;
+            using (var server = ServerLinkTests.launchServer(out port))
+            {
+                try
+                {
+                    var collection = guestWithCollection(server, port);
+                    var prices = GameObject.Find("session").AddComponent<solnerex.core.commerce.singles.SinglesProvider>();
+                    prices.SetSource(new Prices());
+                    var card = new solnerex.core.archetypes.ArchetypeID(System.Guid.NewGuid());
+
+                    var craft = new solnerex.core.commerce.commands.SingleTransactionModel(card, prices);
+                    craft.CountToAdd = 2;
+                    Assert.Equal(-200, craft.CurrencyToAdd);
+                    Assert.Equal(100, craft.NextBuyPrice);
+                    var purchase = new solnerex.core.commerce.commands.PurchaseArchetypesTransaction(craft.Itemized, "OreCurrency");
+                    CommandUtil.Execute(purchase);
+                    Assert.True(ServerLinkTests.waitFor(() => purchase.Completed && collection.GetTotalCount(card) == 2));
+                    Assert.True(purchase.Success);
+
+                    var trap = new solnerex.core.commerce.commands.SingleTransactionModel(card, prices);
+                    trap.CountToAdd = -2;
+                    Assert.Equal(50, trap.CurrencyToAdd);
+                    Assert.Equal(20, trap.NextBuyPrice);
+                    trap.CountToAdd = -1;
+                    Assert.Equal(30, trap.CurrencyToAdd);
+                    var sale = new solnerex.core.commerce.commands.SellArchetypesTransaction(trap.Itemized, "OreCurrency");
+                    CommandUtil.Execute(sale);
+                    Assert.True(ServerLinkTests.waitFor(() => sale.Completed && collection.GetTotalCount(card) == 1));
+                    Assert.True(sale.Success);
+
+                    // A card not owned can't be sold: the refusal is the sale's failure status.
+                    var refused = new solnerex.core.commerce.commands.SellArchetypesTransaction(new solnerex.core.commerce.singles.PriceInfo { ArchetypeID = card, Quantity = 2, Cost = 50 }, "OreCurrency");
+                    CommandUtil.Execute(refused);
+                    Assert.True(ServerLinkTests.waitFor(() => refused.Completed));
+                    Assert.Equal(CommerceErrorCodes.PRODUCT_SALE_FAILED, refused.Status().Code);
+                    Assert.Equal(1, collection.GetTotalCount(card));
+                }
+                finally
+                {
+                    server.Kill(true);
+                }
+            }
+        }
+
         private sealed class Runner : MonoBehaviour {}
 
         /// <summary>The country the player's store prices are for, as the lookup would find it.</summary>
