@@ -6,22 +6,13 @@ using solnerex.core.archetypes;
 using solnerex.core.commands;
 using solnerex.core.commerce;
 using solnerex.core.commerce.messages.incoming;
-using solnerex.core.commerce.mtx.data;
-using solnerex.core.commerce.mtx.instructions;
-using solnerex.core.commerce.mtx.messages.outgoing;
 using solnerex.core.data.composition;
 using solnerex.core.data.providers;
 using solnerex.core.localization;
 using solnerex.core.products;
 using solnerex.core.session;
-using solnerex.core.store.data;
-using solnerex.core.store.messages.incoming;
-using solnerex.core.surveys.data;
 
-using hydra.backpack.model;
 using hydra.commerce;
-using hydra.store.commands;
-using hydra.store.data;
 
 // HACK
 using OpenedError = solnerex.core.commerce.messages.incoming.ProductsOpenedFailure;

@@ -1,7 +1,8 @@
 // The game server stand-in's answers to buying and selling cards: each account's cards are kept
 // in memory. A purchase in a game currency adds the cards it names; any other purchase type is
 // real money, which the stand-in never takes: it answers unpaid. A sale takes only cards owned.
-// After a change the account's whole collection goes back as CollectionCountFound.
+// After a change the account's whole collection goes back as CollectionCountFound. A product bought
+// and opened at once comes back opened with no items: the stand-in knows no product's contents.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -15,10 +16,10 @@ namespace GameServer
 
 		private static readonly ConditionalWeakTable<Account, Dictionary<string, int>> collections = new ConditionalWeakTable<Account, Dictionary<string, int>>();
 
-		/// <summary>Adds the replies for a purchase or sale message; false for any other message.</summary>
+		/// <summary>Adds the replies for a purchase, purchase-and-open or sale message; false for any other message.</summary>
 		public static bool Answer(Account account, string name, JsonObject fields, List<JsonObject> replies)
 		{
-			if (account == null || (name != "PurchaseProducts" && name != "SellProducts"))
+			if (account == null || (name != "PurchaseProducts" && name != "SellProducts" && name != "PurchaseAndOpenProducts"))
 				return false;
 			var cards = collections.GetOrCreateValue(account);
 			var products = new List<string>();
@@ -26,25 +27,25 @@ namespace GameServer
 				products.Add(Answers.Text(node));
 			lock (cards)
 			{
+				if (name != "SellProducts" && Array.IndexOf(gameCurrencies, Answers.Text(fields["purchaseType"])) < 0)
+				{
+					replies.Add(Answers.Envelope("ProductPurchaseFailure", new JsonObject { ["error"] = "commerce.error.unpaid" }));
+					return true;
+				}
+				if (name == "PurchaseAndOpenProducts")
+				{
+					var opened = new JsonArray();
+					foreach (var id in products) opened.Add(item(account, id));
+					replies.Add(Answers.Envelope("ProductsOpened", new JsonObject { ["accountID"] = account.AccountID.ToString(), ["items"] = new JsonArray(), ["products"] = opened }));
+					return true;
+				}
 				if (name == "PurchaseProducts")
 				{
-					if (Array.IndexOf(gameCurrencies, Answers.Text(fields["purchaseType"])) < 0)
-					{
-						replies.Add(Answers.Envelope("ProductPurchaseFailure", new JsonObject { ["error"] = "commerce.error.unpaid" }));
-						return true;
-					}
 					var items = new JsonArray();
 					foreach (var id in products)
 					{
 						cards[id] = count(cards, id) + 1;
-						items.Add(new JsonObject
-						{
-							["itemID"] = Guid.NewGuid().ToString(),
-							["ownerID"] = account.AccountID.ToString(),
-							["archetypeID"] = id,
-							["created"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
-							["isTradable"] = false
-						});
+						items.Add(item(account, id));
 					}
 					replies.Add(Answers.Envelope("ProductsPurchased", new JsonObject { ["invoiceID"] = Guid.NewGuid().ToString(), ["items"] = items }));
 				}
@@ -71,6 +72,18 @@ namespace GameServer
 				replies.Add(Answers.Envelope("CollectionCountFound", new JsonObject { ["collectionCountList"] = counts }));
 			}
 			return true;
+		}
+
+		private static JsonObject item(Account account, string archetypeID)
+		{
+			return new JsonObject
+			{
+				["itemID"] = Guid.NewGuid().ToString(),
+				["ownerID"] = account.AccountID.ToString(),
+				["archetypeID"] = archetypeID,
+				["created"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+				["isTradable"] = false
+			};
 		}
 
 		private static int count(Dictionary<string, int> counts, string id)

@@ -327,6 +327,29 @@ namespace Game.Tests
             }
         }
 
+        // A product bought with gold and opened at once: the command ends in success when the
+        // server's opened reply comes back.
+        [Fact]
+        public void AProductBoughtAndOpenedAtOnceSucceeds()
+        {
+            int port;
+            using (var server = ServerLinkTests.launchServer(out port))
+            {
+                try
+                {
+                    guestWithCollection(server, port);
+                    var open = new PurchaseAndOpenProductsCommand(HydraAttributes.GoldCurrency.Key, new solnerex.core.archetypes.ArchetypeID(System.Guid.NewGuid()));
+                    CommandUtil.Execute(open);
+                    Assert.True(ServerLinkTests.waitFor(() => open.Completed));
+                    Assert.True(open.Success);
+                }
+                finally
+                {
+                    server.Kill(true);
+                }
+            }
+        }
+
         private sealed class Runner : MonoBehaviour {}
 
         /// <summary>The country the player's store prices are for, as the lookup would find it.</summary>
