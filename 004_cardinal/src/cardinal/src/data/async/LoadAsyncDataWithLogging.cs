@@ -32,6 +32,7 @@ namespace cardinal.src.data.async
 
 		public int Total { get { return load.Total; } }
 		public int Remaining { get { return load.Remaining; } }
+		public float GetPercent() { return load.GetPercent(); }
 
 		protected override IEnumerator execute()
 		{

@@ -24,11 +24,11 @@ using solnerex.core.timers;
 using solnerex.core.collection;
 using solnerex.core.archetypes;
 using cardinal.src.commerce;
-using solnerex.core.progression.@internal.serialization;
 using solnerex.core.deck;
 using System;
 using solnerex.core.achievements;
 using solnerex.core.data.providers;
+using solnerex.core.account;
 using solnerex.core.products;
 using solnerex.core.commerce;
 using solnerex.core.hockeyapp;
@@ -149,7 +149,7 @@ namespace cardinal.src.foyer.commands
 				yield return null;
 				if (!data.Completed && Time.unscaledTime > startTime + SESSION_DATA_TIMEOUT)
 				{
-					this.status = TIMEOUT_ERROR_CODE;
+					this.status = (ErrorInfo)TIMEOUT_ERROR_CODE;
 					dataCommand.Interrupt();
 					// After Interrupt the loop keeps polling until dataCommand reports Completed.
 					continue;
