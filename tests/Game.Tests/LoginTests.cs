@@ -409,5 +409,35 @@ namespace Game.Tests
             servers.Add(ServerLinkTests.launchServer(out port, options));
             return port;
         }
+
+        [Fact]
+        public void AfterTheBootTheSessionSetupFindsEveryProviderItLoads()
+        {
+            PlayerLoop.Reset();
+            var localizer = L.Localizer;
+            try
+            {
+                Program.CreateFirstScene();
+
+                PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600);
+
+                // What InitializeSessionData loads after login (ProductsProvider and the store
+                // factory have no class of theirs in the build yet), and the LandingScene's goals.
+                foreach (var type in new[] { typeof(solnerex.core.achievements.Achievements), typeof(solnerex.core.collection.Collection),
+                    typeof(solnerex.core.archetypes.Archetypes), typeof(solnerex.core.deck.Decks), typeof(solnerex.core.progression.Scenarios),
+                    typeof(solnerex.core.timers.Timers), typeof(AccountProvider), typeof(AdventureProvider), typeof(solnerex.core.commerce.WalletProvider),
+                    typeof(hydra.commerce.SinglesCommerceProvider), typeof(cardinal.src.ranked.RankProvider), typeof(solnerex.core.switchboard.FeatureSwitchboard),
+                    typeof(cardinal.src.personalProgression.data.LevelPerkScheduleProvider), typeof(solnerex.core.localization.service.LocalizationProvider),
+                    typeof(cardinal.src.dailyGoals.QuestProvider), typeof(solnerex.core.notifications.Notifications), typeof(cardinal.src.commerce.CurrencyCapProvider),
+                    typeof(solnerex.core.commerce.singles.SinglesProvider), typeof(cardinal.src.stories.Stories), typeof(cardinal.src.crossMarketing.PromoCodesProvider),
+                    typeof(solnerex.core.asynctournament.AsyncTournamentsProvider), typeof(hydra.dailyGoals.DailyGoals) })
+                    Assert.True(UnityEngine.Object.FindObjectOfType(type) != null, type.Name);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
+        }
     }
 }
