@@ -136,7 +136,7 @@ public class CardAnimations : MonoBehaviour
         var started = SampleUtil.GetCards(layer);
         var obj = new GameObject(primaryCurve.name, typeof(CardPathsAnimation));
         var path = obj.GetComponent<CardPathsAnimation>();
-        GameObjectUtil.ParentToAndZero(path, this.transform);
+        GameObjectUtil.ParentToAndZero(path.transform, this.transform);
         // Only one curve is passed, with no Default curve after it as in the other overloads.
         path.Init(layer, started, cards, new[] { primaryCurve });
         
@@ -149,7 +149,7 @@ public class CardAnimations : MonoBehaviour
     {
         var obj = new GameObject(primaryCurve.name, typeof(CardPathsAnimation));
         var path = obj.GetComponent<CardPathsAnimation>();
-        GameObjectUtil.ParentToAndZero(path, this.transform);
+        GameObjectUtil.ParentToAndZero(path.transform, this.transform);
         // Default follows the single card's curve, so the curves array is one longer than the card
         // list.
         path.Init(layer, initial, new[] { primaryCard }, new[] { primaryCurve, this.Default });
@@ -166,7 +166,7 @@ public class CardAnimations : MonoBehaviour
 	{
         var obj = new GameObject("DefaultMoves", typeof(CardPathsAnimation));
         var path = obj.GetComponent<CardPathsAnimation>();
-        GameObjectUtil.ParentToAndZero(path, this.transform);
+        GameObjectUtil.ParentToAndZero(path.transform, this.transform);
         var lst = new List<DataComposition>(except);
 	    var curves = new AnimationClip[lst.Count+1];
         curves[lst.Count] = this.Default;
@@ -188,7 +188,7 @@ public class CardAnimations : MonoBehaviour
         var path = obj.GetComponent<CardPathsAnimation>();
         
         //Cool thing that paths does: you can have more curves than cards and the non-zero index curves are populated on end
-        GameObjectUtil.ParentToAndZero(path, this.transform);
+        GameObjectUtil.ParentToAndZero(path.transform, this.transform);
         var curves = new AnimationClip[delays.Count+1];
         for (int i = 0; i < delays.Count; ++i) { curves[i] = primaryCurve; }
         curves[delays.Count] = this.Default;
@@ -211,7 +211,7 @@ public class CardAnimations : MonoBehaviour
         var path = obj.GetComponent<CardPathsAnimation>();
 
         //Cool thing that paths does: you can have more curves than cards and the non-zero index curves are populated on end
-        GameObjectUtil.ParentToAndZero(path, this.transform);
+        GameObjectUtil.ParentToAndZero(path.transform, this.transform);
 
         for (int i = 0; i < moves.Count; ++i)
         {

@@ -10,6 +10,7 @@ using hydra.match;
 using hydra.match.commands;
 using hydra.match.effects;
 using hydra.match.messages;
+using hydra.match.data;
 using solnerex.core.match;
 using UnityEngine;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using cardinal.src.match;
 using hydra.attributes;
+using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.attributes;
 using solnerex.core.data;
@@ -49,7 +50,9 @@ namespace hydra.match {
         protected override EntityComponent createEntity(EntityID id, AccountID owningPlayerID, EntityComponent parent) {
             EntityComponent entity = new EntityComponent(id, owningPlayerID, new MutableAttributes(HydraAttributes.Definitions));
             ReadOnlyAttributes entityAttr = entity;
-            new DataComposition(entity, new NameData(entityAttr.GetAttribute(HydraAttributes.Name)));
+            new DataComposition(entity, new NameData(entityAttr.GetAttribute(HydraAttributes.Name)),
+                new ControllingPlayerData(this, entityAttr.GetAttribute(HydraAttributes.HydraControllingPlayer)),
+                new AttackData(entityAttr), new hydra.match.data.InPlayData(entityAttr));
             return entity;
         }
 
