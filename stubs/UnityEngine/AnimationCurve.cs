@@ -47,5 +47,15 @@ namespace UnityEngine
             : this(System.Array.ConvertAll(keys, k => k.time), System.Array.ConvertAll(keys, k => k.value), System.Array.ConvertAll(keys, k => k.outTangent))
         {
         }
+
+        public int length
+        {
+            get { return times.Length; }
+        }
+
+        public Keyframe this[int index]
+        {
+            get { return new Keyframe(times[index], values[index]) { inTangent = tangents[index], outTangent = tangents[index] }; }
+        }
 }
 }

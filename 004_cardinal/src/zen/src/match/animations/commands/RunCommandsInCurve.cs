@@ -64,7 +64,7 @@ namespace zen.src.match.animations.commands
 
             // On Pad the phone flavor is used in place of the one passed in; WithFlavor's result
             // replaces the context given.
-            if (PlatformUtil.CurrentPlatform == Platform.Pad) {
+            if (PlatformUtil.CurrentPlatform == 2u) {
                 context = context.WithFlavor(ZenKabbageFlavors.Phone);
             }
 

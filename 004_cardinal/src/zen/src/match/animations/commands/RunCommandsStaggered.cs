@@ -23,7 +23,7 @@ namespace zen.src.match.animations.commands {
 
         protected override IEnumerator execute() {
             foreach (var command in commands) {
-                command.Do();
+                command.Execute();
                 yield return new WaitForSeconds(this.stagger);
             }
         }

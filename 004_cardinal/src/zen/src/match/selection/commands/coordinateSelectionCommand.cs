@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using zen.src.prefabs;
 using zen.src.match.animations.commands;
-using zen.src.match.sequences.commands;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match;

@@ -13,7 +13,6 @@ using zen.src.match.data;
 using zen.src.match.monobehaviours;
 using zen.src.match.monobehaviours.renderers;
 using zen.src.match.monobehaviours.renderers.dialogs;
-using zen.src.match.sequences.commands;
 using zen.src.match.sequences.zenCommands;
 using zen.src.prefabs;
 using zen.src.zen.match.pile;

@@ -27,6 +27,15 @@ namespace zen.src.zen.match.disposableRequesters
         }
 
         /// <summary>
+        /// Holds the entity on the gameplay animation layer at the source's position while a curve
+        /// runs from the context's start to its end toward the destination.
+        /// </summary>
+        public StationaryRequester(EntityComponent entity, EntityComponent source, global::zen.src.prefabs.ZenKabbageContext context, bool hidden, EntityComponent destination)
+            : this(entity, source, MatchCardLayer.GameplayAnimation, hidden)
+        {
+        }
+
+        /// <summary>
         /// other supplies the position and entity is the card placed there.
         /// </summary>
         public StationaryRequester(EntityComponent entity, EntityComponent other, MatchCardLayer layer, bool hidden = false)

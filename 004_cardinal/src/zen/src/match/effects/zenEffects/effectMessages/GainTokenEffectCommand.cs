@@ -9,7 +9,6 @@ using zen.match;
 using zen.match.data;
 using solnerex.core;
 using System.Diagnostics;
-using solnerex.core.match.entities;
 using solnerex.core.client;
 using core.data.JSON;
 

@@ -47,10 +47,10 @@ namespace zen.src.match.monobehaviours.renderers.dialogs
 		{
 			// Counts the games other than this one that are waiting on the player's turn, and
 			// picks one that has not been visited yet as the target.
-			CommandUtil.Execute(new zen.src.matchMaking.commands.GetReconnectableGames().ThenMaybe(delegate(zen.src.matchMaking.commands.GetReconnectableGames reconnectableGames)
+			CommandUtil.Execute(new global::zen.src.matchMaking.commands.GetReconnectableGames().ThenMaybe(delegate(global::zen.src.matchMaking.commands.GetReconnectableGames reconnectableGames)
 			{
 				int num = 0;
-				foreach (zen.src.matchMaking.commands.ReconnectData reconnectData in reconnectableGames.Games)
+				foreach (global::zen.src.matchMaking.commands.ReconnectData reconnectData in reconnectableGames.Games)
 				{
 					if (reconnectData.myTurn && reconnectData.gameID != this.currentGameID)
 					{
@@ -67,7 +67,7 @@ namespace zen.src.match.monobehaviours.renderers.dialogs
 				if (this.next == null)
 				{
 					this.nextGame.previouslyVisitedGames.Clear();
-					foreach (zen.src.matchMaking.commands.ReconnectData reconnectData2 in reconnectableGames.Games)
+					foreach (global::zen.src.matchMaking.commands.ReconnectData reconnectData2 in reconnectableGames.Games)
 					{
 						if (reconnectData2.myTurn && reconnectData2.gameID != this.currentGameID)
 						{
@@ -109,7 +109,7 @@ namespace zen.src.match.monobehaviours.renderers.dialogs
 				base.gameObject.SetActive(false);
 				solnerex.core.session.SessionProvider sessionProvider = Finder.FindOrThrow<solnerex.core.session.SessionProvider>();
 				// Gives up this game's turn on the server before leaving the scene.
-				sessionProvider.Write(new zen.src.matchMaking.messages.CancelPBMTurn(this.currentGameID));
+				sessionProvider.Write(new global::zen.src.matchMaking.messages.CancelPBMTurn(this.currentGameID));
 				Finder.FindOrThrow<ZenHinter>().disableHints = true;
 				Finder.FindOrThrow<MatchModel>().ExpectingRejoin = true;
 				CommandUtil.Execute(HydraCameraFade.GetFadeToBlack().Then(delegate
@@ -120,7 +120,7 @@ namespace zen.src.match.monobehaviours.renderers.dialogs
 				}).Then(new ChangeScene(cardinal.SceneName.Menus)).Then(delegate
 				{
 					HydraCameraFade.JumpToBlack();
-				}).Then(new zen.src.matchMaking.commands.PlayPBMTurnCommand(this.next).Then(delegate
+				}).Then(new global::zen.src.matchMaking.commands.PlayPBMTurnCommand(this.next).Then(delegate
 					{
 						Time.timeScale = 1f;
 					}))
