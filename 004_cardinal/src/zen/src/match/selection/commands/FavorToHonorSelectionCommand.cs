@@ -34,7 +34,7 @@ namespace zen.src.match.selection.commands
 			Finder
 				.FindOrThrow<PromptRenderer>()
 				.Show(
-					Node.Prompt,
+					Node.Prompt.DisplayText,
 					PromptRenderer.PromptType.FavorToHonor,
 					Hide,
 					Show,

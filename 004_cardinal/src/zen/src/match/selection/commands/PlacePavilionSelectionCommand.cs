@@ -21,7 +21,7 @@ namespace zen.src.match.selection.commands
 			Finder
 				.FindOrThrow<PromptRenderer>()
 				.ShowChoice(
-					Node.Prompt,
+					Node.Prompt.DisplayText,
 					PromptRenderer.PromptType.Pavilion,
 					PlacePavilion,
 					Skip,
