@@ -23,7 +23,10 @@ namespace solnerex.core.asynctournament
         public int MaxRuns;
 
         [JsonName("run")]
-        public AsyncTournamentRunRules Run;
+        public AsyncTournamentRun Run;
+
+        [JsonName("leaderboard")]
+        public AsyncTournamentLeaderboard Leaderboard;
 
         [JsonName("previewTime")]
         public WargTime PreviewTime;
