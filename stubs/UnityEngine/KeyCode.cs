@@ -11,6 +11,8 @@ namespace UnityEngine
         LeftShift = 304,
         F7 = 288,
         F8 = 289,
-        Space = 32
+        Space = 32,
+        UpArrow = 273,
+        DownArrow = 274
     }
 }

@@ -12,7 +12,7 @@ namespace cardinal.src.dailyGoals
         [SerializeField] private Guilds requiredGuild;
         protected override void modelChanged()
         {
-            gameObject.SetActive(model.Value == requiredGuild);
+            gameObject.SetActive(model.Value == requiredGuild.ToString());
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections;
 using solnerex.core.asynctournament;
 using solnerex.core.asynctournament.commands;
 using solnerex.core.asynctournament.messages;
+using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.session;

@@ -97,7 +97,7 @@ namespace cardinal.src.ranked
             return new LocalizedString("rank.legendary", rank.LegendRank);
         }
 
-        public static string RankToDebugString(IRank rank)
+        public static string RankToDebugString(this IRank rank)
         {
             string result;
 
@@ -136,7 +136,7 @@ namespace cardinal.src.ranked
             }
         }
 
-        public static string RankToNumber(IRank rank)
+        public static string RankToNumber(this IRank rank)
         {
             string result;
             if (rank == null)
@@ -219,7 +219,7 @@ namespace cardinal.src.ranked
             return result;
         }
 
-        public static ConstellationNames RankToConstellationName(IRank rank)
+        public static ConstellationNames RankToConstellationName(this IRank rank)
         {
             ConstellationNames result = ConstellationNames.INVALID;
 

@@ -42,7 +42,7 @@ namespace solnerex.core.progression
         /// </summary>
         public ScenarioComponent Parent { get; private set; }
 
-        public IList<ScenarioComponent> Children { get; private set; }
+        public ReadOnlyCollection<ScenarioComponent> Children { get; private set; }
 
         public bool HasChildren
         {

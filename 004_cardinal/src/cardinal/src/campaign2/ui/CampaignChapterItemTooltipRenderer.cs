@@ -1,4 +1,5 @@
 using cardinal.src.campaign.data;
+using solnerex.core;
 using solnerex.core.attributes;
 using solnerex.core.localization;
 using solnerex.core.progression;

@@ -12,7 +12,7 @@ namespace cardinal.src.dailyGoals.rendering
         [SerializeField] private Guilds requiredGuild;
         protected override void dirtyUpdate()
         {
-            this.gameObject.SetActive(model.Value == requiredGuild);
+            this.gameObject.SetActive(model.Value == requiredGuild.ToString());
         }
     }
 }
