@@ -293,6 +293,20 @@ namespace Game.Tests
             Assert.Equal(new solnerex.core.achievements.AchievementID(second), Assert.Single(goals.Quests).Key);
         }
 
+        [Fact]
+        public void TheRankedSeasonIsReadyOnceTheServersRanksTableArrives()
+        {
+            var session = connectedSession();
+            var type = typeof(RankUtil).Assembly.GetType("cardinal.src.ranked.SeasonTimer.RankSeasonProvider");
+            var season = (IAsyncData)session.gameObject.AddComponent(type);
+            PlayerLoop.Frame();
+            season.Request();
+            Assert.False(season.Initialized);
+
+            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"RankedSystemRanksTable\",\"value\":{\"ranks\":[{\"rankNum\":1,\"minProgressToAchieve\":0,\"rewards\":[]}]}}"), true);
+            Assert.True(season.Initialized);
+        }
+
         private SessionProvider connectedSession()
         {
             int port;
