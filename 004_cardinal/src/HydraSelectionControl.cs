@@ -24,7 +24,6 @@ using solnerex.core.rendererManagement.configData;
 using hydra.enums;
 using hydra.match;
 using hydra.match.commands;
-using hydra.tutorials;
 using cardinal.cards.data;
 using cardinal.match.drag;
 using cardinal.match.selection;
