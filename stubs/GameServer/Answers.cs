@@ -143,6 +143,7 @@ namespace GameServer
 				default:
 					if (Challenges.Answer(state, account, name, fields, replies)) break;
 					if (Commerce.Answer(account, name, fields, replies)) break;
+					if (Decks.Answer(account, name, fields, replies)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
 						replies.Add(authenticateCredentials(value, fields));
 					break;
