@@ -624,5 +624,47 @@ namespace Game.Tests
             PlayerLoop.Frame();
             Assert.Equal(0, lockIcon.GetInteger("LockStatus"));
         }
+
+        // The settings dialog edits the video preferences; OK saves them and puts them on the
+        // screen.
+        [Fact]
+        public void ASettingChangedInTheSettingsDialogIsSavedAndAppliedOnOK()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
+            try
+            {
+                var locator = dialogScene();
+                var common = CommonDialogs.Find();
+                set(common, "audioVideoSettingsPrefab", common.MessagePrefab);
+                var prefs = new GameObject("prefs");
+                prefs.AddComponent<HydraAudioController>();
+                prefs.AddComponent<VideoPreferences>();
+                PlayerLoop.Frame();
+
+                var show = new ShowSettingsDialog(false);
+                Finder.FindOrThrow<CommandExecutor>().Execute(show);
+                animate(locator, f => DialogState.Opening, f => { f.ShowContent(); f.SignalOpenComplete(); });
+                var dialog = shown();
+                Assert.True(PlayerLoop.RunUntil(() => dialog.GetComponentsInChildren<DialogButtonRender>().Length == 1, 20));
+                var video = dialog.GetComponent<SubscriptionProvider>().Data.GetOne<VideoSettingsData>();
+                video.Windowed = true;
+                video.Resolution = new ScreenResolution(1024, 768);
+                dialog.GetComponentsInChildren<DialogButtonRender>()[0].Click();
+                animate(locator, f => DialogState.Closing, f => f.SignalCloseComplete());
+                Assert.True(PlayerLoop.RunUntil(() => show.Completed, 20));
+
+                bool windowed;
+                Assert.True(solnerex.core.settings.playerPrefs.PrefStorage.TryGetBool("screenWindowed", out windowed) && windowed);
+                Assert.Equal(1024, Screen.width);
+            }
+            finally
+            {
+                Screen.SetResolution(1280, 720, true);
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+                File.Delete(file);
+            }
+        }
     }
 }
