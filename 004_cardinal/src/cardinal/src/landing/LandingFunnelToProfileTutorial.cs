@@ -4,7 +4,6 @@ using cardinal.src.account;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.commands;
-using cardinal.src.social.import;
 using cardinal.src.social;
 using cardinal.src.tutorials;
 using UnityEngine;

@@ -95,7 +95,7 @@ namespace cardinal.src.landing
 
 		private void showBattleTutorial() {
 			CommandUtil.Execute (new ShowTutorialMessage(
-				Prefs.ShowBattleUnlocksAnim,
+				Prefs.ShowBattleUnlocksAnim.Get(),
 				(LocalizedString)"tutorial.battle.battleUnlock",
 				false,
 				TutorialMessageModel.TutorialCloseMethod.Auto));

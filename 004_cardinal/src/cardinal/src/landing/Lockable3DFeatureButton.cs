@@ -12,7 +12,6 @@ using solnerex.core.settings.serverSettings.definitions;
 using solnerex.core.switchboard;
 using solnerex.core.ui.ugui.tooltips;
 using cardinal.preferences;
-using cardinal.src.hub.choice.interfaces;
 
 namespace cardinal.src.landing
 {

@@ -53,7 +53,7 @@ namespace cardinal.src.landing
 		{
 			// An active matchmaking request is cancelled and waited out before the scene changes.
 			State queue = matchmaking.Current;
-			if (queue != null && queue.Status == Statuses.ACTIVE)
+			if (queue != null && queue.IsActive)
 			{
 				matchmaking.CancelRequest();
 				

@@ -1,4 +1,3 @@
-using cardinal.wargRules;
 using UnityEngine;
 using solnerex.core;
 using cardinal.adventure;
@@ -30,7 +29,7 @@ namespace cardinal.src.landing
 					// a player mid-run keeps access.
 					status = !soloArenaInProgress && locks.ArenaVersusLocked == false 
 						? Status.Locked
-						: Status.Open;
+						: Status.Available;
 				}
 			} 
 			return status;
