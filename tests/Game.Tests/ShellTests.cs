@@ -666,5 +666,35 @@ namespace Game.Tests
                 File.Delete(file);
             }
         }
+
+        // The options menu is shown configured for where the player is, and what the player chose
+        // in it runs once it has closed.
+        [Fact]
+        public void TheOptionsMenuShowsForTheCurrentSceneAndRunsThePlayersChoiceAfterClosing()
+        {
+            var locator = dialogScene();
+            var main = new GameObject("main");
+            var session = main.AddComponent<SessionProvider>();
+            main.AddComponent<solnerex.core.matchmaking.MatchmakingProvider>().SetSource(new cardinal.matchMaking.CardinalMatchmakingSource(session));
+            main.AddComponent<SceneChangeModel>().CurrentScene = SceneName.Store;
+            PlayerLoop.Frame();
+            Visit.Visited.Clear();
+
+            var show = new ShowOptionsMenu(CommonDialogs.Find().MessagePrefab);
+            Finder.FindOrThrow<CommandExecutor>().Execute(show);
+            animate(locator, f => DialogState.Opening, f => { f.ShowContent(); f.SignalOpenComplete(); });
+            var dialog = shown();
+            Assert.True(PlayerLoop.RunUntil(() => dialog.State == DialogState.Open, 20));
+            var data = dialog.GetComponent<SubscriptionProvider>().Data;
+            var configuration = data.GetOne<cardinal.src.settings.OptionsMenuConfiguration>();
+            Assert.False(configuration.InLanding);
+            Assert.False(configuration.LoggedIn);
+
+            data.GetOne<cardinal.src.settings.OptionsMenuReturnData>().PostCloseRoutine = new Visit("credits");
+            solnerex.core.events.EventExtensions.DispatchEvent(dialog.transform, new CloseDialogRequest());
+            animate(locator, f => DialogState.Closing, f => f.SignalCloseComplete());
+            Assert.True(PlayerLoop.RunUntil(() => show.Completed, 20));
+            Assert.Equal(new[] { "credits" }, Visit.Visited);
+        }
     }
 }
