@@ -226,7 +226,7 @@ namespace cardinal.src.rewards.rendering
 					   (reward.Reward.ContentType == InternalRewardType.Type.Gems) &&
 					   !reward.Unopened)
 					{
-						CommandUtil.Execute(new ShowTutorialMessage (Prefs.ShowSoulGemsDroppedTutorial, 
+						CommandUtil.Execute(new ShowTutorialMessage (Prefs.ShowSoulGemsDroppedTutorial.Get(), 
 						                         "tutorial.soulGems.VO1"));
 					}
 				}
