@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using solnerex.core;
 using solnerex.core.ui;
-using solnerex.core.analytics;
 using solnerex.core.settings.config.definitions;
 using solnerex.core.commands;
 using solnerex.iap.store;
