@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using cardinal.src.profile;
+using cardinal.src.profile.data;
 
 using System;
 

@@ -11,7 +11,7 @@ using System;
 using solnerex.core.data;
 using solnerex.core;
 
-using cardinal.src.profile;
+using cardinal.src.profile.data;
 
 
 namespace cardinal.src.profile.rendering {

@@ -1,6 +1,6 @@
 using solnerex.core.data.composition;
 
-namespace cardinal.src.profile
+namespace cardinal.src.profile.data
 {
 	/// <summary>
 	/// The profile the server sent, for the profile screen's renderers. A new profile comes as a new
