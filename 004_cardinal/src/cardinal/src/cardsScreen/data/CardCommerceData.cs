@@ -23,6 +23,7 @@ using cardinal.src.card;
 using System.Collections.Generic;
 using cardinal.src.cardsScreen.commands;
 using System.Collections;
+using solnerex.core.commerce.commands;
 
 namespace cardinal.src.cardsScreen.data {
     /// <summary>

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using cardinal.src.profile.data;
 
 using System;
+using cardinal.src.profile;
 
 namespace cardinal.src.profile.rendering {
 	/// <summary>

@@ -12,6 +12,7 @@ using solnerex.core.data;
 using solnerex.core;
 
 using cardinal.src.profile.data;
+using cardinal.src.profile;
 
 
 namespace cardinal.src.profile.rendering {
