@@ -1,10 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+using cardinal.src.profile;
 using cardinal.src.profile.data;
 
 using System;
-using cardinal.src.profile;
 
 namespace cardinal.src.profile.rendering {
 	/// <summary>

@@ -11,8 +11,8 @@ using System;
 using solnerex.core.data;
 using solnerex.core;
 
-using cardinal.src.profile.data;
 using cardinal.src.profile;
+using cardinal.src.profile.data;
 
 
 namespace cardinal.src.profile.rendering {
