@@ -101,8 +101,8 @@ namespace Game.Tests
             Assert.True(levelUp.activeSelf);
         }
     
-        [Fact]
-        public void ASceneChangeLoadsTheSceneDropsTheOldOneAndIsRecorded()
+        /// <summary>What a scene change runs through, on a main object kept across scenes.</summary>
+        internal static SceneChangeModel sceneChangeServices()
         {
             var main = new GameObject("Main");
             Object.DontDestroyOnLoad(main);
@@ -115,6 +115,13 @@ namespace Game.Tests
             var spinner = main.AddComponent<zen.src.menus.ZenSpinner>();
             spinner.Animator = main.AddComponent<Animator>();
             spinner.NonBlockingAnimator = spinner.Animator;
+            return model;
+        }
+
+        [Fact]
+        public void ASceneChangeLoadsTheSceneDropsTheOldOneAndIsRecorded()
+        {
+            var model = sceneChangeServices();
             var old = new GameObject("OldSceneObject");
             string loaded = null;
             UnityEngine.Events.UnityAction<Scene, LoadSceneMode> onLoaded = (scene, mode) => loaded = scene.name;

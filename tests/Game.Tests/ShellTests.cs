@@ -512,17 +512,7 @@ namespace Game.Tests
         [Fact]
         public void ABackButtonWithAManualDestinationGoesThereInsteadOfBackThroughTheHistory()
         {
-            var main = new GameObject("Main");
-            UnityEngine.Object.DontDestroyOnLoad(main);
-            main.AddComponent<CommandExecutor>();
-            main.AddComponent<CommandQueue>();
-            main.AddComponent<AudioController>();
-            var model = main.AddComponent<SceneChangeModel>();
-            main.AddComponent<SceneTransitionProvider>();
-            main.AddComponent<SceneChangeEndorser>();
-            var spinner = main.AddComponent<zen.src.menus.ZenSpinner>();
-            spinner.Animator = main.AddComponent<Animator>();
-            spinner.NonBlockingAnimator = spinner.Animator;
+            var model = CardinalTopLevelTests.sceneChangeServices();
             Visit.Visited.Clear();
             model.AddPreviousSceneState(new CommandPreviousSceneState(new Visit("store")));
 
