@@ -71,7 +71,7 @@ namespace cardinal.src.gauntlet
             // rebuilt.
             spinner.SetActive(false);
 
-            if (command.ResponseResult != SessionResponseResult.SUCCESS)
+            if (command.ResponseResult != SessionResponseResult.Success)
             {
                 Debug.LogWarning("Got failure trying to get leadeboard data.");
                 yield break;
