@@ -10,7 +10,7 @@ using cardinal.src.rewards.data;
 using solnerex.core.data;
 using cardinal.src.rewards.rendering;
 
-using JsonFx.Linq;
+using System.Linq;
 
 namespace cardinal.src.stories.commands
 {
