@@ -142,6 +142,7 @@ namespace GameServer
 					break;
 				default:
 					if (Challenges.Answer(state, account, name, fields, replies)) break;
+					if (Standings.Answer(account, name, fields, replies)) break;
 					if (Commerce.Answer(account, name, fields, replies)) break;
 					if (Decks.Answer(account, name, fields, replies)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
