@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using cardinal.src.profile.data;
 
 /// <summary>
 /// Fills the pie image and percent label from the overall collection fraction.

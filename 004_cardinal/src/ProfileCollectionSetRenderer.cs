@@ -8,6 +8,7 @@ using solnerex.core.ui.ugui.tooltips;
 
 using cardinal.src.data;
 using cardinal.src.profile;
+using cardinal.src.profile.data;
 
 
 using hydra.enums;

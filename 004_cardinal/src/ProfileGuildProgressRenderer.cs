@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using hydra.attributes;
 using cardinal.dailyGoals;
+using cardinal.src.profile.data;
 
 class ProfileGuildProgressRenderer : VersionedSubscriber<ProfileData> {
 	[SerializeField]

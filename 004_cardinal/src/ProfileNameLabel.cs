@@ -1,4 +1,5 @@
 using cardinal.src.profile;
+using cardinal.src.profile.data;
 
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,6 +6,7 @@ using solnerex.core.commands;
 
 using cardinal;
 using cardinal.src.profile.messages.commands;
+using cardinal.src.profile.data;
 using cardinal.src.assetBundles;
 using cardinal.cards.data;
 

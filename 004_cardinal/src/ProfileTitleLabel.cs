@@ -1,4 +1,5 @@
 using cardinal.src.profile;
+using cardinal.src.profile.data;
 using cardinal.src.data;
 using cardinal.src.social.data;
 using cardinal.src.social.provider;

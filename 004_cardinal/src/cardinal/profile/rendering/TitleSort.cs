@@ -41,7 +41,7 @@ namespace cardinal.profile.rendering
             {
                 AchievementComponent achievement;
                 if(achievements.All.TryGetValue(id, out achievement))
-                    name = achievement.GetAttribute<solnerex.core.localization.LocalizableText>(hydra.attributes.HydraAttributes.AssociatedTitle).Value;
+                    name = (string)achievement.GetAttribute<solnerex.core.localization.LocalizableText>(hydra.attributes.HydraAttributes.AssociatedTitle).Value;
                 else
                 {
                     Debug.LogError("Trying to get name for Achievement ID that isnt a title");

@@ -26,7 +26,7 @@ namespace cardinal.src.profile.rendering
             string nameText = string.Empty;
             if (isPlayer1)
             {
-                nameText = model.MatchHistory.Player.UserName;
+                nameText = (string)model.MatchHistory.Player.UserName;
             }
             else
             {
@@ -35,11 +35,11 @@ namespace cardinal.src.profile.rendering
                 if (model.MatchHistory.matchType == hydra.enums.MatchHistoryType.Adventure ||
                     model.MatchHistory.matchType == hydra.enums.MatchHistoryType.Story)
                 {
-                    nameText = model.MatchHistory.Opponent.DeckName;
+                    nameText = (string)model.MatchHistory.Opponent.DeckName;
                 }
                 else
                 {
-                    nameText = model.MatchHistory.Opponent.UserName;
+                    nameText = (string)model.MatchHistory.Opponent.UserName;
                 }
             }
             

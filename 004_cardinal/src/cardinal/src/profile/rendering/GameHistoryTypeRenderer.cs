@@ -43,7 +43,7 @@ namespace cardinal.src.profile.rendering {
 			else if (type == MatchHistoryType.Story) {
 				this.story.SetActive(true);
 			}
-			else if (type == MatchHistoryType.Solo) {
+			else if (type == MatchHistoryType.SoloArena) {
 				this.solo.SetActive(true);
 			}
 			else if (type == MatchHistoryType.ChaosArena) {

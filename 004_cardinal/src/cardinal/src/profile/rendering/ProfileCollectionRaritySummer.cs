@@ -3,6 +3,7 @@ using UnityEngine.UI;
 
 using solnerex.core.data.composition;
 using cardinal.src.profile;
+using cardinal.src.profile.data;
 using cardinal.src.data;
 
 using hydra.enums;

@@ -6,6 +6,7 @@ using solnerex.core.data.composition;
 using solnerex.core.ui.ugui.tooltips;
 
 using cardinal.src.profile;
+using cardinal.src.profile.data;
 using cardinal.src.data;
 
 using hydra.enums;

@@ -94,7 +94,7 @@ namespace cardinal.src.profile.rendering
 				var ro = (solnerex.core.attributes.ReadOnlyAttributes)achievementInfo;
 
 				int? activationsNeeded = ro.GetAttribute(HydraAttributes.ActivationsNeeded).Value;
-				Name.text = achievementInfo.Name;
+				Name.text = (string)achievementInfo.Name;
 
 				var description = ro.GetAttribute(HydraAttributes.Description).Value.DisplayText;
 

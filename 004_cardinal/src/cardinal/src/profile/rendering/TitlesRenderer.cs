@@ -1,6 +1,7 @@
 namespace cardinal.src.profile.rendering
 {
 	using cardinal.profile.rendering;
+	using cardinal.src.profile.data;
 	using solnerex.core;
 	using solnerex.core.achievements;
 	using solnerex.core.session;
@@ -79,7 +80,7 @@ namespace cardinal.src.profile.rendering
 				
 				var value = ro.GetAttribute(HydraAttributes.AssociatedTitle).Value;
 
-				if (!string.IsNullOrEmpty(value) && !ownedTitles.Contains(pair.Key))
+				if (!string.IsNullOrEmpty((string)value) && !ownedTitles.Contains(pair.Key))
 				{
 					var hidden = ro.GetAttribute(HydraAttributes.Hidden).Value;
 
