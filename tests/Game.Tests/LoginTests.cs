@@ -389,6 +389,49 @@ namespace Game.Tests
             return new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null);
         }
 
+        [Fact]
+        public void AnEmoteSentInAMatchReachesTheOpponentAsAPlaymatEmote()
+        {
+            var gateway = connector(startServer());
+            var them = connect(gateway);
+            run(new CreateAnonymousAccount(them, "device-e1"));
+            var mine = connect(gateway);
+            run(new CreateAnonymousAccount(mine, "device-e2"));
+            new GameObject("session").AddComponent<SessionProvider>().Initialize(mine);
+            var me = mine.Authentication.Success.Account.AccountID;
+            var opponent = them.Authentication.Success.Account.AccountID;
+            Finder.ClearCache();
+            new GameObject("match").AddComponent<HydraMatchData>().Configure(new solnerex.core.match.messages.SerializedGameState
+            {
+                PlayerAccounts = new[] { opponent, me },
+                Entities = entity("HydraPlayMat", null,
+                    entity("HydraPlayerEntity", me, entity("HydraPlayArea", me)),
+                    entity("HydraPlayerEntity", opponent, entity("HydraPlayArea", opponent)))
+            }, me);
+
+            run(new SendEmote(hydra.enums.Emotes.GoodGame));
+
+            solnerex.core.chat.messages.incoming.NotifyPrivateChat received = null;
+            var clock = Stopwatch.StartNew();
+            while (received == null && clock.ElapsedMilliseconds < 3000)
+            {
+                PlayerLoop.Frame();
+                received = them.Read() as solnerex.core.chat.messages.incoming.NotifyPrivateChat;
+                Thread.Sleep(1);
+            }
+            Assert.NotNull(received);
+            Assert.Equal("GoodGame", received.Message);
+            Assert.Equal("PLAYMAT_EMOTE", received.Purpose);
+        }
+
+        private static solnerex.core.match.messages.SerializedEntity entity(string className, AccountID owner, params solnerex.core.match.messages.SerializedEntity[] children)
+        {
+            var attributes = new solnerex.core.attributes.MutableAttributes(hydra.attributes.HydraAttributes.Definitions);
+            if (className.EndsWith("PlayArea"))
+                attributes.SetAttribute(hydra.attributes.HydraAttributes.Name.Factory(new solnerex.core.localization.LocalizableText("hand")));
+            return new solnerex.core.match.messages.SerializedEntity { EntityID = new solnerex.core.match.EntityID(Guid.NewGuid()), OwningPlayerID = owner, EntityName = "com.sylevia.hydra.rules.entities." + className, Attributes = attributes, Children = children };
+        }
+
         /// <summary>Executes the command and runs frames, giving the socket threads time, until it ends.</summary>
         private static void run(solnerex.core.commands.Command command)
         {
