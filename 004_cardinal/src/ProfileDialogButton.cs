@@ -4,8 +4,6 @@ using cardinal.src.profile.dialog;
 using cardinal.src.glossary;
 
 using solnerex.core;
-using solnerex.core.ui.@base;
-using solnerex.core.ui.ugui.dialog;
 using solnerex.core.data.composition;
 using solnerex.core.ui.ugui.tooltips;
 using solnerex.core.commands;
