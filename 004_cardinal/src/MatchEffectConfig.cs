@@ -10,4 +10,9 @@ public class MatchEffectConfig : MonoBehaviour
 	private float blockDuration = 0f;
 
 	public float BlockDuration { get { return blockDuration; } }
+
+	[SerializeField]
+	private bool lookAt = false;
+
+	public bool LookAt { get { return lookAt; } }
 }

@@ -1,6 +1,6 @@
 namespace hydra.enums {
     /// <summary>
-    /// Implicit values run from PBM 0 through PassAndPlay 4, then Unknown 5 and Offline 6.
+    /// Implicit values run from PBM 0 through PassAndPlay 4, then Unknown 5, Offline 6, SoloDraft 7 and PvPDraft 8.
     /// </summary>
     public enum MatchType {
         PBM,
@@ -9,6 +9,8 @@ namespace hydra.enums {
         Friend,
         PassAndPlay,
         Unknown,
-        Offline
+        Offline,
+        SoloDraft,
+        PvPDraft
     }
 }

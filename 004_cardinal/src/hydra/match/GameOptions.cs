@@ -1,3 +1,4 @@
+using cardinal.adventure;
 using cardinal.matchMaking;
 using cardinal.src.account;
 using solnerex.core;
@@ -18,6 +19,7 @@ namespace hydra.match {
         public readonly bool IsBonusMatch;
         public readonly bool IsRanked;
         public readonly bool PlayerHasNoMulligan;
+        public readonly AdventureModes? ArenaMode;
 
         const string LEGEND_PREFIX = "cachedLegendRank";
         const string CONSTELLATION_PREFIX = "rank";
@@ -28,6 +30,7 @@ namespace hydra.match {
             IsBonusMatch = parseBool(options, "isBonusMatch", false);
             PlayerHasNoMulligan = parseBool(options, "playerHasNoMulligan", false);
             Type = parseType(options);
+            ArenaMode = parseArenaMode(options);
         }
 
         static bool parseBool(IDictionary<string, string> options, string key, bool defaultValue) {
@@ -78,6 +81,24 @@ namespace hydra.match {
             }
 
             return type;
+        }
+
+        static AdventureModes? parseArenaMode(IDictionary<string, string> options) {
+            string handler;
+
+            // The arena handlers name the mode; any other handler, or none, is not an arena match.
+            if (options.TryGetValue("gameHandler", out handler)) {
+                switch (handler) {
+                    case "HydraDraft":
+                        return AdventureModes.Quest;
+                    case "HydraConquest":
+                        return AdventureModes.Conquest;
+                    case "HydraChaosHandler":
+                        return AdventureModes.Chaos;
+                }
+            }
+
+            return null;
         }
 
         static bool tryParseAccountID(string key, string prefix, out AccountID id) {

@@ -140,6 +140,10 @@ namespace hydra.match {
             throw new Exception("Unexpected Player: " + player);
         }
 
+        public PlayerEntities GetPlayerEntities(AccountID player) {
+            return getPlayerEntities(player) == players[0] ? Player1 : Player2;
+        }
+
         PlayerEntities getPlayerByIndex(int playerIndex) {
             switch (playerIndex) {
                 case 0:

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using cardinal.src.match.commands.legacy;
 using solnerex.core;
 using solnerex.core.animation.paths;
 using solnerex.core.commands;
