@@ -304,6 +304,32 @@ namespace Game.Tests
             Assert.Equal("matchEffects/trigger", area.GetComponentInChildren<MatchEffectConfig>().name);
             Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<MatchEffectsArea>() == null, 10));
         }
+
+        [Fact]
+        public void ADamageSequenceAnimatesThenUpdatesTheCard()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            new GameObject("matchModel").AddComponent<MatchModel>();
+            var match = new GameObject("match").AddComponent<HydraMatchData>();
+            match.Configure(new SerializedGameState
+            {
+                PlayerAccounts = new[] { new AccountID(Id("them")), new AccountID(Id("me")) },
+                Entities = entity("mat", null, "com.sylevia.hydra.rules.entities.HydraPlayMat", null,
+                    entity("p1", "me", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null),
+                    entity("p2", "them", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null))
+            }, new AccountID(Id("me")));
+
+            var target = new EntityID(Id("p2"));
+            var hit = new DamageEffectCommand(new hydra.match.effects.DamageEffect { EntityID = target, DamageSource = new EntityID(Id("p1")), DamageAmount = 3 });
+            var health = new solnerex.core.match.commands.messageCommands.AttributeModifiedCommand(target, HydraAttributes.HydraHealth.Factory(17));
+            var damage = new DamageSequence(new solnerex.core.match.sequence.SequenceID(Id("seq")), "DamageSequence", new List<Command> { hit, health });
+            damage.Execute();
+
+            Assert.True(PlayerLoop.RunUntil(() => damage.Completed, 50));
+            Assert.Equal(17, match.Entities.All[target].GetAttribute(HydraAttributes.HydraHealth).Value);
+        }
     }
 }
 
