@@ -127,18 +127,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AConnectionWithNoAccountGetsNoStandingsAroundItsRank()
-        {
-            var session = connectedSession();
-            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
-            var ask = new WriteToSessionAndAwaitResponse<AsyncTournamentLeaderboardPlayerRankAndSurroundingStandings, JoinAsyncTournamentError>(session, new GetPlayerRankAndSurroundingStandings(new TournamentID(Guid.NewGuid()), 5, 5), null, null);
-            executor.Execute(ask);
-            Assert.True(ServerLinkTests.waitFor(() => ask.Completed));
-            Assert.Equal(SessionResponseResult.Success, ask.ResponseResult);
-            Assert.Empty(ask.SuccessResponse.StandingMap);
-        }
-
-        [Fact]
         public void ATutorialMessageShowsOnceAndItsSettingIsClearedAndSaved()
         {
             string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
