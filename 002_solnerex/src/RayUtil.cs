@@ -19,4 +19,21 @@ public static class RayUtil {
 		System.Array.Sort(all, (a, b) => a.distance.CompareTo(b.distance));
 		hits.AddRange(all);
 	}
+
+	/// <summary>
+	/// The hits through every active camera at a screen position, nearest first.
+	/// </summary>
+	public static MouseManager.Collisions RacastQueryInAllCameras(Vector3 screenPosition) {
+		var result = new MouseManager.Collisions();
+		foreach (Camera cam in Object.FindObjectsOfType<Camera>()) {
+			if (!cam.isActiveAndEnabled) {
+				continue;
+			}
+			foreach (RaycastHit hit in Physics.RaycastAll(cam.ScreenPointToRay(screenPosition))) {
+				result.Data.Add(new CameraRaycastHit(cam, hit));
+			}
+		}
+		result.Data.Sort((a, b) => a.Hit.distance.CompareTo(b.Hit.distance));
+		return result;
+	}
 }

@@ -9,4 +9,13 @@ public static class ColorUtil
     {
         return new Color(r / 255f, g / 255f, b / 255f);
     }
+
+    /// <summary>
+    /// The color of an "RRGGBB" hex string.
+    /// </summary>
+    public static Color Hex(this string rrggbb)
+    {
+        int value = System.Convert.ToInt32(rrggbb, 16);
+        return RGB((value >> 16) & 0xFF, (value >> 8) & 0xFF, value & 0xFF);
+    }
 }

@@ -9,7 +9,7 @@ using solnerex.core.data.composition;
 using solnerex.core.localization;
 using hydra.attributes;
 using hydra.enums;
-using JsonFx.Linq;
+using System.Linq;
 
 namespace cardinal.data
 {

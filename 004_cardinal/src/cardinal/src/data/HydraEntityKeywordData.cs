@@ -3,10 +3,6 @@ using solnerex.core.archetypes;
 using hydra.attributes;
 using solnerex.core.attributes;
 using hydra.enums;
-using ArchetypeIter =
-	solnerex.core.iteration.EntryIterable
-	<solnerex.core.archetypes.ArchetypeID,
-		solnerex.core.archetypes.ArchetypeComponent, solnerex.core.archetypes.ArchetypeComponent>;
 using StringBuilder = System.Text.StringBuilder;
 using cardinal.data;
 using Mathf = UnityEngine.Mathf;
