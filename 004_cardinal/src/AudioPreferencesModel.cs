@@ -18,6 +18,8 @@ public class AudioPreferencesModel : VersionedModel {
   readonly IWritableSetting<float> sfxVolumeStored;
   readonly VersionedProperty<bool?> sfxMutedTemp;
   readonly IWritableSetting<bool> sfxMutedStored;
+  readonly VersionedProperty<bool?> playInBackgroundTemp;
+  readonly IWritableSetting<bool> playInBackgroundStored;
 
   public AudioPreferencesModel() {
     musicVolumeStored = Prefs.MusicVolume.Get();
@@ -31,6 +33,9 @@ public class AudioPreferencesModel : VersionedModel {
 
     sfxMutedStored = Prefs.SFXMuted.Get();
     sfxMutedTemp = new VersionedProperty<bool?>(markDirty);
+
+    playInBackgroundStored = Prefs.PlaySoundInBackground.Get();
+    playInBackgroundTemp = new VersionedProperty<bool?>(markDirty);
   }
 
   public float MusicVolume {
@@ -91,6 +96,19 @@ public class AudioPreferencesModel : VersionedModel {
     }
   }
 
+  public bool PlaySoundInBackground {
+    get {
+      var tmp = playInBackgroundTemp.Value;
+      return tmp != null ? (bool)tmp : playInBackgroundStored.Get();
+    }
+    set {
+      if (playInBackgroundStored.Get() == value && playInBackgroundTemp.Value == null) {
+        return;
+      }
+      playInBackgroundTemp.Value = value;
+    }
+  }
+
   /// <summary>
   /// Writes only the values that were edited, then clears every edit.
   /// </summary>
@@ -107,6 +125,9 @@ public class AudioPreferencesModel : VersionedModel {
     if (sfxMutedTemp.Value != null) {
       sfxMutedStored.Set((bool)sfxMutedTemp.Value);
     }
+    if (playInBackgroundTemp.Value != null) {
+      playInBackgroundStored.Set((bool)playInBackgroundTemp.Value);
+    }
     Revert();
   }
 
@@ -115,11 +136,12 @@ public class AudioPreferencesModel : VersionedModel {
     musicMutedTemp.Value = null;
     sfxVolumeTemp.Value = null;
     sfxMutedTemp.Value = null;
+    playInBackgroundTemp.Value = null;
   }
 
   public bool UnsavedChanges {
     get {
-      return musicVolumeTemp.Value != null || musicMutedTemp.Value != null || sfxVolumeTemp.Value != null || sfxMutedTemp.Value != null;
+      return musicVolumeTemp.Value != null || musicMutedTemp.Value != null || sfxVolumeTemp.Value != null || sfxMutedTemp.Value != null || playInBackgroundTemp.Value != null;
     }
   }
 
@@ -128,7 +150,7 @@ public class AudioPreferencesModel : VersionedModel {
   /// </summary>
   public override ulong Version {
     get {
-      return base.Version + musicVolumeStored.Version + musicMutedStored.Version + sfxVolumeStored.Version + sfxMutedStored.Version;
+      return base.Version + musicVolumeStored.Version + musicMutedStored.Version + sfxVolumeStored.Version + sfxMutedStored.Version + playInBackgroundStored.Version;
     }
   }
 }

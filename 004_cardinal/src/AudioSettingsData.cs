@@ -62,6 +62,18 @@ public class AudioSettingsData : VersionedDataComponent
 		}
 	}
 	
+	public bool PlaySoundInBackground
+	{
+		get
+		{
+			return audioPrefs.PlaySoundInBackground;
+		}
+		set
+		{
+			audioPrefs.PlaySoundInBackground = value;
+		}
+	}
+	
 	/// <summary>
 	/// Sum of both versions, so it moves when either this component or the prefs change.
 	/// </summary>

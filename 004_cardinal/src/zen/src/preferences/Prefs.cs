@@ -29,6 +29,7 @@ namespace zen.src.preferences
             MusicMuted = BoolPrefDefinition.SystemPref("musicMuted", false);
             SFXVolume = FloatPrefDefinition.SystemPref("sfxVolume", 1.0f);
             SFXMuted = BoolPrefDefinition.SystemPref("sfxMuted", false);
+            PlaySoundInBackground = BoolPrefDefinition.SystemPref("playSoundInBackground", true);
 			
             Screen = new ScreenPrefsDefinition(ScreenResolution.Native, false);
 			Quality = EnumPrefDefinition<QualitySetting>.SystemPref("quality", QualitySetting.Auto);
@@ -185,6 +186,7 @@ namespace zen.src.preferences
 		public static readonly BoolPrefDefinition MusicMuted;
 		public static readonly FloatPrefDefinition SFXVolume;
 		public static readonly BoolPrefDefinition SFXMuted;
+		public static readonly BoolPrefDefinition PlaySoundInBackground;
 
         public static readonly ScreenPrefsDefinition Screen;
 		public static readonly EnumPrefDefinition<QualitySetting> Quality;
