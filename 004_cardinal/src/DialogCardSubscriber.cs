@@ -23,11 +23,11 @@ public class DialogCardSubscriber : VersionedSubscriber<DialogCardsData>
 		cardArea.SetData(this.model.Cards);
 		if (this.model.ReverseLayout)
 		{
-			layout.Direction = solnerex.core.direction.Direction.RIGHTLEFT;
+			layout.Direction = solnerex.core.direction.Direction.Negative;
 		}
 		else
 		{
-			layout.Direction = solnerex.core.direction.Direction.LEFTRIGHT;
+			layout.Direction = solnerex.core.direction.Direction.Positive;
 		}
 	}
 }
