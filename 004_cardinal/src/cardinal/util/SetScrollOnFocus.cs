@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 using solnerex.core;
 using solnerex.core.commands;
-using solnerex.core.settings.user.definitions;
 
 namespace cardinal.util
 {

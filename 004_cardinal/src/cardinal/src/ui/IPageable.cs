@@ -1,4 +1,3 @@
-using solnerex.core.data.versioned;
 
 namespace cardinal.src.ui
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using solnerex.core.math;
 
 namespace cardinal.src.ui {
     internal class ParticleAlpha : MonoBehaviour {

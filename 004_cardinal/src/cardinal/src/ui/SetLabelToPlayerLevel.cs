@@ -1,5 +1,4 @@
 using cardinal.src.account;
-using core.utils;
 using solnerex.core;
 using solnerex.core.account;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using solnerex.core.util.logging;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using solnerex.core.debug;
 using solnerex.core.util;
 
 namespace cardinal.src.util

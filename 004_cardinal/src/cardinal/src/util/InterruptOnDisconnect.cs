@@ -3,7 +3,6 @@ using System.Collections;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.session;
-using solnerex.core.trace;
 
 namespace cardinal.src.util {
 
@@ -24,7 +23,7 @@ namespace cardinal.src.util {
 			// not seen.
 			sessionProvider.AddListener<SessionProvider.Disconnected>(interrupt);
 
-			using(this.interruptable as IEnumerator) {
+			using(this.interruptable as IEnumerator as System.IDisposable) {
 				while(interruptable.MoveNext()) {
 					yield return interruptable.Current;
 				}
