@@ -8,7 +8,6 @@ using solnerex.core.switchboard;
 using System.Collections;
 using cardinal.src.adventure;
 using UnityEngine;
-using solnerex.core.timingSystem;
 
 namespace cardinal.src.landing
 {

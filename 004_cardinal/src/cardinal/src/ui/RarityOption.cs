@@ -1,7 +1,6 @@
 using solnerex.core.ui.ugui;
 using hydra.enums;
 using UnityEngine;
-using L = cardinal.Localize;
 using UnityEngine.UI;
 using cardinal.util;
 

@@ -5,7 +5,6 @@ using System;
 using hydra.campaign;
 using solnerex.core.ui.ugui;
 using solnerex.core.localization;
-using solnerex.core.tooltip;
 
 namespace cardinal.src.ui
 {
