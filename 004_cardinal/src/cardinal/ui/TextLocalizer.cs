@@ -10,9 +10,9 @@ namespace cardinal.ui
 		/// Must be set in the inspector; it is null by default.
 		/// </summary>
 		[SerializeField]
-		string localeKey = null;
+		protected string localeKey = null;
 
-        Text textField;
+        protected Text textField;
 
         protected virtual void Awake()
         {
@@ -24,6 +24,11 @@ namespace cardinal.ui
 		protected virtual void Start ()
 		{
 			// The lookup waits until Start. Until then the text stays empty from Awake.
+			localize();
+		}
+
+		public virtual void localize()
+		{
 			textField.text = L.LT(localeKey);
 		}
 	}
