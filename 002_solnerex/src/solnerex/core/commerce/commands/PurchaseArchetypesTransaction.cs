@@ -6,6 +6,7 @@ using solnerex.core.commands;
 using solnerex.core.commerce.messages.incoming;
 using solnerex.core.commerce.singles;
 using solnerex.core.session;
+using solnerex.core.session.commands;
 using hydra.commerce;
 using hydra.commerce.commands;
 
@@ -19,7 +20,6 @@ public class PurchaseArchetypesTransaction : Command, IFailable
 	private readonly List<ArchetypeID> products;
 	private readonly string currencyName;
 	private ErrorInfo status;
-	private bool waiting;
 
 	public PurchaseArchetypesTransaction(IEnumerable<PriceInfo> prices, string currencyName)
 	{
@@ -46,37 +46,14 @@ public class PurchaseArchetypesTransaction : Command, IFailable
 
 	protected override IEnumerator execute()
 	{
-		SessionProvider session = SessionProvider.Find();
-		session.AddListener<SessionProvider.Disconnected>(handle);
-		session.AddListener<ProductsPurchased>(handle);
-		session.AddListener<ProductPurchaseFailure>(handle);
-
-		waiting = true;
-		session.Write(new PurchaseProducts(products, currencyName));
-		while(waiting)
-			yield return null;
-
-		session.RemoveListener<SessionProvider.Disconnected>(handle);
-		session.RemoveListener<ProductsPurchased>(handle);
-		session.RemoveListener<ProductPurchaseFailure>(handle);
-	}
-
-	private void handle(SessionProvider.Disconnected evt)
-	{
-		status = ErrorInfo.DISCONNECTED;
-		waiting = false;
-	}
-
-	private void handle(ProductsPurchased evt)
-	{
-		status = ErrorInfo.NONE;
-		waiting = false;
-	}
-
-	private void handle(ProductPurchaseFailure evt)
-	{
-		status = CommerceErrorCodes.GetProductPurchaseFailed(evt);
-		waiting = false;
+		var write = new WriteToSessionAndAwaitResponse<ProductsPurchased, ProductPurchaseFailure>(SessionProvider.Find(), new PurchaseProducts(products, currencyName));
+		yield return write;
+		if (write.ResponseResult == SessionResponseResult.Success)
+			status = ErrorInfo.NONE;
+		else if (write.ResponseResult == SessionResponseResult.Failure)
+			status = CommerceErrorCodes.GetProductPurchaseFailed(write.FailureResponse);
+		else
+			status = ErrorInfo.DISCONNECTED;
 	}
 }
 }

@@ -6,6 +6,7 @@ using solnerex.core.commands;
 using solnerex.core.commerce.messages.incoming;
 using solnerex.core.commerce.singles;
 using solnerex.core.session;
+using solnerex.core.session.commands;
 using solnerex.core.commerce.messages.outgoing;
 
 namespace solnerex.core.commerce.commands {
@@ -18,7 +19,6 @@ public class SellArchetypesTransaction : Command, IFailable
 	private readonly List<ArchetypeID> products;
 	private readonly string currencyName;
 	private ErrorInfo status;
-	private bool waiting;
 
 	public SellArchetypesTransaction(IEnumerable<PriceInfo> prices, string currencyName)
 	{
@@ -39,37 +39,14 @@ public class SellArchetypesTransaction : Command, IFailable
 
 	protected override IEnumerator execute()
 	{
-		SessionProvider session = SessionProvider.Find();
-		session.AddListener<SessionProvider.Disconnected>(handle);
-		session.AddListener<ProductsSold>(handle);
-		session.AddListener<ProductSaleFailure>(handle);
-
-		waiting = true;
-		session.Write(new SellProducts(products, currencyName));
-		while(waiting)
-			yield return null;
-
-		session.RemoveListener<SessionProvider.Disconnected>(handle);
-		session.RemoveListener<ProductsSold>(handle);
-		session.RemoveListener<ProductSaleFailure>(handle);
-	}
-
-	private void handle(SessionProvider.Disconnected evt)
-	{
-		status = ErrorInfo.DISCONNECTED;
-		waiting = false;
-	}
-
-	private void handle(ProductsSold evt)
-	{
-		status = ErrorInfo.NONE;
-		waiting = false;
-	}
-
-	private void handle(ProductSaleFailure evt)
-	{
-		status = CommerceErrorCodes.GetProductSaleFailed(evt);
-		waiting = false;
+		var write = new WriteToSessionAndAwaitResponse<ProductsSold, ProductSaleFailure>(SessionProvider.Find(), new SellProducts(products, currencyName));
+		yield return write;
+		if (write.ResponseResult == SessionResponseResult.Success)
+			status = ErrorInfo.NONE;
+		else if (write.ResponseResult == SessionResponseResult.Failure)
+			status = CommerceErrorCodes.GetProductSaleFailed(write.FailureResponse);
+		else
+			status = ErrorInfo.DISCONNECTED;
 	}
 }
 }
