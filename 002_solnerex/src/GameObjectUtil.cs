@@ -293,4 +293,13 @@ public static class GameObjectUtil
 		instance.Data = data;
 		return instance;
 	}
+
+	/// <summary>
+	/// The first such component on what the pointer hit in the sample, or on an ancestor of it;
+	/// null when the sample hit nothing.
+	/// </summary>
+	public static T GetComponentFromSample<T>(solnerex.core.input.InputSample sample)
+	{
+		return sample.Hit.HasValue ? GetComponentInVisualAncestry<T>(sample.Hit.Value.Transforms) : default(T);
+	}
 }

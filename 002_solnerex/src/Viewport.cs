@@ -99,4 +99,20 @@ public class Viewport : MonoBehaviour {
 			}
 		}
 	}
+
+	/// <summary>
+	/// Where a point of the content this viewport's camera sees shows up in the world, on this
+	/// viewport's mesh.
+	/// </summary>
+	public Vector3 GlobalPointToViewportPosition(Vector3 point) {
+		Camera camera = _camera.Camera;
+		Vector3 screen = camera.WorldToScreenPoint(point);
+		Rect pixels = camera.pixelRect;
+		Bounds bounds = Mesh.bounds;
+		Vector3 local = new Vector3(
+			Mathf.Lerp(bounds.min.x, bounds.max.x, (screen.x - pixels.x) / pixels.width),
+			Mathf.Lerp(bounds.min.y, bounds.max.y, (screen.y - pixels.y) / pixels.height),
+			bounds.center.z);
+		return transform.TransformPoint(local);
+	}
 }

@@ -6,7 +6,6 @@ using solnerex.core;
 using solnerex.core.deck;
 using solnerex.core.archetypes;
 using solnerex.core.account;
-using solnerex.core.preferences.definitions;
 using solnerex.core.settings.serverSettings.definitions;
 using cardinal;
 using cardinal.preferences;

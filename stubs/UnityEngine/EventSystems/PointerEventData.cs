@@ -26,5 +26,7 @@ namespace UnityEngine.EventSystems
         public InputButton button { get; set; }
 
         public Vector2 pressPosition { get; set; }
+
+        public Vector2 scrollDelta { get; set; }
     }
 }

@@ -41,7 +41,7 @@ namespace cardinal.src.card
 
 		private void updateMouseover(IDictionary<DataComposition, VisibilityConfiguration> cards)
 		{
-			DataComposition overCard = mouseOverArchetype.MouseOverCard;
+			DataComposition overCard = mouseOverArchetype.MouseOverCard != null ? mouseOverArchetype.MouseOverCard.Composition : null;
 			// Acts only when the hovered card changes, so the preview is not rebuilt every frame.
 			if (cachedOverCard != overCard)
 			{

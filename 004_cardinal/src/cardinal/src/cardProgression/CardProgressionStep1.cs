@@ -7,7 +7,6 @@ using solnerex.core.commands;
 using solnerex.core.data;
 using solnerex.core.data.composition;
 using solnerex.core.data.providers;
-using solnerex.core.data.versioning;
 using solnerex.core.events;
 using solnerex.core.ids;
 using solnerex.core.input;
@@ -15,7 +14,6 @@ using solnerex.core.session;
 using solnerex.core.ui.moz;
 using hydra.cardProgression.messages.outgoing;
 using cardinal.src.ui;
-using cardinal.match.post;
 using cardinal.src.audio;
 
 namespace cardinal.src.cardProgression

@@ -11,7 +11,6 @@ using solnerex.core.session;
 using solnerex.core.account;
 using cardinal.cards.data;
 using cardinal.src.account;
-using cardinal.match.layout;
 using hydra.cardProgression.messages.outgoing;
 using System;
 using solnerex.core.commands;

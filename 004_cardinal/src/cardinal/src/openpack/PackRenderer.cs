@@ -6,7 +6,6 @@ using JsonFx.Json;
 using solnerex.core;
 using solnerex.core.animation;
 using solnerex.core.commands;
-using solnerex.core.resources.assets;
 
 namespace cardinal.src.openpack
 {

@@ -48,6 +48,7 @@ namespace cardinal.src.cardsScreen.paging
 
         private Archetypes archetypes;
         private ColorTabData tabs;
+        private bool started;
         
         private void Awake()
         {
@@ -61,6 +62,7 @@ namespace cardinal.src.cardsScreen.paging
 
             Finder.FindOrThrow(out this.archetypes);
             this.assetCache = Finder.FindOrThrow<AssetCacheProvider>();
+            this.started = true;
         }
 
         protected override void modelChanged()
@@ -240,7 +242,7 @@ namespace cardinal.src.cardsScreen.paging
 
         private void enterPage(ICardPage pagePrefab, bool enterFromLeft)
         {
-            this.page = GameObjectUtil.Instantiate<ICardPage>(pagePrefab, this.transform);
+            this.page = GameObjectUtil.Instantiate(pagePrefab.gameObject, this.transform).GetMonoInterface<ICardPage>();
 
             this.displayedPageItems.Clear();
             // The shared list is cleared first because GetCurrentPage appends.
