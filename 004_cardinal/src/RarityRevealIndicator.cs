@@ -1,5 +1,6 @@
 using solnerex.core.events;
 using solnerex.core.util;
+using cardinal.src.ui;
 using hydra.commerce.data;
 using hydra.enums;
 using UnityEngine;
@@ -42,7 +43,7 @@ public class RarityRevealIndicator : VersionedSubscriber<RevealedComponent> {
 		// The hint is created lazily, on the first match only, and then reused.
 		if(matches && hintInstance == null) {
 			var hintResource = Resources.Load<ParticleSystem>(hintName);
-			hintInstance = hintResource.Instantiate(transform);
+			hintInstance = GameObjectUtil.Instantiate(hintResource, transform);
 			var instanceT = hintInstance.transform;
 			var resourceT = hintResource.transform;
 			// Instantiating under this transform would change the offsets, so the prefab's local
