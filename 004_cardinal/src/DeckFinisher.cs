@@ -104,7 +104,7 @@ public class DeckFinisher
     /// </summary>
     public IEnumerable<ArchetypeComponent> GetCards()
     {
-        if (possibleCollection == null)
+        if (this.possibleCollection == null)
         {
             throw new System.InvalidOperationException("Can't finish deck!");
         }
@@ -203,7 +203,7 @@ public class DeckFinisher
 
     private static bool isValidCard(ArchetypeComponent arch)
     {
-        return arch.IsCard() && !arch.GetOne<ArchetypeTags>().IsHidden;
+        return ArchetypeUtil.IsCard(arch) && !arch.GetOne<ArchetypeTags>().IsHidden;
     }
 
     private static bool canCompleteWithFilteredCollection(List<ArchetypeComponent> collection, ReadOnlyCollection<ArchetypeComponent> currentDeck, DeckConstants constraints)

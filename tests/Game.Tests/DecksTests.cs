@@ -442,6 +442,48 @@ namespace Game.Tests
             public void Request() { }
         }
 
+        // The deck's counts by card type: each stack adds its count to its type, untyped cards
+        // add to none, Prophecy cards add to the reactions, and a count change shows at once.
+        [Fact]
+        public void DeckCountsAddUpEachCardTypeAndTheProphecies()
+        {
+            PlayerLoop.Reset();
+            var source = new DeckEditorTests.Source();
+            var archetypes = new GameObject("session").AddComponent<Archetypes>();
+            archetypes.SetSource(source);
+            System.Func<CardTypes?, Keywords[], ArchetypeComponent> typed = (type, keywords) =>
+            {
+                var attributes = new MutableAttributes();
+                attributes.GetAttribute(HydraAttributes.HydraCardType).Value = type;
+                attributes.GetAttribute(HydraAttributes.HydraKeywordList).Value = keywords;
+                var archetype = new ArchetypeComponent(new ArchetypeID(System.Guid.NewGuid()), attributes);
+                new DataComposition(new DataComponent[] { archetype, new HydraCardTypeData(attributes), new HydraKeywordData(attributes) });
+                source.all.Add(archetype.ArchetypeID, archetype);
+                return archetype;
+            };
+            var wolf = typed(CardTypes.Creature, new Keywords[0]);
+            var bolt = typed(CardTypes.Spell, new[] { Keywords.Prophecy });
+            var guard = typed(CardTypes.Creature, new[] { Keywords.Prophecy });
+            var rune = typed(null, new[] { Keywords.Prophecy });
+            var deck = new MutableArchetypeStacks(archetypes, ArchetypeSourceData.Sources.Deck, false);
+            deck.SetCount(wolf.ArchetypeID, 3);
+            deck.SetCount(bolt.ArchetypeID, 2);
+            deck.SetCount(guard.ArchetypeID, 1);
+            deck.SetCount(rune.ArchetypeID, 1);
+
+            var counts = new cardinal.src.cardsScreen.data.DeckCountsByType(deck);
+            Assert.Equal(4, counts.Counts[CardTypes.Creature]);
+            Assert.Equal(2, counts.Counts[CardTypes.Spell]);
+            Assert.Equal(2, counts.Counts.Count);
+            Assert.Equal(4, counts.TotalReactionCards);
+
+            var version = counts.Version;
+            deck.SetCount(bolt.ArchetypeID, 0);
+            Assert.NotEqual(version, counts.Version);
+            Assert.False(counts.Counts.ContainsKey(CardTypes.Spell));
+            Assert.Equal(2, counts.TotalReactionCards);
+        }
+
         // Editing a deck from the cards scene: cards move in while the collection has copies
         // left, and the save sends the deck and takes the server's stored copy and its ID.
         [Fact]
