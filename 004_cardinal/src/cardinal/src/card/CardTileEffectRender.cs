@@ -1,6 +1,7 @@
 namespace cardinal.src.card
 {
 	using solnerex.core.coroutine;
+	using cardinal.data;
 	using hydra.enums;
 	using System.Collections;
 	using UnityEngine;

@@ -1,5 +1,6 @@
 namespace cardinal.src.card
 {
+	using cardinal.data;
 	using hydra.enums;
 
 	using UnityEngine;

@@ -1,3 +1,4 @@
+using cardinal.data;
 using cardinal.src.assetBundles;
 using UnityEngine;
 using UnityEngine.UI;
