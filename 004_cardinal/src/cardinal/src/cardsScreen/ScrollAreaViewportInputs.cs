@@ -103,7 +103,7 @@ namespace cardinal.src.cardsScreen
             }
         }
 
-        private void OnDragEnded(DragEvent evt)
+        private void OnDragEnded(DragEndedEvent evt)
         {
             // Only the end of the tracked press releases the drag. Other presses ending are
             // ignored.
