@@ -39,5 +39,10 @@ namespace UnityEngine
         public void Dispose()
         {
         }
+
+        public void CallStatic(string methodName, params object[] args)
+        {
+            throw NoJava(methodName);
+        }
     }
 }
