@@ -31,6 +31,11 @@ namespace cardinal
 	{
 		private CommandExecutor executor;
 
+		/// <summary>
+		/// Set once Start has set up the services and begun loading the first scene.
+		/// </summary>
+		public bool initialized;
+
 		private void Awake()
 		{
 			ReflectionTypeInitializer.Initialize();
@@ -87,6 +92,7 @@ namespace cardinal
 			session.gameObject.AddComponent<SceneTransitionProvider>();
 			InitCursor();
 			loadFirstScene();
+			initialized = true;
 		}
 
 		private void loadFirstScene()
