@@ -1,5 +1,6 @@
 using solnerex.core;
 using solnerex.u5bundles.bundles;
+using solnerex.core.U5bundles.bundlemanager;
 
 using UnityEngine;
 using UnityEngine.UI;
