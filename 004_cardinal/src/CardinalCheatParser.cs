@@ -9,6 +9,7 @@ using solnerex.core.localization;
 using solnerex.core.match;
 using solnerex.core.util;
 using solnerex.core.cheats;
+using solnerex.core.data;
 
 public class CardinalCheatParser : ICheatParser
 {
