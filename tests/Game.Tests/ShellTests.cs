@@ -686,5 +686,25 @@ namespace Game.Tests
             Assert.True(PlayerLoop.RunUntil(() => show.Completed, 20));
             Assert.Equal(new[] { "credits" }, Visit.Visited);
         }
+            [Fact]
+        public void ACardsDynamicTextShowsItsAttributeValuesAndFollowsTheirChanges()
+        {
+            L.Localizer.Clear();
+            L.Localizer.Disabled = false;
+            int level = hydra.attributes.HydraAttributes.HydraShoutInfoInt.Key;
+            Assert.True(Localizer.BeginTransaction());
+            Localizer.SetPairs(new[] { new KeyValuePair<string, string>("hanger.test", "Deal [" + level + " * 2 + 1] damage [(2 +]") });
+            Localizer.EndTransaction();
+            var attributes = new solnerex.core.attributes.MutableAttributes(hydra.attributes.HydraAttributes.Definitions);
+            attributes.SetAttribute(hydra.attributes.HydraAttributes.HydraHangerDisplayText.Factory(new LocalizableText("hanger.test")));
+            attributes.SetAttribute(hydra.attributes.HydraAttributes.HydraShoutInfoInt.Factory(3));
+            var text = new cardinal.src.data.HangerDisplayText(new solnerex.core.match.EntityComponent(new solnerex.core.match.EntityID(Guid.NewGuid()), null, attributes));
+
+            // The token names the attribute; a malformed expression is shown as written.
+            Assert.Equal("Deal 7 damage [(2 +]", text.Description);
+
+            attributes.SetAttribute(hydra.attributes.HydraAttributes.HydraShoutInfoInt.Factory(4));
+            Assert.Equal("Deal 9 damage [(2 +]", text.Description);
+        }
     }
 }
