@@ -1,6 +1,7 @@
 using cardinal.login.authentication;
 using cardinal.src.account;
 using cardinal.src.dialogs;
+using cardinal.src.ui.commands;
 using cardinal.src.login.legaldocs;
 using solnerex.core;
 using solnerex.core.account;
@@ -72,7 +73,7 @@ namespace cardinal.narthex.commands
                 // Logout happens before the error is shown, so no session survives the failed
                 // signing.
                 sessionProvider.Logout();
-                new NarthexShowError("legalDocs.error.title", description,
+                new ShowError("legalDocs.error.title", description,
                         legalDocs.Status())
                 .Then(new ExitApplication(true))
                 .Execute();

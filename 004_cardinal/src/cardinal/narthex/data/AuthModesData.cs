@@ -9,5 +9,7 @@ namespace cardinal.narthex.data
 		/// These entries are the BEAM and Digest strings in AuthTypes.
 		/// </summary>
 		static readonly ReadOnlyCollection<string> SortedSupportedTypes = new ReadOnlyCollection<string>(new[] { "Hydra", "sha1" });
+
+		public AuthModesData() : base(SortedSupportedTypes) { }
 	}
 }

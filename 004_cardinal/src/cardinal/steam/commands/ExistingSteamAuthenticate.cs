@@ -72,28 +72,28 @@ namespace cardinal.steam.commands
 				// to a code built from that status.
 				if(error.HttpStatus == HachikoBeamConstants.UNAUTHORIZED)
 				{
-					status = 1400132;
+					status = (ErrorInfo)1400132;
 					CredentialsFailed = true;
 				}
 				else
 				{
-					status = AuthenticationErrorCodes.Get_AUTH_STEAM_WUP_BEAM_ERROR(error.HttpStatus);
+					status = (ErrorInfo)AuthenticationErrorCodes.Get_AUTH_STEAM_WUP_BEAM_ERROR(error.HttpStatus);
 				}
 			}
 			else if(auth.Response is AuthenticationFailed)
 			{
 				var authFailed = (AuthenticationFailed)auth.Response;
-				status = AuthenticationErrorCodes.Get_AUTH_STEAM_WUP_FAILED(authFailed);
+				status = (ErrorInfo)AuthenticationErrorCodes.Get_AUTH_STEAM_WUP_FAILED(authFailed);
 			}
 			else if(auth.Response is AuthenticationError)
 			{
 				var authErr = (AuthenticationError)auth.Response;
-				status = AuthenticationErrorCodes.Get_AUTH_STEAM_WUP_SERVER_ERROR(authErr);
+				status = (ErrorInfo)AuthenticationErrorCodes.Get_AUTH_STEAM_WUP_SERVER_ERROR(authErr);
 			}
 			else
 			{
 				// Reply types not matched above fall through to this catch-all code.
-				status = 1400130;
+				status = (ErrorInfo)1400130;
 			}
 		}
 

@@ -20,6 +20,13 @@ namespace cardinal.src.account.creation
             return new Validator(value, username.GetValue());
         }
 
+        /// <summary>
+        /// Validates the current value again, for example after the username has changed.
+        /// </summary>
+        public void Revalidate() {
+            SetValue(GetValue());
+        }
+
         // IFormAnalytics interface
         string IFormAnalytics.Name { get { return "Password"; }}
         /// <summary>

@@ -31,7 +31,7 @@ namespace cardinal.src.foyer.commands {
 		}
 
 		protected override IEnumerator execute() {
-			var auth = new cardinal.src.login.commands.WriteAndRead(session, new AuthenticateHydraGameToken(token, deviceID));
+			var auth = new WriteAndRead(session, new AuthenticateHydraGameToken(token, deviceID));
 			foreach (var step in auth) {
 				yield return step;
 			}

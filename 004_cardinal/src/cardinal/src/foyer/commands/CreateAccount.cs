@@ -8,6 +8,7 @@ using cardinal.src.analytics;
 using cardinal.src.dialogs;
 using cardinal.src.login.authentication;
 using solnerex.core;
+using solnerex.core.appsflyer;
 using solnerex.core.account.messages;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
@@ -106,7 +107,7 @@ namespace cardinal.src.foyer.commands
 				// ACCOUNT_CREATE_ERROR (1400080).
 				if (create.Status().Failed)
 				{
-					status = ACCOUNT_CREATE_ERROR;
+					status = (ErrorInfo)ACCOUNT_CREATE_ERROR;
 				}
 				else if (create.Response is AuthenticationSuccessful)
 				{
@@ -129,16 +130,16 @@ namespace cardinal.src.foyer.commands
 				else if (create.Response is cardinal.login.messages.incoming.BeamError)
 				{
 					var error = (cardinal.login.messages.incoming.BeamError)create.Response;
-					status = AuthenticationErrorCodes.Get_BEAM_AUTH_HTTP_ERROR(error.HttpStatus);
+					status = (ErrorInfo)AuthenticationErrorCodes.Get_BEAM_AUTH_HTTP_ERROR(error.HttpStatus);
 				}
 				else if (create.Response is AuthenticationFailed)
 				{
 					var response = (AuthenticationFailed) create.Response;
-					status = AuthenticationErrorCodes.Get_BEAM_AUTH_FAILED(response);
+					status = (ErrorInfo)AuthenticationErrorCodes.Get_BEAM_AUTH_FAILED(response);
 				}
 				else
 				{
-					status = ACCOUNT_CREATE_ERROR;
+					status = (ErrorInfo)ACCOUNT_CREATE_ERROR;
 				}
 			}
 			

@@ -79,20 +79,20 @@ namespace cardinal.src.foyer.commands
 				}
 				else
 				{
-					status = AuthenticationErrorCodes.Get_BEAM_AUTH_HTTP_ERROR(response.HttpStatus);
+					status = (ErrorInfo)AuthenticationErrorCodes.Get_BEAM_AUTH_HTTP_ERROR(response.HttpStatus);
 				}
 			}
 			else if(auth.Response is AuthenticationFailed)
 			{
 				AuthenticationFailed response = (AuthenticationFailed)auth.Response;
 
-				status = AuthenticationErrorCodes.Get_BEAM_AUTH_FAILED(response);
+				status = (ErrorInfo)AuthenticationErrorCodes.Get_BEAM_AUTH_FAILED(response);
 			}
 			else if(auth.Response is AuthenticationError)
 			{
 				AuthenticationError response = (AuthenticationError)auth.Response;
 
-				status = AuthenticationErrorCodes.Get_HYDRA_AUTH_SERVER_ERROR(response);
+				status = (ErrorInfo)AuthenticationErrorCodes.Get_HYDRA_AUTH_SERVER_ERROR(response);
 			}
 			else
 			{

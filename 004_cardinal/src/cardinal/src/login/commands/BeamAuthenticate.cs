@@ -101,7 +101,7 @@ namespace cardinal.src.login.commands {
 						// session's Authentication object.
 						Error = new ErrorInfo(){ Code = 1400020, Exception = cmd.Exception};
 					} else if(this.session.Authentication.Error != null){
-						Error = AuthenticationErrorCodes.Get_HYDRA_AUTH_SERVER_ERROR(this.session.Authentication.Error);
+						Error = (ErrorInfo)AuthenticationErrorCodes.Get_HYDRA_AUTH_SERVER_ERROR(this.session.Authentication.Error);
 					}
 				}
 				

@@ -132,7 +132,7 @@ namespace cardinal.src.login.commands {
 					{
 						// This means the device attempted to communicate with the server and an error code was returned.
 						// Report that error traceback.
-						this.Error = AuthenticationErrorCodes.Get_BEAM_AUTH_HTTP_ERROR (statusCode);
+						this.Error = (ErrorInfo)AuthenticationErrorCodes.Get_BEAM_AUTH_HTTP_ERROR (statusCode);
 					}
 				}
 			}

@@ -192,7 +192,7 @@ namespace cardinal.src.login.anonymous.commands
             }
 			else
             {
-				status = AuthenticationErrorCodes.Get_BEAM_AUTH_HTTP_ERROR(msg.HttpStatus);
+				status = (ErrorInfo)AuthenticationErrorCodes.Get_BEAM_AUTH_HTTP_ERROR(msg.HttpStatus);
             }
             registrationResponseReceived = true;
 		}
@@ -208,7 +208,7 @@ namespace cardinal.src.login.anonymous.commands
 			}
 			else
 			{
-				status = AuthenticationErrorCodes.Get_BEAM_AUTH_FAILED(msg);
+				status = (ErrorInfo)AuthenticationErrorCodes.Get_BEAM_AUTH_FAILED(msg);
                 registrationResponseReceived = true;
                 waitingForOverwrite = false;
 			}
