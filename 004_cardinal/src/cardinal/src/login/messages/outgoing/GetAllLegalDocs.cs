@@ -16,10 +16,14 @@ namespace cardinal.src.login.messages.outgoing
         [JsonName("locale")]
         public string Locale;
 
-        public GetAllLegalDocs(string countryCode, TextLocalization.Locale locale)
+        public GetAllLegalDocs(string countryCode, string locale)
         {
             this.CountryCode = countryCode;
-            this.Locale = locale.ToString();
+            this.Locale = locale;
+        }
+
+        public GetAllLegalDocs(string countryCode, TextLocalization.Locale locale) : this(countryCode, locale.ToString())
+        {
         }
     }
 }
