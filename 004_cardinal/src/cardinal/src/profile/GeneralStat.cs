@@ -1,3 +1,6 @@
+using JsonFx.Json;
+using solnerex.core.localization;
+
 namespace cardinal.src.profile
 {
 	/// <summary>
@@ -6,5 +9,7 @@ namespace cardinal.src.profile
 	/// </summary>
 	public abstract class GeneralStat
 	{
+		[JsonName("name")]
+		public LocalizedString Name;
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using hydra.enums;
 using JsonFx.Json;
 
 namespace cardinal.src.profile.data
@@ -11,5 +13,7 @@ namespace cardinal.src.profile.data
 		public int setNum;
 		[JsonName("countByRarity")]
 		public CountByRarity[] countByRarity;
+		[JsonName("percentByRarity")]
+		public Dictionary<Rarities, float> PercentByRarity;
 	}
 }

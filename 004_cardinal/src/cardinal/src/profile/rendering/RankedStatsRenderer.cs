@@ -55,7 +55,7 @@ namespace cardinal.src.profile.rendering {
 
 			// A rank without a constellation is treated as legendary with the profile's legend
 			// rank.
-			if(RankUtil.RankToConstellationName(rank) == Constellation.Invalid) {
+			if(RankUtil.RankToConstellationName(rank) == RankUtil.ConstellationNames.INVALID) {
 				rank = new LegendaryRank(this.model.Profile.Ranked.LegendRank);
 			}
 

@@ -1,0 +1,10 @@
+using JsonFx.Json;
+
+namespace cardinal.src.profile
+{
+	public class FloatGeneralStat : GeneralStat
+	{
+		[JsonName("value")]
+		public float Value;
+	}
+}
