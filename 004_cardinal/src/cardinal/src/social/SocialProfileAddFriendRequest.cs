@@ -4,10 +4,12 @@ using UnityEngine.UI;
 using solnerex.core.ui.ugui.button;
 using System.Collections.Generic;
 using solnerex.core;
+using solnerex.core.commands;
 using cardinal.src.social.provider;
 using solnerex.core.localization;
 using cardinal.account;
 using cardinal.src.social.data;
+using cardinal.src.profile.data;
 
 namespace cardinal.src.social
 {

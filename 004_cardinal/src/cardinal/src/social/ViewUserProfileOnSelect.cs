@@ -1,6 +1,7 @@
 namespace cardinal.src.social
 {
     using solnerex.core.commands;
+    using cardinal.src.profile.messages.commands;
     using cardinal.src.social.data;
     using UnityEngine;
 

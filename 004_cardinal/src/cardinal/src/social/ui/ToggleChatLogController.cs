@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using UF = solnerex.core.UnityFramework;
 
 namespace cardinal.src.social.ui
 {

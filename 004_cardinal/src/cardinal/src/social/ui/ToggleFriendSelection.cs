@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using solnerex.core.ui;
 using cardinal.src.social.data;
-using UF = solnerex.core.UnityFramework;
 
 namespace cardinal.src.social.ui
 {
