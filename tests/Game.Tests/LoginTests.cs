@@ -424,6 +424,42 @@ namespace Game.Tests
             Assert.Equal("PLAYMAT_EMOTE", received.Purpose);
         }
 
+        [Fact]
+        public void AnExistingPlayerLogsInByNameAndPasswordAndAnEmptyPasswordIsRefused()
+        {
+            var gateway = connector(startServer());
+            var session = connect(gateway);
+            var login = new WargBeamAuthenticate(session, "bishop", "secret", "device-b");
+            run(login);
+            Assert.True(login.Status().Succeeded);
+            Assert.Equal("bishop", session.Authentication.Success.Account.Username);
+
+            var refused = new WargBeamAuthenticate(connect(gateway), "bishop", "", "device-b");
+            run(refused);
+            Assert.True(refused.Status().Failed);
+            Assert.False(refused.CredentialsFailed);
+        }
+
+        [Fact]
+        public void AFriendsProfileIsFetchedByTheirAccount()
+        {
+            var gateway = connector(startServer());
+            var friend = connect(gateway);
+            run(new DigestAuthenticate(friend, new DigestCredentials { Username = "knight", Password = "secret" }));
+            var mine = connect(gateway);
+            run(new CreateAnonymousAccount(mine, "device-p"));
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            provider.Initialize(mine);
+            PlayerLoop.Frame();
+
+            var friendID = new cardinal.account.BEAMID(friend.Authentication.Success.Account.AccountID);
+            var getProfile = new cardinal.src.profile.messages.commands.GetProfile(friendID);
+            run(getProfile);
+            Assert.True(getProfile.Status().Succeeded);
+            Assert.Equal(friendID, getProfile.Profile.AccountID);
+            Assert.Equal("knight", getProfile.Profile.Avatar.Username.ID);
+        }
+
         private static solnerex.core.match.messages.SerializedEntity entity(string className, AccountID owner, params solnerex.core.match.messages.SerializedEntity[] children)
         {
             var attributes = new solnerex.core.attributes.MutableAttributes(hydra.attributes.HydraAttributes.Definitions);
