@@ -18,7 +18,6 @@ using solnerex.core.commerce.messages.incoming;
 // to respond with the message:
 using solnerex.core.commerce.messages.outgoing;
 
-using solnerex.core.utils;
 
 using hydra.commerce.data;
 using hydra.collection.data;

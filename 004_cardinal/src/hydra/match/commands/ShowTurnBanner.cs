@@ -1,4 +1,3 @@
-using hydra.core.cardparsing;
 using cardinal.src.match.animations;
 using solnerex.core;
 using solnerex.core.account;

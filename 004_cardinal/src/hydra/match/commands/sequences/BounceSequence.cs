@@ -8,8 +8,6 @@ using UnityEngine;
 using solnerex.core.account;
 using solnerex.core.match;
 using solnerex.core.ids;
-using solnerex.core.providers;
-using DG.Tweening;
 using cardinal.match;
 using hydra.match.commands;
 using cardinal.src.match.sequences;

@@ -6,7 +6,6 @@ using solnerex.core.match;
 using solnerex.core.match.commands;
 using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.sequence;
-using solnerex.core.match.sequences.commands;
 using solnerex.core.data.providers;
 using hydra;
 using hydra.attributes;

@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using Vectrosity;
 using solnerex.core.data;
 using solnerex.core.rendererManagement;
-using solnerex.core.match.util;
 using solnerex.core.data.providers;
 using solnerex.core.data.composition;
 using cardinal.src.match.sequences;

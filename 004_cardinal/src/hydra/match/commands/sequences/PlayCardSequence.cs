@@ -14,7 +14,6 @@ using solnerex.core.match.commands;
 using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.messages;
 using solnerex.core.match.sequence;
-using solnerex.core.match.util;
 using hydra.attributes;
 using hydra.enums;
 using hydra.match.effects;

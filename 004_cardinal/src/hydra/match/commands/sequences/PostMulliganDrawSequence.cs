@@ -13,7 +13,6 @@ using Vectrosity;
 using solnerex.core;
 using solnerex.core.data;
 using solnerex.core.rendererManagement;
-using solnerex.core.match.util;
 using solnerex.core.data.providers;
 using solnerex.core.data.composition;
 using cardinal.src.match.animations;

@@ -1,8 +1,5 @@
 using hydra.attributes;
-using hydra.match.abilities.ChannelAbility.commands;
-using hydra.match.abilities.jumpheadnumbertarget.commands;
 using cardinal.src.match;
-using cardinal.src.match.abilities.aura.commands;
 using cardinal.src.match.sequences;
 using solnerex.core;
 using solnerex.core.commands;
@@ -13,7 +10,6 @@ using solnerex.core.match.commands.messageCommands;
 using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.match.sequence;
-using hydra.match.abilities.lesseraura.commands;
 
 namespace hydra.match.commands.sequences
 {

@@ -1,5 +1,4 @@
 using cardinal.src.match;
-using cardinal.src.match.abilities.jumpheadnumbertarget.commands;
 using cardinal.src.match.sequences;
 using solnerex.core.commands;
 using solnerex.core.data.providers;
@@ -8,10 +7,6 @@ using solnerex.core.match.sequence;
 using hydra.attributes;
 using System.Collections;
 using System.Collections.Generic;
-using cardinal.src.attributes;
-using hydra.abilities;
-using hydra.match.abilities.ChannelAbility.commands;
-using hydra.match.abilities.lesseraura.commands;
 
 namespace hydra.match.commands.sequences
 {

@@ -1,10 +1,6 @@
 using hydra.attributes;
-using hydra.match.commands.messages.effects;
 using cardinal.src;
-using cardinal.src.abilities.impl;
 using cardinal.src.match.commands;
-using cardinal.src.match.commands.sequences;
-using cardinal.src.match.messages.interaction.effect;
 using cardinal.src.match.sequences;
 using solnerex.core;
 using solnerex.core.commands;
@@ -15,7 +11,6 @@ using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.effects;
 using solnerex.core.match.sequence;
 using hydra.match.effects;
-using hydra.match.messages.effects;
 using System.Collections;
 using System.Collections.Generic;
 

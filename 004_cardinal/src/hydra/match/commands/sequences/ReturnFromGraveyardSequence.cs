@@ -1,4 +1,3 @@
-using hydra.match.abilities.returnfromgeyard.commands;
 using cardinal.src.match.sequences;
 using solnerex.core;
 using solnerex.core.commands;

@@ -11,6 +11,7 @@ using cardinal.match;
 using hydra.match.commands;
 using cardinal.src.match.sequences;
 using cardinal.src.match.commands;
+using solnerex.core.match.commands.messageCommands;
 
 namespace hydra.match.commands.sequences
 {

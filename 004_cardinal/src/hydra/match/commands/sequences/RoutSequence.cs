@@ -1,5 +1,3 @@
-using hydra.match.abilities.areaofeffect.commands;
-using hydra.match.abilities.rout.commands;
 using cardinal.src.match.sequences;
 using cardinal.renderer.configData;
 using solnerex.core;
@@ -13,6 +11,7 @@ using solnerex.core.rendererManagement.configData;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using solnerex.core.match.commands.messageCommands;
 
 namespace hydra.match.commands.sequences
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using solnerex.core.data.composition;
 using solnerex.core.rendererManagement;
-using solnerex.core.layout.bounds;
 using solnerex.core.layout.itemlist;
 using solnerex.core.rendererManagement.configData;
 
