@@ -80,6 +80,22 @@ public class HydraMatchData : EntitiesProvider
         Mulligan = new MulliganModel(playmat);
     }
 
+    public CardPresentArea PresentCenter { get { return presentArea(CardPresentArea.Area.Center); } }
+    public CardPresentArea Player1PresentLeft { get { return presentArea(CardPresentArea.Area.Player1Left); } }
+    public CardPresentArea Player1PresentRight { get { return presentArea(CardPresentArea.Area.Player1Right); } }
+    public CardPresentArea Player2PresentLeft { get { return presentArea(CardPresentArea.Area.Player2Left); } }
+    public CardPresentArea Player2PresentRight { get { return presentArea(CardPresentArea.Area.Player2Right); } }
+    public CardPresentArea Player1MultiPresent { get { return presentArea(CardPresentArea.Area.Player1MultiPresent); } }
+    public CardPresentArea Player2MultiPresent { get { return presentArea(CardPresentArea.Area.Player2MultiPresent); } }
+
+    /// <summary>
+    /// The playmat's present area of that kind in the scene.
+    /// </summary>
+    private static CardPresentArea presentArea(CardPresentArea.Area area)
+    {
+        return Array.Find(UnityEngine.Object.FindObjectsOfType<CardPresentArea>(), a => a.GetArea() == area);
+    }
+
     public static new HydraMatchData Find()
     {
         return Finder.FindOrThrow<HydraMatchData>();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -39,5 +40,18 @@ public class MatchCurves : MonoBehaviour
 		Player2PresentLeft,
 		Player2PresentRight,
 		Player2MultiPresent
+	}
+
+	[SerializeField]
+	private List<MatchCurve> curves = new List<MatchCurve>();
+
+	/// <summary>
+	/// The curve set up for the two places; without one, the card animations' default clip and no
+	/// sounds.
+	/// </summary>
+	public MatchCurve GetCurve(EndPoint start, EndPoint end)
+	{
+		MatchCurve found = curves.Find(c => c.Start == start && c.End == end);
+		return found ?? new MatchCurve { Start = start, End = end, Curve = CardAnimations.Get().Default };
 	}
 }
