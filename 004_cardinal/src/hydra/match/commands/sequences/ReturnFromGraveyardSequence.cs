@@ -1,3 +1,4 @@
+using hydra.match.abilities.returnfromgeyard.commands;
 using cardinal.src.match.sequences;
 using solnerex.core;
 using solnerex.core.commands;

@@ -1,3 +1,4 @@
+using hydra.match.abilities.rout.commands;
 using cardinal.src.match.sequences;
 using cardinal.renderer.configData;
 using solnerex.core;
