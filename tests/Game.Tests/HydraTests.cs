@@ -330,6 +330,71 @@ namespace Game.Tests
             Assert.True(PlayerLoop.RunUntil(() => damage.Completed, 50));
             Assert.Equal(17, match.Entities.All[target].GetAttribute(HydraAttributes.HydraHealth).Value);
         }
+
+        [Fact]
+        public void APreAttackSequenceIsBuiltByItsRegisteredConstructorAndRunsItsSteps()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            var match = new GameObject("match").AddComponent<HydraMatchData>();
+            match.Configure(new SerializedGameState
+            {
+                PlayerAccounts = new[] { new AccountID(Id("them")), new AccountID(Id("me")) },
+                Entities = entity("mat", null, "com.sylevia.hydra.rules.entities.HydraPlayMat", null,
+                    entity("p1", "me", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null),
+                    entity("p2", "them", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null))
+            }, new AccountID(Id("me")));
+
+            var me = new EntityID(Id("p1"));
+            var step = new solnerex.core.match.commands.messageCommands.AttributeModifiedCommand(me, HydraAttributes.HydraHealth.Factory(12));
+            solnerex.core.match.sequence.commands.ISequenceToCommandFactory sequences = new hydra.match.delorean.HydraSequenceCommands();
+            var command = sequences.Create(new solnerex.core.match.sequence.SequenceID(Id("seq")), "PreAttackSequence", null, new List<Command> { step }, true);
+            Assert.IsType<hydra.match.commands.sequences.PreAttackSequence>(command);
+            command.Execute();
+
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 50));
+            Assert.Equal(12, match.Entities.All[me].GetAttribute(HydraAttributes.HydraHealth).Value);
+        }
+
+        [Fact]
+        public void ANoProphecySequenceMovesTheCardWithItsFlight()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            var managers = new GameObject("managers");
+            managers.AddComponent<CommandExecutor>();
+            managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            var match = new GameObject("match").AddComponent<HydraMatchData>();
+            match.Configure(new SerializedGameState
+            {
+                PlayerAccounts = new[] { new AccountID(Id("them")), new AccountID(Id("me")) },
+                Entities = entity("mat", null, "com.sylevia.hydra.rules.entities.HydraPlayMat", null,
+                    entity("p1", "me", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null,
+                        entity("deck1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "deck"),
+                        entity("discard1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "discard"),
+                        entity("hand1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand",
+                            entity("card", "me", "com.sylevia.hydra.rules.entities.HydraCard", null))),
+                    entity("p2", "them", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null))
+            }, new AccountID(Id("me")));
+            var curves = new GameObject("curves");
+            var clips = curves.AddComponent<CardAnimations>();
+            clips.Default = new AnimationClip { name = "default", length = 0.5f };
+            curves.AddComponent<MatchCurves>();
+            curves.AddComponent<MoveAnimations>();
+            PlayerLoop.Frame();
+
+            var card = new EntityID(Id("card"));
+            var move = new solnerex.core.match.commands.messageCommands.EntityMovedCommand(card, new EntityID(Id("discard1")));
+            solnerex.core.match.sequence.commands.ISequenceToCommandFactory sequences = new hydra.match.delorean.HydraSequenceCommands();
+            var command = sequences.Create(new solnerex.core.match.sequence.SequenceID(Id("seq")), "NoProphecy", null, new List<Command> { move }, true);
+            Assert.IsType<hydra.match.commands.sequences.NoReactionSequence>(command);
+            command.Execute();
+
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 500));
+            Assert.Single(match.Entities.Player1.Discard.Children);
+            Assert.Empty(match.Entities.Player1.Hand.Children);
+        }
     }
 }
 

@@ -39,8 +39,7 @@ namespace hydra.deckeditor.data
                     case DeckEditorModes.Chaos:
                         return chaosTitle;
 
-                    // Arcade and any unlisted mode share the generic edit title.
-                    case DeckEditorModes.Arcade:
+                    // Any unlisted mode gets the generic edit title.
                     default:
                         return defaultTitle;
                 }
