@@ -110,7 +110,7 @@ namespace hydra.tutorials.commands
             {
                 // Waits for the popup's own command to finish, so a blocking popup holds the
                 // tutorial script until it completes.
-                yield return tutorial.Show(message.Text, message.Blocking, message.Modal).Execute();
+                yield return tutorial.Show((LocalizedString)message.Text, message.Blocking, message.Modal).Execute();
             }
         }
     }
