@@ -17,6 +17,11 @@ namespace solnerex.iap.store
 		public ulong Version { get; private set; }
 
 		/// <summary>
+		/// True once Initialize has filled the catalog.
+		/// </summary>
+		public bool CatalogAvailable { get; private set; }
+
+		/// <summary>
 		/// A store without a name has no product ids, so it offers nothing.
 		/// </summary>
 		public virtual string StoreName
@@ -44,6 +49,7 @@ namespace solnerex.iap.store
 			foreach (var product in provider.GetProductsForInitialization(StoreName))
 				Catalog[product.ProductID] = product;
 			yield return populateCatalog();
+			CatalogAvailable = true;
 			Version++;
 		}
 

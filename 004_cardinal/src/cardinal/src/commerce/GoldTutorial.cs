@@ -69,7 +69,7 @@ namespace cardinal.src.commerce
             )
         };
 
-        goldTutorialVo = new PlayVoiceover("tutorial.usingGold.VO1", dialog.transform);
+        goldTutorialVo = new PlayVoiceover("tutorial.usingGold.VO1");
 
         CommandUtil.Execute(goldTutorialVo);
         // Waits for the dialog to close so the clicked button can be read.
@@ -79,7 +79,7 @@ namespace cardinal.src.commerce
         // store; any other result does nothing.
         if (returnData.ClickedButtonIndex == 0)
         {
-          AdventureProvider.Find().SelectedMode = adventure.AdventureModes.Quest;
+          AdventureProvider.Find().SelectedMode = cardinal.adventure.AdventureModes.Quest;
           CommandUtil.Execute(new ChangeScene(SceneName.Adventure));
         }
         else if (returnData.ClickedButtonIndex == 1)

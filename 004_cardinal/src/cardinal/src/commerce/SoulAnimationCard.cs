@@ -64,7 +64,7 @@ namespace cardinal.src.commerce
 				{
 					card.gameObject.SetActive(true);
 				}
-				card.Data = (DataComposition)model.Archetype;
+				card.Data = model.Archetype.Composition;
 			}
 		}
 	}

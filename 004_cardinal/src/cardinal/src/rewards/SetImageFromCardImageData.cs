@@ -21,7 +21,7 @@ namespace cardinal.src.rewards {
         /// Render card image data
         /// </summary>
         protected override void modelChanged() {
-            GetComponent<ResourceSprite>().AssetName = model.BasicImage;
+            GetComponent<ResourceSprite>().AssetName = model.Image;
         }
         
     }

@@ -47,7 +47,7 @@ namespace cardinal.src.commerce.commands
     protected override IEnumerator execute()
     {
       // Demo mode reports US without any request, and status stays at its default.
-      if (Prefs.DemoMode != DemoModeFlavors.None)
+      if (Prefs.DemoMode != DemoModeFlavors.NONE)
       {
         CountryCode = "US";
         yield break;

@@ -33,7 +33,7 @@ namespace cardinal.src.rewards.rendering
         {
             // The localization key is built from the guild's name, so each guild needs a matching
             // guild.name entry.
-            guildName.text = L.LT($"guild.name.{model.Guild.GetName()}");
+            guildName.text = L.LT($"guild.name.{EnumUtil.GetName(model.Guild)}");
             newLevel.text = model.NewLevel.ToString();
             icon.Model = model.Guild;
             

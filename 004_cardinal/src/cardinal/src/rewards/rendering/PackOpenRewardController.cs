@@ -36,7 +36,6 @@ namespace cardinal.src.rewards.rendering
         private bool doinked;
         private bool showingDoinker;
         private TriggeredInstantiator doinkerInstantiator;
-        private RewardTester rewardTestController;
 
         #endregion
 
@@ -53,7 +52,6 @@ namespace cardinal.src.rewards.rendering
             transform.AddListener<ClickedEvent>(onClick);
             doinkerInstantiator = Finder.FindOrThrow<PackOpenRewardDoinker>().gameObject.GetComponent<TriggeredInstantiator>();
             session = SessionProvider.Find();
-            Finder.TryFind(out rewardTestController);
         }
 
         private void OnDestroy()
@@ -83,15 +81,7 @@ namespace cardinal.src.rewards.rendering
 
         private void Update()
         {
-            bool shouldShowInTest = true;
-
-            // In test setups the RewardTester flag decides whether the pointer shows at all.
-            if (rewardTestController.IsConfiguredForTesting)
-            {
-                shouldShowInTest = rewardTestController.ShowPackDoinker;
-            }
-
-            if (shouldShowInTest && shouldShowDoinker)
+            if (shouldShowDoinker)
             {
                 StartCoroutine(showPackDoinker());
             }
@@ -102,9 +92,8 @@ namespace cardinal.src.rewards.rendering
 
         private void onClick()
         {
-            // Clicks do nothing until every reward on the page is open, and they are ignored
-            // completely in test configurations.
-            if (AllRewardsOpened() && !rewardTestController.IsConfiguredForTesting)
+            // Clicks do nothing until every reward on the page is open.
+            if (AllRewardsOpened())
             {
                 PreviousSceneState previousState = null;
 
@@ -120,7 +109,7 @@ namespace cardinal.src.rewards.rendering
                     doinkerInstantiator.gameObject.SetActive(false);
                 }
 
-                CommandUtil.Execute(new ChangeScene(SceneName.OpenPack, previousState));
+                CommandUtil.Execute(new ChangeScene(SceneName.OpenPack, previousState, false, true));
             }
         }
 

@@ -56,7 +56,8 @@ namespace cardinal.src.rewards.rendering
                 }
                 yield return null;
             }
-            yield return CommandUtil.Execute(fader.FadeOutEnumerator(fadeDuration));
+            fader.FadeOut(fadeDuration);
+            yield return new WaitForSeconds(fadeDuration);
             // The instance created for the quest data is destroyed only after the fade out has
             // finished.
             if(rendererCreator != null)

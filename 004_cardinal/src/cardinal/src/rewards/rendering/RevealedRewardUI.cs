@@ -20,7 +20,7 @@ namespace cardinal.src.rewards.rendering
 
             if (prefab != null)
             {
-                prefab.Instantiate(this.transform);
+                GameObjectUtil.Instantiate(prefab, this.transform);
                 // Set only after a prefab is created; TryFind suggests a controller may be absent.
                 Finder.TryFind<RewardController>().RewardToDisplayCreated = true;
             }

@@ -54,7 +54,7 @@ namespace cardinal.src.rewards.rendering
 		[SerializeField]
 		private InterfaceOverride[] interfaceOverrides = new InterfaceOverride[0];
 		
-		private          RewardTester          testScene;
+		private          bool                  testing;
 		public  bool                           RewardToDisplayCreated;
 		private readonly Queue<RewardBatch>    batchQueue        = new Queue<RewardBatch>();
 		private readonly List<RewardComponent> rewardQueue       = new List<RewardComponent>();
@@ -75,7 +75,6 @@ namespace cardinal.src.rewards.rendering
 		private void Start()
 		{
 			Finder.FindOrThrow<SessionProvider>( out session );
-			Finder.TryFind<RewardTester>( out testScene );
 
 			button.onClick.AddListener( buttonClicked );
 		}
@@ -97,6 +96,7 @@ namespace cardinal.src.rewards.rendering
 		private IEnumerator play(RewardsModel model)
 		{
 			yield return CommandUtil.Execute(new ChangeSceneIntro());
+			this.testing = model.Testing;
 			foreach(var c in model.Batches)
 			{
 				this.batchQueue.Enqueue(c);
@@ -215,7 +215,7 @@ namespace cardinal.src.rewards.rendering
 
 		private void CheckForTutorials()
 		{
-			if(! testScene.IsConfiguredForTesting)
+			if(! this.testing)
 			{
 				foreach(var reward in currentRewardItems)
 				{

@@ -92,7 +92,7 @@ namespace cardinal.src.store.commands
 
     protected override IEnumerator execute()
     {
-      var instance = stinger.Instantiate(root);
+      var instance = GameObjectUtil.Instantiate(stinger, root);
 
       // Unity's overloaded null check turns true once the instance is destroyed, which ends the
       // wait.

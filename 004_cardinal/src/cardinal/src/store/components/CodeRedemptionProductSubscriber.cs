@@ -44,7 +44,7 @@ namespace cardinal.src.store.components
                 {
                     var product = this.model.ProductsRedeemed[0];
                             
-                    this.image.AssetName = product.GetOne<CardImageData>().BasicImage;
+                    this.image.AssetName = product.GetOne<CardImageData>().Image;
 
                     // A null name shows as empty text.
                     this.title.text = (product.GetOne<NameLookup>().Name ?? string.Empty);
