@@ -1,4 +1,7 @@
 using cardinal.src.localization;
+using cardinal.src.rewards.commands;
+using cardinal.src.rewards.data;
+using cardinal.src.rewards.rendering;
 using cardinal.src.store.iapstore;
 using hydra.attributes;
 using hydra.enums;
@@ -7,6 +10,7 @@ using solnerex.core.commands;
 using solnerex.core.commerce;
 using solnerex.core.data.@async;
 using solnerex.core.attributes;
+using solnerex.core.localization;
 using solnerex.iap.google;
 using solnerex.iap.store;
 using UnityEngine;
@@ -400,6 +404,80 @@ namespace Game.Tests
             Assert.True(PlayerLoop.RunUntil(() => store.Initialized, 10));
 
             Assert.Equal(new[] { first, second, last }, System.Linq.Enumerable.Select(store.PackProducts, offer => offer.ArchetypeID));
+        }
+
+        /// <summary>A reward layout of one row of three, as the rewards scene lays out a page.</summary>
+        private static GroupOfGroups rewardLayout(Transform parent)
+        {
+            var go = new GameObject("layout");
+            go.transform.SetParent(parent, false);
+            var layout = go.AddComponent<GroupOfGroups>();
+            var row = new GameObject("row").AddComponent<UnityEngine.UI.HorizontalLayoutGroup>();
+            row.transform.SetParent(go.transform, false);
+            set(layout, "primaryGroup", go.AddComponent<UnityEngine.UI.VerticalLayoutGroup>());
+            set(layout, "secondaryGroups", new System.Collections.Generic.List<UnityEngine.UI.HorizontalOrVerticalLayoutGroup> { row });
+            return layout;
+        }
+
+        private static void set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+        }
+
+        // The rewards screen: the scene changes to Rewards, the controller the scene holds plays the
+        // rewards, and the screen ends only when the player presses its done button.
+        [Fact]
+        public void TheRewardsScreenEndsWhenItsDoneButtonIsPressed()
+        {
+            var main = Finder.FindOrThrow<CommandExecutor>().gameObject;
+            Object.DontDestroyOnLoad(main);
+            main.AddComponent<CommandQueue>();
+            main.AddComponent<AudioController>();
+            main.AddComponent<cardinal.SceneChangeModel>();
+            main.AddComponent<SceneTransitionProvider>();
+            main.AddComponent<SceneChangeEndorser>();
+            var spinner = main.AddComponent<zen.src.menus.ZenSpinner>();
+            spinner.Animator = main.AddComponent<Animator>();
+            spinner.NonBlockingAnimator = spinner.Animator;
+            main.AddComponent<solnerex.core.session.SessionProvider>();
+
+            UnityEngine.UI.Button done = null;
+            solnerex.core.ui.ugui.button.ButtonSkinText label = null;
+            UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> buildScene = (scene, mode) =>
+            {
+                var screen = new GameObject("RewardsScreen");
+                screen.SetActive(false);
+                var controller = screen.AddComponent<RewardController>();
+                var list = screen.AddComponent<Rewards3DList>();
+                set(list, "rewardLayout3D", rewardLayout(screen.transform));
+                set(list, "rewardLayoutUI", rewardLayout(screen.transform));
+                done = new GameObject("done").AddComponent<UnityEngine.UI.Button>();
+                label = done.gameObject.AddComponent<solnerex.core.ui.ugui.button.ButtonSkinText>();
+                set(controller, "list", list);
+                set(controller, "factory", screen.AddComponent<RewardFactory>());
+                set(controller, "stinger", screen.AddComponent<RewardStingerView>());
+                set(controller, "button", done);
+                set(controller, "buttonLabel", label);
+                screen.SetActive(true);
+            };
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += buildScene;
+            try
+            {
+                var show = new DisplayRewards(new RewardsModel(new System.Collections.Generic.List<RewardBatch>()));
+                show.Execute();
+                Assert.True(PlayerLoop.RunUntil(() => done != null && done.gameObject.activeSelf, 200));
+                Assert.Equal((string)new LocalizedString("rewards.buttons.done"), label.Text);
+                PlayerLoop.Frame();
+                Assert.False(show.Completed);
+
+                done.onClick.Invoke();
+                Assert.True(PlayerLoop.RunUntil(() => show.Completed, 20));
+                Assert.False(done.gameObject.activeSelf);
+            }
+            finally
+            {
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded -= buildScene;
+            }
         }
     }
 }
