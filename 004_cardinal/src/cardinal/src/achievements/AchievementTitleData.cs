@@ -3,6 +3,7 @@ using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
 using hydra.attributes;
+using hydra.enums;
 
 /// <summary>
 /// A title (an achievement) shown in a data composition, given by its achievement id; its text
@@ -26,6 +27,30 @@ public class AchievementTitleData : DataComponent
         {
             ReadOnlyAttributes attributes = achievement;
             return attributes == null ? string.Empty : L.LT((string)attributes.GetAttribute<LocalizableText>(HydraAttributes.AssociatedTitle).Value);
+        }
+    }
+
+    /// <summary>
+    /// Empty when no title is set or the id is not among the known achievements.
+    /// </summary>
+    public string LocalizedDescription
+    {
+        get
+        {
+            ReadOnlyAttributes attributes = achievement;
+            return attributes == null ? string.Empty : L.LT((string)attributes.GetAttribute<LocalizableText>(HydraAttributes.Description).Value);
+        }
+    }
+
+    /// <summary>
+    /// Null when the achievement is unknown or carries no rarity.
+    /// </summary>
+    public Rarities? Rarity
+    {
+        get
+        {
+            ReadOnlyAttributes attributes = achievement;
+            return attributes == null ? null : attributes.GetAttribute<Rarities?>(HydraAttributes.HydraRarity).Value;
         }
     }
 

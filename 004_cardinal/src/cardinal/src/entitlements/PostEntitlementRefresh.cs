@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using cardinal.src.productData;
 using cardinal.src.stories;
 using solnerex.core;
 using solnerex.core.commands;

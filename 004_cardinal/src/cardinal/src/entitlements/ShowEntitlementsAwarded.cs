@@ -13,7 +13,6 @@ using solnerex.core.commands;
 using solnerex.core.data.@async;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
-using solnerex.core.prefabs.prefab;
 using solnerex.core.util;
 using solnerex.u5bundles.bundles;
 using hydra.attributes;
@@ -118,7 +117,7 @@ namespace cardinal.src.entitlements {
 
 						var data = MessageDialog.Create(new LocalizedString("entitlementsAwarded.title"), new LocalizedString("entitlementsAwarded.message", message), MessageDialog.OpenSounds.DEFAULT, true, new LocalizedString("common.dialog.ok"));
 
-						var spriteRequest = AssetRequester.Find().Get<Texture2D>(SPRITE, RequestPriority.IMMEDIATE);
+						var spriteRequest = AssetRequester.Find().Get<Texture2D>(SPRITE, RequestPriority.Immediate);
 						// A null request is treated as no sprite rather than waited on.
 						while (spriteRequest != null && !spriteRequest.Completed) {
 							yield return null;
@@ -126,7 +125,7 @@ namespace cardinal.src.entitlements {
 
 						// The dialog still opens without art when the texture failed to load.
 						Sprite texture = spriteRequest == null ||
-								spriteRequest.State != AssetRequestStates.loaded
+								spriteRequest.State != AssetRequestStates.Loaded
 										? null
 										: Sprite.Create(spriteRequest.Asset, new Rect(0, 0, spriteRequest.Asset.width, spriteRequest.Asset.height), Vector2.zero);
 

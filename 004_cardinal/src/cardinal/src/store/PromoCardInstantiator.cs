@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.archetypes;
-using solnerex.core.ui.moz.implementations;
 using cardinal.src.landing;
 
 namespace cardinal.src.store

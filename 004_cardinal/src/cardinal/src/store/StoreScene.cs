@@ -2,7 +2,6 @@ namespace cardinal.src.store
 {
     using UnityEngine;
     using solnerex.core.archetypes;
-    using JsonFx.Linq;
     using cardinal.data;
     using cardinal.src.store.ui;
     using solnerex.core.commands;

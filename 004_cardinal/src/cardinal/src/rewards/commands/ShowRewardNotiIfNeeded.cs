@@ -3,7 +3,6 @@ using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
 using solnerex.core.notifications;
-using solnerex.core.notifications.commands;
 using solnerex.core.notifications.messages.incoming;
 using solnerex.core.products;
 using cardinal.src.rewards.data;

@@ -1,5 +1,4 @@
 using cardinal.cards.data;
-using cardinal.cards.rendering;
 using cardinal.src.rewards.data;
 using cardinal.src.ui;
 using solnerex.core.data.composition;
@@ -22,7 +21,7 @@ namespace cardinal.src.rewards.rendering
 		protected override void dirtyUpdate()
 		{
 			if (model.Value == InternalRewardType.Type.Deck) {
-				deckProvider.Data = data.GetOne<ArchetypesEarned>().GetArchetype(1);
+				deckProvider.Data = data.GetOne<ArchetypesEarned>().GetArchetype(1).Composition;
 
 				// For this to work we must go straight to the sprite asset directly. This is not ideal.
 				CardImageData cardImageData = deckProvider.Data.GetOne<CardImageData>();

@@ -1,8 +1,5 @@
 using cardinal.src.rewards.data;
 using solnerex.core;
-using solnerex.core.infrastructure;
-using solnerex.core.ui.mortar;
-using solnerex.core.ui.UUI;
 using solnerex.core.util;
 using solnerex.u5bundles.bundles;
 using solnerex.u5bundles.bundles.caching;

@@ -1,6 +1,5 @@
 namespace cardinal.src.rewards.rendering {
 	using solnerex.core.data.composition;
-	using solnerex.rendering.unity.text;
 	using localization;
 	using System.Collections;
 	using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections;
 
-using cardinal.src.rewards.rendering.components;
 
 using UnityEngine;
 

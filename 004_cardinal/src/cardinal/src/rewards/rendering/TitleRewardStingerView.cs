@@ -1,6 +1,5 @@
 using System.Collections;
 
-using cardinal.expansions.classic.dialogs;
 using cardinal.src.common;
 using cardinal.src.dailyGoals.data;
 using cardinal.src.rewards.data;

@@ -1,4 +1,3 @@
-using UF = solnerex.core.UnityFramework;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
