@@ -11,7 +11,6 @@ using cardinal.src.rewards.rendering.stingers;
 using cardinal.src.scenes.transitions;
 using cardinal.src.scenes.transitions.scenetransitions;
 using cardinal.src.util;
-using Cardinal.Rewards.Hero;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.commands;

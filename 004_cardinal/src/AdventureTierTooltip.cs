@@ -5,7 +5,6 @@ using solnerex.core.account;
 using solnerex.core.data.composition;
 using solnerex.core.ui.ugui.tooltips;
 using UnityEngine;
-using Rng = solnerex.core.Rng.Rng;
 
 [RequireComponent(typeof(StringTooltipSource))]
 class AdventureTierTooltip : MonoBehaviour

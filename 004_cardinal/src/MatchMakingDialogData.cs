@@ -1,3 +1,4 @@
+using cardinal.src.avatars;
 using System;
 using System.Collections.Generic;
 using solnerex.core.archetypes;

@@ -10,7 +10,6 @@ using solnerex.core.match;
 using solnerex.core.matchmaking;
 using solnerex.core.platform;
 using solnerex.core.data.providers;
-using solnerex.core.Utilities.Cardinal;
 
 /// <summary>
 /// Shows the matchmaking dialog and holds back scene changes until it ends, so the opponent reveal

@@ -1,6 +1,5 @@
 using System.Collections;
 using cardinal;
-using cardinal.src.sce.prog;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.ui.ugui.tooltips;

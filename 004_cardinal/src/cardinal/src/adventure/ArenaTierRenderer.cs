@@ -6,7 +6,6 @@ using solnerex.core.account;
 using solnerex.core.data.composition;
 using UnityEngine;
 using UnityEngine.UI;
-using Rng = solnerex.core.Rng.Rng;
 
 namespace cardinal.src.adventure {
 

@@ -2,7 +2,6 @@ using solnerex.core;
 using solnerex.core.asynctournament;
 using solnerex.core.commands;
 using solnerex.core.localization;
-using solnerex.core.localization.localizationUtils;
 using solnerex.core.matchmaking;
 using solnerex.core.session;
 using solnerex.core.tournament;

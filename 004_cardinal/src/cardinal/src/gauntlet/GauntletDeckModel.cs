@@ -12,7 +12,6 @@ using hydra.deckeditor.data;
 using hydra.enums;
 
 using cardinal.src.cardsScreen.data;
-using cardinal.src.cardsScreen.deckEditor;
 
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using solnerex.core.localization.localizationUtils;
 
 using hydra.enums;
 

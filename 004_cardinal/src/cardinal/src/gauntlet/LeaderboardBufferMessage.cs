@@ -1,7 +1,6 @@
 using solnerex.core.localization;
 using solnerex.core.wargServer;
 
-using cardinal.src.ui.dialogs;
 
 using System;
 

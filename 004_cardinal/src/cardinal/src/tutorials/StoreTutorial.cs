@@ -12,7 +12,6 @@ using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.settings.serverSettings.definitions;
 using UnityEngine;
-using cardinal.src.packsStore.ui;
 
 namespace cardinal.src.tutorials
 {

@@ -4,14 +4,12 @@ using cardinal.adventure.commands;
 using cardinal.adventure.adventureMap;
 using cardinal.preferences;
 using cardinal.src.account;
-using cardinal.src.animation.support;
 using cardinal.src.rewards.rendering.stingers;
 using cardinal.src.scenes.transitions;
 using cardinal.src.scenes.transitions.scenetransitions;
 using cardinal.src.versus.UI;
 using solnerex.core;
 using solnerex.core.account;
-using solnerex.core.app;
 using solnerex.core.ui.ugui;
 using solnerex.core.commands;
 using solnerex.core.data.providers;
@@ -21,7 +19,6 @@ using solnerex.core.matchmaking;
 using hydra.enums;
 using UnityEngine;
 using UnityEngine.UI;
-using Rng = solnerex.core.Rng.Rng;
 
 namespace cardinal.src.adventure.adventureMap {
 /// <summary>

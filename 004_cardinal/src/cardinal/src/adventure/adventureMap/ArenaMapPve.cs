@@ -2,16 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using cardinal.adventure.commands;
-using cardinal.empires;
-using cardinal.launcher.board;
 using cardinal.src.account;
 using cardinal.src.analytics;
-using cardinal.src.anims.route;
 using cardinal.src.audio;
-using cardinal.src.enums;
 using cardinal.src.scenes.transitions;
-using cardinal.src.serverLogging;
-using cardinal.src.rewards.launcher.models;
 using cardinal.src.rewards.rendering.stingers;
 using cardinal.src.util;
 using solnerex.core;
@@ -20,23 +14,15 @@ using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.input;
 using solnerex.core.matchmaking;
-using solnerex.core.matchmaking.enums;
-using solnerex.core.scene;
 using hydra.enums;
-using Hydra.GameSpecificCommands;
 using cardinal.adventure;
-using cardinal.scenes.transitions;
 using solnerex.core.matchmaking.messages.outgoing;
-using cardinal.src.features.playerAvatar;
-using solnerex.core.extensions;
-using solnerex.core.log;
 using solnerex.core.matchmaking.messages.incoming;
 using solnerex.core.session;
 
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
-using solnerex.core.api;
 
 namespace cardinal.src.adventure.adventureMap
 {

@@ -14,7 +14,6 @@ using hydra.enums;
 using cardinal.adventure;
 using cardinal.adventure.commands;
 using cardinal.src.common;
-using cardinal.core.z;
 using cardinal.src.adventure.commands;
 using cardinal.src.adventure.adventureMap;
 using cardinal.src.audio;

@@ -1,4 +1,3 @@
-using cardinal.src.avatars;
 using cardinal.src.account;
 
 using solnerex.core;

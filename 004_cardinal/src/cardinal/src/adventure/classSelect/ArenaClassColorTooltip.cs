@@ -1,7 +1,6 @@
 using solnerex.core;
 using solnerex.core.ui.ugui.tooltips;
 using UnityEngine;
-using Rng = solnerex.core.Rng.Rng;
 
 namespace cardinal.src.adventure.classSelect
 {

@@ -7,19 +7,16 @@ using solnerex.core.ids;
 
 using solnerex.core.data.@async;
 using cardinal.adventure;
-using cardinal.commands;
 
 using hydra.enums;
 using solnerex.core.archetypes;
 
-using cardinal.src.formats.images;
 using cardinal.src.card;
 using cardinal.preferences;
 
 namespace cardinal.src.adventure.classSelect
 {
-	using cardinal.src.customerSupport;
-	using TextLocalization;
+	using static TextLocalization;
 
 	public class ArenaClassPickGroup:MonoBehaviour
 	{

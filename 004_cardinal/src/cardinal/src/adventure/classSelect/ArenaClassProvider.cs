@@ -2,7 +2,6 @@ using cardinal.adventure;
 using cardinal.data;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
-using solnerex.hydra;
 using UnityEngine;
 
 namespace cardinal.src.adventure.classSelect

@@ -6,7 +6,7 @@ using solnerex.core.data;
 
 namespace cardinal.src.campaign.ui
 {
-    [RequireComponent(typeof(StringTooltipSource), typeof(TooltipReporter))]
+    [RequireComponent(typeof(StringTooltipSource), typeof(cardinal.src.ui.tooltips.UGUITooltipReporter))]
     public class LanePreviewItem : MonoBehaviour, IView<LanePreviewModel>
     {
         /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections;
-using bridge;
 using cardinal.cards.data;
 using cardinal.dialogs;
 using cardinal.preferences;

@@ -1,11 +1,8 @@
 using System.Linq;
-using bridge;
-using cardinal.src.archetypes.buttons;
 using cardinal.src.localization;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;
-using solnerex.core.ui.moz.implementations;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -5,14 +5,12 @@ namespace cardinal.src.ranked.SeasonTimer {
 	using solnerex.core.settings.serverSettings.definitions;
 	using solnerex.core.wargServer;
 	using hydra.enums;
-	using libpasa.infrastructure;
 	using localization;
 	using preferences;
 	using System;
 	using System.Collections;
 	using UnityEngine;
 	using UnityEngine.UI;
-	using wargnative.ui;
 
 	partial class RankedSeasonTimerRenderer : Subscriber {
 		[SerializeField] Text rankNumberLabel;

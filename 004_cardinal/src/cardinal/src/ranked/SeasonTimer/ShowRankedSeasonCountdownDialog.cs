@@ -1,5 +1,4 @@
 namespace cardinal.src.ranked.SeasonTimer {
-	using battle;
 	using dialogs;
 	using solnerex.core;
 	using solnerex.core.commands;
@@ -8,12 +7,10 @@ namespace cardinal.src.ranked.SeasonTimer {
 	using solnerex.core.session;
 	using solnerex.core.wargServer;
 	using preferences;
-	using Fx;
 	using System.Collections;
 	using src.prefabs;
 	using src.ui.commands;
 	using UnityEngine;
-	using wargnative.ui;
 
 	/// <summary>
 	/// Shows the rank dialog during the season preview period once per drop in remembered days left

@@ -6,10 +6,10 @@ namespace cardinal.src.ranked.SeasonTimer {
 	using System.Collections;
 	using UnityEngine;
 	using solnerex.core.commands;
-	using solnerex.core.ui.ugui.buttons;
 	using cardinal.src.prefabs;
 	using cardinal.src.ui.commands;
 	using cardinal.src.ranked;
+	using cardinal.src.profile.data;
 
 	class ShowRankedSeasonDialogButton : Subscriber<ProfileData> {
 		StringTooltipSource tooltip;

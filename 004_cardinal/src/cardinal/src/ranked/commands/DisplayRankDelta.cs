@@ -3,7 +3,6 @@ using cardinal.src.dialogs;
 using cardinal.src.dialogs.dataComponents;
 using cardinal.src.prefabs;
 using cardinal.src.ranked.messages;
-using cardinal.src.ranked.ui;
 using cardinal.src.ui.commands;
 using solnerex.core;
 using solnerex.core.commands;

@@ -5,7 +5,6 @@ namespace cardinal.src.ranked.commands
     using solnerex.core;
     using solnerex.core.commands;
     using solnerex.core.data.async;
-    using UnityFlow;
 
     using cardinal.src.ui.commands;
 

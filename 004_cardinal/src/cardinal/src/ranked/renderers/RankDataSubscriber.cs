@@ -2,7 +2,6 @@ using System.Collections;
 using cardinal.src.ranked.renderers;
 using solnerex.core;
 using solnerex.core.prefabs;
-using solnerex.core.utils;
 using UnityEngine;
 
 namespace cardinal.src.ranked.renderers

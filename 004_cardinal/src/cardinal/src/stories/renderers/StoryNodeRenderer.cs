@@ -1,7 +1,7 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using JsonFx.Linq;
 using solnerex.core;
 using cardinal.src.stories.data;
 using cardinal.src.stories.map;

@@ -3,7 +3,6 @@ using cardinal.src.stories.data;
 using cardinal.src.stories.messages;
 using solnerex.core.data;
 using solnerex.core.localization;
-using solnerex.core.serialization.json;
 using hydra.enums;
 using UnityEngine;
 using UnityEngine.Events;

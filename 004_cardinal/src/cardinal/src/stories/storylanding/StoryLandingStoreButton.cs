@@ -1,4 +1,3 @@
-using cardinal.src.configuration.data;
 using cardinal.src.login.anonymous.commands;
 using cardinal.src.stories;
 using cardinal.store.ui;

@@ -1,5 +1,4 @@
 using cardinal.src.stories.data;
-using cardinal.src.util.networking;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
 using UnityEngine;

@@ -2,10 +2,8 @@ using solnerex.core.ui.ugui;
 
 using UnityEngine;
 using UnityEngine.UI;
-using solnerex.core.ui.uLink;
 
 using cardinal.src.profile;
-using cardinal.src.languages;
 using cardinal.src.deck.selection;
 
 using solnerex.core;
