@@ -70,7 +70,7 @@ namespace cardinal.src.dailyGoals
 
 		void handleDisconnect()
 		{
-			status = ERROR_DISCONNECTED;
+			status = (ErrorInfo)ERROR_DISCONNECTED;
 		}
 
 		void handleSuccess()
@@ -86,10 +86,10 @@ namespace cardinal.src.dailyGoals
 		{
 			var err = ERROR_SERVER_UNSPECIFIC;
 			if (evt.Reason != null)
-				ErrorReason = evt.Reason;
+				ErrorReason = (string)evt.Reason;
 			else
 				ErrorReason = "quests.dismiss.error.message";
-			status = err;
+			status = (ErrorInfo)err;
 		}
 
 		void handleNewQuest(hydra.dailyGoals.messages.incoming.GuildQuestGranted evt)

@@ -104,7 +104,7 @@ namespace cardinal.src.dailyGoals
 							//destroy the object
 							Destroy(listItemSlotDictionary[kvp.Key]);
 							//instantiate the new object
-							var newGo = evt.prefab.GetComponent<SubscriptionProvider>().Instantiate(transform);
+							var newGo = GameObjectUtil.Instantiate(evt.prefab.GetComponent<SubscriptionProvider>(), transform);
 							newGo.Data = kvp.Value.data;
 							//put in place
 							newGo.transform.SetSiblingIndex(kvp.Key);
@@ -311,7 +311,7 @@ namespace cardinal.src.dailyGoals
 			if(data.TryGetOne(out messageData))
 			{
 				//instance a prompt
-				var instance = prompt.Instantiate(cachedTransform);
+				var instance = GameObjectUtil.Instantiate(prompt, cachedTransform);
 				
 				//display with options
 				instance.Show(new AnimatedPrompt.Model{Text = messageData.Text, HasVO = true, AutoClose = false});
@@ -325,7 +325,7 @@ namespace cardinal.src.dailyGoals
 			int slotNum = slot;
 			//instantiate a quest slot
 			
-			var newGo = quest.prefab.Instantiate(cachedTransform);
+			var newGo = GameObjectUtil.Instantiate(quest.prefab, cachedTransform);
 			
 			newGo.Data = quest.data;
 			newGo.transform.SetSiblingIndex(slotNum);

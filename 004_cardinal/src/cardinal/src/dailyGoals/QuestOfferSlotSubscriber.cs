@@ -29,7 +29,7 @@ namespace cardinal.src.dailyGoals
 			{
 				for(int i=0;i<choiceSlots.Length;i++)
 				{
-					var slotGo = questRenderer.Instantiate(choiceSlots[i]);
+					var slotGo = GameObjectUtil.Instantiate(questRenderer, choiceSlots[i]);
 					slotGo.Data = model.Choices[i];
 					
 					slotGo.ConfigureAnchor(RectTransformAnchorPreset.FullStretch());
