@@ -127,6 +127,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATournamentsLeaderboardRewardStateAnswersNoForAnAccountThatNeverJoined()
+        {
+            var session = connectedSession();
+            var rewards = session.gameObject.AddComponent<cardinal.src.gauntlet.LeaderboardRewardStateProvider>();
+            PlayerLoop.Frame();
+            var id = new TournamentID(Guid.NewGuid());
+
+            var request = rewards.GetStateRequest(id);
+            Assert.Equal(cardinal.src.gauntlet.LeaderboardRewardStateProvider.RequestStates.Requesting, request.State);
+            Assert.Same(request, rewards.GetStateRequest(id));
+            Assert.True(ServerLinkTests.waitFor(() => request.State == cardinal.src.gauntlet.LeaderboardRewardStateProvider.RequestStates.Ready));
+            Assert.Equal(id, request.Result.ID);
+            Assert.Equal(cardinal.src.gauntlet.LeaderboardRewardStateProvider.Statuses.No, request.Result.Status);
+            Assert.Null(request.Result.RetryAfter);
+        }
+
+        [Fact]
         public void ATutorialMessageShowsOnceAndItsSettingIsClearedAndSaved()
         {
             string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
