@@ -144,6 +144,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PickingDraftCardsFailsWithTheServersKeyForADraftItDoesNotHold()
+        {
+            var session = connectedSession();
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            var pick = new cardinal.adventure.commands.SelectDraftCards(new solnerex.core.draft.DraftEntryID(Guid.NewGuid()), new solnerex.core.archetypes.ArchetypeID(Guid.NewGuid()));
+            executor.Execute(pick);
+            Assert.True(ServerLinkTests.waitFor(() => pick.Completed));
+            Assert.True(pick.Status().Failed);
+            Assert.Equal("draft.error.noDraft", pick.Status().Exception.Message);
+        }
+
+        [Fact]
         public void ATutorialMessageShowsOnceAndItsSettingIsClearedAndSaved()
         {
             string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");

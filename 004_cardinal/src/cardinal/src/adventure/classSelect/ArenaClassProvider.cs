@@ -26,7 +26,7 @@ namespace cardinal.src.adventure.classSelect
 		/// </summary>
 		public void SetModel(AdventureModeColorSelectionStruct model, AdventureModes mode)
 		{
-			subscriptionProvider.Data = new DataComposition(new ArenaClassPickData(model), new SimpleColorData(model.Colors), new DialogButtonsData(new SimpleDialogButtonModel("common.dialog.cancel", SimpleDialogButtonModel.Flavors.Cancel, closeScreen: true), new SimpleDialogButtonModel("adventure.choice.button.select", SimpleDialogButtonModel.Flavors.DEFAULT, closeScreen: true)), new DialogTitleData("arena.classchoice.confirmation.header"), new DialogReturnData(), new DialogMessageData(model.Name, boldMessage: true), new ArenaModeData(mode));
+			subscriptionProvider.Data = new DataComposition(new ArenaClassPickData(model), new SimpleColorData(model.Colors), new DialogButtonsData(new SimpleDialogButtonModel("common.dialog.cancel", SimpleDialogButtonModel.Flavors.Cancel, true), new SimpleDialogButtonModel("adventure.choice.button.select", SimpleDialogButtonModel.Flavors.DEFAULT, true)), new DialogTitleData("arena.classchoice.confirmation.header"), new DialogReturnData(), new DialogMessageData(model.Name, boldMessage: true), new ArenaModeData(mode));
 		}
 	}
 }
