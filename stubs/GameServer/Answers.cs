@@ -146,6 +146,7 @@ namespace GameServer
 					if (Commerce.Answer(account, name, fields, replies)) break;
 					if (Decks.Answer(account, name, fields, replies)) break;
 					if (Login.Answer(state, name, fields, replies)) break;
+					if (Modes.Answer(joinedTournaments, name, fields, replies)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
 						replies.Add(authenticateCredentials(value, fields));
 					break;
