@@ -1,6 +1,5 @@
 namespace game
 {
-    using cardinal.deckeditor.data;
     using solnerex.core;
     using game.card.config;
     using hydra.deckeditor;

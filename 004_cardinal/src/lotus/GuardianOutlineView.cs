@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MonoBehaviourDirtyUpdate;
 using zen.data;
 using zen.enums;
 
-using solnerex.core.assetLoading;
 using solnerex.core;
 
 namespace lotus

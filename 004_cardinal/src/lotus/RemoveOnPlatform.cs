@@ -1,5 +1,4 @@
 using solnerex.core;
-using solnerex.engine;
 using UnityEngine;
 
 namespace lotus

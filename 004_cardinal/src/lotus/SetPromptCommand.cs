@@ -1,5 +1,4 @@
 using System.Collections;
-using solnerex.core.match.messages.playeractions;
 using solnerex.core;
 using solnerex.core.commands;
 using zen.src.match;

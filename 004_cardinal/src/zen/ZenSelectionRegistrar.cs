@@ -1,4 +1,3 @@
-using println.core.util;
 using solnerex.core.match;
 using cardinal.src.match.selection;
 using solnerex.core;

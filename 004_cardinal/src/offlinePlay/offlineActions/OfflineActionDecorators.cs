@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using offlinePlay.offlineContext;
 using offlinePlay.offlineEntities;
-using offlinePlay.offlineTriggers;
 using zen;
 using zen.attributes;
 using zen.enums;

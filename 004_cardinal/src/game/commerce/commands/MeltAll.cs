@@ -5,16 +5,12 @@ namespace game.commerce.commands
     using cardinal.src.cardsScreen.commands;
     using cardinal.src.commerce;
     using cardinal.src.commerce.commands;
-    using cardinal.src.curveAnimations;
     using cardinal.src.ui.commands;
     using cardinal.ui;
-    using core.archetypes;
     using solnerex.core;
     using solnerex.core.collection;
     using solnerex.core.commands;
-    using solnerex.core.commands.data.invoker;
     using solnerex.core.commerce.singles;
-    using solnerex.core.controls.sheets;
     using solnerex.core.data.composition;
     using hydra.enums;
     using hydra.commerce;

@@ -1,7 +1,5 @@
-using cardinal.src.match.pile;
 using solnerex.core.match;
 using solnerex.core.render;
-using println.core.util;
 using UnityEngine;
 
 namespace zen.match.pile

@@ -1,4 +1,3 @@
-using cardinal.match.render;
 using cardinal.renderer.configData;
 using solnerex.core.data.composition;
 using solnerex.core.layout;

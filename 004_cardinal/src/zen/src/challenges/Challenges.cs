@@ -4,14 +4,12 @@ namespace zen.src.challenges {
   using solnerex.core.account;
   using solnerex.core.data.composition;
   using solnerex.core.session;
-  using definitions;
   using UnityEngine;
   using global::zen.attributes;
   using global::zen.enums;
   using global::zen.src.preferences;
   using hydra.enums;
   using offlineChallenges;
-  using complexEvents;
   using UnityEngine.Events;
 
   public class Challenges : OfflineChallenges{

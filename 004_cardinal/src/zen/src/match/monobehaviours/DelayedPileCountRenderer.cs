@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using solnerex.core.match;
 using System.Linq;
-using zen.animation.SubscriptionProviderSignalling;
 using solnerex.core;
 
 namespace zen.src.match.monobehaviours {

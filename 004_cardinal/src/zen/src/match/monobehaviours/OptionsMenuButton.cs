@@ -5,12 +5,7 @@ using solnerex.core.notifications;
 using UnityEngine;
 using UnityEngine.UI;
 using zen.src.menus;
-using zen.src.menus.dialogs;
-using zen.cardinal.notifications;
-using zen.src.multiplayer;
-using zen.src.notifications;
 using zen.src.preferences;
-using zen.src.screenshots;
 using zen.src.match.monobehaviours.renderers.dialogs;
 
 namespace zen.src.match.monobehaviours

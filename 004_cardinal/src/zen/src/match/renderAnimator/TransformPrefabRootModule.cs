@@ -1,7 +1,6 @@
 using UnityEngine;
 using solnerex.core.rendererManagement.configData;
 using solnerex.core.data.composition;
-using cardinal.renderer.rootModule.transform;
 using src.match.renderManagement.flavoredRenderProvider;
 
 namespace zen.src.match.renderAnimator

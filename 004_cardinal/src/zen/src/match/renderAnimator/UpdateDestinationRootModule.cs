@@ -1,7 +1,6 @@
 using UnityEngine;
 using solnerex.core.rendererManagement.configData;
 using solnerex.core.data.composition;
-using cardinal.renderer.rootModule.transform;
 using solnerex.core.match;
 
 namespace zen.src.match.renderAnimator

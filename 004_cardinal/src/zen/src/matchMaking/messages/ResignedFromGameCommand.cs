@@ -13,17 +13,11 @@ using solnerex.core.matchmaking.messages.incoming;
 using zen.src.match.monobehaviours.renderers.dialogs;
 using solnerex.core.platform;
 using solnerex.core.session;
-using solnerex.core.update;
-using solnerex.core.windowManager;
 using UnityEngine;
 using zen.attributes;
 using zen.match.commands;
-using zen.matchFlow.outgoingEvents;
-using zen.src.events.outgoingEvents;
 using zen.src.matchMaking.messages;
-using zen.src.zen.dataProviders;
 using zen.match;
-using zen.matchMaking.events.outgoing;
 
 namespace zen.src.matchMaking.messages
 {

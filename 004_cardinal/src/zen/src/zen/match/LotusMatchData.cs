@@ -4,7 +4,6 @@ using solnerex.core;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.commands;
-using solnerex.engine.rendering;
 using solnerex.core.match;
 using solnerex.core.match.messages;
 using solnerex.core.localization;

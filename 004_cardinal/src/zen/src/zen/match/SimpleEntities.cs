@@ -10,7 +10,6 @@ using solnerex.core.localization;
 using solnerex.core.match;
 using solnerex.core.match.data;
 using solnerex.core.match.messages;
-using solnerex.core.match.projections;
 using cardinal.cards.data;
 using System.Linq;
 using zen.attributes;

@@ -5,7 +5,6 @@ using solnerex.core.commands;
 using solnerex.core.match;
 using solnerex.core.match.commands.messageCommands;
 using solnerex.core.prefabs.implementations.byflavor;
-using zen.src.zen.match.attributes;
 using zen.src.zen.match.pile;
 using zen.attributes;
 

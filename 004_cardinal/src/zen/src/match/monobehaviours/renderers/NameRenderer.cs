@@ -3,7 +3,6 @@ using solnerex.core.platform.providers;
 using UnityEngine;
 using UnityEngine.UI;
 using zen.src.zen.match;
-using zen.src.zen.match.monobehaviours.renderers;
 using zen.data;
 
 namespace zen.src.match.monobehaviours.renderers {

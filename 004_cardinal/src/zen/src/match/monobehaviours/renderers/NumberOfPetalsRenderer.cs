@@ -3,7 +3,6 @@ using solnerex.core.match;
 using UnityEngine;
 using UnityEngine.UI;
 using zen.src.zen.match;
-using zen.src.zen.match.monobehaviours.renderers;
 using zen.data;
 using zen.attributes;
 

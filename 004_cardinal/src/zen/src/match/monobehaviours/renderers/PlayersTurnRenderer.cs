@@ -3,9 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 using solnerex.core;
 using solnerex.core.match;
-using solnerex.core.match.players;
 using solnerex.core.commands;
-using solnerex.core.commands.view;
 using zen.match;
 using zen.data;
 

@@ -6,7 +6,6 @@ using solnerex.core.account;
 using solnerex.core.match;
 using zen.attributes;
 using zen.src.match.offlinePlay.Entities;
-using Renvenex;
 
 namespace zen.src.match.offlinePlay.actions
 {

@@ -4,7 +4,6 @@ using offlinePlay.offlineActions;
 using offlinePlay.offlineEntities;
 using zen.attributes;
 using zen.enums;
-using Renvenex;
 using constants = zen.constants.Constants;
 using solnerex.core.match;
 

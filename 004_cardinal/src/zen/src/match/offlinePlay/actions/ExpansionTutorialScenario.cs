@@ -3,9 +3,7 @@ using solnerex.core.eventTriggers.clientActions;
 using solnerex.core.match;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineEntities;
-using offlinePlay.offlineTriggers;
 using zen.enums;
-using zen.generated;
 
 namespace zen.src.match.offlinePlay.actions
 {

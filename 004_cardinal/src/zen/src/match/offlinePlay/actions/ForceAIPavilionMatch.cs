@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using solnerex.core;
-using solnerex.core.remoteNotifications;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineContext;
 using zen.enums;
-using zen.match.offlinePlay.actions.secondary;
 using zen.src.match.offlinePlay.Entities;
-using zen.match.offlinePlay.actions;
 
 namespace zen.src.match.offlinePlay.actions
 {

@@ -3,7 +3,6 @@ using solnerex.core;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineContext;
 using zen.enums;
-using zen.match.offlinePlay.actions.secondary;
 using zen.src.match.offlinePlay.Entities;
 
 namespace zen.src.match.offlinePlay.actions

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using solnerex.core.eventTriggers;
 using solnerex.core.eventTriggers.clientActions;
-using solnerex.core.GameRules.WinConditions;
 using solnerex.core.match;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineEntities;

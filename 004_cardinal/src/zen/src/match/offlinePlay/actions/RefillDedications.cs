@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineEntities;
-using offlinePlay.offlineTriggers;
 using zen.enums;
-using zen.match.offlinePlay.actions;
 using zen.src.match.offlinePlay.Entities;
 
 namespace zen.src.match.offlinePlay.actions

@@ -1,18 +1,11 @@
 using System.Collections.Generic;
-using offlinePlay.definitions;
-using offlinePlay.offlineAbstraction;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineContext;
 using offlinePlay.offlineEntities;
-using zen.match.offlinePlay.entities.tutorials;
 using zen.src.tutorials.clientEvents;
-using zen.src.zenMatch;
 using solnerex.core.match;
-using solnerex.core.localization.definitions;
 using solnerex.core.eventTriggers;
 using solnerex.core.eventTriggers.clientActions;
-using solnerex.core.extensions;
-using solnerex.core.extensions.collections.sets;
 
 namespace zen.src.match.offlinePlay.actions
 {

@@ -5,16 +5,7 @@ using offlinePlay.offlineContext;
 using offlinePlay.offlineEntities;
 using solnerex.core.eventTriggers;
 using solnerex.core.eventTriggers.clientActions;
-using offlinePlay.definitions;
-using offlinePlay.requirements;
-using offlinePlay.state;
-using zen.match.offlinePlay.entities.gameEntities;
-using zen.match.offlinePlay.entities.tutorials;
 using zen.src.tutorials.clientEvents;
-using zen.src.zenMatch;
-using zen.src.zenMatch.MatchObjects;
-using solnerex.core.localization.definitions;
-using solnerex.core.extensions;
 
 namespace zen.src.match.offlinePlay.actions
 {

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineContext;
 using offlinePlay.offlineEntities;
-using offlinePlay.offlineEntities.Events;
 using zen.attributes;
 using offlinePlay.offlinePlay.offlineActions;
-using offlinePlay.offlineContext.whereClauses.valueClauses;
 
 namespace zen.src.match.offlinePlay.actions
 {

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using solnerex.core.match;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineContext;
-using offlinePlay.attributes;
 using offlinePlay.offlineEntities;
-using offlinePlay.requirements;
 using zen.attributes;
 
 namespace zen.src.match.offlinePlay.actions

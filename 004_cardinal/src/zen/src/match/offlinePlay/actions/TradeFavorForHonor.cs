@@ -2,14 +2,10 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using solnerex.core.match;
-using solnerex.core.random;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineContext;
-using offlinePlay.attributes;
 using offlinePlay.offlineEntities;
-using offlinePlay.requirements;
 using zen.attributes;
-using zen.src.zenMatch.MatchObjects;
 
 namespace zen.src.match.offlinePlay.actions
 {

@@ -4,8 +4,6 @@ using offlinePlay.offlineContext;
 using zen.enums;
 using zen.attributes;
 using offlinePlay.offlinePlay.offlineActions;
-using offlinePlay.offlineContext.whereClauses.valueClauses;
-using offlinePlay.offlineEntities.Events;
 
 namespace zen.src.match.offlinePlay.actions
 {

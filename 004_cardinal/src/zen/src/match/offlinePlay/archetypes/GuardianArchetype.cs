@@ -7,8 +7,6 @@ using offlinePlay.offlineContext;
 using offlinePlay.offlinePlay.offlineActions;
 
 using zen.enums;
-using zen.itemTypes.spells;
-using zen.itemTypes;
 
 namespace zen.src.match.offlinePlay.archetypes
 {

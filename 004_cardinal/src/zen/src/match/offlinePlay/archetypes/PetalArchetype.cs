@@ -1,5 +1,4 @@
 using offlinePlay.offlineEntities;
-using offlinePlay.enums;
 
 using UnityEngine;
 using zen.attributes;

@@ -1,9 +1,7 @@
 using offlinePlay.offlineContext;
-using offlinePlay.offlineContext.Cache;
 using offlinePlay.offlineEntities;
 using offlinePlay.offlinePlay.offlineContext.whereClauses;
 using zen.attributes;
-using zen.itemTypes;
 
 namespace zen.src.match.offlinePlay.propertiesPhrases
 {

@@ -1,9 +1,7 @@
 using offlinePlay.offlineContext;
-using offlinePlay.offlineContext.Cache;
 using offlinePlay.offlineEntities;
 using offlinePlay.offlinePlay.offlineContext.whereClauses;
 using zen.attributes;
-using zen.itemTypes;
 using zen.enums;
 
 namespace zen.src.match.offlinePlay.propertiesPhrases

@@ -4,17 +4,11 @@ using offlinePlay.offlineContext;
 using offlinePlay.offlineEntities;
 using offlinePlay.offlinePlay.offlineActions;
 using zen.attributes;
-using offlinePlay.offlineContext.whereClauses;
 using zen.enums;
 using ZoneType = zen.enums.ZoneType;
 using Serialization = zen.deserialization.Serialization;
 using Object = cardinal.recordTypes.Object;
-using zen.itemTypes.spells;
-using zen.itemTypes;
-using zen.picking;
-using utilities;
 
-using src.pops;
 
 namespace zen.src.match.offlinePlay.selections
 {

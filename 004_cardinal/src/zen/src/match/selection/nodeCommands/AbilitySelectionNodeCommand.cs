@@ -21,7 +21,6 @@ namespace zen.src.match.selection.nodeCommands
 	using zen.src.match.monobehaviours;
 	using zen.src.zen.match;
 	using zen.src.zen.match.pile;
-	using zen.src.zen.match.pile.implementations.piles.selectables;
 	using zen.src.zen.match.renderer;
 
 	/// <summary>

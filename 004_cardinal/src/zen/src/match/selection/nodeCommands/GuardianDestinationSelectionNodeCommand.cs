@@ -3,17 +3,12 @@ using System.Collections;
 using solnerex.core;
 using solnerex.core.match;
 using solnerex.core.match.selection;
-using solnerex.core.prefabs.composition;
-using solnerex.core.rules;
 using solnerex.core.selection.selectionNodeCommands;
 using solnerex.core.commands;
 using solnerex.core.localization;
 using solnerex.core.prefabs.implementations;
 using solnerex.core.prefabs.implementations.byflavor;
-using solnerex.core.match.predicates;
-using globals;
 using solnerex.core.data;
-using mote.rapid.reporting;
 using System;
 
 using zen.attributes;
@@ -23,9 +18,7 @@ using zen.src.zen.match.renderer;
 using zen.src.challenges.events;
 using zen.src.zen.match;
 
-using zen.src.tutorial.commandevents;
 using zen.src.match.animations.commands;
-using zen.src.match.predicates;
 using zen.src.match.monobehaviours;
 
 namespace zen.src.match.selection.nodeCommands

@@ -10,7 +10,6 @@ using solnerex.core.util;
 using solnerex.core.eventTriggers;
 using solnerex.core.eventTriggers.clientTriggers;
 using zen.src.match.monobehaviours;
-using zen.src.tutorials.triggers;
 
 namespace zen.src.match.selection.nodeCommands{
 	[FlavoredClass("RefillHandTargetInformation")]

@@ -13,7 +13,6 @@ using zen.enums;
 using zen.src.menus;
 using zen.src.match.monobehaviours;
 using zen.src.zen.match;
-using zen.src.tutorials.triggers;
 
 namespace zen.src.match.selection.nodeCommands{
 	[FlavoredClass("SpecialPowerTargetInformation")]

@@ -4,7 +4,6 @@ namespace zen.src.match.sequences.lotusCommands
 	using solnerex.core.commands;
 	using solnerex.core.match;
 	using solnerex.core.match.commands;
-	using solnerex.core.match.event_tracking;
 	using solnerex.core.match.sequence;
 	using solnerex.core.prefabs.implementations.byflavor;
 	using solnerex.core.util;

@@ -12,7 +12,6 @@ namespace zen.src.match.sequences.lotusCommands
 	using System.Collections.Generic;
 	using System.Linq;
 	using zen.src.match.animations.commands;
-	using zen.src.match.monobehaviours.hand;
 	using zen.src.match.sequences.zenCommands;
 	using zen.src.zen.match;
 	using zen.src.zen.match.pile;

@@ -14,7 +14,6 @@ using zen.data;
 using zen.match;
 using solnerex.core.match;
 using zen.src.zen.match;
-using solnerex.core.commandline;
 
 namespace zen.src.match.sequences.lotusCommands
 {

@@ -8,7 +8,6 @@ using solnerex.core.match.commands;
 using solnerex.core.match.sequence;
 using solnerex.core.prefabs.implementations;
 using solnerex.core.prefabs.implementations.byflavor;
-using zen.src.match.backgroundProcessing.sequences;
 using zen.attributes;
 using zen.match;
 using zen.src.match.commands;

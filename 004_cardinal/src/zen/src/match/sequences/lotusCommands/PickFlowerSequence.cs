@@ -17,8 +17,6 @@ using solnerex.core.match.sequence;
 using zen.attributes;
 using solnerex.core.util;
 using zen.enums;
-using solnerex.core.challenges;
-using solnerex.core.load;
 
 namespace zen.src.match.sequences.lotusCommands
 {

@@ -13,7 +13,6 @@ namespace zen.src.match.sequences.lotusCommands
 	using zen.src.match.animations.commands;
 	using zen.src.match.sequences.zenCommands;
 	using zen.src.zen.match;
-	using zen.src.zen.match.performers;
 
 	public class PickPetalSequence : ContextSequence
 	{

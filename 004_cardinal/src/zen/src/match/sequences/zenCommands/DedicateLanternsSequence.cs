@@ -11,8 +11,6 @@ using zen.src.challenges.definitions;
 using zen.src.challenges.events;
 using zen.src.match.animations.commands;
 using zen.src.match.monobehaviours;
-using zen.src.match.sound.commands;
-using zen.src.match.thenable.commands;
 using zen.src.preferences;
 using zen.src.prefabs;
 using UnityEngine;

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using cardinal.src.match.sequences;
-using solnerex.core.assets.providers;
 using solnerex.core.commands;
-using solnerex.core.Managers;
 using solnerex.core.match.commands;
 using solnerex.core.match.sequence;
 using zen.src.match.animations.commands;
@@ -11,7 +9,6 @@ using UnityEngine;
 using zen.src.match.monobehaviours;
 using solnerex.core.networking;
 using solnerex.core.util;
-using zen.src.match.sound.commands;
 using zen.src.prefabs;
 using zen.src.preferences;
 using zen.src.challenges.definitions;
@@ -19,10 +16,6 @@ using zen.src.challenges.events;
 using zen.enums;
 using zen.match;
 using zen.attributes;
-using zen.leaderboard;
-using zen.leaderboard.commands;
-using zen.levelProgress;
-using zen.progression.commands;
 
 namespace zen.src.match.sequences.zenCommands
 {

@@ -1,9 +1,6 @@
 using cardinal.src.match.sequences;
 using solnerex.core;
-using solnerex.core.animations;
-using solnerex.core.animations.commands;
 using solnerex.core.commands;
-using solnerex.core.Managers;
 using solnerex.core.match.commands;
 using solnerex.core.match.sequence;
 using solnerex.core.platform;

@@ -4,7 +4,6 @@ using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.account;
 using solnerex.core;
-using zen.src.match.renderManagement;
 using solnerex.core.prefabs.implementations.byflavor;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,8 +18,6 @@ using zen.src.zen.match.renderer;
 using zen.data;
 using zen.src.match.animations.commands;
 using cardinal.renderer.configData;
-using solnerex.core.rendererManagement.cardData;
-using zen.animations;
 
 namespace zen.src.zen.match.pile
 {

@@ -4,7 +4,6 @@ using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.account;
 using solnerex.core;
-using zen.src.match.renderManagement;
 using solnerex.core.prefabs.implementations.byflavor;
 using System.Collections.Generic;
 using solnerex.core.rendererManagement;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 using solnerex.core;
-using solnerex.core.hotswap;
 using solnerex.core.match;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;

@@ -7,8 +7,6 @@ using solnerex.core.rendererManagement;
 using solnerex.core.match;
 using solnerex.core.match.selection;
 using solnerex.core.data;
-using solnerex.core.units;
-using zen.commands;
 using src.match.renderManagement.flavoredRenderProvider;
 using zen.data;
 

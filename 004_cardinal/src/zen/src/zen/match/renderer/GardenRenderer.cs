@@ -11,7 +11,6 @@ using solnerex.core.match;
 using solnerex.core.render;
 using DG.Tweening;
 using solnerex.core.commands;
-using solnerex.core.commands.factory;
 using solnerex.core.match.selection;
 using solnerex.core.selection;
 using zen.enums;

@@ -6,7 +6,6 @@ using hydra.enums;
 using UnityEngine;
 using UnityEngine.UI;
 using zen.src.menus;
-using zen.src.multiplayer;
 
 
 namespace zen.src.match.monobehaviours.renderers.dialogs

@@ -3,14 +3,10 @@ using UnityEngine.UI;
 using solnerex.core;
 using solnerex.core.match;
 using solnerex.core.input;
-using solnerex.core.input.inputDevices;
-using solnerex.core.input.controllerMaps.games.zen;
-using solnerex.core.text;
 using zen.match.commands;
 using zen.match.monobehaviours.renderers.dialogs;
 using zen.src.menus;
 using zen.src.preferences;
-using solnerex.core.input.controllerMaps;
 
 namespace zen.src.match.monobehaviours.renderers.dialogs {
   public class OptionsMenuRenderer : DialogRenderer {

@@ -1,19 +1,11 @@
 using System.Collections;
 using cardinal;
 using solnerex.core;
-using solnerex.core.analytics.events;
 using solnerex.core.commands;
-using solnerex.core.json;
-using solnerex.core.trackers;
-using hydra.main;
 using UnityEngine;
-using zen.src.challenges.commands;
 using zen.src.menus;
 using zen.src.preferences;
 using zen.src.match.commands;
-using zen.src.kits.model;
-using zen.timeline;
-using zen.cardinal.data;
 
 namespace zen.src.match.monobehaviours.renderers.dialogs
 {

@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using zen.src.menus;
 using zen.src.zen.match;
-using zen.src.zen.match.playmat;
-using zen.src.zen.match.playmat_API;
 
 namespace zen.src.match.monobehaviours.renderers.dialogs {
 	public class PlaymatResignButton : MonoBehaviour {

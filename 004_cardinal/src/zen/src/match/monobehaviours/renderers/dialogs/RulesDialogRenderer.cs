@@ -4,7 +4,6 @@ using solnerex.core.commands;
 using UnityEngine;
 using UnityEngine.UI;
 using zen.src.menus;
-using zen.src.menus.allNotes;
 namespace zen.src.match.monobehaviours.renderers.dialogs
 {
 	internal class RulesDialogRenderer : DialogRenderer
