@@ -182,7 +182,7 @@ namespace zen.src.match.monobehaviours
 
         void StopFireworksLoop()
         {
-            var loop = panel.GetComponent<zen.src.audio.LoopSound>();
+            var loop = panel.GetComponent<global::zen.src.audio.LoopSound>();
             if (loop != null)
             {
                 loop.StopLooping();
