@@ -36,4 +36,22 @@ public static class RayUtil {
 		result.Data.Sort((a, b) => a.Hit.distance.CompareTo(b.Hit.distance));
 		return result;
 	}
+
+	/// <summary>
+	/// Adds the hits through every active camera at a screen position to hits, nearest first when
+	/// sorted.
+	/// </summary>
+	public static void RacastQueryInAllCameras(Vector3 screenPosition, bool sorted, List<CameraRaycastHit> hits) {
+		foreach (Camera cam in Object.FindObjectsOfType<Camera>()) {
+			if (!cam.isActiveAndEnabled) {
+				continue;
+			}
+			foreach (RaycastHit hit in Physics.RaycastAll(cam.ScreenPointToRay(screenPosition))) {
+				hits.Add(new CameraRaycastHit(cam, hit));
+			}
+		}
+		if (sorted) {
+			hits.Sort((a, b) => a.Hit.distance.CompareTo(b.Hit.distance));
+		}
+	}
 }

@@ -26,4 +26,11 @@ public static class VectorUtil {
 	public static bool Approximately(this Vector3 a, Vector3 b) {
 		return Mathf.Approximately(a.x, b.x) && Mathf.Approximately(a.y, b.y) && Mathf.Approximately(a.z, b.z);
 	}
+
+	/// <summary>
+	/// The vector moved by the amount along z.
+	/// </summary>
+	public static Vector3 plusZ(this Vector3 value, float z) {
+		return new Vector3(value.x, value.y, value.z + z);
+	}
 }

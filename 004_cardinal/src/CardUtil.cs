@@ -1,4 +1,6 @@
 using cardinal.card.data;
+using hydra.attributes;
+using hydra.enums;
 using solnerex.core.data.composition;
 
 public static class CardUtil
@@ -17,5 +19,14 @@ public static class CardUtil
 	public static int? Cost(DataComponent card)
 	{
 		return 0;
+	}
+
+	/// <summary>
+	/// The card type an entity or archetype carries; null for anything without attributes.
+	/// </summary>
+	public static CardTypes? CardType(DataComponent card)
+	{
+		var attributes = card as AttributeDataComponent;
+		return attributes != null ? attributes.GetAttribute(HydraAttributes.HydraCardType).Value : null;
 	}
 }

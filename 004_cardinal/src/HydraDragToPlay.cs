@@ -5,12 +5,10 @@ using solnerex.core.match;
 using solnerex.core.data.composition;
 using solnerex.core.data.providers;
 using solnerex.core.rendererManagement.configData;
-using solnerex.core.Rendering.view.raycast;
 using cardinal.renderer.configData;
-using evt.src;
 using System.Linq;
 using cardinal.src.audio;
-using evt.src.dotnet.util;
+using cardinal.match.render;
 using cardinal.match.selection;
 using cardinal.src.match;
 

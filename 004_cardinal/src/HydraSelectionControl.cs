@@ -24,6 +24,7 @@ using solnerex.core.rendererManagement.configData;
 using hydra.enums;
 using hydra.match;
 using hydra.match.commands;
+using hydra.match.data;
 using cardinal.cards.data;
 using cardinal.match.drag;
 using cardinal.match.selection;
@@ -295,7 +296,7 @@ public class HydraSelectionControl : MonoBehaviour, IDragSource
             if (offer.Running)
             {
                 offer.Terminate();
-                selectionModel.Prompt.Set(null);
+                selectionModel.Prompt.Set((LocalizableText)null);
             }
 
             if (offer is SelectionWithTargets)

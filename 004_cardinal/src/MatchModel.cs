@@ -79,6 +79,15 @@ public class MatchModel : DataProvider {
         }
     }
 
+    /// <summary>
+    /// Solo, solo draft and tutorial matches are played against the AI.
+    /// </summary>
+    public bool IsAIMatch {
+        get {
+            return MatchType == MatchType.Solo || MatchType == MatchType.SoloDraft || MatchType == MatchType.Tutorial;
+        }
+    }
+
     #endregion // public data
 
     #region Configure

@@ -24,6 +24,16 @@ public static class Prompts {
     /// prompt cancellable.
     /// </summary>
     public static bool IsCancellable(LocalizedString prompt) { return isPrompt(prompt, OVERFLOW_SACRIFICE, MOMENT_OF_CLARITY); }
+    /// <summary>
+    /// A full selection under these prompts waits for the confirm button instead of being sent
+    /// at once: they are the ones whose dialogs carry an OK button.
+    /// </summary>
+    public static bool RequiresConfirmation(LocalizedString prompt) { return isPrompt(prompt, OVERFLOW_SACRIFICE, MOMENT_OF_CLARITY); }
+    /// <summary>
+    /// Under this prompt a click on another card replaces a full selection, so the card to
+    /// sacrifice can be changed before confirming.
+    /// </summary>
+    public static bool AllowReselect(LocalizedString prompt) { return isPrompt(prompt, OVERFLOW_SACRIFICE); }
     public const string OVERFLOW_SACRIFICE = "com.sylevia.hydra.rules.states.PlayCardPhaseState.Prompt1";
     public const string MOMENT_OF_CLARITY = "com.sylevia.hydra.selection.prompts.selectToKeep";
 }

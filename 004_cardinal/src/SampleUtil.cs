@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using cardinal.renderer.configData;
 using solnerex.core.data.composition;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
+using UnityEngine;
 
 /// <summary>
 /// Samples where the match's cards are drawn.
@@ -14,5 +16,17 @@ public static class SampleUtil
     public static IDictionary<DataComposition, VisibilityConfiguration> GetCards(MatchCardLayer layer)
     {
         return RendererManager.Get().GetCards((int)layer);
+    }
+
+    /// <summary>
+    /// A card that is no entity, drawn in the mode under the parent, for measuring the cards an
+    /// area will hold.
+    /// </summary>
+    public static KeyValuePair<DataComposition, VisibilityConfiguration> GetFauxCard(ModeData.DisplayMode mode, Transform parent)
+    {
+        var config = RendererManager.Get().ConfigFactory.GetConfiguration();
+        config.GetOne<ModeData>().Mode = mode;
+        config.GetOne<HierarchyData>().Parent = parent;
+        return new KeyValuePair<DataComposition, VisibilityConfiguration>(new DataComposition(), config);
     }
 }

@@ -3,7 +3,6 @@ namespace hydra.match
     using System.Collections.Generic;
     using cardinal.match.prediction;
     using cardinal.match.selection;
-    using cardinal.match.selection.messages;
     using cardinal.src.emotes;
     using cardinal.src.match;
     using cardinal.src.match.animations;

@@ -80,4 +80,13 @@ public class VersionedSet<T>:
     void ICollection<T>.CopyTo(T[] array, int arrayIndex) { data.CopyTo(array, arrayIndex); }
 
     bool ICollection<T>.IsReadOnly { get { return false; } }
+
+    /// <summary>
+    /// Adds every item; the version changes only when one was not yet present.
+    /// </summary>
+    public void UnionWith(IEnumerable<T> items) {
+        int count = data.Count;
+        data.UnionWith(items);
+        if (data.Count != count) { markDirty(); }
+    }
 }

@@ -76,5 +76,13 @@ namespace solnerex.core.rendererManagement
                 renderProvider.ApplyDataToRenderers(cards);
             }
         }
+
+        /// <summary>
+        /// The scene's render provider, which draws the cards and measures their prefabs.
+        /// </summary>
+        public IRenderProvider PrefabProvider
+        {
+            get { return renderProvider ?? (renderProvider = Finder.FindOrThrow<IRenderProvider>()); }
+        }
     }
 }

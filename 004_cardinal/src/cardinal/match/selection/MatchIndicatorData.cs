@@ -1,7 +1,6 @@
 using solnerex.core.data.composition;
 using solnerex.core;
 using solnerex.core.match;
-using solnerex.core.data.reference;
 using solnerex.core.ids;
 
 using System;
@@ -10,7 +9,6 @@ using System.Linq;
 using cardinal.match.flags;
 
 using hydra.match;
-using hydra.data.components;
 
 using UnityEngine;
 

@@ -18,6 +18,7 @@ namespace cardinal.match.selection
 		private readonly VersionedProperty<T> _ConfirmLabel;
 		private readonly VersionedProperty<bool> _AllowPass;
 		private readonly VersionedProperty<T> _PassLabel;
+		private readonly VersionedProperty<bool> _ServerSuggestedPass;
 
 		public SelectionButtonsModel()
 		{
@@ -29,6 +30,8 @@ namespace cardinal.match.selection
 
 			_AllowPass    = new VersionedProperty<bool>(() => markDirty());
 			_PassLabel    = new VersionedProperty<T>(() => markDirty());
+
+			_ServerSuggestedPass = new VersionedProperty<bool>(() => markDirty());
 		}
 
 		public bool AllowCancel
@@ -68,6 +71,15 @@ namespace cardinal.match.selection
 		}
 
 		/// <summary>
+		/// Set when the server marks passing as the suggested action.
+		/// </summary>
+		public bool ServerSuggestedPass
+		{
+			get { return _ServerSuggestedPass.Value; }
+			set { _ServerSuggestedPass.Value = value; }
+		}
+
+		/// <summary>
 		/// After Reset, Cancel, Confirm and Pass on an offer using this model throw
 		/// PermissionDenied. Labels become default(T), which is null for a reference type.
 		/// </summary>
@@ -76,6 +88,7 @@ namespace cardinal.match.selection
 			AllowCancel   = false;
 			AllowConfirm  = false;
 			AllowPass     = false;
+			ServerSuggestedPass = false;
 
 			CancelLabel   = default(T);
 			ConfirmLabel  = default(T);

@@ -4,7 +4,7 @@ namespace cardinal.match.selection
     using System.Collections.Generic;
     using System.Linq;
     using cardinal.match.messages;
-    using cardinal.match.selection.messages;
+    using cardinal.match.prediction;
     using cardinal.src.match.selection;
     using solnerex.core;
     using solnerex.core.data.providers;
@@ -137,7 +137,7 @@ namespace cardinal.match.selection
         protected override void end()
         {
             // The prompt is cleared before the model reset so nothing stale stays on screen.
-            this.prompt.Set(null);
+            this.prompt.Set((LocalizableText)null);
             this.reset();
         }
 
@@ -252,7 +252,7 @@ namespace cardinal.match.selection
 
             if (this.model.Indicators.Selectable.Count == 0)
             {
-                prompt.Set(null);
+                prompt.Set((LocalizableText)null);
             }
 
             // With IgnoreFirst the only step 1 choice is picked automatically, so the player

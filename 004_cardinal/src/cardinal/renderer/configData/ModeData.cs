@@ -4,7 +4,7 @@ namespace cardinal.renderer.configData
 {
     /// <summary>
     /// Per-entity render mode: how the card is shown where it is, and whether it is shown for
-    /// the mulligan.
+    /// the mulligan or a reveal dialog.
     /// </summary>
     public class ModeData : DataComponent
     {
@@ -24,5 +24,7 @@ namespace cardinal.renderer.configData
         public DisplayMode Mode = DisplayMode.Detailed;
 
         public bool IsMulligan = false;
+
+        public bool IsReveal = false;
     }
 }

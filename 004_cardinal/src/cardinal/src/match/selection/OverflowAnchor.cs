@@ -7,5 +7,12 @@ namespace cardinal.src.match.selection
 	/// </summary>
 	public class OverflowAnchor : MonoBehaviour
 	{
+		/// <summary>
+		/// Where a card presented at this anchor is placed.
+		/// </summary>
+		public GlobalTransform GetTransform()
+		{
+			return new GlobalTransform(transform);
+		}
 	}
 }

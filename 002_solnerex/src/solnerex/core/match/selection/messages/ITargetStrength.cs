@@ -10,7 +10,11 @@ namespace solnerex.core.match.selection.messages
         Negative,
         Forced,
         Enhanced,
-        Depleted
+        Depleted,
+        DEFAULT,
+        EFFECT,
+        INVALID,
+        Bonus
     }
 
     public enum TargetPreference

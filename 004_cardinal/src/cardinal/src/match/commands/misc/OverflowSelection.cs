@@ -137,7 +137,7 @@ namespace cardinal.src.match.commands.misc {
 
         int IRenderRequester.Layer {
             get {
-                return MatchCardLayer.GameplayAnimation;
+                return (int)MatchCardLayer.GameplayAnimation;
             }
         }
 
