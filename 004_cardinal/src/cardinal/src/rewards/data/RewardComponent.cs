@@ -3,6 +3,7 @@ using cardinal.cards.data;
 using cardinal.data;
 using cardinal.src.campaign.messages.outgoing;
 using cardinal.src.products;
+using cardinal.src.rewards.commands;
 using cardinal.src.rewards.rendering;
 using cardinal.src.rewards.rendering.stingers;
 using solnerex.core;
