@@ -5,7 +5,6 @@ namespace cardinal.src.card
 {
     using solnerex.core.data;
     using solnerex.core.data.composition;
-    using solnerex.core.network.messages;
 
     /// <summary>
     /// Renders a card name, cut to maxCharacters with an indicator appended, then wrapped in color

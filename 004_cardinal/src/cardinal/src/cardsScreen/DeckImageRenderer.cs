@@ -2,7 +2,6 @@ using cardinal.src.assetBundles;
 using cardinal.cards.data;
 using UnityEngine;
 using UnityEngine.UI;
-using cardinal.src.core;
 
 namespace cardinal.src.cardsScreen
 {

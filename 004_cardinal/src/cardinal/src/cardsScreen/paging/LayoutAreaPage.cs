@@ -7,7 +7,6 @@ namespace cardinal.src.cardsScreen.paging
     using solnerex.core.layout;
     using solnerex.core.rendererManagement;
     using solnerex.core.rendererManagement.configData;
-    using solnerex.u5bundles.integration.bundle;
     using hydra.deckeditor.data;
     using UnityEngine;
 

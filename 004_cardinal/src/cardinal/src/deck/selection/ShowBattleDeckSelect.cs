@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using cardinal.preferences.enums;
 using cardinal.src.matchMaking;
 using cardinal.src.matchMaking.commands;
 using cardinal.src.dialogs.dataComponents;
