@@ -232,5 +232,45 @@ namespace Game.Tests
             Assert.True(match.MatchEnd.Ready);
             Assert.Equal(MatchEndModel.Outcomes.Win, match.MatchEnd.Outcome);
         }
+
+
+        private class Played : cardinal.match.prediction.IPrediction
+        {
+            private readonly List<string> undone;
+            private readonly string name;
+
+            public Played(List<string> undone, string name)
+            {
+                this.undone = undone;
+                this.name = name;
+            }
+
+            public bool Completed { get { return true; } }
+
+            public Command GetRewindCommand()
+            {
+                return name == null ? null : new Noop().Then(() => undone.Add(name));
+            }
+        }
+
+        [Fact]
+        public void TheLocalPlayersTimeoutRewindsThePredictedPlaysLatestFirstOnce()
+        {
+            var match = startMatch(null);
+            var authority = match.gameObject.AddComponent<cardinal.match.prediction.PrescienceAuthority>();
+            var undone = new List<string>();
+            authority.Add(new Played(undone, "first"));
+            authority.Add(new Played(undone, null));
+            authority.Add(new Played(undone, "second"));
+
+            foreach (var who in new[] { "them", "me", "me" })
+            {
+                var command = new MessageCommands(m => false).Create(new cardinal.src.match.selection.PlayerTimedOut { AccountID = account(who) });
+                command.Execute();
+                Assert.True(PlayerLoop.RunUntil(() => command.Completed, 20));
+            }
+
+            Assert.Equal(new[] { "second", "first" }, undone);
+        }
     }
 }
