@@ -2,14 +2,13 @@ using System.Collections;
 using solnerex.core.commands;
 
 /// <summary>
-/// Takes the local player's hand out of the mulligan: the mulligan ends for the rest of the
-/// match.
+/// Leaves the local player's redraw (mulligan) mode: the match's mulligan model ends for good.
 /// </summary>
 public class EndMulliganMode : Command
 {
-    protected override IEnumerator execute()
-    {
-        HydraMatchData.Find().Mulligan.End();
-        yield break;
-    }
+	protected override IEnumerator execute()
+	{
+		HydraMatchData.Find().Mulligan.End();
+		yield break;
+	}
 }
