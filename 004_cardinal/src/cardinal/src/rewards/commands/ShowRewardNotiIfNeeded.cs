@@ -18,6 +18,35 @@ namespace cardinal.src.rewards.commands
 		public ShowRewardNotiIfNeeded() { }
 
 		/// <summary>
+		/// Every unseen rewards notice becomes one batch, headed by its context; the notices are
+		/// acknowledged here, and the rewards screen plays only if there was any.
+		/// </summary>
+		protected override IEnumerator execute()
+		{
+			var notifications = Finder.FindOrThrow<Notifications>();
+			var batches = new List<RewardBatch>();
+			foreach (var notice in new List<Notification>(notifications.Unseen))
+			{
+				var rewards = notice.Payload as HaveSomeRewards;
+				if (rewards == null)
+				{
+					continue;
+				}
+				batches.Add(new RewardBatch
+				{
+					Stinger = getStinger(rewards.Context),
+					Rewards = new List<RewardComponent>(parseRewards(rewards.Rewards)).AsReadOnly()
+				});
+				notifications.MarkSeen(notice.ID);
+				notifications.Acknowledge(notice);
+			}
+			if (batches.Count > 0)
+			{
+				yield return new DisplayRewards(new rendering.RewardsModel(batches));
+			}
+		}
+
+		/// <summary>
 		/// Known reward contexts map to fixed header keys; any other context is used as the
 		/// localization key itself.
 		/// </summary>
