@@ -6,6 +6,7 @@ using cardinal.src.ui;
 using solnerex.core.archetypes;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
+using solnerex.core.ui.moz.implementations;
 using hydra.attributes;
 using UnityEngine;
 

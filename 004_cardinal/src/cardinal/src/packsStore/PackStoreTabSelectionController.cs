@@ -19,6 +19,7 @@ namespace cardinal.src.packsStore
 	using solnerex.core.data;
 	using solnerex.core.data.@async;
 	using solnerex.core.data.composition;
+	using solnerex.core.network.hydra;
 	using solnerex.iap.store;
 	using hydra.attributes;
 	using UnityEngine;

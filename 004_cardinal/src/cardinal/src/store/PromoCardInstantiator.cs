@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using solnerex.core;
 using solnerex.core.archetypes;
+using solnerex.core.ui.moz.implementations;
 using cardinal.src.landing;
 
 namespace cardinal.src.store

@@ -10,6 +10,8 @@ using solnerex.core.data.composition;
 using solnerex.core.session;
 using solnerex.core;
 using solnerex.core.notifications.messages.incoming;
+using hydra.requests;
+using solnerex.core.network.messages;
 using solnerex.core.wargServer;
 using solnerex.core.localization;
 using solnerex.core.archetypes;

@@ -1,4 +1,5 @@
 using cardinal.data;
+using cardinal.scenes.transitions;
 using cardinal.src.common;
 using cardinal.src.scenes.transitions;
 using cardinal.src.util;
@@ -6,6 +7,7 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.commerce;
 using solnerex.core.data.composition;
+using solnerex.core.data.operators;
 using hydra.commerce.commands;
 using hydra.commerce.data;
 using System;

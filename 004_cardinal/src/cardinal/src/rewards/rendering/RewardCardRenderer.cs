@@ -1,8 +1,13 @@
 using cardinal.src.match;
 using cardinal.src.rewards.data;
+using cardinal.src.widgets;
 using solnerex.core;
+using solnerex.core.card;
+using solnerex.core.ui.mortar;
 using solnerex.core.ui.moz;
+using solnerex.core.ui.moz.implementations;
 using hydra.enums;
+using Subscription;
 using UnityEngine;
 
 namespace cardinal.src.rewards.rendering {

@@ -1,5 +1,6 @@
 using cardinal.src.rewards.data;
 using solnerex.core;
+using solnerex.core.rendererManagement.customRenderers;
 using hydra.enums;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,3 +1,4 @@
+using UF = solnerex.core.UnityFramework;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;

@@ -1,5 +1,6 @@
 using cardinal.src;
 using solnerex.core.data.composition;
+using solnerex.core.ui.moz.implementations;
 using UnityEngine;
 using UnityEngine.UI;
 
