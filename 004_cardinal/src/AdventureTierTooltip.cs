@@ -18,7 +18,7 @@ class AdventureTierTooltip : MonoBehaviour
         AdventureProvider adv = AdventureProvider.Find();
 
         StringTooltipSource tooltip = GetComponent<StringTooltipSource>();
-        if(adv.SelectedMode.Value == AdventureModes.Gauntlet)
+        if(adv.SelectedMode.Value == AdventureModes.Quest)
         {
             tooltip.TooltipString = getPvERankTooltip(arenaTierData);
         }

@@ -27,7 +27,7 @@ class ArenaTierRenderer : MonoBehaviour {
 
         cache = Finder.FindOrThrow<ArenaViewedSceneCache>();
 
-        hydra.enums.ArenaTiers? viewedTier = mode == AdventureModes.Gauntlet ? cache.PveTier : cache.PvpTier;
+        hydra.enums.ArenaTiers? viewedTier = mode == AdventureModes.Quest ? cache.PveTier : cache.PvpTier;
         if(viewedTier != null)
         {
             // Unlike the rank-up label this uses the tier as it is, without adding one.

@@ -113,7 +113,7 @@ internal partial class ArenaPlayerNode : ArenaNodeBase {
         ArenaViewedSceneCache cache = Finder.FindOrThrow<ArenaViewedSceneCache>();
         // Gauntlet reads the PvE tier from the viewed-scene cache, every other mode the PvP tier;
         // a null tier clears the label.
-        hydra.enums.ArenaTiers? tier = mode != AdventureModes.Gauntlet ? cache.PvpTier : cache.PveTier;
+        hydra.enums.ArenaTiers? tier = mode != AdventureModes.Quest ? cache.PvpTier : cache.PveTier;
         if(tier != null)
         {
             // The key uses tier + 1, so it names the rank one above the cached one, e.g. cached
