@@ -12,7 +12,7 @@ class AdventureTierTooltip : MonoBehaviour
     void Start()
     {
         // Sets the rank tooltip once at Start from the account's tier data; modes other than
-        // Gauntlet and Conquest leave the tooltip unchanged.
+        // Quest and Conquest leave the tooltip unchanged.
         var arenaTierData = Finder.FindOrThrow<AccountProvider>().Account.GetOne<ArenaTierData>();
 
         AdventureProvider adv = AdventureProvider.Find();

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 namespace cardinal.src.adventure {
 
 /// <summary>
-/// Shows the cached rank name for the selected mode; Gauntlet uses the PvE tier, other modes the
+/// Shows the cached rank name for the selected mode; Quest uses the PvE tier, other modes the
 /// PvP tier.
 /// </summary>
 class ArenaTierRenderer : MonoBehaviour {

@@ -111,7 +111,7 @@ internal partial class ArenaPlayerNode : ArenaNodeBase {
         AdventureProvider adventureProvider = AdventureProvider.Find();
         AdventureModes mode = adventureProvider.SelectedMode.Value;
         ArenaViewedSceneCache cache = Finder.FindOrThrow<ArenaViewedSceneCache>();
-        // Gauntlet reads the PvE tier from the viewed-scene cache, every other mode the PvP tier;
+        // Quest reads the PvE tier from the viewed-scene cache, every other mode the PvP tier;
         // a null tier clears the label.
         hydra.enums.ArenaTiers? tier = mode != AdventureModes.Quest ? cache.PvpTier : cache.PveTier;
         if(tier != null)
