@@ -38,5 +38,11 @@ namespace cardinal.src.dailyGoals.rendering
 			// Setting AssetName is what asks the loader to load the sprite.
 			loader.AssetName = isComplete ? model.PostCompletion : model.PreCompletion;
 		}
+
+		private void handleLoader()
+		{
+			if (loader.State == BundleLoader<Sprite>.States.Loaded)
+				image.sprite = loader.Asset;
+		}
 	}
 }
