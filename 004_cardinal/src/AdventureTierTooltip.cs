@@ -12,13 +12,13 @@ class AdventureTierTooltip : MonoBehaviour
     void Start()
     {
         // Sets the rank tooltip once at Start from the account's tier data; modes other than
-        // Gauntlet and Conquest leave the tooltip unchanged.
+        // Quest and Conquest leave the tooltip unchanged.
         var arenaTierData = Finder.FindOrThrow<AccountProvider>().Account.GetOne<ArenaTierData>();
 
         AdventureProvider adv = AdventureProvider.Find();
 
         StringTooltipSource tooltip = GetComponent<StringTooltipSource>();
-        if(adv.SelectedMode.Value == AdventureModes.Gauntlet)
+        if(adv.SelectedMode.Value == AdventureModes.Quest)
         {
             tooltip.TooltipString = getPvERankTooltip(arenaTierData);
         }

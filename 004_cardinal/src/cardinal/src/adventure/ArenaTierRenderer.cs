@@ -10,7 +10,7 @@ using UnityEngine.UI;
 namespace cardinal.src.adventure {
 
 /// <summary>
-/// Shows the cached rank name for the selected mode; Gauntlet uses the PvE tier, other modes the
+/// Shows the cached rank name for the selected mode; Quest uses the PvE tier, other modes the
 /// PvP tier.
 /// </summary>
 class ArenaTierRenderer : MonoBehaviour {
@@ -27,7 +27,7 @@ class ArenaTierRenderer : MonoBehaviour {
 
         cache = Finder.FindOrThrow<ArenaViewedSceneCache>();
 
-        hydra.enums.ArenaTiers? viewedTier = mode == AdventureModes.Gauntlet ? cache.PveTier : cache.PvpTier;
+        hydra.enums.ArenaTiers? viewedTier = mode == AdventureModes.Quest ? cache.PveTier : cache.PvpTier;
         if(viewedTier != null)
         {
             // Unlike the rank-up label this uses the tier as it is, without adding one.
