@@ -17,6 +17,6 @@ public class QuestReward
 	/// </summary>
 	public static LegacyWrappedReward FromDelta(GuildQuestCompleted delta)
 	{
-        return new LegacyWrappedReward(delta.Info.Reward, delta.Info.Guild, delta.Info.Description);
+        return new LegacyWrappedReward(delta.Info.Reward, delta.Info.Guild, (string)delta.Info.Description);
 	}
 }
