@@ -2,6 +2,7 @@ using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;
 using solnerex.core.session;
+using solnerex.core.appsflyer;
 using cardinal.src.profile.messages.incoming;
 using cardinal.src.profile.messages.outgoing;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 // The game server stand-in's answers for the login and profile screens: the legal documents of a
 // country (the stand-in has one, the licence agreement, whatever the country or locale), and the
-// profile of a known account, with its name and nothing played, won or collected yet.
+// profile of a known account, with its name and nothing played, won or collected yet; a chosen
+// avatar is acknowledged.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -8,7 +9,7 @@ namespace GameServer
 {
 	public static class Login
 	{
-		/// <summary>Adds the reply for a legal documents or profile request; false for any other message.</summary>
+		/// <summary>Adds the reply for a legal documents, avatar or profile request; false for any other message.</summary>
 		public static bool Answer(ServerState state, string name, JsonObject fields, List<JsonObject> replies)
 		{
 			switch (name)
@@ -18,6 +19,9 @@ namespace GameServer
 					{
 						["legalDocs"] = new JsonArray(new JsonObject { ["id"] = 1, ["docType"] = "EULA", ["fullName"] = "End User Licence Agreement", ["url"] = "about:blank" })
 					}));
+					return true;
+				case "SelectAvatar":
+					replies.Add(Answers.Envelope("AvatarSelected", new JsonObject()));
 					return true;
 				case "GetProfile":
 					var id = Answers.Text(fields["id"]);

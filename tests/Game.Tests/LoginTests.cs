@@ -460,6 +460,34 @@ namespace Game.Tests
             Assert.Equal("knight", getProfile.Profile.Avatar.Username.ID);
         }
 
+        [Fact]
+        public void AChosenAvatarIsSentAndThePickCompletesOnceTheServerTakesIt()
+        {
+            var gateway = connector(startServer());
+            var mine = connect(gateway);
+            run(new CreateAnonymousAccount(mine, "device-a"));
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            provider.Initialize(mine);
+
+            var picked = new SelectedAvatarData(true);
+            var picker = new GameObject("picker");
+            picker.AddComponent<SubscriptionProvider>().Data = new DataComposition(picked);
+            var button = new GameObject("select").AddComponent<UnityEngine.UI.Button>();
+            button.transform.SetParent(picker.transform);
+            // The button's controller (internal), on the button as the picker holds it.
+            button.gameObject.AddComponent(typeof(SessionProvider).Assembly.GetType("SelectAvatarButtonController"));
+            PlayerLoop.Frame();
+            PlayerLoop.Frame();
+            Assert.False(button.interactable);
+
+            picked.Avatar = new solnerex.core.archetypes.ArchetypeComponent(new solnerex.core.archetypes.ArchetypeID(Guid.NewGuid()), new solnerex.core.attributes.MutableAttributes());
+            PlayerLoop.Frame();
+            Assert.True(button.interactable);
+
+            button.onClick.Invoke();
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return picked.Completed; }, 3000));
+        }
+
         private static solnerex.core.match.messages.SerializedEntity entity(string className, AccountID owner, params solnerex.core.match.messages.SerializedEntity[] children)
         {
             var attributes = new solnerex.core.attributes.MutableAttributes(hydra.attributes.HydraAttributes.Definitions);
