@@ -145,7 +145,7 @@ namespace GameServer
 					if (Standings.Answer(account, name, fields, replies)) break;
 					if (Commerce.Answer(account, name, fields, replies)) break;
 					if (Decks.Answer(account, name, fields, replies)) break;
-					if (Login.Answer(state, name, fields, replies)) break;
+					if (Login.Answer(state, account, name, fields, replies)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
 						replies.Add(authenticateCredentials(value, fields));
 					break;
