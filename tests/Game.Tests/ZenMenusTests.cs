@@ -229,6 +229,49 @@ namespace Game.Tests
             Assert.Equal(9, call("GetChallengesCompletedForLevel"));
         }
 
+        // The challenges button opens the challenge dialog over the menu: the active challenge
+        // counts up from the progress last shown, is marked as shown, and the next challenge
+        // takes its place before the dialog can be closed.
+        [Fact]
+        public void TheChallengeDialogCountsUpAndBringsInTheNextChallenge()
+        {
+            var host = new GameObject("managers");
+            host.AddComponent<CommandExecutor>();
+            host.AddComponent<solnerex.core.session.SessionProvider>();
+            var challenges = host.AddComponent<ZenChallenges>();
+            host.AddComponent(typeof(ZenChallenges).Assembly.GetType("zen.src.challenges.LevelUtil", true));
+            var first = challenges.ActiveChallenges.Single();
+            first.Load(1, 0, 0);
+
+            var rankings = dialog(typeof(zen.src.match.monobehaviours.renderers.dialogs.RankingsMenu));
+            var shown = (zen.src.match.monobehaviours.GameChallengeDialogRenderer)dialog(typeof(zen.src.match.monobehaviours.GameChallengeDialogRenderer));
+            var bar = new GameObject("bar").AddComponent<zen.src.match.monobehaviours.LevelUpBarRenderer>();
+            set(bar, "text", bar.gameObject.AddComponent<UnityEngine.UI.Text>());
+            set(bar, "XpBar", bar.gameObject.AddComponent<Animator>());
+            var slot = new GameObject("slot").AddComponent<zen.src.match.monobehaviours.ChallengeRenderer>();
+            set(slot, "nameRenderer", slot.gameObject.AddComponent<UnityEngine.UI.Text>());
+            set(slot, "progressRenderer", new GameObject("progress").AddComponent<UnityEngine.UI.Text>());
+            set(slot, "iconRenderer", slot.gameObject.AddComponent<UnityEngine.UI.Image>());
+            set(slot, "expansionBacker", new GameObject("backer").AddComponent<UnityEngine.UI.Image>());
+            set(slot, "animator", slot.gameObject.AddComponent<Animator>());
+            var done = new GameObject("done");
+            set(shown, "congratulations", new GameObject("congratulations"));
+            set(shown, "levelUpBar", bar);
+            set(shown, "ChallengeRenderers", new List<zen.src.match.monobehaviours.ChallengeRenderer> { slot });
+            set(shown, "doneButtons", done);
+            CommandUtil.Execute(rankings.Show());
+            PlayerLoop.Frame();
+
+            var slotName = (UnityEngine.UI.Text)typeof(zen.src.match.monobehaviours.ChallengeRenderer).GetField("nameRenderer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(slot);
+            ((zen.src.match.monobehaviours.renderers.dialogs.RankingsMenu)rankings).GoToChallenges();
+            Assert.True(PlayerLoop.RunUntil(() => challenges.ActiveChallenges.Count() == 2 && slotName.text == challenges.ActiveChallenges.Last().Name, 2000));
+
+            Assert.Equal(1, first.LastCheckedProgress);
+            Assert.True(shown.Visible);
+            Assert.True(done.activeSelf);
+            Assert.Same(rankings, DialogRenderer.Top);
+        }
+
         private static Type menuType(string name)
         {
             return typeof(DialogRenderer).Assembly.GetType("zen.src.menus." + name, true);
