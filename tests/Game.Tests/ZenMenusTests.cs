@@ -240,6 +240,7 @@ namespace Game.Tests
             host.AddComponent<solnerex.core.session.SessionProvider>();
             var challenges = host.AddComponent<ZenChallenges>();
             host.AddComponent(typeof(ZenChallenges).Assembly.GetType("zen.src.challenges.LevelUtil", true));
+            challenges.CheatChallengeProgress(0, 1, int.MaxValue);
             var first = challenges.ActiveChallenges.Single();
             first.Load(1, 0, 0);
 
