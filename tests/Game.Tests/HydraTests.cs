@@ -395,6 +395,71 @@ namespace Game.Tests
             Assert.Single(match.Entities.Player1.Discard.Children);
             Assert.Empty(match.Entities.Player1.Hand.Children);
         }
+
+        // The scene's card configurations.
+        class Configurations : MonoBehaviour, solnerex.core.rendererManagement.IConfigurationFactory
+        {
+            public void PrimeConfigurations() { }
+            public solnerex.core.rendererManagement.configData.VisibilityConfiguration GetConfiguration() { return new solnerex.core.rendererManagement.configData.VisibilityConfiguration(); }
+        }
+
+        [Fact]
+        public void AnOpponentsDiscardFromHandGoesThroughThePresentAreaToTheirDiscardPile()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            var managers = new GameObject("managers");
+            managers.AddComponent<CommandExecutor>();
+            managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            var match = new GameObject("match").AddComponent<HydraMatchData>();
+            match.Configure(new SerializedGameState
+            {
+                PlayerAccounts = new[] { new AccountID(Id("them")), new AccountID(Id("me")) },
+                Entities = entity("mat", null, "com.sylevia.hydra.rules.entities.HydraPlayMat", null,
+                    entity("p1", "me", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null,
+                        entity("deck1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "deck"),
+                        entity("discard1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "discard"),
+                        entity("hand1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand"),
+                        entity("lane1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "fieldLane"),
+                        entity("lane2", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "shadowLane"),
+                        entity("prophecy1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "prophecyPile"),
+                        entity("left1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "leftEnchantmentArea"),
+                        entity("right1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "rightEnchantmentArea")),
+                    entity("p2", "them", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null,
+                        entity("deck2", "them", "com.sylevia.hydra.rules.entities.HydraPlayArea", "deck"),
+                        entity("discard2", "them", "com.sylevia.hydra.rules.entities.HydraPlayArea", "discard"),
+                        entity("hand2", "them", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand",
+                            entity("card", "them", "com.sylevia.hydra.rules.entities.HydraCard", null))))
+            }, new AccountID(Id("me")));
+            var curves = new GameObject("curves");
+            curves.AddComponent<CardAnimations>().Default = new AnimationClip { name = "default", length = 0.5f };
+            curves.AddComponent<MatchCurves>();
+            curves.AddComponent<MoveAnimations>();
+            managers.AddComponent<Configurations>();
+            var center = new GameObject("present").AddComponent<CardPresentArea>();
+            var hud = new GameObject("hud");
+            hud.SetActive(false);
+            var effects = hud.AddComponent<cardinal.match.UI.HUDEffects>();
+            foreach (var field in typeof(cardinal.match.UI.HUDEffects).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
+                if (field.FieldType == typeof(ParticleSystem))
+                    field.SetValue(effects, new GameObject(field.Name).AddComponent<ParticleSystem>());
+            hud.SetActive(true);
+            PlayerLoop.Frame();
+
+            var card = new EntityID(Id("card"));
+            var move = new solnerex.core.match.commands.messageCommands.EntityMovedCommand(card, new EntityID(Id("discard2")));
+            solnerex.core.match.sequence.commands.ISequenceToCommandFactory sequences = new hydra.match.delorean.HydraSequenceCommands();
+            var command = sequences.Create(new solnerex.core.match.sequence.SequenceID(Id("seq")), "Discard", null, new List<Command> { move }, true);
+            Assert.IsType<hydra.match.commands.sequences.DiscardSequence>(command);
+            command.Execute();
+
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 500));
+            Assert.Null(center.Card);
+            Assert.Single(match.Entities.Player2.Discard.Children);
+            Assert.Empty(match.Entities.Player2.Hand.Children);
+            ParticleSystem[] played = System.Array.FindAll(Object.FindObjectsOfType<ParticleSystem>(), p => p.isPlaying);
+            Assert.Equal("player2DeathEffect", Assert.Single(played).name);
+        }
     }
 }
 
