@@ -396,6 +396,47 @@ namespace Game.Tests
             Assert.Empty(match.Entities.Player1.Hand.Children);
         }
 
+        [Fact]
+        public void TheLocalPlayersMultiDrawEndsTheRedrawMode()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            var managers = new GameObject("managers");
+            managers.AddComponent<CommandExecutor>();
+            managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            managers.AddComponent<Configurations>();
+            managers.AddComponent<MulliganConfig>();
+            managers.AddComponent<AudioController>();
+            var session = new GameObject("session").AddComponent<solnerex.core.session.SessionProvider>();
+            var accounts = session.gameObject.AddComponent<AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            accounts.Initialize(new SerializableAccount { AccountID = new AccountID(Id("me")), Attributes = new MutableAttributes() });
+            var match = new GameObject("match").AddComponent<HydraMatchData>();
+            match.Configure(new SerializedGameState
+            {
+                PlayerAccounts = new[] { new AccountID(Id("them")), new AccountID(Id("me")) },
+                Entities = entity("mat", null, "com.sylevia.hydra.rules.entities.HydraPlayMat", null,
+                    entity("p1", "me", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null,
+                        entity("deck1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "deck",
+                            entity("card", "me", "com.sylevia.hydra.rules.entities.HydraCard", null)),
+                        entity("hand1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand")),
+                    entity("p2", "them", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null))
+            }, new AccountID(Id("me")));
+            var clips = new GameObject("curves").AddComponent<CardAnimations>();
+            clips.Default = clips.PlayerDeckToMulligan = new AnimationClip { name = "toMulligan", length = 0.5f };
+            PlayerLoop.Frame();
+            Assert.True(match.Mulligan.Active);
+
+            var move = new solnerex.core.match.commands.messageCommands.EntityMovedCommand(new EntityID(Id("card")), new EntityID(Id("hand1")));
+            solnerex.core.match.sequence.commands.ISequenceToCommandFactory sequences = new hydra.match.delorean.HydraSequenceCommands();
+            var command = sequences.Create(new solnerex.core.match.sequence.SequenceID(Id("seq")), "MultiDraw", null, new List<Command> { move }, true);
+            command.Execute();
+
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 500));
+            Assert.Single(match.Entities.Player1.Hand.Children);
+            Assert.False(match.Mulligan.Active);
+        }
+
         // The scene's card configurations.
         class Configurations : MonoBehaviour, solnerex.core.rendererManagement.IConfigurationFactory
         {
