@@ -99,5 +99,11 @@ namespace UnityEngine
         {
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(url) { UseShellExecute = true });
         }
+
+        /// <summary>Takes back a quit asked for: the program goes on running.</summary>
+        public static void CancelQuit()
+        {
+            isQuitting = false;
+        }
     }
 }
