@@ -130,7 +130,7 @@ namespace cardinal.src.scenes.transitions
 					runningAnimator = scrollAnimator;
 					var scm = Finder.FindOrThrow<SceneChangeModel>();
 					// The intro plays only when arriving from the Foyer scene.
-					showIntro = scm.PreviousScene == SceneName.Foyer;
+					showIntro = scm.previousScene == SceneName.Foyer;
 					runningAnimator.SetBool("LoginLaunch", showIntro);
 					break;
 			}
