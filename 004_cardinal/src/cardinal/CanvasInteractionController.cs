@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using solnerex.core.debugging;
 
 namespace cardinal
 {

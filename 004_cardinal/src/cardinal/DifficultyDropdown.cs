@@ -4,7 +4,6 @@ using solnerex.core.account;
 using solnerex.core.data;
 using solnerex.core.data.composition;
 using hydra.enums;
-using hydra.units;
 using cardinal.src.account;
 using cardinal.src.versus.UI;
 using cardinal.ui;

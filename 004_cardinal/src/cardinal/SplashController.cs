@@ -1,5 +1,4 @@
 using System.Collections;
-using cardinal.loadScreen;
 using UnityEngine;
 using cardinal.renderer.configData;
 using solnerex.core.input;

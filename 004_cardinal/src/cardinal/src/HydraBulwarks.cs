@@ -1,10 +1,5 @@
 using solnerex.core.archetypes;
-using solnerex.core.data.versioned;
-using solnerex.core.hydra;
-using solnerex.core.messages;
-using solnerex.core.urlRewriting;
 using solnerex.core.wargServer;
-using solnerex.core.wargServer.reporting;
 
 namespace cardinal.src
 {

@@ -1,5 +1,4 @@
 using solnerex.core.ui.ugui.tooltips;
-using cardinal.src.deckBuilder;
 using UnityEngine;
 
 namespace cardinal.ui {

@@ -1,4 +1,3 @@
-using solnerex.core.android.obb;
 using UnityEngine;
 
 namespace cardinal.preloading.android {

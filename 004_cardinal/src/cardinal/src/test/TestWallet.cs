@@ -1,8 +1,6 @@
 using solnerex.core;
 using solnerex.core.data;
 using solnerex.core.commerce;
-using solnerex.core.annotations;
-using solnerex.core.behaviour;
 using solnerex.core.session;
 using UnityEngine;
 

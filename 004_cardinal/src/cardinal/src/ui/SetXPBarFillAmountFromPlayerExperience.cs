@@ -1,11 +1,8 @@
 using solnerex.core;
 using solnerex.core.data.composition;
-using solnerex.core.Listeners;
 using solnerex.core.ui;
-using solnerex.core.ui.windowsystem;
 using cardinal.src.util;
 using cardinal.src.account;
-using cardinal.map.ui;
 using System;
 using UnityEngine;
 

@@ -5,7 +5,6 @@ using UnityEngine.Assertions;
 
 using System.Linq;
 
-using cardinal.core.data;
 
 namespace cardinal.src.ui
 {

@@ -1,7 +1,6 @@
 using cardinal.src.ui;
 using solnerex.core;
 using solnerex.core.match;
-using solnerex.core.dataPacket;
 using hydra.deckeditor.data;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using JsonFx.Json;
 using solnerex.core.eventTriggers.clientActions;
 using solnerex.core.localization;
-using cardinal.src.models;
 
 using solnerex.core.account;
 

@@ -1,10 +1,6 @@
 using System;
 using System.Collections;
 
-using cardinal.expansions.classic.modules.adventures;
-using cardinal.expansions.classic.modules.lobby;
-using cardinal.expansions.classic.modules.lobby.deckbuilder;
-using cardinal.src.scenes.locations;
 
 using UnityEngine;
 
