@@ -37,7 +37,7 @@ namespace cardinal.src.ui
                 // This dialog only supports exactly one entry; any other count fails the
                 // assertion.
                 Assert.IsTrue(model.List.Count == 1);
-                model.List[0].Instantiate(content).Initialize(OnSelected);
+                model.List[0].Instantiate(content).Initialize(OnSelected, 0);
                 instantiated = true;
             }
         }
