@@ -5,5 +5,14 @@ namespace UnityEngine.UI
 {
     public class GraphicRaycaster : BaseRaycaster
     {
+        /// <summary>The camera of its canvas; none for a canvas drawn over the screen.</summary>
+        public Camera eventCamera
+        {
+            get
+            {
+                Canvas canvas = GetComponent<Canvas>();
+                return canvas == null || canvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : canvas.worldCamera;
+            }
+        }
     }
 }
