@@ -706,5 +706,32 @@ namespace Game.Tests
             attributes.SetAttribute(hydra.attributes.HydraAttributes.HydraShoutInfoInt.Factory(4));
             Assert.Equal("Deal 9 damage [(2 +]", text.Description);
         }
+            // A modal dialog fades the scene's cameras to black and turns them off, so only the dialog
+        // shows; closing it brings them back.
+        [Fact]
+        public void AnIsolatedDialogHidesTheSceneCamerasUntilItCloses()
+        {
+            new GameObject("session").AddComponent<CommandExecutor>();
+            var scene = new GameObject("scene camera");
+            var sceneCamera = scene.AddComponent<Camera>();
+            var fader = scene.AddComponent<solnerex.core.ui.camera.FadableCamera>();
+            var isolation = new GameObject("isolation camera").AddComponent<Camera>();
+            isolation.enabled = false;
+            var modal = new GameObject("modal").AddComponent<IsolatedDialogModal>();
+            set(modal, "exemptCameras", new Camera[0]);
+            set(modal, "isolationCamera", isolation);
+            PlayerLoop.Frame();
+
+            Finder.FindOrThrow<CommandExecutor>().Execute(modal.Open());
+            Assert.True(PlayerLoop.RunUntil(() => !modal.Animating && !sceneCamera.enabled, 100));
+            Assert.Equal(1f, fader.CoverPercent);
+            Assert.True(isolation.enabled);
+
+            modal.Close();
+            Assert.True(sceneCamera.enabled);
+            Assert.False(isolation.enabled);
+            Assert.True(PlayerLoop.RunUntil(() => !modal.Animating, 100));
+            Assert.Equal(0f, fader.CoverPercent);
+        }
     }
 }
