@@ -21,5 +21,11 @@ namespace cardinal.src.assetBundles
             loader = new BundleLoader<Sprite>(new ComponentTracker(this), assetNameFormat, handleMatLoaderChanged);
             loader.AssetName = assetName;
         }
+
+        // Shows the loaded sprite; none while loading or after a failed load.
+        private void handleMatLoaderChanged()
+        {
+            imageRenderer.sprite = loader.Asset;
+        }
     }
 }
