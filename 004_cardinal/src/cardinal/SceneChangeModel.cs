@@ -19,7 +19,7 @@ namespace cardinal
 		public SceneName CurrentScene
 		{
 			get { return currentScene; }
-			set { currentScene = value; markDirty(); }
+			set { currentScene = value; markDirty(); if (sceneChangeNotice != null) sceneChangeNotice(); }
 		}
 
 		public SceneName? LoadingScene
@@ -56,6 +56,21 @@ namespace cardinal
 		public void RestorePreviousState()
 		{
 			CommandUtil.Execute(history.Pop().RestoreState());
+		}
+
+		private System.Action sceneChangeNotice;
+
+		/// <summary>
+		/// The notice runs each time CurrentScene is set.
+		/// </summary>
+		public void RegisterSceneChangeNotice(System.Action notice)
+		{
+			sceneChangeNotice += notice;
+		}
+
+		public void UnregisterSceneChangeNotice(System.Action notice)
+		{
+			sceneChangeNotice -= notice;
 		}
 	}
 }

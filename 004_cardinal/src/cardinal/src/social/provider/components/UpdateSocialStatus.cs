@@ -38,7 +38,7 @@ namespace cardinal.src.social.provider.components
 		}
 
 		/// <summary>
-		/// Setting the override republishes at once. RichStatus.Invalid means no override; it ranks
+		/// Setting the override republishes at once. RichStatus.NONE means no override; it ranks
 		/// below the battle lock but above the match, queue and scene checks.
 		/// </summary>
 		public RichStatus RichStatusOverride
@@ -119,7 +119,7 @@ namespace cardinal.src.social.provider.components
 			}
 			if (disconnected) {
 				if (this.CardinalSocialProvider != null) {
-					this.CardinalSocialProvider.CurrentPersonalPresenceStatus = FriendPresenceStatus.Offline;
+					this.CardinalSocialProvider.CurrentPersonalPresenceStatus = Friend.FriendPresenceStatus.Offline;
 				}
 				return;
 			}
@@ -131,7 +131,7 @@ namespace cardinal.src.social.provider.components
 			{
 				this.CardinalSocialProvider.CurrentPersonalRichStatus = RichStatus.IntroLocked;
 			}
-			else if (richStatusOverride != RichStatus.Invalid) {
+			else if (richStatusOverride != RichStatus.NONE) {
 				this.CardinalSocialProvider.CurrentPersonalRichStatus = richStatusOverride;
 			} else if (SocialUtil.IsPlayerCurrentlyInMatch(matchmakingProvider))
 			{
@@ -141,31 +141,24 @@ namespace cardinal.src.social.provider.components
 				bool isPrivate = SocialUtil.IsPlayerMatchPrivate(matchmakingProvider);
 
 				// Within each match type, observing outranks private; for example, watching a
-				// private ranked match gives WatchingPvPMatch.
+				// private PBM match gives ObservingABattle.
 				switch(model.MatchType)
 				{
-					case MatchType.PvPCasual:
-					case MatchType.PvPRanked:
-					case MatchType.FriendChallenge:
-						this.CardinalSocialProvider.CurrentPersonalRichStatus = isObserver ? RichStatus.WatchingPvPMatch : (isPrivate ? RichStatus.PrivatePvPMatch : RichStatus.PvPMatch);
+					case MatchType.PBM:
+					case MatchType.Friend:
+						this.CardinalSocialProvider.CurrentPersonalRichStatus = isObserver ? RichStatus.ObservingABattle : (isPrivate ? RichStatus.PrivateBattling : RichStatus.Battling);
 						break;
-					case MatchType.Practice:
-						this.CardinalSocialProvider.CurrentPersonalRichStatus = isObserver ? RichStatus.WatchingPracticeMatch : (isPrivate ? RichStatus.PrivatePracMatch : RichStatus.PracticeMatch);
+					case MatchType.Solo:
+						this.CardinalSocialProvider.CurrentPersonalRichStatus = isObserver ? RichStatus.ObservingAPracticeMatch : (isPrivate ? RichStatus.PrivatePractice : RichStatus.Practicing);
 						break;
 					case MatchType.SoloDraft:
-						this.CardinalSocialProvider.CurrentPersonalRichStatus = isObserver ? RichStatus.WatchingSoloDraftMatch : (isPrivate ? RichStatus.PrivateSoloDraftMatch : RichStatus.SoloDraftMatch);
+						this.CardinalSocialProvider.CurrentPersonalRichStatus = isObserver ? RichStatus.ObservingABattleInSoloArena : (isPrivate ? RichStatus.PrivateBattlingInSoloArena : RichStatus.BattlingInSoloArena);
 						break;
 					case MatchType.PvPDraft:
-						this.CardinalSocialProvider.CurrentPersonalRichStatus = isObserver ? RichStatus.WatchingPvPDraftMatch : (isPrivate ? RichStatus.PrivatePvPDraftMatch : RichStatus.PvPDraftMatch);
-						break;
-					case MatchType.Gauntlet:
-						this.CardinalSocialProvider.CurrentPersonalRichStatus = isObserver ? RichStatus.WatchingGauntletMatch : (isPrivate ? RichStatus.PrivateGauntletMatch : RichStatus.GauntletMatch);
-						break;
-					case MatchType.Campaign:
-						this.CardinalSocialProvider.CurrentPersonalRichStatus = isObserver ? RichStatus.WatchingCampaignMatch : (isPrivate ? RichStatus.PrivateCampaignMatch : RichStatus.CampaignMatch);
+						this.CardinalSocialProvider.CurrentPersonalRichStatus = isObserver ? RichStatus.ObservingABattleInVersusArena : (isPrivate ? RichStatus.PrivateBattlingInVersusArena : RichStatus.BattlingInVersusArena);
 						break;
 					default:
-						this.CardinalSocialProvider.CurrentPersonalRichStatus = isObserver ? RichStatus.WatchingUnhandledMatch : (isPrivate ? RichStatus.PrivateUnhandledMatch : RichStatus.UnhandledMatch);
+						this.CardinalSocialProvider.CurrentPersonalRichStatus = isObserver ? RichStatus.ObservingAMatch : (isPrivate ? RichStatus.PrivateInMatch : RichStatus.InMatch);
 						break;
 				}
 			} else if (SocialUtil.IsPlayerCurrentlyWaitingInQueue(matchmakingProvider)) {
@@ -222,7 +215,7 @@ namespace cardinal.src.social.provider.components
 		public void HandleApplicationQuit()
 		{
 			if (this.CardinalSocialProvider != null) {
-				this.CardinalSocialProvider.CurrentPersonalPresenceStatus = FriendPresenceStatus.Offline;
+				this.CardinalSocialProvider.CurrentPersonalPresenceStatus = Friend.FriendPresenceStatus.Offline;
 			}
 			disconnected = true;
 		}
