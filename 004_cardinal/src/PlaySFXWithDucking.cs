@@ -41,7 +41,7 @@ public class PlaySFXWithDucking : Command {
     // Waits delay seconds first; delay is zero unless a subclass sets it.
     yield return new WaitForSeconds(delay);
 
-    var playSoundObject = AudioUtil.Play(sound);
+    var playSoundObject = AudioUtil.Play(sound, parent);
 
     if (playSoundObject)
     {
@@ -78,5 +78,14 @@ public class PlaySFXWithDucking : Command {
 
   bool isPlaying(AudioObject item) {
     return item != null && item.IsPlaying();
+  }
+
+  /// <summary>
+  /// The transform the sound plays on; null plays it unparented.
+  /// </summary>
+  protected Transform parent;
+
+  public PlaySFXWithDucking(string sound, Transform parent) : this(sound) {
+    this.parent = parent;
   }
 }

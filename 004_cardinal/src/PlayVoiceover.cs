@@ -15,6 +15,13 @@ public sealed class PlayVoiceover : Command {
   /// </summary>
   public PlayVoiceover(string name) => this.name = name;
 
+  /// <summary>
+  /// As above, playing the voiceover on transform.
+  /// </summary>
+  public PlayVoiceover(string name, Transform transform) : this(name) => this.transform = transform;
+
+  private readonly Transform transform;
+
   public void Skip()
   {
       skipRequested = true;
@@ -56,7 +63,7 @@ public sealed class PlayVoiceover : Command {
       yield return null;
     }
 
-    var dwoc = new PlaySFXWithDucking(cur);
+    var dwoc = new PlaySFXWithDucking(cur, transform);
     CommandUtil.Execute(dwoc);
 
     while (!dwoc.Completed) {

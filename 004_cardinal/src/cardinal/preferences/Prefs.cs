@@ -66,6 +66,9 @@ namespace cardinal.preferences
 			ObservableStatusSet = StringPrefDefinition.UserPref("observableStatusSet", string.Empty);
 			ShowEarlyPVPWarning = BoolPrefDefinition.UserPref("showEarlyPVPWarning", true);
 			KickToLanding = BoolPrefDefinition.UserPref("kickToLanding", false);
+			// The ranked season countdown shows once a day: the season end and days left it last showed.
+			LastRememberedRankedSeasonEndTime = new WargTimePrefDefinition("lastRememberedRankedSeasonEndTime");
+			RememberedRankedSeasonDaysLeftCount = IntPrefDefinition.UserPref("rememberedRankedSeasonDaysLeftCount", 0);
 
 			// SERVER
 			// Server settings are addressed by number. zen's table uses 1, 20 to 26 and 51; the
@@ -165,6 +168,8 @@ namespace cardinal.preferences
 		public static readonly StringPrefDefinition ObservableStatusSet;
 		public static readonly BoolPrefDefinition ShowEarlyPVPWarning;
 		public static readonly BoolPrefDefinition KickToLanding;
+		public static readonly WargTimePrefDefinition LastRememberedRankedSeasonEndTime;
+		public static readonly IntPrefDefinition RememberedRankedSeasonDaysLeftCount;
 
 		public static readonly BoolServerSettingDefinition ShowAdventureClassChoiceTutorial;
 		public static readonly BoolServerSettingDefinition ShowAdventureMercenaryPick;

@@ -55,5 +55,30 @@ namespace cardinal.src.ui
 			alphaCommand = new AnimateCanvasGroupAlpha(canvasGroup, adjustedDuration, 0f, 0f);
 			executor.Execute(alphaCommand);
 		}
+
+		/// <summary>
+		/// As FadeIn, but the caller runs the fade by walking the enumerator.
+		/// </summary>
+		public System.Collections.IEnumerator FadeInEnumerator(float duration)
+		{
+			return fadeEnumerator(duration * (1f - canvasGroup.alpha), 1f);
+		}
+
+		public System.Collections.IEnumerator FadeOutEnumerator(float duration)
+		{
+			return fadeEnumerator(duration * canvasGroup.alpha, 0f);
+		}
+
+		private System.Collections.IEnumerator fadeEnumerator(float adjustedDuration, float target)
+		{
+			if (alphaCommand != null)
+			{
+				alphaCommand.Running = false;
+				StopCoroutine(alphaCommand);
+			}
+
+			alphaCommand = new AnimateCanvasGroupAlpha(canvasGroup, adjustedDuration, 0f, target);
+			return alphaCommand;
+		}
 	}
 }
