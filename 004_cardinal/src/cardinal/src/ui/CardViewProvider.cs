@@ -40,7 +40,7 @@ namespace cardinal.src.ui {
     /// refreshes add more children.
     /// </summary>
     protected override void dirtyUpdate() {
-      provider.Data = Model;
+      provider.Data = Model.Composition;
 
       var subscription = creator.Instantiate<SubscriptionProvider>();
       // The child takes this object's layer so it renders with the card.
