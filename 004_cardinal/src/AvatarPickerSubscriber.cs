@@ -4,6 +4,7 @@ using System.Linq;
 using cardinal.src.scenes.transitions.scenetransitions;
 using hydra.attributes;
 using hydra.enums;
+using cardinal.src.avatars;
 using solnerex.core;
 using solnerex.core.archetypes;
 using UnityEngine;

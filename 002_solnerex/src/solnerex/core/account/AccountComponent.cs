@@ -40,5 +40,12 @@ namespace solnerex.core.account {
         }
 
         private readonly MutableAttributes attributes;
+
+        /// <summary>
+        /// Read access to the account's attributes; later changes show through.
+        /// </summary>
+        public ReadOnlyAttributes Attributes {
+            get { return attributes; }
+        }
     }
 }

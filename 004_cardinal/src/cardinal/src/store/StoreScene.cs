@@ -7,6 +7,7 @@ namespace cardinal.src.store
     using solnerex.core.commands;
     using solnerex.core.data.composition;
     using System.Collections;
+    using System.Linq;
     using cardinal.preferences;
     using cardinal.src.prefabs;
     using cardinal.src.ui.commands;
