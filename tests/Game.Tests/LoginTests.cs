@@ -488,6 +488,68 @@ namespace Game.Tests
             Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return picked.Completed; }, 3000));
         }
 
+        [Fact]
+        public void ANewAccountGoesThroughTheAvatarPickerAndOnOnceThePickIsTaken()
+        {
+            // The managers outlive the scene change, as the boot keeps them.
+            UnityEngine.Object.DontDestroyOnLoad(Finder.FindOrThrow<CommandExecutor>().gameObject);
+            CardinalTopLevelTests.sceneChangeServices();
+            var gateway = connector(startServer());
+            var mine = connect(gateway);
+            run(new CreateAnonymousAccount(mine, "device-p"));
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            UnityEngine.Object.DontDestroyOnLoad(provider.gameObject);
+            var accounts = provider.gameObject.AddComponent<AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            new WargAccountSource(accounts, provider);
+            provider.Initialize(mine);
+
+            // The picker scene as it would load: its pick button below the scene's provider.
+            SubscriptionProvider picker = null;
+            UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> load = (scene, mode) =>
+            {
+                picker = new GameObject("picker").AddComponent<SubscriptionProvider>();
+                var select = new GameObject("select").AddComponent<UnityEngine.UI.Button>();
+                select.transform.SetParent(picker.transform);
+                select.gameObject.AddComponent(typeof(SessionProvider).Assembly.GetType("SelectAvatarButtonController"));
+            };
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += load;
+            var show = new cardinal.src.profile.messages.commands.ShowAvatarPickerCommand(true);
+            show.Execute();
+            bool shown = PlayerLoop.RunUntil(() => picker != null && picker.Data != null, 2000);
+            Assert.True(shown);
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded -= load;
+            Assert.False(show.Completed);
+
+            var picked = picker.Data.GetOne<SelectedAvatarData>();
+            Assert.True(picked.ForcePick);
+            picked.Avatar = new solnerex.core.archetypes.ArchetypeComponent(new solnerex.core.archetypes.ArchetypeID(Guid.NewGuid()), new solnerex.core.attributes.MutableAttributes());
+            PlayerLoop.Frame();
+            picker.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return show.Completed; }, 3000));
+            Assert.True(show.AvatarSelected);
+        }
+
+        [Fact]
+        public void AGuestAccountCountsAsAGuestUntilTheServerClearsTheFlag()
+        {
+            var accounts = new GameObject("account").AddComponent<AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            var attributes = new solnerex.core.attributes.MutableAttributes();
+            attributes.SetAttribute(hydra.attributes.HydraAttributes.GuestAccount.Factory(true));
+            accounts.Initialize(new SerializableAccount { Username = "Guest1", AccountID = new AccountID(Guid.NewGuid()), Attributes = attributes });
+            var guest = accounts.Account.GetOne<cardinal.src.account.AccountGuestData>();
+            Assert.True(guest.IsGuest);
+            ulong before = guest.Version;
+
+            // The link's account update, as the account-linking command waits for it.
+            var linked = new solnerex.core.attributes.MutableAttributes();
+            linked.SetAttribute(hydra.attributes.HydraAttributes.GuestAccount.Factory(false));
+            accounts.Account.UpdateWith(linked);
+            Assert.False(guest.IsGuest);
+            Assert.NotEqual(before, guest.Version);
+        }
+
         private static solnerex.core.match.messages.SerializedEntity entity(string className, AccountID owner, params solnerex.core.match.messages.SerializedEntity[] children)
         {
             var attributes = new solnerex.core.attributes.MutableAttributes(hydra.attributes.HydraAttributes.Definitions);
