@@ -307,4 +307,13 @@ public sealed class CommonDialogs : PlatformDependentPrefabLoader<StringStruct, 
 	{
 		return phoneDialogs;
 	}
+
+	[SerializeField]
+	private Dialog cardUpdatesNotice = null;
+
+	public Dialog CardUpdatesNotice {
+		get {
+			return this.cardUpdatesNotice;
+		}
+	}
 }

@@ -31,8 +31,8 @@ namespace cardinal.src.profile.rendering
             else
             {
 
-                // Adventure and story opponents are shown by deck name rather than user name.
-                if (model.MatchHistory.matchType == hydra.enums.MatchHistoryType.Adventure ||
+                // Solo arena and story opponents (the AI) are shown by deck name rather than user name.
+                if (model.MatchHistory.matchType == hydra.enums.MatchHistoryType.SoloArena ||
                     model.MatchHistory.matchType == hydra.enums.MatchHistoryType.Story)
                 {
                     nameText = (string)model.MatchHistory.Opponent.DeckName;

@@ -2,6 +2,7 @@ namespace cardinal.src.profile.rendering
 {
 	using cardinal.profile.rendering;
 	using cardinal.src.profile.data;
+	using cardinal.src.profile.messages.incoming;
 	using solnerex.core;
 	using solnerex.core.achievements;
 	using solnerex.core.session;
