@@ -1,7 +1,7 @@
 // The game server stand-in's answers for the game modes. Whether the account can claim a
 // tournament's leaderboard rewards: it took part when it joined the tournament on this connection;
 // no games are played and no tournament ends here, so there is never a reward to claim. A draft
-// pick: the stand-in holds no drafts, so every pick is refused for the draft the client named.
+// pick or colour choice: the stand-in holds no drafts, so every one is refused for the draft the client named.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -12,7 +12,7 @@ namespace GameServer
 		/// <summary>Adds the reply for a leaderboard reward query or a draft pick; false for any other message.</summary>
 		public static bool Answer(List<string> joinedTournaments, string name, JsonObject fields, List<JsonObject> replies)
 		{
-			if (name == "DraftSelection")
+			if (name == "DraftSelection" || name == "AdventureModeColorSelection")
 			{
 				replies.Add(Answers.Envelope("DraftError", new JsonObject { ["instanceID"] = fields["instanceID"]?.DeepClone(), ["error"] = "draft.error.noDraft" }));
 				return true;

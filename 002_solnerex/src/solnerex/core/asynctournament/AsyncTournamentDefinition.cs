@@ -42,5 +42,13 @@ namespace solnerex.core.asynctournament
 
         [JsonName("disappearTime")]
         public WargTime DisappearTime;
+
+        [JsonName("img")]
+        public string Img;
+
+        public bool HasLeaderboard()
+        {
+            return Leaderboard != null;
+        }
     }
 }

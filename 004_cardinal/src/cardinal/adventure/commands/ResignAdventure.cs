@@ -1,6 +1,7 @@
 using System.Collections;
 using cardinal.src.scenes.transitions.scenetransitions;
 using cardinal.src.ui.commands;
+using cardinal.src.util;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.session;

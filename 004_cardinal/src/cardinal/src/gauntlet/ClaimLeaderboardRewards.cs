@@ -121,7 +121,7 @@ namespace cardinal.src.gauntlet {
 				yield return new DisplayRewards(rewardsModel);
 			}
 
-			yield return executor.Execute(new ChangeScene(cardinal.src.scenes.SceneName.MainMenu));
+			yield return executor.Execute(new ChangeScene(SceneName.MainMenu));
 		}
 
 		void handleError(ClaimAsyncTournamentRewardError error) {

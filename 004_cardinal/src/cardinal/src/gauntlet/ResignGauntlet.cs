@@ -65,7 +65,7 @@ namespace cardinal.src.gauntlet {
 				if(shouldBail(provider)) {
 					Debug.Log("bailing resign");
 
-					yield return new ui.ShowError("draftError.title", "matchmaking.error.ScheduledDraftExpired");
+					yield return new ui.commands.ShowError("draftError.title", "matchmaking.error.ScheduledDraftExpired");
 					yield return new ChangeScene(SceneName.MainMenu, true, true).Execute();
 				} else {
 					var sessionProvider = solnerex.core.data.providers.DataProvider.Get<solnerex.core.session.SessionProvider>();
