@@ -1,6 +1,7 @@
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.data;
+using zen.data;
 
 namespace cardinal.match.data {
     public class PlayerDisconnectData : solnerex.core.data.composition.DataComponent, IVersionedModel {

@@ -1,4 +1,5 @@
 using cardinal.match.data;
+using zen.data;
 using cardinal.src.match;
 using solnerex.core;
 using solnerex.core.account;
