@@ -2,7 +2,6 @@ using cardinal.src.match.moz;
 using solnerex.core;
 using solnerex.core.data.composition;
 using solnerex.core.layout.itemlist;
-using solnerex.core.layout.moz.states.hanger;
 using solnerex.core.match;
 using UnityEngine;
 using hydra.enums;

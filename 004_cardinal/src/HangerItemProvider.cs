@@ -11,7 +11,7 @@ public class HangerItemProvider : MonoBehaviour, IItemProvider {
     private readonly System.Collections.Generic.List<IListItem> renderers = new System.Collections.Generic.List<IListItem>();
 
     public Bounds PrecalculateItemSize(object data, bool selected, int index) {
-        var bounds = (Bounds)DefaultBounds;
+        var bounds = DefaultBounds.Bounds;
         return bounds;
     }
 

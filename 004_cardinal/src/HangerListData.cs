@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using cardinal.data;
 using cardinal.match.data.entityStacking;
+using cardinal.match.data;
 using cardinal.match.moz;
 using cardinal.src.data;
 using cardinal.src.match.moz;

@@ -53,6 +53,6 @@ public class KeywordHangerModel : IMozHangerModel
     /// <summary>
     /// Always 1, because this model doesn't change
     /// </summary>
-    ulong solnerex.core.data.IVersionedModel.Version { get { return 1; } }
+    ulong IVersionedModel.Version { get { return 1; } }
     #endregion
 }

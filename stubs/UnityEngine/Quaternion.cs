@@ -138,5 +138,10 @@ namespace UnityEngine
             float s = (float)Math.Sin(half);
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
         }
+        /// <summary>Euler with the three angles given apart.</summary>
+        public static Quaternion Euler(float x, float y, float z)
+        {
+            return Euler(new Vector3(x, y, z));
+        }
 }
 }
