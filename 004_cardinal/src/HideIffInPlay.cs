@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using cardinal.match.data;
+using hydra.match.data;
 
 public class HideIffInPlay : VersionedSubscriber<InPlayData> {
     [SerializeField]

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using cardinal.match.data;
+using hydra.match.data;
 
 public class ShowIffInPlay : VersionedSubscriber<InPlayData> {
     [SerializeField]

@@ -1,5 +1,6 @@
 using solnerex.core.events;
 using solnerex.core.render;
+using cardinal.src.ui;
 using UnityEngine;
 
 [RequireComponent(typeof(MouseOver))]
