@@ -5,8 +5,7 @@ using solnerex.core.eventTriggers.clientTriggers;
 using UnityEngine;
 
 /// <summary>
-/// The factory is built from the HydraMatchData on this GameObject, which RequireComponent keeps
-/// present.
+/// Lives on the match's GameObject beside its HydraMatchData, which RequireComponent keeps present.
 /// </summary>
 [RequireComponent(typeof(HydraMatchData))]
 public class HydraClientEventResponder : ClientEventResponder
@@ -15,7 +14,7 @@ public class HydraClientEventResponder : ClientEventResponder
 
     private void Start()
     {
-        actionFactory = new ClientActionFactory(GetComponent<HydraMatchData>());
+        actionFactory = new ClientActionFactory();
     }
 
     /// <summary>

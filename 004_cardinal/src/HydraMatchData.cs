@@ -5,6 +5,7 @@ using solnerex.core.match;
 using solnerex.core.match.data;
 using solnerex.core.match.messages;
 using hydra.match;
+using cardinal.match.data;
 using cardinal.match.spectator.data;
 using cardinal.src.emotes;
 using cardinal.src.match.interaction;
@@ -31,6 +32,11 @@ public class HydraMatchData : EntitiesProvider
     public GameOptions Options { get; private set; }
 
     public MulliganModel Mulligan { get; private set; }
+
+    /// <summary>
+    /// The two players whose ready the match waits on, e.g. through the mulligan.
+    /// </summary>
+    public WaitingOnPlayers Waiting { get; private set; }
 
     /// <summary>
     /// The local account, which is neither player while observing.
@@ -78,6 +84,7 @@ public class HydraMatchData : EntitiesProvider
         HydraPlaymatData playmat;
         Entities.Playmat.TryGetOne(out playmat);
         Mulligan = new MulliganModel(playmat);
+        Waiting = new WaitingOnPlayers(Entities.Player1.Player.EntityID, Entities.Player2.Player.EntityID);
     }
 
     public CardPresentArea PresentCenter { get { return presentArea(CardPresentArea.Area.Center); } }

@@ -25,6 +25,7 @@ using hydra.enums;
 using hydra.match;
 using hydra.match.commands;
 using hydra.match.data;
+using hydra.tutorials;
 using cardinal.cards.data;
 using cardinal.match.drag;
 using cardinal.match.selection;

@@ -19,4 +19,6 @@ public enum MatchCardLayer {
     Hint = 176,
 
     MAX = 177,
+
+    UnderlayGameplayAnimation = 108, // predicted plays, just under GameplayAnimation
 }

@@ -74,10 +74,10 @@ public class PredictPlay : Command, IRenderRequester, IPrediction
   private bool openSacrifice(EntityComponent animPile, EntityComponent truePile)
   {
     bool overflow = false;
-    PileWidthData widthData;
-    // A pile with no PileWidthData never overflows; a full pile means the child count has reached
+    PlaymatLaneData widthData;
+    // A pile with no lane width never overflows; a full pile means the child count has reached
     // the width, for example 5 of 5.
-    if (truePile.TryGetOne(out widthData) && truePile.Children.Count >= widthData.Value)
+    if (truePile.TryGetOne(out widthData) && truePile.Children.Count >= widthData.Width)
     {
       new OverflowSelection(animPile).Execute();
       overflow = true;

@@ -1,6 +1,6 @@
 namespace hydra.enums {
     /// <summary>
-    /// Implicit values run from Hello 0 through Sorry 7.
+    /// Implicit values run from Hello 0 through Concede 8.
     /// </summary>
     public enum Emotes {
         Hello,
@@ -10,6 +10,7 @@ namespace hydra.enums {
         Oops,
         NicePlay,
         ThankYou,
-        Sorry
+        Sorry,
+        Concede
     }
 }

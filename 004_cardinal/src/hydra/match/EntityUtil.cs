@@ -374,5 +374,21 @@ namespace hydra.match {
 		}
 
 		#endregion
+	
+
+		#region EndPoint checks
+
+		public static bool IsCreatedCardArea(this MatchCurves.EndPoint point)
+		{
+			return point == MatchCurves.EndPoint.Player1CreatedCardArea || point == MatchCurves.EndPoint.Player2CreatedCardArea;
+		}
+
+		public static bool IsSupportArea(this MatchCurves.EndPoint point)
+		{
+			return point == MatchCurves.EndPoint.Player1LeftSupportArea || point == MatchCurves.EndPoint.Player1RightSupportArea
+				|| point == MatchCurves.EndPoint.Player2LeftSupportArea || point == MatchCurves.EndPoint.Player2RightSupportArea;
+		}
+
+		#endregion
 	}
 }

@@ -5,6 +5,7 @@ using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.match;
 using solnerex.core.rendererManagement.configData;
+using solnerex.core.match.commands.messageCommands;
 
 namespace hydra.match.commands
 {

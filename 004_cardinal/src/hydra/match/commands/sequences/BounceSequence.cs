@@ -13,6 +13,7 @@ using hydra.match.commands;
 using cardinal.src.match.sequences;
 using cardinal.src.match.animations.commands;
 using hydra.attributes;
+using solnerex.core.match.commands.messageCommands;
 using cardinal.src.prefabs;
 
 namespace hydra.match.commands.sequences

@@ -296,7 +296,7 @@ namespace hydra.match.commands.sequences {
                                 }
 
                                 if (hasPortalFX) {
-                                    anim = new HideCardCommand(playedCard, portalVFX.VfxName, anim);
+                                    anim = new ExecuteParallel(anim, new HideCardCommand(playedCard, portalVFX.VfxName));
                                 }
 
                                 childCommand = new ExecuteSerial(childCommand, anim);

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using cardinal.src.prefabs;
 using solnerex.core;
+using solnerex.core.animation;
 using solnerex.core.animation.paths;
 using solnerex.core.commands;
 using solnerex.core.data.composition;

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using cardinal.src.prefabs;
 using solnerex.core;
 using solnerex.core.commands;
@@ -6,7 +7,6 @@ using solnerex.core.data.composition;
 using solnerex.core.match;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
-using solnerex.core.stackableLocking.locks;
 using hydra.match.effects;
 using UnityEngine;
 
