@@ -22,7 +22,7 @@ namespace hydra.match.commands
 
     protected override IEnumerator execute()
     {
-      StartPresentCommand.Stinger stinger = isPlayer ? StartPresentCommand.Stinger.PlayerReaction : StartPresentCommand.Stinger.OpponentReaction;
+      StartPresentCommand.Stinger stinger = isPlayer ? StartPresentCommand.Stinger.P1_Reaction : StartPresentCommand.Stinger.P2_Reaction;
       PopStinger popStinger = new PopStinger(stinger);
       // Waits for the pop to finish, so callers that yield on this command see it complete.
       yield return Finder.FindOrThrow<solnerex.core.commands.CommandExecutor>().Execute(popStinger);

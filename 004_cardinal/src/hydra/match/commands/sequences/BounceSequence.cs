@@ -10,6 +10,7 @@ using solnerex.core.match;
 using solnerex.core.ids;
 using cardinal.match;
 using hydra.match.commands;
+using hydra.match.abilities.rout.commands;
 using cardinal.src.match.sequences;
 using cardinal.src.match.animations.commands;
 using hydra.attributes;
