@@ -10,9 +10,11 @@ using solnerex.core.match;
 using solnerex.core.ids;
 using cardinal.match;
 using hydra.match.commands;
+using hydra.match.abilities.rout.commands;
 using cardinal.src.match.sequences;
 using cardinal.src.match.animations.commands;
 using hydra.attributes;
+using solnerex.core.match.commands.messageCommands;
 using cardinal.src.prefabs;
 
 namespace hydra.match.commands.sequences
