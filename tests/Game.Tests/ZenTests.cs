@@ -308,5 +308,21 @@ namespace Game.Tests
             Assert.Equal(2.2f + 0.5f, layout.Transforms[1].position.x, 3);
             Assert.Equal(1.6f, layout.Transforms[1].position.z, 3);
         }
+
+        // A player's pile object takes its player index from the seat it sits under, once; a seat
+        // with no player (-1) gives no pile entity.
+        [Fact]
+        public void APileObjectTakesItsSeatsPlayerAndNoPlayerGivesNoPile()
+        {
+            PlayerLoop.Reset();
+            var seat = new GameObject("seat").AddComponent<zen.match.data.PlayerOrientationObject>();
+            var pile = new GameObject("pile").AddComponent<zen.src.zen.match.pile.ZenPlayerPileObject>();
+            pile.transform.SetParent(seat.transform);
+            pile.PlayerIndex = 2;
+            pile.PileName = "Hand";
+
+            Assert.Null(pile.Entity);
+            Assert.Equal(-1, pile.PlayerIndex);
+        }
 }
 }
