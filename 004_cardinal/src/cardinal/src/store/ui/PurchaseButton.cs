@@ -1,5 +1,4 @@
 using cardinal.data;
-using CardinalCore;
 using solnerex.core;
 using solnerex.core.archetypes;
 using hydra.attributes;
@@ -9,7 +8,6 @@ using solnerex.core.events;
 using solnerex.core.localization;
 using solnerex.core.switchboard;
 using hydra.enums;
-using UnityCore.Events;
 using UnityEngine;
 using UnityEngine.UI;
 using hydra.tutorials.commands;
