@@ -1,4 +1,5 @@
 using cardinal.data;
+using CardinalCore;
 using solnerex.core;
 using solnerex.core.archetypes;
 using hydra.attributes;
@@ -8,6 +9,7 @@ using solnerex.core.events;
 using solnerex.core.localization;
 using solnerex.core.switchboard;
 using hydra.enums;
+using UnityCore.Events;
 using UnityEngine;
 using UnityEngine.UI;
 using hydra.tutorials.commands;
