@@ -147,6 +147,7 @@ namespace GameServer
 					if (Decks.Answer(account, name, fields, replies)) break;
 					if (Login.Answer(state, account, name, fields, replies)) break;
 					if (Modes.Answer(joinedTournaments, name, fields, replies)) break;
+					if (Social.Answer(account, name, fields, replies)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
 						replies.Add(authenticateCredentials(value, fields));
 					break;
