@@ -20,7 +20,7 @@ namespace UnityEngine
             this.url = url;
             Uri uri;
             if (Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme == "http" || uri.Scheme == "https"))
-                download = client.GetByteArrayAsync(uri);
+                download = get(uri);
             else
                 download = readFile(uri != null && uri.IsFile ? uri.LocalPath : url);
         }
@@ -128,5 +128,20 @@ namespace UnityEngine
         }
 
         public int bytesDownloaded { get { return bytes.Length; } }
+
+        /// <summary>Fetches url; the answer's headers are kept as a post's are, and an answer other than 2xx fails the download.</summary>
+        private async Task<byte[]> get(Uri uri)
+        {
+            using (HttpResponseMessage response = await client.GetAsync(uri))
+            {
+                var received = new System.Collections.Generic.Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                foreach (var header in response.Headers) received[header.Key] = string.Join(", ", header.Value);
+                foreach (var header in response.Content.Headers) received[header.Key] = string.Join(", ", header.Value);
+                received["STATUS"] = string.Format("HTTP/{0} {1} {2}", response.Version, (int)response.StatusCode, response.ReasonPhrase);
+                responseHeaders = received;
+                response.EnsureSuccessStatusCode();
+                return await response.Content.ReadAsByteArrayAsync();
+            }
+        }
     }
 }
