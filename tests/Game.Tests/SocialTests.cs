@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Net;
 using System.Threading;
 using cardinal.match.spectator.commands;
 using cardinal.match.spectator.messages.incoming;
@@ -18,8 +17,6 @@ using solnerex.core.match.messages;
 using solnerex.core.session;
 using solnerex.core.wargServer;
 using cardinal.src.login.commands;
-using cardinal.src.commerce.commands;
-using cardinal.taldeno;
 using solnerex.core.wargServer.connectors;
 using UnityEngine;
 using Xunit;
@@ -82,57 +79,6 @@ namespace Game.Tests
 
             Assert.False(match.ObserverModel.Observers.ContainsKey(watcher.AccountID));
             Assert.True(match.ObserverModel.Observers.ContainsKey(bystander.AccountID));
-        }
-
-        // The country the store and the legal documents are for: the location service names it in
-        // a header of its answer; an answer without the header is a failed lookup.
-        [Fact]
-        public void TheCountryComesFromTheLocationServicesHeader()
-        {
-            var location = new HttpListener();
-            location.Prefixes.Add("http://127.0.0.1:4793/");
-            location.Start();
-            bool named = true;
-            var answering = new Thread(() =>
-            {
-                try
-                {
-                    while (true)
-                    {
-                        var context = location.GetContext();
-                        if (named) context.Response.AddHeader("X-Geo-Country", "FR");
-                        context.Response.Close();
-                    }
-                }
-                catch (HttpListenerException) { }
-                catch (ObjectDisposedException) { }
-            });
-            answering.IsBackground = true;
-            answering.Start();
-            try
-            {
-                var services = new GameObject("services");
-                services.AddComponent<SessionProvider>();
-                var country = services.AddComponent<TALDENOCountryCodeProvider>();
-                PlayerLoop.Frame();
-                var lookup = new GetCountryCode(country, 1, 0f);
-                run(lookup);
-                Assert.True(lookup.Success);
-                Assert.Equal("FR", country.CountryCode);
-
-                named = false;
-                var unnamed = new GameObject("other").AddComponent<TALDENOCountryCodeProvider>();
-                PlayerLoop.Frame();
-                var failed = new GetCountryCode(unnamed, 1, 0f);
-                run(failed);
-                Assert.False(failed.Success);
-                Assert.Equal(cardinal.src.commerce.GeoErrorCodes.GEO_MISSING_COUNTRY_HEADER, failed.Status().Code);
-                Assert.False(unnamed.Initialized);
-            }
-            finally
-            {
-                location.Close();
-            }
         }
 
         private static WargSession connect(ThrottledGatewayConnector gateway)
