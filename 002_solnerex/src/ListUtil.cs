@@ -37,4 +37,18 @@ public static class ListUtil
             set.Remove(item);
         }
     }
+
+    /// <summary>
+    /// Adds to the list each element of other that it does not hold yet, one by one.
+    /// </summary>
+    public static void NonAllocatingUnionWith<T>(this List<T> list, IEnumerable<T> other)
+    {
+        foreach (var item in other)
+        {
+            if (!list.Contains(item))
+            {
+                list.Add(item);
+            }
+        }
+    }
 }

@@ -3,7 +3,6 @@ using UnityEngine;
 using solnerex.core;
 using solnerex.core.layout.itemlist;
 using solnerex.core.rendererManagement.configData;
-using GameContent.RendererProviders;
 using solnerex.core.data.composition;
 
 /// <summary>

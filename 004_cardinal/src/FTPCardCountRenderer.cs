@@ -1,4 +1,3 @@
-using cardinal.src.ui.data.card;
 using UnityEngine;
 
 /// <summary>

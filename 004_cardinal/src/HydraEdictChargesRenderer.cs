@@ -1,8 +1,5 @@
 using solnerex.core.data;
 using solnerex.core.logging;
-using hydra.systems.edicts.data;
-using hydra.systems.match.data;
-using hydra.systems.edicts;
 using UnityEngine;
 
 using FreeTypePlugin_Type = FreeTypePluginTextArea;

@@ -1,23 +1,16 @@
 using cardinal.src.adventure;
 using cardinal.src.cardsScreen;
-using cardinal.src.chatpanel;
 using solnerex.core;
 using solnerex.core.data;
 using solnerex.core.data.composition;
 using solnerex.core.deck;
-using solnerex.core.fte;
 using UnityEngine;
 using cardinal.src.dialogs;
 
 using solnerex.core.events;
-using cardinal.src.common.game;
-using CardinalEvents = cardinal.common.CardinalEvents;
 using solnerex.core.progression;
-using solnerex.core.control;
 using solnerex.core.session;
-using hydra.matchmaking.domain;
 using hydra.enums;
-using solnerex.core.progression.messaging.outgoing;
 
 namespace cardinal.deck
 {

@@ -1,3 +1,4 @@
+using cardinal.card.data;
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;
 
@@ -6,7 +7,7 @@ namespace hydra.deckeditor
     /// <summary>
     /// One archetype and how many copies of it a list holds. A change of Count raises Version.
     /// </summary>
-    public class ArchetypeStack : DataComponent, IVersionedModel
+    public class ArchetypeStack : DataComponent, ICardStack, IVersionedModel
     {
         public readonly ArchetypeComponent Archetype;
 
@@ -35,6 +36,16 @@ namespace hydra.deckeditor
         public ulong Version
         {
             get { return version; }
+        }
+
+        public DataComposition GetItem()
+        {
+            return Archetype.Composition;
+        }
+
+        public int GetCount()
+        {
+            return count;
         }
 
         public override string ToString()

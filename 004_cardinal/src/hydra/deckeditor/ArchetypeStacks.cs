@@ -76,6 +76,23 @@ namespace hydra.deckeditor
             get { return version; }
         }
 
+        /// <summary>
+        /// The listed stack of the archetype, or null when it is not listed.
+        /// </summary>
+        public ArchetypeStack Get(ArchetypeID id)
+        {
+            var current = Version;
+            return counts.ContainsKey(id) ? made[id] : null;
+        }
+
+        public int GetCount(ArchetypeID id)
+        {
+            var current = Version;
+            int count;
+            counts.TryGetValue(id, out count);
+            return count;
+        }
+
         public ArchetypeStack Create(ArchetypeComponent archetype)
         {
             return createStack(archetype);

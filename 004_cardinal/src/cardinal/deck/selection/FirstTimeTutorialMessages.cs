@@ -27,10 +27,10 @@ namespace cardinal.deck.selection {
 				return;
 			}
 			if (model.Composition.GetOne<ModeData>().Mode == DeckSelectMode.Play) {
-				if ((this.model.Mode == VersusMode.ModePractice) && (bool)Prefs.ShowFirstPracticeMessage && userActionTriggeredMode) {
-					StartCoroutine(play(firstPractice, Prefs.ShowFirstPracticeMessage));
-				} else if ((this.model.Mode != VersusMode.ModePractice) && (bool)Prefs.ShowFirstVersusMessage && userActionTriggeredMode) {
-					StartCoroutine(play(firstVersus, Prefs.ShowFirstVersusMessage));
+				if ((this.model.Mode == DeckSelectModel.Modes.Practice) && (bool)Prefs.ShowFirstPracticeMessage && userActionTriggeredMode) {
+					StartCoroutine(play(firstPractice, Prefs.ShowFirstPracticeMessage.Get()));
+				} else if ((this.model.Mode != DeckSelectModel.Modes.Practice) && (bool)Prefs.ShowFirstVersusMessage && userActionTriggeredMode) {
+					StartCoroutine(play(firstVersus, Prefs.ShowFirstVersusMessage.Get()));
 				}
 			}
 		}

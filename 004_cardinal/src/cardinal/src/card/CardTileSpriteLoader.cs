@@ -1,7 +1,6 @@
 namespace cardinal.src.card
 {
 	using cardinal.cards.data;
-	using src.assetBundles;
 	using UnityEngine;
 	using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ namespace cardinal.src.card
 {
 	using solnerex.core;
 	using solnerex.core.match;
-	using src.match.selection.revealDialog;
 	using System.Collections;
 	using UnityEngine;
 	using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using cardinal.src.cardsScreen.paging;
-using solnerex.core.components;
 using solnerex.core.subscriptions;
 using hydra.deckeditor.data;
 using UnityEngine;

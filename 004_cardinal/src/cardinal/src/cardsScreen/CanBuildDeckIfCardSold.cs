@@ -8,7 +8,6 @@ using System;
 using hydra.enums;
 using hydra.deckeditor;
 using solnerex.core.data.composition;
-using Yarrgonaut;
 
 using ArchetypeFamily = solnerex.core.archetypes.ArchetypesDomains.ArchetypeFamily;
 

@@ -2,20 +2,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using cardinal.src.cardsScreen.data;
 using hydra.deckeditor;
-using hydra.collection.elementProviders;
-using cardinal.src.decks.data;
 using solnerex.core;
 using solnerex.core.data.composition;
-using cardinal.src.card.dataComponents;
-using hydra.deckeditor.info;
 using solnerex.core.archetypes;
 using cardinal.src.cardsScreen.commands;
 using cardinal.src.ui.commands;
-using solnerex.core.commands.events;
 using solnerex.core.deck.commands;
 using solnerex.core.collection;
 using solnerex.core.ui.ugui.tooltips;
-using hydra.utils;
 using cardinal.src.localization;
 
 namespace cardinal.src.cardsScreen

@@ -1,8 +1,5 @@
-using cardinal.cards.ui;
-using cardinal.cards.ui.subscriptions;
 using cardinal.src.cardsScreen.data;
 using solnerex.core.data.composition;
-using SOLNEREXEvents;
 using UnityEngine;
 
 namespace cardinal.src.cardsScreen

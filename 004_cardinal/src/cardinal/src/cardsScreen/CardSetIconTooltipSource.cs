@@ -2,14 +2,9 @@ using solnerex.core.ui.ugui.tooltips;
 using UnityEngine;
 using UnityEngine.UI;
 
-using hydra.tooltips.dataComponents;
-using solnerex.core.commands.events;
 using solnerex.core.archetypes;
 using solnerex.core.collection;
-using hydra.tooltips;
 using solnerex.core.data.composition;
-using Yarrgonaut;
-using cardinal.src.hud.commands;
 using hydra.deckeditor;
 using cardinal.src.cardsScreen.data;
 

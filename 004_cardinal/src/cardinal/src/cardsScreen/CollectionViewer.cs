@@ -6,8 +6,6 @@ using cardinal.src.cardsScreen.data;
 using cardinal.src.cardsScreen.paging;
 using cardinal.src.dailyGoals;
 using cardinal.src.deckEditor.composition.filters;
-using cardinal.src.deckEditor.deckName;
-using cardinal.src.localization.data;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.collection;

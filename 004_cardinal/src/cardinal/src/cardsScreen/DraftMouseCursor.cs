@@ -1,6 +1,5 @@
 using hydra.deckeditor;
 using hydra.deckeditor.data;
-using cardinal.src.adventure.scenes;
 using UnityEngine;
 using cardinal.adventure;
 

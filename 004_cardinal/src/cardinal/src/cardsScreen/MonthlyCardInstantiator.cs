@@ -1,9 +1,7 @@
 using UnityEngine;
 using cardinal.data;
-using cardinal.pooling;
 using solnerex.core;
 using solnerex.core.data.composition;
-using solnerex.core.sparkly;
 using cardinal.src.dialogs;
 using cardinal.src.cardsScreen.data;
 

@@ -2,7 +2,6 @@ namespace cardinal.src.cardsScreen
 {
 	using solnerex.core.settings.serverSettings.definitions;
 	using cardinal.preferences;
-	using src.tutorials;
 	using UnityEngine;
     using solnerex.core;
 

@@ -1,6 +1,5 @@
 namespace cardinal.src.cardsScreen
 {
-	using data;
 	using UnityEngine;
 
 	/// <summary>

@@ -33,5 +33,35 @@ namespace cardinal.src.ui {
                 }
             }
         }
+    
+
+        /// <summary>
+        /// Like GenerateItems, spread over frames: firstCount items are made at once, then
+        /// perFrame items after each frame.
+        /// </summary>
+        public static IEnumerator GenerateItemsAsync<DataType>(IEnumerable<DataType> data, IPrefabProvider<DataType> prefabProvider, Transform parent, IList createdItems, int firstCount, int perFrame) {
+            if (data == null || prefabProvider == null) {
+                throw new ArgumentNullException();
+            }
+            int counter = 0;
+            int batch = firstCount;
+            foreach (DataType datum in data) {
+                if (batch == 0) {
+                    yield return null;
+                    batch = perFrame;
+                }
+                batch--;
+                IView<DataType> prefab = prefabProvider.GetPrefab(datum);
+                if (prefab != null) {
+                    IView<DataType> objview = (IView<DataType>)GameObjectUtil.Instantiate((Component)prefab, parent);
+                    ((Component)objview).transform.SetSiblingIndex(counter);
+                    counter++;
+                    objview.Model = datum;
+                    if (createdItems != null) {
+                        createdItems.Add(objview);
+                    }
+                }
+            }
+        }
     }
 }

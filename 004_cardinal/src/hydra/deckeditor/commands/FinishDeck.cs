@@ -5,6 +5,7 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
+using solnerex.core.archetypes;
 using hydra.deckeditor.tutorials;
 using System.Collections;
 using UnityEngine;

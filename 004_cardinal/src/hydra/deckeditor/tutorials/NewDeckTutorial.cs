@@ -352,7 +352,7 @@ namespace hydra.deckeditor.tutorials
             endorser = onlyAllowAddOrTrivial; //remove this if they wish to allow removal now
 
             tutorialControl.ShowMessage("tutorial.deckEditor.newDeck.VO1", true, false, 
-                prefab: addACard1PromptPrefab, rootObject: promptRoot);
+                prefabOverride: addACard1PromptPrefab, rootOverride: promptRoot);
             yield return waitForCardAdd();
             tutorialControl.Clear(true);
             while (tutorialControl.IsShowingMessage)
@@ -363,7 +363,7 @@ namespace hydra.deckeditor.tutorials
         {
             endorser = onlyAllowAddOrFinishOrTrivial;
             tutorialControl.ShowMessage("tutorial.deckEditor.newDeck.VO2", true, false, 
-                prefab: addACard2PromptPrefab, rootObject: promptRoot);
+                prefabOverride: addACard2PromptPrefab, rootOverride: promptRoot);
             yield return waitForCardAdd();
             tutorialControl.Clear(true);
             while (tutorialControl.IsShowingMessage)
@@ -374,7 +374,7 @@ namespace hydra.deckeditor.tutorials
         {
             endorser = onlyAllowAddOrFinishOrTrivial;
             tutorialControl.ShowMessage("tutorial.deckEditor.newDeck.VO3", true, false, 
-                prefab: addOrFinishPromptPrefab, rootObject: promptRoot);
+                prefabOverride: addOrFinishPromptPrefab, rootOverride: promptRoot);
             yield return waitForCardAdd();
             tutorialControl.Clear(true);
             while (tutorialControl.IsShowingMessage)
@@ -406,7 +406,7 @@ namespace hydra.deckeditor.tutorials
             endorser = stopWaitingAfterAny;
             
             tutorialControl.ShowMessage("tutorial.deckEditor.newDeck.VO5", true, false, 
-                prefab: renameOrDonePromptPrefab, rootObject: promptRoot);
+                prefabOverride: renameOrDonePromptPrefab, rootOverride: promptRoot);
             doinkers.ShowDoneDoinker();
             doinkers.ShowFilterDoinker();
 

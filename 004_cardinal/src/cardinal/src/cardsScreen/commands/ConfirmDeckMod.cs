@@ -2,24 +2,17 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using solnerex.core;
-using solnerex.core.commands.meta;
 using cardinal.src.dialogs;
 using solnerex.core.commands;
 using solnerex.core.deck;
-using hydra.deckeditor.info;
 using cardinal.src.dialogs.dataComponents;
 using solnerex.core.data.composition;
 using System.Linq;
 using cardinal.src.ui.commands;
 using solnerex.core.localization;
-using solnerex.core.data.composition.services;
 using solnerex.core.archetypes;
-using solnerex.core.data.transformation;
 using hydra.collection;
 using cardinal.src.cardsScreen.data;
-using solnerex.core.extensions;
-using cardinal.src.decks.data.commands;
-using Yarrgonaut;
 
 namespace cardinal.src.cardsScreen.commands
 {

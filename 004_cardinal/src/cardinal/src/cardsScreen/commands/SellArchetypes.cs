@@ -5,7 +5,6 @@ using solnerex.core.archetypes;
 using solnerex.core.commerce.commands;
 using solnerex.core.commerce.singles;
 using solnerex.core.commands;
-using solnerex.core.Enums;
 using solnerex.core.ids;
 using hydra.commerce;
 using cardinal.src.ui.commands;

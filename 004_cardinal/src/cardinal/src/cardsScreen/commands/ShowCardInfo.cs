@@ -72,7 +72,7 @@ namespace cardinal.src.cardsScreen.commands {
             FaustianButton trapButton = null;
             var result = new DialogReturnData();
             var data = new DataComposition(commerce, family, buttons, result, 
-                craftingPermits, new HydraCardSetData(archetype),
+                craftingPermits, new HydraCardSetData(new solnerex.core.attributes.ReadOnlyAttributes(archetype)),
                 new DialogTitleData("cardinfo.title"));
             var soulSummonQuest = new BreadcrumbModel("SoulSummon");
 

@@ -23,6 +23,14 @@ namespace cardinal.src.cardsScreen.data
 
 		ulong cached;
 
+		public FaustianButton(bool isSummon, CardCommerceData data, LocaleProvider localeProvider)
+			: base(null, Flavors.Faustian)
+		{
+			this.IsSummon = isSummon;
+			this.data = data;
+			this.localeProvider = localeProvider;
+		}
+
 		public override bool Enabled
 		{
 			get

@@ -1,7 +1,6 @@
 using System;
 using solnerex.core.commerce;
 using solnerex.core.data.composition;
-using solnerex.core.triggers;
 using game.commerce;
 using hydra.enums;
 using UnityEngine;

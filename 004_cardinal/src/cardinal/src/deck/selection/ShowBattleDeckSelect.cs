@@ -115,7 +115,7 @@ namespace cardinal.src.deck.selection
                     if (isPvp)
                     {
                         bool isRanked = deckSelect.SelectedMode == DeckSelectModel.Modes.Ranked;
-                        queue = isRanked ? QueueName.QuickMatchmakingRanked : QueueName.QuickMatchmakingCasual;
+                        queue = isRanked ? QueueName.HydraOneVsOne : QueueName.HydraCasualOneVsOne;
                         // The bonus match option is added only for ranked queues when the cheat
                         // flag is set.
                         if (isRanked && MatchmakingCheats.Find().RequestBonusMatch)

@@ -6,7 +6,6 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.deck;
 using cardinal.src.social.provider;
-using solnerex.core.deck.dataComponents;
 using solnerex.core.account;
 using cardinal.src.ui.commands;
 using cardinal.src.stories.data;

@@ -1,7 +1,6 @@
 using System.Collections;
 using hydra.deckeditor.commands;
 using cardinal.src.campaign.data;
-using cardinal.src.campaign.model;
 using cardinal.src.dialogs.dataComponents;
 using cardinal.src.matchMaking;
 using cardinal.src.matchMaking.commands;
@@ -9,7 +8,6 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using cardinal.src.ui.commands;
-using cardinal.src.ui.pageManagement.commands;
 using solnerex.core.progression;
 using solnerex.core.deck;
 using solnerex.core.matchmaking;

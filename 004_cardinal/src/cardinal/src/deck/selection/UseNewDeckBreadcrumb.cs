@@ -38,9 +38,9 @@ namespace cardinal.src.deck.selection
             ModeData mode = model.Composition.TryGetOne<ModeData>();
             SelectedVersusMode versus;
             data.TryGetOne(out versus);
-            // The breadcrumb needs Play mode, a versus mode other than None, a non-campaign deck
+            // The breadcrumb needs Play mode, a versus mode (not Practice), a non-campaign deck
             // with no original definition, and an active breadcrumb quest.
-            child.SetActive(mode != null && mode.Mode == DeckSelectMode.Play && versus != null && versus.Mode != VersusMode.None && !model.IsCampaign && model.OrigDeckDefinition == null && breadModel.Quest != null);
+            child.SetActive(mode != null && mode.Mode == DeckSelectMode.Play && versus != null && versus.Mode != DeckSelectModel.Modes.Practice && !model.IsCampaign && model.OrigDeckDefinition == null && breadModel.Quest != null);
         }
 
         protected override ulong version

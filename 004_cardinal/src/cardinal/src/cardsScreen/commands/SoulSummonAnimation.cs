@@ -1,0 +1,33 @@
+using System.Collections;
+using cardinal.src.commerce;
+using cardinal.src.ui.commands;
+using solnerex.core.archetypes;
+using solnerex.core.commands;
+using solnerex.core.data.composition;
+
+namespace cardinal.src.cardsScreen.commands
+{
+    /// <summary>
+    /// Plays the soul summon cutscene for one card summoned at the given gem price and completes
+    /// when the player dismisses it.
+    /// </summary>
+    public class SoulSummonAnimation : Command
+    {
+        private readonly ArchetypeComponent archetype;
+        private readonly int price;
+
+        public SoulSummonAnimation(ArchetypeComponent archetype, int price)
+        {
+            this.archetype = archetype;
+            this.price = price;
+        }
+
+        protected override IEnumerator execute()
+        {
+            var data = new DataComposition(
+                new SoulAnimationData(archetype, price),
+                new DialogTitleData("soulsummon.header"));
+            yield return new ShowDialog(cardinal.ui.DeckEditorDialogs.Find().SoulSummonOnePrefab, data);
+        }
+    }
+}
