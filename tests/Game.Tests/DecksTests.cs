@@ -50,6 +50,23 @@ namespace Game.Tests
             Assert.False(SearchUtil.CheckWordMatch(text, "dam"));
             Assert.False(SearchUtil.CheckWordMatch("Summon cats", "cat"));
         }
+
+        // Picking a deck and AI difficulty before a match: a difficulty above the unlocked cap is
+        // lowered to it, and Practice with casual switched off selects the ranked versus mode.
+        [Fact]
+        public void DeckSelectCapsTheDifficultyAndPicksTheVersusMode()
+        {
+            var data = cardinal.src.deck.selection.DeckSelectModel.Create(
+                cardinal.src.deck.selection.DeckSelectMode.Play,
+                new List<solnerex.core.deck.DeckComponent>(), null,
+                AIDifficulties.Hard, cardinal.src.deck.selection.DeckSelectModel.Modes.Practice, AIDifficulties.Medium,
+                allowRanked: true, allowCasual: false);
+            var difficulty = data.GetOne<cardinal.src.deck.selection.SelectedAIDifficulty>();
+            Assert.Equal(AIDifficulties.Medium, difficulty.Selected);
+            var versus = data.GetOne<cardinal.src.deck.selection.SelectedVersusMode>();
+            Assert.True(versus.IsRanked);
+            Assert.Equal(cardinal.src.deck.selection.DeckSelectModel.Modes.Practice, versus.Mode);
+        }
     }
 
     [Collection("Engine")]
