@@ -90,6 +90,10 @@ namespace cardinal
 			session.gameObject.AddComponent<MatchModel>();
 			session.gameObject.AddComponent<SceneChangeModel>();
 			session.gameObject.AddComponent<SceneTransitionProvider>();
+			// The cheat console, where the build has one, reads its arguments the card game's way.
+			solnerex.core.cheats.Cheats cheats;
+			if (Finder.TryFind(out cheats))
+				cheats.CheatParser = new CardinalCheatParser();
 			InitCursor();
 			loadFirstScene();
 			initialized = true;

@@ -80,5 +80,10 @@ namespace solnerex.core.cheats
                 }
             }
         }
+
+        /// <summary>
+        /// The game's reading of cheat arguments, set by the game at start.
+        /// </summary>
+        public ICheatParser CheatParser { get; set; }
     }
 }
