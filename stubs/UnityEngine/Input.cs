@@ -143,5 +143,8 @@ namespace UnityEngine
     
         /// <summary>The fingers on the screen this frame; whoever runs the frame loop sets them.</summary>
         public static Touch[] touches { get; set; } = new Touch[0];
+
+        /// <summary>The characters typed this frame; whoever runs the frame loop sets them.</summary>
+        public static string inputString { get; set; } = string.Empty;
     }
 }

@@ -38,9 +38,9 @@ namespace cardinal
 				if (adventureMode == AdvMode.PVE)
 				{
 					// The PvE pip needs a quest that is running and the DraftPvE switch open.
-					show = adventure.Quest.State != AdventureModel.States.None && bulwark.GetStatus("DraftPvE").Open;
+					show = adventure.Quest.State != AdventureModel.States.NONE && bulwark.GetStatus("DraftPvE").Open;
 				}
-				else if (adventure.Conquest.State == AdventureModel.States.None && adventure.Chaos.State == AdventureModel.States.None)
+				else if (adventure.Conquest.State == AdventureModel.States.NONE && adventure.Chaos.State == AdventureModel.States.NONE)
 				{
 					show = false;
 				}

@@ -22,5 +22,10 @@ namespace UnityEngine.UI
             c.a = alpha;
             color = c;
         }
+
+        /// <summary>Marks the graphic for a rebuild; the stand-in draws nothing, so there is none to do.</summary>
+        public virtual void SetAllDirty()
+        {
+        }
     }
 }
