@@ -733,5 +733,30 @@ namespace Game.Tests
             Assert.True(PlayerLoop.RunUntil(() => !modal.Animating, 100));
             Assert.Equal(0f, fader.CoverPercent);
         }
+
+        // The cheat console of the first scene reads its arguments the card game's way once
+        // GameInit has set up the services, so a cheat that asks for the current game runs.
+        [Fact]
+        public void TheCheatConsoleIsGivenTheCardGamesParserAtStart()
+        {
+            var localizer = L.Localizer;
+            try
+            {
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps[2].Item2(), 600));
+
+                var cheat = new RequestAILoggingCheatCommand(new List<Tuple<solnerex.core.cheats.CheatArgumentDefinition, string>>());
+                // Run in place: a console without a parser would throw here.
+                while (cheat.MoveNext())
+                {
+                }
+                Assert.True(cheat.Completed);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
+        }
     }
 }
