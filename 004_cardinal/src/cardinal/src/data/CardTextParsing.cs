@@ -82,7 +82,7 @@ namespace cardinal.src.data
 				var    attributeId  = int.Parse(id);
 				var attr = primary.GetAttribute(attributeId);
 				var value = attr.Value == null ? null : attr.Value.ToString();
-				if (value != null && attr.ValueType == typeof( LocalizableText ))
+				if (value != null && attr.Value is LocalizableText)
 				{
 					value = L.LT(value);
 				}

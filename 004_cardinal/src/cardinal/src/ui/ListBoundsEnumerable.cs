@@ -21,7 +21,7 @@ namespace cardinal.src.ui
 		public IEnumerator<Bounds> GetEnumerator() {
 			int count = items.Count;
 			for(int i = 0; i < count; i++) {
-				yield return (Bounds)bounds;
+				yield return bounds.Bounds;
 			}
 		}
 
