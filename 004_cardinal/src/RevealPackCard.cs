@@ -2,6 +2,7 @@ using solnerex.core.data.composition;
 using solnerex.core.events;
 using solnerex.core.input.click;
 using solnerex.core.ui.moz;
+using cardinal.src.ui;
 using hydra.commerce.data;
 using hydra.enums;
 using System.Collections;
