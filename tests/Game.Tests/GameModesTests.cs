@@ -156,6 +156,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ChoosingAnArenaClassFailsWithTheServersKeyForADraftItDoesNotHold()
+        {
+            var session = connectedSession();
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            var choose = new cardinal.adventure.commands.AdventureSelectColorCommand(new cardinal.src.PlaceholderID(Guid.NewGuid()), new solnerex.core.draft.DraftEntryID(Guid.NewGuid()));
+            executor.Execute(choose);
+            Assert.True(ServerLinkTests.waitFor(() => choose.Completed));
+            Assert.True(choose.Status().Failed);
+            Assert.Equal("draft.error.noDraft", choose.Status().Exception.Message);
+        }
+
+        [Fact]
         public void ATutorialMessageShowsOnceAndItsSettingIsClearedAndSaved()
         {
             string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");

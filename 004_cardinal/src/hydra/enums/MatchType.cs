@@ -11,6 +11,7 @@ namespace hydra.enums {
         Unknown,
         Offline,
         SoloDraft,
-        PvPDraft
+        PvPDraft,
+        Gauntlet
     }
 }
