@@ -1,6 +1,7 @@
 using cardinal.preferences;
 using cardinal.src.account;
 using cardinal.src.scenes;
+using cardinal.src.ui;
 using cardinal.src.scenes.transitions.scenetransitions;
 using cardinal.ui;
 using solnerex.core;
