@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using cardinal.match.render;
 using cardinal.match.render.configData;
 using cardinal.renderer.configData;
 using solnerex.core.data.composition;

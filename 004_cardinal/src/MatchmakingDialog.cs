@@ -4,6 +4,7 @@ using solnerex.core.archetypes;
 
 using solnerex.core;
 using solnerex.core.localization;
+using cardinal.src.avatars;
 
 
 public static class MatchmakingDialog

@@ -11,6 +11,7 @@ using hydra.attributes;
 
 
 using UnityEngine;
+using cardinal.src.avatars;
 
 
 namespace cardinal.src.account

@@ -1,3 +1,4 @@
+using cardinal.match.render;
 using cardinal.renderer.configData;
 using solnerex.core.data.composition;
 using solnerex.core.layout;

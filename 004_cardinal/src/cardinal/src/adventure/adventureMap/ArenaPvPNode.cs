@@ -1,3 +1,4 @@
+using cardinal.src.avatars;
 using cardinal.src.account;
 
 using solnerex.core;

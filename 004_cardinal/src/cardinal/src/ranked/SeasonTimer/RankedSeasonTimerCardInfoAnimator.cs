@@ -3,6 +3,7 @@ using cardinal.src.localization;
 using solnerex.core;
 using solnerex.core.archetypes;
 using solnerex.core.data.composition;
+using solnerex.core.ui.moz.implementations;
 using UnityEngine;
 using UnityEngine.UI;
 

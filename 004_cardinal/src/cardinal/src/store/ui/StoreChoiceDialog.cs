@@ -37,6 +37,7 @@ using cardinal.src.localization;
 
 using cardinal.src.ui.commands;
 using solnerex.core.ids;
+using cardinal.src.rewards.commands;
 namespace cardinal.src.store.ui 
 {
 	/// <summary>
