@@ -8,8 +8,8 @@ using System;
 using hydra.enums;
 using hydra.deckeditor;
 using solnerex.core.data.composition;
+using cardinal.data;
 
-using ArchetypeFamily = solnerex.core.archetypes.ArchetypesDomains.ArchetypeFamily;
 
 namespace cardinal.src.cardsScreen
 {
@@ -287,7 +287,7 @@ namespace cardinal.src.cardsScreen
                 {
                     maxCount = MAX_UNIQUE_STACK_SIZE;
                 }
-                cards[card] = cards[card].Clamp(0, maxCount);
+                cards[card] = Mathf.Clamp(cards[card], 0, maxCount);
             }
         }
 

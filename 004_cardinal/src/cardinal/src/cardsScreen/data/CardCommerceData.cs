@@ -18,6 +18,7 @@ using solnerex.core.account;
 using cardinal.src.account;
 using cardinal.src.deck;
 using UnityEngine;
+using solnerex.core;
 using solnerex.core.data.composition;
 using cardinal.src.card;
 using System.Collections.Generic;
@@ -236,13 +237,13 @@ namespace cardinal.src.cardsScreen.data {
                     if (IsUndo(true)) {
                         this.allowSummon = true;
                         this.noSummonReason.Clear();
-                    } else if (rarity.Value == Rarities.None) { //can't summon None
+                    } else if (rarity.Value == Rarities.Invalid) { //can't summon Invalid
                         this.allowSummon = false;
                         this.noSummonReason.Set("cardinfo.summon.tooltip.cannotsummonspecial");
                     } else if (!tags.CanSoulSummon) { //can't summon unobtainable cards
                         this.allowSummon = false;
                         if (tags.SpecialRarity != null) {
-                            this.noSummonReason.Set(string.Format("cardinfo.summon.tooltip.cannotsummon{0}", tags.SpecialRarity.Value.GetName()));
+                            this.noSummonReason.Set(string.Format("cardinfo.summon.tooltip.cannotsummon{0}", EnumUtil.GetName(tags.SpecialRarity.Value)));
                         } else {
                             this.noSummonReason.Set("cardinfo.summon.tooltip.cannotsummonspecial");
                         }
@@ -327,7 +328,7 @@ namespace cardinal.src.cardsScreen.data {
             // Each banned color becomes a tooltip argument, formatted one at a time.
             var args = 
                 CanBuildDeckIfCardSold.BannedColors.Select(
-                    (Colors x) => new [] { x }.GetString(null)
+                    (Colors x) => ColorStringUtil.GetString(new [] { x }, null)
                 ).ToArray();
 
             noTrapReason.Set(key, args);
