@@ -1,5 +1,7 @@
 
 using UnityEngine;
+using cardinal.match;
+using solnerex.core.data.composition;
 
 public static class AnimationUtil {
 	public static void Play(AnimationWithDirection anim) {
@@ -59,5 +61,22 @@ public static class AnimationUtil {
 			}
 		}
 		return false;
+	}
+	/// <summary>
+	/// How long a presented card stays up: its game text read at a fixed time a character, plus a
+	/// keyword's worth when keywords count and it has any, never under the minimum length.
+	/// </summary>
+	public static float GetPresentDuration(IDataComposition card, bool countKeywords) {
+		int length = 0;
+		CardGameText text;
+		if(card.TryGetOne(out text) && text.GameText != null) {
+			length += text.GameText.Length;
+		}
+		HydraKeywordData keywords;
+		if(countKeywords && card.TryGetOne(out keywords) && !string.IsNullOrEmpty(keywords.KeywordText)) {
+			length += MagicNumbers.PRESENT_KEYWORD_LENGTH;
+		}
+		length = Mathf.Max(length, MagicNumbers.PRESENT_MINIMUM_DELAY_LENGTH);
+		return Mathf.Max(length * MagicNumbers.PRESENT_DELAY_PER_CHARACTER, MagicNumbers.PRESENT_MINIMUM_DURATION);
 	}
 }

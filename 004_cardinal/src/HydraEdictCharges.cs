@@ -1,4 +1,3 @@
-using cardinal.src.edicts;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.events;

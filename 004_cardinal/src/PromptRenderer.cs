@@ -4,8 +4,6 @@ using System.Collections;
 using System;
 using solnerex.core;
 using solnerex.core.localization;
-using hydra.net.messages.match;
-using hydra.net.messages.locale;
 
 [RequireComponent(typeof(Text))]
 public class PromptRenderer : MonoBehaviour, IPrompt

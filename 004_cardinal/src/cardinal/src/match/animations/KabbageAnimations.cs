@@ -5,7 +5,6 @@ using UnityEngine;
 using cardinal.src.prefabs;
 
 using solnerex.core.data.composition;
-using solnerex.core.duration;
 using solnerex.core.ids;
 using solnerex.core.match;
 

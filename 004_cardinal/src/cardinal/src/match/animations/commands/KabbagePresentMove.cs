@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using cardinal.src.audio.commands;
 using cardinal.src.prefabs;
-using core.data.rendering;
 using solnerex.core;
 using solnerex.core.animation;
 using solnerex.core.animation.paths;
