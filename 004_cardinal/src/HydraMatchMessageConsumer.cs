@@ -19,6 +19,7 @@ using solnerex.core.match.sequence.commands;
 using solnerex.core.matchmaking.messages.incoming;
 using hydra.match.delorean;
 using zen.match;
+using SimpleGameMessageQueue = cardinal.match.SimpleGameMessageQueue;
 using solnerex.core.client;
 using solnerex.core.account;
 using solnerex.core.match.messages;

@@ -22,6 +22,7 @@ using hydra.match.delorean;
 using zen.match;
 using zen.match.commands;
 using zen.match.selection;
+using SelectionFactory = zen.match.selection.SelectionFactory;
 using solnerex.core.match.sequence.commands;
 
 using solnerex.core.match.sequence.messages;
