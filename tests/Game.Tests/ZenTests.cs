@@ -132,6 +132,34 @@ namespace Game.Tests
             Assert.False(match.Busy);
         }
 
+        // Resigning an offline match marks the match resigned and drops the turn waiting on its
+        // selection: the match thread runs only the game results and ends.
+        [Fact]
+        public void ResigningAnOfflineMatchDropsItsPendingTurn()
+        {
+            PlayerLoop.Reset();
+            var host = new GameObject("managers");
+            host.AddComponent<CommandExecutor>();
+            host.AddComponent<SessionProvider>();
+            var model = host.AddComponent<MatchModel>();
+            var match = host.AddComponent<TestMatch>();
+
+            var playmat = new OfflineEntity("playmat");
+            var table = new OfflineEntity("table").MoveTo(playmat);
+            var player = new OfflinePlayerEntity(new AccountID(Guid.NewGuid()), "a");
+            player.MoveTo(playmat);
+            var hand = new OfflineEntity(player, null, "hand").MoveTo(player);
+            var card = new OfflineEntity(player, null, "card").MoveTo(hand);
+            match.RunMatch(new Move(table).Targeting(new SelectedFrom(hand)).WithContext(player));
+            Assert.True(match.Busy);
+
+            CommandUtil.Execute(new zen.match.commands.ResignMatch());
+
+            Assert.True(PlayerLoop.RunUntil(() => !match.Busy, 100));
+            Assert.True(model.HasResigned);
+            Assert.Same(hand, card.Parent);
+        }
+
         private class Scored : OfflineChallenges.Event { }
 
         private class CountScored : ChallengeDefinition
