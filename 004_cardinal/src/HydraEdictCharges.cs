@@ -1,3 +1,4 @@
+using cardinal.src.edicts;
 using solnerex.core.attributes;
 using solnerex.core.data.composition;
 using solnerex.core.events;

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using solnerex.core;
 using solnerex.core.match;
 using solnerex.core.input;
+using zen.match.commands;
 using zen.match.monobehaviours.renderers.dialogs;
 using zen.src.menus;
 using zen.src.preferences;
