@@ -39,6 +39,11 @@ public class HydraMatchData : EntitiesProvider
     public WaitingOnPlayers Waiting { get; private set; }
 
     /// <summary>
+    /// The arrows pointed at entities, which the doinker repository shows; cleared when the match ends.
+    /// </summary>
+    public readonly VersionedMap<EntityComponent, solnerex.core.eventTriggers.ArrowData> Doinkers = new VersionedMap<EntityComponent, solnerex.core.eventTriggers.ArrowData>();
+
+    /// <summary>
     /// The local account, which is neither player while observing.
     /// </summary>
     public AccountID SelfAccountID { get; private set; }
