@@ -5,7 +5,6 @@ using solnerex.core.layout.itemlist;
 using solnerex.core.match;
 using hydra.match;
 using UnityEngine;
-using JsonFx.Linq;
 
 
 namespace game.src.match.history {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using JsonFx.Linq;
 
 namespace game.src.match.history {
     [RequireComponent(typeof(RectTransform))]

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using hydra.match;
 using UnityEngine;
 using solnerex.core.match;
-using JsonFx.Linq;
 
 namespace game.src.match.history {
     /// <summary>

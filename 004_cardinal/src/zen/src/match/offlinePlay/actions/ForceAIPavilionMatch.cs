@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using solnerex.core;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineContext;
+using offlinePlay.offlineEntities;
 using zen.enums;
-using zen.src.match.offlinePlay.Entities;
 
 namespace zen.src.match.offlinePlay.actions
 {
@@ -30,7 +30,7 @@ namespace zen.src.match.offlinePlay.actions
       yield break;
     }
 
-    protected override IEnumerable<OfflineAction> undo()
+    protected override IEnumerable<OfflineAction> undo(OfflineContext context)
     {
       ZenAIPlayerEntity playerEntity = player as ZenAIPlayerEntity;
       playerEntity.PavilionWeight = 0;

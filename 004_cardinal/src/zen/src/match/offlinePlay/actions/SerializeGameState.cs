@@ -4,7 +4,6 @@ using offlinePlay.offlineActions;
 using offlinePlay.offlineEntities;
 using zen.attributes;
 using zen.enums;
-using zen.src.match.offlinePlay.Entities;
 
 namespace zen.src.match.offlinePlay.actions
 {

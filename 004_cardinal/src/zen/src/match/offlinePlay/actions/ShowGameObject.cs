@@ -1,5 +1,6 @@
 using UnityEngine;
 using offlinePlay.offlineActions;
+using offlinePlay.offlineContext;
 using System.Collections.Generic;
 
 namespace zen.src.match.offlinePlay.actions
@@ -26,7 +27,7 @@ namespace zen.src.match.offlinePlay.actions
             yield break;
         }
 
-        protected override IEnumerable<OfflineAction> undo()
+        protected override IEnumerable<OfflineAction> undo(OfflineContext context)
         {
             var go = GameObject.Find(id);
             go.SetActive(!active);
