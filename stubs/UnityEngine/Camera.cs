@@ -91,5 +91,13 @@ namespace UnityEngine
         {
             get { return FindObjectsOfType<Camera>().Where(c => c.isActiveAndEnabled).ToArray(); }
         }
+
+        /// <summary>The viewport position (0 to 1) of a world point, z its depth ahead of the camera.</summary>
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Rect pixels = pixelRect;
+            Vector3 screen = WorldToScreenPoint(position);
+            return new Vector3((screen.x - pixels.x) / pixels.width, (screen.y - pixels.y) / pixels.height, screen.z);
+        }
 }
 }

@@ -56,5 +56,14 @@ namespace UnityEngine
             this[2, index] = z;
             this[3, index] = w;
         }
+
+        /// <summary>A point transformed by this matrix, with the perspective divide.</summary>
+        public Vector3 MultiplyPoint(Vector3 point)
+        {
+            float[] r = new float[4];
+            for (int row = 0; row < 4; row++)
+                r[row] = this[row, 0] * point.x + this[row, 1] * point.y + this[row, 2] * point.z + this[row, 3];
+            return r[3] == 0f ? new Vector3(r[0], r[1], r[2]) : new Vector3(r[0] / r[3], r[1] / r[3], r[2] / r[3]);
+        }
     }
 }
