@@ -19,5 +19,16 @@ namespace UnityEngine
         {
             return min + (max - min) * value;
         }
+    
+        /// <summary>A point inside the circle of radius 1, evenly spread.</summary>
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                float angle = Range(0f, 2f * (float)System.Math.PI);
+                float radius = (float)System.Math.Sqrt(value);
+                return new Vector2(radius * (float)System.Math.Cos(angle), radius * (float)System.Math.Sin(angle));
+            }
+        }
     }
 }

@@ -1,11 +1,8 @@
 using UnityEngine;
 using solnerex.core;
 using solnerex.core.account;
-using solnerex.core.typeTrick;
 using solnerex.core.rendererManagement.configData;
 using cardinal.match.data;
-using cardinal.src.keyword.data;
-using solnerex.core.location;
 
 namespace cardinal.match {
   [RequireComponent(typeof(Animator))]

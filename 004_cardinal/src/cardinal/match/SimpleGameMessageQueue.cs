@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using cardinal.match.selectionUnblocking;
 using solnerex.core.match;
+using solnerex.core.commands;
 using System.Linq;
 using hydra.match.messages;
 
@@ -25,9 +26,13 @@ namespace cardinal.match
             queue.Enqueue(message);
             // This flag is only ever set to true in this class and stays true once any completed
             // message has been queued.
-            if (message is HydraGameCompleted)
+            var completed = message as HydraGameCompleted;
+            if (completed != null)
             {
                 GameCompletedRcvd = true;
+                // Runs right when the message is enqueued, ahead of any animation still queued
+                // before it.
+                new cardinal.src.match.commands.ExpediteEndGame(completed).Execute();
             }
         }
 

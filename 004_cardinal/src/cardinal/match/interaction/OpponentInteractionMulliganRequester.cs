@@ -1,7 +1,5 @@
 using UnityEngine;
-using solnerex.core.cam;
 using solnerex.core.data.composition;
-using solnerex.core.layer;
 using solnerex.core.match;
 using solnerex.core.rendererManagement.configData;
 using System.Collections.Generic;

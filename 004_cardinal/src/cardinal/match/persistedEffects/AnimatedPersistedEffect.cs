@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using cardinal.src.match.persistedEffects;
-using cardinal.src.persistedEffects;
 using solnerex.core.data.composition;
 using UnityEngine;
 

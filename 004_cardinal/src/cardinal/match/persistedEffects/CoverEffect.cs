@@ -1,5 +1,4 @@
 using cardinal.match.persistedEffects;
-using solnerex.core.match.events;
 using hydra.data;
 using UnityEngine;
 

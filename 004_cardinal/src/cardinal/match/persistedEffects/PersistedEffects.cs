@@ -45,7 +45,7 @@ public class PersistedEffects : RenderRequester
 	{
 		if(effect == null) { throw new System.NullReferenceException("Cannot add null effect."); }
 		
-		PersistedEffect inst = effect.Instantiate(transform);
+		PersistedEffect inst = GameObjectUtil.Instantiate(effect, transform);
 		PersistedEffectsInfo info = new PersistedEffectsInfo(entity, inst, effect);
 		
 		renderers.Add(info);

@@ -1,3 +1,4 @@
+using solnerex.core;
 using System.Linq;
 using solnerex.core.match;
 using UnityEngine;

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using cardinal.match.selection.components;
 
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
-using solnerex.core.data.composition.factories;
 using solnerex.core.data.providers;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;

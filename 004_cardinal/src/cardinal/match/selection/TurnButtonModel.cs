@@ -1,6 +1,7 @@
 namespace cardinal.match.selection
 {
-    using cardinal.match.data;
+    using solnerex.core.data.providers;
+using cardinal.match.data;
     using cardinal.src.match;
     using cardinal.src.match.selection;
     using solnerex.core;

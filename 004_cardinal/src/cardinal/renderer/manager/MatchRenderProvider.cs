@@ -1,3 +1,4 @@
+using solnerex.core.match;
 using System.Collections.Generic;
 using cardinal.renderer.configData;
 using cardinal.src.match.pooling;

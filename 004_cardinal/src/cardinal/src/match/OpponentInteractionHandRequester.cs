@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using cardinal.src.match.interaction;
 using solnerex.core;
+using zen.match;
 using solnerex.core.rendererManagement.configData;
 using solnerex.core.data.composition;
 using solnerex.core.animation.paths;
@@ -300,7 +301,7 @@ namespace cardinal.src.match
 			// stale request is dropped.
 			if(pendingEntity.EntityID == interactionModel[playerID].LastInteracted)
 			{
-				if(pendingFlavor == interactionModel[playerID].LastFlavor)
+				if(pendingFlavor == interactionModel[playerID].Flavor)
 				{
 					newInteractedSet(pendingEntity, pendingFlavor);
 				}

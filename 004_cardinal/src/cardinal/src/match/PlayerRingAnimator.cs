@@ -3,20 +3,18 @@ using UnityEngine.UI;
 
 
 using solnerex.core;
+using cardinal.src.ui;
 using solnerex.core.layout;
 using solnerex.core.events;
-using solnerex.core.model;
 using solnerex.core.rendererManagement;
 using solnerex.core.ui.ugui.tooltips;
 
-using hydra.events.rendererDriving;
 
 using solnerex.core.match;
 
 using cardinal.src.match.history;
 using cardinal.src.match.interaction;
 using cardinal.match.data;
-using cardinal.src.match.animations.layout;
 using solnerex.core.ids;
 using solnerex.core.account;
 

@@ -33,5 +33,11 @@ namespace hydra.match.messages
 
     [JsonName("campaignChoice")]
     public hydra.campaign.messages.incoming.CampaignChoiceMoment CampaignChoice;
+
+    /// <summary>
+    /// True when the game ended because the loser resigned.
+    /// </summary>
+    [JsonName("loserDidResign")]
+    public bool LoserDidResign;
   }
 }

@@ -4,6 +4,7 @@ using cardinal.src.data;
 using solnerex.core.data.composition;
 using solnerex.core.match;
 using hydra.enums;
+using hydra.match.data;
 using UnityEngine;
 
 namespace cardinal.match.persistedEffects.conditions

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using cardinal.match.targetingInput;
 using solnerex.core;
-using solnerex.core.data.decomposition;
 using solnerex.core.match;
 using hydra.enums;
 using System;

@@ -5,7 +5,6 @@ using UnityEngine;
 using hydra.enums;
 using solnerex.core.data.composition;
 using solnerex.core.localization;
-using solnerex.core.localization.commands;
 using solnerex.core.data.providers;
 
 namespace cardinal.match.persistedEffects.conditions

@@ -2,7 +2,6 @@ using System;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.ids;
-using hydra.src.match;
 using UnityEngine;
 using UnityEngine.UI;
 

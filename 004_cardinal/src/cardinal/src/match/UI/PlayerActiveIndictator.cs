@@ -3,8 +3,8 @@ using UnityEngine;
 using System;
 
 using solnerex.core;
-using hydra.src.match;
 using cardinal.match.data;
+using zen.data;
 
 namespace cardinal.src.match.UI
 {

@@ -4,7 +4,8 @@ using solnerex.core.data.composition;
 using solnerex.core.data.providers;
 using solnerex.core.localization;
 using solnerex.core.match;
-using L;
+using solnerex.core.match.data;
+using static L;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
 using UnityEngine;
@@ -140,7 +141,7 @@ namespace cardinal.src.match.UI {
 				if ( selection.SourceID != null && entities.All.TryGetValue( selection.SourceID, out sourceEntity ) ) {
 					// Tokens in the text are filled with values from the selected source entity,
 					// and the attributes read are recorded in trackedAttributes.
-					text.text = DynamicTextParser.ParseText( model.DisplayText, token => DynamicTextParser.ParseTokenToEntityValue( token, trackedAttributes, Attributes.Definitions, sourceEntity ) );
+					text.text = DynamicTextParser.ParseText( model.DisplayText, token => DynamicTextParser.ParseTokenToEntityValue( token, trackedAttributes, hydra.attributes.HydraAttributes.Definitions, sourceEntity ) );
 				} else {
 					text.text = model.DisplayText;
 				}

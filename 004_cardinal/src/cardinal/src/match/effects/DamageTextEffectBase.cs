@@ -1,4 +1,3 @@
-using core.util;
 using UnityEngine;
 
 namespace cardinal.src.match.effects {

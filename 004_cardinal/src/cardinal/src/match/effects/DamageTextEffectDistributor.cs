@@ -1,10 +1,8 @@
+using cardinal.src.match.pooling;
 using System;
 using System.Collections.Generic;
-using cardinal.match.renderers.effects;
-using cardinal.src.match.pooling;
 using solnerex.core.data.providers;
 using solnerex.core.match;
-using solnerex.core.toils;
 using UnityEngine;
 
 namespace cardinal.src.match.effects

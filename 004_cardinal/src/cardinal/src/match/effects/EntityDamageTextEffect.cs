@@ -1,4 +1,3 @@
-using cardinal.src.models.effects;
 using UnityEngine;
 
 namespace cardinal.src.match.effects

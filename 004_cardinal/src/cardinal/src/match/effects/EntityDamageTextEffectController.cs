@@ -1,3 +1,4 @@
+using cardinal.src.match.pooling;
 using System.Collections.Generic;
 using solnerex.core;
 using UnityEngine;
@@ -7,7 +8,6 @@ using solnerex.core.data.composition;
 using solnerex.core.match;
 using System.Linq;
 using solnerex.core.data.providers;
-using cardinal.src.match.pooling;
 using System;
 
 namespace cardinal.src.match.effects

@@ -1,8 +1,6 @@
 using solnerex.core;
 using solnerex.core.animation;
-using hydra.effects;
 using UnityEngine;
-using AnimationUtil = solnerex.core.animation.AnimationUtil;
 
 namespace cardinal.src.match.effects
 {

@@ -1,11 +1,9 @@
-using cardinal.match.xyzCardSelection;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
 using System.Collections.Generic;
 using UnityEngine;
 
 using EntityComponent = solnerex.core.match.EntityComponent;
-using HydraMatchData = hydra.match.HydraMatchData;
 using InPlayData = hydra.match.data.InPlayData;
 using DataComposition = solnerex.core.data.composition.DataComposition;
 

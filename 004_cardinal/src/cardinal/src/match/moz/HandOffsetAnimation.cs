@@ -174,6 +174,6 @@ namespace cardinal.src.match.moz {
             }
         }
 
-        int IRenderRequester.Layer { get { return MatchCardLayer.GameplayAnimation; } }
+        int IRenderRequester.Layer { get { return (int)MatchCardLayer.GameplayAnimation; } }
     }
 }

@@ -4,13 +4,10 @@ namespace cardinal.src.match.selection {
 	using solnerex.core;
 	using solnerex.core.data;
 	using solnerex.core.data.composition;
-	using solnerex.core.IO;
 	using solnerex.core.match;
 	using solnerex.core.match.data;
 	using solnerex.core.rendererManagement;
-	using solnerex.core.rendererManagement.data;
 	using solnerex.core.ui.moz;
-	using solnerex.core.views.events;
 	using UnityEngine;
 
 	public class SummonCancel : RenderRequester {

@@ -41,7 +41,7 @@ namespace cardinal.src.match.staminaAvatar
 
             while (pips.Count < max)
             {
-                pips.Add(GameObjectUtil.Instantiate(pipPrefab, transform));
+                pips.Add((IRadialPip)GameObjectUtil.Instantiate((Component)pipPrefab, transform));
             }
 
             for (int i = 0; i < pips.Count; ++i)

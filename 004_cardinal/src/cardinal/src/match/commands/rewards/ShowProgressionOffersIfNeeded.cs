@@ -15,9 +15,6 @@ using solnerex.core.progression;
 using hydra.campaign.messages.incoming;
 using System.Collections;
 using System.Collections.Generic;
-using solnerex.core.account.request;
-using cardinal.src.match.commands.general.simpletasks;
-using Commands = solnerex.core.account.request.Commands;
 using solnerex.core.data.providers;
 using cardinal.data;
 

@@ -1,5 +1,4 @@
 using System.Collections;
-using cardinal.src.match.commands.legacy;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match;

@@ -6,13 +6,8 @@ using solnerex.core.commands;
 using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.match.commands;
-using solnerex.core.match.commands.misc;
 using solnerex.core.match.sequence;
-using hydra.src.match;
-using hydra.src.match.actions;
-using hydra.src.match.commands.misscCommands;
 using UnityEngine;
-using Zone = hydra.src.match.Zone;
 
 namespace cardinal.src.match.sequences.commands
 {

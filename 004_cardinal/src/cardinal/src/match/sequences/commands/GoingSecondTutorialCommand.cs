@@ -5,17 +5,16 @@ using cardinal.renderer.configData;
 using cardinal.src.match.animations.commands;
 using cardinal.src.match.messages.effects;
 using cardinal.src.tutorials;
-using core.src.match.messages.commands;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.commands;
 using solnerex.core.data;
 using solnerex.core.data.composition;
+using solnerex.core.match;
 using solnerex.core.localization;
 using solnerex.core.match.commands;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
-using solnerex.core.ui.viewControllers;
 using UnityEngine;
 
 namespace cardinal.src.match.sequences.commands

@@ -10,7 +10,6 @@ using solnerex.core.data.providers;
 using System.Collections;
 using System.Collections.Generic;
 using solnerex.core.data.composition;
-using hydra.match.commands.reactions;
 
 namespace cardinal.src.match.sequences.commands
 {

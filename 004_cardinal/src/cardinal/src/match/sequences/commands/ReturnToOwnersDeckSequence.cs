@@ -9,7 +9,6 @@ using solnerex.core.match;
 using solnerex.core.match.commands;
 using hydra.enums;
 using solnerex.core.data.providers;
-using DG.Tweening;
 using cardinal.src.match.animations;
 using UnityEngine;
 using cardinal.match.selection;
