@@ -57,4 +57,22 @@ public struct LocalTransform
 	{
 		return new GlobalTransform(parent.TransformPoint(position), Vector3.Scale(parent.lossyScale, scale), parent.rotation * rotation);
 	}
+
+	public static bool operator ==(LocalTransform a, LocalTransform b)
+	{
+		return a.position == b.position && a.rotation == b.rotation && a.scale == b.scale;
+	}
+
+	public static bool operator !=(LocalTransform a, LocalTransform b)
+	{
+		return !(a == b);
+	}
+
+	/// <summary>
+	/// This place in the world, taking it as relative to a parent at the given world place.
+	/// </summary>
+	public GlobalTransform ToGlobal(GlobalTransform parent)
+	{
+		return new GlobalTransform(parent.position + parent.rotation * Vector3.Scale(parent.scale, position), Vector3.Scale(parent.scale, scale), parent.rotation * rotation);
+	}
 }

@@ -12,4 +12,9 @@ public class CompleteNode : Command
 	{
 
 	}
+
+	protected override IEnumerator execute()
+	{
+		yield break;
+	}
 }

@@ -8,7 +8,6 @@ using solnerex.core.match;
 using solnerex.core.rendererManagement;
 using solnerex.core.rendererManagement.configData;
 using UnityEngine;
-using HydraCommands;
 
 public class EntityPositionRenderer : RenderRequester, ISubscriber {
 
@@ -61,6 +60,9 @@ public class EntityPositionRenderer : RenderRequester, ISubscriber {
 			vc.Transform = new GlobalTransform (transform);
 			vc.Show = false;
 		}
+	}
+
+	void ISubscriber.ManagedUpdate () {
 	}
 
 	Transform ISubscriber.transform {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using cardinal.match.render;
-using cardinal.match.render.configData;
 using cardinal.renderer.configData;
 using solnerex.core.data.composition;
 using solnerex.core.layout;
@@ -152,7 +151,7 @@ public class ListCardArea : MatchCardsRequester
 					config.GetOne<HierarchyData>().Parent = transform;
 					config.Transform = global;
 					config.Show = isshown;
-					config.GetOne<ModeConfig>().Mode = displayMode;
+					config.GetOne<ModeData>().Mode = displayMode;
 				}
 			}
 		}

@@ -1,4 +1,3 @@
-using cardinal.mulligan.configData;
 using solnerex.core.ui.ugui.tooltips;
 using System;
 using System.Collections;

@@ -37,7 +37,7 @@ public class MultiCardPresentArea : CardPresentArea {
     this.layoutArea = this.GetComponent<LayoutArea>();
     var card = SampleUtil.GetFauxCard(displayMode, this.transform);
     // Every slot uses the bounds of a sample card in the chosen display mode.
-    this.cardBounds = this.manager.PrefabProvider.GetBoundsForData(card.Key, card.Value);
+    this.cardBounds = solnerex.core.rendererManagement.RendererManager.Get().PrefabProvider.GetBoundsForData(card.Key, card.Value);
   }
 
   /// <summary>

@@ -78,7 +78,7 @@ public class SelectedIndicatorRenderer : VersionedSubscriber<
     {
         AudioController.Play("Mulligan_select");
 
-        AnimationUtil.Play(child, child.clip);
+        AnimationUtil.Play(child, child.clip, false);
         if (childRenderer != null)
         {
             childRenderer.enabled = true;
@@ -88,7 +88,7 @@ public class SelectedIndicatorRenderer : VersionedSubscriber<
 
     void stopIndicator()
     {
-        AnimationUtil.Reset(child, child.clip);
+        AnimationUtil.Reset(child, child.clip, false);
         if (childRenderer != null)
         {
             childRenderer.enabled = false;

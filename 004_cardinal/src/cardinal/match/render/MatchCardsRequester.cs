@@ -14,5 +14,8 @@ namespace cardinal.match.render
 		protected ModeData.DisplayMode displayMode = ModeData.DisplayMode.Detailed;
 
 		protected RendererManager manager { get { return RendererManager.Get(); } }
+
+		[SerializeField]
+		protected bool showCards = true;
 	}
 }

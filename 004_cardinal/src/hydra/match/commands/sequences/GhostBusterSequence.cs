@@ -165,7 +165,7 @@ namespace hydra.match.commands.sequences
             {
                 for (var i = 0; i < keywordList.Length; ++i)
                 {
-                    if (keywordList[i] == Keywords.IsReaction)
+                    if (keywordList[i] == Keywords.Prophecy)
                     {
                         result = true;
                         break;

@@ -1,0 +1,21 @@
+using System.Collections;
+using cardinal.src.match.messages.effects;
+using solnerex.core.match.commands;
+
+namespace cardinal.src.match.commands.effectCommands
+{
+	public class CardCreatedRandomEffectCommand : SequenceEffect<CardCreatedRandomEffect>
+	{
+		[MessageCommandConstructor]
+		public CardCreatedRandomEffectCommand(CardCreatedRandomEffect effect) : base(effect)
+		{ }
+
+		/// <summary>
+		/// Plays nothing itself: the sequence holding it reads the effect.
+		/// </summary>
+		protected override IEnumerator execute()
+		{
+			yield break;
+		}
+	}
+}
