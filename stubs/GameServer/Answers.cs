@@ -44,7 +44,7 @@ namespace GameServer
 					{
 						["version"] = "stand-in",
 						["serverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
-						["options"] = new JsonObject()
+						["options"] = Social.Options()
 					}));
 				}
 				else
@@ -153,7 +153,10 @@ namespace GameServer
 					break;
 			}
 			if (replies.Count == 1 && Text(replies[0]["name"]) == "AuthenticationSuccessful")
+			{
 				replies.Add(legalDocs());
+				Social.GrantFriendsSession(account, replies);
+			}
 			return replies;
 		}
 

@@ -1,10 +1,12 @@
 // The game server's stand-in: starts the loopback listener. Usage:
-//   GameServer <port> [--throttle] [--compress] [--log] [--platform]
+//   GameServer <port> [--throttle] [--compress] [--log] [--platform] [--friends]
 // Port 0 picks a free port. The first line on standard output is "listening on 127.0.0.1:<port>".
 // --throttle: a session request without a queue ticket of ours gets GatewayThrottled (with a ticket).
 // --compress: every answer frame is zlib-compressed. --log: a line per message on standard output.
 // --platform: the platform's stand-in too (PlatformEndpoint); the second line is "platform on
 // http://127.0.0.1:<port>/".
+// --friends: the friends service's stand-in too (FriendsEndpoint), named in the session options as
+// friendsURL; the next line is "friends on http://127.0.0.1:<port>/".
 // It runs until it is stopped.
 using System;
 using System.Net;
@@ -26,15 +28,16 @@ namespace GameServer
 				else if (arg == "--compress") state.CompressReplies = true;
 				else if (arg == "--log") state.Log = true;
 				else if (arg == "--platform") platform = true;
+				else if (arg == "--friends") Social.Friends = new FriendsEndpoint(state.Log);
 				else if (!int.TryParse(arg, out port) || port < 0 || port > 65535)
 				{
-					Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log] [--platform]");
+					Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log] [--platform] [--friends]");
 					return 2;
 				}
 			}
 			if (port < 0)
 			{
-				Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log] [--platform]");
+				Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log] [--platform] [--friends]");
 				return 2;
 			}
 
@@ -46,6 +49,11 @@ namespace GameServer
 				var endpoint = new PlatformEndpoint(state.Log);
 				endpoint.Start();
 				Console.WriteLine("platform on http://127.0.0.1:" + endpoint.Port + "/");
+			}
+			if (Social.Friends != null)
+			{
+				Social.Friends.Start();
+				Console.WriteLine("friends on " + Social.Friends.URL);
 			}
 			Console.Out.Flush();
 
