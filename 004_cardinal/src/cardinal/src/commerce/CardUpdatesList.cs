@@ -89,7 +89,7 @@ namespace cardinal.src.commerce
                 for (int i = 0; i < nextPage.Count; i++)
                 {
 					var kvp = nextPage[i];
-                    kvp.Item1.Show(kvp.Item2, i * showStagger);
+                    kvp.Item1.Show(kvp.Item2.Composition, i * showStagger);
                 }
                 float showDelay = getTotalDuration(showStaggerDelay, showDuration, nextPage.Count);
                 if (showDelay > 0)

@@ -58,7 +58,7 @@ namespace cardinal.src.commerce {
 						animator.SetBool("GameText", active && !gameTextIsLarge);
 						animator.SetBool("GameTextLarge", active && gameTextIsLarge);
 						break;
-					case Highlights.None:
+					case Highlights.NONE:
 						break;
 					default:
 						// Animator parameters must be named exactly like the enum values.
