@@ -2,6 +2,7 @@ namespace cardinal.src.profile.rendering
 {
 	using solnerex.core;
 	using solnerex.core.achievements;
+	using cardinal.src.data;
 	using hydra.attributes;
 	using UnityEngine;
 	using UnityEngine.EventSystems;
