@@ -48,7 +48,7 @@ public class ShowQuestProgress : Command {
 		yield return new LoadAsyncData(qFinder, achievements);
 
 		DataComposition dialogModel;
-		// Finder.Find is used, not FindOrThrow, yet govAccess is used below without a check.
+		// Finder.Find is used, not FindOrThrow: without a manager no perk is earned.
 		var govAccess = Finder.Find<GuildAccessManager>();
 
 		if (!QuestUtil.SkipPresentation()) {
@@ -57,22 +57,22 @@ public class ShowQuestProgress : Command {
 
 				var recentByQuest = FilterBreadcrumbs(achievements, qFinder.RecentProgress);
 				foreach (GuildQuest quest in recentByQuest.Values) {
-					comps.Add(new DataComposition(GuildQuestData.GetDataForQuest(quest, achievements, GuildQuestData.DisplayState.Progress)));
+					comps.Add(new DataComposition(GuildQuestData.GetDataForQuest(quest, achievements, GuildQuestData.DisplayState.InProgress)));
 				}
 			}
 			VersionedList<DataComposition> bonusList = null;
 			// Accrue NPQ .NEW offers
-			var newOfferByQuest = FilterBreadcrumbs(achievements, qFinder.CurrentQuests);
+			var newOfferByQuest = FilterBreadcrumbs(achievements, qFinder.Quests);
 			// Offers are only quests with zero progress; a started one is handled in the loop
 			// further down.
 			if (newOfferByQuest.Count > 0) {
 				// Assemble NPQ composition
 				var newOffers = newOfferByQuest
 					.Where(quest => quest.Value.CurrentProgress == 0)
-					.Select(q => ShowQuestProgressData.FromKeyValuePair(new KeyValuePair<AchievementID, GuildQuest>(q.Key, q.Value))).ToArray();
+					.Select(q => new QuestChoice(new[] { q.Value })).ToArray();
 				if (newOffers.Length > 0) { // add unlocked quests with this unlock, regardless of filters
 					bonusList = new VersionedList<DataComposition>();
-					Util.AddRange(bonusList, QuestOfferData.GetOfferCompositions(newOffers, achievements));
+					QuestOfferData.GetOfferCompositions(newOffers, achievements, bonusList);
 				}
 				// The preference is consumed once any filtered current quest exists, even if none
 				// is a new offer.
@@ -80,12 +80,12 @@ public class ShowQuestProgress : Command {
 			}
 
 			// Assemble gov perk composition, if earned
-			DataComposition govPerkList = govAccess.GetGovPerkComposition();
+			DataComposition govPerkList = govAccess != null ? govAccess.GetGovPerkComposition() : null;
 
 			// A perk or bonus list switches the dialog to the indexable layout, so an empty
 			// progress list still shows.
 			if (govPerkList != null || bonusList != null) {
-				dialogModel = new DataComposition(new IndexableDataBehavior(Index.NEW_CHECKABLE, comps));
+				dialogModel = new DataComposition(new QuestListDisplayData(comps, 2, QuestListDisplayData.NotificationType.Checkable));
 			} else {
 				// With no content at all, the method ends here without marking anything read.
 				if (comps.Count == 0) {

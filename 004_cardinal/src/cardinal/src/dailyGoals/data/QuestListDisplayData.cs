@@ -7,7 +7,7 @@ namespace cardinal.src.dailyGoals.data {
 		/// <summary>
 		/// Modes is the default notification for new lists.
 		/// </summary>
-		public enum NotificationType { None = 0, Modes = 1, Future = 2 }
+		public enum NotificationType { None = 0, Modes = 1, Future = 2, Checkable = 3 }
 
 		public readonly float DisplayDuration;
 		public readonly NotificationType notificationType;
