@@ -396,6 +396,56 @@ namespace Game.Tests
             Assert.Empty(match.Entities.Player1.Hand.Children);
         }
 
+        // The server's lane move names its source in the effect; its sequence flies that card
+        // into the other lane.
+        [Fact]
+        public void ALaneMoveSequenceFliesItsSourceIntoTheOtherLane()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            var managers = new GameObject("managers");
+            managers.AddComponent<CommandExecutor>();
+            managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            managers.AddComponent<Configurations>();
+            var match = new GameObject("match").AddComponent<HydraMatchData>();
+            match.Configure(new SerializedGameState
+            {
+                PlayerAccounts = new[] { new AccountID(Id("them")), new AccountID(Id("me")) },
+                Entities = entity("mat", null, "com.sylevia.hydra.rules.entities.HydraPlayMat", null,
+                    entity("p1", "me", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null,
+                        entity("deck1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "deck"),
+                        entity("discard1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "discard"),
+                        entity("hand1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand"),
+                        entity("lane1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "fieldLane",
+                            entity("card", "me", "com.sylevia.hydra.rules.entities.HydraCard", null)),
+                        entity("lane2", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "shadowLane"),
+                        entity("prophecy1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "prophecyPile"),
+                        entity("left1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "leftEnchantmentArea"),
+                        entity("right1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "rightEnchantmentArea")),
+                    entity("p2", "them", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null))
+            }, new AccountID(Id("me")));
+            var curves = new GameObject("curves");
+            curves.AddComponent<CardAnimations>().Default = new AnimationClip { name = "default", length = 0.5f };
+            curves.AddComponent<MatchCurves>();
+            curves.AddComponent<MoveAnimations>();
+            PlayerLoop.Frame();
+
+            var card = new EntityID(Id("card"));
+            // The creature parts its archetype gives the card.
+            var creature = new MutableAttributes(HydraAttributes.Definitions);
+            creature.SetAttribute(HydraAttributes.HydraCardType.Factory(hydra.enums.CardTypes.Creature));
+            match.Entities.All[card].Composition.Add(new HydraCardTypeData(creature), new HydraHealth(creature), new HydraStrength(creature), new HydraRarityData(creature), new HydraKeywordData(creature));
+            var effect = new MessageCommands(m => false).Create(new MoveToOtherLaneEffect { Source = card });
+            var move = new solnerex.core.match.commands.messageCommands.EntityMovedCommand(card, new EntityID(Id("lane2")));
+            solnerex.core.match.sequence.commands.ISequenceToCommandFactory sequences = new hydra.match.delorean.HydraSequenceCommands();
+            var command = sequences.Create(new solnerex.core.match.sequence.SequenceID(Id("seq")), "MoveToOtherLaneSequence", null, new List<Command> { effect, move }, true);
+            Assert.Same(move, Assert.IsType<MoveToOtherLaneSequence>(command).PrimaryMove);
+            command.Execute();
+
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 500));
+            Assert.Equal(new EntityID(Id("lane2")), match.Entities.All[card].Parent.EntityID);
+        }
+
         [Fact]
         public void TheLocalPlayersMultiDrawEndsTheRedrawMode()
         {
