@@ -26,7 +26,7 @@ public class LaneRulesTextRender : Subscriber<ScenarioLanesData>
 		base.modelChanged ();
 		lanepreviewString = model.laneRules.Value.DisplayText;
 		if (!string.IsNullOrEmpty(model.laneRules.Value.DisplayText) 
-		    && !string.IsNullOrEmpty(model.laneRules.OriginalValue as string))
+		    && !string.IsNullOrEmpty((string)model.laneRules.OriginalValue))
 		{
 			laneRulesButton.gameObject.SetActive(true);
 		}
