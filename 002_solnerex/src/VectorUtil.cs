@@ -33,4 +33,11 @@ public static class VectorUtil {
 	public static Vector3 plusZ(this Vector3 value, float z) {
 		return new Vector3(value.x, value.y, value.z + z);
 	}
+
+	/// <summary>
+	/// The vector with its z set to the given value.
+	/// </summary>
+	public static Vector3 withZ(this Vector3 value, float z) {
+		return new Vector3(value.x, value.y, z);
+	}
 }

@@ -54,12 +54,12 @@ public class DraggingCardRenderer : VersionedSubscriber<DeckDragState>
 			// the previous card's composition.
 			card.Data = Model.DraggingCard.Composition;
 			instance.gameObject.SetActive(true);
-			instance.BurstFromCard();
+			instance.BurstFromCard(true);
 			break;
 		case DeckDragState.DragStates.DraggingFromDeck:
 			card.Data = Model.DraggingCard.Composition;
 			instance.gameObject.SetActive(true);
-			instance.BurstFromTile();
+			instance.BurstFromTile(true);
 			break;
 		}
 	
