@@ -23,7 +23,7 @@ public class HydraMulliganTimerSubscriber : TimerSubscriber<MulliganTimerData>
 
     private bool updatePrompt = false;
 
-    protected override void UpdateVisuals(float currentSeconds)
+    protected override void UpdateVisuals(float currentSeconds, float maxSeconds)
     {
         if (updatePrompt)
         {
