@@ -57,4 +57,9 @@ public struct LocalTransform
 	{
 		return new GlobalTransform(parent.TransformPoint(position), Vector3.Scale(parent.lossyScale, scale), parent.rotation * rotation);
 	}
+
+	public static LocalTransform Lerp(LocalTransform from, LocalTransform to, float t)
+	{
+		return new LocalTransform(Vector3.Lerp(from.position, to.position, t), Vector3.Lerp(from.scale, to.scale, t), Quaternion.Lerp(from.rotation, to.rotation, t));
+	}
 }

@@ -33,4 +33,11 @@ public static class VectorUtil {
 	public static Vector3 plusZ(this Vector3 value, float z) {
 		return new Vector3(value.x, value.y, value.z + z);
 	}
+
+	/// <summary>
+	/// Each component made positive.
+	/// </summary>
+	public static Vector3 Abs(this Vector3 value) {
+		return new Vector3(Mathf.Abs(value.x), Mathf.Abs(value.y), Mathf.Abs(value.z));
+	}
 }

@@ -149,5 +149,16 @@ namespace solnerex.core.match.data
                 forget(entity.Children[i]);
             }
         }
+
+        /// <summary>
+        /// An entity outside the match, in no parent and not in All, holding the given attributes
+        /// and the data the game gives its entities; for showing what an entity was.
+        /// </summary>
+        public EntityComponent CreateFalseEntity(EntityID id, IHasAttributes attributes)
+        {
+            EntityComponent entity = createEntity(id, null, null);
+            entity.Introduce(null, attributes);
+            return entity;
+        }
     }
 }

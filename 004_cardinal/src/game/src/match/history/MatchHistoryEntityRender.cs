@@ -58,7 +58,7 @@ namespace game.src.match.history {
             string creationSourceText = null;
             // The ring area is recognised by its name before the card check; an entity without
             // NameData would fail at this point.
-            if(Data.FalseEntity.GetOne<NameData>().Value == "ringArea") {
+            if(Data.FalseEntity.GetOne<NameData>().UnlocalizedName == "ringArea") {
                 subscription = ringRoot.Instantiate<SubscriptionProvider>();
                 avatar.gameObject.SetActive(false);
                 cardRoot.gameObject.SetActive(false);

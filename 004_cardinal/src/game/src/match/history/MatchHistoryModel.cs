@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using hydra.match;
 using UnityEngine;
 using solnerex.core.match;
+using hydra.attributes;
 
 namespace game.src.match.history {
     /// <summary>
