@@ -6,6 +6,7 @@ using solnerex.core.cheats;
 using solnerex.core.commands;
 using solnerex.core;
 using solnerex.core.match;
+using solnerex.core.match.commands.messageCommands;
 
 namespace game.src.cheats
 {
