@@ -29,4 +29,13 @@ public static class CardUtil
 		var attributes = card as AttributeDataComponent;
 		return attributes != null ? attributes.GetAttribute(HydraAttributes.HydraCardType).Value : null;
 	}
+
+	/// <summary>
+	/// The name a colour's art assets end with; neutral has no coloured art.
+	/// </summary>
+	public static bool tryGetAssetNameForColor(Colors color, out string assetName)
+	{
+		assetName = color != Colors.Neutral ? color.ToString() : null;
+		return assetName != null;
+	}
 }

@@ -1,3 +1,4 @@
+using cardinal.data;
 using hydra.enums;
 using UnityEngine;
 

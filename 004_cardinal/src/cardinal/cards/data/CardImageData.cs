@@ -29,5 +29,10 @@ namespace cardinal.cards.data
 			                                                    GetType(),
 			                                                    Value) : base.ToString ();
 		}
+
+		/// <summary>
+		/// The image without a premium variant; the set names one image per card, so it is that image.
+		/// </summary>
+		public string BasicImage { get { return Value; } }
 	}
 }

@@ -1,6 +1,7 @@
 namespace cardinal.src.card
 {
 	using cardinal.cards.data;
+	using cardinal.src.assetBundles;
 	using UnityEngine;
 	using UnityEngine.UI;
 

@@ -2,6 +2,7 @@ namespace cardinal.src.card
 {
 	using solnerex.core;
 	using solnerex.core.match;
+	using cardinal.src.match.selection.revealDialog;
 	using System.Collections;
 	using UnityEngine;
 	using UnityEngine.UI;

@@ -9,6 +9,7 @@ using cardinal.src.cardsScreen.data;
 using cardinal.src.analytics;
 using hydra.deckeditor.data;
 using hydra.deckeditor;
+using cardinal.data;
 using hydra.deckeditor.tutorials;
 using solnerex.core.commands;
 using cardinal.adventure;

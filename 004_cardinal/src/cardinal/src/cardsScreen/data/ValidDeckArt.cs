@@ -3,6 +3,7 @@ using cardinal.src.archetypes;
 using solnerex.core.archetypes;
 using solnerex.core.collection;
 using solnerex.core.data.composition;
+using cardinal.data;
 using hydra.enums;
 
 namespace cardinal.src.cardsScreen.data
