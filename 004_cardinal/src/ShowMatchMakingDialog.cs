@@ -3,6 +3,7 @@ using System.Collections;
 using cardinal.src.dialogs;
 using cardinal.src.ui.commands;
 using UnityEngine;
+using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.endorsement;
@@ -54,9 +55,9 @@ public class ShowMatchMakingDialog : Command, IRequestHandler<SceneChangeRequest
                 break;
             }
 
-            // Enqueued is taken as a found match. The loop exits without closing the dialog, so
+            // A found match ends the loop without closing the dialog, so
             // the reveal stays on screen.
-            if (request.Status == Statuses.Enqueued)
+            if (request.Status == Statuses.Found)
             {
                 log("Found Match");
                 var matchData = DataProvider.Get<MatchModel>();
@@ -70,7 +71,7 @@ public class ShowMatchMakingDialog : Command, IRequestHandler<SceneChangeRequest
 
         AudioController.Stop("ui_findingopponent");
 
-        if(request.Status == Statuses.Enqueued)
+        if(request.Status == Statuses.Found)
         {
             AudioController.Play("Button_2");
             // Keeps scene changes blocked for 3 s so the revealed opponent can be seen.

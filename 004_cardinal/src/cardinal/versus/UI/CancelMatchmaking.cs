@@ -39,7 +39,7 @@ namespace cardinal.versus.UI
 			base.update();
 			if (model == null)
 			{
-				setState(Statuses.Idle);
+				setState(Statuses.Requesting);
 			}
 			else
 			{
@@ -49,7 +49,7 @@ namespace cardinal.versus.UI
 
 		void Awake()
 		{
-			setState(Statuses.Idle);
+			setState(Statuses.Requesting);
 			button.onClick.AddListener(handleClick);
 		}
 
@@ -62,34 +62,34 @@ namespace cardinal.versus.UI
 			{
 				previousStatus = status;
 
-				// A cancel clicked while Idle is deferred and sent here once the request turns
-				// Active.
-				if (cancelRequested && !cancelSent && status == Statuses.Active)
+				// A cancel clicked while Requesting is deferred and sent here once the request is
+				// QUEUED.
+				if (cancelRequested && !cancelSent && status == Statuses.QUEUED)
 				{
 					sendCancel();
 				}
 
-				if (status == Statuses.Cancelled)
+				if (status == Statuses.Canceled)
 				{
 					this.dialog.Close();
 				}
 
 				switch (status)
 				{
-					case Statuses.Idle:
-					case Statuses.Active:
+					case Statuses.Requesting:
+					case Statuses.QUEUED:
 						button.interactable = !cancelRequested;
 						if (cancelRequested) spinner.Instantiate();
 						else spinner.DestroyInstance();
 						setActive(couldNotCancel, false);
 						break;
-					case Statuses.Failed:
+					case Statuses.Error:
 						button.interactable = false;
 						spinner.DestroyInstance();
 						// The failure notice shows only if this client asked to cancel.
 						setActive(couldNotCancel, cancelRequested);
 						break;
-					case Statuses.Succeeded:
+					case Statuses.Found:
 						button.interactable = false;
 						// A match was found; the button locks and the spinner stays while the
 						// match proceeds.
@@ -120,10 +120,10 @@ namespace cardinal.versus.UI
 			{
 				switch (model.Request.Status)
 				{
-					case Statuses.Idle:
+					case Statuses.Requesting:
 						cancelRequested = true;
 						break;
-					case Statuses.Active:
+					case Statuses.QUEUED:
 						cancelRequested = true;
 						sendCancel();
 						break;
@@ -136,7 +136,7 @@ namespace cardinal.versus.UI
 		{
 			if (cancelRequested && !cancelSent)
 			{
-				// cancelSent stays false if the provider refuses, so a later change to Active
+				// cancelSent stays false if the provider refuses, so a later change to QUEUED
 				// retries.
 				cancelSent = matchmaking.TryCancelRequest();
 			}
