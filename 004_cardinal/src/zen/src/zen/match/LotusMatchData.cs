@@ -6,6 +6,7 @@ using solnerex.core.data.composition;
 using solnerex.core.commands;
 using solnerex.core.match;
 using solnerex.core.match.messages;
+using solnerex.core.match.commands.messageCommands;
 using solnerex.core.localization;
 using solnerex.core.account;
 using zen.data;

@@ -4,6 +4,7 @@ using solnerex.core.data.providers;
 using solnerex.core.match;
 using solnerex.core.match.data;
 using solnerex.core.match.messages;
+using solnerex.core.match.commands.messageCommands;
 using offlinePlay;
 using System.Collections;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using solnerex.core;
 using solnerex.core.data.composition;
 using solnerex.core.rendererManagement.configData;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Linq;
-using DG.Tweening;
 using solnerex.core;
 using solnerex.core.data.composition;
 using solnerex.core.rendererManagement.configData;

@@ -9,7 +9,6 @@ using solnerex.core.util;
 using solnerex.core.ids;
 using solnerex.core.match;
 using solnerex.core.render;
-using DG.Tweening;
 using solnerex.core.commands;
 using solnerex.core.match.selection;
 using solnerex.core.selection;
