@@ -19,6 +19,7 @@ using zen.match;
 
 namespace zen.src.match.selection.commands
 {
+    using PromptRenderer = global::zen.src.match.monobehaviours.PromptRenderer;
     public class DedicationTypeChoiceSelectionCommand : SelectionCommand
     {
         DedicationState state = DedicationState.StandardDedication;

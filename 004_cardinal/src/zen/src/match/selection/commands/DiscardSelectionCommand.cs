@@ -14,6 +14,7 @@ using zen.src.match.monobehaviours;
 
 namespace zen.src.match.selection.commands
 {
+    using PromptRenderer = global::zen.src.match.monobehaviours.PromptRenderer;
     public class DiscardSelectionCommand : SelectionCommand
     {
         ZenClickAndDrag clickAndDrag;

@@ -11,6 +11,7 @@ using zen.src.match.monobehaviours.renderers;
 
 namespace zen.src.match.selection.commands
 {
+	using PromptRenderer = global::zen.src.match.monobehaviours.PromptRenderer;
 	/// <summary>
 	/// Offers trading favor for honor: choice 0 skips, choices 1 and 2 trade one or two favor.
 	/// </summary>

@@ -16,6 +16,7 @@ using zen.src.challenges.events;
 
 namespace zen.src.match.selection.commands
 {
+	using PromptRenderer = global::zen.src.match.monobehaviours.PromptRenderer;
 	/// <summary>
 	/// Lets the player rotate the tile chosen by the parent selection, then confirm, go back or
 	/// skip.

@@ -25,6 +25,7 @@ using zen.src.match.effects.zenEffects.effectMessages;
 using zen.src.zen.match.pile;
 
 namespace zen.src.match.selection.commands {
+	using PromptRenderer = global::zen.src.match.monobehaviours.PromptRenderer;
 	/// <summary>
 	/// Runs the lantern exchange step, choosing between a standard exchange and an emperor
 	/// exchange, then routing supply and hand clicks into the TradeTargetsNode.

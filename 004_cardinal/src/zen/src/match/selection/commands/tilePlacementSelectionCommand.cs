@@ -9,6 +9,7 @@ using zen.src.match.monobehaviours.renderers;
 
 namespace zen.src.match.selection.commands
 {
+    using PromptRenderer = global::zen.src.match.monobehaviours.PromptRenderer;
     /// <summary>
     /// Selection step that waits for the player to start dragging a tile from hand and records that
     /// tile as the node's choice.
