@@ -352,5 +352,44 @@ namespace Game.Tests
             Assert.Null(pile.Entity);
             Assert.Equal(-1, pile.PlayerIndex);
         }
+
+        /// <summary>Stands where the session is for a discard offer: keeps what it writes.</summary>
+        private sealed class DiscardWriter : solnerex.core.match.selection.ISelectionNodeFactory, ISessionWriter
+        {
+            public readonly List<object> Written = new List<object>();
+            public void Write(object message) { Written.Add(message); }
+            public void WriteSimpleMessage(string name) { Written.Add(name); }
+            public ISessionWriter SessionWriter { get { return this; } }
+            public solnerex.core.match.selection.ISelectionRoot GetSelection(SelectionMessage message) { throw new NotSupportedException(); }
+            public solnerex.core.match.selection.TargetInfoNode GetSelection(TargetInformation info, bool mayCancel, solnerex.core.match.selection.ISelectionRoot root, solnerex.core.match.selection.ISelectionNode parent, IEnumerable<TargetInformation> subsequent) { throw new NotSupportedException(); }
+            public solnerex.core.match.selection.IActionSelection GetSelection(Dictionary<SelectableAction, TargetInformation[]> actions, solnerex.core.match.selection.ISelectionRoot root, solnerex.core.match.selection.ISelectionNode parent) { throw new NotSupportedException(); }
+            public solnerex.core.match.selection.MultipleTargetInformationNode GetSelection(MultipleTargetInformation info, EntityID source, solnerex.core.match.selection.ISelectionRoot root, solnerex.core.match.selection.ISelectionNode parent) { throw new NotSupportedException(); }
+        }
+
+        [Fact]
+        public void DiscardAboveTheLanternLimitSendsExactlyTheNumberAsked()
+        {
+            var a = new EntityID(Guid.NewGuid());
+            var b = new EntityID(Guid.NewGuid());
+            var c = new EntityID(Guid.NewGuid());
+            var writer = new DiscardWriter();
+            var offer = new DiscardTargetsRequired { GameID = new GameID(Guid.NewGuid()), Counter = 7, ValidInHand = new List<EntityID> { a, b, c }, NumberToDiscard = 2 };
+            var node = new DiscardTargetsNode(offer, writer);
+
+            node.Select(a);
+            Assert.False(node.MayAdvance);
+            Assert.Throws<InvalidOperationException>(() => node.Advance());
+            node.Select(b);
+            // No more than the number asked can be chosen.
+            node.Select(c);
+            Assert.Equal(new[] { a, b }, node.PreviousSelections);
+            node.Unselect(a);
+            node.Select(c);
+            node.Advance();
+
+            var answer = Assert.IsType<DiscardTargets>(Assert.Single(writer.Written));
+            Assert.Equal(7, answer.counter);
+            Assert.Equal(new[] { b, c }, answer.discard);
+        }
 }
 }
