@@ -149,5 +149,15 @@ namespace UnityEngine
                 instanceID = System.Threading.Interlocked.Increment(ref lastInstanceID);
             return instanceID;
         }
+
+        /// <summary>Copies the object and places the copy's root at the given position and rotation.</summary>
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            var copy = Instantiate(original);
+            var go = copy as GameObject ?? (copy as Component)?.gameObject;
+            go.transform.position = position;
+            go.transform.rotation = rotation;
+            return copy;
+        }
     }
 }
