@@ -82,5 +82,8 @@ namespace UnityEngine
                 return result.ToArray();
             }
         }
+
+        /// <summary>How fast the animator plays; 1 is normal speed.</summary>
+        public float speed { get; set; } = 1f;
     }
 }

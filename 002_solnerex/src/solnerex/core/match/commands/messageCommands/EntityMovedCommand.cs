@@ -31,5 +31,17 @@ namespace solnerex.core.match.commands.messageCommands
             Finder.FindOrThrow<EntitiesProvider>().Entities.Move(EntityID, DestinationID, PositionInParent);
             yield break;
         }
+
+        /// <summary>The moving entity, as the match's entities hold it.</summary>
+        public EntityComponent Entity
+        {
+            get { return Finder.FindOrThrow<EntitiesProvider>().Entities.All[EntityID]; }
+        }
+
+        /// <summary>Where the entity moves to, as the match's entities hold it.</summary>
+        public EntityComponent Destination
+        {
+            get { return Finder.FindOrThrow<EntitiesProvider>().Entities.All[DestinationID]; }
+        }
     }
 }

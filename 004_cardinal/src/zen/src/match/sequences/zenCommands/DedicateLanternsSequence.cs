@@ -2,6 +2,7 @@ using cardinal.src.match.sequences;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match.commands;
+using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.sequence;
 using System.Collections;
 using System.Collections.Generic;

@@ -11,7 +11,6 @@ using zen.match;
 using zen.src.challenges.definitions;
 using zen.src.match.animations.commands;
 using zen.src.match.monobehaviours;
-using JsonFx.Linq;
 
 namespace zen.src.match.sequences.zenCommands
 {
