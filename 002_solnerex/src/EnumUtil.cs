@@ -88,7 +88,7 @@ public static class EnumUtil
         return "enum." + typeof(T).FullName + "." + value;
     }
 
-    public static string LocalizeValue<T>(T value) where T : struct
+    public static string LocalizeValue<T>(this T value) where T : struct
     {
         return L.LT(GetLocalizationKey(value));
     }

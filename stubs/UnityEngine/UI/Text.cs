@@ -20,5 +20,8 @@ namespace UnityEngine.UI
         }
 
         public float preferredHeight { get { return string.IsNullOrEmpty(text) ? 0f : (text.Split('\n').Length) * fontSize; } }
+
+        /// <summary>Kept for the text's look; nothing is drawn.</summary>
+        public FontStyle fontStyle { get; set; }
     }
 }

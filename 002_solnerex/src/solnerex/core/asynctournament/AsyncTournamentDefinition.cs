@@ -50,5 +50,8 @@ namespace solnerex.core.asynctournament
         {
             return Leaderboard != null;
         }
+
+        [JsonName("description")]
+        public LocalizedString Description;
     }
 }

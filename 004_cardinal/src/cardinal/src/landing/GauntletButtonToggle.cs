@@ -63,7 +63,7 @@ namespace cardinal.src.landing
             // Needs all three: the provider initialized, at least one tournament not CLOSED, and
             // the gauntlet switch open.
             return asyncTournamentProvider.Initialized
-                   && asyncTournamentProvider.ActiveTournaments.Any(x => asyncTournamentProvider.GetTournamentState(x.ID) != States.CLOSED)
+                   && asyncTournamentProvider.ActiveTournaments.Any(x => asyncTournamentProvider.GetTournamentState(x.ID) != States.Closed)
                    && switchboard.GetStatus("gauntlet").Open;
         }
 

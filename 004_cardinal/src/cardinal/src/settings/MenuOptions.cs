@@ -12,6 +12,7 @@ namespace cardinal.src.settings {
         More,
         Logout,
         Exit,
-        EULA, TOS, Privacy, Conduct, Credits
+        EULA, TOS, Privacy, Conduct, Credits,
+        Entitlements
     }
 }
