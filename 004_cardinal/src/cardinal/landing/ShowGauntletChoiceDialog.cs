@@ -10,7 +10,7 @@ using cardinal.src.landing;
 using cardinal.src.scenes.transitions.scenetransitions;
 using cardinal.src.ui;
 using UnityEngine;
-using JsonFx.Linq;
+using System.Linq;
 
 namespace cardinal.landing
 {

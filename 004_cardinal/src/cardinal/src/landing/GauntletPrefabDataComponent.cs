@@ -1,5 +1,6 @@
 using cardinal.src.data;
 using solnerex.core.tournament;
+using solnerex.core.asynctournament;
 
 namespace cardinal.src.landing
 {

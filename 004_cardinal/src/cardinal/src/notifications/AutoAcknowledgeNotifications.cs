@@ -1,6 +1,6 @@
 using solnerex.core;
 using solnerex.core.data.readonlyWrappers;
-using solnerex.core.messages.notifications;
+using solnerex.core.asynctournament;
 using solnerex.core.notifications.messages.incoming;
 using System;
 using System.Collections.Generic;

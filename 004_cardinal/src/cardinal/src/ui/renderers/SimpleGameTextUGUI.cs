@@ -1,5 +1,4 @@
 using solnerex.core.ui;
-using cardinal.src.renderers;
 using UnityEngine.UI;
 using UnityEngine;
 
