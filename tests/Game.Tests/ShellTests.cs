@@ -758,5 +758,48 @@ namespace Game.Tests
                 L.Localizer = localizer;
             }
         }
+
+        // The start creates the country source that the store and the sign-up find; its lookup reads
+        // the country from the location service's X-Geo-Country header.
+        [Fact]
+        public void TheCountryIsReadFromTheLocationServiceThatTheStartsCountrySourceAsks()
+        {
+            var localizer = L.Localizer;
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var location = new System.Net.HttpListener();
+            location.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            location.Start();
+            location.BeginGetContext(result =>
+            {
+                var context = location.EndGetContext(result);
+                context.Response.AddHeader("X-Geo-Country", "CA");
+                context.Response.Close();
+            }, null);
+            try
+            {
+                Program.CreateFirstScene();
+                Assert.IsType<cardinal.taldeno.TALDENOCountryCodeProvider>(Finder.FindOrThrow<cardinal.src.commerce.CountryCodeProvider>());
+
+                var lookup = new cardinal.src.commerce.commands.GetTALDENOCountryCode("http://127.0.0.1:" + port + "/");
+                Finder.FindOrThrow<CommandExecutor>().Execute(lookup);
+                // The request goes over loopback in the background: frames are run until it has come.
+                for (int i = 0; i < 500 && !lookup.Completed; i++)
+                {
+                    PlayerLoop.Frame();
+                    System.Threading.Thread.Sleep(10);
+                }
+                Assert.True(lookup.Success);
+                Assert.Equal("CA", lookup.CountryCode);
+            }
+            finally
+            {
+                location.Close();
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
+        }
     }
 }
