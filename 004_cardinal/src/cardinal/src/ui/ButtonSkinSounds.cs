@@ -53,7 +53,7 @@ namespace cardinal.src.ui
                     handleUp();
                     break;
             }
-            updateWithinSounds(state == ButtonStates.Within);
+            updateWithinSounds(state == ButtonStates.Over);
         }
 
         private void handleDown()

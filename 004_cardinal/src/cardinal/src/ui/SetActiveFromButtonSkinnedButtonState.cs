@@ -15,7 +15,7 @@ namespace cardinal.src.ui
         [SerializeField]
         private SkinnedButton buttonToSetActiveFrom;
         [SerializeField]
-        private ButtonStates stateForActiveObjects = ButtonStates.HOVER_ON;
+        private ButtonStates stateForActiveObjects = ButtonStates.Over;
         private ButtonStates previousButtonState;
 
 
