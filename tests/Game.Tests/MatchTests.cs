@@ -272,5 +272,23 @@ namespace Game.Tests
 
             Assert.Equal(new[] { "second", "first" }, undone);
         }
+    
+        [Fact]
+        public void TheMatchsCardConfigurationsComeBackAtTheirDefaultsAfterAPass()
+        {
+            Finder.ClearCache();
+            new GameObject("Match renderers").AddComponent<cardinal.renderer.manager.MatchConfiguration>();
+            var factory = Finder.FindOrThrow<solnerex.core.rendererManagement.IConfigurationFactory>();
+            var config = factory.GetConfiguration();
+            config.Show = true;
+            config.GetOne<cardinal.renderer.configData.ModeData>().IsMulligan = true;
+            Assert.NotSame(config, factory.GetConfiguration());
+
+            factory.PrimeConfigurations();
+            var reused = factory.GetConfiguration();
+            Assert.Same(config, reused);
+            Assert.False(reused.Show);
+            Assert.False(reused.GetOne<cardinal.renderer.configData.ModeData>().IsMulligan);
+        }
     }
 }
