@@ -60,5 +60,28 @@ namespace UnityEngine
         }
 
         internal virtual void ResetLifecycle() { }
+    
+        /// <summary>
+        /// Calls the method of that name, taking no arguments, on every MonoBehaviour of this
+        /// GameObject; with RequireReceiver, none having it is logged as an error.
+        /// </summary>
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            bool received = false;
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+            foreach (var behaviour in gameObject.GetComponents<MonoBehaviour>())
+            {
+                var method = behaviour.GetType().GetMethod(methodName, flags, null, System.Type.EmptyTypes, null);
+                if (method != null)
+                {
+                    method.Invoke(behaviour, null);
+                    received = true;
+                }
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
     }
 }
