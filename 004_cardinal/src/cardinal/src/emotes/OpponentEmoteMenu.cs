@@ -16,7 +16,7 @@ namespace cardinal.src.emotes {
     private string blockLocKey = "Emotes.block";
     [SerializeField]
     private string unblockLocKey = "Emotes.unblock";
-    private PlayerEmoteData opponentEmoteData;
+    private cardinal.emotes.PlayerEmoteData opponentEmoteData;
     private bool initialized = false;
 
     #region Init
