@@ -7,6 +7,9 @@ using cardinal.match.spectator.messages.incoming;
 using cardinal.narthex.commands;
 using cardinal.src.match.commands;
 using cardinal.src.match.spectator.messages.incoming;
+using cardinal.src.social.data;
+using cardinal.src.social.messages.incoming;
+using cardinal.src.social.provider.taldeno;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.attributes;
@@ -79,6 +82,56 @@ namespace Game.Tests
 
             Assert.False(match.ObserverModel.Observers.ContainsKey(watcher.AccountID));
             Assert.True(match.ObserverModel.Observers.ContainsKey(bystander.AccountID));
+        }
+
+        [Fact]
+        public void AnAcceptedFriendRequestListsTheFriendWithTheirPresence()
+        {
+            int port;
+            servers.Add(ServerLinkTests.launchServer(out port, "--friends"));
+            string mySession, theirSession;
+            var mine = loginWithFriends(port, "device-f1", out mySession);
+            var theirs = loginWithFriends(port, "device-f2", out theirSession);
+            string myID = mine.Authentication.Success.Account.AccountID.ToString(), theirID = theirs.Authentication.Success.Account.AccountID.ToString();
+            int initialized = 0;
+            var me = new TALDENOFriendsService(mine.Options["friendsURL"], mySession);
+            var them = new TALDENOFriendsService(mine.Options["friendsURL"], theirSession);
+            me.OnInitialized += (f, b, r) => initialized++;
+            them.OnInitialized += (f, b, r) => initialized++;
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return initialized == 2; }, 5000));
+
+            run(me.InitiateFriendRequestByBUID(new cardinal.account.BEAMID(theirID)).AsCommand());
+            cardinal.src.social.provider.taldeno.FriendRequest received = null;
+            them.OnReceivedFriendRequest += r => received = r;
+            run(them.UpdateFriendRequests().AsCommand());
+            Assert.Equal(myID, received.requester.buid);
+            Friendship accepted = null;
+            them.OnFriendAdded += (f, s) => accepted = f;
+            them.AcceptFriendRequestByAccountID(myID);
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return accepted != null; }, 5000));
+            run(them.SetPersonalStatus(UserPresenceStatus.online, "InStore").AsCommand());
+            Friendship added = null;
+            Status presence = null;
+            me.OnFriendAdded += (f, s) => { added = f; presence = s; };
+            run(me.UpdateFriendsList().AsCommand());
+
+            Assert.Equal(theirID, added.friend.buid);
+            Assert.Equal(UserPresenceStatus.online, presence.PresenceStatus);
+            Assert.Equal("InStore", presence.presence_id);
+        }
+
+        /// <summary>A guest's session on the server stand-in, and the friends session granted with it.</summary>
+        private WargSession loginWithFriends(int port, string device, out string friendsSession)
+        {
+            var mine = connect(new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null));
+            run(new CreateAnonymousAccount(mine, device));
+            var session = new GameObject("session").AddComponent<SessionProvider>();
+            string granted = null;
+            session.AddListener<GrantedSocialSession>(msg => granted = new FriendResponse(msg.FriendResponse).SessionID);
+            session.Initialize(mine);
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return granted != null; }, 3000));
+            friendsSession = granted;
+            return mine;
         }
 
         private static WargSession connect(ThrottledGatewayConnector gateway)
