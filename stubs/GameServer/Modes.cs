@@ -2,6 +2,7 @@
 // tournament's leaderboard rewards: it took part when it joined the tournament on this connection;
 // no games are played and no tournament ends here, so there is never a reward to claim. A draft
 // pick or colour choice: the stand-in holds no drafts, so every one is refused for the draft the client named.
+// A tournament reward claim: no run of a tournament ends here, so the claim is refused.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -9,12 +10,17 @@ namespace GameServer
 {
 	public static class Modes
 	{
-		/// <summary>Adds the reply for a leaderboard reward query or a draft pick; false for any other message.</summary>
+		/// <summary>Adds the reply for a leaderboard reward query, a reward claim or a draft pick; false for any other message.</summary>
 		public static bool Answer(List<string> joinedTournaments, string name, JsonObject fields, List<JsonObject> replies)
 		{
 			if (name == "DraftSelection" || name == "AdventureModeColorSelection")
 			{
 				replies.Add(Answers.Envelope("DraftError", new JsonObject { ["instanceID"] = fields["instanceID"]?.DeepClone(), ["error"] = "draft.error.noDraft" }));
+				return true;
+			}
+			if (name == "ClaimAsyncTournamentReward")
+			{
+				replies.Add(Answers.Envelope("ClaimAsyncTournamentRewardError", new JsonObject { ["error"] = new JsonObject { ["key"] = "gauntlet.error.noTournament" } }));
 				return true;
 			}
 			if (name != "GetCanClaimLeaderboardRewardsForTournament")

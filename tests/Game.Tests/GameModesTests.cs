@@ -112,6 +112,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ClaimingATournamentRewardTheServerDoesNotHoldIsRefused()
+        {
+            var session = connectedSession();
+            ClaimAsyncTournamentRewardError refused = null;
+            session.AddListener<ClaimAsyncTournamentRewardError>(e => refused = e);
+            session.Write(new ClaimAsyncTournamentReward(new solnerex.core.tournament.TournamentEntryID(Guid.NewGuid())));
+            Assert.True(ServerLinkTests.waitFor(() => refused != null));
+            Assert.NotNull(refused.Error);
+        }
+
+        [Fact]
         public void ATournamentsLeaderboardComesBackForTheTournamentAsked()
         {
             var session = connectedSession();
