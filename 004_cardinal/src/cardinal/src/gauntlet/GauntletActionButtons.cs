@@ -94,7 +94,7 @@ namespace cardinal.src.gauntlet {
 
 						if(currentMatchmaking == null) {
 							return play;
-						} else if(currentMatchmaking.Status == Statuses.Searching || currentMatchmaking.Status == Statuses.Initializing) {
+						} else if(currentMatchmaking.Status == Statuses.QUEUED || currentMatchmaking.Status == Statuses.Requesting) {
 							return cancel;
 						}
 					}
