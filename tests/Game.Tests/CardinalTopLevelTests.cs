@@ -81,6 +81,49 @@ namespace Game.Tests
             Assert.Equal(new Vector3(0f, 2f, 5f), hand.Transforms[2].position);
         }
 
+        // The match's card configurations and card measures, as the scene's render services give
+        // them.
+        private sealed class CardConfigurations : MonoBehaviour, solnerex.core.rendererManagement.IConfigurationFactory, solnerex.core.rendererManagement.IRenderProvider
+        {
+            public void PrimeConfigurations() { }
+            public solnerex.core.rendererManagement.configData.VisibilityConfiguration GetConfiguration()
+            {
+                var config = new solnerex.core.rendererManagement.configData.VisibilityConfiguration();
+                new solnerex.core.data.composition.DataComposition(config, new cardinal.renderer.configData.ModeData(), new cardinal.renderer.configData.HierarchyData());
+                return config;
+            }
+            public Bounds GetBoundsForData(solnerex.core.data.composition.DataComposition data, solnerex.core.rendererManagement.configData.VisibilityConfiguration config) { return new Bounds(Vector3.zero, new Vector3(2f, 3f, 0f)); }
+            public void ApplyDataToRenderers(System.Collections.Generic.Dictionary<solnerex.core.data.composition.DataComposition, solnerex.core.rendererManagement.configData.VisibilityConfiguration> dataMap) { }
+        }
+
+        [Fact]
+        public void AListAreaShowsTheCardsInItsWindowAndParksTheOthersHidden()
+        {
+            Finder.ClearCache();
+            var renderer = managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            managers.AddComponent<CardConfigurations>();
+            var lane = new solnerex.core.match.EntityComponent(null, null, null);
+            for (int i = 0; i < 3; i++)
+            {
+                var card = new solnerex.core.match.EntityComponent(null, null, null);
+                new solnerex.core.data.composition.DataComposition(card);
+                lane.AddChild(card);
+            }
+            var go = new GameObject("lane");
+            go.AddComponent<SimpleAxisArea>();
+            var area = go.AddComponent<ListCardArea>();
+            typeof(ListCardArea).GetField("maxItems", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(area, 2);
+            area.Cards = lane.Children;
+            PlayerLoop.Frame();
+            area.ItemOffset = 1;
+
+            var cards = renderer.GetCards();
+            var placed = lane.Children.Select(c => cards[c.Composition]).ToArray();
+            Assert.Equal(new[] { false, true, true }, placed.Select(c => c.Show));
+            Assert.Equal(placed[1].Transform.position, placed[0].Transform.position);
+            Assert.Equal(2f, placed[2].Transform.position.x - placed[1].Transform.position.x, 3);
+        }
+
         [Fact]
         public void XpToastShowsTheLevelAndMarksOnlyAHigherOne()
         {
