@@ -103,5 +103,14 @@ namespace solnerex.core.commands
         {
             return new DelayFor(command, time);
         }
+
+        /// <summary>
+        /// Once the command has run, runs one of two next commands, chosen from the finished
+        /// command.
+        /// </summary>
+        public static Command ThenEither<T>(this T command, Func<T, bool> choose, IEnumerator ifTrue, IEnumerator ifFalse) where T : IEnumerator
+        {
+            return new Either<T>(command, choose, _ => ifTrue, _ => ifFalse);
+        }
     }
 }
