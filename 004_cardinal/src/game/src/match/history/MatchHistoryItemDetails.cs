@@ -1,6 +1,6 @@
 using System;
+using System.Linq;
 using UnityEngine;
-using JsonFx.Linq;
 
 namespace game.src.match.history {
     [RequireComponent(typeof(RectTransform))]
