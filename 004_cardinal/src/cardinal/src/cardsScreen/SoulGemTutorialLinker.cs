@@ -1,5 +1,6 @@
 namespace cardinal.src.cardsScreen
 {
+	using cardinal.src.cardsScreen.data;
 	using UnityEngine;
 
 	/// <summary>
