@@ -7,6 +7,7 @@
 // http://127.0.0.1:<port>/".
 // --friends: the friends service's stand-in too (FriendsEndpoint), named in the session options as
 // friendsURL; the next line is "friends on http://127.0.0.1:<port>/".
+// The location service (Shell) answers on the next port, with the country US.
 // It runs until it is stopped.
 using System;
 using System.Net;
@@ -44,6 +45,7 @@ namespace GameServer
 			var listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
 			Console.WriteLine("listening on 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+			new Shell(((IPEndPoint)listener.LocalEndpoint).Port + 1, "US").Start();
 			if (platform)
 			{
 				var endpoint = new PlatformEndpoint(state.Log);
