@@ -1,4 +1,5 @@
 using solnerex.core.ui.ugui.tooltips;
+using cardinal.src.deckBuilder;
 using UnityEngine;
 
 namespace cardinal.ui {
