@@ -116,7 +116,7 @@ namespace zen.match.pile {
                         config.GetOne<HierarchyData>().Parent = transform;
                         config.Transform = t;
                         config.Show = show;
-                        config.GetOne<ModeConfig>().Mode = displayMode;
+                        config.GetOne<ModeData>().Mode = displayMode;
                     }
                 }
             }

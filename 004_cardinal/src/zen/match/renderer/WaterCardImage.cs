@@ -10,7 +10,7 @@ namespace zen.match.renderer
 	/// Shows the water tile art named by the model on a material, hiding the material until the
 	/// first update.
 	/// </summary>
-	public class WaterCardImage :  VersionedSubscriber<data.CardImageData>
+	public class WaterCardImage :  VersionedSubscriber<cardinal.cards.data.CardImageData>
 	{
 		[SerializeField]
 		private SafeMaterial safeMaterial = null;

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace zen.src.match.monobehaviours
 {
   /// <summary>
-  /// Chooses once, at Start, whether this object shows: in ranked matches it takes activeInRanked,
+  /// Chooses once, at Start, whether this object shows: in ranked (matchmade, PBM) matches it takes activeInRanked,
   /// otherwise the opposite.
   /// </summary>
   public class SetActiveInRanked : MonoBehaviour
@@ -17,7 +17,7 @@ namespace zen.src.match.monobehaviours
     {
       var model = Finder.FindOrThrow<MatchModel>();
 
-      if (model.MatchType == MatchType.Ranked)
+      if (model.MatchType == MatchType.PBM)
       {
         gameObject.SetActive(activeInRanked);
       }

@@ -6,6 +6,7 @@ using solnerex.core.match;
 using solnerex.core.commands;
 using zen.match;
 using zen.data;
+using cardinal.match.data;
 
 namespace zen.src.match.monobehaviours.renderers {
   public class PlayersTurnRenderer : Subscriber<EntityComponent> {
