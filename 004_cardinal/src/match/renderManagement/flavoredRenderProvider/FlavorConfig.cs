@@ -4,7 +4,6 @@ using solnerex.core.prefabs.implementations.byflavor;
 using UnityEngine;
 using cardinal.renderer.configData;
 using solnerex.core.rendererManagement.configData;
-using solnerex.core.prefabs.implementations.visibilityConfig;
 
 namespace src.match.renderManagement.flavoredRenderProvider
 {

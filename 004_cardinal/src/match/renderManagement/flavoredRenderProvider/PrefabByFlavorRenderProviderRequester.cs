@@ -4,12 +4,9 @@ using solnerex.core.prefabs.implementations.byflavor;
 using UnityEngine;
 using cardinal.renderer.configData;
 using solnerex.core.rendererManagement.configData;
-using solnerex.core.prefabs.implementations.visibilityConfig;
 
 using solnerex.core.prefabs;
 using cardinal.renderer;
-using src.match.renderManagement.configData.bundle;
-using solnerex.core.data.CloningTools;
 using lotus.renderer.manager;
 
 namespace src.match.renderManagement.flavoredRenderProvider

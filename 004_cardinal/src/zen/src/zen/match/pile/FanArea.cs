@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using solnerex.core.rendererManagement;
+using solnerex.core.data.composition;
 using solnerex.core.rendererManagement.configData;
 using zen.attributes;
 using solnerex.core.util;

@@ -8,6 +8,7 @@ using solnerex.core.prefabs.implementations.byflavor;
 using System.Collections.Generic;
 using System.Linq;
 using solnerex.core.rendererManagement;
+using solnerex.core.data.composition;
 using solnerex.core.rendererManagement.configData;
 using solnerex.core.commands;
 using solnerex.core.util;

@@ -7,6 +7,7 @@ using solnerex.core;
 using solnerex.core.prefabs.implementations.byflavor;
 using System.Collections.Generic;
 using solnerex.core.rendererManagement;
+using solnerex.core.data.composition;
 using solnerex.core.rendererManagement.configData;
 using zen.attributes;
 using zen.data;
