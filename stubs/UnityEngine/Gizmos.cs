@@ -16,5 +16,9 @@ namespace UnityEngine
         public static void DrawSphere(Vector3 center, float radius)
         {
         }
+
+        public static void DrawCube(Vector3 center, Vector3 size)
+        {
+        }
     }
 }
