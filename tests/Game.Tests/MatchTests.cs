@@ -290,5 +290,29 @@ namespace Game.Tests
             Assert.False(reused.Show);
             Assert.False(reused.GetOne<cardinal.renderer.configData.ModeData>().IsMulligan);
         }
+
+        [Fact]
+        public void ADisconnectedPlayerIsShownToLoseOnlyOnItsOwnTurnInTheRoundTheServerNames()
+        {
+            new GameObject("Main").AddComponent<solnerex.core.timers.Timers>();
+            var match = startMatch(null);
+            foreach (var player in new[] { match.Entities.Player1.Player, match.Entities.Player2.Player })
+            {
+                player.ModifyAttribute(hydra.attributes.HydraAttributes.HydraControllingPlayer.Factory(player.EntityID));
+                player.ModifyAttribute(hydra.attributes.HydraAttributes.HydraDisconnectLoseTurn.Factory(3));
+            }
+            match.Entities.Playmat.ModifyAttribute(hydra.attributes.HydraAttributes.HydraRoundNumber.Factory(3));
+            var them = match.Entities.Player2.Player.GetOne<cardinal.match.data.PlayerDisconnectData>();
+            var me = match.Entities.Player1.Player.GetOne<cardinal.match.data.PlayerDisconnectData>();
+            Assert.False(them.DisconnectedPlayerWillLose);
+
+            var command = new MessageCommands(m => false).Create(new ActivePlayerSet { AccountID = account("them") });
+            command.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 10));
+
+            Assert.True(them.DisconnectedPlayerWillLose);
+            Assert.False(me.DisconnectedPlayerWillLose);
+            Assert.False(match.Entities.Player2.Player.GetOne<cardinal.src.match.data.PlayerTimer>().IsTimerDisplayActive);
+        }
     }
 }

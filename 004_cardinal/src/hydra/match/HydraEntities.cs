@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using cardinal.match.data;
 using cardinal.src.match;
+using cardinal.src.match.data;
 using hydra.attributes;
 using solnerex.core;
 using solnerex.core.account;
@@ -11,6 +13,7 @@ using solnerex.core.localization;
 using solnerex.core.match;
 using solnerex.core.match.data;
 using solnerex.core.match.messages;
+using solnerex.core.timers;
 using solnerex.core.util;
 
 namespace hydra.match {
@@ -44,6 +47,8 @@ namespace hydra.match {
         public static HydraEntities Create(AccountID[] playerAccountIDs, SerializedEntity playmat) {
             var result = new HydraEntities(playerAccountIDs);
             result.initialize(playmat);
+            result.configurePlayer(result.Player1.Player);
+            result.configurePlayer(result.Player2.Player);
             return result;
         }
 
@@ -65,6 +70,7 @@ namespace hydra.match {
         /// </summary>
         protected override void introduce(EntityComponent entity, IHasAttributes attributes) {
             if (entity == Playmat) {
+                Playmat.Add(new HydraPlaymatData(), new PlaymatActivePlayer());
                 return;
             }
             if (entity.Parent == Playmat) {
@@ -86,6 +92,19 @@ namespace hydra.match {
             } else if (entity.Parent != null && entity.Parent.IsPlayer()) {
                 introducePlayerEntity(getPlayerEntities(entity.Parent.OwningPlayerID), entity);
             }
+        }
+
+        /// <summary>
+        /// The player's timers, whether it is active, and whether its disconnect loses it the
+        /// game; run once the playmat tree is introduced.
+        /// </summary>
+        void configurePlayer(EntityComponent player) {
+            ReadOnlyAttributes playerAttr = player;
+            Timers timers = Finder.Find<Timers>();
+            var isActive = new zen.data.PlayerIsActiveData(Playmat.GetOne<PlaymatActivePlayer>());
+            player.Add(new TurnTimerData(timers, playerAttr.GetAttribute(HydraAttributes.Timers)),
+                new PromptTimerData(timers, playerAttr.GetAttribute(HydraAttributes.Timers)), new PlayerTimer(), isActive,
+                new PlayerDisconnectData(isActive, Playmat.GetOne<HydraPlaymatData>(), playerAttr.GetAttribute(HydraAttributes.HydraDisconnectLoseTurn)));
         }
 
         void introducePlayerEntity(MutablePlayerEntities player, EntityComponent entity) {
