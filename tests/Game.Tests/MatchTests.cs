@@ -314,5 +314,50 @@ namespace Game.Tests
             Assert.False(me.DisconnectedPlayerWillLose);
             Assert.False(match.Entities.Player2.Player.GetOne<cardinal.src.match.data.PlayerTimer>().IsTimerDisplayActive);
         }
+
+        [Fact]
+        public void TheOpponentsReportedInteractionReachesTheMatchsInteractionModel()
+        {
+            var match = startMatch(null);
+            var session = new GameObject("Session").AddComponent<solnerex.core.session.SessionProvider>();
+            match.gameObject.AddComponent<cardinal.src.match.interaction.OpponentInteractionConsumer>();
+            PlayerLoop.Frame();
+            PlayerLoop.Frame();
+
+            var card = new EntityID(Guid.NewGuid());
+            session.DispatchOfflineMessage(new cardinal.src.match.interaction.InteractedWithAThingEffect { AccountID = account("them"), EntityID = card, Flavor = "hover" }, true);
+
+            Assert.Equal(card, match.InteractionModel[account("them")].LastInteracted);
+            Assert.Equal("hover", match.InteractionModel[account("them")].Flavor);
+            Assert.Null(match.InteractionModel[account("me")].LastInteracted);
+        }
+
+        [Fact]
+        public void AConcedeOnceTheResultHasComeStopsTheQueuedAnimationsAndClearsTheArrows()
+        {
+            var match = startMatch(null);
+            var managers = new GameObject("Managers");
+            managers.AddComponent<solnerex.core.session.SessionProvider>();
+            var accounts = managers.AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = account("me"), Attributes = new MutableAttributes() });
+            var queue = managers.AddComponent<cardinal.match.SimpleGameMessageQueue>();
+            var consumer = new GameObject("Consumer");
+            consumer.AddComponent<zen.match.MatchCommandQueue>();
+            consumer.AddComponent<HydraMatchMessageConsumer>();
+            PlayerLoop.Frame();
+            match.Doinkers.Add(match.Entities.Player2.Player, null);
+
+            queue.Enqueue(new hydra.match.messages.HydraGameCompleted
+            {
+                GameResults = new Dictionary<solnerex.core.account.AccountID, string> { { account("me"), "WIN" }, { account("them"), "LOSS" } }
+            });
+            var resign = new cardinal.match.commands.ResignMatch(match.GameID);
+            resign.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => resign.Completed, 20));
+
+            Assert.True(queue.GameCompletedRcvd);
+            Assert.Empty(match.Doinkers);
+        }
     }
 }
