@@ -29,4 +29,19 @@ public struct ScreenRect
 	{
 		return new ScreenRect(rect.x, rect.y, rect.width, rect.height);
 	}
+
+	/// <summary>
+	/// Grows this rect to the smallest rect that holds both it and the other.
+	/// </summary>
+	public void Encapsulate(ScreenRect other)
+	{
+		float left = Mathf.Min(Left, other.Left);
+		float bottom = Mathf.Min(Bottom, other.Bottom);
+		float right = Mathf.Max(Right, other.Right);
+		float top = Mathf.Max(Top, other.Top);
+		X = left;
+		Y = bottom;
+		Width = right - left;
+		Height = top - bottom;
+	}
 }

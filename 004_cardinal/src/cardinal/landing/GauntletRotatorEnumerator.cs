@@ -4,7 +4,7 @@ namespace cardinal.landing
 {
     /// <summary>
     /// Cycles through the provider's active tournaments, handing out one at a time and skipping
-    /// those that are Available or Ended.
+    /// those not entered or concluded.
     /// </summary>
     public class GauntletRotatorEnumerator
     {
@@ -33,9 +33,9 @@ namespace cardinal.landing
                 var candidateTournament = tournamentsProvider.ActiveTournaments[index];
                 switch(tournamentsProvider.GetTournamentState(candidateTournament.ID))
                 {
-                    case States.Available:
+                    case States.NotEntered:
                     //fallthrough
-                    case States.Ended:
+                    case States.Concluded:
                         continue;
                     default:
                         next = candidateTournament;

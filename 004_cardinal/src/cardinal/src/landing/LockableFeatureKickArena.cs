@@ -30,11 +30,11 @@ namespace cardinal.src.landing
 		/// </summary>
 		protected override void closeFeature(solnerex.core.switchboard.messages.FeatureIsClosed msg)
 		{
-			if (AdventureProvider.SelectedMode.Value == adventure.AdventureModes.Limited)
+			if (AdventureProvider.SelectedMode.Value == cardinal.adventure.AdventureModes.Quest)
 			{
 				features = pvefeatures;
 			}
-			else if (AdventureProvider.SelectedMode.Value == adventure.AdventureModes.Conquest)
+			else if (AdventureProvider.SelectedMode.Value == cardinal.adventure.AdventureModes.Conquest)
 			{
 				// In any other mode the serialized list is kept as it stands.
 				features = pvpfeatures;

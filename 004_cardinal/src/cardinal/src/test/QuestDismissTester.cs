@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using cardinal.src.dailyGoals;
+using cardinal.src.dailyGoals.data;
 using cardinal.src.dialogs;
 using solnerex.core;
 using solnerex.core.achievements;
@@ -53,7 +54,7 @@ namespace cardinal.src.test
 
             foreach (var quest in currentQuestTester.CurrentQuests)
             {
-                var item = questPrefab.Instantiate(ui);
+                var item = GameObjectUtil.Instantiate(questPrefab, ui);
                 item.Data = quest.Achievement.Composition;
 
                 item.transform.AddListener<QuestDismissClicked>(handleDismiss);
@@ -65,7 +66,7 @@ namespace cardinal.src.test
             // maxQuestCount.
             if(items.Count < maxQuestCount)
             {
-                items.Add(futureSlotPrefab.Instantiate(ui));
+                items.Add(GameObjectUtil.Instantiate(futureSlotPrefab, ui));
             }
         }
 

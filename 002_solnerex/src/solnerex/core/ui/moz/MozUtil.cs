@@ -38,5 +38,26 @@ namespace solnerex.core.ui.moz
 			}
 			return ScreenRectToCanvasRect(new ScreenRect(min.x, min.y, max.x - min.x, max.y - min.y), canvas);
 		}
+
+		/// <summary>
+		/// The screen area covered by bounds in a canvas content's local space, placed by the given
+		/// transform relative to the content's root and scaled, when that root sits at the screen
+		/// position.
+		/// </summary>
+		public static ScreenRect GetScreenRectForCanvasBoundsAtRootScreenPosition(Vector2 rootScreenPosition, Bounds bounds, GlobalTransform transform, Canvas canvas, float scale)
+		{
+			Vector2 min = new Vector2(float.MaxValue, float.MaxValue);
+			Vector2 max = new Vector2(float.MinValue, float.MinValue);
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 corner = bounds.center + Vector3.Scale(bounds.extents,
+					new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
+				Vector3 placed = (transform.position + transform.rotation * Vector3.Scale(transform.scale, corner)) * scale;
+				Vector2 screen = rootScreenPosition + new Vector2(placed.x, placed.y) * canvas.scaleFactor;
+				min = new Vector2(Mathf.Min(min.x, screen.x), Mathf.Min(min.y, screen.y));
+				max = new Vector2(Mathf.Max(max.x, screen.x), Mathf.Max(max.y, screen.y));
+			}
+			return new ScreenRect(min.x, min.y, max.x - min.x, max.y - min.y);
+		}
 	}
 }
