@@ -32,5 +32,28 @@ namespace UnityEngine
         public void RecalculateNormals()
         {
         }
-}
+
+        /// <summary>
+        /// Replaces this mesh with the given meshes, each moved by its transform, in one vertex list.
+        /// </summary>
+        public void CombineMeshes(CombineInstance[] combine)
+        {
+            var allVertices = new System.Collections.Generic.List<Vector3>();
+            var allUv = new System.Collections.Generic.List<Vector2>();
+            var allTriangles = new System.Collections.Generic.List<int>();
+            foreach (var instance in combine)
+            {
+                int offset = allVertices.Count;
+                foreach (var v in instance.mesh.vertices)
+                    allVertices.Add(instance.transform.MultiplyPoint(v));
+                allUv.AddRange(instance.mesh.uv);
+                foreach (var t in instance.mesh.triangles)
+                    allTriangles.Add(t + offset);
+            }
+            vertices = allVertices.ToArray();
+            uv = allUv.ToArray();
+            triangles = allTriangles.ToArray();
+            RecalculateBounds();
+        }
+    }
 }

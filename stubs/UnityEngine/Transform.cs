@@ -180,5 +180,28 @@ namespace UnityEngine
                 parentTransform.children.Insert(System.Math.Min(index, parentTransform.children.Count), this);
             }
         }
+
+        /// <summary>From this transform's local space to world space.</summary>
+        public Matrix4x4 localToWorldMatrix
+        {
+            get
+            {
+                var local = Matrix4x4.TRS(localPosition, localRotation, localScale);
+                return parent == null ? local : parent.localToWorldMatrix * local;
+            }
+        }
+
+        /// <summary>From world space to this transform's local space: the local matrix undone.</summary>
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                var s = localScale;
+                var inverse = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(1f / s.x, 1f / s.y, 1f / s.z))
+                    * Matrix4x4.TRS(Vector3.zero, Quaternion.Inverse(localRotation), Vector3.one)
+                    * Matrix4x4.TRS(-localPosition, Quaternion.identity, Vector3.one);
+                return parent == null ? inverse : inverse * parent.worldToLocalMatrix;
+            }
+        }
     }
 }
