@@ -47,4 +47,11 @@ public static class VectorUtil {
 	public static Vector3 Abs(this Vector3 value) {
 		return new Vector3(Mathf.Abs(value.x), Mathf.Abs(value.y), Mathf.Abs(value.z));
 	}
+
+	/// <summary>
+	/// Each axis clamped between 0 and 1.
+	/// </summary>
+	public static Vector2 Clamp01(this Vector2 value) {
+		return new Vector2(Mathf.Clamp01(value.x), Mathf.Clamp01(value.y));
+	}
 }

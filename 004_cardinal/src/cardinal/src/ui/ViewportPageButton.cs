@@ -1,5 +1,3 @@
-using cardinal.src.ui.util;
-
 using solnerex.core;
 using solnerex.core.viewport;
 
