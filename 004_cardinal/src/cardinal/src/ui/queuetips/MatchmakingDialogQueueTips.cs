@@ -2,11 +2,6 @@ using UnityEngine;
 using solnerex.core.ui;
 using cardinal.src.versus.UI;
 using solnerex.core.match;
-using cardinal.src.versus.Core;
-using cardinal.src.versus.Match.Config;
-using solnerex.core.debugging;
-using cardinal.src.Versus.UI;
-using Soundr;
 
 namespace cardinal.src.ui.queuetips
 {
@@ -27,7 +22,7 @@ namespace cardinal.src.ui.queuetips
 		{
 			base.modelChanged();
 			// Every model change re-selects the tip pool from the match kind.
-			display.TipType = model.IsPvP? TipRotator.QueueTipType.PVP : TipRotator.QueueTipType.PVE;
+			display.TipType = model.IsPvP? TipRotator.QueueTipType.VersusBattle : TipRotator.QueueTipType.Practice;
 		}
 	}
 }

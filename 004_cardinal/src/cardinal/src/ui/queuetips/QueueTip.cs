@@ -4,15 +4,10 @@ using JsonFx.Json;
 using cardinal.src.account;
 using solnerex.core;
 using solnerex.core.account;
-using solnerex.core.config;
 using solnerex.core.data;
-using solnerex.core.debugging;
 using solnerex.core.util;
-using hydra.account.data;
 using hydra.enums;
 using cardinal.src.versus.UI;
-using cardinal.src.versus.Core;
-using cardinal.src.versus.Match.Data;
 
 namespace cardinal.src.ui.queuetips
 {
