@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-using solnerex.core.single;
+using cardinal.data;
 using cardinal.card;
 
 namespace cardinal.ui

@@ -1,6 +1,6 @@
 using cardinal.src.card;
 using solnerex.core.collection;
-using solnerex.core.collection.filters;
+using cardinal.data;
 using solnerex.core.ui.ugui;
 using solnerex.core.ui.ugui.tooltips;
 using UnityEngine;

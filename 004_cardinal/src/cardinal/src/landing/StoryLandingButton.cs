@@ -1,7 +1,6 @@
 using System.Collections;
 using cardinal.src.account;
 using cardinal.src.campaign.data;
-using cardinal.src.scenes.campaign;
 using cardinal.src.scenes.transitions.scenetransitions;
 using solnerex.core;
 using solnerex.core.account;
