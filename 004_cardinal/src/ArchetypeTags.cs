@@ -30,7 +30,7 @@ public class ArchetypeTags : DataComponent
 		{
 			// The wrapper is rebuilt only when the attribute Version changes, so repeated reads
 			// return the same instance.
-			if(cachedReprints != reprints.Version)
+			if(readonlyReprints == null || cachedReprints != reprints.Version)
 			{
 				cachedReprints = reprints.Version;
 				// A null list becomes an empty collection, so callers never get null.

@@ -451,7 +451,7 @@ namespace Game.Tests
     [Collection("Engine")]
     public class DeckSaveTests
     {
-        sealed class Owned : VersionedModel, solnerex.core.collection.ICollectionSource
+        internal sealed class Owned : VersionedModel, solnerex.core.collection.ICollectionSource
         {
             public readonly Dictionary<ArchetypeID, solnerex.core.collection.CardCount> counts = new Dictionary<ArchetypeID, solnerex.core.collection.CardCount>();
             public bool Initialized { get { return true; } }
@@ -544,6 +544,110 @@ namespace Game.Tests
             Assert.True(save.Success);
             Assert.Equal(stored, save.SavedDeckID);
             Assert.False(saveData.UnsavedChanges);
+        }
+    }
+    // The deck edit scene as the cards scene opens it for a new deck, with the services it finds.
+    [Collection("Engine")]
+    public class DeckEditSceneTests
+    {
+        private readonly List<ArchetypeComponent> cards = new List<ArchetypeComponent>();
+        private DeckEditScene scene;
+        private solnerex.core.commands.CommandExecutor executor;
+
+        private void open(int kinds)
+        {
+            PlayerLoop.Reset();
+            var session = new GameObject("session");
+            executor = session.AddComponent<solnerex.core.commands.CommandExecutor>();
+            session.AddComponent<solnerex.core.session.SessionProvider>();
+            var settings = new MutableAttributes(zen.attributes.ZenAttributes.Definitions);
+            // The deck editor tutorials already seen (new deck 127, modify deck 128).
+            settings.SetAttribute(zen.attributes.ZenAttributes.AccountSettings.Factory(new Dictionary<int, int> { { 127, 0 }, { 128, 0 } }));
+            var accounts = session.AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = new solnerex.core.account.AccountID(System.Guid.NewGuid()), Attributes = settings });
+            session.AddComponent<solnerex.core.settings.serverSettings.storage.WargServerSettingStorage>();
+            session.AddComponent<SceneChangeEndorser>();
+            session.AddComponent<cardinal.SceneChangeModel>();
+            session.AddComponent<solnerex.core.matchmaking.MatchmakingProvider>();
+            session.AddComponent(typeof(DeckEditScene).Assembly.GetType("cardinal.src.social.ui.SocialStatusMonitor"));
+            session.AddComponent<cardinal.src.social.provider.components.UpdateSocialStatus>();
+            session.AddComponent<TextSearchProvider>();
+            session.AddComponent<AudioController>();
+            session.AddComponent<HydraSessionOptions>();
+            session.AddComponent<CardinalNewArchetypes>();
+            var source = new DeckEditorTests.Source();
+            session.AddComponent<Archetypes>().SetSource(source);
+            var owned = new DeckSaveTests.Owned();
+            for (var i = 0; i < kinds; i++)
+            {
+                var attributes = new MutableAttributes();
+                attributes.GetAttribute(HydraAttributes.HydraCardType).Value = CardTypes.Creature;
+                attributes.GetAttribute(HydraAttributes.HydraCost).Value = 1 + i % 8;
+                attributes.GetAttribute(HydraAttributes.HydraColorList).Value = new[] { Colors.Agility };
+                var card = HydraArchetypes.Create(new ArchetypeID(System.Guid.NewGuid()), attributes);
+                source.all.Add(card.ArchetypeID, card);
+                owned.counts[card.ArchetypeID] = new solnerex.core.collection.CardCount { Tradable = 5 };
+                cards.Add(card);
+            }
+            session.AddComponent<solnerex.core.collection.Collection>().SetSource(owned);
+            session.AddComponent<solnerex.core.deck.Decks>().SetSource(new DeckChoiceTests.DeckList());
+            session.AddComponent<EditDeckProvider>().ConfigureForDeck(null);
+            var feedback = new GameObject("feedback");
+            feedback.AddComponent<CanvasGroup>();
+            typeof(FailFeedbackUGUI).GetField("label", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(feedback.AddComponent<FailFeedbackUGUI>(), feedback.AddComponent<UnityEngine.UI.Text>());
+            PlayerLoop.Frame();
+
+            var root = new GameObject("DeckEdit");
+            root.SetActive(false);
+            root.AddComponent<SubscriptionProvider>();
+            root.AddComponent<hydra.deckeditor.tutorials.NewDeckTutorial>();
+            root.AddComponent<hydra.deckeditor.tutorials.ModifyDeckTutorial>();
+            scene = root.AddComponent<DeckEditScene>();
+            var effects = new GameObject("effects");
+            effects.SetActive(false);
+            typeof(DeckEditScene).GetField("effects", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(scene, effects.AddComponent<cardinal.src.card.DeckEditorEffects>());
+            root.SetActive(true);
+            Assert.True(PlayerLoop.RunUntil(() => scene.Model != null, 10));
+            this.feedback = feedback.GetComponent<CanvasGroup>();
+        }
+
+        private CanvasGroup feedback;
+
+        private void run(solnerex.core.commands.Command command)
+        {
+            executor.Execute(command);
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 100));
+        }
+
+        // Editing a deck: a card moves into the deck up to its copy limit, a further copy is
+        // refused with the rule's feedback, a card moves back out, and finishing fills the deck
+        // from the collection to the rules' minimum.
+        [Fact]
+        public void CardsMoveBetweenCollectionAndDeckUnderTheDeckRulesAndTheDeckIsFinished()
+        {
+            open(20);
+            Assert.True(scene.IsNewDeck);
+            Assert.Null(scene.Tutorial);
+            var model = (EditDeckFromCollection)scene.Model;
+            for (var i = 0; i < 3; i++)
+                run(new cardinal.src.deckEditor.composition.commands.MoveToDeck(scene, cards[0]));
+            Assert.Equal(3, model.TotalDeckCount);
+            Assert.False(scene.IsNewDeck);
+
+            run(new cardinal.src.deckEditor.composition.commands.MoveToDeck(scene, cards[0]));
+            Assert.Equal(3, model.TotalDeckCount);
+            Assert.Equal(1f, feedback.alpha);
+
+            run(new hydra.deckeditor.commands.MoveFromDeck(scene, cards[0]));
+            Assert.Equal(2, model.TotalDeckCount);
+            Assert.False(scene.Validator.DeckMeetsMinimumCount());
+
+            run(new hydra.deckeditor.commands.FinishDeck(scene));
+            Assert.Equal(hydra.deckbuilder.DeckConstants.Default.MinDeckCount, model.TotalDeckCount);
+            Assert.True(scene.Validator.DeckMeetsMinimumCount());
         }
     }
 }
