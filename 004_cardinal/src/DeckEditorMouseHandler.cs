@@ -77,7 +77,7 @@ public class DeckEditorMouseHandler : Subscriber<DeckEditorMode>, IDragSource
       var src = from.Model.GetOne<ArchetypeSourceData>().Source;
       // Collection cards may always start a drag; deck cards only when the press is not moving
       // vertically.
-      if (src == ArchetypeSourceData.Sources.Available || !evt.Press.IsDraggingVertically())
+      if (src == ArchetypeSourceData.Sources.Collection || !evt.Press.IsDraggingVertically())
       {
         lastDrag = evt.Press;
         executor.Execute(new BeginDrag(data, evt.Press));
@@ -109,7 +109,7 @@ public class DeckEditorMouseHandler : Subscriber<DeckEditorMode>, IDragSource
       {
         var from = GameObjectUtil.GetComponentInVisualAncestry<ArchetypeStackCardRenderer>(evt.Press.Down.Hit.Value.Transforms);
         var src = from.Model.GetOne<ArchetypeSourceData>().Source;
-        if (src == ArchetypeSourceData.Sources.Available)
+        if (src == ArchetypeSourceData.Sources.Collection)
         {
           cardInfo.TryShow(from.Model.Archetype.ArchetypeID);
         }
@@ -127,7 +127,7 @@ public class DeckEditorMouseHandler : Subscriber<DeckEditorMode>, IDragSource
       if (evt.Press.IsPrimaryPress())
       {
         var src = cardRenderer.Model.GetOne<ArchetypeSourceData>();
-        if (src.Source == ArchetypeSourceData.Sources.Available)
+        if (src.Source == ArchetypeSourceData.Sources.Collection)
         {
           executor.Execute(new MoveToDeck(scene, cardRenderer.Model.Archetype, true));
         }

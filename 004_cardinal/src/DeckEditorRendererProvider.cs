@@ -89,7 +89,7 @@ public class DeckEditorRendererProvider : RenderProvider, ISubscriber, IApplicat
       if (saturator != null) {
         ArchetypeSourceData archetypeSourceData;
         // If this card is for show in the UI don't desaturate
-        if (instance.Data.TryGetOne(out archetypeSourceData) && archetypeSourceData.Source != ArchetypeSourceData.Sources.DeckEditor) {
+        if (instance.Data.TryGetOne(out archetypeSourceData) && archetypeSourceData.Source != ArchetypeSourceData.Sources.Collection) {
           saturator.Desaturated = false;
         } else {
           // Greys out when no copies are left or the deck already holds the maximum number of this

@@ -29,4 +29,12 @@ public static class SampleUtil
         config.GetOne<HierarchyData>().Parent = parent;
         return new KeyValuePair<DataComposition, VisibilityConfiguration>(new DataComposition(), config);
     }
+
+    /// <summary>
+    /// Where and whether the card of a render configuration is drawn.
+    /// </summary>
+    public static VisibilityConfiguration GetVisibility(this DataComposition config)
+    {
+        return config.GetOne<VisibilityConfiguration>();
+    }
 }

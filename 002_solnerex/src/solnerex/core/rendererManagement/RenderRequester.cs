@@ -11,7 +11,7 @@ namespace solnerex.core.rendererManagement
     /// </summary>
     public abstract class RenderRequester : MonoBehaviour, IRenderRequester
     {
-        private RendererManager manager;
+        protected RendererManager manager;
 
         public abstract int Layer { get; }
 

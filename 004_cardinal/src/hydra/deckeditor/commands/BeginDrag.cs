@@ -51,7 +51,7 @@ namespace hydra.deckeditor.commands
           DeckDragState.DragStates state;
           switch (src.Source)
           {
-            case ArchetypeSourceData.Sources.Available:
+            case ArchetypeSourceData.Sources.Collection:
               state = DeckDragState.DragStates.DraggingFromAvailable;
               break;
             case ArchetypeSourceData.Sources.Deck:

@@ -4,6 +4,7 @@ using solnerex.core.data.composition;
 using solnerex.core.rendererManagement;
 using solnerex.core.layout.itemlist;
 using solnerex.core.rendererManagement.configData;
+using solnerex.core.layout.bounds;
 
 namespace solnerex.core.layout.itemlist {
   [RequireComponent(typeof(LayoutBounds))]
