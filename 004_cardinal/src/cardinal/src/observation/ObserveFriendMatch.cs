@@ -1,20 +1,16 @@
 using System.Collections;
 using cardinal.account;
-using cardinal.match.commands.result;
 using cardinal.matchMaking.messages.outgoing;
 using cardinal.src.dialogs;
 using cardinal.src.match.commands.messageCommands;
 using cardinal.src.ui.commands;
-using cardinal.src.ui.result.commands;
 using solnerex.core.commands;
 using solnerex.core;
 using solnerex.core.data.composition;
 using solnerex.core.endorsement;
 using solnerex.core.matchmaking;
 using solnerex.core.matchmaking.messages.incoming;
-using solnerex.core.match.commands.result;
 using solnerex.core.session;
-using UI.ConnectivityIndicator;
 using UnityEngine;
 
 namespace cardinal.src.observation
@@ -60,7 +56,7 @@ namespace cardinal.src.observation
 				yield return null;
 			}
 
-			while (request.IsActive && request.Status != Statuses.FOUND)
+			while (request.IsActive && request.Status != Statuses.Found)
 			{
 				yield return null;
 			}
