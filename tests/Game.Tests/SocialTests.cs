@@ -120,6 +120,35 @@ namespace Game.Tests
             Assert.Equal("InStore", presence.presence_id);
         }
 
+        [Fact]
+        public void ABlockedPlayerIsListedAsBlockedAndTheirFriendRequestIsDropped()
+        {
+            int port;
+            servers.Add(ServerLinkTests.launchServer(out port, "--friends"));
+            string mySession, theirSession;
+            var mine = loginWithFriends(port, "device-b1", out mySession);
+            var theirs = loginWithFriends(port, "device-b2", out theirSession);
+            string myID = mine.Authentication.Success.Account.AccountID.ToString(), theirID = theirs.Authentication.Success.Account.AccountID.ToString();
+            int initialized = 0;
+            var me = new TALDENOFriendsService(mine.Options["friendsURL"], mySession);
+            var them = new TALDENOFriendsService(mine.Options["friendsURL"], theirSession);
+            me.OnInitialized += (f, b, r) => initialized++;
+            them.OnInitialized += (f, b, r) => initialized++;
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return initialized == 2; }, 5000));
+
+            run(me.BlockAccountByID(new cardinal.account.BEAMID(theirID)).AsCommand());
+            Profile blocked = null;
+            me.OnBlockedUserAdded += u => blocked = u;
+            run(me.UpdateBlockedList().AsCommand());
+            Assert.Equal(theirID, blocked.buid);
+
+            run(them.InitiateFriendRequestByBUID(new cardinal.account.BEAMID(myID)).AsCommand());
+            cardinal.src.social.provider.taldeno.FriendRequest received = null;
+            me.OnReceivedFriendRequest += r => received = r;
+            run(me.UpdateFriendRequests().AsCommand());
+            Assert.Null(received);
+        }
+
         /// <summary>A guest's session on the server stand-in, and the friends session granted with it.</summary>
         private WargSession loginWithFriends(int port, string device, out string friendsSession)
         {
