@@ -312,8 +312,12 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void TheDailyGoalsFollowTheServersQuestMessages()
+        private static string quest(string id, int progress)
+        {
+            return "{\"id\":\"" + id + "\",\"guild\":\"Mages\",\"currentProgress\":" + progress + ",\"maxProgress\":3,\"reward\":[]}";
+        }
+
+        private hydra.dailyGoals.WargDailyGoals dailyGoals(out Action<string, string> receive)
         {
             var session = connectedSession();
             session.gameObject.AddComponent<solnerex.core.archetypes.Archetypes>().SetSource(new DeckEditorTests.Source());
@@ -322,9 +326,16 @@ namespace Game.Tests
             accounts.Initialize(new solnerex.core.account.SerializableAccount());
             var goals = session.gameObject.AddComponent<hydra.dailyGoals.WargDailyGoals>();
             PlayerLoop.Frame();
+            receive = (name, value) => session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"" + name + "\",\"value\":" + value + "}"), true);
+            return goals;
+        }
+
+        [Fact]
+        public void TheDailyGoalsFollowTheServersQuestMessages()
+        {
+            Action<string, string> receive;
+            var goals = dailyGoals(out receive);
             ((IAsyncData)goals).Request();
-            Func<string, int, string> quest = (id, progress) => "{\"id\":\"" + id + "\",\"guild\":\"Mages\",\"currentProgress\":" + progress + ",\"maxProgress\":3,\"reward\":[]}";
-            Action<string, string> receive = (name, value) => session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"" + name + "\",\"value\":" + value + "}"), true);
             string first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
 
             receive("GuildQuestDetails", "{\"info\":[" + quest(first, 0) + "]}");
@@ -343,6 +354,26 @@ namespace Game.Tests
             receive("HydraGameCompleted", "{\"questDeltas\":[{\"name\":\"GuildQuestCompleted\",\"info\":" + quest(first, 3) + "}]}");
             goals.ClearCompletedQuests();
             Assert.Equal(new solnerex.core.achievements.AchievementID(second), Assert.Single(goals.Quests).Key);
+        }
+
+        [Fact]
+        public void TheQuestProviderShowsTheDailyGoalsAndMarksOnlyTheFilteredProgressRead()
+        {
+            Action<string, string> receive;
+            var quests = new GameObject("quests").AddComponent<cardinal.src.dailyGoals.QuestProvider>();
+            quests.SetSource(dailyGoals(out receive));
+            ((IAsyncData)quests).Request();
+            string first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+            receive("GuildQuestDetails", "{\"info\":[" + quest(first, 0) + "," + quest(second, 0) + "]}");
+            receive("GuildQuestOffer", "{\"info\":[]}");
+            Assert.True(quests.Initialized);
+
+            receive("HydraGameCompleted", "{\"questDeltas\":[{\"name\":\"GuildQuestProgressed\",\"info\":" + quest(first, 1) + "},{\"name\":\"GuildQuestProgressed\",\"info\":" + quest(second, 2) + "}]}");
+            var shown = new System.Collections.Generic.Dictionary<solnerex.core.achievements.AchievementID, GuildQuest>();
+            shown.Add(new solnerex.core.achievements.AchievementID(first), quests.Quests[new solnerex.core.achievements.AchievementID(first)]);
+            quests.MarkRecentAsRead(new global::ReadOnlyDictionary<solnerex.core.achievements.AchievementID, GuildQuest>(shown));
+            Assert.Equal(new solnerex.core.achievements.AchievementID(second), Assert.Single(quests.RecentProgress).Key);
+            Assert.Equal(2, quests.Quests.Count);
         }
 
         [Fact]

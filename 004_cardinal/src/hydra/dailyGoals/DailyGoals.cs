@@ -5,6 +5,7 @@ using solnerex.core.achievements;
 using solnerex.core.data.@async;
 using solnerex.core.data.providers;
 using hydra.enums;
+using cardinal.src.dailyGoals;
 using UnityEngine;
 
 namespace hydra.dailyGoals
@@ -13,7 +14,7 @@ namespace hydra.dailyGoals
     /// Holds guild status, quests, quest choice offers, recent progress and completed quests.
     /// Public getters throw until guilds, quests and quest choices have all been initialized.
     /// </summary>
-    public abstract class DailyGoals : DataProvider, IAsyncData
+    public abstract class DailyGoals : DataProvider, IAsyncData, IQuestSource
     {
         private readonly Dictionary<AchievementID, GuildQuest> quests =
             new Dictionary<AchievementID, GuildQuest>();
@@ -175,11 +176,13 @@ namespace hydra.dailyGoals
         private readonly ReadOnlyDictionary<AchievementID, GuildQuest> readOnlyRecentProgress;
 
         /// <summary>
-        /// Only the recent progress shown to the player is cleared; quests themselves stay.
+        /// Only the recent progress shown to the player is cleared (all of it, or the filtered
+        /// quests'); quests themselves stay.
         /// </summary>
-        public void MarkRecentAsRead()
+        public void MarkRecentAsRead(ReadOnlyDictionary<AchievementID, GuildQuest> filteredQuests = null)
         {
-            recentProgress.Clear();
+            if (filteredQuests == null) recentProgress.Clear();
+            else foreach (var id in filteredQuests.Keys) recentProgress.Remove(id);
         }
 
         private void addQuestProgress(GuildQuest quest)
@@ -331,15 +334,15 @@ namespace hydra.dailyGoals
             }
         }
 
-        public void ClearCompletedQuests()
+        public void ClearCompletedQuests(ReadOnlyDictionary<AchievementID, GuildQuest> filteredQuests = null)
         {
-            // Removing from quests while iterating completedQuests is fine because the two are
-            // separate dictionaries.
-            foreach (var completedQuest in completedQuests.Keys)
+            // Only the filtered quests are cleared when a filter is given.
+            foreach (var completedQuest in new List<AchievementID>(completedQuests.Keys))
             {
+                if (filteredQuests != null && !filteredQuests.ContainsKey(completedQuest)) continue;
                 RemoveQuest(completedQuest);
+                completedQuests.Remove(completedQuest);
             }
-            completedQuests.Clear();
         }
 
         #endregion
