@@ -6,6 +6,7 @@ using solnerex.core.data.composition;
 using UnityEngine;
 using UnityEngine.UI;
 using cardinal.src.ui.tooltips;
+using solnerex.core.ui.ugui.tooltips;
 
 namespace cardinal.src.dailyGoals
 {
@@ -22,7 +23,7 @@ namespace cardinal.src.dailyGoals
         [SerializeField]
         private float touchDelay = 0.5f;
 
-        private DefaultTooltipActivator activator;
+        private TooltipActivator activator;
         private SubscriptionProvider tooltip;
         private bool tooltipActive = false;
         private ulong cachedActivator = 0;
@@ -40,7 +41,7 @@ namespace cardinal.src.dailyGoals
                 yield return null;
             }
 
-            activator = new DefaultTooltipActivator(cursorDelay, touchDelay, GameObjectUtil.GetMonoInterfaces<ITooltipPressProcessor>(defaultTooltipArea.transform).ToArray());
+            activator = new TooltipActivator(cursorDelay, touchDelay, GameObjectUtil.GetMonoInterfaces<ITooltipPressProcessor>(defaultTooltipArea.transform).ToArray());
         }
 
         void Update()

@@ -38,7 +38,7 @@ namespace cardinal.src.gauntlet {
 			this.provider = provider;
 			this.selectedDeck = selectedDeck;
 
-			deckStacks = new MutableArchetypeStacks(archetypes, ArchetypeSourceData.Sources.Deck);
+			deckStacks = new MutableArchetypeStacks(archetypes, ArchetypeSourceData.Sources.Deck, false);
 			deck = new DeckSource(deckStacks);
 
 			var collection = DataProvider.Get<Collection>();
@@ -55,13 +55,13 @@ namespace cardinal.src.gauntlet {
 				new DeckDragState(),
 				deckCountsByCost,
 				DeckTotalCount,
-				new DeckCards(deck),
+				new DeckCards(deck, false),
 				new CollectionCards(collectionSource, DeckEditList.ItemState.Card),
-				new DeleteDeckData(),
+				new DeleteDeckData(false),
 				new DeckCountsByType(deckStacks),
 				new DeckCountsByColor(deckStacks),
 				new ManaCurveData(deckCountsByCost),
-				new DeckDoneData()
+				new DeckDoneData(null)
 			);
 
 			Load();

@@ -88,7 +88,7 @@ namespace cardinal.src.gauntlet
                 // Other rewards hide it.
                 if(model.RewardType == RewardTypes.Card && null != this.model.Archetype)
                 {
-                    this.moz.Data = model.Archetype;
+                    this.moz.Data = model.Archetype.Composition;
                     this.moz.gameObject.SetActive(true);
                 }
                 else

@@ -154,7 +154,7 @@ namespace cardinal.src.ranked
             return result;
         }
 
-        public static LocalizedString RankToName(IRank rank)
+        public static LocalizedString RankToName(this IRank rank)
         {
             LocalizedString result;
             if (rank == null)

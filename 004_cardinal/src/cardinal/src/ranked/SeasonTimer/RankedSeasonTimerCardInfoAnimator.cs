@@ -92,7 +92,7 @@ namespace cardinal.src.ranked.SeasonTimer
                 // Regular cards are bound to the reward's data
                 if (reward != null)
                 {
-                    instance.GetComponent<SubscriptionProvider>().Data = reward;
+                    instance.GetComponent<SubscriptionProvider>().Data = reward.Composition;
                     instance.AddComponent<MozProviderSourceMarkup>();
                 }
             }

@@ -102,7 +102,7 @@ namespace cardinal.src.ranked.SeasonTimer {
 				monthlyCardObject = Instantiate(rewardPrefab.GetPrefab());
 				GameObjectUtil.ParentToAndZero(monthlyCardObject, cardAnchor.transform);
 				var provider = monthlyCardObject.GetComponent<SubscriptionProvider>();
-				provider.Data = monthlyCard;
+				provider.Data = monthlyCard.Composition;
 				cardAnchor.SetActive(true);
 				unknownMonthlyCardObject.SetActive(false);
 			}
