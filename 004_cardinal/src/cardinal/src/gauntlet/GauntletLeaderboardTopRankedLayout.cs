@@ -56,7 +56,7 @@ namespace cardinal.src.gauntlet {
           items.Add(new GauntletLeaderboardData(standing.DisplayName, standing.AccountID, Convert.ToInt32(standing.Points), visibleRank++, false));
         }
       }
-      items.GenerateItems(this, listParent);
+      CardinalListUtil.GenerateItems(items, this, listParent);
 
       // The bottom frame is only hidden on this path. It is never turned back on here, so once
       // hidden it stays hidden on later model changes.
@@ -67,7 +67,7 @@ namespace cardinal.src.gauntlet {
         // This row takes the provider's PlayerRank and the account's username rather than the rank
         // and display name computed in the loop above.
         playerData.Add(new GauntletLeaderboardData(accountProvider.Account.Username, accountProvider.Account.AccountID, Convert.ToInt32(model.Leaderboard.PlayerStanding.Points), model.Leaderboard.PlayerRank, true));
-        playerData.GenerateItems(this, playerParent);
+        CardinalListUtil.GenerateItems(playerData, this, playerParent);
       }
     }
 

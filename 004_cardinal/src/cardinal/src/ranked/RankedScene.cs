@@ -79,7 +79,7 @@ namespace cardinal.src.ranked
         private IEnumerator waitForClick()
         {
             // The press command runs on its own, and this loop polls Completed.
-            WaitForPress wait = new WaitForPress(PressName.UI_Confirm);
+            WaitForPress wait = new WaitForPress(1);
             CommandUtil.Execute(wait);
             scene.ClickAnywhere(true);
             while (!wait.Completed)

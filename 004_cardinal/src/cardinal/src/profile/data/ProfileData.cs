@@ -16,5 +16,13 @@ namespace cardinal.src.profile.data
 		}
 
 		public ulong Version { get { return 0; } }
+
+		/// <summary>
+		/// Whether the profile shown is the logged-in player's own.
+		/// </summary>
+		public bool IsSelf
+		{
+			get { return Profile.AccountID.Equals((cardinal.account.BEAMID)solnerex.core.account.AccountProvider.Find().Account); }
+		}
 	}
 }
