@@ -96,4 +96,16 @@ public class HydraSessionOptions : DataProvider
 			}
 		}
 	}
+
+	/// <summary>
+	/// How long after a tournament's end its leaderboards are held back, from the session's
+	/// "leaderboardBuffer" option in milliseconds; none when the option is missing.
+	/// </summary>
+	public TimeSpan LeaderboardBuffer {
+		get {
+			assertInitialized();
+			string value;
+			return session.Session.Options.TryGetValue("leaderboardBuffer", out value) ? TimeSpan.FromMilliseconds(long.Parse(value)) : TimeSpan.Zero;
+		}
+	}
 }

@@ -1,5 +1,6 @@
 using solnerex.core;
 using solnerex.core.commands;
+using solnerex.core.data.providers;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -213,10 +214,10 @@ namespace cardinal.src.gauntlet
 
             // Polls each frame until matchmaking reaches a final status, or until the tournament
             // moves past entry.
-            while (state.Status != Statuses.Matched
-                && state.Status != Statuses.MatchmakingClosed
+            while (state.Status != Statuses.Found
+                && state.Status != Statuses.Canceled
                 && state.Status != Statuses.Error
-                && state.Status != Statuses.Declined)
+                && state.Status != Statuses.Decline)
             {
                 yield return null;
 
@@ -230,20 +231,20 @@ namespace cardinal.src.gauntlet
                 GauntletTimerMoment timerMoment = new GauntletTimerMoment(currentTournament, session.Session.ServerTimeNow(), sessionOptions.LeaderboardBuffer);
                 GauntletState gauntletState = timerMoment.State;
 
-                // Breaking out with a status that is not Matched leads into the cancel path below.
+                // Breaking out with a status that is not Found leads into the cancel path below.
                 if (gauntletState == GauntletState.Resolved || gauntletState == GauntletState.AwaitingLeaderboards)
                 {
                     break;
                 }
             }
 
-            // Any result other than a match resets the screen; a closed matchmaking also sends the
+            // Any result other than a match resets the screen; a queue the server closed (Canceled) also sends the
             // player to the main menu.
-            if (state.Status != Statuses.Matched)
+            if (state.Status != Statuses.Found)
             {
                 handleCancelClick();
 
-                if (state.Status == Statuses.MatchmakingClosed)
+                if (state.Status == Statuses.Canceled)
                 {
                     yield return CommandUtil.Execute(new ChangeScene(SceneName.MainMenu, true, true));
                 }
@@ -274,7 +275,7 @@ namespace cardinal.src.gauntlet
             MatchmakingProvider provider = DataProvider.Get<MatchmakingProvider>();
 
             // Only an active search is cancelled; other statuses are left alone.
-            if (provider.Current != null && provider.Current.Status == Statuses.Searching)
+            if (provider.Current != null && provider.Current.Status == Statuses.QUEUED)
             {
                 provider.CancelRequest();
             }
@@ -309,7 +310,7 @@ namespace cardinal.src.gauntlet
         {
             MatchmakingProvider matchmaking = DataProvider.Get<MatchmakingProvider>();
 
-            while (matchmaking.Current == null || matchmaking.Current.Status != Statuses.Searching)
+            while (matchmaking.Current == null || matchmaking.Current.Status != Statuses.QUEUED)
             {
                 yield return null;
             }
