@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using solnerex.core.data.composition;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.match;
@@ -106,6 +108,38 @@ public class HydraMatchData : EntitiesProvider
     private static CardPresentArea presentArea(CardPresentArea.Area area)
     {
         return Array.Find(UnityEngine.Object.FindObjectsOfType<CardPresentArea>(), a => a.GetArea() == area);
+    }
+
+    /// <summary>
+    /// The attacker and defender of each attack under way, which the combat arrows draw.
+    /// </summary>
+    public readonly AttackEffectsModel AttackEffects = new AttackEffectsModel();
+
+    public class AttackEffectsModel
+    {
+        public readonly VersionedSet<KeyValuePair<DataComposition, DataComposition>> Pairs = new VersionedSet<KeyValuePair<DataComposition, DataComposition>>();
+    }
+
+    /// <summary>
+    /// The icons of the two lanes, which register themselves by their playmat gem.
+    /// </summary>
+    public LanePieceIcon Lane1Icon { get; set; }
+
+    public LanePieceIcon Lane2Icon { get; set; }
+
+    /// <summary>
+    /// The lane icon whose entity is that one, or null.
+    /// </summary>
+    public LanePieceIcon GetLaneIconForEntity(EntityID entityID)
+    {
+        foreach (LanePieceIcon icon in new[] { Lane1Icon, Lane2Icon })
+        {
+            if (icon != null && icon.Entity != null && icon.Entity.EntityID == entityID)
+            {
+                return icon;
+            }
+        }
+        return null;
     }
 
     public static new HydraMatchData Find()

@@ -55,5 +55,18 @@ namespace solnerex.core.layout
         {
             layout.ClearItems();
         }
+        public ILayout GetLayout()
+        {
+            applyFieldsToLayout();
+            return layout;
+        }
+
+        /// <summary>
+        /// The bounds that hold all of the laid-out items.
+        /// </summary>
+        public Bounds Bounds
+        {
+            get { return GetLayout().GetEncapsulatingBounds(); }
+        }
     }
 }

@@ -11,7 +11,6 @@ using solnerex.iap.store;
 using hydra.enums;
 using hydra.tutorials.commands;
 using UnityEngine;
-using Rng = solnerex.core.Rng.Rng;
 
 namespace cardinal.src.adventure.adventureStore
 {
