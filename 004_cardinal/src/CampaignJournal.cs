@@ -82,7 +82,7 @@ public class CampaignJournal : MonoBehaviour
 		assertAnimator();
 		string layer = animator.GetLayerName(0);
 		var states = EnumUtil.Values<States>();
-		for (int i = 0; i < states.Count; ++i)
+		for (int i = 0; i < states.Length; ++i)
 		{
 			States state = states[i];
 			names.Add(state, string.Format("{0}.{1}", layer, state));

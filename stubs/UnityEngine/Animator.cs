@@ -85,5 +85,8 @@ namespace UnityEngine
 
         /// <summary>How fast the animator plays; 1 is normal speed.</summary>
         public float speed { get; set; } = 1f;
+
+        /// <summary>The stand-in's controllers have one layer, under the engine's default name.</summary>
+        public string GetLayerName(int layerIndex) { return layerIndex == 0 ? "Base Layer" : null; }
     }
 }

@@ -99,5 +99,12 @@ namespace UnityEngine
             Vector3 screen = WorldToScreenPoint(position);
             return new Vector3((screen.x - pixels.x) / pixels.width, (screen.y - pixels.y) / pixels.height, screen.z);
         }
+
+        /// <summary>The screen position of a viewport position (0 to 1), z kept.</summary>
+        public Vector3 ViewportToScreenPoint(Vector3 position)
+        {
+            Rect pixels = pixelRect;
+            return new Vector3(pixels.x + position.x * pixels.width, pixels.y + position.y * pixels.height, position.z);
+        }
 }
 }

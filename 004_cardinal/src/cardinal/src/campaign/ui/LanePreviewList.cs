@@ -35,9 +35,9 @@ namespace cardinal.src.campaign.ui
 		{
 			foreach (IView<LanePreviewModel> item in items)
 			{
-				if (item != null && item.gameObject != null)
+				if (item != null && ((Component)item).gameObject != null)
 				{
-					Destroy(item.gameObject);
+					Destroy(((Component)item).gameObject);
 				}
 			}
 			items.Clear();
@@ -47,7 +47,7 @@ namespace cardinal.src.campaign.ui
 				// The global rule is assumed to be the last lane and is moved to its own root;
 				// this needs at least one item to have been made.
 				IView<LanePreviewModel> lastAdded = items[items.Count - 1];
-				lastAdded.transform.SetParent(globalModRoot);
+				((Component)lastAdded).transform.SetParent(globalModRoot);
 			}
 		}
 

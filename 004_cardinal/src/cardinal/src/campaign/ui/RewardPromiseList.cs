@@ -21,9 +21,9 @@ namespace cardinal.src.campaign.ui
 			// pile up.
 			foreach (IView<PromiseTypes> item in items)
 			{
-				if (item != null && item.gameObject != null)
+				if (item != null && ((Component)item).gameObject != null)
 				{
-					Destroy(item.gameObject);
+					Destroy(((Component)item).gameObject);
 				}
 			}
 			items.Clear();
@@ -53,7 +53,7 @@ namespace cardinal.src.campaign.ui
 			switch (datum)
 			{
 			// None maps to no prefab, so it yields no view.
-			case PromiseTypes.None:
+			case PromiseTypes.NONE:
 				return null;
 			default:
 				return itemPrefab;
