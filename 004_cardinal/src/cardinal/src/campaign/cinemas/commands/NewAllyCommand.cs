@@ -25,10 +25,10 @@ namespace cardinal.src.campaign.cinemas.commands
 		protected override IEnumerator execute()
 		{
 			var dialogData = new DataComposition();
-			dialogData.AddOne(new NewAllyDataComponent(allyInfo));
+			dialogData.Add(new NewAllyDataComponent(allyInfo));
 			// No buttons are given, so the modal cancel is the only way to dismiss and let the
 			// command finish.
-			dialogData.AddOne(new DialogButtonsData(includingCancelButton: false,
+			dialogData.Add(new DialogButtonsData(cornerClosable: false,
 				buttons: new SimpleDialogButtonModel[0]) {AllowModalCancel = true});
 
 			var dialog = new ShowDialog(
