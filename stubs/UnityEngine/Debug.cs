@@ -49,5 +49,7 @@ namespace UnityEngine
         public static bool isDebugBuild { get { return false; } }
 
         public static void LogErrorFormat(Object context, string format, params object[] args) { write(LogType.Error, string.Format(format, args)); }
+
+        public static void LogFormat(Object context, string format, params object[] args) { write(LogType.Log, string.Format(format, args)); }
     }
 }
