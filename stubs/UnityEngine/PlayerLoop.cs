@@ -85,6 +85,7 @@ namespace UnityEngine
             gameObjects.Clear();
             coroutines.Clear();
             pendingDestroy.Clear();
+            SceneManagement.SceneManager.ClearHandlers();
         }
 
         /// <summary>Destroys the objects not kept by DontDestroyOnLoad, as a scene load does.</summary>

@@ -11,6 +11,12 @@ namespace UnityEngine.SceneManagement
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
+        /// <summary>For PlayerLoop.Reset: the engine starts anew, with no one listening.</summary>
+        internal static void ClearHandlers()
+        {
+            sceneLoaded = null;
+        }
+
         public static Scene GetActiveScene()
         {
             return activeScene;
