@@ -80,6 +80,26 @@ namespace Game.Tests
             Assert.Null(offer.SelectedPrice);
         }
 
+        // The currency caps come from the server's message; each message replaces the whole set, so
+        // a currency it leaves out has no cap any more.
+        [Fact]
+        public void TheCurrencyCapsAreTheServersLatestSet()
+        {
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            var session = new GameObject("link").AddComponent<solnerex.core.session.SessionProvider>();
+            var caps = session.gameObject.AddComponent<cardinal.src.commerce.CurrencyCapProvider>();
+            PlayerLoop.Frame();
+            System.Action<string> send = list => session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"HydraCurrencyCaps\",\"value\":{\"caps\":[" + list + "]}}"), true);
+            send("{\"currency\":" + CurrencyNames.Gold + ",\"hardLimit\":1000,\"messageAt\":900}");
+            Assert.Equal(1000, caps.GetCap(CurrencyNames.Gold).Value.HardLimit);
+            Assert.Equal(900, caps.GetCap(CurrencyNames.Gold).Value.MessageAt);
+            Assert.Null(caps.GetCap(CurrencyNames.SoulGems));
+
+            send("{\"currency\":" + CurrencyNames.SoulGems + ",\"hardLimit\":50,\"messageAt\":40}");
+            Assert.Null(caps.GetCap(CurrencyNames.Gold));
+            Assert.Equal(50, caps.GetCap(CurrencyNames.SoulGems).Value.HardLimit);
+        }
+
         // A real-money offer gets its price from the store's catalog; buying it reaches the billing
         // service, which leaves it unpaid, and the history keeps the failed purchase.
         [Fact]
