@@ -26,7 +26,7 @@ namespace cardinal.src.match.commands
 		/// </summary>
 		protected override IEnumerator execute()
 		{
-			EmoteQueueProvider chat;
+			cardinal.src.chat.ChatQueueProvider chat;
 			if (match != null && solnerex.core.Finder.TryFind(out chat) && match.GameID == chat.GameID)
 			{
 				var gameID = match.GameID;
