@@ -57,7 +57,7 @@ namespace hydra.match {
             ReadOnlyAttributes entityAttr = entity;
             new DataComposition(entity, new NameData(entityAttr.GetAttribute(HydraAttributes.Name)),
                 new ControllingPlayerData(this, entityAttr.GetAttribute(HydraAttributes.HydraControllingPlayer)),
-                new AttackData(entityAttr), new hydra.match.data.InPlayData(entityAttr));
+                new AttackData(entityAttr), new hydra.match.data.InPlayData(entityAttr), new PlayerRingTutorialData());
             return entity;
         }
 
