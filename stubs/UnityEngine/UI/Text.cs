@@ -23,5 +23,10 @@ namespace UnityEngine.UI
 
         /// <summary>Kept for the text's look; nothing is drawn.</summary>
         public FontStyle fontStyle { get; set; }
+
+        public TextGenerationSettings GetGenerationSettings(Vector2 extents)
+        {
+            return new TextGenerationSettings { fontSize = fontSize, scaleFactor = 1f, generationExtents = extents };
+        }
     }
 }
