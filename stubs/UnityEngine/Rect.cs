@@ -40,5 +40,7 @@ namespace UnityEngine
         {
             return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
         }
+
+        public Rect(Rect source) : this(source.x, source.y, source.width, source.height) { }
     }
 }
