@@ -96,5 +96,102 @@ namespace Game.Tests
             Assert.True(match.Doinkers.ContainsKey(hand));
             Assert.Equal("Left", match.Doinkers[hand].Highlight);
         }
+            private class NoChallenges : offlineChallenges.OfflineChallenges
+        {
+            readonly UnityEngine.Events.UnityEvent completed = new UnityEngine.Events.UnityEvent();
+            protected override bool ChallengesActive { get { return false; } }
+            public override UnityEngine.Events.UnityEvent ChallengeCompleted { get { return completed; } }
+            protected override System.Collections.Generic.IEnumerable<ComplexEvent> InitialComplexEvents() { return new ComplexEvent[0]; }
+            protected override System.Collections.Generic.IEnumerable<offlineChallenges.ChallengeDefinition> Queue() { yield break; }
+            protected override int GetLevel() { return 0; }
+            protected override int GetServerLevel() { return 0; }
+            public override System.Collections.Generic.IEnumerable<offlineChallenges.ChallengeDefinition> ActiveChallenges { get { return new offlineChallenges.ChallengeDefinition[0]; } }
+        }
+
+        static void setField(object target, string name, object value)
+        {
+            var type = target.GetType();
+            System.Reflection.FieldInfo field = null;
+            while (field == null && type != null)
+            {
+                field = type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                type = type.BaseType;
+            }
+            field.SetValue(target, value);
+        }
+
+        // Pass-and-play: the names dialog seats one human for each ticked name and no AI; the
+        // match is marked pass-and-play and asks each seat in turn for its tile, so both humans
+        // place theirs until the tiles run out.
+        [Fact]
+        public void PassAndPlaySeatsEveryTickedNameAndEachPlacesTheirOwnTiles()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                PlayerLoop.Reset();
+                Finder.ClearCache();
+                ReflectionTypeInitializer.Initialize();
+                var host = new GameObject("managers");
+                host.AddComponent<CommandExecutor>();
+                var session = host.AddComponent<solnerex.core.session.SessionProvider>();
+                host.AddComponent<zen.src.match.offlinePlay.zen.ZenOfflineArchetypes>();
+                host.AddComponent<zen.src.match.offlinePlay.ZenOfflineMatchProvider>();
+                var matchModel = host.AddComponent<MatchModel>();
+                host.AddComponent<NoChallenges>();
+                var spinner = host.AddComponent<zen.src.menus.ZenSpinner>();
+                spinner.Animator = spinner.NonBlockingAnimator = host.AddComponent<Animator>();
+                var asked = new System.Collections.Generic.Queue<solnerex.core.match.selection.messages.SelectionMessage>();
+                session.AddListener<solnerex.core.match.sequence.messages.SequenceMessage>(m => { if (m.Msg is solnerex.core.match.selection.messages.SelectionMessage) asked.Enqueue((solnerex.core.match.selection.messages.SelectionMessage)m.Msg); });
+
+                var dialog = new GameObject("names").AddComponent<zen.src.menus.PassAndPlayNameDialog>();
+                var names = Enumerable.Range(0, 4).Select(i => new GameObject("name" + i).AddComponent<UnityEngine.UI.InputField>()).ToArray();
+                var toggles = Enumerable.Range(0, 4).Select(i => new GameObject("seat" + i).AddComponent<UnityEngine.UI.Toggle>()).ToArray();
+                names[0].text = "Ann";
+                toggles[0].isOn = toggles[1].isOn = true;
+                setField(dialog, "names", names);
+                setField(dialog, "toggles", toggles);
+                setField(dialog, "expansionToggle", new GameObject("expansion").AddComponent<UnityEngine.UI.Toggle>());
+                dialog.GoToGame();
+
+                zen.src.match.offlinePlay.ZenOfflineMatch match = null;
+                var placedBy = new System.Collections.Generic.List<string>();
+                Assert.True(PlayerLoop.RunUntil(() =>
+                {
+                    match = match ?? UnityEngine.Object.FindObjectOfType<zen.src.match.offlinePlay.ZenOfflineMatch>();
+                    var ask = asked.Count > 0 ? asked.Dequeue() : null;
+                    if (ask is zen.TilePlacementRequired)
+                    {
+                        var tile = ((zen.TilePlacementRequired)ask).Tiles.First();
+                        var at = new zen.src.match.offlinePlay.airestrictions.AITileRestriction().GetValidCoordinates(tile).First();
+                        var owner = match.Players.Cast<zen.src.match.offlinePlay.ZenOfflinePlayer>().Single(p => p.Hand.Children.Any(c => c.EntityID == tile));
+                        placedBy.Add(owner.GetAttributeValue(zen.attributes.ZenAttributes.Name, new LocalizableText("")).ID);
+                        match.Write(new zen.TilePlacement(ask.GameID, tile, at.Item1, at.Item2, 0) { counter = ask.Counter });
+                    }
+                    else if (ask is zen.TradeTargetsRequired)
+                        match.Write(new zen.TradeTargets(ask));
+                    else if (ask is zen.DedicationTargetsRequired)
+                    {
+                        var offer = ((zen.DedicationTargetsRequired)ask).Requirements.First();
+                        var colours = offer.ValidColors.OrderByDescending(id => match.Entities[id].Children.Count()).Take(offer.NumColorsToPick);
+                        match.Write(new zen.DedicationTargets(ask, offer.Dedication, new TargetResponse[] { new EntityListTargetResponse(colours) }));
+                    }
+                    return match != null && match.Players != null && !match.Busy;
+                }, 5000));
+
+                Assert.Equal(hydra.enums.MatchType.PassAndPlay, matchModel.MatchType);
+                Assert.True(match.isPassAndPlay);
+                Assert.Equal(2, match.HumanPlayers.Length);
+                Assert.DoesNotContain(match.Players, p => p is offlinePlay.offlineEntities.IOfflineAIPlayer);
+                Assert.Equal(22, placedBy.Count);
+                Assert.Equal(new[] { "Ann", "Player Two" }, placedBy.Distinct().OrderBy(n => n).ToArray());
+                Assert.All(Enumerable.Range(1, placedBy.Count - 1), i => Assert.NotEqual(placedBy[i - 1], placedBy[i]));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
     }
 }
