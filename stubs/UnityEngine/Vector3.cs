@@ -82,5 +82,7 @@ namespace UnityEngine
         {
             this = normalized;
         }
+
+        public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 }
 }

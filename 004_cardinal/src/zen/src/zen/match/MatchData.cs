@@ -5,6 +5,7 @@ using solnerex.core.match;
 using solnerex.core.match.data;
 using solnerex.core.match.messages;
 using solnerex.core.match.commands.messageCommands;
+using solnerex.core.commands;
 using offlinePlay;
 using System.Collections;
 using UnityEngine;
