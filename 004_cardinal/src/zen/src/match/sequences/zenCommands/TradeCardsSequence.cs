@@ -2,6 +2,7 @@ using cardinal.src.match.sequences;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match.commands;
+using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.sequence;
 using solnerex.core.platform;
 using System.Collections;
@@ -104,10 +105,8 @@ namespace zen.src.match.sequences.zenCommands
 			{
 				if (animator.GetCurrentAnimatorStateInfo(0).IsName("Unpresented"))
 				{
-					// On console the animator stays enabled after closing, but the loop still
-					// ends.
-					if(PlatformUtil.CurrentPlatform != Platform.Console)
-						animator.enabled = false;
+					// This version has no console platform (where the animator stayed enabled).
+					animator.enabled = false;
 					
 					break;
 				}
