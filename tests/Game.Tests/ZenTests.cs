@@ -391,5 +391,43 @@ namespace Game.Tests
             Assert.Equal(7, answer.counter);
             Assert.Equal(new[] { b, c }, answer.discard);
         }
+        /// <summary>Stands where the session is: keeps what the selection sends.</summary>
+        private sealed class RecordingWriter : MonoBehaviour, ISessionWriter
+        {
+            public readonly List<object> Written = new List<object>();
+            public void Write(object message) { Written.Add(message); }
+            public void WriteSimpleMessage(string name) { Written.Add(name); }
+        }
+
+        // The match's selection takes the zen factory at Start: a tile rotation offer asks for
+        // the tile, then its orientation, and sends both; declining it sends no tile.
+        [Fact]
+        public void ATileRotationSendsTheTileAndItsOrientationOrNoTileWhenDeclined()
+        {
+            PlayerLoop.Reset();
+            var scene = new GameObject("match");
+            var writer = scene.AddComponent<RecordingWriter>();
+            var selection = scene.AddComponent<solnerex.core.match.selection.Selection>();
+            scene.AddComponent<ZenSelectionRegistrar>();
+            PlayerLoop.Frame();
+            var tile = new EntityID(Guid.NewGuid());
+            var offer = new TileRotationRequired { GameID = new GameID(Guid.NewGuid()), Counter = 5, Tiles = new List<EntityID> { tile } };
+
+            selection.BeginOffer(offer);
+            var root = Assert.IsType<TileRotationNode>(selection.CurrentOffer);
+            Assert.True(root.MayCancel);
+            root.Select(tile);
+            root.Advance();
+            Assert.IsAssignableFrom<solnerex.core.match.selection.ICustomChoice>(selection.CurrentChoice).Select(2);
+            root.Advance();
+
+            var answer = Assert.IsType<TileRotation>(Assert.Single(writer.Written));
+            Assert.Equal(new object[] { tile, 2, 5 }, new object[] { answer.tile, answer.orientation, answer.counter });
+            Assert.Null(selection.CurrentOffer);
+
+            selection.BeginOffer(offer);
+            selection.CurrentOffer.Cancel();
+            Assert.Null(Assert.IsType<TileRotation>(writer.Written.Last()).tile);
+        }
 }
 }
