@@ -429,5 +429,51 @@ namespace Game.Tests
             selection.CurrentOffer.Cancel();
             Assert.Null(Assert.IsType<TileRotation>(writer.Written.Last()).tile);
         }
+        // Pass-and-play from its name dialog: each seat switched on is a human, an empty name
+        // takes its seat's default, and no seat goes to the AI.
+        [Fact]
+        public void PassAndPlaySeatsAHumanForEachSeatSwitchedOn()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                PlayerLoop.Reset();
+                solnerex.core.data.ReflectionTypeInitializer.Initialize();
+                var host = new GameObject("managers");
+                host.AddComponent<CommandExecutor>();
+                host.AddComponent<SessionProvider>();
+                host.AddComponent<ZenOfflineArchetypes>();
+                host.AddComponent<ZenOfflineMatchProvider>();
+                var model = host.AddComponent<MatchModel>();
+                host.AddComponent<TestChallenges>();
+                var spinner = host.AddComponent<zen.src.menus.ZenSpinner>();
+                spinner.Animator = new GameObject("spinner").AddComponent<Animator>();
+                spinner.NonBlockingAnimator = new GameObject("nonBlocking").AddComponent<Animator>();
+                var dialog = new GameObject("names").AddComponent<zen.src.menus.PassAndPlayNameDialog>();
+                var names = Enumerable.Range(0, 4).Select(i => new GameObject("name" + i).AddComponent<UnityEngine.UI.InputField>()).ToArray();
+                var seats = Enumerable.Range(0, 4).Select(i => new GameObject("seat" + i).AddComponent<UnityEngine.UI.Toggle>()).ToArray();
+                names[0].text = "Ann";
+                seats[0].isOn = seats[1].isOn = seats[3].isOn = true;
+                seats[2].isOn = false;
+                var type = typeof(zen.src.menus.PassAndPlayNameDialog);
+                const System.Reflection.BindingFlags field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                type.GetField("names", field).SetValue(dialog, names);
+                type.GetField("toggles", field).SetValue(dialog, seats);
+                type.GetField("expansionToggle", field).SetValue(dialog, new GameObject("expansion").AddComponent<UnityEngine.UI.Toggle>());
+
+                dialog.GoToGame();
+                ZenOfflineMatch match = null;
+                Assert.True(PlayerLoop.RunUntil(() => (match = UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>()) != null && match.Players != null, 500));
+
+                Assert.Equal(hydra.enums.MatchType.PassAndPlay, model.MatchType);
+                Assert.Equal(new[] { "Ann", "Player Four", "Player Two" }, match.GetGameNameScoreList().Select(s => s.Name).OrderBy(n => n).ToArray());
+                Assert.DoesNotContain(match.Players, p => p is IOfflineAIPlayer);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
 }
 }
