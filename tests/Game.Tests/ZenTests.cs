@@ -475,5 +475,18 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
             }
         }
+        // The match's sequences: a trade is played by its own sequence command, a sequence with
+        // no command of its own plays in order, and a sequence already built is not played twice.
+        [Fact]
+        public void MatchSequencesAreBuiltByNameAndEachOnlyOnce()
+        {
+            solnerex.core.match.sequence.commands.ISequenceToCommandFactory sequences = new zen.match.ZenSequenceCommands();
+            var trade = new solnerex.core.match.sequence.SequenceID(Guid.NewGuid());
+            var none = new List<Command>();
+
+            Assert.IsType<zen.src.match.sequences.zenCommands.TradeCardsSequence>(sequences.Create(trade, "TradeCards", null, none, true));
+            Assert.IsType<zen.src.match.sequences.ZenSerialSequence>(sequences.Create(new solnerex.core.match.sequence.SequenceID(Guid.NewGuid()), "NoSuchSequence", null, none, true));
+            Assert.IsType<solnerex.core.match.sequence.commands.NoopSequence>(sequences.Create(trade, "TradeCards", null, none, true));
+        }
 }
 }
