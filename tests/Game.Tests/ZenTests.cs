@@ -391,5 +391,102 @@ namespace Game.Tests
             Assert.Equal(7, answer.counter);
             Assert.Equal(new[] { b, c }, answer.discard);
         }
+        /// <summary>Stands where the session is: keeps what the selection sends.</summary>
+        private sealed class RecordingWriter : MonoBehaviour, ISessionWriter
+        {
+            public readonly List<object> Written = new List<object>();
+            public void Write(object message) { Written.Add(message); }
+            public void WriteSimpleMessage(string name) { Written.Add(name); }
+        }
+
+        // The match's selection takes the zen factory at Start: a tile rotation offer asks for
+        // the tile, then its orientation, and sends both; declining it sends no tile.
+        [Fact]
+        public void ATileRotationSendsTheTileAndItsOrientationOrNoTileWhenDeclined()
+        {
+            PlayerLoop.Reset();
+            var scene = new GameObject("match");
+            var writer = scene.AddComponent<RecordingWriter>();
+            var selection = scene.AddComponent<solnerex.core.match.selection.Selection>();
+            scene.AddComponent<ZenSelectionRegistrar>();
+            PlayerLoop.Frame();
+            var tile = new EntityID(Guid.NewGuid());
+            var offer = new TileRotationRequired { GameID = new GameID(Guid.NewGuid()), Counter = 5, Tiles = new List<EntityID> { tile } };
+
+            selection.BeginOffer(offer);
+            var root = Assert.IsType<TileRotationNode>(selection.CurrentOffer);
+            Assert.True(root.MayCancel);
+            root.Select(tile);
+            root.Advance();
+            Assert.IsAssignableFrom<solnerex.core.match.selection.ICustomChoice>(selection.CurrentChoice).Select(2);
+            root.Advance();
+
+            var answer = Assert.IsType<TileRotation>(Assert.Single(writer.Written));
+            Assert.Equal(new object[] { tile, 2, 5 }, new object[] { answer.tile, answer.orientation, answer.counter });
+            Assert.Null(selection.CurrentOffer);
+
+            selection.BeginOffer(offer);
+            selection.CurrentOffer.Cancel();
+            Assert.Null(Assert.IsType<TileRotation>(writer.Written.Last()).tile);
+        }
+        // Pass-and-play from its name dialog: each seat switched on is a human, an empty name
+        // takes its seat's default, and no seat goes to the AI.
+        [Fact]
+        public void PassAndPlaySeatsAHumanForEachSeatSwitchedOn()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                PlayerLoop.Reset();
+                solnerex.core.data.ReflectionTypeInitializer.Initialize();
+                var host = new GameObject("managers");
+                host.AddComponent<CommandExecutor>();
+                host.AddComponent<SessionProvider>();
+                host.AddComponent<ZenOfflineArchetypes>();
+                host.AddComponent<ZenOfflineMatchProvider>();
+                var model = host.AddComponent<MatchModel>();
+                host.AddComponent<TestChallenges>();
+                var spinner = host.AddComponent<zen.src.menus.ZenSpinner>();
+                spinner.Animator = new GameObject("spinner").AddComponent<Animator>();
+                spinner.NonBlockingAnimator = new GameObject("nonBlocking").AddComponent<Animator>();
+                var dialog = new GameObject("names").AddComponent<zen.src.menus.PassAndPlayNameDialog>();
+                var names = Enumerable.Range(0, 4).Select(i => new GameObject("name" + i).AddComponent<UnityEngine.UI.InputField>()).ToArray();
+                var seats = Enumerable.Range(0, 4).Select(i => new GameObject("seat" + i).AddComponent<UnityEngine.UI.Toggle>()).ToArray();
+                names[0].text = "Ann";
+                seats[0].isOn = seats[1].isOn = seats[3].isOn = true;
+                seats[2].isOn = false;
+                var type = typeof(zen.src.menus.PassAndPlayNameDialog);
+                const System.Reflection.BindingFlags field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                type.GetField("names", field).SetValue(dialog, names);
+                type.GetField("toggles", field).SetValue(dialog, seats);
+                type.GetField("expansionToggle", field).SetValue(dialog, new GameObject("expansion").AddComponent<UnityEngine.UI.Toggle>());
+
+                dialog.GoToGame();
+                ZenOfflineMatch match = null;
+                Assert.True(PlayerLoop.RunUntil(() => (match = UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>()) != null && match.Players != null, 500));
+
+                Assert.Equal(hydra.enums.MatchType.PassAndPlay, model.MatchType);
+                Assert.Equal(new[] { "Ann", "Player Four", "Player Two" }, match.GetGameNameScoreList().Select(s => s.Name).OrderBy(n => n).ToArray());
+                Assert.DoesNotContain(match.Players, p => p is IOfflineAIPlayer);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
+        // The match's sequences: a trade is played by its own sequence command, a sequence with
+        // no command of its own plays in order, and a sequence already built is not played twice.
+        [Fact]
+        public void MatchSequencesAreBuiltByNameAndEachOnlyOnce()
+        {
+            solnerex.core.match.sequence.commands.ISequenceToCommandFactory sequences = new zen.match.ZenSequenceCommands();
+            var trade = new solnerex.core.match.sequence.SequenceID(Guid.NewGuid());
+            var none = new List<Command>();
+
+            Assert.IsType<zen.src.match.sequences.zenCommands.TradeCardsSequence>(sequences.Create(trade, "TradeCards", null, none, true));
+            Assert.IsType<zen.src.match.sequences.ZenSerialSequence>(sequences.Create(new solnerex.core.match.sequence.SequenceID(Guid.NewGuid()), "NoSuchSequence", null, none, true));
+            Assert.IsType<solnerex.core.match.sequence.commands.NoopSequence>(sequences.Create(trade, "TradeCards", null, none, true));
+        }
 }
 }
