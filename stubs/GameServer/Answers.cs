@@ -148,6 +148,7 @@ namespace GameServer
 					if (Login.Answer(state, account, name, fields, replies)) break;
 					if (Modes.Answer(joinedTournaments, name, fields, replies)) break;
 					if (Social.Answer(account, name, fields, replies)) break;
+					if (Shell.Answer(name, replies)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
 						replies.Add(authenticateCredentials(value, fields));
 					break;

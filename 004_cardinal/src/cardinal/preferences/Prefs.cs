@@ -64,6 +64,8 @@ namespace cardinal.preferences
 			// Negative until a pack set has been viewed.
 			LastViewedPackSetInStore = IntPrefDefinition.UserPref("lastViewedPackSetInStore", -1);
 			ObservableStatusSet = StringPrefDefinition.UserPref("observableStatusSet", string.Empty);
+			// The ID of the last message of the day shown, so each shows once.
+			LastSeenMotd = StringPrefDefinition.UserPref("lastSeenMotd", string.Empty);
 			ShowEarlyPVPWarning = BoolPrefDefinition.UserPref("showEarlyPVPWarning", true);
 			KickToLanding = BoolPrefDefinition.UserPref("kickToLanding", false);
 			// The ranked season countdown shows once a day: the season end and days left it last showed.
@@ -166,6 +168,7 @@ namespace cardinal.preferences
 		public static readonly EnumPrefDefinition<DifficultyLevel> SelectedStoryDifficulty;
 		public static readonly IntPrefDefinition LastViewedPackSetInStore;
 		public static readonly StringPrefDefinition ObservableStatusSet;
+		public static readonly StringPrefDefinition LastSeenMotd;
 		public static readonly BoolPrefDefinition ShowEarlyPVPWarning;
 		public static readonly BoolPrefDefinition KickToLanding;
 		public static readonly WargTimePrefDefinition LastRememberedRankedSeasonEndTime;
