@@ -801,5 +801,45 @@ namespace Game.Tests
                 L.Localizer = localizer;
             }
         }
+    
+
+        // The landing asks the server for its message of the day and shows it once in the message
+        // dialog; the next landing does not show the same message again.
+        [Fact]
+        public void TheServersMessageOfTheDayIsShownOnceInTheMessageDialog()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                var locator = dialogScene();
+                var go = new GameObject("landing");
+                var session = go.AddComponent<SessionProvider>();
+                var motd = go.AddComponent<cardinal.src.landing.WargMotd>();
+                PlayerLoop.Frame();
+                session.DispatchOfflineMessage(new cardinal.src.landing.messages.incoming.MessageOfTheDay { ID = "7", Title = "motd.title", Message = "motd.message" }, true);
+                Assert.True(motd.Initialized);
+
+                var show = new cardinal.src.landing.ShowMotd();
+                Finder.FindOrThrow<CommandExecutor>().Execute(show);
+                animate(locator, f => DialogState.Opening, f => { f.ShowContent(); f.SignalOpenComplete(); });
+                var dialog = shown();
+                Assert.Equal("motd.title", dialog.GetComponent<SubscriptionProvider>().Data.GetOne<DialogTitleData>().Text.Key);
+                Assert.True(PlayerLoop.RunUntil(() => dialog.GetComponentsInChildren<DialogButtonRender>().Length == 1, 5));
+                dialog.GetComponentsInChildren<DialogButtonRender>()[0].Click();
+                animate(locator, f => DialogState.Closing, f => f.SignalCloseComplete());
+                Assert.True(PlayerLoop.RunUntil(() => show.Completed, 20));
+
+                var again = new cardinal.src.landing.ShowMotd();
+                Finder.FindOrThrow<CommandExecutor>().Execute(again);
+                Assert.True(PlayerLoop.RunUntil(() => again.Completed, 5));
+                Assert.Null(shown());
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
     }
 }
