@@ -1,5 +1,6 @@
 using System;
 using cardinal.src.account;
+using cardinal.src.profile.data;
 using solnerex.core.ui.ugui.tooltips;
 using UnityEngine;
 
@@ -8,7 +9,7 @@ namespace cardinal.src.landing {
 	/// Shows the locked text while the configured feature is locked, otherwise the localization key
 	/// of the arena tier.
 	/// </summary>
-	[RequireComponent(typeof(StringTooltipSource), typeof(TooltipReporter))]
+	[RequireComponent(typeof(StringTooltipSource), typeof(cardinal.src.ui.tooltips.UGUITooltipReporter))]
 	public class ProfileArenaRankTokenTooltip : Subscriber<ProfileData>
 	{
 		enum Status
