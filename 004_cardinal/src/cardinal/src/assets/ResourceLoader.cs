@@ -28,7 +28,7 @@ namespace cardinal.src.assets
 
 		public readonly string AssetPathFormat = null;
 
-		private T asset = null;
+		protected T asset = null;
 		public T Asset
 		{
 			get
@@ -68,7 +68,7 @@ namespace cardinal.src.assets
 	            {
 	                // e.g. format "Cards/{0}" with name "Ace" loads "Cards/Ace".
 	                string path = string.Format( AssetPathFormat, AssetName );
-					asset = Resources.Load(path, typeof(T)) as T;
+					loadAsset(path);
                 
 	                if( asset == null )
 	                {
@@ -76,6 +76,14 @@ namespace cardinal.src.assets
 	                }
 	            }
 	        }
+		}
+
+		/// <summary>
+		/// Loads the asset at the full Resources path into asset.
+		/// </summary>
+		protected virtual void loadAsset(string fullPath)
+		{
+			asset = Resources.Load(fullPath, typeof(T)) as T;
 		}
 	}
 }
