@@ -280,6 +280,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AQueuedMatchRequestCompletesOnceTheServerFindsTheGame()
+        {
+            var session = connectedSession();
+            var matchmaking = session.gameObject.AddComponent<solnerex.core.matchmaking.MatchmakingProvider>();
+            matchmaking.SetSource(new cardinal.matchMaking.CardinalMatchmakingSource(session));
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            var request = new cardinal.src.matchMaking.commands.RequestMatch(new solnerex.core.matchmaking.messages.outgoing.RequestQueueMatch(null, "versus", null));
+            executor.Execute(request);
+            Assert.True(ServerLinkTests.waitFor(() => request.State != null && request.State.Status == solnerex.core.matchmaking.Statuses.QUEUED));
+
+            var game = Guid.NewGuid();
+            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"MatchFound\",\"value\":{\"gameID\":\"" + game + "\",\"players\":[],\"gameOptions\":{}}}"), true);
+            Assert.True(ServerLinkTests.waitFor(() => request.Completed));
+            Assert.False(request.Status().Failed);
+            Assert.Equal(solnerex.core.matchmaking.Statuses.Found, matchmaking.Current.Status);
+            Assert.Equal(new solnerex.core.match.GameID(game), matchmaking.Current.GameID);
+            // A found match can no longer be canceled.
+            Assert.False(matchmaking.TryCancelRequest());
+        }
+
+        [Fact]
         public void TheAdventuresTakeTheirStateFromTheServersMessages()
         {
             var session = connectedSession();
