@@ -411,6 +411,40 @@ namespace Game.Tests
             Assert.True(season.Initialized);
         }
 
+        private sealed class RankedAccounts : solnerex.core.account.IAccountFactory
+        {
+            public solnerex.core.account.AccountComponent Create(solnerex.core.account.SerializableAccount account)
+            {
+                var component = new solnerex.core.account.AccountComponent(account);
+                new solnerex.core.data.composition.DataComposition(new solnerex.core.data.composition.DataComponent[] { component, new CurrentRankData(component.Attributes) });
+                return component;
+            }
+        }
+
+        [Fact]
+        public void ThePlayersRankChangesWithTheAccountsRankProgress()
+        {
+            var session = connectedSession();
+            var accounts = session.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new RankedAccounts());
+            accounts.Initialize(new solnerex.core.account.SerializableAccount());
+            var ranks = session.gameObject.AddComponent<RankProvider>();
+            ranks.SetSource(new WargRankedSource(session, accounts));
+            PlayerLoop.Frame();
+            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"RankedSystemRanksTable\",\"value\":{\"ranks\":["
+                + "{\"rankNum\":1,\"minProgressToAchieve\":0,\"rewards\":[]}],\"map\":{\"0\":200,\"1\":105,\"2\":100,\"3\":0},\"firstSerpentRank\":2}}"), true);
+            Assert.True(ranks.Initialized);
+            var before = ranks.CurrentRank;
+            ulong version = ranks.Version;
+
+            var changes = new solnerex.core.attributes.MutableAttributes();
+            changes.SetAttribute(hydra.attributes.HydraAttributes.RankedSystemProgression.Factory((uint?)102));
+            accounts.Account.UpdateWith(changes);
+            Assert.NotEqual(version, ranks.Version);
+            Assert.True(RankUtil.Compare(before, ranks.CurrentRank) != 0);
+            Assert.Equal(2u, Assert.IsType<ConstellationRank>(ranks.CurrentRank).Constellation);
+        }
+
         private SessionProvider connectedSession()
         {
             int port;
