@@ -280,6 +280,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AQueuedMatchRequestCompletesOnceTheServerFindsTheGame()
+        {
+            var session = connectedSession();
+            var matchmaking = session.gameObject.AddComponent<solnerex.core.matchmaking.MatchmakingProvider>();
+            matchmaking.SetSource(new cardinal.matchMaking.CardinalMatchmakingSource(session));
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            var request = new cardinal.src.matchMaking.commands.RequestMatch(new solnerex.core.matchmaking.messages.outgoing.RequestQueueMatch(null, "versus", null));
+            executor.Execute(request);
+            Assert.True(ServerLinkTests.waitFor(() => request.State != null && request.State.Status == solnerex.core.matchmaking.Statuses.QUEUED));
+
+            var game = Guid.NewGuid();
+            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"MatchFound\",\"value\":{\"gameID\":\"" + game + "\",\"players\":[],\"gameOptions\":{}}}"), true);
+            Assert.True(ServerLinkTests.waitFor(() => request.Completed));
+            Assert.False(request.Status().Failed);
+            Assert.Equal(solnerex.core.matchmaking.Statuses.Found, matchmaking.Current.Status);
+            Assert.Equal(new solnerex.core.match.GameID(game), matchmaking.Current.GameID);
+            // A found match can no longer be canceled.
+            Assert.False(matchmaking.TryCancelRequest());
+        }
+
+        [Fact]
         public void TheAdventuresTakeTheirStateFromTheServersMessages()
         {
             var session = connectedSession();
@@ -388,6 +409,40 @@ namespace Game.Tests
 
             session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"RankedSystemRanksTable\",\"value\":{\"ranks\":[{\"rankNum\":1,\"minProgressToAchieve\":0,\"rewards\":[]}]}}"), true);
             Assert.True(season.Initialized);
+        }
+
+        private sealed class RankedAccounts : solnerex.core.account.IAccountFactory
+        {
+            public solnerex.core.account.AccountComponent Create(solnerex.core.account.SerializableAccount account)
+            {
+                var component = new solnerex.core.account.AccountComponent(account);
+                new solnerex.core.data.composition.DataComposition(new solnerex.core.data.composition.DataComponent[] { component, new CurrentRankData(component.Attributes) });
+                return component;
+            }
+        }
+
+        [Fact]
+        public void ThePlayersRankChangesWithTheAccountsRankProgress()
+        {
+            var session = connectedSession();
+            var accounts = session.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new RankedAccounts());
+            accounts.Initialize(new solnerex.core.account.SerializableAccount());
+            var ranks = session.gameObject.AddComponent<RankProvider>();
+            ranks.SetSource(new WargRankedSource(session, accounts));
+            PlayerLoop.Frame();
+            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"RankedSystemRanksTable\",\"value\":{\"ranks\":["
+                + "{\"rankNum\":1,\"minProgressToAchieve\":0,\"rewards\":[]}],\"map\":{\"0\":200,\"1\":105,\"2\":100,\"3\":0},\"firstSerpentRank\":2}}"), true);
+            Assert.True(ranks.Initialized);
+            var before = ranks.CurrentRank;
+            ulong version = ranks.Version;
+
+            var changes = new solnerex.core.attributes.MutableAttributes();
+            changes.SetAttribute(hydra.attributes.HydraAttributes.RankedSystemProgression.Factory((uint?)102));
+            accounts.Account.UpdateWith(changes);
+            Assert.NotEqual(version, ranks.Version);
+            Assert.True(RankUtil.Compare(before, ranks.CurrentRank) != 0);
+            Assert.Equal(2u, Assert.IsType<ConstellationRank>(ranks.CurrentRank).Constellation);
         }
 
         private SessionProvider connectedSession()
