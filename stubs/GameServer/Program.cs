@@ -1,5 +1,5 @@
 // The game server's stand-in: starts the loopback listener. Usage:
-//   GameServer <port> [--throttle] [--compress] [--log] [--platform] [--friends]
+//   GameServer <port> [--throttle] [--compress] [--log] [--platform] [--friends] [--location]
 // Port 0 picks a free port. The first line on standard output is "listening on 127.0.0.1:<port>".
 // --throttle: a session request without a queue ticket of ours gets GatewayThrottled (with a ticket).
 // --compress: every answer frame is zlib-compressed. --log: a line per message on standard output.
@@ -7,7 +7,7 @@
 // http://127.0.0.1:<port>/".
 // --friends: the friends service's stand-in too (FriendsEndpoint), named in the session options as
 // friendsURL; the next line is "friends on http://127.0.0.1:<port>/".
-// The location service (Shell) answers on the next port, with the country US.
+// --location: the location service (Shell) answers on the next port, with the country US.
 // It runs until it is stopped.
 using System;
 using System.Net;
@@ -21,7 +21,7 @@ namespace GameServer
 		public static int Main(string[] args)
 		{
 			int port = -1;
-			bool platform = false;
+			bool platform = false, location = false;
 			var state = new ServerState();
 			foreach (var arg in args)
 			{
@@ -29,23 +29,24 @@ namespace GameServer
 				else if (arg == "--compress") state.CompressReplies = true;
 				else if (arg == "--log") state.Log = true;
 				else if (arg == "--platform") platform = true;
+				else if (arg == "--location") location = true;
 				else if (arg == "--friends") Social.Friends = new FriendsEndpoint(state.Log);
 				else if (!int.TryParse(arg, out port) || port < 0 || port > 65535)
 				{
-					Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log] [--platform] [--friends]");
+					Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log] [--platform] [--friends] [--location]");
 					return 2;
 				}
 			}
 			if (port < 0)
 			{
-				Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log] [--platform] [--friends]");
+				Console.Error.WriteLine("usage: GameServer <port> [--throttle] [--compress] [--log] [--platform] [--friends] [--location]");
 				return 2;
 			}
 
 			var listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
 			Console.WriteLine("listening on 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
-			new Shell(((IPEndPoint)listener.LocalEndpoint).Port + 1, "US").Start();
+			if (location) new Shell(((IPEndPoint)listener.LocalEndpoint).Port + 1, "US").Start();
 			if (platform)
 			{
 				var endpoint = new PlatformEndpoint(state.Log);
