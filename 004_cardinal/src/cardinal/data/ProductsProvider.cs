@@ -26,6 +26,7 @@ using cardinal.src.data;
 using cardinal.store;
 using cardinal.preferences;
 using solnerex.iap.store;
+using hydra.deckeditor;
 
 namespace cardinal.data {
 
@@ -351,6 +352,28 @@ namespace cardinal.data {
 			}
 			// Only products that have an ID for the given store name are handed to the store.
 			return products.Where(x => x.IAPProductIDs.ContainsKey(storeName)).Select(x => x.CreateIAPProduct());
+		}
+
+		/// <summary>
+		/// The packs the collection holds at least one of, in archetype order.
+		/// </summary>
+		public List<PackData> GetAllUnopenedPacks () {
+			var packs = new List<PackData>();
+			foreach ( ArchetypeComponent archetype in archetypes.All.Values ) {
+				PackData pack;
+				if ( archetype.TryGetOne(out pack) && collection.GetTotalCount(archetype.ArchetypeID) > 0 ) {
+					packs.Add(pack);
+				}
+			}
+			return packs;
+		}
+
+		/// <summary>
+		/// The pack with how many of it the collection holds.
+		/// </summary>
+		public ArchetypeStack GetOwnedPackCount ( PackData pack ) {
+			ArchetypeComponent archetype = pack.GetOne<ArchetypeComponent>();
+			return new ArchetypeStack(archetype, collection.GetTotalCount(archetype.ArchetypeID));
 		}
 	}
 }
