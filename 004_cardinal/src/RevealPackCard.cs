@@ -101,7 +101,7 @@ public class RevealPackCard : MonoBehaviour {
     /// disabled.
     /// </summary>
     private void setInteractability(bool isOn) {
-        mouseOverController.Active = isOn;
+        mouseOverController.enabled = isOn;
         if (rootCollider != null)
             rootCollider.enabled = isOn;
         if (cardCollider != null)

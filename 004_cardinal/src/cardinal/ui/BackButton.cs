@@ -53,7 +53,11 @@ namespace cardinal.ui
         void buttonClicked()
         {
             // Does nothing when there is no history and the current scene is already Landing.
-            if (ManualDestination.HasValue)
+            if (ManualOnClickAction != null)
+            {
+                ManualOnClickAction();
+            }
+            else if (ManualDestination.HasValue)
             {
                 Finder.FindOrThrow<CommandExecutor>().Execute(new ChangeScene(ManualDestination.Value));
             }
@@ -66,5 +70,8 @@ namespace cardinal.ui
                 Finder.FindOrThrow<CommandExecutor>().Execute(new ChangeScene(SceneName.Landing));
             }
         }
+
+        /// <summary>When set, a click runs this instead of going anywhere.</summary>
+        public System.Action ManualOnClickAction { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using solnerex.core.events;
+using cardinal.src.ui;
 using UnityEngine;
 
 namespace cardinal.src.commerce
