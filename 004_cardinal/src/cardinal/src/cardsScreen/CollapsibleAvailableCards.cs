@@ -8,7 +8,6 @@ using solnerex.core.collection;
 using solnerex.core.progression;
 using cardinal.adventure;
 
-using ArchetypeFamily = solnerex.core.archetypes.ArchetypesDomains.ArchetypeFamily;
 
 namespace cardinal.src.cardsScreen
 {
