@@ -93,5 +93,29 @@ namespace solnerex.core.wargServer
 		{
 			return AsLocalTime.ToString(format, provider);
 		}
+
+		/// <summary>
+		/// The month of the time, UTC, from 1 to 12.
+		/// </summary>
+		public int Month
+		{
+			get { return AsUtcTime.Month; }
+		}
+
+		/// <summary>
+		/// The year of the time, UTC, in the given calendar.
+		/// </summary>
+		public int GetYear(System.Globalization.Calendar calendar)
+		{
+			return calendar.GetYear(AsUtcTime);
+		}
+
+		/// <summary>
+		/// The same day and time of day the given number of months later, UTC.
+		/// </summary>
+		public WargTime AddMonths(int months)
+		{
+			return new WargTime((long)(AsUtcTime.AddMonths(months) - epoch).TotalMilliseconds);
+		}
 	}
 }
