@@ -10,7 +10,7 @@ using UnityEngine;
 /// placed where an override transform for the card says, configures it from the card, and marks
 /// the area Completed once the config's BlockDuration has passed.
 /// </summary>
-public class MatchEffectsArea : MonoBehaviour
+public class MatchEffectsArea : MonoBehaviour, hydra.match.effects.IPlayEffects
 {
 	private MatchEffectConfig config;
 	private DataComposition card;
@@ -55,5 +55,10 @@ public class MatchEffectsArea : MonoBehaviour
 	{
 		yield return new WaitForSeconds(duration);
 		Completed = true;
+	}
+
+	public bool EffectsComplete
+	{
+		get { return Completed; }
 	}
 }

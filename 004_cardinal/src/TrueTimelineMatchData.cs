@@ -40,4 +40,14 @@ public class TrueTimelineMatchData
     {
         return Finder.FindOrThrow<HydraMatchMessageConsumer>().SelectionModel;
     }
+
+    public AccountID Player1
+    {
+        get { return yourAccountID; }
+    }
+
+    public AccountID ActivePlayer
+    {
+        get { return Entities.Playmat.GetOne<cardinal.match.data.PlaymatActivePlayer>().ActivePlayer; }
+    }
 }

@@ -1,6 +1,6 @@
 namespace hydra.enums {
     /// <summary>
-    /// Implicit values run from PBM 0 through PassAndPlay 4, then Unknown 5, Offline 6, SoloDraft 7 and PvPDraft 8.
+    /// Implicit values run from PBM 0 through PassAndPlay 4, then Unknown 5, Offline 6, SoloDraft 7, PvPDraft 8, Gauntlet 9 and Story 10.
     /// </summary>
     public enum MatchType {
         PBM,
@@ -12,6 +12,7 @@ namespace hydra.enums {
         Offline,
         SoloDraft,
         PvPDraft,
-        Gauntlet
+        Gauntlet,
+        Story
     }
 }

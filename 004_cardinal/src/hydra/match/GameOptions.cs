@@ -1,6 +1,7 @@
 using cardinal.adventure;
 using cardinal.matchMaking;
 using cardinal.src.account;
+using cardinal.src.ranked;
 using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.progression;
@@ -31,6 +32,7 @@ namespace hydra.match {
             PlayerHasNoMulligan = parseBool(options, "playerHasNoMulligan", false);
             Type = parseType(options);
             ArenaMode = parseArenaMode(options);
+            IsRanked = parseRanks(options);
         }
 
         static bool parseBool(IDictionary<string, string> options, string key, bool defaultValue) {
@@ -117,6 +119,36 @@ namespace hydra.match {
             }
 
             return result;
+        }
+
+        readonly Dictionary<AccountID, uint> rankProgress = new Dictionary<AccountID, uint>();
+        readonly Dictionary<AccountID, uint> legendRanks = new Dictionary<AccountID, uint>();
+
+        bool parseRanks(IDictionary<string, string> options) {
+            // "rank" + account GUID holds that player's rank progress, "cachedLegendRank" + GUID
+            // their legend place; the match is ranked when any player has a rank.
+            foreach (var pair in options) {
+                AccountID id;
+                uint value;
+
+                if (uint.TryParse(pair.Value, out value)) {
+                    if (tryParseAccountID(pair.Key, LEGEND_PREFIX, out id)) {
+                        legendRanks[id] = value;
+                    } else if (tryParseAccountID(pair.Key, CONSTELLATION_PREFIX, out id)) {
+                        rankProgress[id] = value;
+                    }
+                }
+            }
+
+            return rankProgress.Count > 0;
+        }
+
+        public IRank GetRank(AccountID player) {
+            uint legend, progress;
+            uint? legendRank = legendRanks.TryGetValue(player, out legend) ? legend : (uint?)null;
+            uint? rank = rankProgress.TryGetValue(player, out progress) ? progress : (uint?)null;
+
+            return Finder.FindOrThrow<RankProvider>().CalculateRank(legendRank, rank);
         }
     }
 }

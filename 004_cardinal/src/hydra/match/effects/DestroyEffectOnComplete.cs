@@ -9,16 +9,16 @@ namespace hydra.match.effects
     /// </summary>
     public class DestroyEffectOnComplete : Command
     {
-        private readonly MatchEffectsArea effect;
+        private readonly IPlayEffects effect;
 
-        public DestroyEffectOnComplete(MatchEffectsArea effect)
+        public DestroyEffectOnComplete(IPlayEffects effect)
         {
             this.effect = effect;
         }
 
         protected override IEnumerator execute()
         {
-            while (!effect.Completed)
+            while (!effect.EffectsComplete)
             {
                 yield return null;
             }
