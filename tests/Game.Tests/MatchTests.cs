@@ -359,5 +359,27 @@ namespace Game.Tests
             Assert.True(queue.GameCompletedRcvd);
             Assert.Empty(match.Doinkers);
         }
+    
+
+        [Fact]
+        public void TheServersObserverListMarksTheMatchAsWatched()
+        {
+            var match = startMatch(null);
+            var accounts = new GameObject("Accounts").AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = account("me"), Attributes = new MutableAttributes() });
+            PlayerLoop.Frame();
+            var friend = new cardinal.src.match.spectator.messages.incoming.HydraObserverInfo { AccountID = account("friend"), Username = "Friend" };
+
+            var command = new MessageCommands(m => false).Create(new cardinal.src.match.spectator.messages.incoming.HydraBeingObservedBy { Observers = new[] { friend } });
+            command.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 10));
+
+            Assert.False(match.ObserverModel.IsObserving);
+            Assert.True(match.ObserverModel.IsBeingObserved);
+            cardinal.src.match.spectator.messages.incoming.HydraObserverInfo found;
+            Assert.True(match.ObserverModel.TryFindObserver("friend", out found));
+            Assert.Same(friend, found);
+        }
     }
 }
