@@ -47,5 +47,10 @@ namespace UnityEngine
         public float GetFloat(string name) { object v; return properties.TryGetValue(name, out v) ? (float)v : 0f; }
 
         public void SetTexture(string name, Texture value) { properties[name] = value; }
+    
+
+        public Vector2 GetTextureOffset(string name) { object v; return properties.TryGetValue(name + "_ST.offset", out v) ? (Vector2)v : Vector2.zero; }
+
+        public Vector2 GetTextureScale(string name) { object v; return properties.TryGetValue(name + "_ST.scale", out v) ? (Vector2)v : Vector2.one; }
     }
 }
