@@ -9,9 +9,8 @@ using solnerex.core.commands;
 using solnerex.core.data.composition;
 using solnerex.core.session;
 using solnerex.core;
+using solnerex.core.notifications;
 using solnerex.core.notifications.messages.incoming;
-using hydra.requests;
-using solnerex.core.network.messages;
 using solnerex.core.wargServer;
 using solnerex.core.localization;
 using solnerex.core.archetypes;
@@ -19,8 +18,8 @@ using solnerex.core.archetypes;
 namespace cardinal.src.commerce.commands
 {
     /// <summary>
-    /// Shows the dialog for the first unseen full-sellback notice, only in a live session that
-    /// requires login.
+    /// Shows the dialog for the first unseen full-sellback notice, only while a server session is
+    /// open.
     /// </summary>
     public class ShowCardChangesIfNeeded : Command
     {
@@ -37,13 +36,13 @@ namespace cardinal.src.commerce.commands
         protected override IEnumerator execute()
         {
             var session = Finder.FindOrThrow<SessionProvider>();
-            if (session.Required && session.Role == SessionRoles.Live)
+            if (session.Session != null)
             {
                 var notifications = Finder.FindOrThrow<Notifications>();
 
                 // Iterates over a copy because MarkSeen changes the unseen collection during the
                 // loop.
-                foreach (var notice in notifications.Unseen.Copy())
+                foreach (var notice in new List<Notification>(notifications.Unseen))
                 {
                     if (isSellbackNotice(notice))
                     {
@@ -56,11 +55,11 @@ namespace cardinal.src.commerce.commands
                         var fromNow = new System.TimeSpan(0, 0, (int)time/1000);
 
                         var archetypeComponents = payload.Archetypes
-                            .Select(x => x.CreateArchetypeComponent()).ToList();
+                            .Select(x => archetypes.All[x.ArchetypeID]).ToList();
 
-                        var dialog = Finder.FindOrThrow<CommonDialogs>().CardUpdatesPrefab as IDialog;
+                        var dialog = Finder.FindOrThrow<CommonDialogs>().CardUpdatesNotice as IDialog;
                         var data = new DataComposition(
-                            archetypeComponents.ToArray(),
+                            new cardinal.data.SimpleListComponent<ArchetypeComponent>(archetypeComponents),
                             new CardUpdatesDataComponent(
                                 L.LT("cardUpdates.informationalDialog.title"), 
                                 L.LT("cardUpdates.informationalDialog.messageWithTimer", fromNow.Hours, fromNow.Minutes, fromNow.Seconds, payload.Archetypes.Count)
