@@ -247,7 +247,7 @@ public class AdventurePlayUI : MonoBehaviour
 
     /// <summary>
     /// The win threshold depends on mode and on whether the current rank is below Silver; for
-    /// example a PvE player at Silver or above needs 9 wins. A Grandmaster rank never animates a
+    /// example a PvE player at Brawler or above needs 9 wins. A GrandChampion rank never animates a
     /// rank-up.
     /// </summary>
     private IEnumerator showLevelUpTokenFlip(AdventureModel currentDraft) {
@@ -257,10 +257,10 @@ public class AdventurePlayUI : MonoBehaviour
         var rank = isPvE ? data.PvERank : data.PvPRank;
 
         var requiredWinsForUpgrade = 0;
-        if (isPvE) requiredWinsForUpgrade = rank < ArenaTiers.Silver ? minWinsForLowLevelSoloRankUp : minWinsForHighLevelSoloRankUp;
-        else requiredWinsForUpgrade = rank < ArenaTiers.Silver ? minWinsForLowLevelVersusRankUp : minWinsForHighLevelVersusRankUp;
+        if (isPvE) requiredWinsForUpgrade = rank < ArenaTiers.Brawler ? minWinsForLowLevelSoloRankUp : minWinsForHighLevelSoloRankUp;
+        else requiredWinsForUpgrade = rank < ArenaTiers.Brawler ? minWinsForLowLevelVersusRankUp : minWinsForHighLevelVersusRankUp;
 
-        if (wins >= requiredWinsForUpgrade && rank < ArenaTiers.Grandmaster) {
+        if (wins >= requiredWinsForUpgrade && rank < ArenaTiers.GrandChampion) {
             yield return StartCoroutine(getMap(currentDraft.Mode).AnimateRankUp());
         }
     }

@@ -26,11 +26,11 @@ public class ConquestMatchmakingDisplay : Command, IRequestHandler<SceneChangeRe
 		endorser = Finder.FindOrThrow<SceneChangeEndorser>();
 		endorser.Subscribe(this);
 		matchmaking = Finder.FindOrThrow<MatchmakingProvider>();
-		if (request.Status == Statuses.Idle)
+		if (request.Status == Statuses.Requesting)
 		{
 			var spinner = new cardinal.src.ui.commands.ShowSpinner();
 			CommandUtil.Execute(spinner);
-			while (request.Status == Statuses.Idle)
+			while (request.Status == Statuses.Requesting)
 			{
 				yield return null;
 			}
@@ -38,7 +38,7 @@ public class ConquestMatchmakingDisplay : Command, IRequestHandler<SceneChangeRe
 		}
 
 		// Also ends when the request fails even if it is still marked active.
-		while (request.IsActive && request.Status != Statuses.Failed)
+		while (request.IsActive && request.Status != Statuses.Error)
 		{
 			yield return null;
 		}
@@ -48,13 +48,13 @@ public class ConquestMatchmakingDisplay : Command, IRequestHandler<SceneChangeRe
 
 	IEnumerator IRequestHandler<SceneChangeRequest>.Handle(SceneChangeRequest data)
 	{
-		// A cancel cannot be sent before the request is Active, so the scene change waits until it
-		// leaves Idle.
-		while (request.Status == Statuses.Idle)
+		// A cancel cannot be sent before the request is QUEUED, so the scene change waits until it
+		// leaves Requesting.
+		while (request.Status == Statuses.Requesting)
 		{
 			yield return null;
 		}
-		if (request.Status == Statuses.Active)
+		if (request.Status == Statuses.QUEUED)
 		{
 			matchmaking.CancelRequest();
 			yield return null;

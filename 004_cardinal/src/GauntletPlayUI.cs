@@ -265,7 +265,7 @@ public class GauntletPlayUI : MonoBehaviour {
       yield return null;
     }
 
-    var dismissNonVictoryNodes = nodeTransitions.DismissNodes(forward: true);
+    var dismissNonVictoryNodes = nodeTransitions.DismissNodes(true);
     while (dismissNonVictoryNodes.MoveNext()) {
       yield return dismissNonVictoryNodes.Current;
     }

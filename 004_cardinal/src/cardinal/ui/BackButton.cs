@@ -66,5 +66,11 @@ namespace cardinal.ui
                 Finder.FindOrThrow<CommandExecutor>().Execute(new ChangeScene(SceneName.Landing));
             }
         }
+
+        /// <summary>Stops the button from taking clicks or the back input.</summary>
+        public void Disable()
+        {
+            GetComponent<Button>().interactable = false;
+        }
     }
 }

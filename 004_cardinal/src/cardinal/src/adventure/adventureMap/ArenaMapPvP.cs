@@ -164,7 +164,7 @@ public class ArenaMapPvP : ArenaMapBase
         }
 
         var state = matching.Current;
-        while(state.Status != Statuses.SearchSuccess && state.Status != Statuses.ConnectionError) {
+        while(state.Status != solnerex.core.matchmaking.Statuses.Found && state.Status != solnerex.core.matchmaking.Statuses.Error) {
             yield return null;
 
             if(!playClicked)
@@ -173,7 +173,7 @@ public class ArenaMapPvP : ArenaMapBase
 
         // On a connection error the queue is cancelled, matchmakingFailed makes SetPlayButton
         // destroy both buttons, and the scene returns to the main menu.
-        if(state.Status == Statuses.ConnectionError) {
+        if(state.Status == solnerex.core.matchmaking.Statuses.Error) {
             handleCancelClick();
             matchmakingFailed = true;
 
@@ -224,7 +224,7 @@ public class ArenaMapPvP : ArenaMapBase
         playClicked = false;
         var matching = DataProvider.Get<MatchmakingProvider>();
 
-        if(matching.Current != null && matching.Current.Status == Statuses.Searching) {
+        if(matching.Current != null && matching.Current.Status == solnerex.core.matchmaking.Statuses.QUEUED) {
             matching.CancelRequest();
             Finder.FindOrThrow<AdventureNodesHandleTransition>().stopPvpSearch();
         }
@@ -328,7 +328,7 @@ public class ArenaMapPvP : ArenaMapBase
         if(display) {
             MatchmakingProvider matchmaking = DataProvider.Get<MatchmakingProvider>();
 
-            while(matchmaking.Current == null || matchmaking.Current.Status != Statuses.Searching) {
+            while(matchmaking.Current == null || matchmaking.Current.Status != solnerex.core.matchmaking.Statuses.QUEUED) {
                 yield return null;
             }
         }

@@ -28,7 +28,7 @@ namespace cardinal.src.adventure.adventureMap
         /// <summary>
         /// Clears the preference so this tutorial is not shown again.
         /// </summary>
-        public void ShowArenaTutorial(BoolServerSettingDefinition pref, string text, bool useVO)
+        public void ShowArenaTutorial(BoolServerSettingDefinition pref, string text, bool useVO = false)
         {
             ShowingTutorial = true;
             pref.Set(false);

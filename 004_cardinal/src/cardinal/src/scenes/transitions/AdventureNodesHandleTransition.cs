@@ -101,7 +101,7 @@ namespace cardinal.src.scenes.transitions
                 }
 
                 // The spinner is only shown on low-speed quality settings.
-                if (spinner != null && CardinalQualityUtil.AutoDetectSettings() <= CardinalQualityLevel.LowSpeed)
+                if (spinner != null && CardinalQualityUtil.AutoDetectSettings() <= QualitySetting.Low)
                 {
                     spinner.SetActive(true);
                 }
@@ -128,7 +128,7 @@ namespace cardinal.src.scenes.transitions
 
         public IEnumerator FadeUIOut()
         {
-            IEnumerator fadeOut = uiTransition.FadeOut();
+            IEnumerator fadeOut = uiTransition.FadeOut(SceneTransitionType.Scroll);
             while (fadeOut.MoveNext())
             {
                 yield return fadeOut.Current;
