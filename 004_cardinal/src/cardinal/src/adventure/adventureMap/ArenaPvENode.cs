@@ -59,7 +59,7 @@ namespace cardinal.src.adventure.adventureMap
 				AdventureNodeColors[] array = nodeColors;
 				foreach (AdventureNodeColors adventureNodeColors2 in array)
 				{
-					adventureNodeColors2.SetColors();
+					adventureNodeColors2.ResetColors();
 				}
 			}
 			else
@@ -124,6 +124,17 @@ namespace cardinal.src.adventure.adventureMap
 		public override string GetName()
 		{
 			return "PvE Opponent " + animator.GetInteger("OpponentNum");
+		}
+
+		/// <summary>
+		/// Puts the avatar material on the node once the loader has it.
+		/// </summary>
+		private void handleLoaderChanged()
+		{
+			if (loader.Asset != null)
+			{
+				imageRenderer.material = loader.Asset;
+			}
 		}
 	}
 }

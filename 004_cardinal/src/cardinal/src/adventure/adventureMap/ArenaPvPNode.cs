@@ -75,7 +75,7 @@ namespace cardinal.src.adventure.adventureMap
 
                 //Get the intro data
                 var title = new AccountTitleData(model.PvPOpponentTitle);
-                var name = new BasicName(model.PvPOpponentName.DisplayText);
+                var name = new BasicName(model.PvPOpponentName);
                 opponentIntro.Data = new DataComposition(name, title);
             }
         }
@@ -111,6 +111,17 @@ namespace cardinal.src.adventure.adventureMap
         public override string GetName()
         {
             return "PvP Opponent";
+        }
+
+        /// <summary>
+        /// Puts the avatar material on the node once the loader has it.
+        /// </summary>
+        private void handleLoaderChanged()
+        {
+            if (loader.Asset != null)
+            {
+                imageRenderer.material = loader.Asset;
+            }
         }
     }
 }
