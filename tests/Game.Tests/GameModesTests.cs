@@ -454,5 +454,38 @@ namespace Game.Tests
             session.Initialize(gateway.Connect());
             return session;
         }
+
+        [Fact]
+        public void LeavingTheArenaMapCancelsItsQueuedPvPMatchRequest()
+        {
+            new GameObject("transitions").AddComponent<SceneTransitionProvider>();
+            new GameObject("nodes").AddComponent<cardinal.src.scenes.transitions.AdventureNodesHandleTransition>();
+            var endorser = new GameObject("endorser").AddComponent<SceneChangeEndorser>();
+            var source = new CountingSource();
+            new GameObject("matchmaking").AddComponent<solnerex.core.matchmaking.MatchmakingProvider>().SetSource(source);
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            var state = new solnerex.core.matchmaking.State(null) { Status = solnerex.core.matchmaking.Statuses.QUEUED };
+            var display = new ConquestMatchmakingDisplay(state);
+            executor.Execute(display);
+            PlayerLoop.Frame();
+
+            executor.StartCoroutine(endorser.Endorse(new SceneChangeRequest(cardinal.SceneName.MainMenu)));
+            PlayerLoop.RunUntil(() => source.Cancels > 0, 20);
+            Assert.Equal(1, source.Cancels);
+            state.Status = solnerex.core.matchmaking.Statuses.Canceled;
+            PlayerLoop.RunUntil(() => display.Completed, 20);
+            Assert.True(display.Completed);
+        }
+
+        private sealed class CountingSource : solnerex.core.matchmaking.IMatchmakingSource
+        {
+            public int Cancels;
+            public ulong Version => 0;
+            public solnerex.core.matchmaking.State Current => null;
+            public solnerex.core.matchmaking.State RequestMatch(solnerex.core.matchmaking.IRequest request) => null;
+            public void CancelRequest() => Cancels++;
+            public bool TryCancelRequest() => false;
+            public void TerminateRequest(object error) { }
+        }
     }
 }
