@@ -73,5 +73,11 @@ namespace cardinal.ui
 
         /// <summary>When set, a click runs this instead of going anywhere.</summary>
         public System.Action ManualOnClickAction { get; set; }
+
+        /// <summary>Stops the button from taking clicks or the back input.</summary>
+        public void Disable()
+        {
+            GetComponent<Button>().interactable = false;
+        }
     }
 }
