@@ -52,7 +52,7 @@ namespace solnerex.core.input.click
 		/// <summary>
 		/// The press has moved from where it went down, more up or down than sideways.
 		/// </summary>
-		public static bool IsDraggingVertically(Press press)
+		public static bool IsDraggingVertically(this Press press)
 		{
 			Vector2 delta = press.Current.Position - press.Down.Position;
 			return Mathf.Abs(delta.y) > Mathf.Abs(delta.x);
