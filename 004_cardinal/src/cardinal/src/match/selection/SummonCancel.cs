@@ -1,12 +1,14 @@
 namespace cardinal.src.match.selection {
 	using System.Collections.Generic;
 	using cardinal.renderer.configData;
+	using hydra.match.data;
 	using solnerex.core;
 	using solnerex.core.data;
 	using solnerex.core.data.composition;
 	using solnerex.core.match;
 	using solnerex.core.match.data;
 	using solnerex.core.rendererManagement;
+	using solnerex.core.rendererManagement.configData;
 	using solnerex.core.ui.moz;
 	using UnityEngine;
 
@@ -49,12 +51,12 @@ namespace cardinal.src.match.selection {
 
 
 		#region RenderRequester overrides and stuff
-		protected override void updateCards(IDictionary<DataComposition, DataComposition> cards) {
+		protected override void updateCards(IDictionary<DataComposition, VisibilityConfiguration> cards) {
 			const bool SHOW_COSTS = true;
 			// The cancel button is only considered when cancel is allowed and the selection
 			// ignores its first target; otherwise no source card is used.
 			EntityID sourceID = this.selection.Buttons.AllowCancel && this.selection.IgnoreFirst ? this.selection.SourceID : null;
-			DataComposition cardToShow = null;
+			VisibilityConfiguration cardToShow = null;
 
 			if (sourceID != null) {
 				var card = this.entities.Entities[sourceID];
@@ -95,8 +97,8 @@ namespace cardinal.src.match.selection {
 			return retval;
 		}
 
-		private void updateRenderer(DataComposition config) {
-			var position = SampleUtil.GetVisibility(config).Transform.position;
+		private void updateRenderer(VisibilityConfiguration config) {
+			var position = config.Transform.position;
 			var screenPosition = Camera.main.WorldToScreenPoint(position);
 			var localPointInCanvas = MozUtil.ScreenPointToCanvasPoint((Vector2) screenPosition, this.canvas);
 			var parent = this.root.parent;
