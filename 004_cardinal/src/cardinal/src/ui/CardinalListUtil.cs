@@ -19,19 +19,26 @@ namespace cardinal.src.ui {
             }
             int counter = 0;
             foreach (DataType datum in data) {
-                IView<DataType> prefab = prefabProvider.GetPrefab(datum);
-                if (prefab != null) {
-                    IView<DataType> objview = (IView<DataType>)GameObjectUtil.Instantiate((Component)prefab, parent);
-                    // counter only advances for items actually created, so a skipped datum leaves
-                    // no gap: with three data and the middle one skipped, the indices are 0 and 1.
-                    ((Component)objview).transform.SetSiblingIndex(counter);
+                // counter only advances for items actually created, so a skipped datum leaves
+                // no gap: with three data and the middle one skipped, the indices are 0 and 1.
+                if (createItem(datum, prefabProvider, parent, counter, createdItems)) {
                     counter++;
-                    objview.Model = datum;
-                    if (createdItems != null) {
-                        createdItems.Add(objview);
-                    }
                 }
             }
+        }
+
+        private static bool createItem<DataType>(DataType datum, IPrefabProvider<DataType> prefabProvider, Transform parent, int index, IList createdItems) {
+            IView<DataType> prefab = prefabProvider.GetPrefab(datum);
+            if (prefab == null) {
+                return false;
+            }
+            IView<DataType> objview = (IView<DataType>)GameObjectUtil.Instantiate((Component)prefab, parent);
+            ((Component)objview).transform.SetSiblingIndex(index);
+            objview.Model = datum;
+            if (createdItems != null) {
+                createdItems.Add(objview);
+            }
+            return true;
         }
     
 
@@ -51,15 +58,8 @@ namespace cardinal.src.ui {
                     batch = perFrame;
                 }
                 batch--;
-                IView<DataType> prefab = prefabProvider.GetPrefab(datum);
-                if (prefab != null) {
-                    IView<DataType> objview = (IView<DataType>)GameObjectUtil.Instantiate((Component)prefab, parent);
-                    ((Component)objview).transform.SetSiblingIndex(counter);
+                if (createItem(datum, prefabProvider, parent, counter, createdItems)) {
                     counter++;
-                    objview.Model = datum;
-                    if (createdItems != null) {
-                        createdItems.Add(objview);
-                    }
                 }
             }
         }
