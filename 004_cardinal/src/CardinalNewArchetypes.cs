@@ -204,4 +204,19 @@ public class CardinalNewArchetypes : MonoBehaviour {
 		File.Delete(NewCacheFilepathFull);
 		cachedCounts.Clear();
 	}
+
+	/// <summary>
+	/// How many of the collection's card stacks (one per archetype) are new.
+	/// </summary>
+	public int TotalNewStacks {
+		get {
+			int total = 0;
+			foreach (var id in collection.CardCounts.Keys) {
+				if (IsArchetypeNew(id)) {
+					total++;
+				}
+			}
+			return total;
+		}
+	}
 }

@@ -15,9 +15,15 @@ public class ConfirmApplicationQuit : MessageDialogRequestHandler<ExitApplicatio
     var composition = base.getDialogData();
     composition.Add(
       new DialogTitleData( "exitApplication.confirm.title" ),
-      new DialogMessageData( "exitApplication.confirm.message" ),
+      new DialogMessageData( HasUnsavedDeckChanges ? "deckbuilder.ui.unsavedChanges.body" : "exitApplication.confirm.message" ),
       new DialogImageData( "exit" )
     );
     return composition;
   }
+
+  /// <summary>
+  /// Set while a deck in the editor has unsaved changes: the dialog then warns that they will be
+  /// lost.
+  /// </summary>
+  public bool HasUnsavedDeckChanges { get; set; }
 }

@@ -17,4 +17,9 @@ public class FreeTypePluginTextArea : MonoBehaviour
     {
         return false;
     }
+
+    /// <summary>
+    /// The name of the font the text is set in.
+    /// </summary>
+    public string fontFamily { get; set; }
 }

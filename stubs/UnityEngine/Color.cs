@@ -67,5 +67,7 @@ namespace UnityEngine
         public static Color green { get { return new Color(0, 1, 0, 1); } }
 
         public static Color cyan { get { return new Color(0, 1, 1, 1); } }
+
+        public static Color magenta { get { return new Color(1, 0, 1, 1); } }
     }
 }

@@ -52,5 +52,7 @@ namespace UnityEngine
         public Vector2 GetTextureOffset(string name) { object v; return properties.TryGetValue(name + "_ST.offset", out v) ? (Vector2)v : Vector2.zero; }
 
         public Vector2 GetTextureScale(string name) { object v; return properties.TryGetValue(name + "_ST.scale", out v) ? (Vector2)v : Vector2.one; }
+
+        public void SetVector(string name, Vector4 value) { properties[name] = value; }
     }
 }

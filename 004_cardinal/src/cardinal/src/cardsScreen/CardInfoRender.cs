@@ -20,17 +20,16 @@ namespace cardinal.src.cardsScreen
 
         protected override void dirtyUpdate()
         {
-            // The card view is made lazily on the first update and reused after that, and the cast
-            // throws if the instantiator is not a TriggeredInstantiator.
+            // The card view is made lazily on the first update and reused after that.
             if( this.card == null )
             {
-                ( (TriggeredInstantiator)instantiator ).Instantiate( out this.card );
+                instantiator.Instantiate( out this.card );
             }
 
             bool foundAll;
             // The foundAll flag is ignored, so a missing stack for this index just sets whatever
             // data the lookup returns.
-            this.card.Data = Model.GetStackByFamilyIndex( index, out foundAll );
+            this.card.Data = Model.GetStackByFamilyIndex( index, out foundAll ).Composition;
         }
 
         public bool HangersOnly

@@ -68,7 +68,7 @@ namespace cardinal.src.cardsScreen
         {
             var canMutate = true;
 
-            TutorialExperience tut = scene.Tutorial;
+            IDeckEditorTutorial tut = scene.Tutorial;
 
             
             // Under a tutorial, the dialog opens only if the tutorial endorses a rename request.

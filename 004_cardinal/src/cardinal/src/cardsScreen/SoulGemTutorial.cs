@@ -4,6 +4,7 @@ namespace cardinal.src.cardsScreen
 	using cardinal.preferences;
 	using UnityEngine;
     using solnerex.core;
+	using cardinal.src.tutorials;
 
 	/// <summary>
 	/// Shows the soul gem hint once, and only when no soul summon guide tutorial is running.

@@ -64,7 +64,7 @@ namespace cardinal.src.cardsScreen {
 				foreach(var doinker in soulSightDoinkers) {
 					doinker.SetActive(true);
 				}
-				tutorialControl.ShowMessage(msg, true);
+				tutorialControl.ShowMessage(msg, true, false);
 				// Only move-to-deck requests are allowed while waiting for soul sight to be turned
 				// on.
 				endorser = onlyAllowSoulSight;
@@ -86,7 +86,7 @@ namespace cardinal.src.cardsScreen {
 			// Exiting the editor is denied from here until step 1 finishes.
 			allowExit = false;
 			while(!done) {
-				tutorialControl.ShowMessage(msg, true);
+				tutorialControl.ShowMessage(msg, true, false);
 				endorser = allowBrowse;
 				// Waits until a card dialog opens or soul mode goes off; the latter returns to
 				// step 1.

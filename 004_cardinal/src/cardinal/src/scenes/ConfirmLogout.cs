@@ -19,8 +19,9 @@ namespace cardinal.src.scenes
     protected override DataComposition getDialogData()
     {
       var composition = base.getDialogData();
-      // An empty or null override falls back to the default logout message key.
-      var message = !string.IsNullOrEmpty( MessageOverride ) ? MessageOverride : "logout.confirm.message";
+      // An empty or null override falls back to the unsaved deck warning while a deck has unsaved
+      // changes, else to the default logout message key.
+      var message = !string.IsNullOrEmpty( MessageOverride ) ? MessageOverride : HasUnsavedDeckChanges ? "deckbuilder.ui.unsavedChanges.body" : "logout.confirm.message";
       composition.Add(
         new DialogTitleData( "options.buttons.logout.title" ),
         new DialogMessageData( message ),
@@ -28,5 +29,10 @@ namespace cardinal.src.scenes
       );
       return composition;
     }
+
+    /// <summary>
+    /// Set while a deck in the editor has unsaved changes.
+    /// </summary>
+    public bool HasUnsavedDeckChanges { get; set; }
   }
 }

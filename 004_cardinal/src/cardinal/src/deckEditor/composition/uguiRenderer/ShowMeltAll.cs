@@ -52,7 +52,7 @@ namespace cardinal.src.deckEditor.composition.uguiRenderer
         {
             // The button is shown whenever soul mode is on. On desktop it is shown even when soul
             // mode is off.
-            bool canShow = soulMode.IsOn || PlatformUtil.CurrentPlatform == Platform.Desktop;
+            bool canShow = soulMode.IsOn || PlatformUtil.CurrentPlatform == cardinal.src.platform.CardinalPlatformUtil.DESKTOP;
             sellExtrasButton.gameObject.SetActive(canShow);
             viewPremiumFilter.SetActive(soulMode.IsOn);
 
