@@ -302,4 +302,13 @@ public static class GameObjectUtil
 	{
 		return sample.Hit.HasValue ? GetComponentInVisualAncestry<T>(sample.Hit.Value.Transforms) : default(T);
 	}
+
+	/// <summary>
+	/// The first component with that interface on what the pointer hit in the sample, or on an
+	/// ancestor of it; null when the sample hit nothing.
+	/// </summary>
+	public static T GetInterfaceFromSample<T>(solnerex.core.input.InputSample sample) where T : class
+	{
+		return GetComponentFromSample<T>(sample);
+	}
 }
