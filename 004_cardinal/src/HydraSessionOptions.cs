@@ -6,7 +6,7 @@ using solnerex.core.data.providers;
 using solnerex.core.session;
 
 [RequireComponent(typeof(SessionProvider))]
-public class HydraSessionOptions : DataProvider
+public class HydraSessionOptions : DataProvider, cardinal.src.ISessionOptions
 {
 	SessionProvider session;
 	
@@ -106,6 +106,17 @@ public class HydraSessionOptions : DataProvider
 			assertInitialized();
 			string value;
 			return session.Session.Options.TryGetValue("leaderboardBuffer", out value) ? TimeSpan.FromMilliseconds(long.Parse(value)) : TimeSpan.Zero;
+		}
+	}
+
+	/// <summary>
+	/// The login screen's theme, from the session's "loginTheme" option; null before the session
+	/// is up or when the option is missing (the login screen then shows its default layout).
+	/// </summary>
+	public string LoginTheme {
+		get {
+			string value;
+			return Initialized && session.Session.Options.TryGetValue("loginTheme", out value) ? value : null;
 		}
 	}
 }

@@ -123,12 +123,6 @@ namespace GameServer
 				case "SyncChallenges":
 					replies.Add(Envelope("SyncChallengesSuccess", new JsonObject()));
 					break;
-				case "RequestQueueMatch":
-					replies.Add(Envelope("MatchQueueEntered", new JsonObject()));
-					break;
-				case "CancelMatchRequest":
-					replies.Add(Envelope("MatchQueueLeft", new JsonObject()));
-					break;
 				case "GetActiveDrafts":
 					// The stand-in runs no drafts: the account is in none.
 					replies.Add(Envelope("ActiveDrafts", new JsonObject { ["states"] = new JsonObject() }));
@@ -149,6 +143,7 @@ namespace GameServer
 					if (Modes.Answer(joinedTournaments, name, fields, replies)) break;
 					if (Social.Answer(account, name, fields, replies)) break;
 					if (Shell.Answer(name, replies)) break;
+					if (Versus.Answer(account, push, name, fields, replies)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
 						replies.Add(authenticateCredentials(value, fields));
 					break;
