@@ -632,3 +632,75 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    using System.Diagnostics;
+    using solnerex.core.archetypes;
+    using solnerex.core.commands;
+    using solnerex.core.data;
+    using solnerex.core.deck;
+    using solnerex.core.matchmaking;
+    using solnerex.core.matchmaking.messages.outgoing;
+    using solnerex.core.session;
+    using solnerex.core.wargServer.connectors;
+    using UnityEngine;
+
+    /// <summary>The card game's jobs against one server stand-in (stubs/GameServer) over loopback.</summary>
+    [Collection("Engine")]
+    public class HydraServerTests : IDisposable
+    {
+        private readonly Process server;
+        private readonly int port;
+
+        public HydraServerTests()
+        {
+            PlayerLoop.Reset();
+            ReflectionTypeInitializer.Initialize();
+            server = ServerLinkTests.launchServer(out port);
+        }
+
+        public void Dispose()
+        {
+            PlayerLoop.Reset();
+            if (!server.HasExited) server.Kill(true);
+            server.WaitForExit();
+            server.Dispose();
+        }
+
+        private SessionProvider connect(string name)
+        {
+            var session = new GameObject(name).AddComponent<SessionProvider>();
+            session.Initialize(new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null).Connect());
+            return session;
+        }
+
+        [Fact]
+        public void TwoPlayersInOneQueueAreMatchedIntoOneGame()
+        {
+            var first = connect("first");
+            var matchmaking = first.gameObject.AddComponent<MatchmakingProvider>();
+            matchmaking.SetSource(new cardinal.matchMaking.CardinalMatchmakingSource(first));
+            var request = new cardinal.src.matchMaking.commands.RequestMatch(new RequestQueueMatch(null, "versus", null));
+            new GameObject("executor").AddComponent<CommandExecutor>().Execute(request);
+            Assert.True(ServerLinkTests.waitFor(() => request.State != null && request.State.Status == Statuses.QUEUED));
+
+            var second = new cardinal.matchMaking.CardinalMatchmakingSource(connect("second")).RequestMatch(new RequestQueueMatch(null, "versus", null));
+            Assert.True(ServerLinkTests.waitFor(() => request.Completed && second.Status == Statuses.Found));
+            Assert.False(request.Status().Failed);
+            Assert.Equal(second.GameID, matchmaking.Current.GameID);
+        }
+
+        [Fact]
+        public void ADeckFromTheServerTakesItsValidationFromTheSessionsOptions()
+        {
+            // The stand-in's session names no deckValidationEnabled option: validation is off.
+            var session = connect("session");
+            session.gameObject.AddComponent<HydraSessionOptions>();
+            PlayerLoop.Frame();
+
+            var deck = HydraDecks.Create(new SerializableDeck { DeckID = new DeckID(Guid.NewGuid()), Name = "Wolves", Attributes = new MutableAttributes(null), Piles = new Dictionary<string, ArchetypeID[]>() });
+            Assert.True(deck.GetOne<DeckValidationData>().IsValidFor(hydra.enums.DeckFormat.Standard));
+        }
+    }
+}
