@@ -651,3 +651,86 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using System.Linq;
+    using cardinal.src.deckEditor.composition.commands;
+    using hydra.attributes;
+    using solnerex.core.archetypes;
+    using solnerex.core.attributes;
+    using solnerex.core.commands;
+    using solnerex.core.data;
+    using solnerex.core.deck;
+    using solnerex.core.session;
+    using solnerex.core.wargServer.connectors;
+    using UnityEngine;
+    using Xunit;
+
+    /// <summary>The deck info dialog's copy against the server stand-in over loopback.</summary>
+    [Collection("Engine")]
+    public class DeckServerTests : IDisposable
+    {
+        private readonly Process server;
+        private readonly int port;
+
+        public DeckServerTests()
+        {
+            PlayerLoop.Reset();
+            ReflectionTypeInitializer.Initialize();
+            server = ServerLinkTests.launchServer(out port);
+        }
+
+        public void Dispose()
+        {
+            PlayerLoop.Reset();
+            if (!server.HasExited) server.Kill(true);
+            server.WaitForExit();
+            server.Dispose();
+        }
+
+        // The decks as the server sends them, each named by its deck name.
+        private sealed class DeckList : VersionedModel, IDeckSource
+        {
+            private readonly Dictionary<DeckID, DeckComponent> decks = new Dictionary<DeckID, DeckComponent>();
+            public ReadOnlyDictionary<DeckID, DeckComponent> All { get { return new ReadOnlyDictionary<DeckID, DeckComponent>(decks); } }
+            public bool Initialized { get { return true; } }
+            public void Request() { }
+
+            public DeckComponent Create(SerializableDeck deck)
+            {
+                var component = new DeckComponent(deck.DeckID, deck.Name, Pile.GetPiles(deck), deck.DeckLocked, deck.Attributes);
+                new solnerex.core.data.composition.DataComposition(new solnerex.core.data.composition.DataComponent[] { component, new DeckNameData(((ReadOnlyAttributes)new MutableAttributes()).GetAttribute(HydraAttributes.DeckName)) });
+                decks[component.DeckID] = component;
+                markDirty();
+                return component;
+            }
+        }
+
+        // Copying a deck stores it as a new deck with the same cards under the next free name, and
+        // the deck lists sort it in by name.
+        [Fact]
+        public void ACopiedDeckIsStoredAsANewDeckUnderTheNextFreeName()
+        {
+            var session = new GameObject("session").AddComponent<SessionProvider>();
+            session.Initialize(new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null).Connect());
+            var decks = session.gameObject.AddComponent<Decks>();
+            decks.SetSource(new DeckList());
+            var card = new ArchetypeID(Guid.NewGuid());
+            foreach (var name in new[] { "Red", "Blue" })
+                decks.Create(new SerializableDeck { DeckID = new DeckID(Guid.NewGuid()), Name = name, Piles = new Dictionary<string, ArchetypeID[]> { { "general", new[] { card, card } } } });
+            var red = decks.All.Values.Single(d => d.Name == "Red");
+
+            var copy = new CopyDeckCommand(red.DeckID);
+            new GameObject("executor").AddComponent<CommandExecutor>().Execute(copy);
+            Assert.True(ServerLinkTests.waitFor(() => copy.Completed));
+            Assert.Equal("Red(2)", copy.Copy.Name);
+            Assert.NotEqual(red.DeckID, copy.Copy.DeckID);
+            Assert.Equal(new[] { card, card }, copy.Copy.Piles["general"].ToArray());
+            Assert.Equal(new[] { "Blue", "Red", "Red(2)" }, decks.All.Values.OrderBy(d => d, new cardinal.src.deck.DeckSort()).Select(d => d.Name));
+        }
+    }
+}
