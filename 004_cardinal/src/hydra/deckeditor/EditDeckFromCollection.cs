@@ -67,6 +67,8 @@ namespace hydra.deckeditor
                 new DeleteDeckData(permissions == null || permissions.AllowDelete),
                 new CopyDeckData(permissions == null || permissions.AllowClone),
                 new DeckCountsByColor(deckStacks),
+                new DeckCountsByType(deckStacks),
+                new SelectableDeckAvatar(new ValidDeckArt(archetypes, owned, colors), save, permissions == null || permissions.AllowChangeAvatar),
                 new ManaCurveData(countsByCost),
                 new DeckDoneData(save));
         }
