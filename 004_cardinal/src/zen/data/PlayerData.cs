@@ -18,6 +18,7 @@ namespace zen.data
 		private readonly ReadOnlyAttribute<int?> favorTokens;
 		private readonly ReadOnlyAttribute<int?> giftTokens;
 		private readonly ReadOnlyAttribute<int?> pavilions;
+		private readonly ReadOnlyAttribute<int?> level;
 
 		public PlayerData(ReadOnlyAttributes attributes)
 		{
@@ -27,6 +28,7 @@ namespace zen.data
 			favorTokens = attributes.GetAttribute<int?>(ZenAttributes.FavorTokens);
 			giftTokens = attributes.GetAttribute<int?>(ZenAttributes.GiftTokens);
 			pavilions = attributes.GetAttribute<int?>(ZenAttributes.PavilionsRemaining);
+			level = attributes.GetAttribute<int?>(ZenAttributes.Level);
 
 			Debug.Log("!!" + this.ToString());
 		}
@@ -89,6 +91,17 @@ namespace zen.data
 			}
 		}
 
+		/// <summary>
+		/// The player's level; the AI players carry their difficulty level here.
+		/// </summary>
+		public int Level
+		{
+			get
+			{
+				return level.Value ?? 0;
+			}
+		}
+
 		public override string ToString ()
 		{
 			return "PlayerData Name="+Name+" Orient="+Orientation+" Favor="+FavorTokenCount+" Gift="+GiftTokenCount+" Pavilion="+PavilionCount;
@@ -102,7 +115,7 @@ namespace zen.data
 		{
 			get
 			{
-				return base.Version + name.Version + orientation.Version + favorTokens.Version + turnsRemaining.Version + giftTokens.Version + pavilions.Version;
+				return base.Version + name.Version + orientation.Version + favorTokens.Version + turnsRemaining.Version + giftTokens.Version + pavilions.Version + level.Version;
 			}
 		}
 	}

@@ -1,3 +1,4 @@
+using solnerex.core;
 using solnerex.core.cheats;
 using solnerex.core.commands;
 using solnerex.core.deck;
@@ -27,7 +28,7 @@ namespace game.src.cheats
         protected override System.Collections.IEnumerator execute()
         {
             // Show the deck select UI.
-            var deckSelect = new ShowDeckSelect(DeckSelectMode.Story);
+            var deckSelect = new ShowDeckSelect(DeckSelectMode.Story, null);
             // Execution suspends here until the deck select command finishes, so SelectedDeck is
             // read only after the user has chosen or backed out.
             yield return CommandUtil.Execute(deckSelect);

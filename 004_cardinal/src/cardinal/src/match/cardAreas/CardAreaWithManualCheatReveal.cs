@@ -44,8 +44,8 @@ namespace cardinal.src.match.cardAreas
 				Object.Destroy(tooltipSourceChild);
 			}
 
+			// Every render pass lays the cards out afresh, so the next pass shows them face up.
 			revealed = true;
-			shouldCacheTransforms = false; // cards that moves around due to being cheat revealed shouldnt be cached. Needs this check before LateUpdate is called, so should be here.
 		}
 	}
 }
