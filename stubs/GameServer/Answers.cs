@@ -149,6 +149,7 @@ namespace GameServer
 					if (Modes.Answer(joinedTournaments, name, fields, replies)) break;
 					if (Social.Answer(account, name, fields, replies)) break;
 					if (Shell.Answer(name, replies)) break;
+					if (Zen.Answer(account, name, fields, replies)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
 						replies.Add(authenticateCredentials(value, fields));
 					break;
