@@ -488,5 +488,43 @@ namespace Game.Tests
             Assert.IsType<zen.src.match.sequences.ZenSerialSequence>(sequences.Create(new solnerex.core.match.sequence.SequenceID(Guid.NewGuid()), "NoSuchSequence", null, none, true));
             Assert.IsType<solnerex.core.match.sequence.commands.NoopSequence>(sequences.Create(trade, "TradeCards", null, none, true));
         }
+
+        // The renegade scoreboard's two fetches run side by side through the server stand-in;
+        // each takes only the reply to its own request, so the whole board lists the account
+        // and a board of other accounts comes back empty.
+        [Fact]
+        public void TwoScoreboardFetchesAtOnceEachTakeTheirOwnReplyFromTheServer()
+        {
+            PlayerLoop.Reset();
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            int port;
+            var server = ServerLinkTests.launchServer(out port);
+            try
+            {
+                var connect = new cardinal.src.login.commands.Connect(new solnerex.core.wargServer.connectors.ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null));
+                connect.Execute();
+                Assert.True(ServerLinkTests.waitFor(() => connect.Completed));
+                var login = new cardinal.narthex.commands.CreateAnonymousAccount(connect.Session, "device-zen-scores");
+                login.Execute();
+                Assert.True(ServerLinkTests.waitFor(() => login.Completed));
+                new GameObject("session").AddComponent<SessionProvider>().Initialize(connect.Session);
+
+                var all = new zen.src.leaderboards.FetchScoreboard(true, 0, 20, null, null);
+                var others = new zen.src.leaderboards.FetchScoreboard(true, 0, 20, null, new[] { new AccountID(Guid.NewGuid()) });
+                var both = new ExecuteParallel(all, others);
+                both.Execute();
+                Assert.True(ServerLinkTests.waitFor(() => both.Completed));
+
+                Assert.Equal(connect.Session.Authentication.Success.Account.Username, all.Scoreboard.scores.Single().screenname);
+                Assert.Empty(others.Scoreboard.scores);
+            }
+            finally
+            {
+                server.Kill(true);
+                server.WaitForExit();
+                server.Dispose();
+            }
+        }
 }
 }
