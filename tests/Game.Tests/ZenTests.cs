@@ -526,5 +526,93 @@ namespace Game.Tests
                 server.Dispose();
             }
         }
+
+        // Reading the rules: a rules set chosen from the rules menu opens on its first spread
+        // with game time paused; Next turns a whole spread and stops at the last, and closing
+        // the rules lets time run again.
+        [Fact]
+        public void TheRulesOpenOnTheirFirstSpreadWithTimePausedAndTurnASpreadAtATime()
+        {
+            PlayerLoop.Reset();
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            new GameObject("events").AddComponent<UnityEngine.EventSystems.EventSystem>().gameObject.AddComponent<solnerex.core.input.context.InputContextManager>();
+            var shield = new GameObject("shield").AddComponent<zen.src.menus.ClickShield>();
+            set(shield, "shield", shield.gameObject.AddComponent<CanvasGroup>());
+            var menu = dialog<zen.menus.RulesChoiceDialog>();
+            var rules = dialog<zen.src.menus.RulesDialog>();
+            var pages = new List<Renderer> { new GameObject("left").AddComponent<MeshRenderer>(), new GameObject("right").AddComponent<MeshRenderer>() };
+            var back = new GameObject("back").AddComponent<UnityEngine.UI.Button>();
+            var next = new GameObject("next").AddComponent<UnityEngine.UI.Button>();
+            set(rules, "pages", pages);
+            set(rules, "BackButton", back);
+            set(rules, "NextButton", next);
+            var textures = Enumerable.Range(0, 4).Select(i => new Texture2D()).ToArray();
+            set(menu, "rulesCollections", new[] { new zen.menus.RulesChoiceDialog.RulesCollection { Pages = textures, Button = new GameObject("base").AddComponent<UnityEngine.UI.Button>() } });
+            CommandUtil.Execute(menu.Show());
+            Assert.True(PlayerLoop.RunUntil(() => zen.src.menus.DialogRenderer.Top == menu, 100));
+
+            menu.SelectRules(0);
+            Assert.True(PlayerLoop.RunUntil(() => zen.src.menus.DialogRenderer.Top == rules && Time.timeScale == 0f, 200));
+            Assert.Equal(new Texture[] { textures[0], textures[1] }, pages.Select(p => p.material.mainTexture).ToArray());
+            Assert.False(back.interactable);
+
+            next.onClick.Invoke();
+            Assert.Equal(new Texture[] { textures[2], textures[3] }, pages.Select(p => p.material.mainTexture).ToArray());
+            Assert.False(next.interactable);
+            Assert.True(back.interactable);
+
+            rules.Hide();
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        // Pausing from the match's Options button stops game time, hints and board selection;
+        // Cancel brings all three back and closes the menu.
+        [Fact]
+        public void TheMatchOptionsPauseTheGameAndCancelResumesIt()
+        {
+            PlayerLoop.Reset();
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            var board = new GameObject("board");
+            var hinter = board.AddComponent<ZenHinter>();
+            var clicks = board.AddComponent<ZenClickAndDrag>();
+            // The board's own frames need a whole match scene; only their switches are read here.
+            hinter.enabled = clicks.enabled = false;
+            var options = dialog<zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer>();
+
+            new GameObject("button").AddComponent<zen.src.match.monobehaviours.OptionsMenuButton>().Open();
+            Assert.True(PlayerLoop.RunUntil(() => options.Visible, 100));
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(hinter.disableHints);
+            Assert.True(clicks.disableSelections);
+
+            options.Cancel();
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(hinter.disableHints);
+            Assert.False(clicks.disableSelections);
+            Assert.False(options.Visible);
+        }
+
+        /// <summary>A dialog of the menus with the animator on its body, as the menu prefabs hold it.</summary>
+        private static T dialog<T>() where T : zen.src.menus.DialogRenderer
+        {
+            var host = new GameObject(typeof(T).Name);
+            var body = new GameObject("body");
+            body.transform.SetParent(host.transform);
+            var animator = body.AddComponent<Animator>();
+            body.SetActive(false);
+            var dialog = host.AddComponent<T>();
+            set(dialog, "animator", animator);
+            return dialog;
+        }
+
+        private static void set(object target, string field, object value)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+                if (info != null) { info.SetValue(target, value); return; }
+            }
+            throw new MissingFieldException(target.GetType().Name, field);
+        }
 }
 }
