@@ -124,11 +124,11 @@ namespace hydra.match.commands.sequences
             CardPresentArea presentArea;
             getPresentArea (entity.Parent, match, out presentEndPoint, out presentArea);
 
-            // The intro command and placing the card in the present area run inside a start-to-end
-            // context, followed by the steps before unpresenting.
-            var present = new KabbageWrapCommand(duringPresent
+            // The intro command and placing the card in the present area run, then the card flies
+            // from its pile to the present area, followed by the steps before unpresenting.
+            var present = new KabbageAnimateMove(duringPresent
                 .Then( presentCard (presentArea, entity))
-                .AsCommand(), context.WithStart(pile).WithEnd(presentEndPoint), new IDataComposition[] { entity })
+                .AsCommand(), context, entityID, pile, presentEndPoint, true)
             .Then( beforeUnpresent)
             .AsCommand();
                 
@@ -142,8 +142,8 @@ namespace hydra.match.commands.sequences
 
             // The card leaves the present area along the reverse path, then the reset command and
             // the remaining steps run.
-            var unpresent = new KabbageWrapCommand(unpresentCard (presentArea).AsCommand(),
-                    context.WithStart(presentEndPoint).WithEnd(pile), new IDataComposition[] { entity })
+            var unpresent = new KabbageAnimateMove(unpresentCard (presentArea).AsCommand(),
+                    context, entityID, presentEndPoint, pile, true)
                 .Then( duringUnpresent)
                 .Then( afterUnpresent)
                 .AsCommand();
