@@ -146,4 +146,6 @@ public class HydraMatchData : EntitiesProvider
     {
         return Finder.FindOrThrow<HydraMatchData>();
     }
+
+    public CardPresentArea PresentScreenCenter { get { return presentArea(CardPresentArea.Area.ScreenCenter); } }
 }

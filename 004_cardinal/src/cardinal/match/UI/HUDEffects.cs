@@ -48,5 +48,26 @@ namespace cardinal.match.UI {
       var effect = player1 ? ( isSurge? player1DrawSurgeEffect : player1DrawEffect) : (isSurge? player2DrawSurgeEffect : player2DrawEffect);
       effect.Play();
     }
+
+    /// <summary>
+    /// Plays the ability's cast and then its resolve effect on that player's side. Null when the
+    /// ability names no effect that has a config.
+    /// </summary>
+    public System.Collections.IEnumerator PlayPlayerEffect(cardinal.attributes.AbilityEffects ability, bool player1) {
+      var match = HydraMatchData.Find();
+      var player = (player1 ? match.Entities.Player1 : match.Entities.Player2).Player;
+      var effects = new System.Collections.Generic.List<System.Collections.IEnumerator>();
+      foreach (var name in new[] { ability.CastEffect, ability.ResolveEffect }) {
+        var config = string.IsNullOrEmpty(name) ? null : MatchEffects.GetConfig(name);
+        if (config != null) {
+          effects.Add(new cardinal.src.match.effects.PlayMatchEffect(config, player));
+        }
+      }
+      return effects.Count == 0 ? null : new solnerex.core.commands.ExecuteSerial(effects);
+    }
+
+    public static HUDEffects Find() {
+      return solnerex.core.Finder.FindOrThrow<HUDEffects>();
+    }
   }
 }

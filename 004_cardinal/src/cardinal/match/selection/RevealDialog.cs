@@ -8,6 +8,7 @@ using solnerex.core.localization;
 using solnerex.core.match;
 using UnityEngine;
 using cardinal.src.ui.commands;
+using cardinal.src.ui;
 using solnerex.core.commands;
 using cardinal.match;
 using solnerex.core.data.composition;
@@ -17,7 +18,7 @@ namespace cardinal.match.selection
     public class RevealDialog : MonoBehaviour
     {
         private HydraMatchData match;
-        private CommonDialogs dialogLookup;
+        private MatchDialogs dialogLookup;
         private TrueTimelineMatchData selectionModel;
         private HydraSelectionControl selection;
         private LocalizedString prompt;
@@ -31,7 +32,7 @@ namespace cardinal.match.selection
         {
             executor = Finder.FindOrThrow<CommandExecutor>();
             match = Finder.FindOrThrow<HydraMatchData>();
-            dialogLookup = CommonDialogs.Find();
+            dialogLookup = MatchDialogs.Find();
             HydraMatchMessageConsumer matchManager = Finder.FindOrThrow<HydraMatchMessageConsumer>();
             selectionModel = matchManager.SelectionModel;
             selection = Finder.FindOrThrow<HydraSelectionControl>();
