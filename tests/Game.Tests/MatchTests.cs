@@ -188,6 +188,7 @@ namespace Game.Tests
             var match = new GameObject("Hydra match").AddComponent<HydraMatchData>();
             match.Configure(new solnerex.core.match.messages.SerializedGameState
             {
+                GameID = game,
                 PlayerAccounts = new[] { account("them"), account("me") },
                 GameOptions = options,
                 Entities = entity("HydraPlayMat", null,
@@ -380,6 +381,88 @@ namespace Game.Tests
             cardinal.src.match.spectator.messages.incoming.HydraObserverInfo found;
             Assert.True(match.ObserverModel.TryFindObserver("friend", out found));
             Assert.Same(friend, found);
+        }
+
+        // Inspecting a card: its hangers name the keywords it has, in the hangers' order, and leave
+        // out the keywords that never get one.
+        [Fact]
+        public void InspectingACardHangsItsKeywordsInOrderLeavingOutTheHiddenOnes()
+        {
+            Finder.ClearCache();
+            new GameObject("Session").AddComponent<cardinal.src.cardsScreen.TextSearchProvider>();
+            PlayerLoop.Frame();
+            var attributes = new MutableAttributes();
+            attributes.GetAttribute(hydra.attributes.HydraAttributes.HydraCardType).Value = hydra.enums.CardTypes.Creature;
+            attributes.GetAttribute(hydra.attributes.HydraAttributes.HydraKeywordList).Value = new[] { hydra.enums.Keywords.Guard, hydra.enums.Keywords.VFX, hydra.enums.Keywords.Charge };
+            var card = HydraArchetypes.Create(new solnerex.core.archetypes.ArchetypeID(Guid.NewGuid()), attributes);
+
+            var hangers = new HangerListData { Data = card.Composition }.Hangers;
+
+            Assert.Equal(new[] { hydra.enums.Keywords.Charge, hydra.enums.Keywords.Guard },
+                System.Linq.Enumerable.Select(System.Linq.Enumerable.OfType<KeywordHangerModel>(hangers), h => h.Keyword));
+        }
+
+        // An emote the opponent sends comes as private chat from a player of the match, and is
+        // queued on that player's emote data; the viewer's own emote chat is not queued again.
+        [Fact]
+        public void TheOpponentsEmoteChatIsQueuedOnTheirSideAndOnesOwnIsNot()
+        {
+            var match = startMatch(null);
+            var session = new GameObject("Session").AddComponent<solnerex.core.session.SessionProvider>();
+            session.gameObject.AddComponent<cardinal.src.chat.ChatQueueProvider>();
+            var voice = new MutableAttributes(hydra.attributes.HydraAttributes.Definitions).GetAttribute(hydra.attributes.HydraAttributes.AvatarVoice);
+            var theirs = new cardinal.emotes.PlaymatEmoteData(voice);
+            var mine = new cardinal.emotes.PlaymatEmoteData(voice);
+            match.Entities.Player2.Player.Add(theirs);
+            match.Entities.Player1.Player.Add(mine);
+            PlayerLoop.Frame();
+            session.DispatchOfflineMessage(new solnerex.core.matchmaking.messages.incoming.MatchFound { GameID = game, Players = new[] { account("me"), account("them") } }, true);
+            foreach (var who in new[] { "me", "them" })
+                session.DispatchOfflineMessage(new solnerex.core.chat.messages.incoming.NotifyPrivateChat
+                {
+                    UserInfo = new solnerex.core.chat.serialization.ChatUserInfo { AccountID = account(who) }, Message = "GoodGame", Purpose = "PLAYMAT_EMOTE"
+                }, true);
+
+            var deliver = new cardinal.src.match.commands.MonitorAndDeliverEmotes(match);
+            deliver.Execute();
+            PlayerLoop.Frame();
+
+            Assert.Equal(1, theirs.Count);
+            Assert.Equal("enum.hydra.enums.Emotes.GoodGame.display", theirs.Peek().Display.Key);
+            Assert.Equal(0, mine.Count);
+        }
+
+        // The experience bar after a match fills from the old progress; passing a level it tells
+        // the toast, which shows the new level with its level-up mark, then fills on to the new
+        // progress.
+        [Fact]
+        public void ThePostMatchXpBarFillsPastALevelAndMarksTheLevelUp()
+        {
+            var toast = new GameObject("Xp toast");
+            var animator = toast.AddComponent<Animator>();
+            var fill = toast.AddComponent<XpBarToastProgressFill>();
+            var renderer = toast.AddComponent<XpBarToast>();
+            var levelUp = new GameObject("Level up");
+            levelUp.transform.SetParent(toast.transform);
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            typeof(XpBarToastProgressFill).GetField("animator", flags).SetValue(fill, animator);
+            typeof(XpBarToast).GetField("rankLabel", flags).SetValue(renderer, toast.AddComponent<UnityEngine.UI.Text>());
+            typeof(XpBarToast).GetField("levelUp", flags).SetValue(renderer, levelUp);
+            var host = new GameObject("Match end");
+            host.AddComponent<TriggeredInstantiator>().Prefab = toast;
+            var type = typeof(XpBarToast).Assembly.GetType("XpProgressDisplay");
+            var display = host.AddComponent(type);
+            var previous = new cardinal.src.profile.ExperienceInfo { Level = 3, CurrentXP = 150, LevelMinXP = 100, NextLevelMinXP = 200 };
+            var current = new cardinal.src.profile.ExperienceInfo { Level = 4, CurrentXP = 250, LevelMinXP = 200, NextLevelMinXP = 400 };
+
+            var play = ((IEnumerator)type.GetMethod("Play").Invoke(display, new object[] { previous, current })).AsCommand();
+            play.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => play.Completed, 1000));
+
+            var shown = host.GetComponentInChildren<XpBarToast>();
+            Assert.Equal("4", shown.GetComponentInChildren<UnityEngine.UI.Text>().text);
+            Assert.True(shown.transform.GetChild(0).gameObject.activeSelf);
+            Assert.Equal(0.25f, shown.GetComponent<Animator>().GetFloat("ProgressValue"), 3);
         }
     }
 }
