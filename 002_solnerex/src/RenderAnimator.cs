@@ -81,6 +81,7 @@ public class RenderAnimator : RenderRequester
                 continue;
             }
 
+            roots[i].InitialConfig = cards[entities[i]];
             roots[i].ActualStartPoint = cards[entities[i]].Transform;
         }
     }

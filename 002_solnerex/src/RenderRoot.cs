@@ -56,4 +56,10 @@ public class RenderRoot : MonoBehaviour
             module.UpdateCard(this, card, config);
         }
     }
+
+    /// <summary>
+    /// The configuration reported for this root's entity when the animator was initialized from
+    /// reported cards; modules read it to restore the card's starting flavours.
+    /// </summary>
+    public VisibilityConfiguration InitialConfig { get; set; }
 }

@@ -11,7 +11,7 @@ using solnerex.core.match.messages.outgoing;
 
 namespace offlinePlay.offlineActions
 {
-    public static class OfflineActionDecorators
+    public static partial class OfflineActionDecorators
     {
         public static OfflineAction WithCost(this OfflineAction action, CostAction cost)
         {

@@ -4,11 +4,10 @@ using offlinePlay.offlineEntities;
 using zen;
 using zen.attributes;
 using zen.enums;
-using zen.src.match.offlinePlay.Entities;
 
 namespace offlinePlay.offlineActions
 {
-  public static class OfflineActionDecorators
+  public static partial class OfflineActionDecorators
   {
     /// <summary>
     /// Registers a trigger that fires if the named player's score is greater than score
