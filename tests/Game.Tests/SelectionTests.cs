@@ -4,8 +4,15 @@ using solnerex.core.eventTriggers.clientActions;
 using solnerex.core.match.delorean;
 using solnerex.core.match.sequence;
 using solnerex.core.match.sequence.messages;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using solnerex.core.match;
+using solnerex.core.match.selection;
+using solnerex.core.session;
 using UnityEngine;
 using Xunit;
+using zen;
 
 namespace Game.Tests
 {
@@ -33,6 +40,76 @@ namespace Game.Tests
             queue.Enqueue(new SequenceMessage(default(SequenceID), new SelectionFinished()));
             Assert.True(PlayerLoop.RunUntil(() => !queue.Blocking, 10));
             Assert.Throws<System.ArgumentException>(() => queue.Enqueue(new SequenceMessage(default(SequenceID), new CustomChoiceRequired())));
+        }
+    
+
+        /// <summary>Stands where the session is: keeps what the selection sends.</summary>
+        private sealed class SentAnswers : MonoBehaviour, ISessionWriter
+        {
+            public readonly List<object> Written = new List<object>();
+            public void Write(object message) { Written.Add(message); }
+            public void WriteSimpleMessage(string name) { Written.Add(name); }
+        }
+
+        // The match scene's selection with the zen factory that ZenSelectionRegistrar gives it:
+        // a tile is placed by its tile, spot and orientation; a lantern exchange takes the bank
+        // lantern first and the hand's last; a dedication sends its type with the colours picked.
+        [Fact]
+        public void TheMatchsSelectionPlacesATileExchangesALanternAndMakesADedication()
+        {
+            PlayerLoop.Reset();
+            solnerex.core.Finder.ClearCache();
+            var scene = new GameObject("Playmat");
+            var sent = scene.AddComponent<SentAnswers>();
+            var selection = scene.AddComponent<solnerex.core.match.selection.Selection>();
+            scene.AddComponent<ZenSelectionRegistrar>();
+            PlayerLoop.Frame();
+            var game = new GameID(Guid.NewGuid());
+            Func<EntityID> id = () => new EntityID(Guid.NewGuid());
+
+            var tile = id();
+            selection.BeginOffer(new TilePlacementRequired { GameID = game, Counter = 1, Tiles = new List<EntityID> { tile, id() }, ValidCoordinates = new List<Tuple<int, int>> { Tuple.Create(0, 1), Tuple.Create(1, 0) } });
+            var placing = Assert.IsType<TilePlacementNode>(selection.CurrentOffer);
+            placing.Select(tile);
+            placing.Advance();
+            var spot = Assert.IsType<CoordinateNode>(selection.CurrentChoice);
+            spot.Select(5, 5);
+            Assert.False(spot.MayAdvance);
+            spot.Select(1, 0);
+            placing.Advance();
+            Assert.IsAssignableFrom<ICustomChoice>(selection.CurrentChoice).Select(3);
+            placing.Advance();
+            var placed = Assert.IsType<TilePlacement>(Assert.Single(sent.Written));
+            Assert.Equal(new object[] { tile, 1, 0, 3, 1 }, new object[] { placed.tile, placed.locationX, placed.locationY, placed.orientation, placed.counter });
+            Assert.Null(selection.CurrentOffer);
+
+            EntityID red = id(), blue = id(), mine = id();
+            selection.BeginOffer(new TradeTargetsRequired { GameID = game, Counter = 2, ValidInBank = new List<EntityID> { red, blue }, ValidInHand = new List<EntityID> { mine } });
+            var trade = Assert.IsType<TradeTargetsNode>(selection.CurrentOffer);
+            trade.Select(mine);
+            trade.Select(blue);
+            trade.IsBankSelected = true;
+            Assert.False(trade.MayAdvance);
+            trade.Select(mine);
+            trade.Advance();
+            Assert.Equal(new[] { blue, mine }, Assert.IsType<TradeTargets>(sent.Written.Last()).trade);
+
+            EntityID pairs = id(), green = id(), white = id(), black = id();
+            selection.BeginOffer(new DedicationTargetsRequired { GameID = game, Counter = 3, Requirements = new List<DedicationRequirements>
+            {
+                new DedicationRequirements { Dedication = pairs, ValidColors = new List<EntityID> { green, white, black }, NumColorsToPick = 2 },
+            } });
+            var dedicating = Assert.IsType<DedicationTargetsNode>(selection.CurrentOffer);
+            dedicating.Select(pairs);
+            dedicating.Advance();
+            var colours = Assert.IsAssignableFrom<IEntityListSelection>(selection.CurrentChoice);
+            colours.Select(black);
+            colours.Select(green);
+            dedicating.Advance();
+            var dedication = Assert.IsType<DedicationTargets>(sent.Written.Last());
+            Assert.Equal(pairs, dedication.dedication[0]);
+            Assert.Equal(new[] { black, green }, ((IEnumerable<EntityID>)dedication.dedication[1]).ToArray());
+            Assert.Equal(3, dedication.counter);
         }
     }
 }
