@@ -111,5 +111,52 @@ namespace Game.Tests
             Assert.Equal(new[] { black, green }, ((IEnumerable<EntityID>)dedication.dedication[1]).ToArray());
             Assert.Equal(3, dedication.counter);
         }
+    
+
+        // The match's message consumer plays what the match sends in arrival order: a named
+        // sequence's messages once its stop has come, and the selection that follows is offered
+        // to the scene's selection, through the zen factory, only after they have played.
+        [Fact]
+        public void TheMatchsMessageConsumerPlaysTheSequenceThenOffersTheSelection()
+        {
+            PlayerLoop.Reset();
+            solnerex.core.Finder.ClearCache();
+            var said = new List<string>();
+            Action<string, LogType> heard = (text, type) => { if (text.StartsWith("I'm sorry, Dave. ")) said.Add(text.Substring(17)); };
+            Debug.Logged += heard;
+            try
+            {
+                var managers = new GameObject("Managers");
+                managers.AddComponent<CommandExecutor>();
+                managers.AddComponent<SessionProvider>();
+                var accounts = managers.AddComponent<solnerex.core.account.AccountProvider>();
+                accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+                accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = new solnerex.core.account.AccountID(Guid.NewGuid()), Attributes = new solnerex.core.attributes.MutableAttributes() });
+                var queue = managers.AddComponent<zen.match.SimpleGameMessageQueue>();
+                var playmat = new GameObject("Playmat");
+                var selection = playmat.AddComponent<solnerex.core.match.selection.Selection>();
+                playmat.AddComponent<ZenSelectionRegistrar>();
+                playmat.AddComponent<zen.match.MatchCommandQueue>();
+                var consumer = playmat.AddComponent<ZenMatchMessageConsumer>();
+                Assert.True(PlayerLoop.RunUntil(() => consumer.Initialized, 10));
+
+                var game = new GameID(Guid.NewGuid());
+                var turn = new SequenceID(Guid.NewGuid());
+                queue.Enqueue(new SequenceMessage(turn, new StartSequence { GameID = game, SequenceID = turn, Name = "Turn" }));
+                queue.Enqueue(new SequenceMessage(turn, new solnerex.core.logging.messages.AIInfoMessage { GameID = game, Message = "one" }));
+                queue.Enqueue(new SequenceMessage(turn, new solnerex.core.logging.messages.AIInfoMessage { GameID = game, Message = "two" }));
+                queue.Enqueue(new SequenceMessage(turn, new StopSequence { GameID = game, SequenceID = turn, Name = "Turn" }));
+                queue.Enqueue(new SequenceMessage(null, new TileRotationRequired { GameID = game, Counter = 4, Tiles = new List<EntityID> { new EntityID(Guid.NewGuid()) } }));
+
+                Assert.True(PlayerLoop.RunUntil(() => selection.CurrentOffer != null, 50));
+                Assert.Equal(new[] { "one", "two" }, said);
+                Assert.IsType<TileRotationNode>(selection.CurrentOffer);
+                Assert.Equal(0, queue.Count);
+            }
+            finally
+            {
+                Debug.Logged -= heard;
+            }
+        }
     }
 }
