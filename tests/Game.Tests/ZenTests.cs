@@ -488,5 +488,131 @@ namespace Game.Tests
             Assert.IsType<zen.src.match.sequences.ZenSerialSequence>(sequences.Create(new solnerex.core.match.sequence.SequenceID(Guid.NewGuid()), "NoSuchSequence", null, none, true));
             Assert.IsType<solnerex.core.match.sequence.commands.NoopSequence>(sequences.Create(trade, "TradeCards", null, none, true));
         }
+
+        // The renegade scoreboard's two fetches run side by side through the server stand-in;
+        // each takes only the reply to its own request, so the whole board lists the account
+        // and a board of other accounts comes back empty.
+        [Fact]
+        public void TwoScoreboardFetchesAtOnceEachTakeTheirOwnReplyFromTheServer()
+        {
+            PlayerLoop.Reset();
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            int port;
+            var server = ServerLinkTests.launchServer(out port);
+            try
+            {
+                var connect = new cardinal.src.login.commands.Connect(new solnerex.core.wargServer.connectors.ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null));
+                connect.Execute();
+                Assert.True(ServerLinkTests.waitFor(() => connect.Completed));
+                var login = new cardinal.narthex.commands.CreateAnonymousAccount(connect.Session, "device-zen-scores");
+                login.Execute();
+                Assert.True(ServerLinkTests.waitFor(() => login.Completed));
+                new GameObject("session").AddComponent<SessionProvider>().Initialize(connect.Session);
+
+                var all = new zen.src.leaderboards.FetchScoreboard(true, 0, 20, null, null);
+                var others = new zen.src.leaderboards.FetchScoreboard(true, 0, 20, null, new[] { new AccountID(Guid.NewGuid()) });
+                var both = new ExecuteParallel(all, others);
+                both.Execute();
+                Assert.True(ServerLinkTests.waitFor(() => both.Completed));
+
+                Assert.Equal(connect.Session.Authentication.Success.Account.Username, all.Scoreboard.scores.Single().screenname);
+                Assert.Empty(others.Scoreboard.scores);
+            }
+            finally
+            {
+                server.Kill(true);
+                server.WaitForExit();
+                server.Dispose();
+            }
+        }
+
+        // Reading the rules: a rules set chosen from the rules menu opens on its first spread
+        // with game time paused; Next turns a whole spread and stops at the last, and closing
+        // the rules lets time run again.
+        [Fact]
+        public void TheRulesOpenOnTheirFirstSpreadWithTimePausedAndTurnASpreadAtATime()
+        {
+            PlayerLoop.Reset();
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            new GameObject("events").AddComponent<UnityEngine.EventSystems.EventSystem>().gameObject.AddComponent<solnerex.core.input.context.InputContextManager>();
+            var shield = new GameObject("shield").AddComponent<zen.src.menus.ClickShield>();
+            set(shield, "shield", shield.gameObject.AddComponent<CanvasGroup>());
+            var menu = dialog<zen.menus.RulesChoiceDialog>();
+            var rules = dialog<zen.src.menus.RulesDialog>();
+            var pages = new List<Renderer> { new GameObject("left").AddComponent<MeshRenderer>(), new GameObject("right").AddComponent<MeshRenderer>() };
+            var back = new GameObject("back").AddComponent<UnityEngine.UI.Button>();
+            var next = new GameObject("next").AddComponent<UnityEngine.UI.Button>();
+            set(rules, "pages", pages);
+            set(rules, "BackButton", back);
+            set(rules, "NextButton", next);
+            var textures = Enumerable.Range(0, 4).Select(i => new Texture2D()).ToArray();
+            set(menu, "rulesCollections", new[] { new zen.menus.RulesChoiceDialog.RulesCollection { Pages = textures, Button = new GameObject("base").AddComponent<UnityEngine.UI.Button>() } });
+            CommandUtil.Execute(menu.Show());
+            Assert.True(PlayerLoop.RunUntil(() => zen.src.menus.DialogRenderer.Top == menu, 100));
+
+            menu.SelectRules(0);
+            Assert.True(PlayerLoop.RunUntil(() => zen.src.menus.DialogRenderer.Top == rules && Time.timeScale == 0f, 200));
+            Assert.Equal(new Texture[] { textures[0], textures[1] }, pages.Select(p => p.material.mainTexture).ToArray());
+            Assert.False(back.interactable);
+
+            next.onClick.Invoke();
+            Assert.Equal(new Texture[] { textures[2], textures[3] }, pages.Select(p => p.material.mainTexture).ToArray());
+            Assert.False(next.interactable);
+            Assert.True(back.interactable);
+
+            rules.Hide();
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        // Pausing from the match's Options button stops game time, hints and board selection;
+        // Cancel brings all three back and closes the menu.
+        [Fact]
+        public void TheMatchOptionsPauseTheGameAndCancelResumesIt()
+        {
+            PlayerLoop.Reset();
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            var board = new GameObject("board");
+            var hinter = board.AddComponent<ZenHinter>();
+            var clicks = board.AddComponent<ZenClickAndDrag>();
+            // The board's own frames need a whole match scene; only their switches are read here.
+            hinter.enabled = clicks.enabled = false;
+            var options = dialog<zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer>();
+
+            new GameObject("button").AddComponent<zen.src.match.monobehaviours.OptionsMenuButton>().Open();
+            Assert.True(PlayerLoop.RunUntil(() => options.Visible, 100));
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(hinter.disableHints);
+            Assert.True(clicks.disableSelections);
+
+            options.Cancel();
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(hinter.disableHints);
+            Assert.False(clicks.disableSelections);
+            Assert.False(options.Visible);
+        }
+
+        /// <summary>A dialog of the menus with the animator on its body, as the menu prefabs hold it.</summary>
+        private static T dialog<T>() where T : zen.src.menus.DialogRenderer
+        {
+            var host = new GameObject(typeof(T).Name);
+            var body = new GameObject("body");
+            body.transform.SetParent(host.transform);
+            var animator = body.AddComponent<Animator>();
+            body.SetActive(false);
+            var dialog = host.AddComponent<T>();
+            set(dialog, "animator", animator);
+            return dialog;
+        }
+
+        private static void set(object target, string field, object value)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+                if (info != null) { info.SetValue(target, value); return; }
+            }
+            throw new MissingFieldException(target.GetType().Name, field);
+        }
 }
 }
