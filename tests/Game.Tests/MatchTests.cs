@@ -402,34 +402,31 @@ namespace Game.Tests
                 System.Linq.Enumerable.Select(System.Linq.Enumerable.OfType<KeywordHangerModel>(hangers), h => h.Keyword));
         }
 
-        // An emote the opponent sends comes as private chat from a player of the match, and is
-        // queued on that player's emote data; the viewer's own emote chat is not queued again.
+        // An emote the opponent sends comes as private chat from a player of the found match, and
+        // is queued on the emote data the match gives that player; the viewer's own emote chat is
+        // not queued again.
         [Fact]
         public void TheOpponentsEmoteChatIsQueuedOnTheirSideAndOnesOwnIsNot()
         {
-            var match = startMatch(null);
-            var session = new GameObject("Session").AddComponent<solnerex.core.session.SessionProvider>();
-            session.gameObject.AddComponent<cardinal.src.chat.ChatQueueProvider>();
-            var voice = new MutableAttributes(hydra.attributes.HydraAttributes.Definitions).GetAttribute(hydra.attributes.HydraAttributes.AvatarVoice);
-            var theirs = new cardinal.emotes.PlaymatEmoteData(voice);
-            var mine = new cardinal.emotes.PlaymatEmoteData(voice);
-            match.Entities.Player2.Player.Add(theirs);
-            match.Entities.Player1.Player.Add(mine);
+            var main = new GameObject("Main");
+            var session = main.AddComponent<solnerex.core.session.SessionProvider>();
+            main.AddComponent<cardinal.src.chat.ChatQueueProvider>();
             PlayerLoop.Frame();
             session.DispatchOfflineMessage(new solnerex.core.matchmaking.messages.incoming.MatchFound { GameID = game, Players = new[] { account("me"), account("them") } }, true);
+            var match = startMatch(null);
             foreach (var who in new[] { "me", "them" })
                 session.DispatchOfflineMessage(new solnerex.core.chat.messages.incoming.NotifyPrivateChat
                 {
                     UserInfo = new solnerex.core.chat.serialization.ChatUserInfo { AccountID = account(who) }, Message = "GoodGame", Purpose = "PLAYMAT_EMOTE"
                 }, true);
 
-            var deliver = new cardinal.src.match.commands.MonitorAndDeliverEmotes(match);
-            deliver.Execute();
+            new cardinal.src.match.commands.MonitorAndDeliverEmotes(match).Execute();
             PlayerLoop.Frame();
 
+            var theirs = match.Entities.Player2.Player.GetOne<EmoteData>();
             Assert.Equal(1, theirs.Count);
             Assert.Equal("enum.hydra.enums.Emotes.GoodGame.display", theirs.Peek().Display.Key);
-            Assert.Equal(0, mine.Count);
+            Assert.Equal(0, match.Entities.Player1.Player.GetOne<EmoteData>().Count);
         }
 
         // The experience bar after a match fills from the old progress; passing a level it tells

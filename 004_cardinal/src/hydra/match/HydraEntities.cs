@@ -49,6 +49,7 @@ namespace hydra.match {
             result.initialize(playmat);
             result.configurePlayer(result.Player1.Player);
             result.configurePlayer(result.Player2.Player);
+            result.configureEmotes();
             return result;
         }
 
@@ -105,6 +106,23 @@ namespace hydra.match {
             player.Add(new TurnTimerData(timers, playerAttr.GetAttribute(HydraAttributes.Timers)),
                 new PromptTimerData(timers, playerAttr.GetAttribute(HydraAttributes.Timers)), new PlayerTimer(), isActive,
                 new PlayerDisconnectData(isActive, Playmat.GetOne<HydraPlaymatData>(), playerAttr.GetAttribute(HydraAttributes.HydraDisconnectLoseTurn)));
+        }
+
+        /// <summary>
+        /// Each player's emote lines, in its avatar's voice. The viewing player's own are never
+        /// blocked. The other player's can be blocked by its BEAM account (the opponent's emote
+        /// menu) where the social system runs, as it does once logged in; without it (an offline
+        /// match) they are plain playmat lines too.
+        /// </summary>
+        void configureEmotes() {
+            ReadOnlyAttributes self = Player1.Player;
+            ReadOnlyAttributes other = Player2.Player;
+            Player1.Player.Add(new cardinal.emotes.PlaymatEmoteData(self.GetAttribute(HydraAttributes.AvatarVoice)));
+            if (Finder.TryFind<cardinal.src.social.provider.CardinalSocialProvider>() != null) {
+                Player2.Player.Add(new cardinal.emotes.PlayerEmoteData(other.GetAttribute(HydraAttributes.AvatarVoice), other.GetAttribute(HydraAttributes.AssociatedBEAMAccount)));
+            } else {
+                Player2.Player.Add(new cardinal.emotes.PlaymatEmoteData(other.GetAttribute(HydraAttributes.AvatarVoice)));
+            }
         }
 
         void introducePlayerEntity(MutablePlayerEntities player, EntityComponent entity) {
