@@ -203,5 +203,11 @@ namespace UnityEngine
                 return parent == null ? inverse : inverse * parent.worldToLocalMatrix;
             }
         }
+
+        /// <summary>Moves this transform before its parent's other children.</summary>
+        public void SetAsFirstSibling()
+        {
+            SetSiblingIndex(0);
+        }
     }
 }

@@ -10,5 +10,17 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name { get; private set; }
+
+        /// <summary>A scene the manager handed out is loaded: loads finish at once.</summary>
+        public bool isLoaded
+        {
+            get { return name != null; }
+        }
+
+        /// <summary>Scenes are not written, so a loaded scene holds no objects of its own.</summary>
+        public GameObject[] GetRootGameObjects()
+        {
+            return new GameObject[0];
+        }
     }
 }

@@ -112,5 +112,14 @@ namespace solnerex.core.commands
         {
             return new Either<T>(command, choose, _ => ifTrue, _ => ifFalse);
         }
+
+        /// <summary>
+        /// Once the command has run, starts all of the next commands together and completes when
+        /// every one has.
+        /// </summary>
+        public static Command ThenParallel(this IEnumerator command, params IEnumerator[] then)
+        {
+            return command.Then(new ExecuteParallel(Array.ConvertAll(then, AsCommand)));
+        }
     }
 }

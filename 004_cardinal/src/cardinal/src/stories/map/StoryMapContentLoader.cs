@@ -11,6 +11,7 @@ using cardinal.src.account;
 using cardinal.src.stories.data;
 using cardinal.src.stories.commands;
 using cardinal.src.stories.storylanding;
+using cardinal.src.profile;
 
 namespace cardinal.src.stories.map
 {

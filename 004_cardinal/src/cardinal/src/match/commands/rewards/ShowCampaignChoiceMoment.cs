@@ -88,7 +88,7 @@ namespace cardinal.src.match.commands.rewards
             {
                 // postChoiceTranscripts is indexed by choice, so it needs an entry for every
                 // option the dialog offers.
-                yield return CommandUtil.Execute(new PlayMograph(null, postChoiceTranscripts[returnData.ChoiceIndex], true));
+                yield return CommandUtil.Execute(new PlayMovieRenderer(null, postChoiceTranscripts[returnData.ChoiceIndex], false, true));
             }
         }
 
