@@ -60,18 +60,19 @@ namespace cardinal.adventure.adventureStore
         }
 
         /// <summary>
-        /// The purchase model is built only after the async product data load finishes; without a
-        /// virtual price for this currency it stays null and the button never becomes interactable.
+        /// The purchase model is built only after the wallet and the feature switchboard have
+        /// loaded; without a virtual price for this currency it stays null and the button never
+        /// becomes interactable.
         /// </summary>
         private IEnumerator initializeModel()
         {
             var walletProvider = Finder.FindOrThrow<WalletProvider>();
             var featureSwitchboard = Finder.FindOrThrow<FeatureSwitchboard>();
-            var loader = new LoadAsyncData(model.ID.Type, model.ID.ID.ToString(), ((ProductDefModel) walletProvider.Data.ProductModel).Data, ((ProductDefModel) featureSwitchboard.Provider.Data.ProductModel).Data);
+            var loader = new LoadAsyncData(walletProvider, featureSwitchboard);
             yield return loader;
             if (model.GetVirtualPrice(getCurrencyName()) == null)
             {
-                Debug.LogError(string.Format("Cannot instantiate {0} without {1}.", model.Name, getCurrencyName()));
+                Debug.LogError(string.Format("Cannot instantiate {0} without {1}.", model.ArchetypeID, getCurrencyName()));
                 yield break;
             }
             purchaseModel = new ArenaPurchaseModel(model,getCurrencyName());
