@@ -3,6 +3,8 @@
 // no games are played and no tournament ends here, so there is never a reward to claim. A draft
 // pick or colour choice: the stand-in holds no drafts, so every one is refused for the draft the client named.
 // A tournament reward claim: no run of a tournament ends here, so the claim is refused.
+// A game of a tournament run is queued like any match request. A play-by-mail turn: the game the
+// client named is found at once, as a match with no options (the play-by-mail kind).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -10,12 +12,22 @@ namespace GameServer
 {
 	public static class Modes
 	{
-		/// <summary>Adds the reply for a leaderboard reward query, a reward claim or a draft pick; false for any other message.</summary>
+		/// <summary>Adds the reply for a leaderboard reward query, a reward claim, a draft pick, a run's game or a play-by-mail turn; false for any other message.</summary>
 		public static bool Answer(List<string> joinedTournaments, string name, JsonObject fields, List<JsonObject> replies)
 		{
 			if (name == "DraftSelection" || name == "AdventureModeColorSelection")
 			{
 				replies.Add(Answers.Envelope("DraftError", new JsonObject { ["instanceID"] = fields["instanceID"]?.DeepClone(), ["error"] = "draft.error.noDraft" }));
+				return true;
+			}
+			if (name == "StartAsyncTournamentGame")
+			{
+				replies.Add(Answers.Envelope("MatchQueueEntered", new JsonObject()));
+				return true;
+			}
+			if (name == "PlayPBMTurn")
+			{
+				replies.Add(Answers.Envelope("MatchFound", new JsonObject { ["gameID"] = fields["gameID"]?.DeepClone(), ["players"] = new JsonArray(), ["gameOptions"] = new JsonObject() }));
 				return true;
 			}
 			if (name == "ClaimAsyncTournamentReward")

@@ -477,6 +477,42 @@ namespace Game.Tests
             Assert.True(display.Completed);
         }
 
+        [Fact]
+        public void PlayingAGauntletRunsGameQueuesItsMatchWithTheEntrysOwnDeck()
+        {
+            var session = connectedSession();
+            var matchmaking = session.gameObject.AddComponent<solnerex.core.matchmaking.MatchmakingProvider>();
+            matchmaking.SetSource(new cardinal.matchMaking.CardinalMatchmakingSource(session));
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            var tournament = new AsyncTournamentDefinition { ID = new TournamentID(Guid.NewGuid()), Run = new AsyncTournamentRun { MaxWins = 7, MaxLosses = 3 } };
+            var progress = new AsyncTournamentProgress { TournamentID = tournament.ID, EntryID = new solnerex.core.tournament.TournamentEntryID(Guid.NewGuid()) };
+            bool started = false;
+            var play = typeof(cardinal.src.gauntlet.GauntletModel).Assembly.GetType("cardinal.src.gauntlet.PlayGauntletGame");
+            executor.Execute((Command)Activator.CreateInstance(play, tournament, progress, (Action)(() => started = true), null));
+
+            // Without deck switching no deck is chosen: the run's game is asked for at once.
+            Assert.True(started);
+            var request = Assert.IsType<StartAsyncTournamentGame>(matchmaking.Current.Request);
+            Assert.Equal(progress.EntryID, request.EntryID);
+            Assert.Null(request.DeckID);
+            Assert.True(ServerLinkTests.waitFor(() => matchmaking.Current.Status == solnerex.core.matchmaking.Statuses.QUEUED));
+        }
+
+        [Fact]
+        public void PlayingAPlayByMailTurnEndsOnceTheServerFindsThatGame()
+        {
+            var session = connectedSession();
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            var game = new solnerex.core.match.GameID(Guid.NewGuid());
+            solnerex.core.match.GameID found = null;
+            session.AddListener<solnerex.core.matchmaking.messages.incoming.MatchFound>(m => found = m.GameID);
+
+            var turn = new zen.src.matchMaking.commands.PlayPBMTurnCommand(game);
+            executor.Execute(turn);
+            Assert.True(ServerLinkTests.waitFor(() => turn.Completed));
+            Assert.Equal(game, found);
+        }
+
         private sealed class CountingSource : solnerex.core.matchmaking.IMatchmakingSource
         {
             public int Cancels;
