@@ -1,5 +1,4 @@
 using cardinal.data;
-using cardinal.scenes.transitions;
 using cardinal.src.common;
 using cardinal.src.scenes.transitions;
 using cardinal.src.util;
@@ -7,7 +6,6 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.commerce;
 using solnerex.core.data.composition;
-using solnerex.core.data.operators;
 using hydra.commerce.commands;
 using hydra.commerce.data;
 using System;
@@ -86,8 +84,8 @@ namespace cardinal.src.commerce.openPacks
             yield return new WaitUntil(() => DisconnectionNotifier.Instance.IsConnected);
 
             animator = GetComponent<Animator>();
-            executor = CommandExecutor.FindOrThrow();
-            products = ProductsProvider.FindOrThrow();
+            executor = Finder.FindOrThrow<CommandExecutor>();
+            products = ProductsProvider.Find();
 
             dragController.OnDragStateChanged += handleDragStateChanged;
 

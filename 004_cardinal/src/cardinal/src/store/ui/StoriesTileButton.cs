@@ -5,9 +5,7 @@ using cardinal.src.stories;
 using cardinal.src.ui;
 using cardinal.store.ui;
 using solnerex.core.commands;
-using solnerex.core.commands.HydraCommands;
 using cardinal.src.store.data;
-using cardinal.src.store.messages.Text;
 
 namespace cardinal.src.store.ui
 {
