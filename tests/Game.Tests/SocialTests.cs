@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using cardinal.match.spectator.commands;
 using cardinal.match.spectator.messages.incoming;
 using cardinal.narthex.commands;
+using cardinal.src.social;
 using cardinal.src.match.commands;
 using cardinal.src.match.spectator.messages.incoming;
 using cardinal.src.social.data;
@@ -147,6 +149,61 @@ namespace Game.Tests
             me.OnReceivedFriendRequest += r => received = r;
             run(me.UpdateFriendRequests().AsCommand());
             Assert.Null(received);
+        }
+
+        [Fact]
+        public void AfterLoginThePlayerFindsAnotherAddsThemAndRemovesTheFriend()
+        {
+            int port;
+            servers.Add(ServerLinkTests.launchServer(out port, "--friends"));
+            string theirSession;
+            var theirs = loginWithFriends(port, "device-r2", out theirSession);
+            // Their session stays open on its own object, out of the way of the boot's; the
+            // managers outlive the scene changes, as the boot keeps them.
+            var theirProvider = UnityEngine.Object.FindObjectOfType<SessionProvider>().gameObject;
+            UnityEngine.Object.DontDestroyOnLoad(theirProvider);
+            theirProvider.SetActive(false);
+            UnityEngine.Object.DontDestroyOnLoad(Finder.FindOrThrow<CommandExecutor>().gameObject);
+            Finder.ClearCache();
+            var them = new TALDENOFriendsService(theirs.Options["friendsURL"], theirSession);
+            var localizer = L.Localizer;
+            try
+            {
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600), Program.BootSteps.FirstOrDefault(step => !step.Item2())?.Item1);
+                // An existing player's login, as the login's own steps take it.
+                var connection = new NarthexConnect("127.0.0.1", port, "US", "device-r1");
+                run(connection);
+                var login = new cardinal.src.foyer.commands.WargBeamAuthenticate(connection.Session, "rook", "secret", connection.DeviceID);
+                run(login);
+                Finder.FindOrThrow<SessionProvider>().Initialize(connection.Session);
+
+                // The login made the social system, which starts on the friends session granted.
+                var social = Finder.FindOrThrow<cardinal.src.social.provider.ISocialProvider>();
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return social.IsActive(); }, 5000));
+                IList<Friend> found = null;
+                run(social.SearchForUsers(theirs.Authentication.Success.Account.Username, users => found = users, error => { }).AsCommand());
+                var other = Assert.Single(found);
+                Assert.Equal(theirs.Authentication.Success.Account.AccountID.ToString(), other.AccountID.ToString());
+
+                bool sent = false;
+                social.InitiateFriendRequest(other.AccountID, () => sent = true);
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return sent; }, 3000));
+                them.AcceptFriendRequestByAccountID(connection.Session.Authentication.Success.Account.AccountID.ToString());
+                Friend added = null, removed = null;
+                social.OnFriendAdded += friend => added = friend;
+                social.OnFriendRemoved += friend => removed = friend;
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); if (added == null) social.UpdateAllData(); return added != null; }, 3000));
+
+                social.Unfriend(added);
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return removed != null; }, 3000));
+                Assert.Empty(social.CurrentFriends);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
         }
 
         /// <summary>A guest's session on the server stand-in, and the friends session granted with it.</summary>
