@@ -531,6 +531,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGuestLinksToANameAndPasswordAndTakesTheNameButAnEmptyPasswordIsRefused()
+        {
+            var mine = connect(connector(startServer()));
+            run(new CreateAnonymousAccount(mine, "device-l"));
+            var provider = new GameObject("session").AddComponent<SessionProvider>();
+            var accounts = provider.gameObject.AddComponent<AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            new WargAccountSource(accounts, provider);
+            provider.Initialize(mine);
+
+            var refused = new cardinal.src.login.anonymous.commands.LinkAccountFromAnonymous(false, "device-l", linkForm("knight", ""));
+            run(refused);
+            Assert.True(refused.Status().Failed);
+            Assert.Null(refused.AccountLinked);
+
+            var link = new cardinal.src.login.anonymous.commands.LinkAccountFromAnonymous(false, "device-l", linkForm("knight", "secret"));
+            run(link);
+            Assert.True(link.Status().Succeeded);
+            Assert.NotNull(link.AccountLinked);
+            Assert.Equal("knight", accounts.Account.Username);
+        }
+
+        /// <summary>The linking form's login fields, as the guest's registration builds them.</summary>
+        private static DataComposition linkForm(string name, string pass)
+        {
+            return new DataComposition(
+                new FormValidationGroup("Login", new cardinal.narthex.data.LoginUsernameData(name), new cardinal.narthex.data.LoginPasswordData(pass)),
+                new cardinal.src.login.legaldocs.PresignedLegalDocs());
+        }
+
+        [Fact]
         public void AGuestAccountCountsAsAGuestUntilTheServerClearsTheFlag()
         {
             var accounts = new GameObject("account").AddComponent<AccountProvider>();
