@@ -4,7 +4,8 @@
 // pick or colour choice: the stand-in holds no drafts, so every one is refused for the draft the client named.
 // A tournament reward claim: no run of a tournament ends here, so the claim is refused.
 // A game of a tournament run is queued like any match request. A play-by-mail turn: the game the
-// client named is found at once, as a match with no options (the play-by-mail kind).
+// client named is found at once, as a match with no options (the play-by-mail kind). A story
+// choice: the stand-in holds no scenarios, so no choice is on offer and every one is refused.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -12,7 +13,7 @@ namespace GameServer
 {
 	public static class Modes
 	{
-		/// <summary>Adds the reply for a leaderboard reward query, a reward claim, a draft pick, a run's game or a play-by-mail turn; false for any other message.</summary>
+		/// <summary>Adds the reply for a leaderboard reward query, a reward claim, a draft pick, a run's game, a play-by-mail turn or a story choice; false for any other message.</summary>
 		public static bool Answer(List<string> joinedTournaments, string name, JsonObject fields, List<JsonObject> replies)
 		{
 			if (name == "DraftSelection" || name == "AdventureModeColorSelection")
@@ -28,6 +29,11 @@ namespace GameServer
 			if (name == "PlayPBMTurn")
 			{
 				replies.Add(Answers.Envelope("MatchFound", new JsonObject { ["gameID"] = fields["gameID"]?.DeepClone(), ["players"] = new JsonArray(), ["gameOptions"] = new JsonObject() }));
+				return true;
+			}
+			if (name == "CampaignChoice")
+			{
+				replies.Add(Answers.Envelope("CampaignChoiceInvalid", new JsonObject()));
 				return true;
 			}
 			if (name == "ClaimAsyncTournamentReward")

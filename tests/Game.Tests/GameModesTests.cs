@@ -513,6 +513,17 @@ namespace Game.Tests
             Assert.Equal(game, found);
         }
 
+        [Fact]
+        public void AStoryChoiceTheServerHoldsNoOfferForIsRefused()
+        {
+            var session = connectedSession();
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            var send = new cardinal.src.match.commands.rewards.SendCampaignChoiceMoment(new cardinal.src.campaign.messages.outgoing.CampaignChoice(new solnerex.core.localization.LocalizableText("campaign.choice.light")));
+            executor.Execute(send);
+            Assert.True(ServerLinkTests.waitFor(() => send.Completed));
+            Assert.True(send.Status().Failed);
+        }
+
         private sealed class CountingSource : solnerex.core.matchmaking.IMatchmakingSource
         {
             public int Cancels;
