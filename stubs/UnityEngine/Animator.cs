@@ -88,5 +88,8 @@ namespace UnityEngine
 
         /// <summary>The stand-in's controllers have one layer, under the engine's default name.</summary>
         public string GetLayerName(int layerIndex) { return layerIndex == 0 ? "Base Layer" : null; }
+
+        /// <summary>The controller the animator runs.</summary>
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
     }
 }

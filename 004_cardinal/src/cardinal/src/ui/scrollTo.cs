@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using solnerex.core;
-using sausage.editor;
-using sausage.src.services.assert;
 
 namespace cardinal.src.ui
 {

@@ -59,5 +59,30 @@ namespace solnerex.core.ui.moz
 			}
 			return new ScreenRect(min.x, min.y, max.x - min.x, max.y - min.y);
 		}
+
+		/// <summary>
+		/// Moves the transform so that it stands at the screen point on the canvas.
+		/// </summary>
+		public static void PlaceAtScreenPoint(Transform transform, Vector2 screenPoint, Canvas canvas)
+		{
+			transform.position = canvas.transform.TransformPoint(ScreenPointToCanvasPoint(screenPoint, canvas));
+		}
+
+		/// <summary>
+		/// The screen area the rect would cover if the root that holds it stood at the screen
+		/// position; without a rect, the bare point.
+		/// </summary>
+		public static ScreenRect GetScreenRectForRectAtRootScreenPosition(Vector2 rootScreenPosition, RectTransform rect, Transform root, Canvas canvas)
+		{
+			if (rect == null)
+			{
+				return new ScreenRect(rootScreenPosition.x, rootScreenPosition.y, 0f, 0f);
+			}
+
+			Rect local = rect.rect;
+			Vector3 offset = canvas.transform.InverseTransformPoint(rect.position) - canvas.transform.InverseTransformPoint(root.position);
+			var placement = new GlobalTransform(offset, Vector3.one, Quaternion.identity);
+			return GetScreenRectForCanvasBoundsAtRootScreenPosition(rootScreenPosition, new Bounds(local.center, local.size), placement, canvas, 1f);
+		}
 	}
 }

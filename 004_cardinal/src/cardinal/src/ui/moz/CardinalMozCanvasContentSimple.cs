@@ -1,6 +1,5 @@
 using solnerex.core.ui.moz.implementations;
 using UnityEngine;
-using cardinal.src.storefront.compByND;
 using cardinal.src.cardsScreen;
 using solnerex.core.data.composition;
 using hydra.deckeditor;

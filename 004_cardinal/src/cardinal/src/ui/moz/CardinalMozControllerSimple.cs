@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using solnerex.core.ui.moz;
-using solnerex.core.ui.moz.cfrp.implementations;
 using cardinal.src.cardsScreen;
 using cardinal.src.ui.moz;
 

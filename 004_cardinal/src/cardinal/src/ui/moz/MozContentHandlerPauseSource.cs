@@ -41,7 +41,7 @@ namespace cardinal.src.ui.moz
 
         /// <summary>
         /// Waits for the match model to initialize, since the match type is only read after that;
-        /// only scripted matches join the pause pool.
+        /// only scripted (tutorial) matches join the pause pool.
         /// </summary>
         private IEnumerator configurePausePool()
         {
@@ -52,7 +52,7 @@ namespace cardinal.src.ui.moz
                 yield return null;
             }
 
-            if (model.MatchType == MatchType.SCRIPT)
+            if (model.MatchType == hydra.enums.MatchType.Tutorial)
             {
                 pausePool = PauseTimePool.Find();
                 pausePool.AddSource( this );

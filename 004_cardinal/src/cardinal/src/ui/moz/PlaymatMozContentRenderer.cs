@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using cardinal.card.data;
-using cardinal.match.cards.media;
 using cardinal.renderer.configData;
 using solnerex.core.data.composition;
 using solnerex.core.match;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using cardinal.match.cards.media;
 using cardinal.renderer.configData;
-using cardinal.src.ui.dragAndDrop;
 using solnerex.core;
 using solnerex.core.data.composition;
 using solnerex.core.match;
