@@ -86,5 +86,44 @@ namespace UnityEngine
         {
             get { return DeviceType.Desktop; }
         }
+
+        /// <summary>The battery's charge from 0 to 1, as the system reports it (/sys/class/power_supply); -1 without a battery.</summary>
+        public static float batteryLevel
+        {
+            get
+            {
+                string battery = batteryFolder();
+                return battery == null ? -1f : int.Parse(File.ReadAllText(Path.Combine(battery, "capacity")).Trim()) / 100f;
+            }
+        }
+
+        /// <summary>The battery's state, as the system reports it (/sys/class/power_supply); Unknown without a battery.</summary>
+        public static BatteryStatus batteryStatus
+        {
+            get
+            {
+                string battery = batteryFolder();
+                if (battery == null)
+                    return BatteryStatus.Unknown;
+                switch (File.ReadAllText(Path.Combine(battery, "status")).Trim())
+                {
+                    case "Charging": return BatteryStatus.Charging;
+                    case "Discharging": return BatteryStatus.Discharging;
+                    case "Not charging": return BatteryStatus.NotCharging;
+                    case "Full": return BatteryStatus.Full;
+                    default: return BatteryStatus.Unknown;
+                }
+            }
+        }
+
+        private static string batteryFolder()
+        {
+            const string supplies = "/sys/class/power_supply";
+            if (Directory.Exists(supplies))
+                foreach (var folder in Directory.GetDirectories(supplies, "BAT*"))
+                    if (File.Exists(Path.Combine(folder, "capacity")) && File.Exists(Path.Combine(folder, "status")))
+                        return folder;
+            return null;
+        }
     }
 }

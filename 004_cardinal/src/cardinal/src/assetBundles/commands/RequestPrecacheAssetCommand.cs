@@ -1,3 +1,4 @@
+using solnerex.core;
 using solnerex.core.commands;
 using solnerex.u5bundles.bundles;
 using System.Collections;
@@ -48,7 +49,7 @@ namespace cardinal.src.assetBundles.commands
 				yield break;
 			}
 
-			var request = requester.Get<T>(asset);
+			var request = requester.Get<T>(asset, RequestPriority.Normal);
 			if(request == null)
 			{
 				yield break;
@@ -59,7 +60,7 @@ namespace cardinal.src.assetBundles.commands
 				yield return null;
 			}
 
-			if (request.State == AssetRequestStates.Success)
+			if (request.State == AssetRequestStates.Loaded)
 			{
 				cache.AddObject(request.AssetName, request.Asset);
 			}

@@ -1,4 +1,3 @@
-using cardinal.src.camera;
 using solnerex.core.data.providers;
 using solnerex.core.match;
 using hydra.enums;
