@@ -283,6 +283,42 @@ namespace Game.Tests
             }
         }
 
+        // The notices load with the session as the start sets them up; a notice stays unseen until
+        // the player has seen it, a notice sent twice is kept once, and an acknowledged one is gone.
+        [Fact]
+        public void ServerNoticesStayUnseenUntilSeenAndGoOnceAcknowledged()
+        {
+            PlayerLoop.Reset();
+            var session = new GameObject("session").AddComponent<solnerex.core.session.SessionProvider>();
+            session.gameObject.AddComponent<CommandExecutor>();
+            var notifications = session.gameObject.AddComponent<solnerex.core.notifications.Notifications>();
+            notifications.SetSource(new solnerex.core.notifications.WargNotificationsSource(session, solnerex.core.notifications.WargNotificationsSource.NEVER_AUTO_ACKNOWLEDGE));
+            PlayerLoop.Frame();
+            System.Func<object, solnerex.core.notifications.messages.incoming.Notification> notice = payload => new solnerex.core.notifications.messages.incoming.Notification
+                { NotificationID = new solnerex.core.notifications.NotificationID(System.Guid.NewGuid()), Payload = payload };
+
+            var load = new solnerex.core.data.async.LoadAsyncData(notifications);
+            Finder.FindOrThrow<CommandExecutor>().Execute(load);
+            var rewards = notice(new cardinal.src.rewards.messages.incoming.HaveSomeRewards());
+            session.DispatchOfflineMessage(new solnerex.core.notifications.messages.incoming.NotificationsRequested { NotificationList = new[] { rewards } }, true);
+            Assert.True(PlayerLoop.RunUntil(() => load.Completed, 10));
+
+            solnerex.core.notifications.messages.incoming.Notification found;
+            Assert.True(notifications.TryGet<cardinal.src.rewards.messages.incoming.HaveSomeRewards>(out found));
+            Assert.Same(rewards, Assert.Single(notifications.Unseen));
+            notifications.MarkSeen(rewards.ID);
+            Assert.Empty(notifications.Unseen);
+
+            var later = notice("later");
+            session.DispatchOfflineMessage(later, true);
+            session.DispatchOfflineMessage(later, true);
+            Assert.Same(later, Assert.Single(notifications.Unseen));
+
+            notifications.Acknowledge(rewards);
+            Assert.False(notifications.TryGet<cardinal.src.rewards.messages.incoming.HaveSomeRewards>(out found));
+            Assert.Same(later, Assert.Single(notifications.Unseen));
+        }
+
         public class MonoBehaviourHolder : MonoBehaviour
         {
         }
