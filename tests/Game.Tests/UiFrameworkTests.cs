@@ -319,6 +319,58 @@ namespace Game.Tests
             Assert.Same(later, Assert.Single(notifications.Unseen));
         }
 
+        // The landing waits until the daily goals and the message of the day have loaded, then
+        // runs its sequence through to the end, where a landing opened for the deck choice is back
+        // to its default mode (tutorials and tooltips already seen, the message already read).
+        [Fact]
+        public void TheLandingRunsItsSequenceOnceTheGoalsAndTheMessageOfTheDayHaveLoaded()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            string previous = System.Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid() + ".json"));
+            try
+            {
+                var session = new GameObject("session").AddComponent<solnerex.core.session.SessionProvider>();
+                session.gameObject.AddComponent<CommandExecutor>();
+                session.gameObject.AddComponent<SceneTransitionProvider>();
+                var settings = new solnerex.core.attributes.MutableAttributes(zen.attributes.ZenAttributes.Definitions);
+                // Landing tooltips (124), pack tutorial (131) and profile tutorial (132) seen.
+                settings.SetAttribute(zen.attributes.ZenAttributes.AccountSettings.Factory(new Dictionary<int, int> { { 124, 0 }, { 131, 0 }, { 132, 0 } }));
+                var accounts = session.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+                accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+                accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = new solnerex.core.account.AccountID(System.Guid.NewGuid()), Attributes = settings });
+                session.gameObject.AddComponent<solnerex.core.settings.serverSettings.storage.WargServerSettingStorage>();
+                session.gameObject.AddComponent<hydra.dailyGoals.WargDailyGoals>();
+                session.gameObject.AddComponent<cardinal.src.landing.WargMotd>();
+                var model = session.gameObject.AddComponent<cardinal.src.landing.LandingModel>();
+                cardinal.preferences.Prefs.LastSeenMotd.Set("7");
+                PlayerLoop.Frame();
+                model.AcknowledgeAll();
+                model.OpenToDeckSelect(true, null);
+
+                var landing = new GameObject("landing");
+                landing.SetActive(false);
+                var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                typeof(cardinal.src.campaign.PacksTutorialPrompt).GetField("packDoinker", flags).SetValue(landing.AddComponent<cardinal.src.campaign.PacksTutorialPrompt>(), new GameObject("doinker"));
+                landing.AddComponent(typeof(LandingScene).Assembly.GetType("cardinal.src.landing.LandingFunnelToProfileTutorial"));
+                typeof(LandingScene).GetField("tooltipDemonstrator", flags).SetValue(landing.AddComponent<LandingScene>(), landing.AddComponent<cardinal.src.landing.LandingButtonTooltipDemonstrator>());
+                landing.SetActive(true);
+
+                Assert.False(PlayerLoop.RunUntil(() => model.OpenMode != cardinal.src.landing.LandingModel.OpenModes.DeckSelect, 10));
+                session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"GuildQuestDetails\",\"value\":{\"info\":[]}}"), true);
+                session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"GuildQuestOffer\",\"value\":{\"info\":[]}}"), true);
+                session.DispatchOfflineMessage(new cardinal.src.landing.messages.incoming.MessageOfTheDay { ID = "7", Title = "motd.title", Message = "motd.message" }, true);
+                Assert.True(PlayerLoop.RunUntil(() => model.OpenMode == cardinal.src.landing.LandingModel.OpenModes.Default, 300));
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
+
         public class MonoBehaviourHolder : MonoBehaviour
         {
         }
