@@ -371,6 +371,63 @@ namespace Game.Tests
             }
         }
 
+        // Hovering a card stack in the deck editor shows its preview: the stack's handler takes the
+        // shared preview, which puts a copy of the card into the render pass; a drag closes it.
+        [Fact]
+        public void HoveringADeckStackShowsItsPreviewUntilADragStarts()
+        {
+            PlayerLoop.Reset();
+            System.Action<object, string, object> set = (target, field, value) =>
+                target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+            var scene = new GameObject("scene");
+            scene.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            scene.AddComponent<DeckEditorConfiguration>();
+            var drag = scene.AddComponent<DragProvider>();
+            var canvas = new GameObject("canvas").AddComponent<Canvas>();
+            var preview = new GameObject("preview");
+            preview.transform.SetParent(canvas.transform, false);
+            preview.AddComponent<Animator>();
+            var renderer = preview.AddComponent<cardinal.src.ui.moz.CardinalMozContentRenderer>();
+            var moz = new GameObject("moz");
+            moz.SetActive(false);
+            var controller = moz.AddComponent<cardinal.src.ui.moz.DeckEditorMozController>();
+            set(controller, "sourceWatcher", moz.AddComponent<solnerex.core.ui.moz.implementations.MozMarkupWatcher>());
+            set(controller, "contentRenderer", renderer);
+            foreach (var handler in new[] { "cardStackMoz", "deckTileMoz", "defaultMoz" })
+                set(controller, handler, new GameObject(handler).AddComponent<cardinal.src.ui.moz.CardinalMozContentHandler>());
+            moz.SetActive(true);
+
+            var stack = new GameObject("stack");
+            stack.AddComponent<cardinal.src.cardsScreen.IgnoredByOverlayMozMarkup>();
+            var card = new solnerex.core.data.composition.DataComposition(new hydra.deckeditor.data.DeckEditorRendererMode());
+            stack.AddComponent<SubscriptionProvider>().Data = card;
+            set(stack.AddComponent<cardinal.src.ui.moz.MozDeckEditorStackMarkup>(), "stackType", cardinal.src.ui.moz.StackType.CardStack);
+            var hit = new RaycastHit { collider = stack.AddComponent<BoxCollider>() };
+            PlayerLoop.Frame();
+            Assert.False(renderer.Active);
+
+            MouseManager.CurrentCollisions.Data.Add(new CameraRaycastHit(null, hit));
+            try
+            {
+                PlayerLoop.Frame();
+                Assert.True(renderer.Active);
+                Assert.Same(card, renderer.TargetData);
+                var shown = Assert.Single(solnerex.core.rendererManagement.RendererManager.Get().GetCards(), pair => pair.Value.Show);
+                Assert.NotSame(card, shown.Key);
+                Assert.True(shown.Key.Has<hydra.deckeditor.data.DeckEditorRendererMode>());
+
+                drag.IsDragging = true;
+                PlayerLoop.Frame();
+                Assert.False(renderer.Active);
+                Assert.DoesNotContain(solnerex.core.rendererManagement.RendererManager.Get().GetCards(), pair => pair.Value.Show);
+            }
+            finally
+            {
+                MouseManager.CurrentCollisions.Data.Clear();
+                PlayerLoop.Reset();
+            }
+        }
+
         public class MonoBehaviourHolder : MonoBehaviour
         {
         }
