@@ -36,7 +36,7 @@ namespace cardinal.src.movies.commands
 				bool waiting = true;
 				while (waiting)
 				{
-					waiting = player.Control.CanPlay();
+					waiting = !player.Control.CanPlay();
 					yield return null;
 				}
 			}
