@@ -165,6 +165,43 @@ namespace Game.Tests
             }
         }
 
+        // The promo codes asked for before the session is up are fetched once it connects; a code
+        // the server pushes later is kept under its type, the lowest code first.
+        [Fact]
+        public void PromoCodesAreFetchedOnConnectAndAPushedCodeIsKeptByItsType()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            int port;
+            using (var server = ServerLinkTests.launchServer(out port))
+            {
+                try
+                {
+                    new GameObject("executor").AddComponent<CommandExecutor>();
+                    var session = new GameObject("connection").AddComponent<solnerex.core.session.SessionProvider>();
+                    var codes = session.gameObject.AddComponent<cardinal.src.crossMarketing.PromoCodesProvider>();
+                    PlayerLoop.Frame();
+                    var load = new LoadAsyncData(codes);
+                    CommandUtil.Execute(load);
+                    var gateway = new solnerex.core.wargServer.connectors.ThrottledGatewayConnector("127.0.0.1", port, false, "test", new System.Collections.Generic.Dictionary<string, string>(), null, null, null);
+                    session.Initialize(gateway.Connect());
+
+                    Assert.True(ServerLinkTests.waitFor(() => load.Completed));
+                    Assert.Null(codes.GetCode("steam"));
+                    foreach (var code in new[] { "B-2", "A-1" })
+                        session.DispatchOfflineMessage(new cardinal.src.crossMarketing.messages.incoming.NewPromoCode
+                            { Code = new cardinal.src.crossMarketing.data.PromoCode { CodeType = "steam", Code = code } }, true);
+                    Assert.Equal("A-1", codes.GetCode("steam"));
+                }
+                finally
+                {
+                    server.Kill(true);
+                    PlayerLoop.Reset();
+                }
+            }
+        }
+
         /// <summary>The account's achievements, as the server would have sent them.</summary>
         private sealed class KnownAchievements : VersionedModel, solnerex.core.achievements.IAchievementsSource
         {
