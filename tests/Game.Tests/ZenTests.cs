@@ -592,6 +592,31 @@ namespace Game.Tests
             Assert.False(options.Visible);
         }
 
+        // The cheat console's showopponenthand: the opponent's hand, face down until then, is
+        // laid out face up from the next pass on, and its hidden-card tooltip goes away.
+        [Fact]
+        public void TheShowOpponentHandCheatTurnsTheOpponentsHandFaceUp()
+        {
+            PlayerLoop.Reset();
+            var host = new GameObject("console");
+            host.AddComponent<CommandExecutor>();
+            var cheats = host.AddComponent<solnerex.core.cheats.Cheats>();
+            var hand = new GameObject("opponentHand");
+            var tooltip = hand.AddComponent<BoxCollider>();
+            var area = hand.AddComponent<cardinal.src.match.cardAreas.CardAreaWithManualCheatReveal>();
+            // The area's own frames need a match's renderers; only its layout is read here.
+            area.enabled = false;
+            var layout = typeof(cardinal.src.match.cardAreas.CardAreaWithManualCheatReveal).GetMethod("mutateTransform", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            Func<Quaternion> laidOut = () => ((LocalTransform)layout.Invoke(area, new object[] { new solnerex.core.data.composition.DataComposition(), LocalTransform.IdentityTransform })).rotation;
+            Assert.NotEqual(Quaternion.identity, laidOut());
+
+            cheats.RunCheat("ShowOpponentHand");
+            PlayerLoop.Frame();
+
+            Assert.Equal(Quaternion.identity, laidOut());
+            Assert.True(tooltip == null);
+        }
+
         /// <summary>A dialog of the menus with the animator on its body, as the menu prefabs hold it.</summary>
         private static T dialog<T>() where T : zen.src.menus.DialogRenderer
         {
