@@ -32,7 +32,8 @@ namespace hydra.data.account
 				new AccountGuildData( rval.GetAttribute( HydraAttributes.GuildPointsMap )),
 				new AccountGuestData( rval.Attributes ), new AccountAvatarData( rval.Attributes ), new AccountTitleData( rval.Attributes ),
 				new FeatureLocks( rval.Attributes ), new ArenaTierData( rval.Attributes ), new LastUsedDeck( rval.Attributes ),
-				new StoryChoicesData( rval.Attributes ));
+				new StoryChoicesData( rval.Attributes ), new CampaignChoiceOfferData( rval.Attributes ),
+				new CardProgressionOfferData( rval.GetAttribute( HydraAttributes.CardProgressionOffers )));
 
 			return rval;
 		}
