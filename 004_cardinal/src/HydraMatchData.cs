@@ -92,6 +92,9 @@ public class HydraMatchData : EntitiesProvider
         Entities.Playmat.TryGetOne(out playmat);
         Mulligan = new MulliganModel(playmat);
         Waiting = new WaitingOnPlayers(Entities.Player1.Player.EntityID, Entities.Player2.Player.EntityID);
+        // The other player's emotes come as private chat of this game, delivered while the chat
+        // belongs to it.
+        Finder.FindOrThrow<solnerex.core.commands.CommandExecutor>().Execute(new cardinal.src.match.commands.MonitorAndDeliverEmotes(this));
     }
 
     public CardPresentArea PresentCenter { get { return presentArea(CardPresentArea.Area.Center); } }

@@ -420,7 +420,6 @@ namespace Game.Tests
                     UserInfo = new solnerex.core.chat.serialization.ChatUserInfo { AccountID = account(who) }, Message = "GoodGame", Purpose = "PLAYMAT_EMOTE"
                 }, true);
 
-            new cardinal.src.match.commands.MonitorAndDeliverEmotes(match).Execute();
             PlayerLoop.Frame();
 
             var theirs = match.Entities.Player2.Player.GetOne<EmoteData>();
