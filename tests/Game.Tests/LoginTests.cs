@@ -539,7 +539,11 @@ namespace Game.Tests
             var accounts = provider.gameObject.AddComponent<AccountProvider>();
             accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
             new WargAccountSource(accounts, provider);
+            // The login's own answer (the documents to sign) is read before the link is asked for.
+            bool docs = false;
+            provider.AddListener<cardinal.login.messages.incoming.RequiredLegalDocs>(msg => docs = true);
             provider.Initialize(mine);
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return docs; }, 3000));
 
             var refused = new cardinal.src.login.anonymous.commands.LinkAccountFromAnonymous(false, "device-l", linkForm("knight", ""));
             run(refused);
