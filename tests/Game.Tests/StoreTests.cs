@@ -252,6 +252,70 @@ namespace Game.Tests
             Assert.Same(basic, renderer.sharedMaterials);
         }
 
+        // An earned title chosen in the profile's title list becomes the profile's title.
+        [Fact]
+        public void AnEarnedTitleChosenInTheProfileBecomesItsTitle()
+        {
+            var earned = new solnerex.core.achievements.AchievementID(System.Guid.NewGuid());
+            var unearned = new solnerex.core.achievements.AchievementID(System.Guid.NewGuid());
+            var achievements = GameObject.Find("session").AddComponent<solnerex.core.achievements.Achievements>();
+            achievements.SetSource(new KnownAchievements(
+                new solnerex.core.achievements.AchievementComponent(earned, new LocalizableText("Earned"), title("a")),
+                new solnerex.core.achievements.AchievementComponent(unearned, new LocalizableText("Unearned"), title("b"))));
+            new GameObject("connection").AddComponent<solnerex.core.session.SessionProvider>();
+            GameObject.Find("session").GetComponent<LocaleProvider>().Initialize(TextLocalization.Locale.en_US);
+            var assembly = typeof(cardinal.GameInit).Assembly;
+
+            // The title item prefab, as the profile scene holds it.
+            var prefabs = new GameObject("prefabs");
+            prefabs.SetActive(false);
+            var item = new GameObject("item");
+            item.transform.SetParent(prefabs.transform);
+            item.AddComponent<Animator>();
+            var prefab = item.AddComponent(assembly.GetType("cardinal.src.profile.rendering.TitleItemRenderer"));
+            foreach (var field in new[] { "Name", "AchievedText", "UnachievedText", "UnachievedProgress" })
+                set(prefab, field, part<UnityEngine.UI.Text>(item, field));
+            set(prefab, "toggle", part<UnityEngine.UI.Toggle>(item, "toggle"));
+            set(prefab, "progressBarFill", part<UnityEngine.UI.Image>(item, "fill"));
+            foreach (var field in new[] { "progressBarRoot", "commonBacker", "rareBacker", "epicBacker" })
+                set(prefab, field, part<Transform>(item, field).gameObject);
+
+            // The profile screen: its provider holds the profile and the title shown, the list below it.
+            var screen = new GameObject("profile");
+            var quests = screen.AddComponent<SubscriptionProvider>();
+            set(screen.AddComponent(assembly.GetType("cardinal.src.profile.ProfileController")), "quests", quests);
+            var list = new GameObject("titles");
+            list.transform.SetParent(screen.transform);
+            set(list.AddComponent(assembly.GetType("cardinal.src.profile.rendering.TitlesRenderer")), "titleItemPrefab", prefab);
+            var shown = new cardinal.src.profile.VersionedTitleData(null);
+            quests.Data = new solnerex.core.data.composition.DataComposition(new cardinal.src.profile.data.ProfileData(new cardinal.src.profile.Profile
+                { Titles = new[] { new cardinal.src.profile.Title { ID = earned, Activations = 1 }, new cardinal.src.profile.Title { ID = unearned, Activations = 0 } } }), shown);
+            PlayerLoop.Frame();
+            PlayerLoop.Frame();
+
+            var items = System.Array.FindAll(list.GetComponentsInChildren<MonoBehaviour>(), b => b.GetType() == prefab.GetType());
+            Assert.Equal(2, items.Length);
+            var chosen = System.Array.Find(items, i => earned.Equals(prefab.GetType().GetProperty("AchievementID").GetValue(i)));
+            chosen.GetComponentInChildren<UnityEngine.UI.Toggle>().isOn = true;
+            Assert.Equal(earned, shown.Id);
+        }
+
+        private static MutableAttributes title(string name)
+        {
+            var attributes = new MutableAttributes();
+            attributes.GetAttribute(HydraAttributes.AssociatedTitle).Value = new LocalizableText(name);
+            attributes.GetAttribute(HydraAttributes.ActivationsNeeded).Value = 1;
+            attributes.GetAttribute(HydraAttributes.Description).Value = new LocalizableText(name);
+            return attributes;
+        }
+
+        private static T part<T>(GameObject parent, string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go.GetComponent<T>() ?? go.AddComponent<T>();
+        }
+
         // A chest of rewards becomes one reward of its container: gold adds up, and the flavor of
         // the last reward read is the one shown.
         [Fact]
