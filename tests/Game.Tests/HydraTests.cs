@@ -551,6 +551,57 @@ namespace Game.Tests
             ParticleSystem[] played = System.Array.FindAll(Object.FindObjectsOfType<ParticleSystem>(), p => p.isPlaying);
             Assert.Equal("player2DeathEffect", Assert.Single(played).name);
         }
+
+        // A present sequence shows the card introduced in it in the present area until the reset
+        // that follows, then takes it back; the steps between run while it is shown.
+        [Fact]
+        public void APresentSequenceShowsItsIntroducedCardUntilItsReset()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            var managers = new GameObject("managers");
+            managers.AddComponent<CommandExecutor>();
+            managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            managers.AddComponent<Configurations>();
+            var match = new GameObject("match").AddComponent<HydraMatchData>();
+            var hand = entity("hand1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand",
+                entity("card", "me", "com.sylevia.hydra.rules.entities.HydraCard", null));
+            ((MutableAttributes)hand.Attributes).SetAttribute(HydraAttributes.HydraControllingPlayer.Factory(new EntityID(Id("p1"))));
+            match.Configure(new SerializedGameState
+            {
+                PlayerAccounts = new[] { new AccountID(Id("them")), new AccountID(Id("me")) },
+                Entities = entity("mat", null, "com.sylevia.hydra.rules.entities.HydraPlayMat", null,
+                    entity("p1", "me", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null,
+                        entity("deck1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "deck"),
+                        entity("discard1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "discard"),
+                        hand),
+                    entity("p2", "them", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null))
+            }, new AccountID(Id("me")));
+            var curves = new GameObject("curves");
+            curves.AddComponent<CardAnimations>().Default = new AnimationClip { name = "default", length = 0.5f };
+            curves.AddComponent<MatchCurves>();
+            curves.AddComponent<MoveAnimations>();
+            var farm = curves.AddComponent<cardinal.src.prefabs.KabbageFarm>();
+            typeof(cardinal.src.prefabs.KabbageFarm).GetField("kabbages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(farm, new cardinal.src.prefabs.KabbageLookup());
+            var area = new GameObject("present").AddComponent<CardPresentArea>();
+            typeof(CardPresentArea).GetField("area", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(area, CardPresentArea.Area.Player1Right);
+            PlayerLoop.Frame();
+
+            var card = new EntityID(Id("card"));
+            var intro = new solnerex.core.match.commands.messageCommands.EntityIntroducedCommand(new EntityIntroduced { EntityID = card, EntityName = "card", AttributeMap = new MutableAttributes(HydraAttributes.Definitions) });
+            solnerex.core.data.composition.DataComposition shown = null;
+            var look = new AtomicAction(() => shown = area.Card);
+            var reset = new solnerex.core.match.commands.messageCommands.AttributesResetCommand(new AttributesReset { EntityID = card });
+            solnerex.core.match.sequence.commands.ISequenceToCommandFactory sequences = new hydra.match.delorean.HydraSequenceCommands();
+            var command = sequences.Create(new solnerex.core.match.sequence.SequenceID(Id("seq")), "Present", null, new List<Command> { intro, look, reset }, true);
+            Assert.IsType<hydra.match.commands.sequences.PresentSequence>(command);
+            command.Execute();
+
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 2000));
+            Assert.Same(match.Entities.All[card].Composition, shown);
+            Assert.Null(area.Card);
+        }
     }
 }
 
