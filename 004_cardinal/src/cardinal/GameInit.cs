@@ -60,6 +60,8 @@ namespace cardinal
 			executor = Finder.FindOrThrow<CommandExecutor>();
 			SessionProvider session = Finder.FindOrThrow<SessionProvider>();
 			session.gameObject.AddComponent<GamePreloader>();
+			// The locale that the number and time formats read; a language given on the command line wins.
+			session.gameObject.AddComponent<cardinal.src.localization.LocaleProvider>().Initialize(Finder.FindOrThrow<cardinal.src.login.CommandLineArgs>().Locale);
 			yield return executor.Execute(new InitLocalization(Prefs.SavedLocale.Get().Get(), false));
 			InitAttributes();
 			AccountProvider accounts = session.gameObject.AddComponent<AccountProvider>();
@@ -79,6 +81,7 @@ namespace cardinal
 			Scenarios scenarios = session.gameObject.AddComponent<Scenarios>();
 			scenarios.SetSource(new WargScenariosSource(session, new HydraScenarios(), null));
 			session.gameObject.AddComponent<WargServerSettingStorage>();
+			session.gameObject.AddComponent<HydraSessionOptions>();
 
 			Notifications notifications = session.gameObject.AddComponent<Notifications>();
 			notifications.SetSource(new WargNotificationsSource(session, WargNotificationsSource.NEVER_AUTO_ACKNOWLEDGE));
