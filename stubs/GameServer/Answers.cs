@@ -145,6 +145,7 @@ namespace GameServer
 					if (Shell.Answer(name, replies)) break;
 					if (Versus.Answer(account, push, name, fields, replies)) break;
 					if (Zen.Answer(account, name, fields, replies)) break;
+					if (Hydra.Answer(name, replies)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
 						replies.Add(authenticateCredentials(value, fields));
 					break;

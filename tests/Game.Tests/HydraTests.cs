@@ -11,6 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
+    [Collection("Engine")]
     public class HydraTests
     {
         [Fact]
@@ -31,20 +32,27 @@ namespace Game.Tests
         [Fact]
         public void TheAccountProviderBuildsTheAccountWithItsServerSettings()
         {
-            // The account as the server's account message gives it.
+            // The account provider as GameInit wires it: the account from the login's answer, then
+            // the server's pushed update of its settings.
+            UnityEngine.PlayerLoop.Reset();
             var attributes = new MutableAttributes(ZenAttributes.Definitions);
             attributes.SetAttribute(ZenAttributes.AccountSettings.Factory(new Dictionary<int, int> { { 4, 1 } }));
             var id = new AccountID(Guid.NewGuid());
-            IAccountFactory factory = new HydraAccountProvider();
+            var session = new UnityEngine.GameObject("session").AddComponent<solnerex.core.session.SessionProvider>();
+            var accounts = session.gameObject.AddComponent<AccountProvider>();
+            accounts.SetSource(new WargAccountSource(accounts, session));
+            accounts.SetFactory(new HydraAccountProvider());
+            accounts.Initialize(new SerializableAccount { Username = "ann", AccountID = id, Attributes = attributes });
 
-            AccountComponent account = factory.Create(new SerializableAccount { Username = "ann", AccountID = id, Attributes = attributes });
+            var update = new MutableAttributes(ZenAttributes.Definitions);
+            update.SetAttribute(ZenAttributes.AccountSettings.Factory(new Dictionary<int, int> { { 4, 2 } }));
+            session.DispatchOfflineMessage(new solnerex.core.account.messages.incoming.AccountPropertiesUpdated { AccountID = id, Attributes = update }, true);
 
-            Assert.Equal("ann", account.Username);
-            Assert.Equal(id, account.AccountID);
-            var settings = account.GetOne<ServerSettingsData>();
+            Assert.Equal("ann", accounts.Account.Username);
+            var settings = accounts.Account.GetOne<ServerSettingsData>();
             int value;
             Assert.True(settings.TryGetValue(4, out value));
-            Assert.Equal(1, value);
+            Assert.Equal(2, value);
             Assert.False(settings.TryGetValue(5, out value));
         }
     }
@@ -655,32 +663,6 @@ namespace Game.Tests
             var reward = Assert.Single(Assert.Single(rewards.Batches).Rewards);
             Assert.Equal(new AchievementID(title), reward.Composition.GetOne<AchievementTitleData>().TitleID);
         }
-
-        // The account built by the program's own account factory carries the guild points the
-        // daily goals read, and the goals load from the quest messages.
-        [Fact]
-        public void DailyGoalsLoadOnTheFactorysAccount()
-        {
-            PlayerLoop.Reset();
-            Finder.ClearCache();
-            ReflectionTypeInitializer.Initialize();
-            var session = new GameObject("session").AddComponent<SessionProvider>();
-            var accounts = session.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
-            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
-            var attributes = new MutableAttributes();
-            attributes.GetAttribute(hydra.attributes.HydraAttributes.GuildPointsMap).Value = new Dictionary<string, int> { { "Mages", 7 } };
-            accounts.Initialize(new solnerex.core.account.SerializableAccount { Attributes = attributes });
-            var goals = session.gameObject.AddComponent<WargDailyGoals>();
-            PlayerLoop.Frame();
-
-            ((IAsyncData)goals).Request();
-            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"GuildQuestDetails\",\"value\":{\"info\":[]}}"), true);
-            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"GuildQuestOffer\",\"value\":{\"info\":[]}}"), true);
-
-            Assert.True(goals.Initialized);
-            Assert.Equal(7, accounts.Account.GetOne<AccountGuildData>().GetGuildPoints(Guilds.Mages));
-            Assert.Equal("Mages", goals.GetGuild(Guilds.Mages).Guild);
-        }
     }
 }
 
@@ -724,6 +706,27 @@ namespace Game.Tests
             var session = new GameObject(name).AddComponent<SessionProvider>();
             session.Initialize(new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null).Connect());
             return session;
+        }
+
+        // The account built by the program's own account factory carries the guild points the
+        // daily goals read, and the goals load from the server's answers to their quest requests.
+        [Fact]
+        public void DailyGoalsLoadOnTheFactorysAccount()
+        {
+            var session = connect("session");
+            var accounts = session.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            var attributes = new MutableAttributes();
+            attributes.GetAttribute(hydra.attributes.HydraAttributes.GuildPointsMap).Value = new Dictionary<string, int> { { "Mages", 7 } };
+            accounts.Initialize(new solnerex.core.account.SerializableAccount { Attributes = attributes });
+            var goals = session.gameObject.AddComponent<hydra.dailyGoals.WargDailyGoals>();
+            PlayerLoop.Frame();
+
+            ((solnerex.core.data.async.IAsyncData)goals).Request();
+
+            Assert.True(ServerLinkTests.waitFor(() => goals.Initialized));
+            Assert.Equal(7, accounts.Account.GetOne<AccountGuildData>().GetGuildPoints(hydra.enums.Guilds.Mages));
+            Assert.Equal("Mages", goals.GetGuild(hydra.enums.Guilds.Mages).Guild);
         }
 
         [Fact]
