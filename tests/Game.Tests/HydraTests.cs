@@ -11,6 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
+    [Collection("Engine")]
     public class HydraTests
     {
         [Fact]
@@ -31,20 +32,27 @@ namespace Game.Tests
         [Fact]
         public void TheAccountProviderBuildsTheAccountWithItsServerSettings()
         {
-            // The account as the server's account message gives it.
+            // The account provider as GameInit wires it: the account from the login's answer, then
+            // the server's pushed update of its settings.
+            UnityEngine.PlayerLoop.Reset();
             var attributes = new MutableAttributes(ZenAttributes.Definitions);
             attributes.SetAttribute(ZenAttributes.AccountSettings.Factory(new Dictionary<int, int> { { 4, 1 } }));
             var id = new AccountID(Guid.NewGuid());
-            IAccountFactory factory = new HydraAccountProvider();
+            var session = new UnityEngine.GameObject("session").AddComponent<solnerex.core.session.SessionProvider>();
+            var accounts = session.gameObject.AddComponent<AccountProvider>();
+            accounts.SetSource(new WargAccountSource(accounts, session));
+            accounts.SetFactory(new HydraAccountProvider());
+            accounts.Initialize(new SerializableAccount { Username = "ann", AccountID = id, Attributes = attributes });
 
-            AccountComponent account = factory.Create(new SerializableAccount { Username = "ann", AccountID = id, Attributes = attributes });
+            var update = new MutableAttributes(ZenAttributes.Definitions);
+            update.SetAttribute(ZenAttributes.AccountSettings.Factory(new Dictionary<int, int> { { 4, 2 } }));
+            session.DispatchOfflineMessage(new solnerex.core.account.messages.incoming.AccountPropertiesUpdated { AccountID = id, Attributes = update }, true);
 
-            Assert.Equal("ann", account.Username);
-            Assert.Equal(id, account.AccountID);
-            var settings = account.GetOne<ServerSettingsData>();
+            Assert.Equal("ann", accounts.Account.Username);
+            var settings = accounts.Account.GetOne<ServerSettingsData>();
             int value;
             Assert.True(settings.TryGetValue(4, out value));
-            Assert.Equal(1, value);
+            Assert.Equal(2, value);
             Assert.False(settings.TryGetValue(5, out value));
         }
     }
@@ -551,6 +559,57 @@ namespace Game.Tests
             ParticleSystem[] played = System.Array.FindAll(Object.FindObjectsOfType<ParticleSystem>(), p => p.isPlaying);
             Assert.Equal("player2DeathEffect", Assert.Single(played).name);
         }
+
+        // A present sequence shows the card introduced in it in the present area until the reset
+        // that follows, then takes it back; the steps between run while it is shown.
+        [Fact]
+        public void APresentSequenceShowsItsIntroducedCardUntilItsReset()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            var managers = new GameObject("managers");
+            managers.AddComponent<CommandExecutor>();
+            managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            managers.AddComponent<Configurations>();
+            var match = new GameObject("match").AddComponent<HydraMatchData>();
+            var hand = entity("hand1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand",
+                entity("card", "me", "com.sylevia.hydra.rules.entities.HydraCard", null));
+            ((MutableAttributes)hand.Attributes).SetAttribute(HydraAttributes.HydraControllingPlayer.Factory(new EntityID(Id("p1"))));
+            match.Configure(new SerializedGameState
+            {
+                PlayerAccounts = new[] { new AccountID(Id("them")), new AccountID(Id("me")) },
+                Entities = entity("mat", null, "com.sylevia.hydra.rules.entities.HydraPlayMat", null,
+                    entity("p1", "me", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null,
+                        entity("deck1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "deck"),
+                        entity("discard1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "discard"),
+                        hand),
+                    entity("p2", "them", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null))
+            }, new AccountID(Id("me")));
+            var curves = new GameObject("curves");
+            curves.AddComponent<CardAnimations>().Default = new AnimationClip { name = "default", length = 0.5f };
+            curves.AddComponent<MatchCurves>();
+            curves.AddComponent<MoveAnimations>();
+            var farm = curves.AddComponent<cardinal.src.prefabs.KabbageFarm>();
+            typeof(cardinal.src.prefabs.KabbageFarm).GetField("kabbages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(farm, new cardinal.src.prefabs.KabbageLookup());
+            var area = new GameObject("present").AddComponent<CardPresentArea>();
+            typeof(CardPresentArea).GetField("area", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(area, CardPresentArea.Area.Player1Right);
+            PlayerLoop.Frame();
+
+            var card = new EntityID(Id("card"));
+            var intro = new solnerex.core.match.commands.messageCommands.EntityIntroducedCommand(new EntityIntroduced { EntityID = card, EntityName = "card", AttributeMap = new MutableAttributes(HydraAttributes.Definitions) });
+            solnerex.core.data.composition.DataComposition shown = null;
+            var look = new AtomicAction(() => shown = area.Card);
+            var reset = new solnerex.core.match.commands.messageCommands.AttributesResetCommand(new AttributesReset { EntityID = card });
+            solnerex.core.match.sequence.commands.ISequenceToCommandFactory sequences = new hydra.match.delorean.HydraSequenceCommands();
+            var command = sequences.Create(new solnerex.core.match.sequence.SequenceID(Id("seq")), "Present", null, new List<Command> { intro, look, reset }, true);
+            Assert.IsType<hydra.match.commands.sequences.PresentSequence>(command);
+            command.Execute();
+
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 2000));
+            Assert.Same(match.Entities.All[card].Composition, shown);
+            Assert.Null(area.Card);
+        }
     }
 }
 
@@ -604,32 +663,6 @@ namespace Game.Tests
             var reward = Assert.Single(Assert.Single(rewards.Batches).Rewards);
             Assert.Equal(new AchievementID(title), reward.Composition.GetOne<AchievementTitleData>().TitleID);
         }
-
-        // The account built by the program's own account factory carries the guild points the
-        // daily goals read, and the goals load from the quest messages.
-        [Fact]
-        public void DailyGoalsLoadOnTheFactorysAccount()
-        {
-            PlayerLoop.Reset();
-            Finder.ClearCache();
-            ReflectionTypeInitializer.Initialize();
-            var session = new GameObject("session").AddComponent<SessionProvider>();
-            var accounts = session.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
-            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
-            var attributes = new MutableAttributes();
-            attributes.GetAttribute(hydra.attributes.HydraAttributes.GuildPointsMap).Value = new Dictionary<string, int> { { "Mages", 7 } };
-            accounts.Initialize(new solnerex.core.account.SerializableAccount { Attributes = attributes });
-            var goals = session.gameObject.AddComponent<WargDailyGoals>();
-            PlayerLoop.Frame();
-
-            ((IAsyncData)goals).Request();
-            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"GuildQuestDetails\",\"value\":{\"info\":[]}}"), true);
-            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"GuildQuestOffer\",\"value\":{\"info\":[]}}"), true);
-
-            Assert.True(goals.Initialized);
-            Assert.Equal(7, accounts.Account.GetOne<AccountGuildData>().GetGuildPoints(Guilds.Mages));
-            Assert.Equal("Mages", goals.GetGuild(Guilds.Mages).Guild);
-        }
     }
 }
 
@@ -673,6 +706,27 @@ namespace Game.Tests
             var session = new GameObject(name).AddComponent<SessionProvider>();
             session.Initialize(new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null).Connect());
             return session;
+        }
+
+        // The account built by the program's own account factory carries the guild points the
+        // daily goals read, and the goals load from the server's answers to their quest requests.
+        [Fact]
+        public void DailyGoalsLoadOnTheFactorysAccount()
+        {
+            var session = connect("session");
+            var accounts = session.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            var attributes = new MutableAttributes();
+            attributes.GetAttribute(hydra.attributes.HydraAttributes.GuildPointsMap).Value = new Dictionary<string, int> { { "Mages", 7 } };
+            accounts.Initialize(new solnerex.core.account.SerializableAccount { Attributes = attributes });
+            var goals = session.gameObject.AddComponent<hydra.dailyGoals.WargDailyGoals>();
+            PlayerLoop.Frame();
+
+            ((solnerex.core.data.async.IAsyncData)goals).Request();
+
+            Assert.True(ServerLinkTests.waitFor(() => goals.Initialized));
+            Assert.Equal(7, accounts.Account.GetOne<AccountGuildData>().GetGuildPoints(hydra.enums.Guilds.Mages));
+            Assert.Equal("Mages", goals.GetGuild(hydra.enums.Guilds.Mages).Guild);
         }
 
         [Fact]
