@@ -11,5 +11,6 @@ namespace solnerex.core.attributes
     {
         public static AttributeDefinition<LocalizableText> Name = new AttributeDefinition<LocalizableText>(10140);
         public static AttributeDefinition<RewardDefinition[]> Rewards = new AttributeDefinition<RewardDefinition[]>(10630);
+        public static AttributeDefinition<bool?> IsDeleted = new AttributeDefinition<bool?>(10130);
     }
 }

@@ -1,7 +1,10 @@
+using JsonFx.Json;
+
 namespace solnerex.core.attributes
 {
     /// <summary>
-    /// Read access to one attribute. The values live here; MutableAttribute adds the writes.
+    /// Read access to one attribute. The values live here; MutableAttribute adds the writes. It
+    /// travels as its key and values under their JsonNames.
     /// </summary>
     public abstract class ReadOnlyAttribute<V> : IAttribute<V>
     {
@@ -17,21 +20,25 @@ namespace solnerex.core.attributes
             _Key = key;
         }
 
+        [JsonName("name")]
         public int Name
         {
             get { return this._Key; }
         }
 
+        [JsonName("value")]
         public V Value
         {
             get { return this.value; }
         }
 
+        [JsonName("originalValue")]
         public V OriginalValue
         {
             get { return this.originalValue; }
         }
 
+        [JsonName("modValue")]
         public V ModValue
         {
             get { return this.modValue; }
