@@ -30,7 +30,14 @@ namespace solnerex.core.attributes
             if (targetType == typeof(MutableAttributes) && peek.TokenType == ModelTokenType.ArrayBegin)
             {
                 var attributes = new MutableAttributes();
-                attributes.UpdateWith((IAttribute[])analyzer.ConsumeArray(tokens, typeof(IAttribute[])));
+                foreach (IAttribute attribute in (IAttribute[])analyzer.ConsumeArray(tokens, typeof(IAttribute[])))
+                {
+                    // An attribute of a key the definitions don't know is read as null and left out.
+                    if (attribute != null)
+                    {
+                        attributes.SetAttribute(attribute);
+                    }
+                }
                 result = attributes;
                 return true;
             }
@@ -40,7 +47,7 @@ namespace solnerex.core.attributes
                 // type of the values.
                 var fields = (Dictionary<string, object>)analyzer.ConsumeValue(tokens, typeof(Dictionary<string, object>), false);
                 var definition = (IAttributeDefinition)read(analyzer, fields, "name", typeof(IAttributeDefinition));
-                result = definition.Factory(read(analyzer, fields, "value", definition.ValueType),
+                result = definition == null ? null : definition.Factory(read(analyzer, fields, "value", definition.ValueType),
                                             read(analyzer, fields, "originalValue", definition.ValueType),
                                             read(analyzer, fields, "modValue", definition.ValueType));
                 return true;
