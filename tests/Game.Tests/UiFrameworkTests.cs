@@ -283,6 +283,151 @@ namespace Game.Tests
             }
         }
 
+        // The notices load with the session as the start sets them up; a notice stays unseen until
+        // the player has seen it, a notice sent twice is kept once, and an acknowledged one is gone.
+        [Fact]
+        public void ServerNoticesStayUnseenUntilSeenAndGoOnceAcknowledged()
+        {
+            PlayerLoop.Reset();
+            var session = new GameObject("session").AddComponent<solnerex.core.session.SessionProvider>();
+            session.gameObject.AddComponent<CommandExecutor>();
+            var notifications = session.gameObject.AddComponent<solnerex.core.notifications.Notifications>();
+            notifications.SetSource(new solnerex.core.notifications.WargNotificationsSource(session, solnerex.core.notifications.WargNotificationsSource.NEVER_AUTO_ACKNOWLEDGE));
+            PlayerLoop.Frame();
+            System.Func<object, solnerex.core.notifications.messages.incoming.Notification> notice = payload => new solnerex.core.notifications.messages.incoming.Notification
+                { NotificationID = new solnerex.core.notifications.NotificationID(System.Guid.NewGuid()), Payload = payload };
+
+            var load = new solnerex.core.data.async.LoadAsyncData(notifications);
+            Finder.FindOrThrow<CommandExecutor>().Execute(load);
+            var rewards = notice(new cardinal.src.rewards.messages.incoming.HaveSomeRewards());
+            session.DispatchOfflineMessage(new solnerex.core.notifications.messages.incoming.NotificationsRequested { NotificationList = new[] { rewards } }, true);
+            Assert.True(PlayerLoop.RunUntil(() => load.Completed, 10));
+
+            solnerex.core.notifications.messages.incoming.Notification found;
+            Assert.True(notifications.TryGet<cardinal.src.rewards.messages.incoming.HaveSomeRewards>(out found));
+            Assert.Same(rewards, Assert.Single(notifications.Unseen));
+            notifications.MarkSeen(rewards.ID);
+            Assert.Empty(notifications.Unseen);
+
+            var later = notice("later");
+            session.DispatchOfflineMessage(later, true);
+            session.DispatchOfflineMessage(later, true);
+            Assert.Same(later, Assert.Single(notifications.Unseen));
+
+            notifications.Acknowledge(rewards);
+            Assert.False(notifications.TryGet<cardinal.src.rewards.messages.incoming.HaveSomeRewards>(out found));
+            Assert.Same(later, Assert.Single(notifications.Unseen));
+        }
+
+        // The landing waits until the daily goals and the message of the day have loaded, then
+        // runs its sequence through to the end, where a landing opened for the deck choice is back
+        // to its default mode (tutorials and tooltips already seen, the message already read).
+        [Fact]
+        public void TheLandingRunsItsSequenceOnceTheGoalsAndTheMessageOfTheDayHaveLoaded()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            string previous = System.Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid() + ".json"));
+            try
+            {
+                var session = new GameObject("session").AddComponent<solnerex.core.session.SessionProvider>();
+                session.gameObject.AddComponent<CommandExecutor>();
+                session.gameObject.AddComponent<SceneTransitionProvider>();
+                var settings = new solnerex.core.attributes.MutableAttributes(zen.attributes.ZenAttributes.Definitions);
+                // Landing tooltips (124), pack tutorial (131) and profile tutorial (132) seen.
+                settings.SetAttribute(zen.attributes.ZenAttributes.AccountSettings.Factory(new Dictionary<int, int> { { 124, 0 }, { 131, 0 }, { 132, 0 } }));
+                var accounts = session.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+                accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+                accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = new solnerex.core.account.AccountID(System.Guid.NewGuid()), Attributes = settings });
+                session.gameObject.AddComponent<solnerex.core.settings.serverSettings.storage.WargServerSettingStorage>();
+                session.gameObject.AddComponent<hydra.dailyGoals.WargDailyGoals>();
+                session.gameObject.AddComponent<cardinal.src.landing.WargMotd>();
+                var model = session.gameObject.AddComponent<cardinal.src.landing.LandingModel>();
+                cardinal.preferences.Prefs.LastSeenMotd.Set("7");
+                PlayerLoop.Frame();
+                model.AcknowledgeAll();
+                model.OpenToDeckSelect(true, null);
+
+                var landing = new GameObject("landing");
+                landing.SetActive(false);
+                var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                typeof(cardinal.src.campaign.PacksTutorialPrompt).GetField("packDoinker", flags).SetValue(landing.AddComponent<cardinal.src.campaign.PacksTutorialPrompt>(), new GameObject("doinker"));
+                landing.AddComponent(typeof(LandingScene).Assembly.GetType("cardinal.src.landing.LandingFunnelToProfileTutorial"));
+                typeof(LandingScene).GetField("tooltipDemonstrator", flags).SetValue(landing.AddComponent<LandingScene>(), landing.AddComponent<cardinal.src.landing.LandingButtonTooltipDemonstrator>());
+                landing.SetActive(true);
+
+                Assert.False(PlayerLoop.RunUntil(() => model.OpenMode != cardinal.src.landing.LandingModel.OpenModes.DeckSelect, 10));
+                session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"GuildQuestDetails\",\"value\":{\"info\":[]}}"), true);
+                session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"GuildQuestOffer\",\"value\":{\"info\":[]}}"), true);
+                session.DispatchOfflineMessage(new cardinal.src.landing.messages.incoming.MessageOfTheDay { ID = "7", Title = "motd.title", Message = "motd.message" }, true);
+                Assert.True(PlayerLoop.RunUntil(() => model.OpenMode == cardinal.src.landing.LandingModel.OpenModes.Default, 300));
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
+
+        // Hovering a card stack in the deck editor shows its preview: the stack's handler takes the
+        // shared preview, which puts a copy of the card into the render pass; a drag closes it.
+        [Fact]
+        public void HoveringADeckStackShowsItsPreviewUntilADragStarts()
+        {
+            PlayerLoop.Reset();
+            System.Action<object, string, object> set = (target, field, value) =>
+                target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+            var scene = new GameObject("scene");
+            scene.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            scene.AddComponent<DeckEditorConfiguration>();
+            var drag = scene.AddComponent<DragProvider>();
+            var canvas = new GameObject("canvas").AddComponent<Canvas>();
+            var preview = new GameObject("preview");
+            preview.transform.SetParent(canvas.transform, false);
+            preview.AddComponent<Animator>();
+            var renderer = preview.AddComponent<cardinal.src.ui.moz.CardinalMozContentRenderer>();
+            var moz = new GameObject("moz");
+            moz.SetActive(false);
+            var controller = moz.AddComponent<cardinal.src.ui.moz.DeckEditorMozController>();
+            set(controller, "sourceWatcher", moz.AddComponent<solnerex.core.ui.moz.implementations.MozMarkupWatcher>());
+            set(controller, "contentRenderer", renderer);
+            foreach (var handler in new[] { "cardStackMoz", "deckTileMoz", "defaultMoz" })
+                set(controller, handler, new GameObject(handler).AddComponent<cardinal.src.ui.moz.CardinalMozContentHandler>());
+            moz.SetActive(true);
+
+            var stack = new GameObject("stack");
+            stack.AddComponent<cardinal.src.cardsScreen.IgnoredByOverlayMozMarkup>();
+            var card = new solnerex.core.data.composition.DataComposition(new hydra.deckeditor.data.DeckEditorRendererMode());
+            stack.AddComponent<SubscriptionProvider>().Data = card;
+            set(stack.AddComponent<cardinal.src.ui.moz.MozDeckEditorStackMarkup>(), "stackType", cardinal.src.ui.moz.StackType.CardStack);
+            var hit = new RaycastHit { collider = stack.AddComponent<BoxCollider>() };
+            PlayerLoop.Frame();
+            Assert.False(renderer.Active);
+
+            MouseManager.CurrentCollisions.Data.Add(new CameraRaycastHit(null, hit));
+            try
+            {
+                PlayerLoop.Frame();
+                Assert.True(renderer.Active);
+                Assert.Same(card, renderer.TargetData);
+                var shown = Assert.Single(solnerex.core.rendererManagement.RendererManager.Get().GetCards(), pair => pair.Value.Show);
+                Assert.NotSame(card, shown.Key);
+                Assert.True(shown.Key.Has<hydra.deckeditor.data.DeckEditorRendererMode>());
+
+                drag.IsDragging = true;
+                PlayerLoop.Frame();
+                Assert.False(renderer.Active);
+                Assert.DoesNotContain(solnerex.core.rendererManagement.RendererManager.Get().GetCards(), pair => pair.Value.Show);
+            }
+            finally
+            {
+                MouseManager.CurrentCollisions.Data.Clear();
+                PlayerLoop.Reset();
+            }
+        }
+
         public class MonoBehaviourHolder : MonoBehaviour
         {
         }
