@@ -47,9 +47,10 @@ namespace solnerex.core.attributes
                 // type of the values.
                 var fields = (Dictionary<string, object>)analyzer.ConsumeValue(tokens, typeof(Dictionary<string, object>), false);
                 var definition = (IAttributeDefinition)read(analyzer, fields, "name", typeof(IAttributeDefinition));
-                result = definition == null ? null : definition.Factory(read(analyzer, fields, "value", definition.ValueType),
-                                            read(analyzer, fields, "originalValue", definition.ValueType),
-                                            read(analyzer, fields, "modValue", definition.ValueType));
+                result = definition == null ? null : definition.Factory(
+                    read(analyzer, fields, "value", definition.ValueType),
+                    read(analyzer, fields, "originalValue", definition.ValueType),
+                    read(analyzer, fields, "modValue", definition.ValueType));
                 return true;
             }
             // Other tokens are left to the default handling.
