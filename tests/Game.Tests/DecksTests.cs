@@ -732,5 +732,44 @@ namespace Game.Tests
             Assert.Equal(new[] { card, card }, copy.Copy.Piles["general"].ToArray());
             Assert.Equal(new[] { "Blue", "Red", "Red(2)" }, decks.All.Values.OrderBy(d => d, new cardinal.src.deck.DeckSort()).Select(d => d.Name));
         }
+
+        // Deleting a deck saves it flagged deleted: the flag travels to the server and back, the
+        // deck leaves the list, and the next retrieval lists only the deck kept, its attribute
+        // read back.
+        [Fact]
+        public void ADeletedDeckIsGoneFromTheListAndFromTheServersDecks()
+        {
+            AttributeDefinitions.Initialize(zen.attributes.ZenAttributes.Definitions);
+            var session = new GameObject("session").AddComponent<SessionProvider>();
+            session.gameObject.AddComponent<HydraSessionOptions>();
+            session.Initialize(new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null).Connect());
+            var decks = session.gameObject.AddComponent<Decks>();
+            decks.SetSource(new WargDecksSource(session, new HydraDecks()));
+            ((solnerex.core.data.@async.IAsyncData)decks).Request();
+            Assert.True(ServerLinkTests.waitFor(() => decks.Initialized));
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            foreach (var name in new[] { "Red", "Blue" })
+            {
+                var deck = new SerializableDeck { Name = name, Piles = new Dictionary<string, ArchetypeID[]> { { "general", new[] { new ArchetypeID(Guid.NewGuid()) } } } };
+                deck.Attributes.GetAttribute(HydraAttributes.ValidatedFor).Value = new[] { "Standard" };
+                var save = new solnerex.core.deck.commands.SaveDeckToServer(deck);
+                executor.Execute(save);
+                Assert.True(ServerLinkTests.waitFor(() => save.Completed));
+                decks.Create(save.SavedDeck);
+            }
+
+            var delete = new DeleteDeckCommand(decks.All.Values.Single(d => d.Name == "Red"));
+            executor.Execute(delete);
+            Assert.True(ServerLinkTests.waitFor(() => delete.Completed));
+            Assert.True(delete.Success);
+            Assert.Equal(new[] { "Blue" }, decks.All.Values.Select(d => d.Name));
+
+            var retrieved = new WargDecksSource(session, new HydraDecks());
+            retrieved.Request();
+            Assert.True(ServerLinkTests.waitFor(() => retrieved.Initialized));
+            var blue = retrieved.All.Values.Single();
+            Assert.Equal("Blue", blue.Name);
+            Assert.Equal(new[] { "Standard" }, ((ReadOnlyAttributes)blue).GetAttribute(HydraAttributes.ValidatedFor).Value);
+        }
     }
 }
