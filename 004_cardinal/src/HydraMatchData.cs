@@ -76,18 +76,20 @@ public class HydraMatchData : EntitiesProvider
     }
 
     /// <summary>
-    /// The viewing account is Player1, the other account of the game state Player2.
+    /// The viewing account is Player1, the other account of the game state Player2; an observer,
+    /// who is neither, views from the first account of the game state.
     /// </summary>
     public void Configure(SerializedGameState state, AccountID yourAccountID)
     {
-        AccountID other = Array.Find(state.PlayerAccounts, a => a != yourAccountID);
+        AccountID viewed = Array.IndexOf(state.PlayerAccounts, yourAccountID) < 0 ? state.PlayerAccounts[0] : yourAccountID;
+        AccountID other = Array.Find(state.PlayerAccounts, a => a != viewed);
         GameID = state.GameID;
-        Player1AccountID = yourAccountID;
+        Player1AccountID = viewed;
         Player2AccountID = other;
         SelfAccountID = yourAccountID;
         observerModel = null;
         Options = new GameOptions(state.GameOptions ?? new System.Collections.Generic.Dictionary<string, string>());
-        Initialize(HydraEntities.Create(new[] { yourAccountID, other }, state.Entities));
+        Initialize(HydraEntities.Create(new[] { viewed, other }, state.Entities));
         HydraPlaymatData playmat;
         Entities.Playmat.TryGetOne(out playmat);
         Mulligan = new MulliganModel(playmat);

@@ -91,6 +91,41 @@ namespace Game.Tests
             Assert.Equal(new[] { "one", "two", "three" }, said);
         }
 
+        // The server's game state, queued for the found match, is played out by the match's
+        // consumer to the match's data, from the local player's side.
+        [Fact]
+        public void TheGameStateQueuedForTheFoundMatchConfiguresTheMatchFromTheLocalPlayersSide()
+        {
+            Finder.ClearCache();
+            var managers = new GameObject("Managers");
+            managers.AddComponent<solnerex.core.session.SessionProvider>();
+            var accounts = managers.AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = account("me"), Attributes = new MutableAttributes() });
+            var queue = managers.AddComponent<cardinal.match.SimpleGameMessageQueue>();
+            var playmat = new GameObject("Playmat");
+            var match = playmat.AddComponent<HydraMatchData>();
+            playmat.AddComponent<zen.match.MatchCommandQueue>();
+            playmat.AddComponent<HydraMatchMessageConsumer>();
+            PlayerLoop.Frame();
+
+            queue.MatchFound(new solnerex.core.matchmaking.messages.incoming.MatchFound { GameID = game, Players = new[] { account("them"), account("me") } });
+            queue.Enqueue(new solnerex.core.match.messages.SerializedGameState
+            {
+                GameID = game,
+                PlayerAccounts = new[] { account("them"), account("me") },
+                Entities = entity("HydraPlayMat", null,
+                    entity("HydraPlayerEntity", account("them"), entity("HydraPlayArea", account("them"))),
+                    entity("HydraPlayerEntity", account("me"), entity("HydraPlayArea", account("me"))))
+            });
+
+            Assert.True(PlayerLoop.RunUntil(() => match.Initialized, 20));
+            Assert.Equal(game, match.GameID);
+            Assert.Equal(account("me"), match.Entities.Player1.Player.OwningPlayerID);
+            Assert.Equal(account("them"), match.Player2AccountID);
+            Assert.False(match.ObserverModel.IsObserving);
+        }
+
         [Fact]
         public void AStopWithNoOpenSequenceIsRefused()
         {
