@@ -418,6 +418,30 @@ namespace Game.Tests
             Assert.Same(friend, found);
         }
 
+        // Spectating a friend's match: the spectator is neither player, so the match is shown from
+        // the game state's first account and is marked as observed.
+        [Fact]
+        public void ASpectatorSeesTheMatchFromItsFirstPlayersSideAndIsMarkedObserving()
+        {
+            Finder.ClearCache();
+            var accounts = new GameObject("Accounts").AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = account("friend"), Attributes = new MutableAttributes() });
+            var match = new GameObject("Hydra match").AddComponent<HydraMatchData>();
+            match.Configure(new solnerex.core.match.messages.SerializedGameState
+            {
+                GameID = game,
+                PlayerAccounts = new[] { account("them"), account("me") },
+                Entities = entity("HydraPlayMat", null,
+                    entity("HydraPlayerEntity", account("me"), entity("HydraPlayArea", account("me"))),
+                    entity("HydraPlayerEntity", account("them"), entity("HydraPlayArea", account("them"))))
+            }, account("friend"));
+
+            Assert.Equal(account("them"), match.Entities.Player1.Player.OwningPlayerID);
+            Assert.Equal(account("me"), match.Player2AccountID);
+            Assert.True(match.ObserverModel.IsObserving);
+        }
+
         // Inspecting a card: its hangers name the keywords it has, in the hangers' order, and leave
         // out the keywords that never get one.
         [Fact]
