@@ -388,10 +388,12 @@ namespace Game.Tests
             {
                 GameResults = new Dictionary<solnerex.core.account.AccountID, string> { { account("me"), "WIN" }, { account("them"), "LOSS" } }
             });
-            var resign = new cardinal.match.commands.ResignMatch(match.GameID);
-            resign.Execute();
-            Assert.True(PlayerLoop.RunUntil(() => resign.Completed, 20));
+            managers.AddComponent<ConcedeMatchEndorser>();
+            var concede = new ConcedeMatch();
+            concede.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => concede.Completed, 20));
 
+            Assert.True(concede.Conceded);
             Assert.True(queue.GameCompletedRcvd);
             Assert.Empty(match.Doinkers);
         }
