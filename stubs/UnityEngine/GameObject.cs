@@ -178,6 +178,7 @@ namespace UnityEngine
                 var clone = (Component)component.ShallowCopy();
                 clone.gameObject = copy;
                 clone.ResetLifecycle();
+                giveOwnEvents(clone);
                 copy.components.Add(clone);
             }
             foreach (var child in original.transform.children.ToList())
@@ -209,6 +210,18 @@ namespace UnityEngine
                     foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                         if (field.GetValue(clone) is Object value && map.TryGetValue(value, out var mapped))
                             field.SetValue(clone, mapped);
+        }
+
+        /// <summary>
+        /// As the engine does, a copied component gets events of its own, without the listeners
+        /// added to the original's at run time.
+        /// </summary>
+        private static void giveOwnEvents(Component clone)
+        {
+            for (var type = clone.GetType(); type != typeof(Component); type = type.BaseType)
+                foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    if (field.GetValue(clone) is Events.UnityEventBase value)
+                        field.SetValue(clone, Activator.CreateInstance(value.GetType(), true));
         }
 
         private static void pair(GameObject original, GameObject copy, Dictionary<Object, Object> map)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public abstract class UnityEvent<T0, T1>
+    public abstract class UnityEvent<T0, T1> : UnityEventBase
     {
         private readonly List<UnityAction<T0, T1>> listeners = new List<UnityAction<T0, T1>>();
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public abstract class UnityEvent<T0, T1, T2, T3>
+    public abstract class UnityEvent<T0, T1, T2, T3> : UnityEventBase
     {
         private readonly List<UnityAction<T0, T1, T2, T3>> listeners = new List<UnityAction<T0, T1, T2, T3>>();
 
