@@ -162,7 +162,7 @@ namespace Game.Tests
 
         // What the first scene holds for dialogs: the locator with its roots and modals, and the
         // message dialog prefab (frame, content with its button row, button).
-        private static DialogLocator dialogScene()
+        internal static DialogLocator dialogScene()
         {
             // Prefabs sit under an inactive holder, so only their copies wake.
             var prefabs = new GameObject("prefabs");
@@ -528,7 +528,7 @@ namespace Game.Tests
             Assert.Empty(Visit.Visited);
         }
             // Every dialog frame on screen plays its opening and closing animation to the end.
-        private static void playFrames()
+        internal static void playFrames()
         {
             foreach (var frame in UnityEngine.Object.FindObjectsOfType<DialogFrame>())
             {

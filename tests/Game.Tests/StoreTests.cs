@@ -202,6 +202,44 @@ namespace Game.Tests
             }
         }
 
+        // The entitlements the main menu asks for once a session: the spinner stands while the
+        // server answers, and an answer with nothing new is acknowledged on the landing model.
+        [Fact]
+        public void EntitlementsAreFetchedUnderTheSpinnerAndAcknowledged()
+        {
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            int port;
+            using (var server = ServerLinkTests.launchServer(out port))
+            {
+                try
+                {
+                    var locator = ShellTests.dialogScene();
+                    var gateway = new solnerex.core.wargServer.connectors.ThrottledGatewayConnector("127.0.0.1", port, false, "test", new System.Collections.Generic.Dictionary<string, string>(), null, null, null);
+                    var link = new GameObject("connection").AddComponent<solnerex.core.session.SessionProvider>();
+                    link.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+                    var landing = link.gameObject.AddComponent<cardinal.src.landing.LandingModel>();
+                    link.Initialize(gateway.Connect());
+                    var show = new cardinal.src.entitlements.ShowEntitlementsAwardedIfNeeded();
+                    CommandUtil.Execute(show);
+
+                    bool spun = false;
+                    Assert.True(ServerLinkTests.waitFor(() =>
+                    {
+                        spun |= locator.DialogOpen;
+                        ShellTests.playFrames();
+                        return show.Completed;
+                    }));
+                    Assert.True(spun);
+                    Assert.True(landing.SeenEntitlements);
+                    Assert.False(locator.DialogOpen);
+                }
+                finally
+                {
+                    server.Kill(true);
+                }
+            }
+        }
+
         /// <summary>The account's achievements, as the server would have sent them.</summary>
         private sealed class KnownAchievements : VersionedModel, solnerex.core.achievements.IAchievementsSource
         {
