@@ -1,8 +1,9 @@
 // The game server stand-in's answers to buying and selling cards: each account's cards are kept
 // in memory. A purchase in a game currency adds the cards it names; any other purchase type is
 // real money, which the stand-in never takes: it answers unpaid. A sale takes only cards owned.
-// After a change the account's whole collection goes back as CollectionCountFound. A product bought
-// and opened at once comes back opened with no items: the stand-in knows no product's contents.
+// A product opened is taken from the cards owned. After a change the account's whole collection goes
+// back as CollectionCountFound. A product opened (bought at once or owned) comes back opened with no
+// items: the stand-in knows no product's contents, nor any catalog or currency cap.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -16,10 +17,23 @@ namespace GameServer
 
 		private static readonly ConditionalWeakTable<Account, Dictionary<string, int>> collections = new ConditionalWeakTable<Account, Dictionary<string, int>>();
 
-		/// <summary>Adds the replies for a purchase, purchase-and-open or sale message; false for any other message.</summary>
+		/// <summary>Adds the replies for a purchase, purchase-and-open, opening or sale message, or a request for the catalog or the caps; false for any other message.</summary>
 		public static bool Answer(Account account, string name, JsonObject fields, List<JsonObject> replies)
 		{
-			if (account == null || (name != "PurchaseProducts" && name != "SellProducts" && name != "PurchaseAndOpenProducts"))
+			if (account == null)
+				return false;
+			switch (name)
+			{
+				case "GetAvailableProducts":
+					// The stand-in holds no catalog: no product is on offer.
+					replies.Add(Answers.Envelope("AvailableProducts", new JsonObject { ["availableProducts"] = new JsonArray() }));
+					return true;
+				case "HydraRequestCurrencyCaps":
+					// Nor any cap: every currency may grow without limit.
+					replies.Add(Answers.Envelope("HydraCurrencyCaps", new JsonObject { ["caps"] = new JsonArray() }));
+					return true;
+			}
+			if (name != "PurchaseProducts" && name != "SellProducts" && name != "PurchaseAndOpenProducts" && name != "OpenProductsByArchetypeID")
 				return false;
 			var cards = collections.GetOrCreateValue(account);
 			var products = new List<string>();
@@ -27,7 +41,20 @@ namespace GameServer
 				products.Add(Answers.Text(node));
 			lock (cards)
 			{
-				if (name != "SellProducts" && Array.IndexOf(gameCurrencies, Answers.Text(fields["purchaseType"])) < 0)
+				if (name == "OpenProductsByArchetypeID")
+				{
+					// Only products owned are opened, each taken from the collection; what they held
+					// is unknown to the stand-in.
+					if (!take(cards, products))
+					{
+						replies.Add(Answers.Envelope("ProductsOpenedFailure", new JsonObject { ["error"] = "commerce.error.open.notOwned" }));
+						return true;
+					}
+					var opened = new JsonArray();
+					foreach (var id in products) opened.Add(item(account, id));
+					replies.Add(Answers.Envelope("ProductsOpened", new JsonObject { ["accountID"] = account.AccountID.ToString(), ["items"] = new JsonArray(), ["products"] = opened }));
+				}
+				else if (name != "SellProducts" && Array.IndexOf(gameCurrencies, Answers.Text(fields["purchaseType"])) < 0)
 				{
 					replies.Add(Answers.Envelope("ProductPurchaseFailure", new JsonObject { ["error"] = "commerce.error.unpaid" }));
 					return true;
@@ -49,19 +76,13 @@ namespace GameServer
 					}
 					replies.Add(Answers.Envelope("ProductsPurchased", new JsonObject { ["invoiceID"] = Guid.NewGuid().ToString(), ["items"] = items }));
 				}
-				else
+				else if (name == "SellProducts")
 				{
-					var wanted = new Dictionary<string, int>();
-					foreach (var id in products) wanted[id] = count(wanted, id) + 1;
-					foreach (var pair in wanted)
+					if (!take(cards, products))
 					{
-						if (count(cards, pair.Key) < pair.Value)
-						{
-							replies.Add(Answers.Envelope("ProductSaleFailure", new JsonObject { ["error"] = "commerce.error.sale.notOwned" }));
-							return true;
-						}
+						replies.Add(Answers.Envelope("ProductSaleFailure", new JsonObject { ["error"] = "commerce.error.sale.notOwned" }));
+						return true;
 					}
-					foreach (var pair in wanted) cards[pair.Key] -= pair.Value;
 					var sold = new JsonArray();
 					foreach (var id in products) sold.Add(id);
 					replies.Add(Answers.Envelope("ProductsSold", new JsonObject { ["products"] = sold }));
@@ -71,6 +92,18 @@ namespace GameServer
 					counts.Add(new JsonObject { ["archetypeID"] = pair.Key, ["tradable"] = 0, ["nontradable"] = pair.Value });
 				replies.Add(Answers.Envelope("CollectionCountFound", new JsonObject { ["collectionCountList"] = counts }));
 			}
+			return true;
+		}
+
+		/// <summary>Takes the products named from the cards owned; false, taking none, when not all are owned.</summary>
+		private static bool take(Dictionary<string, int> cards, List<string> products)
+		{
+			var wanted = new Dictionary<string, int>();
+			foreach (var id in products) wanted[id] = count(wanted, id) + 1;
+			foreach (var pair in wanted)
+				if (count(cards, pair.Key) < pair.Value)
+					return false;
+			foreach (var pair in wanted) cards[pair.Key] -= pair.Value;
 			return true;
 		}
 

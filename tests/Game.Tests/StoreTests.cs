@@ -513,6 +513,38 @@ namespace Game.Tests
             }
         }
 
+        // A pack bought with gold and opened: the server takes it from the collection and the
+        // opening succeeds with what it held (the stand-in knows no pack's contents).
+        [Fact]
+        public void APackBoughtWithGoldIsOpenedAndLeavesTheCollection()
+        {
+            int port;
+            using (var server = ServerLinkTests.launchServer(out port))
+            {
+                try
+                {
+                    ShellTests.dialogScene();
+                    var collection = guestWithCollection(server, port);
+                    collection.gameObject.AddComponent<solnerex.core.archetypes.Archetypes>();
+                    var pack = new solnerex.core.archetypes.ArchetypeID(System.Guid.NewGuid());
+                    var buy = new solnerex.core.commerce.commands.PurchaseArchetypesTransaction(HydraAttributes.GoldCurrency.Key, new[] { pack });
+                    CommandUtil.Execute(buy);
+                    Assert.True(ServerLinkTests.waitFor(() => buy.Completed && collection.GetTotalCount(pack) == 1));
+
+                    var contents = new System.Collections.Generic.List<solnerex.core.data.composition.DataComposition>();
+                    var open = new hydra.commerce.commands.OpenProductCommand(pack, contents);
+                    CommandUtil.Execute(open);
+                    Assert.True(ServerLinkTests.waitFor(() => open.Completed && collection.GetTotalCount(pack) == 0));
+                    Assert.True(open.Success);
+                    Assert.Empty(contents);
+                }
+                finally
+                {
+                    server.Kill(true);
+                }
+            }
+        }
+
         private sealed class Runner : MonoBehaviour {}
 
         /// <summary>The country the player's store prices are for, as the lookup would find it.</summary>
