@@ -219,9 +219,9 @@ namespace Game.Tests
         }
 
         // A 2-player match against the AI, started as the game-select menu starts it, plays to
-        // its end under the frame loop: the human answers each tile placement and dedication,
-        // the AI its own, every hand empties, and the standings hold the points the dedications
-        // gave.
+        // its end under the frame loop: the human answers each tile placement, at a spot the
+        // match offers, and each dedication, the AI its own (from a JSON copy of the request),
+        // every hand empties, and the standings hold the points the dedications gave.
         [Fact]
         public void AnOfflineMatchAgainstTheAIPlaysToItsEnd()
         {
@@ -251,7 +251,7 @@ namespace Game.Tests
                     if (ask is TilePlacementRequired)
                     {
                         var tile = ((TilePlacementRequired)ask).Tiles.First();
-                        var at = new AITileRestriction().GetValidCoordinates(tile).First();
+                        var at = ((TilePlacementRequired)ask).ValidCoordinates.First();
                         match.Write(new TilePlacement(ask.GameID, tile, at.Item1, at.Item2, 0) { counter = ask.Counter });
                         placed++;
                     }

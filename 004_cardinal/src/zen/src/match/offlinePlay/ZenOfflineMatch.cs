@@ -16,6 +16,7 @@ using zen.enums;
 using zen.src.match.offlinePlay.actions;
 using zen.src.match.offlinePlay.entities;
 using zen.src.match.offlinePlay.zen;
+using zen.src.match.offlinePlay.airestrictions;
 using zen.src.match.selection.messages;
 using zen.src.challenges.events;
 using solnerex.core.match.selection.messages;
@@ -224,6 +225,8 @@ namespace zen.src.match.offlinePlay
             yield return new OfflineMessageAction(new TilePlacementRequired
             {
                 Tiles = player.Hand.Children.Select(tile => tile.EntityID).ToList(),
+                // As the server sends them: the free spots next to the pond, for any tile.
+                ValidCoordinates = player.Hand.Children.SelectMany(tile => new AITileRestriction().GetValidCoordinates(tile.EntityID)).Distinct().ToList(),
             }, player);
 
             foreach (var action in TileSelectionFinished(player, (TilePlacement)SelectionResponse))
