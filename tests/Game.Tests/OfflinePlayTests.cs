@@ -139,6 +139,7 @@ namespace Game.Tests
                 host.AddComponent<zen.src.match.offlinePlay.zen.ZenOfflineArchetypes>();
                 host.AddComponent<zen.src.match.offlinePlay.ZenOfflineMatchProvider>();
                 var matchModel = host.AddComponent<MatchModel>();
+                host.AddComponent<zen.match.SimpleGameMessageQueue>();
                 host.AddComponent<NoChallenges>();
                 var spinner = host.AddComponent<zen.src.menus.ZenSpinner>();
                 spinner.Animator = spinner.NonBlockingAnimator = host.AddComponent<Animator>();

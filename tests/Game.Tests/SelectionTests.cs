@@ -158,5 +158,67 @@ namespace Game.Tests
                 Debug.Logged -= heard;
             }
         }
+
+        // An offline match's tile placement for the human reaches the match scene's selection as
+        // a found match's messages do (the session, the game queue of its game and the message
+        // consumer), with the spots the match offers; placing the tile there answers the
+        // match, which lays it on the pond.
+        [Fact]
+        public void TheHumansTilePlacementInAnOfflineMatchIsOfferedAndAnsweredThroughTheMatchScene()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                PlayerLoop.Reset();
+                solnerex.core.Finder.ClearCache();
+                solnerex.core.data.ReflectionTypeInitializer.Initialize();
+                // Unsaved preferences outlive a test: drop another test's challenge progress.
+                PlayerPrefs.DeleteKey(".ChallengeProgressV2");
+                var main = new GameObject("Main");
+                main.AddComponent<CommandExecutor>();
+                main.AddComponent<SessionProvider>();
+                var accounts = main.AddComponent<solnerex.core.account.AccountProvider>();
+                accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+                accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = new solnerex.core.account.AccountID(Guid.NewGuid()), Attributes = new solnerex.core.attributes.MutableAttributes() });
+                var queue = main.AddComponent<zen.match.SimpleGameMessageQueue>();
+                // Stands where the command parser is (left out of the build): the session's game
+                // messages of the queue's game go into the queue.
+                main.GetComponent<SessionProvider>().AddListener<SequenceMessage>(m => { if (m.GameID == queue.GameID) queue.Enqueue(m); });
+                main.AddComponent<MatchModel>();
+                main.AddComponent<zen.src.challenges.ZenChallenges>();
+                main.AddComponent<zen.src.match.offlinePlay.zen.ZenOfflineArchetypes>();
+                main.AddComponent<zen.src.match.offlinePlay.ZenOfflineMatchProvider>();
+                var scene = new GameObject("Match");
+                var selection = scene.AddComponent<solnerex.core.match.selection.Selection>();
+                scene.AddComponent<ZenSelectionRegistrar>();
+                scene.AddComponent<zen.match.MatchCommandQueue>();
+                scene.AddComponent<ZenMatchMessageConsumer>();
+                PlayerLoop.Frame();
+
+                CommandUtil.Execute(new zen.src.match.offlinePlay.StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+                Assert.True(PlayerLoop.RunUntil(() => selection.CurrentOffer is TilePlacementNode, 500));
+                var match = UnityEngine.Object.FindObjectOfType<zen.src.match.offlinePlay.ZenOfflineMatch>();
+                var placing = (TilePlacementNode)selection.CurrentOffer;
+                var you = (zen.src.match.offlinePlay.ZenOfflinePlayer)match.HumanPlayers.Single();
+                var tile = you.Hand.Children.First().EntityID;
+                placing.Select(tile);
+                placing.Advance();
+                var spot = Assert.IsType<CoordinateNode>(selection.CurrentChoice);
+                Assert.NotEmpty(spot.validSelections);
+                var at = spot.validSelections.Last();
+                spot.Select(at.Item1, at.Item2);
+                placing.Advance();
+                Assert.IsAssignableFrom<ICustomChoice>(selection.CurrentChoice).Select(2);
+                placing.Advance();
+
+                Assert.True(PlayerLoop.RunUntil(() => match.Entities[tile].Parent == match.Pond, 100));
+                Assert.Equal(new zen.Coordinates(at.Item1, at.Item2), match.Entities[tile].GetAttributeValue(zen.attributes.ZenAttributes.Coordinates, new zen.Coordinates(0, 0)));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
     }
 }

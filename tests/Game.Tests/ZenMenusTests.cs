@@ -164,6 +164,7 @@ namespace Game.Tests
             host.AddComponent<CommandExecutor>();
             var session = host.AddComponent<solnerex.core.session.SessionProvider>();
             host.AddComponent<MatchModel>();
+            host.AddComponent<zen.match.SimpleGameMessageQueue>();
             host.AddComponent<ZenOfflineArchetypes>();
             host.AddComponent<ZenOfflineMatchProvider>();
             var challenges = host.AddComponent<ZenChallenges>();

@@ -237,6 +237,7 @@ namespace Game.Tests
                 host.AddComponent<ZenOfflineArchetypes>();
                 host.AddComponent<ZenOfflineMatchProvider>();
                 host.AddComponent<MatchModel>();
+                host.AddComponent<zen.match.SimpleGameMessageQueue>();
                 var challenges = host.AddComponent<TestChallenges>();
                 var asked = new Queue<SelectionMessage>();
                 session.AddListener<SequenceMessage>(m => { if (m.Msg is SelectionMessage) asked.Enqueue((SelectionMessage)m.Msg); });
@@ -446,6 +447,7 @@ namespace Game.Tests
                 host.AddComponent<ZenOfflineArchetypes>();
                 host.AddComponent<ZenOfflineMatchProvider>();
                 var model = host.AddComponent<MatchModel>();
+                host.AddComponent<zen.match.SimpleGameMessageQueue>();
                 host.AddComponent<TestChallenges>();
                 var spinner = host.AddComponent<zen.src.menus.ZenSpinner>();
                 spinner.Animator = new GameObject("spinner").AddComponent<Animator>();

@@ -7,6 +7,9 @@ using solnerex.core.account;
 using solnerex.core.commands;
 using solnerex.core.match;
 using offlineChallenges;
+using cardinal.match.selectionUnblocking;
+using solnerex.core.data.providers;
+using solnerex.core.matchmaking.messages.incoming;
 
 namespace zen.src.match.offlinePlay
 {
@@ -42,8 +45,10 @@ namespace zen.src.match.offlinePlay
                 { "isExpansion", isExpansion },
             };
             var gameID = new GameID(Guid.NewGuid());
-            // As a found match does: the match model takes the kind of match, and the challenges
-            // take the match before its events fire.
+            // As a found match does: the game queue takes the game, whose messages it then keeps,
+            // the match model takes the kind of match, and the challenges take the match before
+            // its events fire.
+            DataProvider.Get<GameMessageQueueBase>().MatchFound(new MatchFound { GameID = gameID });
             var matchModel = MatchModel.Find();
             if (isTutorial)
                 matchModel.ConfigureForTutorial(gameID);
