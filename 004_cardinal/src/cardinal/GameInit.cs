@@ -82,6 +82,8 @@ namespace cardinal
 			scenarios.SetSource(new WargScenariosSource(session, new HydraScenarios(), null));
 			session.gameObject.AddComponent<WargServerSettingStorage>();
 			session.gameObject.AddComponent<HydraSessionOptions>();
+			Finder.FindOrThrow<solnerex.core.collection.Collection>().SetSource(new solnerex.core.collection.WargCollectionSource(session));
+			Finder.FindOrThrow<solnerex.core.deck.Decks>().SetSource(new solnerex.core.deck.WargDecksSource(session, new HydraDecks()));
 
 			Notifications notifications = session.gameObject.AddComponent<Notifications>();
 			notifications.SetSource(new WargNotificationsSource(session, WargNotificationsSource.NEVER_AUTO_ACKNOWLEDGE));
