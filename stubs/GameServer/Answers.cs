@@ -143,6 +143,7 @@ namespace GameServer
 					if (Modes.Answer(joinedTournaments, name, fields, replies)) break;
 					if (Social.Answer(account, name, fields, replies)) break;
 					if (Shell.Answer(name, replies)) break;
+					if (Ui.Answer(name, fields, replies)) break;
 					if (Versus.Answer(account, push, name, fields, replies)) break;
 					if (Zen.Answer(account, name, fields, replies)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))

@@ -841,5 +841,40 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
             }
         }
+
+        // The settings' version text shows the version that the server (its stand-in) named when it
+        // granted the session.
+        [Fact]
+        public void TheServerVersionTextShowsTheVersionTheServerGrantedTheSession()
+        {
+            int port;
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            var server = ServerLinkTests.launchServer(out port);
+            var localizer = L.Localizer;
+            try
+            {
+                var table = new LocalizationTable();
+                table.BeginTransaction();
+                table.SetPairs(new[] { new KeyValuePair<string, string>("hydra.global.label.serverVersion", "Server {0}") });
+                table.EndTransaction();
+                L.Localizer = table;
+                var session = new GameObject("session").AddComponent<SessionProvider>();
+                var label = new GameObject("version").AddComponent<Text>();
+                label.gameObject.AddComponent<cardinal.src.settings.ServerVersionText>();
+                PlayerLoop.Frame();
+                Assert.Equal(string.Empty, label.text);
+
+                session.Initialize(new solnerex.core.wargServer.connectors.ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null).Connect());
+                PlayerLoop.Frame();
+                Assert.Equal("Server stand-in", label.text);
+            }
+            finally
+            {
+                L.Localizer = localizer;
+                PlayerLoop.Reset();
+                server.Kill(true);
+                server.WaitForExit();
+            }
+        }
     }
 }
