@@ -165,6 +165,8 @@ namespace Game.Tests
         public void ASceneChangeLoadsTheSceneDropsTheOldOneAndIsRecorded()
         {
             var model = sceneChangeServices();
+            // The change runs on this executor, which must outlive the load a frame later.
+            Object.DontDestroyOnLoad(managers);
             var old = new GameObject("OldSceneObject");
             string loaded = null;
             UnityEngine.Events.UnityAction<Scene, LoadSceneMode> onLoaded = (scene, mode) => loaded = scene.name;

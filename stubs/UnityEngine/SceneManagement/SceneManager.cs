@@ -1,6 +1,8 @@
-// Stand-in for the game engine's SceneManager. Loading a scene gives an empty scene: a Single load
-// destroys the objects not kept by DontDestroyOnLoad (PlayerLoop.UnloadScene), makes the named
-// scene the active one and raises sceneLoaded. Loads finish at once, async ones too.
+// Stand-in for the game engine's SceneManager. Loading a scene gives an empty scene. As in the
+// engine, a load happens on a later frame, not inside the call: then a Single load destroys the
+// objects not kept by DontDestroyOnLoad (PlayerLoop.UnloadScene) and makes the named scene the
+// active one, sceneLoaded is raised and the load's AsyncOperation is done.
+using System.Collections;
 using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
@@ -29,14 +31,7 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
-            var scene = new Scene(sceneName);
-            if (mode == LoadSceneMode.Single)
-            {
-                PlayerLoop.UnloadScene();
-                activeScene = scene;
-            }
-            if (sceneLoaded != null)
-                sceneLoaded(scene, mode);
+            LoadSceneAsync(sceneName, mode);
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
@@ -46,8 +41,23 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
-            LoadScene(sceneName, mode);
-            return new AsyncOperation();
+            var operation = new AsyncOperation { isDone = false };
+            PlayerLoop.Start(new Coroutine(null, load(sceneName, mode, operation)));
+            return operation;
+        }
+
+        private static IEnumerator load(string sceneName, LoadSceneMode mode, AsyncOperation operation)
+        {
+            yield return null;
+            var scene = new Scene(sceneName);
+            if (mode == LoadSceneMode.Single)
+            {
+                PlayerLoop.UnloadScene();
+                activeScene = scene;
+            }
+            operation.isDone = true;
+            if (sceneLoaded != null)
+                sceneLoaded(scene, mode);
         }
     }
 }
