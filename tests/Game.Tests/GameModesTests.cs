@@ -524,6 +524,51 @@ namespace Game.Tests
             Assert.True(send.Status().Failed);
         }
 
+        [Fact]
+        public void AnEpisodesMapSceneLoadsAFrameLaterAndTheMapIsSetUpForTheEpisode()
+        {
+            new GameObject("executor").AddComponent<CommandExecutor>();
+            var accounts = new GameObject("session").AddComponent<SessionProvider>().gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            accounts.Initialize(new solnerex.core.account.SerializableAccount());
+            var name = new solnerex.core.attributes.MutableAttributes();
+            name.SetAttribute(hydra.attributes.HydraAttributes.Name.Factory(new solnerex.core.localization.LocalizableText("ep1_master")));
+            var story = cardinal.src.stories.Stories.Create(new cardinal.src.stories.messages.SerializableStoryNode
+            {
+                StoryNodeID = new cardinal.src.stories.StoryNodeID(Guid.NewGuid()),
+                Children = new[] { new cardinal.src.stories.messages.SerializableStoryNode { StoryNodeID = new cardinal.src.stories.StoryNodeID(Guid.NewGuid()), Attributes = name } }
+            });
+            var episode = story.Children[0];
+
+            // The story map scene's loader, as that scene holds it.
+            var loader = new GameObject("StoryMap").AddComponent<cardinal.src.stories.map.StoryMapContentLoader>();
+            var replay = new GameObject("replay").AddComponent<SubscriptionProvider>();
+            var player = new GameObject("player").AddComponent<SubscriptionProvider>();
+            set(loader, "canvasRoot", new GameObject("canvas").transform);
+            set(loader, "cinematicReplayUI", replay);
+            set(loader, "playerNode", player);
+            set(loader, "mapPlane", new GameObject("plane").AddComponent<MeshRenderer>());
+            var back = new GameObject("back");
+            back.SetActive(false);
+            set(loader, "backButtonInstantiator", back.AddComponent<solnerex.core.platform.PlatformDependentInstantiator>());
+            cardinal.src.stories.data.StoryNodeComponent loaded = null;
+            loader.OnMapContentLoaded.AddListener(node => loaded = node);
+            string scene = null;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (s, mode) => scene = s.name + " " + mode;
+
+            loader.LoadContentForMap(episode);
+            Assert.Null(scene);
+            Assert.True(PlayerLoop.RunUntil(() => replay.Data != null, 20));
+            Assert.Equal("ep1_normal Additive", scene);
+            Assert.Same(episode, loaded);
+            Assert.Same(episode.Composition, replay.Data);
+        }
+
+        private static void set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+        }
+
         private sealed class CountingSource : solnerex.core.matchmaking.IMatchmakingSource
         {
             public int Cancels;
