@@ -430,6 +430,47 @@ namespace Game.Tests
             selection.CurrentOffer.Cancel();
             Assert.Null(Assert.IsType<TileRotation>(writer.Written.Last()).tile);
         }
+        // The tutorial prompt's yes turns the prompt off and starts the tutorial: a tutorial
+        // match of four seats, the human third, dealt from the tiles in their listed order.
+        [Fact]
+        public void TheTutorialPromptStartsTheTutorialMatch()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                PlayerLoop.Reset();
+                solnerex.core.data.ReflectionTypeInitializer.Initialize();
+                var host = new GameObject("managers");
+                host.AddComponent<CommandExecutor>();
+                host.AddComponent<SessionProvider>();
+                var archetypes = host.AddComponent<ZenOfflineArchetypes>();
+                host.AddComponent<ZenOfflineMatchProvider>();
+                var model = host.AddComponent<MatchModel>();
+                host.AddComponent<zen.match.SimpleGameMessageQueue>();
+                host.AddComponent<TestChallenges>();
+
+                // The prompt as the menus scene holds it, with its animator.
+                var prompt = new GameObject("prompt").AddComponent<zen.src.menus.PromptForTutorialMenu>();
+                typeof(zen.src.menus.DialogRenderer).GetField("animator", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(prompt, new GameObject("animator").AddComponent<Animator>());
+                prompt.Yes();
+                ZenOfflineMatch match = null;
+                Assert.True(PlayerLoop.RunUntil(() => (match = UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>()) != null && match.Players != null, 500));
+
+                Assert.False(Prefs.ShowTutorialClient.Get());
+                Assert.Equal(hydra.enums.MatchType.Tutorial, model.MatchType);
+                Assert.True(match.isTutorial);
+                Assert.Equal(4, match.Players.Count);
+                Assert.Same(match.HumanPlayers.Single(), match.Players[2]);
+                Func<IEnumerable<zen.enums.Colors[]>, string[]> sorted = tiles => tiles.Select(c => string.Join(",", c)).OrderBy(c => c).ToArray();
+                var dealt = match.Players.SelectMany(p => ((ZenOfflinePlayer)p).Hand.Children).Concat(match.Deck.Children).Concat(match.Pond.Children.Skip(1));
+                Assert.Equal(sorted(archetypes.LakeTiles.Take(32).Select(a => a.GetAttributeValue(ZenAttributes.ColorList, new zen.enums.Colors[0]))), sorted(dealt.Select(t => t.GetAttributeValue(ZenAttributes.ColorList, new zen.enums.Colors[0]))));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
         // Pass-and-play from its name dialog: each seat switched on is a human, an empty name
         // takes its seat's default, and no seat goes to the AI.
         [Fact]
