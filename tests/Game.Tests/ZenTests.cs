@@ -471,6 +471,39 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
             }
         }
+        // The tray picked in the tray dialog is marked on its button and kept once the dialog
+        // closes, stored one above its index.
+        [Fact]
+        public void TheTrayPickedInTheTrayDialogIsKeptWhenItCloses()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
+            try
+            {
+                PlayerLoop.Reset();
+                var host = new GameObject("managers");
+                host.AddComponent<CommandExecutor>();
+                host.AddComponent<SessionProvider>();
+                host.AddComponent<TestChallenges>();
+                var trays = host.AddComponent<zen.match.monobehaviours.renderers.dialogs.TraySelectionDialog>();
+                var fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                typeof(zen.src.menus.DialogRenderer).GetField("animator", fields).SetValue(trays, new GameObject("animator").AddComponent<Animator>());
+                var buttons = Enumerable.Range(0, 3).Select(i => { var b = new GameObject("tray" + i).AddComponent<UnityEngine.UI.Button>(); b.gameObject.AddComponent<Animator>(); return b; }).ToArray();
+                typeof(zen.match.monobehaviours.renderers.dialogs.TraySelectionDialog).GetField("trayList", fields).SetValue(trays, buttons);
+
+                trays.SelectTray(1);
+                trays.GoBack();
+
+                Assert.Equal(new[] { false, true, false }, buttons.Select(b => b.GetComponent<Animator>().GetBool("Selected")).ToArray());
+                Assert.Equal(2, Prefs.SelectedTray.Get().Get());
+                Assert.Contains("SelectedTray", File.ReadAllText(file));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
         // Pass-and-play from its name dialog: each seat switched on is a human, an empty name
         // takes its seat's default, and no seat goes to the AI.
         [Fact]
