@@ -143,8 +143,10 @@ namespace GameServer
 					if (Modes.Answer(joinedTournaments, name, fields, replies)) break;
 					if (Social.Answer(account, name, fields, replies)) break;
 					if (Shell.Answer(name, replies)) break;
+					if (Ui.Answer(name, fields, replies)) break;
 					if (Versus.Answer(account, push, name, fields, replies)) break;
 					if (Zen.Answer(account, name, fields, replies)) break;
+					if (Hydra.Answer(name, replies)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
 						replies.Add(authenticateCredentials(value, fields));
 					break;

@@ -202,6 +202,44 @@ namespace Game.Tests
             }
         }
 
+        // The entitlements the main menu asks for once a session: the spinner stands while the
+        // server answers, and an answer with nothing new is acknowledged on the landing model.
+        [Fact]
+        public void EntitlementsAreFetchedUnderTheSpinnerAndAcknowledged()
+        {
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            int port;
+            using (var server = ServerLinkTests.launchServer(out port))
+            {
+                try
+                {
+                    var locator = ShellTests.dialogScene();
+                    var gateway = new solnerex.core.wargServer.connectors.ThrottledGatewayConnector("127.0.0.1", port, false, "test", new System.Collections.Generic.Dictionary<string, string>(), null, null, null);
+                    var link = new GameObject("connection").AddComponent<solnerex.core.session.SessionProvider>();
+                    link.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+                    var landing = link.gameObject.AddComponent<cardinal.src.landing.LandingModel>();
+                    link.Initialize(gateway.Connect());
+                    var show = new cardinal.src.entitlements.ShowEntitlementsAwardedIfNeeded();
+                    CommandUtil.Execute(show);
+
+                    bool spun = false;
+                    Assert.True(ServerLinkTests.waitFor(() =>
+                    {
+                        spun |= locator.DialogOpen;
+                        ShellTests.playFrames();
+                        return show.Completed;
+                    }));
+                    Assert.True(spun);
+                    Assert.True(landing.SeenEntitlements);
+                    Assert.False(locator.DialogOpen);
+                }
+                finally
+                {
+                    server.Kill(true);
+                }
+            }
+        }
+
         /// <summary>The account's achievements, as the server would have sent them.</summary>
         private sealed class KnownAchievements : VersionedModel, solnerex.core.achievements.IAchievementsSource
         {
@@ -467,6 +505,38 @@ namespace Game.Tests
                     CommandUtil.Execute(open);
                     Assert.True(ServerLinkTests.waitFor(() => open.Completed));
                     Assert.True(open.Success);
+                }
+                finally
+                {
+                    server.Kill(true);
+                }
+            }
+        }
+
+        // A pack bought with gold and opened: the server takes it from the collection and the
+        // opening succeeds with what it held (the stand-in knows no pack's contents).
+        [Fact]
+        public void APackBoughtWithGoldIsOpenedAndLeavesTheCollection()
+        {
+            int port;
+            using (var server = ServerLinkTests.launchServer(out port))
+            {
+                try
+                {
+                    ShellTests.dialogScene();
+                    var collection = guestWithCollection(server, port);
+                    collection.gameObject.AddComponent<solnerex.core.archetypes.Archetypes>();
+                    var pack = new solnerex.core.archetypes.ArchetypeID(System.Guid.NewGuid());
+                    var buy = new solnerex.core.commerce.commands.PurchaseArchetypesTransaction(HydraAttributes.GoldCurrency.Key, new[] { pack });
+                    CommandUtil.Execute(buy);
+                    Assert.True(ServerLinkTests.waitFor(() => buy.Completed && collection.GetTotalCount(pack) == 1));
+
+                    var contents = new System.Collections.Generic.List<solnerex.core.data.composition.DataComposition>();
+                    var open = new hydra.commerce.commands.OpenProductCommand(pack, contents);
+                    CommandUtil.Execute(open);
+                    Assert.True(ServerLinkTests.waitFor(() => open.Completed && collection.GetTotalCount(pack) == 0));
+                    Assert.True(open.Success);
+                    Assert.Empty(contents);
                 }
                 finally
                 {
