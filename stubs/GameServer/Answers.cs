@@ -176,13 +176,16 @@ namespace GameServer
 			return account == null ? Envelope("NoTokenForDeviceID", new JsonObject()) : success(account, null);
 		}
 
-		/// <summary>A guest account per device id; its token goes back as supplementaryInfo.</summary>
+		/// <summary>
+		/// A guest account per device id; its token goes back in supplementaryInfo, an object (the
+		/// client's social provider reads that field as a dictionary).
+		/// </summary>
 		private JsonObject registerGuest(JsonNode value, string deviceID)
 		{
 			if (!(value is JsonObject)) return refusal("AuthenticationError", "login.cannotAuthenticate");
 			if (string.IsNullOrEmpty(deviceID)) return refusal("AuthenticationFailed", "login.noDeviceID");
 			var account = state.GuestForDevice(deviceID);
-			return success(account, account.Token.ToString());
+			return success(account, new JsonObject { ["token"] = account.Token.ToString() });
 		}
 
 		/// <summary>
@@ -226,7 +229,7 @@ namespace GameServer
 			return notify(online);
 		}
 
-		private JsonObject success(Account account, string supplementaryInfo)
+		private JsonObject success(Account account, JsonObject supplementaryInfo)
 		{
 			this.account = account;
 			account.Deliver = push;

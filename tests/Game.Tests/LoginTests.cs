@@ -268,19 +268,34 @@ namespace Game.Tests
         [Fact]
         public void ANewPlayerConnectsThroughNarthexAndPlaysAsAGuestOfThatDevice()
         {
-            int port = startServer();
-            var provider = new GameObject("session").AddComponent<SessionProvider>();
-            new GameObject("args").AddComponent<cardinal.src.login.CommandLineArgs>();
+            int port = startServer("--friends");
+            PlayerLoop.Reset();
+            var localizer = L.Localizer;
+            try
+            {
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                var provider = Finder.FindOrThrow<SessionProvider>();
 
-            var connection = new NarthexConnect("127.0.0.1", port, "US", "device-n");
-            run(connection);
-            Assert.True(connection.Status().Succeeded);
-            run(new NarthexNewPlayerLogin(provider, connection));
-            Assert.True(provider.Session.Authentication.Succeeded);
+                var connection = new NarthexConnect("127.0.0.1", port, "US", "device-n");
+                run(connection);
+                Assert.True(connection.Status().Succeeded);
+                run(new NarthexNewPlayerLogin(provider, connection));
+                Assert.True(provider.Session.Authentication.Succeeded);
+                // The social system the start makes at login reads the guest's answer and starts
+                // on the friends session granted with it.
+                var social = Finder.FindOrThrow<cardinal.src.social.provider.ISocialProvider>();
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return social.IsActive(); }, 5000));
 
-            var device = new AuthenticateDevice(connect(connector(port)), "device-n");
-            run(device);
-            Assert.Equal(connection.Session.Authentication.Success.Account.AccountID, device.Authentication.Account.AccountID);
+                var device = new AuthenticateDevice(connect(connector(port)), "device-n");
+                run(device);
+                Assert.Equal(connection.Session.Authentication.Success.Account.AccountID, device.Authentication.Account.AccountID);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
         }
 
         [Fact]
