@@ -174,6 +174,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AfterTheBootLogoutEndsTheSessionAndAnAskedQuitEndsTheProgram()
+        {
+            var gateway = connector(startServer());
+            PlayerLoop.Reset();
+            var localizer = L.Localizer;
+            try
+            {
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                var session = connect(gateway);
+                run(new CreateAnonymousAccount(session, "device-o"));
+                var provider = Finder.FindOrThrow<SessionProvider>();
+                provider.Initialize(session);
+
+                run(new cardinal.src.ui.commands.Logout());
+                Assert.Null(provider.Session);
+                Assert.False(session.Active);
+
+                new ExitApplication().Execute();
+                Assert.True(PlayerLoop.RunUntil(() => Application.isQuitting, 10));
+            }
+            finally
+            {
+                Application.CancelQuit();
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
+        }
+
+        [Fact]
         public void AQueuedGatewayConnectRetriesWithItsTicketAndGetsASession()
         {
             int port = startServer("--throttle");
