@@ -331,30 +331,45 @@ namespace Game.Tests
         [Fact]
         public void PrivateChatReachesTheFriendAndBothSidesKeepTheConversation()
         {
-            var gateway = connector(startServer());
+            var gateway = connector(startServer("--friends"));
             var friend = connect(gateway);
             run(new CreateAnonymousAccount(friend, "device-c1"));
             var mine = connect(gateway);
             run(new CreateAnonymousAccount(mine, "device-c2"));
-            var provider = new GameObject("session").AddComponent<SessionProvider>();
-            var chat = new GameObject("chat").AddComponent<solnerex.core.chat.provider.ChatProvider>();
-            provider.Initialize(mine);
-            PlayerLoop.Frame();
-            var friendID = friend.Authentication.Success.Account.AccountID;
+            PlayerLoop.Reset();
+            var localizer = L.Localizer;
+            try
+            {
+                // The conversations are kept by the start's chat provider, beside its session.
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                var provider = Finder.FindOrThrow<SessionProvider>();
+                var chat = Finder.FindOrThrow<solnerex.core.chat.provider.ChatProvider>();
+                provider.Initialize(mine);
+                // Messages are seen once the social system (the chat's endorser) is active.
+                var social = Finder.FindOrThrow<cardinal.src.social.provider.ISocialProvider>();
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return social.IsActive(); }, 5000));
+                var friendID = friend.Authentication.Success.Account.AccountID;
 
-            friend.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(mine.Authentication.Success.Account.AccountID, "hello"));
-            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return chat.GetPrivateMessageHistory(friendID).Any(); }, 3000));
-            provider.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(friendID, "hi back"));
-            // An emote rides on private chat with a purpose: no line of the conversation.
-            provider.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(friendID, "Wave", "PLAYMAT_EMOTE"));
-            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return chat.GetPrivateMessageHistory(friendID).Count() == 2; }, 3000));
-            Thread.Sleep(50);
-            PlayerLoop.Frame();
+                friend.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(mine.Authentication.Success.Account.AccountID, "hello"));
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return chat.GetPrivateMessageHistory(friendID).Any(); }, 3000));
+                provider.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(friendID, "hi back"));
+                // An emote rides on private chat with a purpose: no line of the conversation.
+                provider.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(friendID, "Wave", "PLAYMAT_EMOTE"));
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return chat.GetPrivateMessageHistory(friendID).Count() == 2; }, 3000));
+                Thread.Sleep(50);
+                PlayerLoop.Frame();
 
-            var lines = chat.GetPrivateMessageHistory(friendID).ToList();
-            Assert.Equal(new[] { "hello", "hi back" }, lines.Select(line => line.Message));
-            Assert.Equal(friendID, lines[0].SenderID);
-            Assert.Equal(mine.Authentication.Success.Account.AccountID, lines[1].SenderID);
+                var lines = chat.GetPrivateMessageHistory(friendID).ToList();
+                Assert.Equal(new[] { "hello", "hi back" }, lines.Select(line => line.Message));
+                Assert.Equal(friendID, lines[0].SenderID);
+                Assert.Equal(mine.Authentication.Success.Account.AccountID, lines[1].SenderID);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
         }
 
         [Fact]
