@@ -226,29 +226,41 @@ namespace Game.Tests
         {
             var gateway = connector(startServer());
             run(new CreateAnonymousAccount(connect(gateway), "device-l"));
-            var provider = new GameObject("session").AddComponent<SessionProvider>();
-            var queue = new GameObject("docs").AddComponent<cardinal.src.login.LegalDocQueue>();
-            PlayerLoop.Frame();
+            PlayerLoop.Reset();
+            var localizer = L.Localizer;
+            try
+            {
+                // The start's session and the document queue beside it.
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                var provider = Finder.FindOrThrow<SessionProvider>();
+                var queue = Finder.FindOrThrow<cardinal.src.login.LegalDocQueue>();
 
-            // As the program does: authenticate, then hand the session to the provider.
-            var session = connect(gateway);
-            run(new AuthenticateDevice(session, "device-l"));
-            provider.Initialize(session);
-            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return queue.Initialized; }, 3000));
-            Assert.True(queue.HasUnsignedDoc);
-            var eula = queue.GetNextDoc();
-            Assert.Equal("EULA", eula.docType);
+                // As the program does: authenticate (the device's guest), then hand the session to the provider.
+                var session = connect(gateway);
+                run(new CreateAnonymousAccount(session, "device-l"));
+                provider.Initialize(session);
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return queue.Initialized; }, 3000));
+                Assert.True(queue.HasUnsignedDoc);
+                var eula = queue.GetNextDoc();
+                Assert.Equal("EULA", eula.docType);
 
-            queue.Sign(eula, "device-l");
-            Assert.False(queue.HasUnsignedDoc);
-            Assert.Contains(eula.id.ToString(), queue.SignedDocs);
+                queue.Sign(eula, "device-l");
+                Assert.False(queue.HasUnsignedDoc);
+                Assert.Contains(eula.id.ToString(), queue.SignedDocs);
 
-            // The next login's list no longer holds the signed document.
-            session = connect(gateway);
-            run(new AuthenticateDevice(session, "device-l"));
-            provider.Initialize(session);
-            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return queue.Initialized; }, 3000));
-            Assert.False(queue.HasUnsignedDoc);
+                // The next login's list no longer holds the signed document.
+                session = connect(gateway);
+                run(new CreateAnonymousAccount(session, "device-l"));
+                provider.Initialize(session);
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return queue.Initialized; }, 3000));
+                Assert.False(queue.HasUnsignedDoc);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
         }
 
         private sealed class Name : NameLookup
