@@ -91,6 +91,41 @@ namespace Game.Tests
             Assert.Equal(new[] { "one", "two", "three" }, said);
         }
 
+        // The server's game state, queued for the found match, is played out by the match's
+        // consumer to the match's data, from the local player's side.
+        [Fact]
+        public void TheGameStateQueuedForTheFoundMatchConfiguresTheMatchFromTheLocalPlayersSide()
+        {
+            Finder.ClearCache();
+            var managers = new GameObject("Managers");
+            managers.AddComponent<solnerex.core.session.SessionProvider>();
+            var accounts = managers.AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = account("me"), Attributes = new MutableAttributes() });
+            var queue = managers.AddComponent<cardinal.match.SimpleGameMessageQueue>();
+            var playmat = new GameObject("Playmat");
+            var match = playmat.AddComponent<HydraMatchData>();
+            playmat.AddComponent<zen.match.MatchCommandQueue>();
+            playmat.AddComponent<HydraMatchMessageConsumer>();
+            PlayerLoop.Frame();
+
+            queue.MatchFound(new solnerex.core.matchmaking.messages.incoming.MatchFound { GameID = game, Players = new[] { account("them"), account("me") } });
+            queue.Enqueue(new solnerex.core.match.messages.SerializedGameState
+            {
+                GameID = game,
+                PlayerAccounts = new[] { account("them"), account("me") },
+                Entities = entity("HydraPlayMat", null,
+                    entity("HydraPlayerEntity", account("them"), entity("HydraPlayArea", account("them"))),
+                    entity("HydraPlayerEntity", account("me"), entity("HydraPlayArea", account("me"))))
+            });
+
+            Assert.True(PlayerLoop.RunUntil(() => match.Initialized, 20));
+            Assert.Equal(game, match.GameID);
+            Assert.Equal(account("me"), match.Entities.Player1.Player.OwningPlayerID);
+            Assert.Equal(account("them"), match.Player2AccountID);
+            Assert.False(match.ObserverModel.IsObserving);
+        }
+
         [Fact]
         public void AStopWithNoOpenSequenceIsRefused()
         {
@@ -353,10 +388,12 @@ namespace Game.Tests
             {
                 GameResults = new Dictionary<solnerex.core.account.AccountID, string> { { account("me"), "WIN" }, { account("them"), "LOSS" } }
             });
-            var resign = new cardinal.match.commands.ResignMatch(match.GameID);
-            resign.Execute();
-            Assert.True(PlayerLoop.RunUntil(() => resign.Completed, 20));
+            managers.AddComponent<ConcedeMatchEndorser>();
+            var concede = new ConcedeMatch();
+            concede.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => concede.Completed, 20));
 
+            Assert.True(concede.Conceded);
             Assert.True(queue.GameCompletedRcvd);
             Assert.Empty(match.Doinkers);
         }
@@ -381,6 +418,30 @@ namespace Game.Tests
             cardinal.src.match.spectator.messages.incoming.HydraObserverInfo found;
             Assert.True(match.ObserverModel.TryFindObserver("friend", out found));
             Assert.Same(friend, found);
+        }
+
+        // Spectating a friend's match: the spectator is neither player, so the match is shown from
+        // the game state's first account and is marked as observed.
+        [Fact]
+        public void ASpectatorSeesTheMatchFromItsFirstPlayersSideAndIsMarkedObserving()
+        {
+            Finder.ClearCache();
+            var accounts = new GameObject("Accounts").AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = account("friend"), Attributes = new MutableAttributes() });
+            var match = new GameObject("Hydra match").AddComponent<HydraMatchData>();
+            match.Configure(new solnerex.core.match.messages.SerializedGameState
+            {
+                GameID = game,
+                PlayerAccounts = new[] { account("them"), account("me") },
+                Entities = entity("HydraPlayMat", null,
+                    entity("HydraPlayerEntity", account("me"), entity("HydraPlayArea", account("me"))),
+                    entity("HydraPlayerEntity", account("them"), entity("HydraPlayArea", account("them"))))
+            }, account("friend"));
+
+            Assert.Equal(account("them"), match.Entities.Player1.Player.OwningPlayerID);
+            Assert.Equal(account("me"), match.Player2AccountID);
+            Assert.True(match.ObserverModel.IsObserving);
         }
 
         // Inspecting a card: its hangers name the keywords it has, in the hangers' order, and leave

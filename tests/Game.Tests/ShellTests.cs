@@ -162,7 +162,7 @@ namespace Game.Tests
 
         // What the first scene holds for dialogs: the locator with its roots and modals, and the
         // message dialog prefab (frame, content with its button row, button).
-        private static DialogLocator dialogScene()
+        internal static DialogLocator dialogScene()
         {
             // Prefabs sit under an inactive holder, so only their copies wake.
             var prefabs = new GameObject("prefabs");
@@ -528,7 +528,7 @@ namespace Game.Tests
             Assert.Empty(Visit.Visited);
         }
             // Every dialog frame on screen plays its opening and closing animation to the end.
-        private static void playFrames()
+        internal static void playFrames()
         {
             foreach (var frame in UnityEngine.Object.FindObjectsOfType<DialogFrame>())
             {
@@ -839,6 +839,41 @@ namespace Game.Tests
             {
                 PlayerLoop.Reset();
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
+
+        // The settings' version text shows the version that the server (its stand-in) named when it
+        // granted the session.
+        [Fact]
+        public void TheServerVersionTextShowsTheVersionTheServerGrantedTheSession()
+        {
+            int port;
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            var server = ServerLinkTests.launchServer(out port);
+            var localizer = L.Localizer;
+            try
+            {
+                var table = new LocalizationTable();
+                table.BeginTransaction();
+                table.SetPairs(new[] { new KeyValuePair<string, string>("hydra.global.label.serverVersion", "Server {0}") });
+                table.EndTransaction();
+                L.Localizer = table;
+                var session = new GameObject("session").AddComponent<SessionProvider>();
+                var label = new GameObject("version").AddComponent<Text>();
+                label.gameObject.AddComponent<cardinal.src.settings.ServerVersionText>();
+                PlayerLoop.Frame();
+                Assert.Equal(string.Empty, label.text);
+
+                session.Initialize(new solnerex.core.wargServer.connectors.ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null).Connect());
+                PlayerLoop.Frame();
+                Assert.Equal("Server stand-in", label.text);
+            }
+            finally
+            {
+                L.Localizer = localizer;
+                PlayerLoop.Reset();
+                server.Kill(true);
+                server.WaitForExit();
             }
         }
     }

@@ -219,9 +219,9 @@ namespace Game.Tests
         }
 
         // A 2-player match against the AI, started as the game-select menu starts it, plays to
-        // its end under the frame loop: the human answers each tile placement and dedication,
-        // the AI its own, every hand empties, and the standings hold the points the dedications
-        // gave.
+        // its end under the frame loop: the human answers each tile placement, at a spot the
+        // match offers, and each dedication, the AI its own (from a JSON copy of the request),
+        // every hand empties, and the standings hold the points the dedications gave.
         [Fact]
         public void AnOfflineMatchAgainstTheAIPlaysToItsEnd()
         {
@@ -237,6 +237,7 @@ namespace Game.Tests
                 host.AddComponent<ZenOfflineArchetypes>();
                 host.AddComponent<ZenOfflineMatchProvider>();
                 host.AddComponent<MatchModel>();
+                host.AddComponent<zen.match.SimpleGameMessageQueue>();
                 var challenges = host.AddComponent<TestChallenges>();
                 var asked = new Queue<SelectionMessage>();
                 session.AddListener<SequenceMessage>(m => { if (m.Msg is SelectionMessage) asked.Enqueue((SelectionMessage)m.Msg); });
@@ -251,7 +252,7 @@ namespace Game.Tests
                     if (ask is TilePlacementRequired)
                     {
                         var tile = ((TilePlacementRequired)ask).Tiles.First();
-                        var at = new AITileRestriction().GetValidCoordinates(tile).First();
+                        var at = ((TilePlacementRequired)ask).ValidCoordinates.First();
                         match.Write(new TilePlacement(ask.GameID, tile, at.Item1, at.Item2, 0) { counter = ask.Counter });
                         placed++;
                     }
@@ -446,6 +447,7 @@ namespace Game.Tests
                 host.AddComponent<ZenOfflineArchetypes>();
                 host.AddComponent<ZenOfflineMatchProvider>();
                 var model = host.AddComponent<MatchModel>();
+                host.AddComponent<zen.match.SimpleGameMessageQueue>();
                 host.AddComponent<TestChallenges>();
                 var spinner = host.AddComponent<zen.src.menus.ZenSpinner>();
                 spinner.Animator = new GameObject("spinner").AddComponent<Animator>();
