@@ -174,6 +174,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AfterTheBootLogoutEndsTheSessionAndAnAskedQuitEndsTheProgram()
+        {
+            var gateway = connector(startServer());
+            PlayerLoop.Reset();
+            var localizer = L.Localizer;
+            try
+            {
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                var session = connect(gateway);
+                run(new CreateAnonymousAccount(session, "device-o"));
+                var provider = Finder.FindOrThrow<SessionProvider>();
+                provider.Initialize(session);
+
+                run(new cardinal.src.ui.commands.Logout());
+                Assert.Null(provider.Session);
+                Assert.False(session.Active);
+
+                new ExitApplication().Execute();
+                Assert.True(PlayerLoop.RunUntil(() => Application.isQuitting, 10));
+            }
+            finally
+            {
+                Application.CancelQuit();
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
+        }
+
+        [Fact]
         public void AQueuedGatewayConnectRetriesWithItsTicketAndGetsASession()
         {
             int port = startServer("--throttle");
@@ -196,29 +226,41 @@ namespace Game.Tests
         {
             var gateway = connector(startServer());
             run(new CreateAnonymousAccount(connect(gateway), "device-l"));
-            var provider = new GameObject("session").AddComponent<SessionProvider>();
-            var queue = new GameObject("docs").AddComponent<cardinal.src.login.LegalDocQueue>();
-            PlayerLoop.Frame();
+            PlayerLoop.Reset();
+            var localizer = L.Localizer;
+            try
+            {
+                // The start's session and the document queue beside it.
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                var provider = Finder.FindOrThrow<SessionProvider>();
+                var queue = Finder.FindOrThrow<cardinal.src.login.LegalDocQueue>();
 
-            // As the program does: authenticate, then hand the session to the provider.
-            var session = connect(gateway);
-            run(new AuthenticateDevice(session, "device-l"));
-            provider.Initialize(session);
-            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return queue.Initialized; }, 3000));
-            Assert.True(queue.HasUnsignedDoc);
-            var eula = queue.GetNextDoc();
-            Assert.Equal("EULA", eula.docType);
+                // As the program does: authenticate (the device's guest), then hand the session to the provider.
+                var session = connect(gateway);
+                run(new CreateAnonymousAccount(session, "device-l"));
+                provider.Initialize(session);
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return queue.Initialized; }, 3000));
+                Assert.True(queue.HasUnsignedDoc);
+                var eula = queue.GetNextDoc();
+                Assert.Equal("EULA", eula.docType);
 
-            queue.Sign(eula, "device-l");
-            Assert.False(queue.HasUnsignedDoc);
-            Assert.Contains(eula.id.ToString(), queue.SignedDocs);
+                queue.Sign(eula, "device-l");
+                Assert.False(queue.HasUnsignedDoc);
+                Assert.Contains(eula.id.ToString(), queue.SignedDocs);
 
-            // The next login's list no longer holds the signed document.
-            session = connect(gateway);
-            run(new AuthenticateDevice(session, "device-l"));
-            provider.Initialize(session);
-            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return queue.Initialized; }, 3000));
-            Assert.False(queue.HasUnsignedDoc);
+                // The next login's list no longer holds the signed document.
+                session = connect(gateway);
+                run(new CreateAnonymousAccount(session, "device-l"));
+                provider.Initialize(session);
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return queue.Initialized; }, 3000));
+                Assert.False(queue.HasUnsignedDoc);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
         }
 
         private sealed class Name : NameLookup
@@ -268,48 +310,78 @@ namespace Game.Tests
         [Fact]
         public void ANewPlayerConnectsThroughNarthexAndPlaysAsAGuestOfThatDevice()
         {
-            int port = startServer();
-            var provider = new GameObject("session").AddComponent<SessionProvider>();
-            new GameObject("args").AddComponent<cardinal.src.login.CommandLineArgs>();
+            int port = startServer("--friends");
+            PlayerLoop.Reset();
+            var localizer = L.Localizer;
+            try
+            {
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                var provider = Finder.FindOrThrow<SessionProvider>();
 
-            var connection = new NarthexConnect("127.0.0.1", port, "US", "device-n");
-            run(connection);
-            Assert.True(connection.Status().Succeeded);
-            run(new NarthexNewPlayerLogin(provider, connection));
-            Assert.True(provider.Session.Authentication.Succeeded);
+                var connection = new NarthexConnect("127.0.0.1", port, "US", "device-n");
+                run(connection);
+                Assert.True(connection.Status().Succeeded);
+                run(new NarthexNewPlayerLogin(provider, connection));
+                Assert.True(provider.Session.Authentication.Succeeded);
+                // The social system the start makes at login reads the guest's answer and starts
+                // on the friends session granted with it.
+                var social = Finder.FindOrThrow<cardinal.src.social.provider.ISocialProvider>();
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return social.IsActive(); }, 5000));
 
-            var device = new AuthenticateDevice(connect(connector(port)), "device-n");
-            run(device);
-            Assert.Equal(connection.Session.Authentication.Success.Account.AccountID, device.Authentication.Account.AccountID);
+                var device = new AuthenticateDevice(connect(connector(port)), "device-n");
+                run(device);
+                Assert.Equal(connection.Session.Authentication.Success.Account.AccountID, device.Authentication.Account.AccountID);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
         }
 
         [Fact]
         public void PrivateChatReachesTheFriendAndBothSidesKeepTheConversation()
         {
-            var gateway = connector(startServer());
+            var gateway = connector(startServer("--friends"));
             var friend = connect(gateway);
             run(new CreateAnonymousAccount(friend, "device-c1"));
             var mine = connect(gateway);
             run(new CreateAnonymousAccount(mine, "device-c2"));
-            var provider = new GameObject("session").AddComponent<SessionProvider>();
-            var chat = new GameObject("chat").AddComponent<solnerex.core.chat.provider.ChatProvider>();
-            provider.Initialize(mine);
-            PlayerLoop.Frame();
-            var friendID = friend.Authentication.Success.Account.AccountID;
+            PlayerLoop.Reset();
+            var localizer = L.Localizer;
+            try
+            {
+                // The conversations are kept by the start's chat provider, beside its session.
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                var provider = Finder.FindOrThrow<SessionProvider>();
+                var chat = Finder.FindOrThrow<solnerex.core.chat.provider.ChatProvider>();
+                provider.Initialize(mine);
+                // Messages are seen once the social system (the chat's endorser) is active.
+                var social = Finder.FindOrThrow<cardinal.src.social.provider.ISocialProvider>();
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return social.IsActive(); }, 5000));
+                var friendID = friend.Authentication.Success.Account.AccountID;
 
-            friend.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(mine.Authentication.Success.Account.AccountID, "hello"));
-            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return chat.GetPrivateMessageHistory(friendID).Any(); }, 3000));
-            provider.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(friendID, "hi back"));
-            // An emote rides on private chat with a purpose: no line of the conversation.
-            provider.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(friendID, "Wave", "PLAYMAT_EMOTE"));
-            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return chat.GetPrivateMessageHistory(friendID).Count() == 2; }, 3000));
-            Thread.Sleep(50);
-            PlayerLoop.Frame();
+                friend.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(mine.Authentication.Success.Account.AccountID, "hello"));
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return chat.GetPrivateMessageHistory(friendID).Any(); }, 3000));
+                provider.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(friendID, "hi back"));
+                // An emote rides on private chat with a purpose: no line of the conversation.
+                provider.Write(new solnerex.core.chat.messages.outgoing.PrivateChat(friendID, "Wave", "PLAYMAT_EMOTE"));
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return chat.GetPrivateMessageHistory(friendID).Count() == 2; }, 3000));
+                Thread.Sleep(50);
+                PlayerLoop.Frame();
 
-            var lines = chat.GetPrivateMessageHistory(friendID).ToList();
-            Assert.Equal(new[] { "hello", "hi back" }, lines.Select(line => line.Message));
-            Assert.Equal(friendID, lines[0].SenderID);
-            Assert.Equal(mine.Authentication.Success.Account.AccountID, lines[1].SenderID);
+                var lines = chat.GetPrivateMessageHistory(friendID).ToList();
+                Assert.Equal(new[] { "hello", "hi back" }, lines.Select(line => line.Message));
+                Assert.Equal(friendID, lines[0].SenderID);
+                Assert.Equal(mine.Authentication.Success.Account.AccountID, lines[1].SenderID);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
         }
 
         [Fact]
