@@ -3,6 +3,11 @@ namespace UnityEngine
 {
     public class Material : Object
     {
+        /// <summary>A loaded asset's blank placeholder (Resources.Load).</summary>
+        private Material()
+        {
+        }
+
         public Material(Shader shader)
         {
             this.shader = shader;

@@ -14,7 +14,7 @@ namespace UnityEngine
         {
             if (typeof(Component).IsAssignableFrom(typeof(T)))
                 return (T)(Object)GameObject.Asset(path, typeof(T)).GetComponent(typeof(T));
-            T asset = System.Activator.CreateInstance<T>();
+            T asset = (T)System.Activator.CreateInstance(typeof(T), true);
             asset.name = path;
             return asset;
         }
@@ -33,7 +33,7 @@ namespace UnityEngine
         {
             if (typeof(Component).IsAssignableFrom(systemTypeInstance))
                 return GameObject.Asset(path, systemTypeInstance).GetComponent(systemTypeInstance);
-            var asset = (Object)System.Activator.CreateInstance(systemTypeInstance);
+            var asset = (Object)System.Activator.CreateInstance(systemTypeInstance, true);
             asset.name = path;
             return asset;
         }
