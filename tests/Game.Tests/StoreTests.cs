@@ -670,5 +670,45 @@ namespace Game.Tests
                 UnityEngine.SceneManagement.SceneManager.sceneLoaded -= buildScene;
             }
         }
+
+        // The wallet GameInit hands its source: empty before login, loaded once the account comes
+        // from the server stand-in, each currency read from the account's attributes (none held).
+        [Fact]
+        public void TheWalletLoadsWithTheAccountFromTheServer()
+        {
+            int port;
+            using (var server = ServerLinkTests.launchServer(out port))
+            {
+                PlayerLoop.Reset();
+                var localizer = L.Localizer;
+                try
+                {
+                    Program.CreateFirstScene();
+                    Assert.True(PlayerLoop.RunUntil(() => System.Linq.Enumerable.All(Program.BootSteps, step => step.Item2()), 600));
+                    var wallet = WalletProvider.Find();
+                    Assert.False(wallet.Initialized);
+
+                    var gateway = new solnerex.core.wargServer.connectors.ThrottledGatewayConnector("127.0.0.1", port, false, "test", new System.Collections.Generic.Dictionary<string, string>(), null, null, null);
+                    var connect = new cardinal.src.login.commands.Connect(gateway);
+                    CommandUtil.Execute(connect);
+                    Assert.True(ServerLinkTests.waitFor(() => connect.Completed));
+                    var guest = new cardinal.narthex.commands.CreateAnonymousAccount(connect.Session, "device-wallet");
+                    CommandUtil.Execute(guest);
+                    Assert.True(ServerLinkTests.waitFor(() => guest.Completed));
+                    Finder.FindOrThrow<solnerex.core.session.SessionProvider>().Initialize(connect.Session);
+
+                    var load = new LoadAsyncData(wallet);
+                    CommandUtil.Execute(load);
+                    Assert.True(ServerLinkTests.waitFor(() => load.Completed));
+                    Assert.Equal(0, wallet.Get(HydraAttributes.GoldCurrency.Key).GetValue());
+                }
+                finally
+                {
+                    PlayerLoop.Reset();
+                    L.Localizer = localizer;
+                    server.Kill(true);
+                }
+            }
+        }
     }
 }

@@ -67,6 +67,7 @@ namespace cardinal
 			AccountProvider accounts = session.gameObject.AddComponent<AccountProvider>();
 			accounts.SetSource(new WargAccountSource(accounts, session));
 			accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+			Finder.FindOrThrow<solnerex.core.commerce.WalletProvider>().SetSource(new solnerex.core.commerce.WargWalletSource(accounts, new HydraWallet()));
 	#if USE_HOCKEYAPP
 			string hockeyAppID = Prefs.HockeyAppID;
 			if (!string.IsNullOrEmpty(hockeyAppID))
