@@ -521,5 +521,29 @@ namespace Game.Tests
             Assert.True(shown.transform.GetChild(0).gameObject.activeSelf);
             Assert.Equal(0.25f, shown.GetComponent<Animator>().GetFloat("ProgressValue"), 3);
         }
+
+        // The server's game messages reach the match's queue through the command parser, for the
+        // game the server found and not for another.
+        [Fact]
+        public void TheServersGameMessagesAreQueuedForTheFoundGameOnly()
+        {
+            Finder.ClearCache();
+            var main = new GameObject("Main");
+            var session = main.AddComponent<solnerex.core.session.SessionProvider>();
+            var queue = main.AddComponent<zen.match.SimpleGameMessageQueue>();
+            main.AddComponent<cardinal.network.CommandParser>();
+            // A scene is loading, so the found match's own command changes no scene.
+            main.AddComponent<cardinal.SceneChangeModel>().LoadingScene = cardinal.SceneName.Match;
+            main.AddComponent<MatchModel>();
+            PlayerLoop.Frame();
+
+            session.DispatchOfflineMessage(new solnerex.core.matchmaking.messages.incoming.MatchFound { GameID = game, Players = new[] { account("me"), account("them") }, GameOptions = new Dictionary<string, string>() }, true);
+            session.DispatchOfflineMessage(new SequenceMessage(null, info("mine")), true);
+            session.DispatchOfflineMessage(new SequenceMessage(null, new AIInfoMessage { GameID = new GameID(Guid.NewGuid()), Message = "theirs" }), true);
+            PlayerLoop.Frame();
+
+            Assert.Equal(1, queue.Count);
+            Assert.Equal("mine", ((AIInfoMessage)((SequenceMessage)queue.Dequeue()).Msg).Message);
+        }
     }
 }

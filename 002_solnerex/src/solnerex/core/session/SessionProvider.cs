@@ -9,7 +9,7 @@ namespace solnerex.core.session
 	/// <summary>
 	/// The game server session of the running program. Initialize hands it an authenticated
 	/// WargSession; from then on each frame the messages read from the server are dispatched to
-	/// the listeners added for their type, a ping keeps the latency average current, and a closed
+	/// the listeners added for their type or a type they derive from, a ping keeps the latency average current, and a closed
 	/// connection ends the session with Disconnected.
 	/// </summary>
 	public class SessionProvider : DataProvider, ISessionWriter
@@ -174,18 +174,22 @@ namespace solnerex.core.session
 		}
 
 		/// <summary>
-		/// Calls the listeners of the message's own type; a listener may add or remove listeners.
+		/// Calls the listeners of the message's own type, then those of each type it derives from;
+		/// a listener may add or remove listeners.
 		/// </summary>
 		private void dispatch(object message)
 		{
 			if (message == null) return;
-			List<Delegate> list;
-			if (!listeners.TryGetValue(message.GetType(), out list)) return;
-			foreach (var listener in list.ToArray())
+			for (var type = message.GetType(); type != null; type = type.BaseType)
 			{
-				var plain = listener as Action;
-				if (plain != null) plain();
-				else listener.DynamicInvoke(message);
+				List<Delegate> list;
+				if (!listeners.TryGetValue(type, out list)) continue;
+				foreach (var listener in list.ToArray())
+				{
+					var plain = listener as Action;
+					if (plain != null) plain();
+					else listener.DynamicInvoke(message);
+				}
 			}
 		}
 	}
