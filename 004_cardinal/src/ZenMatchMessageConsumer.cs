@@ -56,7 +56,10 @@ public class ZenMatchMessageConsumer : MonoBehaviour
         // The sequence factory must exist before the SequenceQueue below is built from it.
         initializeDelorean();
 
-        SelectionModel = new TrueTimelineMatchData(AccountProvider.Find().Account.AccountID);
+        // An offline match played with no one logged in is viewed by no account: its selections
+        // are asked of whichever of its own players is on turn.
+        var accounts = AccountProvider.Find();
+        SelectionModel = new TrueTimelineMatchData(accounts.Initialized ? accounts.Account.AccountID : null);
         deloreanBlock = new DeloreanRules();
         var sequenceQueue = new SequenceQueue(sequenceFactory, commandQueue, deloreanBlock, new[] { typeof(SerializedGameState) });
         var selectionQueue = new SelectionQueue(SelectionModel, commandExecutor, SelectionFactory.Instance);

@@ -143,6 +143,7 @@ namespace Game.Tests
                 host.AddComponent<NoChallenges>();
                 var spinner = host.AddComponent<zen.src.menus.ZenSpinner>();
                 spinner.Animator = spinner.NonBlockingAnimator = host.AddComponent<Animator>();
+                ZenTests.keptAcrossTheMatchsSceneChange(host);
                 var asked = new System.Collections.Generic.Queue<solnerex.core.match.selection.messages.SelectionMessage>();
                 session.AddListener<solnerex.core.match.sequence.messages.SequenceMessage>(m => { if (m.Msg is solnerex.core.match.selection.messages.SelectionMessage) asked.Enqueue((solnerex.core.match.selection.messages.SelectionMessage)m.Msg); });
 

@@ -159,10 +159,11 @@ namespace Game.Tests
             }
         }
 
-        // An offline match's tile placement for the human reaches the match scene's selection as
-        // a found match's messages do (the session, the game queue of its game and the message
-        // consumer), with the spots the match offers; placing the tile there answers the
-        // match, which lays it on the pond.
+        // An offline match, with no one logged in, goes to the match scene as a found match does,
+        // and its tile placement for the human reaches that scene's selection as a found match's
+        // messages do (the session, the game queue of its game and the message consumer), with
+        // the spots the match offers; placing the tile there answers the match, which lays it on
+        // the pond.
         [Fact]
         public void TheHumansTilePlacementInAnOfflineMatchIsOfferedAndAnsweredThroughTheMatchScene()
         {
@@ -180,7 +181,7 @@ namespace Game.Tests
                 main.AddComponent<SessionProvider>();
                 var accounts = main.AddComponent<solnerex.core.account.AccountProvider>();
                 accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
-                accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = new solnerex.core.account.AccountID(Guid.NewGuid()), Attributes = new solnerex.core.attributes.MutableAttributes() });
+                // No one is logged in: the match is played offline.
                 var queue = main.AddComponent<zen.match.SimpleGameMessageQueue>();
                 // Stands where the command parser is (left out of the build): the session's game
                 // messages of the queue's game go into the queue.
@@ -189,15 +190,26 @@ namespace Game.Tests
                 main.AddComponent<zen.src.challenges.ZenChallenges>();
                 main.AddComponent<zen.src.match.offlinePlay.zen.ZenOfflineArchetypes>();
                 main.AddComponent<zen.src.match.offlinePlay.ZenOfflineMatchProvider>();
-                var scene = new GameObject("Match");
-                var selection = scene.AddComponent<solnerex.core.match.selection.Selection>();
-                scene.AddComponent<ZenSelectionRegistrar>();
-                scene.AddComponent<zen.match.MatchCommandQueue>();
-                scene.AddComponent<ZenMatchMessageConsumer>();
+                ZenTests.keptAcrossTheMatchsSceneChange(main);
+                // Stands where the start creates the match scene's objects when it loads.
+                solnerex.core.match.selection.Selection selection = null;
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded += (loaded, mode) =>
+                {
+                    if (loaded.name != "Playmat" && loaded.name != "Playmat_Phone")
+                        return;
+                    var playmat = new GameObject("Playmat");
+                    selection = playmat.AddComponent<solnerex.core.match.selection.Selection>();
+                    playmat.AddComponent<ZenSelectionRegistrar>();
+                    playmat.AddComponent<zen.match.MatchCommandQueue>();
+                    playmat.AddComponent<ZenMatchMessageConsumer>();
+                };
+                var menus = new GameObject("Menus");
                 PlayerLoop.Frame();
 
                 CommandUtil.Execute(new zen.src.match.offlinePlay.StartOfflineMatch(2, new[] { "You" }, false, 5, false));
-                Assert.True(PlayerLoop.RunUntil(() => selection.CurrentOffer is TilePlacementNode, 500));
+                Assert.True(PlayerLoop.RunUntil(() => selection != null && selection.CurrentOffer is TilePlacementNode, 500));
+                Assert.True(menus == null);
+                Assert.Equal(cardinal.SceneName.Match, main.GetComponent<cardinal.SceneChangeModel>().CurrentScene);
                 var match = UnityEngine.Object.FindObjectOfType<zen.src.match.offlinePlay.ZenOfflineMatch>();
                 var placing = (TilePlacementNode)selection.CurrentOffer;
                 var you = (zen.src.match.offlinePlay.ZenOfflinePlayer)match.HumanPlayers.Single();

@@ -168,6 +168,7 @@ namespace Game.Tests
             host.AddComponent<ZenOfflineArchetypes>();
             host.AddComponent<ZenOfflineMatchProvider>();
             var challenges = host.AddComponent<ZenChallenges>();
+            ZenTests.keptAcrossTheMatchsSceneChange(host);
             challenges.CheatChallengeToActive(150);
             var win = challenges.ActiveChallenges.Last();
             Assert.IsType<WinAGame>(win);

@@ -218,6 +218,19 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// An offline match is played in the match scene: the host is kept across the change, as
+        /// the program's Main is, with what the change runs through.
+        /// </summary>
+        internal static void keptAcrossTheMatchsSceneChange(GameObject host)
+        {
+            UnityEngine.Object.DontDestroyOnLoad(host);
+            host.AddComponent<AudioController>();
+            host.AddComponent<cardinal.SceneChangeModel>();
+            host.AddComponent<SceneTransitionProvider>();
+            host.AddComponent<SceneChangeEndorser>();
+        }
+
         // A 2-player match against the AI, started as the game-select menu starts it, plays to
         // its end under the frame loop: the human answers each tile placement, at a spot the
         // match offers, and each dedication, the AI its own (from a JSON copy of the request),
@@ -239,6 +252,7 @@ namespace Game.Tests
                 host.AddComponent<MatchModel>();
                 host.AddComponent<zen.match.SimpleGameMessageQueue>();
                 var challenges = host.AddComponent<TestChallenges>();
+                keptAcrossTheMatchsSceneChange(host);
                 var asked = new Queue<SelectionMessage>();
                 session.AddListener<SequenceMessage>(m => { if (m.Msg is SelectionMessage) asked.Enqueue((SelectionMessage)m.Msg); });
 
@@ -449,6 +463,7 @@ namespace Game.Tests
                 var model = host.AddComponent<MatchModel>();
                 host.AddComponent<zen.match.SimpleGameMessageQueue>();
                 host.AddComponent<TestChallenges>();
+                keptAcrossTheMatchsSceneChange(host);
 
                 // The prompt as the menus scene holds it, with its animator.
                 var prompt = new GameObject("prompt").AddComponent<zen.src.menus.PromptForTutorialMenu>();
@@ -526,6 +541,7 @@ namespace Game.Tests
                 var spinner = host.AddComponent<zen.src.menus.ZenSpinner>();
                 spinner.Animator = new GameObject("spinner").AddComponent<Animator>();
                 spinner.NonBlockingAnimator = new GameObject("nonBlocking").AddComponent<Animator>();
+                keptAcrossTheMatchsSceneChange(host);
                 var dialog = new GameObject("names").AddComponent<zen.src.menus.PassAndPlayNameDialog>();
                 var names = Enumerable.Range(0, 4).Select(i => new GameObject("name" + i).AddComponent<UnityEngine.UI.InputField>()).ToArray();
                 var seats = Enumerable.Range(0, 4).Select(i => new GameObject("seat" + i).AddComponent<UnityEngine.UI.Toggle>()).ToArray();

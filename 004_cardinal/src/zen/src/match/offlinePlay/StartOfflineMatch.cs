@@ -57,8 +57,9 @@ namespace zen.src.match.offlinePlay
             else
                 matchModel.ConfigureForSolo(gameID);
             Finder.FindOrThrow<OfflineChallenges>().MatchStarted(gameID);
+            // As a found match does, the client goes to the match scene; the match is made there.
+            yield return new ChangeScene(cardinal.SceneName.Match, null, false, true).Execute();
             Finder.FindOrThrow<ZenOfflineMatchProvider>().CreateMatch(gameID, humans, humanNames, ais, options);
-            yield break;
         }
     }
 }
