@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using solnerex.core.account;
+using solnerex.core.match.messages;
 using offlinePlay.offlineActions;
 using offlinePlay.offlineEntities;
 using zen.attributes;
@@ -17,12 +19,16 @@ namespace zen.src.match.offlinePlay.actions
 		}
 
 		/// <summary>
-		/// Yields nothing, so running this action produces no follow-up actions and leaves the
-		/// playmat untouched.
+		/// Sends the game as the server sends its state: the playmat with all under it, and the
+		/// accounts of its players in seat order.
 		/// </summary>
 		public override IEnumerable<OfflineAction> execute ()
 		{
-			yield break;
+			yield return new OfflineMessageAction(new SerializedGameState
+			{
+				Entities = playmat.Serialize(),
+				PlayerAccounts = playmat.Children.OfType<OfflinePlayerEntity>().Select(player => player.AccountID).ToArray(),
+			});
 		}
 	}
 }
