@@ -168,46 +168,22 @@ namespace Game.Tests
         public void TheHumansTilePlacementInAnOfflineMatchIsOfferedAndAnsweredThroughTheMatchScene()
         {
             string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            var localizer = L.Localizer;
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
             try
             {
                 PlayerLoop.Reset();
                 solnerex.core.Finder.ClearCache();
-                solnerex.core.data.ReflectionTypeInitializer.Initialize();
                 // Unsaved preferences outlive a test: drop another test's challenge progress.
                 PlayerPrefs.DeleteKey(".ChallengeProgressV2");
-                var main = new GameObject("Main");
-                main.AddComponent<CommandExecutor>();
-                main.AddComponent<SessionProvider>();
-                var accounts = main.AddComponent<solnerex.core.account.AccountProvider>();
-                accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
-                // No one is logged in: the match is played offline.
-                var queue = main.AddComponent<zen.match.SimpleGameMessageQueue>();
-                // Stands where the command parser is (left out of the build): the session's game
-                // messages of the queue's game go into the queue.
-                main.GetComponent<SessionProvider>().AddListener<SequenceMessage>(m => { if (m.GameID == queue.GameID) queue.Enqueue(m); });
-                main.AddComponent<MatchModel>();
-                main.AddComponent<zen.src.challenges.ZenChallenges>();
-                main.AddComponent<zen.src.match.offlinePlay.zen.ZenOfflineArchetypes>();
-                main.AddComponent<zen.src.match.offlinePlay.ZenOfflineMatchProvider>();
-                ZenTests.keptAcrossTheMatchsSceneChange(main);
-                // Stands where the start creates the match scene's objects when it loads.
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                var main = GameObject.Find("Main");
+                var menus = GameObject.Find("Menus");
                 solnerex.core.match.selection.Selection selection = null;
-                UnityEngine.SceneManagement.SceneManager.sceneLoaded += (loaded, mode) =>
-                {
-                    if (loaded.name != "Playmat" && loaded.name != "Playmat_Phone")
-                        return;
-                    var playmat = new GameObject("Playmat");
-                    selection = playmat.AddComponent<solnerex.core.match.selection.Selection>();
-                    playmat.AddComponent<ZenSelectionRegistrar>();
-                    playmat.AddComponent<zen.match.MatchCommandQueue>();
-                    playmat.AddComponent<ZenMatchMessageConsumer>();
-                };
-                var menus = new GameObject("Menus");
-                PlayerLoop.Frame();
 
                 CommandUtil.Execute(new zen.src.match.offlinePlay.StartOfflineMatch(2, new[] { "You" }, false, 5, false));
-                Assert.True(PlayerLoop.RunUntil(() => selection != null && selection.CurrentOffer is TilePlacementNode, 500));
+                Assert.True(PlayerLoop.RunUntil(() => (selection = selection ?? UnityEngine.Object.FindObjectOfType<solnerex.core.match.selection.Selection>()) != null && selection.CurrentOffer is TilePlacementNode, 500));
                 Assert.True(menus == null);
                 Assert.Equal(cardinal.SceneName.Match, main.GetComponent<cardinal.SceneChangeModel>().CurrentScene);
                 var match = UnityEngine.Object.FindObjectOfType<zen.src.match.offlinePlay.ZenOfflineMatch>();
@@ -230,6 +206,8 @@ namespace Game.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
             }
         }
     }
