@@ -6,6 +6,8 @@
 // A game of a tournament run is queued like any match request. A play-by-mail turn: the game the
 // client named is found at once, as a match with no options (the play-by-mail kind). A story
 // choice: the stand-in holds no scenarios, so no choice is on offer and every one is refused.
+// A seen movie node (signpost): the stand-in holds no scenarios, so the diff it answers names none.
+// A draft's reward claim: the stand-in holds no drafts or rewards, so it ends the draft the client named.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -13,12 +15,22 @@ namespace GameServer
 {
 	public static class Modes
 	{
-		/// <summary>Adds the reply for a leaderboard reward query, a reward claim, a draft pick, a run's game, a play-by-mail turn or a story choice; false for any other message.</summary>
+		/// <summary>Adds the reply for a leaderboard reward query, a reward claim, a seen movie node, a draft's reward claim, a draft pick, a run's game, a play-by-mail turn or a story choice; false for any other message.</summary>
 		public static bool Answer(List<string> joinedTournaments, string name, JsonObject fields, List<JsonObject> replies)
 		{
 			if (name == "DraftSelection" || name == "AdventureModeColorSelection")
 			{
 				replies.Add(Answers.Envelope("DraftError", new JsonObject { ["instanceID"] = fields["instanceID"]?.DeepClone(), ["error"] = "draft.error.noDraft" }));
+				return true;
+			}
+			if (name == "HydraCampaignActivateSignpost")
+			{
+				replies.Add(Answers.Envelope("ScenarioDiff", new JsonObject { ["scenarios"] = new JsonArray() }));
+				return true;
+			}
+			if (name == "ClaimDraftRewards")
+			{
+				replies.Add(Answers.Envelope("DraftEnded", new JsonObject { ["instanceID"] = fields["instanceID"]?.DeepClone() }));
 				return true;
 			}
 			if (name == "StartAsyncTournamentGame")

@@ -80,6 +80,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASeenMovieNodeIsMarkedOnTheServerThenTheCampaignMovesToTheNextChapter()
+        {
+            var session = connectedSession();
+            var scenarios = session.gameObject.AddComponent<Scenarios>();
+            scenarios.SetSource(new WargScenariosSource(session, new HydraScenarios(), null));
+            var campaign = session.gameObject.AddComponent<CampaignProvider>();
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            PlayerLoop.Frame();
+            var load = new LoadAsyncData(scenarios);
+            executor.Execute(load);
+            Assert.True(ServerLinkTests.waitFor(() => load.Completed));
+            var movie = new ScenarioComponent(new ScenarioID(Guid.NewGuid()), null, null, null, new object[] { "seen" });
+            var next = new ScenarioComponent(new ScenarioID(Guid.NewGuid()), null, null, null, null);
+            new ScenarioComponent(new ScenarioID(Guid.NewGuid()), null, null, null, null).SetChildren(new[] { movie, next });
+
+            // The command the movie scene runs beside the movie (ResolveScenarioMovie).
+            var notify = (Command)Activator.CreateInstance(typeof(CampaignProvider).Assembly.GetType("cardinal.src.campaign.commands.CampaignMovieNodeCompleteNotifier"), movie);
+            executor.Execute(notify);
+            Assert.True(ServerLinkTests.waitFor(() => notify.Completed));
+            Assert.Same(next, campaign.Selected);
+            Assert.True(campaign.PreserveSelectedScenario);
+        }
+
+        [Fact]
         public void RankProgressGivesTheConstellationAndItsStarsOrALegendPlace()
         {
             var table = new System.Collections.Generic.Dictionary<uint, uint> { { 0, 200 }, { 1, 105 }, { 2, 100 }, { 3, 0 } };
