@@ -190,6 +190,58 @@ namespace Game.Tests
             Assert.Equal("draft.error.noDraft", pick.Status().Exception.Message);
         }
 
+        // The claim is written as the rewards scene starts to play the chests; the stand-in's blank
+        // assets show no chest to open, so the rewards play on and only the server's answer is read.
+        [Fact]
+        public void ClaimingAnArenaRunsRewardsEndsThatDraftOnTheServer()
+        {
+            var session = connectedSession();
+            var main = session.gameObject;
+            UnityEngine.Object.DontDestroyOnLoad(main);
+            main.AddComponent<CommandExecutor>();
+            main.AddComponent<CommandQueue>();
+            main.AddComponent<AudioController>();
+            main.AddComponent<cardinal.SceneChangeModel>();
+            main.AddComponent<SceneTransitionProvider>();
+            main.AddComponent<SceneChangeEndorser>();
+            main.AddComponent(typeof(CampaignProvider).Assembly.GetType("cardinal.src.scenes.LogoutEndorser"));
+            UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> rewardsScene = (scene, mode) =>
+            {
+                var screen = new GameObject("RewardsScreen");
+                screen.SetActive(false);
+                var controller = screen.AddComponent<cardinal.src.rewards.rendering.RewardController>();
+                var list = screen.AddComponent<cardinal.src.rewards.rendering.Rewards3DList>();
+                set(list, "rewardLayout3D", screen.AddComponent<cardinal.src.rewards.rendering.GroupOfGroups>());
+                set(list, "rewardLayoutUI", list.GetComponent<cardinal.src.rewards.rendering.GroupOfGroups>());
+                set(list.GetComponent<cardinal.src.rewards.rendering.GroupOfGroups>(), "secondaryGroups", new System.Collections.Generic.List<UnityEngine.UI.HorizontalOrVerticalLayoutGroup>());
+                set(controller, "list", list);
+                set(controller, "factory", screen.AddComponent<cardinal.src.rewards.rendering.RewardFactory>());
+                set(controller, "stinger", screen.AddComponent<cardinal.src.rewards.rendering.RewardStingerView>());
+                var done = new GameObject("done").AddComponent<UnityEngine.UI.Button>();
+                set(controller, "button", done);
+                set(controller, "buttonLabel", done.gameObject.AddComponent<solnerex.core.ui.ugui.button.ButtonSkinText>());
+                screen.SetActive(true);
+            };
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += rewardsScene;
+            try
+            {
+                var draft = new solnerex.core.draft.DraftEntryID(Guid.NewGuid());
+                var run = new cardinal.adventure.AdventureModel(cardinal.adventure.AdventureModes.Conquest);
+                var claiming = new cardinal.adventure.ClaimingRewards { Rewards = new solnerex.core.products.RewardDefinition[] { new hydra.adventure.ChestReward { ChestType = "Book", Rewards = new solnerex.core.products.RewardDefinition[0] } } };
+                run.InitRewards(draft, new cardinal.adventure.AdventureRewardsModel(cardinal.adventure.AdventureModes.Conquest, claiming, null), null, null, null);
+                solnerex.core.draft.DraftEntryID ended = null;
+                session.AddListener<solnerex.core.draft.messages.incoming.DraftEnded>(e => ended = e.InstanceID);
+
+                new cardinal.adventure.commands.ClaimRewards(run).Execute();
+                Assert.True(PlayerLoop.RunUntil(() => ended != null, 2000));
+                Assert.Equal(draft, ended);
+            }
+            finally
+            {
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded -= rewardsScene;
+            }
+        }
+
         [Fact]
         public void ChoosingAnArenaClassFailsWithTheServersKeyForADraftItDoesNotHold()
         {
