@@ -233,7 +233,7 @@ namespace Game.Tests
                 session.AddListener<solnerex.core.draft.messages.incoming.DraftEnded>(e => ended = e.InstanceID);
 
                 new cardinal.adventure.commands.ClaimRewards(run).Execute();
-                Assert.True(PlayerLoop.RunUntil(() => ended != null, 2000));
+                Assert.True(ServerLinkTests.waitFor(() => ended != null));
                 Assert.Equal(draft, ended);
             }
             finally
