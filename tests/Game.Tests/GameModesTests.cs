@@ -80,6 +80,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASeenMovieNodeIsMarkedOnTheServerThenTheCampaignMovesToTheNextChapter()
+        {
+            var session = connectedSession();
+            var scenarios = session.gameObject.AddComponent<Scenarios>();
+            scenarios.SetSource(new WargScenariosSource(session, new HydraScenarios(), null));
+            var campaign = session.gameObject.AddComponent<CampaignProvider>();
+            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
+            PlayerLoop.Frame();
+            var load = new LoadAsyncData(scenarios);
+            executor.Execute(load);
+            Assert.True(ServerLinkTests.waitFor(() => load.Completed));
+            var movie = new ScenarioComponent(new ScenarioID(Guid.NewGuid()), null, null, null, new object[] { "seen" });
+            var next = new ScenarioComponent(new ScenarioID(Guid.NewGuid()), null, null, null, null);
+            new ScenarioComponent(new ScenarioID(Guid.NewGuid()), null, null, null, null).SetChildren(new[] { movie, next });
+
+            // The command the movie scene runs beside the movie (ResolveScenarioMovie).
+            var notify = (Command)Activator.CreateInstance(typeof(CampaignProvider).Assembly.GetType("cardinal.src.campaign.commands.CampaignMovieNodeCompleteNotifier"), movie);
+            executor.Execute(notify);
+            Assert.True(ServerLinkTests.waitFor(() => notify.Completed));
+            Assert.Same(next, campaign.Selected);
+            Assert.True(campaign.PreserveSelectedScenario);
+        }
+
+        [Fact]
         public void RankProgressGivesTheConstellationAndItsStarsOrALegendPlace()
         {
             var table = new System.Collections.Generic.Dictionary<uint, uint> { { 0, 200 }, { 1, 105 }, { 2, 100 }, { 3, 0 } };
@@ -164,6 +188,58 @@ namespace Game.Tests
             Assert.True(ServerLinkTests.waitFor(() => pick.Completed));
             Assert.True(pick.Status().Failed);
             Assert.Equal("draft.error.noDraft", pick.Status().Exception.Message);
+        }
+
+        // The claim is written as the rewards scene starts to play the chests; the stand-in's blank
+        // assets show no chest to open, so the rewards play on and only the server's answer is read.
+        [Fact]
+        public void ClaimingAnArenaRunsRewardsEndsThatDraftOnTheServer()
+        {
+            var session = connectedSession();
+            var main = session.gameObject;
+            UnityEngine.Object.DontDestroyOnLoad(main);
+            main.AddComponent<CommandExecutor>();
+            main.AddComponent<CommandQueue>();
+            main.AddComponent<AudioController>();
+            main.AddComponent<cardinal.SceneChangeModel>();
+            main.AddComponent<SceneTransitionProvider>();
+            main.AddComponent<SceneChangeEndorser>();
+            main.AddComponent(typeof(CampaignProvider).Assembly.GetType("cardinal.src.scenes.LogoutEndorser"));
+            UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> rewardsScene = (scene, mode) =>
+            {
+                var screen = new GameObject("RewardsScreen");
+                screen.SetActive(false);
+                var controller = screen.AddComponent<cardinal.src.rewards.rendering.RewardController>();
+                var list = screen.AddComponent<cardinal.src.rewards.rendering.Rewards3DList>();
+                set(list, "rewardLayout3D", screen.AddComponent<cardinal.src.rewards.rendering.GroupOfGroups>());
+                set(list, "rewardLayoutUI", list.GetComponent<cardinal.src.rewards.rendering.GroupOfGroups>());
+                set(list.GetComponent<cardinal.src.rewards.rendering.GroupOfGroups>(), "secondaryGroups", new System.Collections.Generic.List<UnityEngine.UI.HorizontalOrVerticalLayoutGroup>());
+                set(controller, "list", list);
+                set(controller, "factory", screen.AddComponent<cardinal.src.rewards.rendering.RewardFactory>());
+                set(controller, "stinger", screen.AddComponent<cardinal.src.rewards.rendering.RewardStingerView>());
+                var done = new GameObject("done").AddComponent<UnityEngine.UI.Button>();
+                set(controller, "button", done);
+                set(controller, "buttonLabel", done.gameObject.AddComponent<solnerex.core.ui.ugui.button.ButtonSkinText>());
+                screen.SetActive(true);
+            };
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += rewardsScene;
+            try
+            {
+                var draft = new solnerex.core.draft.DraftEntryID(Guid.NewGuid());
+                var run = new cardinal.adventure.AdventureModel(cardinal.adventure.AdventureModes.Conquest);
+                var claiming = new cardinal.adventure.ClaimingRewards { Rewards = new solnerex.core.products.RewardDefinition[] { new hydra.adventure.ChestReward { ChestType = "Book", Rewards = new solnerex.core.products.RewardDefinition[0] } } };
+                run.InitRewards(draft, new cardinal.adventure.AdventureRewardsModel(cardinal.adventure.AdventureModes.Conquest, claiming, null), null, null, null);
+                solnerex.core.draft.DraftEntryID ended = null;
+                session.AddListener<solnerex.core.draft.messages.incoming.DraftEnded>(e => ended = e.InstanceID);
+
+                new cardinal.adventure.commands.ClaimRewards(run).Execute();
+                Assert.True(ServerLinkTests.waitFor(() => ended != null));
+                Assert.Equal(draft, ended);
+            }
+            finally
+            {
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded -= rewardsScene;
+            }
         }
 
         [Fact]
