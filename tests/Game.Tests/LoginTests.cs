@@ -687,6 +687,54 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ContinuingFromTheGameSelectMenuGoesThroughTheLoginFormToTheGamesToContinue()
+        {
+            int port = startServer("--platform");
+            var platformLine = servers[0].StandardOutput.ReadLine();
+            string platform = platformLine.Substring(platformLine.IndexOf("http://")).TrimEnd('/');
+            // The settings game.cfg gives, read once a run: pointed here at this test's server.
+            var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var file = typeof(solnerex.core.settings.config.definitions.ConfigDefinition).GetField("defaultConfig", flags);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(zen.src.preferences.Prefs).TypeHandle);
+            var config = (Dictionary<string, string>)typeof(solnerex.core.settings.config.VersionedConfig).GetField("values", flags).GetValue(file.GetValue(null));
+            var kept = new Dictionary<string, string>(config);
+            string prefs = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            PlayerLoop.Reset();
+            var localizer = L.Localizer;
+            try
+            {
+                config["GatewayHostname"] = "127.0.0.1";
+                config["GatewayPort"] = port.ToString();
+                config["GatewayUseSSL"] = "false";
+                config["PlatformAuthURL"] = platform;
+                config["SocialService"] = "ws" + platform.Substring(4) + "/";
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+
+                var select = zen.src.menus.DialogRenderer.Top;
+                select.GetType().GetMethod("ContinueGame").Invoke(select, null);
+                var form = Finder.FindOrThrow<zen.src.menus.LoginForm>();
+                Assert.True(PlayerLoop.RunUntil(() => zen.src.menus.DialogRenderer.Top == form, 200));
+                ((UnityEngine.UI.InputField)typeof(zen.src.menus.LoginForm).GetField("emailInput", flags).GetValue(form)).text = "ann@example.org";
+                ((UnityEngine.UI.InputField)typeof(zen.src.menus.LoginForm).GetField("passwordInput", flags).GetValue(form)).text = "secret1";
+                form.Login();
+
+                var games = Finder.FindOrThrow<zen.src.menus.ContinueGameMenu>();
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return zen.src.menus.DialogRenderer.Top == games; }, 5000));
+                Assert.True(Finder.FindOrThrow<SessionProvider>().Initialized);
+            }
+            finally
+            {
+                config.Clear();
+                foreach (var pair in kept) config[pair.Key] = pair.Value;
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
+        }
+
+        [Fact]
         public void AfterTheBootTheSessionSetupFindsEveryProviderItLoads()
         {
             PlayerLoop.Reset();
