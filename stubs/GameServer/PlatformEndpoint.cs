@@ -26,13 +26,18 @@ namespace GameServer
 		private readonly ConcurrentDictionary<string, List<JsonObject>> invitations = new ConcurrentDictionary<string, List<JsonObject>>();
 		private readonly bool log;
 
-		public PlatformEndpoint(bool log)
+		/// <summary>On the given port, or a free one for 0.</summary>
+		public PlatformEndpoint(bool log, int port)
 		{
 			this.log = log;
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
+			Port = port;
+			if (port == 0)
+			{
+				var probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+			}
 			listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
 		}
 

@@ -3,8 +3,8 @@
 // Port 0 picks a free port. The first line on standard output is "listening on 127.0.0.1:<port>".
 // --throttle: a session request without a queue ticket of ours gets GatewayThrottled (with a ticket).
 // --compress: every answer frame is zlib-compressed. --log: a line per message on standard output.
-// --platform: the platform's stand-in too (PlatformEndpoint); the second line is "platform on
-// http://127.0.0.1:<port>/".
+// --platform: the platform's stand-in too (PlatformEndpoint), two ports above a port given (a free
+// one for port 0); the second line is "platform on http://127.0.0.1:<port>/".
 // --friends: the friends service's stand-in too (FriendsEndpoint), named in the session options as
 // friendsURL; the next line is "friends on http://127.0.0.1:<port>/".
 // --location: the location service (Shell) answers on the next port, with the country US.
@@ -49,7 +49,7 @@ namespace GameServer
 			if (location) new Shell(((IPEndPoint)listener.LocalEndpoint).Port + 1, "US").Start();
 			if (platform)
 			{
-				var endpoint = new PlatformEndpoint(state.Log);
+				var endpoint = new PlatformEndpoint(state.Log, port == 0 ? 0 : port + 2);
 				endpoint.Start();
 				Console.WriteLine("platform on http://127.0.0.1:" + endpoint.Port + "/");
 			}
