@@ -876,5 +876,36 @@ namespace Game.Tests
                 server.WaitForExit();
             }
         }
+
+        // The start creates the first scene's error and alert queues, the common dialogs and the
+        // alert display: an error queued is shown in the message dialog, and confirming it clears it.
+        [Fact]
+        public void AnErrorQueuedAtStartIsShownInTheMessageDialogOfTheFirstScene()
+        {
+            var localizer = L.Localizer;
+            try
+            {
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps[2].Item2(), 600));
+                var locator = Finder.FindOrThrow<DialogLocator>();
+                var alerts = Finder.FindOrThrow<AlertQueue>();
+
+                ErrorQueue.Find().Enqueue(new ErrorLog("error.lost", new ErrorInfo { Code = 7 }));
+                animate(locator, f => DialogState.Opening, f => { f.ShowContent(); f.SignalOpenComplete(); });
+                var dialog = shown();
+                Assert.Equal("error.lost", dialog.GetComponent<SubscriptionProvider>().Data.GetOne<DialogMessageData>().Text.Key);
+                Assert.Equal(1, alerts.Count);
+
+                Assert.True(PlayerLoop.RunUntil(() => dialog.GetComponentsInChildren<DialogButtonRender>().Length == 1, 5));
+                dialog.GetComponentsInChildren<DialogButtonRender>()[0].Click();
+                animate(locator, f => DialogState.Closing, f => f.SignalCloseComplete());
+                Assert.True(PlayerLoop.RunUntil(() => alerts.Count == 0, 20));
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
+        }
     }
 }
