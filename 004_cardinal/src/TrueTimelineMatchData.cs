@@ -29,6 +29,9 @@ public class TrueTimelineMatchData
 
     public void Configure(SerializedGameState state)
     {
+        // The board game's state, where the scene holds its match data, has no card-game entities.
+        if (Finder.TryFind<zen.match.ZenMatchData>() != null)
+            return;
         AccountID other = Array.Find(state.PlayerAccounts, a => a != yourAccountID);
         Entities = HydraEntities.Create(new[] { yourAccountID, other }, state.Entities);
     }

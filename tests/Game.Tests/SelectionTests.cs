@@ -190,6 +190,9 @@ namespace Game.Tests
                 var placing = (TilePlacementNode)selection.CurrentOffer;
                 var you = (zen.src.match.offlinePlay.ZenOfflinePlayer)match.HumanPlayers.Single();
                 var tile = you.Hand.Children.First().EntityID;
+                // The match sent its state first: the playmat's match data holds its players.
+                var data = UnityEngine.Object.FindObjectOfType<zen.match.ZenMatchData>();
+                Assert.Equal(match.Players.Select(p => p.AccountID).OrderBy(a => a.ToString()), data.Entities.Players.Select(p => p.Player.OwningPlayerID).OrderBy(a => a.ToString()));
                 placing.Select(tile);
                 placing.Advance();
                 var spot = Assert.IsType<CoordinateNode>(selection.CurrentChoice);

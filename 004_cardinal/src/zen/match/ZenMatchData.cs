@@ -21,13 +21,15 @@ namespace zen.match {
 		public AccountID Player1AccountID { get; private set; }
 
 		/// <summary>
-		/// The viewing account is Player1, the others follow in the game state's seat order.
+		/// The viewing account is Player1, the others follow in the game state's seat order; an
+		/// account that is not seated (or none) views from the first account of the game state.
 		/// </summary>
 		public void Configure(SerializedGameState state, AccountID yourAccountID) {
-			var accounts = new List<AccountID> { yourAccountID };
-			accounts.AddRange(Array.FindAll(state.PlayerAccounts, a => a != yourAccountID));
+			AccountID viewed = Array.IndexOf(state.PlayerAccounts, yourAccountID) < 0 ? state.PlayerAccounts[0] : yourAccountID;
+			var accounts = new List<AccountID> { viewed };
+			accounts.AddRange(Array.FindAll(state.PlayerAccounts, a => a != viewed));
 			GameID = state.GameID;
-			Player1AccountID = yourAccountID;
+			Player1AccountID = viewed;
 			Initialize(ZenEntities.Create(accounts, state.Entities, false));
 		}
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using solnerex.core;
 using solnerex.core.account;
 using solnerex.core.commands;
 using solnerex.core.match.commands;
@@ -22,7 +23,14 @@ namespace cardinal.src.match.commands.messageCommands
 
         protected override IEnumerator execute()
         {
-            HydraMatchData.Find().Configure(message, AccountProvider.Find().Account.AccountID);
+            // The board game's match data, where the scene holds it, is the match's data; its
+            // offline match, played with no one logged in, is viewed by no account.
+            var zenMatch = Finder.TryFind<zen.match.ZenMatchData>();
+            var accounts = AccountProvider.Find();
+            if (zenMatch != null)
+                zenMatch.Configure(message, accounts.Initialized ? accounts.Account.AccountID : null);
+            else
+                HydraMatchData.Find().Configure(message, accounts.Account.AccountID);
             yield break;
         }
     }

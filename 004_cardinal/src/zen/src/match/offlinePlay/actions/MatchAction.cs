@@ -13,7 +13,7 @@ using solnerex.core.match;
 namespace zen.src.match.offlinePlay.actions
 {
     /// <summary>
-    /// The whole offline match: the scenario setup, the deal, turns in seat order until every
+    /// The whole offline match: the game's state, the scenario setup, the deal, turns in seat order until every
     /// hand is empty, then the game results.
     /// </summary>
     public class MatchAction : OfflineAction
@@ -29,6 +29,8 @@ namespace zen.src.match.offlinePlay.actions
         public override IEnumerable<OfflineAction> execute()
         {
             var match = (ZenOfflineMatch)Match;
+            // As a server does when a match starts, the game's state goes out first.
+            yield return new SerializeGameState(match.Playmat);
             if (ScenarioSetup != null)
             {
                 yield return ScenarioSetup;
