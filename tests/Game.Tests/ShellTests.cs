@@ -499,8 +499,44 @@ namespace Game.Tests
         [Fact]
         public void AnAnalyticsEventIsSentWithItsCategoryAndCannotGoWithoutOne()
         {
+            var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            port.Start();
+            string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)port.LocalEndpoint).Port + "/collector/v1/";
+            port.Stop();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add(url);
+            server.Start();
+            string path = null, body = null;
+            server.GetContextAsync().ContinueWith(t =>
+            {
+                path = t.Result.Request.Url.AbsolutePath;
+                body = new StreamReader(t.Result.Request.InputStream).ReadToEnd();
+                t.Result.Response.OutputStream.Write(new byte[] { 1 }, 0, 1);
+                t.Result.Response.Close();
+            });
+            // The settings game.cfg gives, read once a run: AnalyticsURL pointed at this listener.
+            var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(cardinal.preferences.Prefs).TypeHandle);
+            var config = (Dictionary<string, string>)typeof(solnerex.core.settings.config.VersionedConfig).GetField("values", flags)
+                .GetValue(typeof(solnerex.core.settings.config.definitions.ConfigDefinition).GetField("defaultConfig", flags).GetValue(null));
+            string kept;
+            bool had = config.TryGetValue("AnalyticsURL", out kept);
+            try
+            {
+                config["AnalyticsURL"] = url;
+                new GameObject("session").AddComponent<CommandExecutor>();
+                cardinal.src.analytics.CardinalAnalytics.CustomEvent("applicationStarted");
+                Assert.True(PlayerLoop.RunUntil(() => { System.Threading.Thread.Sleep(1); return body != null; }, 2000));
+                Assert.Equal("/collector/v1/customEvent", path);
+                Assert.Contains("\"category\":\"applicationStarted\"", body);
+            }
+            finally
+            {
+                if (had) config["AnalyticsURL"] = kept; else config.Remove("AnalyticsURL");
+                server.Close();
+            }
+
             var data = new cardinal.src.analytics.SOLNEREXAnalyticsEventData("applicationStarted");
-            Assert.Contains("\"category\":\"applicationStarted\"", JSON.ToJSON(data, false));
             var appsFlyer = new Dictionary<string, string>();
             data.GetAppsFlyerData(appsFlyer);
             Assert.Equal("applicationStarted", appsFlyer["category"]);
