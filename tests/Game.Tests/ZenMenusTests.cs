@@ -275,6 +275,34 @@ namespace Game.Tests
             Assert.Same(rankings, DialogRenderer.Top);
         }
 
+        // The nav bar's options button, over the game-select menu the boot shows, opens the
+        // options menu of the start's Menus scene; going back returns to the game-select menu.
+        [Fact]
+        public void TheNavBarOpensTheOptionsMenuAndGoingBackReturnsToTheGameSelectMenu()
+        {
+            var localizer = L.Localizer;
+            try
+            {
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                var select = DialogRenderer.Top;
+
+                solnerex.core.Finder.FindOrThrow<GlobalNav>().OptionsMenu();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is zen.src.match.monobehaviours.renderers.dialogs.OptionsMenuRenderer, 200));
+                var options = DialogRenderer.Top;
+                Assert.True(options.Visible);
+
+                options.GoBack();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top == select, 200));
+                Assert.False(options.Visible);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
+        }
+
         private static Type menuType(string name)
         {
             return typeof(DialogRenderer).Assembly.GetType("zen.src.menus." + name, true);
