@@ -336,16 +336,24 @@ namespace Game.Tests
             Assert.Equal(0, landing.Children[1].GetOne<cardinal.src.stories.data.StoryPermitRewardData>().GetEarnedCount());
         }
 
-        [Fact]
-        public void AQueuedMatchRequestIsQueuedThenCanceledByTheServer()
+        /// <summary>A versus match request through the matchmaking on the session, once the server has queued it.</summary>
+        static cardinal.src.matchMaking.commands.RequestMatch queueVersus(solnerex.core.session.SessionProvider session, out solnerex.core.matchmaking.MatchmakingProvider matchmaking)
         {
-            var session = connectedSession();
-            var matchmaking = session.gameObject.AddComponent<solnerex.core.matchmaking.MatchmakingProvider>();
+            matchmaking = session.gameObject.AddComponent<solnerex.core.matchmaking.MatchmakingProvider>();
             matchmaking.SetSource(new cardinal.matchMaking.CardinalMatchmakingSource(session));
             var executor = new GameObject("executor").AddComponent<CommandExecutor>();
             var request = new cardinal.src.matchMaking.commands.RequestMatch(new solnerex.core.matchmaking.messages.outgoing.RequestQueueMatch(null, "versus", null));
             executor.Execute(request);
             Assert.True(ServerLinkTests.waitFor(() => request.State != null && request.State.Status == solnerex.core.matchmaking.Statuses.QUEUED));
+            return request;
+        }
+
+        [Fact]
+        public void AQueuedMatchRequestIsQueuedThenCanceledByTheServer()
+        {
+            var session = connectedSession();
+            solnerex.core.matchmaking.MatchmakingProvider matchmaking;
+            var request = queueVersus(session, out matchmaking);
             Assert.NotNull(matchmaking.Current.Wait);
 
             Assert.True(matchmaking.TryCancelRequest());
@@ -359,12 +367,8 @@ namespace Game.Tests
         public void AQueuedMatchRequestCompletesOnceTheServerFindsTheGame()
         {
             var session = connectedSession();
-            var matchmaking = session.gameObject.AddComponent<solnerex.core.matchmaking.MatchmakingProvider>();
-            matchmaking.SetSource(new cardinal.matchMaking.CardinalMatchmakingSource(session));
-            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
-            var request = new cardinal.src.matchMaking.commands.RequestMatch(new solnerex.core.matchmaking.messages.outgoing.RequestQueueMatch(null, "versus", null));
-            executor.Execute(request);
-            Assert.True(ServerLinkTests.waitFor(() => request.State != null && request.State.Status == solnerex.core.matchmaking.Statuses.QUEUED));
+            solnerex.core.matchmaking.MatchmakingProvider matchmaking;
+            var request = queueVersus(session, out matchmaking);
 
             var game = Guid.NewGuid();
             session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"MatchFound\",\"value\":{\"gameID\":\"" + game + "\",\"players\":[],\"gameOptions\":{}}}"), true);

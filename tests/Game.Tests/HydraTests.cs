@@ -248,6 +248,17 @@ namespace Game.Tests
             return new System.Guid(bytes);
         }
 
+        /// <summary>A fresh frame loop with the match scene's command executor and renderer manager.</summary>
+        static GameObject matchManagers()
+        {
+            PlayerLoop.Reset();
+            Finder.ClearCache();
+            var managers = new GameObject("managers");
+            managers.AddComponent<CommandExecutor>();
+            managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            return managers;
+        }
+
         static SerializedEntity entity(string id, string owner, string className, string name, params SerializedEntity[] children)
         {
             var attributes = new MutableAttributes(HydraAttributes.Definitions);
@@ -368,11 +379,7 @@ namespace Game.Tests
         [Fact]
         public void ANoProphecySequenceMovesTheCardWithItsFlight()
         {
-            PlayerLoop.Reset();
-            Finder.ClearCache();
-            var managers = new GameObject("managers");
-            managers.AddComponent<CommandExecutor>();
-            managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            var managers = matchManagers();
             var match = new GameObject("match").AddComponent<HydraMatchData>();
             match.Configure(new SerializedGameState
             {
@@ -409,11 +416,7 @@ namespace Game.Tests
         [Fact]
         public void ALaneMoveSequenceFliesItsSourceIntoTheOtherLane()
         {
-            PlayerLoop.Reset();
-            Finder.ClearCache();
-            var managers = new GameObject("managers");
-            managers.AddComponent<CommandExecutor>();
-            managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            var managers = matchManagers();
             managers.AddComponent<Configurations>();
             var match = new GameObject("match").AddComponent<HydraMatchData>();
             match.Configure(new SerializedGameState
@@ -457,11 +460,7 @@ namespace Game.Tests
         [Fact]
         public void TheLocalPlayersMultiDrawEndsTheRedrawMode()
         {
-            PlayerLoop.Reset();
-            Finder.ClearCache();
-            var managers = new GameObject("managers");
-            managers.AddComponent<CommandExecutor>();
-            managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            var managers = matchManagers();
             managers.AddComponent<Configurations>();
             managers.AddComponent<MulliganConfig>();
             managers.AddComponent<AudioController>();
@@ -505,11 +504,7 @@ namespace Game.Tests
         [Fact]
         public void AnOpponentsDiscardFromHandGoesThroughThePresentAreaToTheirDiscardPile()
         {
-            PlayerLoop.Reset();
-            Finder.ClearCache();
-            var managers = new GameObject("managers");
-            managers.AddComponent<CommandExecutor>();
-            managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            var managers = matchManagers();
             var match = new GameObject("match").AddComponent<HydraMatchData>();
             match.Configure(new SerializedGameState
             {
@@ -565,11 +560,7 @@ namespace Game.Tests
         [Fact]
         public void APresentSequenceShowsItsIntroducedCardUntilItsReset()
         {
-            PlayerLoop.Reset();
-            Finder.ClearCache();
-            var managers = new GameObject("managers");
-            managers.AddComponent<CommandExecutor>();
-            managers.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+            var managers = matchManagers();
             managers.AddComponent<Configurations>();
             var match = new GameObject("match").AddComponent<HydraMatchData>();
             var hand = entity("hand1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand",
