@@ -22,6 +22,9 @@ public class MatchEndModel : VersionedModel
 
     public GameEnded GameEndedMessage { get; private set; }
 
+    /// <summary>The results screen's reward batches, built from the completion message.</summary>
+    public MatchRewardsModel Rewards { get; private set; }
+
     public bool GameEnded
     {
         get { return Outcome.HasValue; }
@@ -45,6 +48,7 @@ public class MatchEndModel : VersionedModel
     public void Completed(HydraGameCompleted message, AccountID viewer)
     {
         GameCompletedNotification = message;
+        Rewards = new MatchRewardsModel(message);
         string result;
         GameResults parsed;
         if (message.GameResults != null && message.GameResults.TryGetValue(viewer, out result)

@@ -613,6 +613,7 @@ namespace Game.Tests
     using solnerex.core;
     using solnerex.core.achievements;
     using solnerex.core.attributes;
+    using solnerex.core.commands;
     using solnerex.core.data;
     using solnerex.core.data.async;
     using solnerex.core.session;
@@ -621,8 +622,8 @@ namespace Game.Tests
     [Collection("Engine")]
     public class HydraGoalsTests
     {
-        // A title earned in a match comes back in the game result's quest deltas and shows as the
-        // results screen's titles batch, first in order.
+        // A title earned in a match comes back in the game result's quest deltas; the completion
+        // message's command hands them to the match's end model as the results screen's titles batch.
         // The account's known achievements, as the server's achievements list gives them.
         class Known : VersionedModel, IAchievementsSource
         {
@@ -648,8 +649,13 @@ namespace Game.Tests
                 + "{\"name\":\"HydraAchievementCompleted\",\"id\":\"" + title + "\"},"
                 + "{\"name\":\"GuildQuestProgressed\",\"info\":{\"id\":\"" + next + "\",\"guild\":\"Mages\",\"currentProgress\":1,\"maxProgress\":3}}]}}");
 
-            var rewards = new MatchRewardsModel(message);
+            new GameObject("executor").AddComponent<CommandExecutor>();
+            var match = new GameObject("match").AddComponent<HydraMatchData>();
+            var command = new solnerex.core.match.commands.MessageCommands(m => false).Create(message);
+            command.Execute();
+            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 10));
 
+            var rewards = match.MatchEnd.Rewards;
             Assert.True(rewards.Any);
             var reward = Assert.Single(Assert.Single(rewards.Batches).Rewards);
             Assert.Equal(new AchievementID(title), reward.Composition.GetOne<AchievementTitleData>().TitleID);
