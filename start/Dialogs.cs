@@ -19,6 +19,7 @@ public static partial class Program
         var prefabs = part<RectTransform>(ui.transform);
         prefabs.gameObject.SetActive(false);
         var frame = part<Animator>(prefabs).gameObject.AddComponent<cardinal.src.dialogs.DialogFrame>();
+        frame.gameObject.AddComponent<FrameClips>();
         setField(frame, "contentAnchor", part<RectTransform>(frame).gameObject);
         Func<Component, cardinal.src.dialogs.Dialog> prefab = content =>
         {
@@ -50,5 +51,25 @@ public static partial class Program
         }
         ui.AddComponent<AlertDisplay>();
         ui.SetActive(true);
+    }
+}
+
+/// <summary>
+/// A blank placeholder of the dialog frame's open and close animation clips (art, not written):
+/// it plays the part of the clips' events, so each frame an opening frame shows its content and
+/// signals that it has opened, and a closing frame signals that it has closed.
+/// </summary>
+public class FrameClips : MonoBehaviour
+{
+    private void Update()
+    {
+        var frame = GetComponent<cardinal.src.dialogs.DialogFrame>();
+        if (frame.State == cardinal.src.dialogs.DialogState.Opening)
+        {
+            frame.ShowContent();
+            frame.SignalOpenComplete();
+        }
+        else if (frame.State == cardinal.src.dialogs.DialogState.Closing)
+            frame.SignalCloseComplete();
     }
 }

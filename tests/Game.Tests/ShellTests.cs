@@ -914,7 +914,8 @@ namespace Game.Tests
         }
 
         // The start creates the first scene's error and alert queues, the common dialogs and the
-        // alert display: an error queued is shown in the message dialog, and confirming it clears it.
+        // alert display, and its frame plays the part of the frame's clips: an error queued is
+        // shown in the message dialog, confirming it closes the dialog, and the next error shows.
         [Fact]
         public void AnErrorQueuedAtStartIsShownInTheMessageDialogOfTheFirstScene()
         {
@@ -923,19 +924,19 @@ namespace Game.Tests
             {
                 Program.CreateFirstScene();
                 Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps[2].Item2(), 600));
-                var locator = Finder.FindOrThrow<DialogLocator>();
                 var alerts = Finder.FindOrThrow<AlertQueue>();
 
                 ErrorQueue.Find().Enqueue(new ErrorLog("error.lost", new ErrorInfo { Code = 7 }));
-                animate(locator, f => DialogState.Opening, f => { f.ShowContent(); f.SignalOpenComplete(); });
-                var dialog = shown();
-                Assert.Equal("error.lost", dialog.GetComponent<SubscriptionProvider>().Data.GetOne<DialogMessageData>().Text.Key);
-                Assert.Equal(1, alerts.Count);
+                ErrorQueue.Find().Enqueue(new ErrorLog("error.next", new ErrorInfo { Code = 8 }));
+                Dialog dialog = null;
+                Assert.True(PlayerLoop.RunUntil(() => (dialog = shown()) != null && dialog.State == DialogState.Open, 20));
+                Assert.Equal("error.lost", message(dialog).Text.Key);
+                Assert.Equal(2, alerts.Count);
 
                 Assert.True(PlayerLoop.RunUntil(() => dialog.GetComponentsInChildren<DialogButtonRender>().Length == 1, 5));
                 dialog.GetComponentsInChildren<DialogButtonRender>()[0].Click();
-                animate(locator, f => DialogState.Closing, f => f.SignalCloseComplete());
-                Assert.True(PlayerLoop.RunUntil(() => alerts.Count == 0, 20));
+                Assert.True(PlayerLoop.RunUntil(() => alerts.Count == 1 && (dialog = shown()) != null && dialog.State == DialogState.Open, 20));
+                Assert.Equal("error.next", message(dialog).Text.Key);
             }
             finally
             {
