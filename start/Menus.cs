@@ -10,8 +10,8 @@ public static partial class Program
     /// The Menus scene: the game-select menu, the title, the tutorial prompts, the solo and
     /// pass-and-play menus, the login form, the games to continue, the rankings and leaderboards,
     /// the rules, the options, the friends list and friend game, the ranked queues, the logout,
-    /// disconnection and error dialogs, each a dialog with its animator, and the click shield, as
-    /// the scene file would set them.
+    /// disconnection and error dialogs, the dialogs these menus open, each a dialog with its
+    /// animator, and the click shield, as the scene file would set them.
     /// </summary>
     private static void createMenus()
     {
@@ -36,6 +36,11 @@ public static partial class Program
         foreach (var field in new[] { "loginButton", "registerButton", "forgotPasswordButton" })
             setField(login, field, part<UnityEngine.UI.Button>(login));
         setField(login, "errorField", part<UnityEngine.UI.Text>(login));
+        // What the login form opens: the password reset, and the upgrade a too old client is told of.
+        var reset = dialog(menus, typeof(zen.src.menus.friendList.ResetPasswordDialog));
+        setField(reset, "email", part<UnityEngine.UI.InputField>(reset));
+        setField(reset, "resetPassword", part<UnityEngine.UI.Button>(reset));
+        dialog(menus, typeof(UpgradeDialog));
         // The games to continue: the list their entries go into, made from the entry prefab.
         var games = dialog(menus, typeof(ContinueGameMenu));
         setField(games, "gameEntryList", part<RectTransform>(games));
@@ -66,11 +71,39 @@ public static partial class Program
         var options = dialog(menus, typeof(zen.src.match.monobehaviours.renderers.dialogs.OptionsMenuRenderer));
         setField(options, "username", part<UnityEngine.UI.Text>(options));
         dialog(menus, typeof(GameInit).Assembly.GetType("zen.src.match.monobehaviours.renderers.dialogs.OfflineOptionsMenu"));
+        // What the options menus open: the password change, the feedback, the sound options, the
+        // controller map and the tray choice, one tray a level.
+        var password = dialog(menus, typeof(ChangePasswordDialog));
+        foreach (var field in new[] { "oldPassword", "password1", "password2" })
+            setField(password, field, part<UnityEngine.UI.InputField>(password));
+        setField(password, "invalidIcon", part<RectTransform>(password).gameObject);
+        setField(password, "button", part<UnityEngine.UI.Button>(password));
+        var feedback = dialog(menus, typeof(zen.src.match.monobehaviours.renderers.dialogs.FeedBackDialog));
+        setField(feedback, "input", part<UnityEngine.UI.InputField>(feedback));
+        var sound = dialog(menus, typeof(GameInit).Assembly.GetType("zen.src.match.monobehaviours.renderers.dialogs.SoundOptionsRenderer"));
+        setField(sound, "MusicMuted", part<UnityEngine.UI.Toggle>(sound));
+        setField(sound, "SoundsMuted", part<UnityEngine.UI.Toggle>(sound));
+        dialog(menus, typeof(ControllerMapShieldDialog));
+        var trays = dialog(menus, typeof(zen.match.monobehaviours.renderers.dialogs.TraySelectionDialog));
+        setField(trays, "trayList", Enumerable.Range(0, 11).Select(tray =>
+        {
+            var button = part<UnityEngine.UI.Button>(trays);
+            button.gameObject.AddComponent<Animator>();
+            return button;
+        }).ToArray());
         // The friends list, and the friend game whose seats each scroll through the friends, the
-        // rows made from their prefabs.
+        // rows made from their prefabs, which sit under an inactive holder so only their copies wake.
+        var prefabs = part<RectTransform>(menus.transform);
+        prefabs.gameObject.SetActive(false);
+        var friendRow = part<zen.src.menus.friendList.FriendListMenuItem>(prefabs);
+        setField(friendRow, "animator", part<Animator>(friendRow));
+        setField(friendRow, "nameLabel", part<UnityEngine.UI.Text>(friendRow));
+        var seatRow = part<zen.src.menus.friendList.FriendGameMenuItem>(prefabs);
+        setField(seatRow, "highlight", part<RectTransform>(seatRow).gameObject);
+        setField(seatRow, "nameLabel", part<UnityEngine.UI.Text>(seatRow));
         var friends = dialog(menus, typeof(zen.src.menus.friendList.FriendListMenu));
         setField(friends, "friendsList", part<RectTransform>(friends));
-        setField(friends, "friendPrefab", Resources.Load<zen.src.menus.friendList.FriendListMenuItem>("FriendListMenuItem"));
+        setField(friends, "friendPrefab", friendRow);
         var friendGame = dialog(menus, typeof(zen.src.menus.friendList.FriendGameMenu));
         setField(friendGame, "friendSlots", Enumerable.Range(0, 3).Select(seat =>
         {
@@ -78,11 +111,17 @@ public static partial class Program
             slot.content = part<RectTransform>(slot);
             return slot;
         }).ToArray());
-        setField(friendGame, "friendPrefab", Resources.Load<zen.src.menus.friendList.FriendGameMenuItem>("FriendGameMenuItem"));
-        setField(friendGame, "blankLinePrefab", Resources.Load<RectTransform>("BlankLine"));
+        setField(friendGame, "friendPrefab", seatRow);
+        setField(friendGame, "blankLinePrefab", part<RectTransform>(prefabs));
         setField(friendGame, "challengeButton", part<UnityEngine.UI.Button>(friendGame));
         setField(friendGame, "difficultyToggles", new[] { part<UnityEngine.UI.Toggle>(friendGame), part<UnityEngine.UI.Toggle>(friendGame), part<UnityEngine.UI.Toggle>(friendGame) });
         setField(friendGame, "expansionToggle", part<UnityEngine.UI.Toggle>(friendGame));
+        // What the friends menus open: adding a friend, the invitation sent, removing a friend.
+        var addFriend = dialog(menus, typeof(zen.src.menus.friendList.AddFriendDialog));
+        setField(addFriend, "emailOrScreenname", part<UnityEngine.UI.InputField>(addFriend));
+        setField(addFriend, "addFriend", part<UnityEngine.UI.Button>(addFriend));
+        dialog(menus, typeof(InvitationSentDialog));
+        dialog(menus, typeof(zen.src.menus.friendList.RemoveFriendConfirmation));
         // The ranked queues and the popup a failed join goes to, the logout's confirmation, the
         // alert a lost connection shows, and the error dialog the menus push.
         var ranked = (RankedGameSelect)dialog(menus, typeof(RankedGameSelect));

@@ -14,6 +14,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 using zen.src.menus;
+using zen.src.menus.friendList;
+using solnerex.core.platform.websocket.incoming;
 using offlinePlay.offlineEntities;
 using solnerex.core.match;
 using solnerex.core.match.selection.messages;
@@ -280,11 +282,8 @@ namespace Game.Tests
         [Fact]
         public void TheNavBarOpensTheOptionsMenuAndGoingBackReturnsToTheGameSelectMenu()
         {
-            var localizer = L.Localizer;
-            try
+            bootMenus(() =>
             {
-                Program.CreateFirstScene();
-                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
                 var select = DialogRenderer.Top;
 
                 solnerex.core.Finder.FindOrThrow<GlobalNav>().OptionsMenu();
@@ -295,6 +294,69 @@ namespace Game.Tests
                 options.GoBack();
                 Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top == select, 200));
                 Assert.False(options.Visible);
+            });
+        }
+
+        // A friend the platform's roster adds is listed in the friends list, and the friend game
+        // opens with every seat offering nobody, that friend and the AI, rows made from the
+        // start's prefabs.
+        [Fact]
+        public void TheFriendsListShowsAFriendAndTheFriendGameSeatsOfferThem()
+        {
+            bootMenus(() =>
+            {
+                solnerex.core.Finder.FindOrThrow<PlatformProvider>().Friends.AddFriend(new RosterEntry { AccountID = "p-bob", Username = "bob", Online = true });
+                DialogRenderer.Top.Goto<FriendListMenu>();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is FriendListMenu, 200));
+                var row = solnerex.core.Finder.FindOrThrow<FriendListMenuItem>();
+                Assert.Equal("bob", ((UnityEngine.UI.Text)typeof(FriendListMenuItem).GetField("nameLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(row)).text);
+
+                DialogRenderer.Top.Goto<FriendGameMenu>();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is FriendGameMenu, 200));
+                var seats = (UnityEngine.UI.ScrollRect[])typeof(FriendGameMenu).GetField("friendSlots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(DialogRenderer.Top);
+                foreach (var seat in seats)
+                {
+                    var rows = seat.content.GetComponentsInChildren<FriendGameMenuItem>();
+                    Assert.Equal(new[] { FriendGameMenuItem.SelectionType.Unassigned, FriendGameMenuItem.SelectionType.Friend, FriendGameMenuItem.SelectionType.AI }, rows.Select(r => r.type));
+                    Assert.Equal("p-bob", rows[1].accountID);
+                }
+            });
+        }
+
+        // The friends list's add button opens the add-friend dialog over it, whose button is live
+        // only for an email or a screen name with its four digits.
+        [Fact]
+        public void AddingAFriendFromTheFriendsListTakesAnEmailOrAScreenName()
+        {
+            bootMenus(() =>
+            {
+                DialogRenderer.Top.Goto<FriendListMenu>();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is FriendListMenu, 200));
+                solnerex.core.Finder.FindOrThrow<FriendListMenu>().AddFriend();
+                var dialog = solnerex.core.Finder.FindOrThrow<AddFriendDialog>();
+                Assert.True(PlayerLoop.RunUntil(() => dialog.Visible, 200));
+                var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                var name = (UnityEngine.UI.InputField)typeof(AddFriendDialog).GetField("emailOrScreenname", flags).GetValue(dialog);
+                var add = (UnityEngine.UI.Button)typeof(AddFriendDialog).GetField("addFriend", flags).GetValue(dialog);
+
+                name.text = "bob";
+                PlayerLoop.Frame();
+                Assert.False(add.interactable);
+                name.text = "bob+1234";
+                PlayerLoop.Frame();
+                Assert.True(add.interactable);
+            });
+        }
+
+        /// <summary>The start's boot up to the game-select menu, then the steps, then the loop reset.</summary>
+        private static void bootMenus(Action steps)
+        {
+            var localizer = L.Localizer;
+            try
+            {
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                steps();
             }
             finally
             {
