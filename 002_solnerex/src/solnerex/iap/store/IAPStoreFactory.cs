@@ -5,8 +5,9 @@ using UnityEngine;
 namespace solnerex.iap.store
 {
 	/// <summary>
-	/// Makes the store model this platform buys through and fills its catalog once the product
-	/// provider has its data; Initialized turns true when the catalog is in.
+	/// Once the product provider has its data (the country the store model reads among it), makes
+	/// the store model this platform buys through and fills its catalog; Initialized turns true
+	/// when the catalog is in.
 	/// </summary>
 	public abstract class IAPStoreFactory : MonoBehaviour, IAsyncData
 	{
@@ -29,11 +30,11 @@ namespace solnerex.iap.store
 
 		IEnumerator initialize()
 		{
-			if (model == null)
-				model = getStoreModel();
 			var provider = getProductProvider();
 			while (!provider.Initialized)
 				yield return null;
+			if (model == null)
+				model = getStoreModel();
 			yield return model.Initialize(provider);
 			Initialized = true;
 		}
