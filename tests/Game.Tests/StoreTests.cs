@@ -672,7 +672,8 @@ namespace Game.Tests
         }
 
         // The wallet GameInit hands its source: empty before login, loaded once the account comes
-        // from the server stand-in, each currency read from the account's attributes (none held).
+        // from the server stand-in, each currency read from the account's attributes (none held),
+        // and changed when the server updates the account's currency.
         [Fact]
         public void TheWalletLoadsWithTheAccountFromTheServer()
         {
@@ -700,7 +701,17 @@ namespace Game.Tests
                     var load = new LoadAsyncData(wallet);
                     CommandUtil.Execute(load);
                     Assert.True(ServerLinkTests.waitFor(() => load.Completed));
-                    Assert.Equal(0, wallet.Get(HydraAttributes.GoldCurrency.Key).GetValue());
+                    var gold = wallet.Get(HydraAttributes.GoldCurrency.Key);
+                    Assert.Equal(0, gold.GetValue());
+
+                    var update = new MutableAttributes();
+                    update.GetAttribute(HydraAttributes.GoldCurrency).Value = 250;
+                    var account = Finder.FindOrThrow<solnerex.core.account.AccountProvider>().Account;
+                    ulong version = wallet.Version;
+                    Finder.FindOrThrow<solnerex.core.session.SessionProvider>().DispatchOfflineMessage(
+                        new solnerex.core.account.messages.incoming.AccountPropertiesUpdated { AccountID = account.AccountID, Attributes = update }, true);
+                    Assert.Equal(250, gold.GetValue());
+                    Assert.NotEqual(version, wallet.Version);
                 }
                 finally
                 {
