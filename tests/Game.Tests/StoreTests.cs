@@ -100,30 +100,52 @@ namespace Game.Tests
             Assert.Equal(50, caps.GetCap(CurrencyNames.SoulGems).Value.HardLimit);
         }
 
-        // A real-money offer gets its price from the store's catalog; buying it reaches the billing
-        // service, which leaves it unpaid, and the history keeps the failed purchase.
+        // A real-money offer gets its price from the store's catalog; the store's purchase command,
+        // run in the booted program, reaches the billing service under the spinner, which leaves it
+        // unpaid: the purchase error is shown until the player confirms it, the purchase fails, and
+        // the history keeps it.
         [Fact]
         public void ARealMoneyPurchaseIsRefusedAsUnpaid()
         {
-            var store = new GameObject("store").AddComponent<GooglePlayIAPStoreModel>();
-            var init = store.Initialize(new FakeIAPProductProvider());
-            new GameObject("runner").AddComponent<Runner>().StartCoroutine(init);
-            PlayerLoop.RunUntil(() => store.Catalog.Count > 0, 10);
+            PlayerLoop.Reset();
+            var localizer = L.Localizer;
+            try
+            {
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => System.Linq.Enumerable.All(Program.BootSteps, step => step.Item2()), 600));
+                var store = new GameObject("store").AddComponent<GooglePlayIAPStoreModel>();
+                var init = store.Initialize(new FakeIAPProductProvider());
+                new GameObject("runner").AddComponent<Runner>().StartCoroutine(init);
+                PlayerLoop.RunUntil(() => store.Catalog.Count > 0, 10);
 
-            var offer = product("ELCC01IODG01", 100);
-            offer.ConfigureRmtPrice();
-            Assert.True(offer.HasRmtPrice);
-            Assert.True(offer.GetRMTPrice().CanAfford);
+                var offer = product("ELCC01IODG01", 100);
+                offer.ConfigureRmtPrice();
+                Assert.True(offer.HasRmtPrice);
+                Assert.True(offer.GetRMTPrice().CanAfford);
 
-            string id;
-            Assert.True(offer.TryGetProductID(out id));
-            var purchase = store.GetPurchaseCommand(id);
-            CommandUtil.Execute(purchase);
-            Assert.True(PlayerLoop.RunUntil(() => purchase.Completed, 20));
+                var purchase = new cardinal.src.store.commands.IAPStorePurchase(store, offer);
+                CommandUtil.Execute(purchase);
+                global::DialogButtonRender ok = null;
+                Assert.True(PlayerLoop.RunUntil(() =>
+                {
+                    ShellTests.playFrames();
+                    ok = System.Linq.Enumerable.FirstOrDefault(Object.FindObjectsOfType<global::DialogButtonRender>(), b => b.gameObject.activeInHierarchy);
+                    return ok != null;
+                }, 50));
+                Assert.False(purchase.Completed);
+                ok.Click();
+                Assert.True(PlayerLoop.RunUntil(() => { ShellTests.playFrames(); return purchase.Completed; }, 50));
 
-            Assert.Equal(IAPProductStatus.FAILED, purchase.Product.Status);
-            Assert.Null(purchase.Product.Receipt);
-            Assert.Contains(store.History, p => p.ProductID == id && p.Status == IAPProductStatus.FAILED);
+                Assert.Equal(2110000, purchase.Status().Code);
+                string id;
+                Assert.True(offer.TryGetProductID(out id));
+                Assert.Contains(store.History, p => p.ProductID == id && p.Status == IAPProductStatus.FAILED);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
         }
 
         // The placeholder store that stands when real money is switched off is not available: a
