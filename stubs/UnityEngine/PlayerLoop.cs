@@ -210,8 +210,14 @@ namespace UnityEngine
                 foreach (var child in go.transform.children.ToList())
                     DestroyNow(child.gameObject);
                 bool wasActive = go.activeInHierarchy;
-                foreach (var component in go.components.ToList())
-                    destroyComponent(component, wasActive);
+                // As the engine does: every component is disabled before any is destroyed, so an
+                // OnDisable still finds its siblings.
+                var components = go.components.ToList();
+                if (wasActive)
+                    foreach (var component in components)
+                        disable(component);
+                foreach (var component in components)
+                    destroyComponent(component, false);
                 if (go.transform.parent != null)
                     go.transform.parent.children.Remove(go.transform);
                 go.destroyed = true;
@@ -228,14 +234,21 @@ namespace UnityEngine
             obj.destroyed = true;
         }
 
+        private static void disable(Component component)
+        {
+            var behaviour = component as MonoBehaviour;
+            if (behaviour != null && behaviour.awoken && behaviour.enabled)
+                Send(behaviour, "OnDisable");
+        }
+
         private static void destroyComponent(Component component, bool wasActive)
         {
             var behaviour = component as MonoBehaviour;
             if (behaviour != null)
             {
                 StopCoroutines(behaviour, null);
-                if (wasActive && behaviour.awoken && behaviour.enabled)
-                    Send(behaviour, "OnDisable");
+                if (wasActive)
+                    disable(component);
                 if (behaviour.awoken)
                     Send(behaviour, "OnDestroy");
             }
