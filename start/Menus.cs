@@ -41,16 +41,29 @@ public static partial class Program
         setField(reset, "email", part<UnityEngine.UI.InputField>(reset));
         setField(reset, "resetPassword", part<UnityEngine.UI.Button>(reset));
         dialog(menus, typeof(UpgradeDialog));
-        // The games to continue: the list their entries go into, made from the entry prefab.
+        // The menus' row prefabs sit under an inactive holder, so only their copies wake.
+        var prefabs = part<RectTransform>(menus.transform);
+        prefabs.gameObject.SetActive(false);
+        // The games to continue: the list their entries go into, made from the entry prefab, a
+        // row with its animator, when it was last played, a name a player and the game's icons.
+        var gameRow = part<ContinueGameMenuItem>(prefabs);
+        setField(gameRow, "animator", part<Animator>(gameRow));
+        setField(gameRow, "timeSinceLastPlay", part<UnityEngine.UI.Text>(gameRow));
+        setField(gameRow, "nameLabels", Enumerable.Range(0, 4).Select(seat => part<UnityEngine.UI.Text>(gameRow)).ToArray());
+        setField(gameRow, "rankedIcon", part<RectTransform>(gameRow).gameObject);
+        setField(gameRow, "friendIcon", part<RectTransform>(gameRow).gameObject);
         var games = dialog(menus, typeof(ContinueGameMenu));
         setField(games, "gameEntryList", part<RectTransform>(games));
-        setField(games, "gameEntryPrefab", Resources.Load<ContinueGameMenuItem>("ContinueGameMenuItem"));
+        setField(games, "gameEntryPrefab", gameRow);
         setField(games, "scrollRect", part<UnityEngine.UI.ScrollRect>(games));
         setField(games, "noActiveGames", part<RectTransform>(games).gameObject);
         // The rankings, and the leaderboards they go to after the login, one prefab row a rank.
         dialog(menus, typeof(zen.src.match.monobehaviours.renderers.dialogs.RankingsMenu));
+        var boardRow = part<zen.src.leaderboards.LeaderboardEntry>(prefabs);
+        foreach (var field in new[] { "Rank", "Name", "Elo" })
+            setField(boardRow, field, part<UnityEngine.UI.Text>(boardRow));
         var board = dialog(menus, typeof(zen.src.match.monobehaviours.renderers.dialogs.LeaderboardDialogRenderer));
-        setField(board, "prefab", Resources.Load<zen.src.leaderboards.LeaderboardEntry>("LeaderboardEntry"));
+        setField(board, "prefab", boardRow);
         setField(board, "friendsList", part<RectTransform>(board).gameObject);
         setField(board, "rankingsList", part<RectTransform>(board).gameObject);
         setField(board, "rankingsScrollRect", part<UnityEngine.UI.ScrollRect>(board));
@@ -92,9 +105,7 @@ public static partial class Program
             return button;
         }).ToArray());
         // The friends list, and the friend game whose seats each scroll through the friends, the
-        // rows made from their prefabs, which sit under an inactive holder so only their copies wake.
-        var prefabs = part<RectTransform>(menus.transform);
-        prefabs.gameObject.SetActive(false);
+        // rows made from their prefabs.
         var friendRow = part<zen.src.menus.friendList.FriendListMenuItem>(prefabs);
         setField(friendRow, "animator", part<Animator>(friendRow));
         setField(friendRow, "nameLabel", part<UnityEngine.UI.Text>(friendRow));

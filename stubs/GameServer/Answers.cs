@@ -85,7 +85,7 @@ namespace GameServer
 					replies.Add(Envelope("QueueList", new JsonObject { ["queues"] = new JsonArray() }));
 					break;
 				case "GetPBMGames":
-					replies.Add(Envelope("PlayerInGames", new JsonObject { ["reconnectableGames"] = new JsonArray() }));
+					replies.Add(Envelope("PlayerInGames", new JsonObject { ["reconnectableGames"] = PlayByMail.Games(account) }));
 					break;
 				case "GetScenarios":
 					replies.Add(Envelope("ScenariosRequested", new JsonObject { ["scenarios"] = new JsonArray() }));
@@ -147,6 +147,7 @@ namespace GameServer
 					if (Versus.Answer(account, push, name, fields, replies)) break;
 					if (Zen.Answer(account, name, fields, replies)) break;
 					if (Hydra.Answer(name, replies)) break;
+					if (PlayByMail.Answer(state, account, name, fields)) break;
 					if (name != null && name.StartsWith("Authenticate", StringComparison.Ordinal))
 						replies.Add(authenticateCredentials(value, fields));
 					break;

@@ -723,6 +723,16 @@ namespace Game.Tests
                 var games = Finder.FindOrThrow<zen.src.menus.ContinueGameMenu>();
                 Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return zen.src.menus.DialogRenderer.Top == games; }, 5000));
                 Assert.True(Finder.FindOrThrow<SessionProvider>().Initialized);
+
+                // With none listed yet, a friend match asked for against the AI is listed on the next
+                // showing, a row made from the start's prefab, waiting on this player's turn.
+                var none = (GameObject)typeof(zen.src.menus.ContinueGameMenu).GetField("noActiveGames", flags).GetValue(games);
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return none.activeSelf; }, 5000));
+                run(new zen.src.matchMaking.RequestFriendMatch(new AccountID[0], 1, 1, false));
+                CommandUtil.Execute(games.Show());
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return Finder.TryFind<zen.src.menus.ContinueGameMenuItem>() != null; }, 5000));
+                var names = (UnityEngine.UI.Text[])typeof(zen.src.menus.ContinueGameMenuItem).GetField("nameLabels", flags).GetValue(Finder.FindOrThrow<zen.src.menus.ContinueGameMenuItem>());
+                Assert.Equal("<color=teal>" + AccountProvider.Find().Account.Username + "</color>", names[0].text);
             }
             finally
             {
