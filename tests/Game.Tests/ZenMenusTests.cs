@@ -136,10 +136,10 @@ namespace Game.Tests
         }
 
         // The friends' ranks come back in the server's order and are shown best rank first. The
-        // server stand-in does not answer leaderboard queries, so the reply is handed to the
+        // server stand-in ranks the account alone, so this reply of two ranks is handed to the
         // session's listeners as if it had come from the server.
         [Fact]
-        public void FriendRanksAreShownBestRankFirst()
+        public void FriendRanksAreShownBestRankFirstAndTheLeaderboardsShowTheAccountsRank()
         {
             new GameObject("managers").AddComponent<CommandExecutor>();
             var session = new GameObject("session").AddComponent<solnerex.core.session.SessionProvider>();
@@ -155,6 +155,29 @@ namespace Game.Tests
 
             var entries = (LeaderBoardEntry[])type.GetField("Entries").GetValue(friends);
             Assert.Equal(new[] { "ann", "bob" }, Array.ConvertAll(entries, e => e.Username));
+
+            // From the start, the nav bar's rankings go on, through the login form, to the
+            // leaderboards, which show the account's rank from the server stand-in among the top
+            // ranks and the friends, rows made from the start's prefab.
+            PlayerLoop.Reset();
+            bootMenus(() =>
+            {
+                solnerex.core.Finder.FindOrThrow<GlobalNav>().OpenRankingsMenu();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is zen.src.match.monobehaviours.renderers.dialogs.RankingsMenu, 200));
+                ((zen.src.match.monobehaviours.renderers.dialogs.RankingsMenu)DialogRenderer.Top).GoToLeaderboards();
+                var form = solnerex.core.Finder.FindOrThrow<LoginForm>();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top == form, 200));
+                var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                ((UnityEngine.UI.InputField)typeof(LoginForm).GetField("emailInput", flags).GetValue(form)).text = "ann@example.org";
+                ((UnityEngine.UI.InputField)typeof(LoginForm).GetField("passwordInput", flags).GetValue(form)).text = "secret1";
+                form.Login();
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return DialogRenderer.Top is zen.src.match.monobehaviours.renderers.dialogs.LeaderboardDialogRenderer; }, 5000));
+
+                var rows = UnityEngine.Object.FindObjectsOfType<zen.src.leaderboards.LeaderboardEntry>();
+                Assert.Equal(2, rows.Length);
+                foreach (var field in new[] { "Rank", "Name" })
+                    Assert.Equal(new[] { field == "Rank" ? "1" : "ann@example.org" }, rows.Select(r => ((UnityEngine.UI.Text)typeof(zen.src.leaderboards.LeaderboardEntry).GetField(field, flags).GetValue(r)).text).Distinct());
+            }, startServer("--platform"));
         }
 
         // A won or lost offline match counts for the active "win a game" challenge when it
@@ -348,18 +371,38 @@ namespace Game.Tests
             });
         }
 
-        /// <summary>The start's boot up to the game-select menu, then the steps, then the loop reset.</summary>
-        private static void bootMenus(Action steps)
+        /// <summary>
+        /// The start's boot up to the game-select menu, then the steps, then the loop reset; with
+        /// the port of a server stand-in started with --platform, the settings point at it.
+        /// </summary>
+        private void bootMenus(Action steps, int port = 0)
         {
             var localizer = L.Localizer;
+            var flags = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(zen.src.preferences.Prefs).TypeHandle);
+            var config = (Dictionary<string, string>)typeof(solnerex.core.settings.config.VersionedConfig).GetField("values", flags)
+                .GetValue(typeof(solnerex.core.settings.config.definitions.ConfigDefinition).GetField("defaultConfig", flags).GetValue(null));
+            var kept = new Dictionary<string, string>(config);
             try
             {
+                if (port != 0)
+                {
+                    var platformLine = servers.Last().StandardOutput.ReadLine();
+                    string platform = platformLine.Substring(platformLine.IndexOf("http://")).TrimEnd('/');
+                    config["GatewayHostname"] = "127.0.0.1";
+                    config["GatewayPort"] = port.ToString();
+                    config["GatewayUseSSL"] = "false";
+                    config["PlatformAuthURL"] = platform;
+                    config["SocialService"] = "ws" + platform.Substring(4) + "/";
+                }
                 Program.CreateFirstScene();
                 Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
                 steps();
             }
             finally
             {
+                config.Clear();
+                foreach (var pair in kept) config[pair.Key] = pair.Value;
                 PlayerLoop.Reset();
                 L.Localizer = localizer;
             }
