@@ -6,7 +6,9 @@ public static partial class Program
     /// <summary>
     /// The Match scene: the selection, given the board game's choices by its registrar, the
     /// consumer that plays the match's messages on its own command queue, and the match data the
-    /// game state configures.
+    /// game state configures; the commands each choice runs, the camera over the pond, the pond,
+    /// the click and drag, the hints and the prompt they show, and what the render pass goes
+    /// through.
     /// </summary>
     private static void createMatch()
     {
@@ -16,5 +18,31 @@ public static partial class Program
         playmat.AddComponent<zen.match.MatchCommandQueue>();
         playmat.AddComponent<ZenMatchMessageConsumer>();
         playmat.AddComponent<zen.match.ZenMatchData>();
+        playmat.AddComponent<zen.src.match.selection.components.ZenSelectionNodeCommandFactory>();
+        playmat.AddComponent<solnerex.core.rendererManagement.RendererManager>();
+        playmat.AddComponent<zen.match.renderer.ZenMatchConfiguration>();
+        playmat.AddComponent<ZenClientEventResponder>();
+        playmat.AddComponent<zen.src.match.monobehaviours.AnchorProvider>();
+        if (UnityEngine.EventSystems.EventSystem.current.GetComponent<solnerex.core.input.compositeModule.inputDetection.InputDetector>() == null)
+            UnityEngine.EventSystems.EventSystem.current.gameObject.AddComponent<solnerex.core.input.compositeModule.inputDetection.InputDetector>();
+        var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        camera.transform.SetParent(playmat.transform);
+        camera.AddComponent<Camera>();
+        camera.AddComponent(typeof(cardinal.GameInit).Assembly.GetType("zen.match.camera.TargetTrackingCamera"));
+        part<zen.src.zen.match.pile.PondArea>(playmat.transform);
+        var drag = part<ZenClickAndDrag>(playmat.transform);
+        setField(drag, "handPlane", part<RectTransform>(drag));
+        var hinter = part<ZenHinter>(playmat.transform);
+        foreach (var field in typeof(ZenHinter).GetFields())
+            if (field.FieldType == typeof(Animator))
+                field.SetValue(hinter, Resources.Load<Animator>(field.Name));
+        hinter.coordinateHintPrefab = Resources.Load<CoordinateHintRenderer>("CoordinateHint");
+        var prompt = part<zen.src.match.monobehaviours.PromptRenderer>(playmat.transform);
+        setField(prompt, "animator", part<Animator>(prompt));
+        foreach (var field in new[] { "promptText", "hideButtonText", "yesButtonText", "noButtonText" })
+            setField(prompt, field, part<UnityEngine.UI.Text>(prompt));
+        foreach (var field in new[] { "skipButton", "hideButton", "yesButton", "noButton" })
+            setField(prompt, field, part<UnityEngine.UI.Button>(prompt));
+        setField(prompt, "positionOverrideTarget", part<RectTransform>(prompt));
     }
 }

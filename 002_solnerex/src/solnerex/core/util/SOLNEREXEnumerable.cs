@@ -5,11 +5,12 @@ namespace solnerex.core.util
     public static class SOLNEREXEnumerable
     {
         /// <summary>
-        /// A sequence of just this one item.
+        /// A sequence of just this one item, or none when it is null.
         /// </summary>
         public static IEnumerable<T> Only<T>(this T item)
         {
-            yield return item;
+            if (item != null)
+                yield return item;
         }
     
 
