@@ -1,4 +1,5 @@
 // The engine's part of the start: the match scene's objects, as the scene file would set them.
+using System.Linq;
 using UnityEngine;
 
 public static partial class Program
@@ -36,13 +37,32 @@ public static partial class Program
         foreach (var field in typeof(ZenHinter).GetFields())
             if (field.FieldType == typeof(Animator))
                 field.SetValue(hinter, Resources.Load<Animator>(field.Name));
-        hinter.coordinateHintPrefab = Resources.Load<CoordinateHintRenderer>("CoordinateHint");
+        hinter.coordinateHintPrefab = hint<CoordinateHintRenderer>("CoordinateHint");
+        hinter.tileInHandPrefab = hint<TileHintRenderer>("TileInHandHint").gameObject.AddComponent<Animator>();
         var prompt = part<zen.src.match.monobehaviours.PromptRenderer>(playmat.transform);
-        setField(prompt, "animator", part<Animator>(prompt));
+        var shown = part<Animator>(prompt);
+        shown.gameObject.SetActive(false);
+        setField(prompt, "animator", shown);
         foreach (var field in new[] { "promptText", "hideButtonText", "yesButtonText", "noButtonText" })
             setField(prompt, field, part<UnityEngine.UI.Text>(prompt));
         foreach (var field in new[] { "skipButton", "hideButton", "yesButton", "noButton" })
             setField(prompt, field, part<UnityEngine.UI.Button>(prompt));
         setField(prompt, "positionOverrideTarget", part<RectTransform>(prompt));
+    }
+
+    /// <summary>
+    /// A tile's hint prefab: a hint prefab for each lantern colour, and an anchor on each side.
+    /// </summary>
+    private static T hint<T>(string name) where T : Component
+    {
+        var hint = Resources.Load<T>(name);
+        setField(hint, "colorPrefabs", System.Enum.GetNames(typeof(zen.enums.Colors)).Select(color => Resources.Load<Animator>(name + color).transform).ToArray());
+        setField(hint, "anchors", Enumerable.Range(0, 4).Select(side =>
+        {
+            var anchor = new GameObject("Anchor" + side).transform;
+            anchor.SetParent(hint.transform);
+            return anchor;
+        }).ToArray());
+        return hint;
     }
 }

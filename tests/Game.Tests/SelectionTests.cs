@@ -162,14 +162,18 @@ namespace Game.Tests
         // An offline match, with no one logged in, goes to the match scene as a found match does,
         // and its tile placement for the human reaches that scene's selection as a found match's
         // messages do (the session, the game queue of its game and the message consumer), with
-        // the spots the match offers; placing the tile there answers the match, which lays it on
-        // the pond.
+        // the spots the match offers. The board takes it from there: the hand's tile is dragged
+        // (the hinter marks each offered spot on the pond) and dropped over a spot, the prompt's
+        // skip declines each exchange and dedication, the AI takes its turns, every sequence
+        // plays without throwing, and the match ends with its final standings.
         [Fact]
-        public void TheHumansTilePlacementInAnOfflineMatchIsOfferedAndAnsweredThroughTheMatchScene()
+        public void AnOfflineMatchIsPlayedOnTheMatchScenesBoardToItsFinalStandings()
         {
             string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
             var localizer = L.Localizer;
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            var thrown = new List<string>();
+            Action<string, LogType> heard = (text, type) => { if (type == LogType.Exception) thrown.Add(text); };
             try
             {
                 PlayerLoop.Reset();
@@ -181,33 +185,68 @@ namespace Game.Tests
                 var main = GameObject.Find("Main");
                 var menus = GameObject.Find("Menus");
                 solnerex.core.match.selection.Selection selection = null;
+                zen.src.match.selection.messages.GameResults results = null;
+                main.GetComponent<SessionProvider>().AddListener<SequenceMessage>(m => results = results ?? m.Msg as zen.src.match.selection.messages.GameResults);
+                Debug.Logged += heard;
 
                 CommandUtil.Execute(new zen.src.match.offlinePlay.StartOfflineMatch(2, new[] { "You" }, false, 5, false));
                 Assert.True(PlayerLoop.RunUntil(() => (selection = selection ?? UnityEngine.Object.FindObjectOfType<solnerex.core.match.selection.Selection>()) != null && selection.CurrentOffer is TilePlacementNode, 500));
                 Assert.True(menus == null);
                 Assert.Equal(cardinal.SceneName.Match, main.GetComponent<cardinal.SceneChangeModel>().CurrentScene);
                 var match = UnityEngine.Object.FindObjectOfType<zen.src.match.offlinePlay.ZenOfflineMatch>();
-                var placing = (TilePlacementNode)selection.CurrentOffer;
-                var you = (zen.src.match.offlinePlay.ZenOfflinePlayer)match.HumanPlayers.Single();
-                var tile = you.Hand.Children.First().EntityID;
                 // The match sent its state first: the playmat's match data holds its players.
                 var data = UnityEngine.Object.FindObjectOfType<zen.match.ZenMatchData>();
                 Assert.Equal(match.Players.Select(p => p.AccountID).OrderBy(a => a.ToString()), data.Entities.Players.Select(p => p.Player.OwningPlayerID).OrderBy(a => a.ToString()));
-                placing.Select(tile);
-                placing.Advance();
-                var spot = Assert.IsType<CoordinateNode>(selection.CurrentChoice);
-                Assert.NotEmpty(spot.validSelections);
-                var at = spot.validSelections.Last();
-                spot.Select(at.Item1, at.Item2);
-                placing.Advance();
-                Assert.IsAssignableFrom<ICustomChoice>(selection.CurrentChoice).Select(2);
-                placing.Advance();
+                var drag = UnityEngine.Object.FindObjectOfType<ZenClickAndDrag>();
+                var pond = UnityEngine.Object.FindObjectOfType<zen.src.zen.match.pile.PondArea>().transform;
+                var prompt = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.PromptRenderer>();
+                var shown = prompt.GetComponentInChildren<Animator>(true);
+                int placed = 0, skipped = 0;
+                Tuple<int, int> at = null;
+                Assert.True(PlayerLoop.RunUntil(() =>
+                {
+                    var choice = selection.CurrentChoice;
+                    var tiles = choice is TilePlacementNode ? ((TilePlacementNode)choice).AvailableSelections : Enumerable.Empty<solnerex.core.match.EntityID>();
+                    if (tiles.Any() && drag.dragging == null && drag.dropped == null)
+                    {
+                        // A tile is picked up from the hand and held.
+                        Input.SetMouseButton(0, true);
+                        drag.dragging = data.Entities[tiles.First()];
+                    }
+                    else if (choice is CoordinateNode && drag.dragging != null && pond.childCount >= ((CoordinateNode)choice).validSelections.Count())
+                    {
+                        // Held over the last offered spot, and let go once the tile is over it.
+                        at = ((CoordinateNode)choice).validSelections.Last();
+                        var spot = pond.TransformPoint(new Vector3(at.Item1, 0, at.Item2));
+                        if (Input.GetMouseButton(0) && Vector3.Distance(drag.droppedAt, spot) < 0.25f)
+                        {
+                            Input.SetMouseButton(0, false);
+                            placed++;
+                        }
+                        else
+                            Input.mousePosition = Camera.main.WorldToScreenPoint(spot);
+                    }
+                    else if ((selection.CurrentOffer is TradeTargetsNode || selection.CurrentOffer is DedicationTargetsNode) && shown.gameObject.activeSelf)
+                    {
+                        // The exchange or dedication is declined from its prompt.
+                        prompt.SkipClicked();
+                        skipped++;
+                    }
+                    return results != null && !match.Busy;
+                }, 20000));
 
-                Assert.True(PlayerLoop.RunUntil(() => match.Entities[tile].Parent == match.Pond, 100));
-                Assert.Equal(new zen.Coordinates(at.Item1, at.Item2), match.Entities[tile].GetAttributeValue(zen.attributes.ZenAttributes.Coordinates, new zen.Coordinates(0, 0)));
+                Assert.Empty(thrown);
+                Assert.Equal(11, placed);
+                Assert.Equal(22 + 1, match.Pond.Children.Count());
+                Assert.True(skipped > 0);
+                var standings = match.GetGameNameScoreList();
+                Assert.Contains(standings, s => s.Name == "You");
+                Assert.Equal(match.Players.Select(p => p.GetAttributeValue(zen.attributes.ZenAttributes.Points, 0).Value).OrderBy(v => v), results.results.Select(r => r.Score).OrderBy(v => v));
             }
             finally
             {
+                Debug.Logged -= heard;
+                Input.SetMouseButton(0, false);
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
                 PlayerLoop.Reset();
                 L.Localizer = localizer;
