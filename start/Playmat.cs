@@ -23,7 +23,14 @@ public static partial class Program
         playmat.AddComponent<solnerex.core.rendererManagement.RendererManager>();
         playmat.AddComponent<zen.match.renderer.ZenMatchConfiguration>();
         playmat.AddComponent<ZenClientEventResponder>();
-        playmat.AddComponent<zen.src.match.monobehaviours.AnchorProvider>();
+        // Where the dedications, their choice, the bank and the expansion's choices are shown.
+        var anchors = playmat.AddComponent<zen.src.match.monobehaviours.AnchorProvider>();
+        anchors.DedicationRoot = part<Animator>(anchors);
+        anchors.BankRoot = part<Animator>(anchors);
+        anchors.FavorToHonorRoot = part<Animator>(anchors);
+        anchors.EmperorExchangeChoiceRoot = part<Animator>(anchors);
+        anchors.DedicationChoiceRoot = part<zen.src.match.monobehaviours.renderers.CustomChoiceRenderer>(anchors);
+        setField(anchors.DedicationChoiceRoot, "Choices", Enumerable.Range(0, 3).Select(choice => part<UnityEngine.UI.Button>(anchors.DedicationChoiceRoot)).ToArray());
         if (UnityEngine.EventSystems.EventSystem.current.GetComponent<solnerex.core.input.compositeModule.inputDetection.InputDetector>() == null)
             UnityEngine.EventSystems.EventSystem.current.gameObject.AddComponent<solnerex.core.input.compositeModule.inputDetection.InputDetector>();
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
