@@ -203,6 +203,7 @@ namespace Game.Tests
                 var shown = prompt.GetComponentInChildren<Animator>(true);
                 int placed = 0, skipped = 0;
                 Tuple<int, int> at = null;
+                var hints = new CoordinateHintRenderer[0];
                 Assert.True(PlayerLoop.RunUntil(() =>
                 {
                     var choice = selection.CurrentChoice;
@@ -212,10 +213,12 @@ namespace Game.Tests
                         // A tile is picked up from the hand and held.
                         Input.SetMouseButton(0, true);
                         drag.dragging = data.Entities[tiles.First()];
+                        hints = UnityEngine.Object.FindObjectsOfType<CoordinateHintRenderer>();
                     }
-                    else if (choice is CoordinateNode && drag.dragging != null && pond.childCount >= ((CoordinateNode)choice).validSelections.Count())
+                    else if (choice is CoordinateNode && drag.dragging != null && UnityEngine.Object.FindObjectsOfType<CoordinateHintRenderer>().Except(hints).Count(h => h.transform.parent == pond) == ((CoordinateNode)choice).validSelections.Count())
                     {
-                        // Held over the last offered spot, and let go once the tile is over it.
+                        // Once the pond shows a hint at each offered spot, the tile is held over
+                        // the last one and let go there.
                         at = ((CoordinateNode)choice).validSelections.Last();
                         var spot = pond.TransformPoint(new Vector3(at.Item1, 0, at.Item2));
                         if (Input.GetMouseButton(0) && Vector3.Distance(drag.droppedAt, spot) < 0.25f)
@@ -247,6 +250,7 @@ namespace Game.Tests
             {
                 Debug.Logged -= heard;
                 Input.SetMouseButton(0, false);
+                PlayerPrefs.DeleteKey(".ChallengeProgressV2");
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
                 PlayerLoop.Reset();
                 L.Localizer = localizer;
