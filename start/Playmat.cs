@@ -46,6 +46,12 @@ public static partial class Program
                 field.SetValue(hinter, Resources.Load<Animator>(field.Name));
         hinter.coordinateHintPrefab = hint<CoordinateHintRenderer>("CoordinateHint");
         hinter.tileInHandPrefab = hint<TileHintRenderer>("TileInHandHint").gameObject.AddComponent<Animator>();
+        // The options button, the options menu it pauses the match with and the resign dialog.
+        part<zen.src.match.monobehaviours.OptionsMenuButton>(playmat.transform);
+        dialog(playmat, typeof(zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer));
+        dialog(playmat, typeof(zen.src.match.monobehaviours.renderers.dialogs.ResignDialogRenderer));
+        var shield = part<zen.src.menus.ClickShield>(playmat.transform);
+        setField(shield, "shield", shield.gameObject.AddComponent<CanvasGroup>());
         var prompt = part<zen.src.match.monobehaviours.PromptRenderer>(playmat.transform);
         var shown = part<Animator>(prompt);
         shown.gameObject.SetActive(false);

@@ -152,9 +152,7 @@ namespace offlinePlay  {
         /// </summary>
         public void Resign() {
             threads["match"].Stack.Clear();
-            var gameResults = GetGameResults();
-            threads["match"].Stack.Push(Tuple.Create(gameResults, gameResults.GetEnumerator()));
-            CommandUtil.Execute(Continue(threads["match"]));
+            RunMatch(GetGameResults());
         }
     }
 }

@@ -684,6 +684,52 @@ namespace Game.Tests
             Assert.False(options.Visible);
         }
 
+        // Resigning from the playmat: in an offline match started from the start, the match's
+        // options button pauses the match, its Resign goes to the resign dialog, and resigning
+        // there resumes time and ends the match with the human resigned and the final standings
+        // sent.
+        [Fact]
+        public void ResigningFromThePlaymatsOptionsEndsTheOfflineMatch()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            var localizer = L.Localizer;
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                PlayerLoop.Reset();
+                solnerex.core.Finder.ClearCache();
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                zen.src.match.selection.messages.GameResults results = null;
+                GameObject.Find("Main").GetComponent<SessionProvider>().AddListener<SequenceMessage>(m => results = results ?? m.Msg as zen.src.match.selection.messages.GameResults);
+                CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+                ZenOfflineMatch match = null;
+                Assert.True(PlayerLoop.RunUntil(() => (match = match ?? UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>()) != null && match.Busy, 500));
+                var options = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer>();
+                var resign = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.renderers.dialogs.ResignDialogRenderer>();
+
+                UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.OptionsMenuButton>().Open();
+                Assert.True(PlayerLoop.RunUntil(() => options.Visible, 100));
+                Assert.Equal(0f, Time.timeScale);
+                options.Resign();
+                Assert.True(PlayerLoop.RunUntil(() => resign.Visible, 100));
+                resign.Resign();
+
+                Assert.True(PlayerLoop.RunUntil(() => results != null && !match.Busy, 500));
+                Assert.Equal(1f, Time.timeScale);
+                Assert.True(UnityEngine.Object.FindObjectOfType<MatchModel>().HasResigned);
+                Assert.Equal(2, results.results.Length);
+            }
+            finally
+            {
+                Time.timeScale = 1f;
+                PlayerPrefs.DeleteKey(".ChallengeProgressV2");
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
+        }
+
         // The cheat console's showopponenthand: the opponent's hand, face down until then, is
         // laid out face up from the next pass on, and its hidden-card tooltip goes away.
         [Fact]
