@@ -7,9 +7,9 @@ public static partial class Program
     /// <summary>
     /// The Match scene: the selection, given the board game's choices by its registrar, the
     /// consumer that plays the match's messages on its own command queue, and the match data the
-    /// game state configures; the commands each choice runs, the camera over the pond, the pond,
-    /// the click and drag, the hints and the prompt they show, and what the render pass goes
-    /// through.
+    /// game state configures; the commands each choice runs, the render pass and its
+    /// configurations, the anchors the dedications show on, the camera over the pond, the pond,
+    /// the click and drag, the hints, the options button, menu and resign dialog, and the prompt.
     /// </summary>
     private static void createMatch()
     {
