@@ -31,8 +31,6 @@ public static partial class Program
         anchors.EmperorExchangeChoiceRoot = part<Animator>(anchors);
         anchors.DedicationChoiceRoot = part<zen.src.match.monobehaviours.renderers.CustomChoiceRenderer>(anchors);
         setField(anchors.DedicationChoiceRoot, "Choices", Enumerable.Range(0, 3).Select(choice => part<UnityEngine.UI.Button>(anchors.DedicationChoiceRoot)).ToArray());
-        if (UnityEngine.EventSystems.EventSystem.current.GetComponent<solnerex.core.input.compositeModule.inputDetection.InputDetector>() == null)
-            UnityEngine.EventSystems.EventSystem.current.gameObject.AddComponent<solnerex.core.input.compositeModule.inputDetection.InputDetector>();
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.transform.SetParent(playmat.transform);
         camera.AddComponent<Camera>();
