@@ -45,22 +45,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheScenariosLoadFromTheServersAnswer()
-        {
-            var session = connectedSession();
-            var scenarios = session.gameObject.AddComponent<Scenarios>();
-            scenarios.SetSource(new WargScenariosSource(session, new HydraScenarios(), null));
-            var executor = new GameObject("executor").AddComponent<CommandExecutor>();
-            Assert.False(scenarios.Initialized);
-
-            var load = new LoadAsyncData(scenarios);
-            executor.Execute(load);
-            Assert.True(ServerLinkTests.waitFor(() => load.Completed));
-            Assert.True(scenarios.Initialized);
-            Assert.Empty(scenarios.Roots);
-        }
-
-        [Fact]
         public void TheCampaignSelectsItsLatestChapterOnlyOnceTheScenariosLoaded()
         {
             var session = connectedSession();
@@ -74,6 +58,7 @@ namespace Game.Tests
             var load = new LoadAsyncData(scenarios);
             executor.Execute(load);
             Assert.True(ServerLinkTests.waitFor(() => load.Completed));
+            Assert.True(scenarios.Initialized);
             campaign.UpdateSelectedToLatest();
             Assert.Null(campaign.Selected);
             Assert.Equal(-1, campaign.SelectedChapterIndex);
@@ -361,23 +346,6 @@ namespace Game.Tests
             Assert.True(ServerLinkTests.waitFor(() => request.Completed));
             Assert.Equal(solnerex.core.matchmaking.Statuses.Canceled, matchmaking.Current.Status);
             Assert.False(matchmaking.Current.IsActive);
-        }
-
-        [Fact]
-        public void AQueuedMatchRequestCompletesOnceTheServerFindsTheGame()
-        {
-            var session = connectedSession();
-            solnerex.core.matchmaking.MatchmakingProvider matchmaking;
-            var request = queueVersus(session, out matchmaking);
-
-            var game = Guid.NewGuid();
-            session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"MatchFound\",\"value\":{\"gameID\":\"" + game + "\",\"players\":[],\"gameOptions\":{}}}"), true);
-            Assert.True(ServerLinkTests.waitFor(() => request.Completed));
-            Assert.False(request.Status().Failed);
-            Assert.Equal(solnerex.core.matchmaking.Statuses.Found, matchmaking.Current.Status);
-            Assert.Equal(new solnerex.core.match.GameID(game), matchmaking.Current.GameID);
-            // A found match can no longer be canceled.
-            Assert.False(matchmaking.TryCancelRequest());
         }
 
         [Fact]

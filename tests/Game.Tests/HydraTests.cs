@@ -740,6 +740,8 @@ namespace Game.Tests
             Assert.True(ServerLinkTests.waitFor(() => request.Completed && second.Status == Statuses.Found));
             Assert.False(request.Status().Failed);
             Assert.Equal(second.GameID, matchmaking.Current.GameID);
+            // A found match can no longer be canceled.
+            Assert.False(matchmaking.TryCancelRequest());
         }
 
         [Fact]

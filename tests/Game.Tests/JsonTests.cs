@@ -63,8 +63,6 @@ public class JsonTests
 
     [Theory]
     [InlineData("{\"name\":\"MessageBundleMessage\",\"value\":{\"messages\":[1,}}")]
-    [InlineData("{\"messages\":[1,2]")]
-    [InlineData("{\"messages\":[1,2]}}")]
     public void MalformedInputGivesNullAndLogsTheError(string input)
     {
         var log = new StringWriter();

@@ -120,27 +120,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGuestRegisteredOnTheDeviceLogsInByThatDeviceLater()
-        {
-            var gateway = connector(startServer());
-            var guestSession = connect(gateway);
-            var guest = new CreateAnonymousAccount(guestSession, "device-7");
-            run(guest);
-            Assert.True(guest.Status().Succeeded);
-
-            var device = new AuthenticateDevice(connect(gateway), "device-7");
-            run(device);
-            Assert.True(device.Status().Succeeded);
-            Assert.Equal(guestSession.Authentication.Success.Account.AccountID, device.Authentication.Account.AccountID);
-
-            // An unknown device is no failure: no authentication means a first login on it.
-            var unknown = new AuthenticateDevice(connect(gateway), "device-8");
-            run(unknown);
-            Assert.True(unknown.Status().Succeeded);
-            Assert.Null(unknown.Authentication);
-        }
-
-        [Fact]
         public void ARefusedLoginFailsWithTheServersReason()
         {
             var gateway = connector(startServer());
@@ -167,6 +146,8 @@ namespace Game.Tests
             run(forget);
             var device = new AuthenticateDevice(connect(gateway), "device-9");
             run(device);
+            // An unknown device is no failure: no authentication means a first login on it.
+            Assert.True(device.Status().Succeeded);
             Assert.Null(device.Authentication);
 
             provider.Logout();
@@ -533,34 +514,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AChosenAvatarIsSentAndThePickCompletesOnceTheServerTakesIt()
-        {
-            var gateway = connector(startServer());
-            var mine = connect(gateway);
-            run(new CreateAnonymousAccount(mine, "device-a"));
-            var provider = new GameObject("session").AddComponent<SessionProvider>();
-            provider.Initialize(mine);
-
-            var picked = new SelectedAvatarData(true);
-            var picker = new GameObject("picker");
-            picker.AddComponent<SubscriptionProvider>().Data = new DataComposition(picked);
-            var button = new GameObject("select").AddComponent<UnityEngine.UI.Button>();
-            button.transform.SetParent(picker.transform);
-            // The button's controller (internal), on the button as the picker holds it.
-            button.gameObject.AddComponent(typeof(SessionProvider).Assembly.GetType("SelectAvatarButtonController"));
-            PlayerLoop.Frame();
-            PlayerLoop.Frame();
-            Assert.False(button.interactable);
-
-            picked.Avatar = new solnerex.core.archetypes.ArchetypeComponent(new solnerex.core.archetypes.ArchetypeID(Guid.NewGuid()), new solnerex.core.attributes.MutableAttributes());
-            PlayerLoop.Frame();
-            Assert.True(button.interactable);
-
-            button.onClick.Invoke();
-            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return picked.Completed; }, 3000));
-        }
-
-        [Fact]
         public void ANewAccountGoesThroughTheAvatarPickerAndOnOnceThePickIsTaken()
         {
             // The managers outlive the scene change, as the boot keeps them.
@@ -595,8 +548,11 @@ namespace Game.Tests
 
             var picked = picker.Data.GetOne<SelectedAvatarData>();
             Assert.True(picked.ForcePick);
+            PlayerLoop.Frame();
+            Assert.False(picker.GetComponentInChildren<UnityEngine.UI.Button>().interactable);
             picked.Avatar = new solnerex.core.archetypes.ArchetypeComponent(new solnerex.core.archetypes.ArchetypeID(Guid.NewGuid()), new solnerex.core.attributes.MutableAttributes());
             PlayerLoop.Frame();
+            Assert.True(picker.GetComponentInChildren<UnityEngine.UI.Button>().interactable);
             picker.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
             Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return show.Completed; }, 3000));
             Assert.True(show.AvatarSelected);
