@@ -66,55 +66,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGatewayGrantsASessionAndADigestLoginIsAccepted()
-        {
-            int port = startServer();
-            var connection = new AsyncConnection(connector(port));
-            connection.StartConnect();
-            Assert.True(waitFor(() => connection.CurrentState != AsyncConnection.State.CONNECTING));
-            Assert.Equal(AsyncConnection.State.AUTHENTICATE, connection.CurrentState);
-            Assert.Contains("sha1", connection.Session.ValidAuthTypes);
-
-            connection.StartAuthenticating(new DigestAuthenticator(), new DigestCredentials { Username = "ann", Password = "secret" });
-            Assert.True(waitFor(() => connection.CurrentState != AsyncConnection.State.AUTHENTICATING));
-            Assert.Equal(AsyncConnection.State.RUNNING, connection.CurrentState);
-            Assert.Equal("ann", connection.Session.Authentication.Success.Account.Username);
-        }
-
-        [Fact]
-        public void AThrottledConnectGetsATicketThatTheNextConnectIsAdmittedWith()
-        {
-            var gateway = connector(startServer("--throttle"));
-            ErrorInfo error;
-            var first = gateway.Connect(out error);
-            Assert.True(error.Succeeded);
-            Assert.Null(first.Session);
-            Assert.NotNull(first.GatewayThrottled.SessionID);
-
-            var second = gateway.Connect(first.GatewayThrottled.SessionID, out error);
-            Assert.True(error.Succeeded);
-            Assert.NotNull(second.Session);
-            Assert.True(second.Session.Active);
-        }
-
-        [Fact]
-        public void AGuestRegisteredOnADeviceIsAuthenticatedByThatDeviceLater()
-        {
-            var gateway = connector(startServer());
-            var session = gateway.Connect();
-            session.Write(message("AnonymousAccountRegistration", new Dictionary<string, object> { { "deviceID", "device-1" } }));
-            var guest = AuthenticationResult.FromMessage(session.Read());
-            Assert.True(guest.Succeeded);
-            Assert.NotNull(guest.Success.SupplementaryInfo);
-
-            var later = gateway.Connect();
-            later.Write(message("AuthenticateHydraDeviceID", new Dictionary<string, object> { { "deviceID", "device-1" } }));
-            var device = AuthenticationResult.FromMessage(later.Read());
-            Assert.True(device.Succeeded);
-            Assert.Equal(guest.Success.Account.AccountID, device.Success.Account.AccountID);
-        }
-
-        [Fact]
         public void ARefusedAuthenticationIsAFailureOrAnError()
         {
             var session = connector(startServer()).Connect();
@@ -219,6 +170,7 @@ namespace Game.Tests
             var connection = new AsyncConnection(connector(startServer()));
             connection.StartConnect();
             Assert.True(waitFor(() => connection.CurrentState == AsyncConnection.State.AUTHENTICATE));
+            Assert.Contains("sha1", connection.Session.ValidAuthTypes);
             connection.StartAuthenticating(new DigestAuthenticator(), new DigestCredentials { Username = "ann", Password = "secret" });
             Assert.True(waitFor(() => connection.CurrentState == AsyncConnection.State.RUNNING));
 

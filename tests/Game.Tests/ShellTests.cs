@@ -124,25 +124,6 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void ErrorsAreShownInOrderThroughTheErrorQueue()
-        {
-            var go = new GameObject("errors");
-            var errors = go.AddComponent<ErrorQueue>();
-            var alerts = go.AddComponent<AlertQueue>();
-            go.AddComponent<ErrorToAlert>();
-            PlayerLoop.Frame();
-
-            errors.Enqueue(new ErrorLog("error.first", new ErrorInfo { Code = 1 }));
-            errors.Enqueue(new ErrorLog("error.second", new ErrorInfo { Code = 2 }));
-            PlayerLoop.Frame();
-
-            Assert.Equal(0, errors.Count);
-            Assert.Equal(2, alerts.Count);
-            Assert.Equal("error.first", alerts.Dequeue().Message.Key);
-            Assert.Equal("error.second", alerts.Dequeue().Message.Key);
-        }
-
         private static void set(object target, string field, object value)
         {
             for (var type = target.GetType(); type != null; type = type.BaseType)

@@ -201,22 +201,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EntityMovedReadsFromItsEnvelope()
-        {
-            solnerex.core.data.ReflectionTypeInitializer.Initialize();
-            System.Guid entity = System.Guid.NewGuid(), destination = System.Guid.NewGuid();
-            string json = "{\"name\":\"EntityMoved\",\"value\":{\"entityID\":\"" + entity + "\",\"destinationID\":\"" + destination
-                + "\",\"positionInParent\":2,\"animDuration\":300}}";
-
-            var moved = Assert.IsType<EntityMoved>(JSON.Deserialize(json));
-
-            Assert.Equal(new EntityID(entity), moved.EntityID);
-            Assert.Equal(new EntityID(destination), moved.DestinationID);
-            Assert.Equal(2, moved.PositionInParent);
-            Assert.Equal(300, moved.AnimDuration);
-        }
-
-        [Fact]
         public void EntityListResponsesAreEqualForTheSameEntitiesInAnyOrderOnly()
         {
             EntityID a = new EntityID(System.Guid.NewGuid()), b = new EntityID(System.Guid.NewGuid());

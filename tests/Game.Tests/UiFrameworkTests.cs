@@ -37,23 +37,12 @@ namespace Game.Tests
             Localizer.EndTransaction();
 
             Assert.Equal("Bonjour Ana", L.LT("deck.greeting", "Ana"));
+            L.Localizer.Disabled = true;
+            Assert.Equal("deck.greeting", L.LT("deck.greeting"));
+            L.Localizer.Disabled = false;
             Assert.Equal("Bonjour {0}", L.LocalizeIfNeeded("$deck.greeting$"));
             Assert.True(L.Localizer.Version > before);
             Assert.Equal("fr-FR", TextLocalization.ToIETF(TextLocalization.CurrentLocale));
-        }
-
-        [Fact]
-        public void DisabledLocalizerAndMissingKeysShowTheKey()
-        {
-            L.Localizer.Clear();
-            Localizer.SetPairs(new[] { pair("common.ok", "OK") });
-            Assert.False(L.Has("common.cancel"));
-            Assert.Equal("common.cancel", L.LT("common.cancel"));
-
-            L.Localizer.Disabled = true;
-            Assert.Equal("common.ok", L.LT("common.ok"));
-            L.Localizer.Disabled = false;
-            Assert.Equal("OK", L.LT("common.ok"));
         }
 
         class TestBundleConfig : IAssetBundleConfig

@@ -232,6 +232,8 @@ namespace Game.Tests
 
             var scores = match.Players.ToDictionary(p => ((OfflinePlayerEntity)p).AccountID, p => p.GetAttributeValue(ZenAttributes.Points, 0).Value);
             Assert.Equal(scores, results.results.ToDictionary(r => r.AccountID, r => r.Score));
+            Assert.Equal(match.Players.Sum(p => ((ZenOfflinePlayer)p).Dedications.Children.Sum(d => d.GetAttributeValue(ZenAttributes.Points, 0).Value)), scores.Values.Sum());
+            Assert.True(scores.Values.Sum() > 0);
             var you = ((OfflinePlayerEntity)match.Players.Single(p => !(p is IOfflineAIPlayer))).AccountID;
             Assert.Equal(scores[you] == scores.Values.Max() ? 1 : 0, win.Progress);
             Assert.Equal(0, win.TurnProgress);

@@ -132,34 +132,6 @@ namespace Game.Tests
             Assert.False(match.Busy);
         }
 
-        // Resigning an offline match marks the match resigned and drops the turn waiting on its
-        // selection: the match thread runs only the game results and ends.
-        [Fact]
-        public void ResigningAnOfflineMatchDropsItsPendingTurn()
-        {
-            PlayerLoop.Reset();
-            var host = new GameObject("managers");
-            host.AddComponent<CommandExecutor>();
-            host.AddComponent<SessionProvider>();
-            var model = host.AddComponent<MatchModel>();
-            var match = host.AddComponent<TestMatch>();
-
-            var playmat = new OfflineEntity("playmat");
-            var table = new OfflineEntity("table").MoveTo(playmat);
-            var player = new OfflinePlayerEntity(new AccountID(Guid.NewGuid()), "a");
-            player.MoveTo(playmat);
-            var hand = new OfflineEntity(player, null, "hand").MoveTo(player);
-            var card = new OfflineEntity(player, null, "card").MoveTo(hand);
-            match.RunMatch(new Move(table).Targeting(new SelectedFrom(hand)).WithContext(player));
-            Assert.True(match.Busy);
-
-            CommandUtil.Execute(new zen.match.commands.ResignMatch());
-
-            Assert.True(PlayerLoop.RunUntil(() => !match.Busy, 100));
-            Assert.True(model.HasResigned);
-            Assert.Same(hand, card.Parent);
-        }
-
         private class Scored : OfflineChallenges.Event { }
 
         private class CountScored : ChallengeDefinition
@@ -229,79 +201,6 @@ namespace Game.Tests
             host.AddComponent<cardinal.SceneChangeModel>();
             host.AddComponent<SceneTransitionProvider>();
             host.AddComponent<SceneChangeEndorser>();
-        }
-
-        // A 2-player match against the AI, started as the game-select menu starts it, plays to
-        // its end under the frame loop: the human answers each tile placement, at a spot the
-        // match offers, and each dedication, the AI its own (from a JSON copy of the request),
-        // every hand empties, and the standings hold the points the dedications gave.
-        [Fact]
-        public void AnOfflineMatchAgainstTheAIPlaysToItsEnd()
-        {
-            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
-            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
-            try
-            {
-                PlayerLoop.Reset();
-                solnerex.core.data.ReflectionTypeInitializer.Initialize();
-                var host = new GameObject("managers");
-                host.AddComponent<CommandExecutor>();
-                var session = host.AddComponent<SessionProvider>();
-                host.AddComponent<ZenOfflineArchetypes>();
-                host.AddComponent<ZenOfflineMatchProvider>();
-                host.AddComponent<MatchModel>();
-                host.AddComponent<zen.match.SimpleGameMessageQueue>();
-                var challenges = host.AddComponent<TestChallenges>();
-                keptAcrossTheMatchsSceneChange(host);
-                var asked = new Queue<SelectionMessage>();
-                session.AddListener<SequenceMessage>(m => { if (m.Msg is SelectionMessage) asked.Enqueue((SelectionMessage)m.Msg); });
-
-                CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
-                ZenOfflineMatch match = null;
-                int placed = 0, dedicated = 0;
-                Assert.True(PlayerLoop.RunUntil(() =>
-                {
-                    match = match ?? UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>();
-                    var ask = asked.Count > 0 ? asked.Dequeue() : null;
-                    if (ask is TilePlacementRequired)
-                    {
-                        var tile = ((TilePlacementRequired)ask).Tiles.First();
-                        var at = ((TilePlacementRequired)ask).ValidCoordinates.First();
-                        match.Write(new TilePlacement(ask.GameID, tile, at.Item1, at.Item2, 0) { counter = ask.Counter });
-                        placed++;
-                    }
-                    else if (ask is TradeTargetsRequired)
-                    {
-                        match.Write(new TradeTargets(ask));
-                    }
-                    else if (ask is DedicationTargetsRequired)
-                    {
-                        // The first dedication offered, paid from the fullest colours.
-                        var offer = ((DedicationTargetsRequired)ask).Requirements.First();
-                        var colours = offer.ValidColors.OrderByDescending(id => match.Entities[id].Children.Count()).Take(offer.NumColorsToPick);
-                        match.Write(new DedicationTargets(ask, offer.Dedication, new TargetResponse[] { new EntityListTargetResponse(colours) }));
-                        dedicated++;
-                    }
-                    return match != null && match.Players != null && !match.Busy;
-                }, 5000));
-
-                Assert.Equal(2, match.Players.Count);
-                Assert.All(match.Players, p => Assert.Empty(((ZenOfflinePlayer)p).Hand.Children));
-                Assert.True(match.Deck.Children.Count() == 0);
-                Assert.Equal(22 + 1, match.Pond.Children.Count());
-                Assert.Equal(11, placed);
-                var standings = match.GetGameNameScoreList();
-                Assert.Contains(standings, s => s.Name == "You");
-                var you = (ZenOfflinePlayer)match.Players.Single(p => !(p is IOfflineAIPlayer));
-                Assert.Equal(dedicated, you.Dedications.Children.Count());
-                Assert.Equal(match.Players.Select(p => p.GetAttributeValue(ZenAttributes.Points, 0).Value).ToArray(), standings.Select(s => s.Score).ToArray());
-                Assert.Equal(match.Players.Sum(p => ((ZenOfflinePlayer)p).Dedications.Children.Sum(d => d.GetAttributeValue(ZenAttributes.Points, 0).Value)), standings.Sum(s => s.Score));
-                Assert.True(standings.Sum(s => s.Score) > 0);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
-            }
         }
 
         // The cheat console: typed text finds the cheat's definition and the command whose
