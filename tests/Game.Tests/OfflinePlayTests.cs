@@ -133,17 +133,12 @@ namespace Game.Tests
                 PlayerLoop.Reset();
                 Finder.ClearCache();
                 ReflectionTypeInitializer.Initialize();
-                var host = new GameObject("managers");
-                host.AddComponent<CommandExecutor>();
-                var session = host.AddComponent<solnerex.core.session.SessionProvider>();
-                host.AddComponent<zen.src.match.offlinePlay.zen.ZenOfflineArchetypes>();
-                host.AddComponent<zen.src.match.offlinePlay.ZenOfflineMatchProvider>();
-                var matchModel = host.AddComponent<MatchModel>();
-                host.AddComponent<zen.match.SimpleGameMessageQueue>();
+                var host = ZenTests.offlineMatchHost();
+                var session = host.GetComponent<solnerex.core.session.SessionProvider>();
+                var matchModel = host.GetComponent<MatchModel>();
                 host.AddComponent<NoChallenges>();
                 var spinner = host.AddComponent<zen.src.menus.ZenSpinner>();
                 spinner.Animator = spinner.NonBlockingAnimator = host.AddComponent<Animator>();
-                ZenTests.keptAcrossTheMatchsSceneChange(host);
                 var asked = new System.Collections.Generic.Queue<solnerex.core.match.selection.messages.SelectionMessage>();
                 session.AddListener<solnerex.core.match.sequence.messages.SequenceMessage>(m => { if (m.Msg is solnerex.core.match.selection.messages.SelectionMessage) asked.Enqueue((solnerex.core.match.selection.messages.SelectionMessage)m.Msg); });
 

@@ -185,15 +185,9 @@ namespace Game.Tests
         [Fact]
         public void AnOfflineMatchEndCountsForTheActiveChallengeAndSendsTheStandings()
         {
-            var host = new GameObject("managers");
-            host.AddComponent<CommandExecutor>();
-            var session = host.AddComponent<solnerex.core.session.SessionProvider>();
-            host.AddComponent<MatchModel>();
-            host.AddComponent<zen.match.SimpleGameMessageQueue>();
-            host.AddComponent<ZenOfflineArchetypes>();
-            host.AddComponent<ZenOfflineMatchProvider>();
+            var host = ZenTests.offlineMatchHost();
+            var session = host.GetComponent<solnerex.core.session.SessionProvider>();
             var challenges = host.AddComponent<ZenChallenges>();
-            ZenTests.keptAcrossTheMatchsSceneChange(host);
             challenges.CheatChallengeToActive(150);
             var win = challenges.ActiveChallenges.Last();
             Assert.IsType<WinAGame>(win);

@@ -194,6 +194,20 @@ namespace Game.Tests
         /// An offline match is played in the match scene: the host is kept across the change, as
         /// the program's Main is, with what the change runs through.
         /// </summary>
+        /// <summary>The managers an offline match runs on, kept across its scene change.</summary>
+        internal static GameObject offlineMatchHost()
+        {
+            var host = new GameObject("managers");
+            host.AddComponent<CommandExecutor>();
+            host.AddComponent<SessionProvider>();
+            host.AddComponent<ZenOfflineArchetypes>();
+            host.AddComponent<ZenOfflineMatchProvider>();
+            host.AddComponent<MatchModel>();
+            host.AddComponent<zen.match.SimpleGameMessageQueue>();
+            keptAcrossTheMatchsSceneChange(host);
+            return host;
+        }
+
         internal static void keptAcrossTheMatchsSceneChange(GameObject host)
         {
             UnityEngine.Object.DontDestroyOnLoad(host);
@@ -354,15 +368,10 @@ namespace Game.Tests
             {
                 PlayerLoop.Reset();
                 solnerex.core.data.ReflectionTypeInitializer.Initialize();
-                var host = new GameObject("managers");
-                host.AddComponent<CommandExecutor>();
-                host.AddComponent<SessionProvider>();
-                var archetypes = host.AddComponent<ZenOfflineArchetypes>();
-                host.AddComponent<ZenOfflineMatchProvider>();
-                var model = host.AddComponent<MatchModel>();
-                host.AddComponent<zen.match.SimpleGameMessageQueue>();
+                var host = offlineMatchHost();
+                var archetypes = host.GetComponent<ZenOfflineArchetypes>();
+                var model = host.GetComponent<MatchModel>();
                 host.AddComponent<TestChallenges>();
-                keptAcrossTheMatchsSceneChange(host);
 
                 // The prompt as the menus scene holds it, with its animator.
                 var prompt = new GameObject("prompt").AddComponent<zen.src.menus.PromptForTutorialMenu>();
@@ -429,18 +438,12 @@ namespace Game.Tests
             {
                 PlayerLoop.Reset();
                 solnerex.core.data.ReflectionTypeInitializer.Initialize();
-                var host = new GameObject("managers");
-                host.AddComponent<CommandExecutor>();
-                host.AddComponent<SessionProvider>();
-                host.AddComponent<ZenOfflineArchetypes>();
-                host.AddComponent<ZenOfflineMatchProvider>();
-                var model = host.AddComponent<MatchModel>();
-                host.AddComponent<zen.match.SimpleGameMessageQueue>();
+                var host = offlineMatchHost();
+                var model = host.GetComponent<MatchModel>();
                 host.AddComponent<TestChallenges>();
                 var spinner = host.AddComponent<zen.src.menus.ZenSpinner>();
                 spinner.Animator = new GameObject("spinner").AddComponent<Animator>();
                 spinner.NonBlockingAnimator = new GameObject("nonBlocking").AddComponent<Animator>();
-                keptAcrossTheMatchsSceneChange(host);
                 var dialog = new GameObject("names").AddComponent<zen.src.menus.PassAndPlayNameDialog>();
                 var names = Enumerable.Range(0, 4).Select(i => new GameObject("name" + i).AddComponent<UnityEngine.UI.InputField>()).ToArray();
                 var seats = Enumerable.Range(0, 4).Select(i => new GameObject("seat" + i).AddComponent<UnityEngine.UI.Toggle>()).ToArray();
