@@ -3,6 +3,7 @@ using solnerex.core;
 using solnerex.core.achievements;
 using solnerex.core.commands;
 using solnerex.core.session;
+using solnerex.core.session.commands;
 using hydra.dailyGoals.messages.incoming;
 using hydra.dailyGoals.messages.outgoing;
 
@@ -17,7 +18,6 @@ namespace cardinal.src.dailyGoals
 		readonly AchievementID choice;
 
 		private ErrorInfo status;
-		private bool waiting;
 
 		public SendQuestChoiceTransaction(AchievementID choice)
 		{
@@ -31,38 +31,14 @@ namespace cardinal.src.dailyGoals
 
 		protected override IEnumerator execute()
 		{
-			status = ErrorInfo.NONE;
-			var session = Finder.FindOrThrow<SessionProvider>();
-
-			session.AddListener<SessionProvider.Disconnected>(handleDisconnect);
-			session.AddListener<GuildQuestGranted>(handleGranted);
-			session.AddListener<GuildQuestInvalidChoice>(handleInvalid);
-
-			waiting = true;
-			session.Write(new GuildQuestChoice(choice));
-			while (waiting)
-				yield return null;
-
-			session.RemoveListener<SessionProvider.Disconnected>(handleDisconnect);
-			session.RemoveListener<GuildQuestGranted>(handleGranted);
-			session.RemoveListener<GuildQuestInvalidChoice>(handleInvalid);
-		}
-
-		void handleDisconnect()
-		{
-			status = ErrorInfo.DISCONNECTED;
-			waiting = false;
-		}
-
-		void handleGranted(GuildQuestGranted evt)
-		{
-			waiting = false;
-		}
-
-		void handleInvalid(GuildQuestInvalidChoice evt)
-		{
-			status = ErrorInfo.ERROR_GENERIC;
-			waiting = false;
+			var write = new WriteToSessionAndAwaitResponse<GuildQuestGranted, GuildQuestInvalidChoice>(Finder.FindOrThrow<SessionProvider>(), new GuildQuestChoice(choice));
+			yield return write;
+			if (write.ResponseResult == SessionResponseResult.Success)
+				status = ErrorInfo.NONE;
+			else if (write.ResponseResult == SessionResponseResult.Failure)
+				status = ErrorInfo.ERROR_GENERIC;
+			else
+				status = ErrorInfo.DISCONNECTED;
 		}
 
 		bool IFailable.Completed

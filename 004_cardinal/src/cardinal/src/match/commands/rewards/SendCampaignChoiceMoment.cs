@@ -4,6 +4,7 @@ using cardinal.src.campaign.messages.outgoing;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.session;
+using solnerex.core.session.commands;
 
 namespace cardinal.src.match.commands.rewards
 {
@@ -16,7 +17,6 @@ namespace cardinal.src.match.commands.rewards
         readonly CampaignChoice choice;
 
         private ErrorInfo status;
-        private bool waiting;
 
         public SendCampaignChoiceMoment(CampaignChoice choice)
         {
@@ -30,38 +30,14 @@ namespace cardinal.src.match.commands.rewards
 
         protected override IEnumerator execute()
         {
-            status = ErrorInfo.NONE;
-            var session = Finder.FindOrThrow<SessionProvider>();
-
-            session.AddListener<SessionProvider.Disconnected>(handleDisconnect);
-            session.AddListener<CampaignChoiceSucceeded>(handleSucceeded);
-            session.AddListener<CampaignChoiceInvalid>(handleInvalid);
-
-            waiting = true;
-            session.Write(choice);
-            while (waiting)
-                yield return null;
-
-            session.RemoveListener<SessionProvider.Disconnected>(handleDisconnect);
-            session.RemoveListener<CampaignChoiceSucceeded>(handleSucceeded);
-            session.RemoveListener<CampaignChoiceInvalid>(handleInvalid);
-        }
-
-        void handleDisconnect()
-        {
-            status = ErrorInfo.DISCONNECTED;
-            waiting = false;
-        }
-
-        void handleSucceeded(CampaignChoiceSucceeded evt)
-        {
-            waiting = false;
-        }
-
-        void handleInvalid(CampaignChoiceInvalid evt)
-        {
-            status = ErrorInfo.ERROR_GENERIC;
-            waiting = false;
+            var write = new WriteToSessionAndAwaitResponse<CampaignChoiceSucceeded, CampaignChoiceInvalid>(Finder.FindOrThrow<SessionProvider>(), choice);
+            yield return write;
+            if (write.ResponseResult == SessionResponseResult.Success)
+                status = ErrorInfo.NONE;
+            else if (write.ResponseResult == SessionResponseResult.Failure)
+                status = ErrorInfo.ERROR_GENERIC;
+            else
+                status = ErrorInfo.DISCONNECTED;
         }
 
         bool IFailable.Completed
