@@ -130,9 +130,6 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
             try
             {
-                PlayerLoop.Reset();
-                Finder.ClearCache();
-                ReflectionTypeInitializer.Initialize();
                 var host = ZenTests.offlineMatchHost();
                 var session = host.GetComponent<solnerex.core.session.SessionProvider>();
                 var matchModel = host.GetComponent<MatchModel>();

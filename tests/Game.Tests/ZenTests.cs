@@ -194,9 +194,14 @@ namespace Game.Tests
         /// An offline match is played in the match scene: the host is kept across the change, as
         /// the program's Main is, with what the change runs through.
         /// </summary>
-        /// <summary>The managers an offline match runs on, kept across its scene change.</summary>
+        /// <summary>
+        /// A fresh engine and the managers an offline match runs on, kept across its scene change.
+        /// </summary>
         internal static GameObject offlineMatchHost()
         {
+            PlayerLoop.Reset();
+            solnerex.core.Finder.ClearCache();
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
             var host = new GameObject("managers");
             host.AddComponent<CommandExecutor>();
             host.AddComponent<SessionProvider>();
@@ -366,8 +371,6 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
             try
             {
-                PlayerLoop.Reset();
-                solnerex.core.data.ReflectionTypeInitializer.Initialize();
                 var host = offlineMatchHost();
                 var archetypes = host.GetComponent<ZenOfflineArchetypes>();
                 var model = host.GetComponent<MatchModel>();
@@ -436,8 +439,6 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
             try
             {
-                PlayerLoop.Reset();
-                solnerex.core.data.ReflectionTypeInitializer.Initialize();
                 var host = offlineMatchHost();
                 var model = host.GetComponent<MatchModel>();
                 host.AddComponent<TestChallenges>();
