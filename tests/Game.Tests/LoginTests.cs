@@ -622,7 +622,7 @@ namespace Game.Tests
         }
 
         /// <summary>Executes the command and runs frames, giving the socket threads time, until it ends.</summary>
-        private static void run(solnerex.core.commands.Command command)
+        internal static void run(solnerex.core.commands.Command command)
         {
             command.Execute();
             var clock = Stopwatch.StartNew();
@@ -642,63 +642,6 @@ namespace Game.Tests
             return port;
         }
 
-        [Fact]
-        public void ContinuingFromTheGameSelectMenuGoesThroughTheLoginFormToTheGamesToContinue()
-        {
-            int port = startServer("--platform");
-            var platformLine = servers[0].StandardOutput.ReadLine();
-            string platform = platformLine.Substring(platformLine.IndexOf("http://")).TrimEnd('/');
-            // The settings game.cfg gives, read once a run: pointed here at this test's server.
-            var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-            var file = typeof(solnerex.core.settings.config.definitions.ConfigDefinition).GetField("defaultConfig", flags);
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(zen.src.preferences.Prefs).TypeHandle);
-            var config = (Dictionary<string, string>)typeof(solnerex.core.settings.config.VersionedConfig).GetField("values", flags).GetValue(file.GetValue(null));
-            var kept = new Dictionary<string, string>(config);
-            string prefs = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
-            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
-            PlayerLoop.Reset();
-            var localizer = L.Localizer;
-            try
-            {
-                config["GatewayHostname"] = "127.0.0.1";
-                config["GatewayPort"] = port.ToString();
-                config["GatewayUseSSL"] = "false";
-                config["PlatformAuthURL"] = platform;
-                config["SocialService"] = "ws" + platform.Substring(4) + "/";
-                Program.CreateFirstScene();
-                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
-
-                var select = zen.src.menus.DialogRenderer.Top;
-                select.GetType().GetMethod("ContinueGame").Invoke(select, null);
-                var form = Finder.FindOrThrow<zen.src.menus.LoginForm>();
-                Assert.True(PlayerLoop.RunUntil(() => zen.src.menus.DialogRenderer.Top == form, 200));
-                ((UnityEngine.UI.InputField)typeof(zen.src.menus.LoginForm).GetField("emailInput", flags).GetValue(form)).text = "ann@example.org";
-                ((UnityEngine.UI.InputField)typeof(zen.src.menus.LoginForm).GetField("passwordInput", flags).GetValue(form)).text = "secret1";
-                form.Login();
-
-                var games = Finder.FindOrThrow<zen.src.menus.ContinueGameMenu>();
-                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return zen.src.menus.DialogRenderer.Top == games; }, 5000));
-                Assert.True(Finder.FindOrThrow<SessionProvider>().Initialized);
-
-                // With none listed yet, a friend match asked for against the AI is listed on the next
-                // showing, a row made from the start's prefab, waiting on this player's turn.
-                var none = (GameObject)typeof(zen.src.menus.ContinueGameMenu).GetField("noActiveGames", flags).GetValue(games);
-                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return none.activeSelf; }, 5000));
-                run(new zen.src.matchMaking.RequestFriendMatch(new AccountID[0], 1, 1, false));
-                CommandUtil.Execute(games.Show());
-                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return Finder.TryFind<zen.src.menus.ContinueGameMenuItem>() != null; }, 5000));
-                var names = (UnityEngine.UI.Text[])typeof(zen.src.menus.ContinueGameMenuItem).GetField("nameLabels", flags).GetValue(Finder.FindOrThrow<zen.src.menus.ContinueGameMenuItem>());
-                Assert.Equal("<color=teal>" + AccountProvider.Find().Account.Username + "</color>", names[0].text);
-            }
-            finally
-            {
-                config.Clear();
-                foreach (var pair in kept) config[pair.Key] = pair.Value;
-                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
-                PlayerLoop.Reset();
-                L.Localizer = localizer;
-            }
-        }
 
         [Fact]
         public void AfterTheBootTheSessionSetupFindsEveryProviderItLoads()

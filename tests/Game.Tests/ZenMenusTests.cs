@@ -367,6 +367,37 @@ namespace Game.Tests
             });
         }
 
+        // The game-select menu's continue goes through the login form to the games to continue.
+        [Fact]
+        public void ContinuingFromTheGameSelectMenuGoesThroughTheLoginFormToTheGamesToContinue()
+        {
+            var flags = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
+            bootMenus(() =>
+            {
+                var select = zen.src.menus.DialogRenderer.Top;
+                select.GetType().GetMethod("ContinueGame").Invoke(select, null);
+                var form = solnerex.core.Finder.FindOrThrow<zen.src.menus.LoginForm>();
+                Assert.True(PlayerLoop.RunUntil(() => zen.src.menus.DialogRenderer.Top == form, 200));
+                ((UnityEngine.UI.InputField)typeof(zen.src.menus.LoginForm).GetField("emailInput", flags).GetValue(form)).text = "ann@example.org";
+                ((UnityEngine.UI.InputField)typeof(zen.src.menus.LoginForm).GetField("passwordInput", flags).GetValue(form)).text = "secret1";
+                form.Login();
+
+                var games = solnerex.core.Finder.FindOrThrow<zen.src.menus.ContinueGameMenu>();
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return zen.src.menus.DialogRenderer.Top == games; }, 5000));
+                Assert.True(solnerex.core.Finder.FindOrThrow<solnerex.core.session.SessionProvider>().Initialized);
+
+                // With none listed yet, a friend match asked for against the AI is listed on the next
+                // showing, a row made from the start's prefab, waiting on this player's turn.
+                var none = (GameObject)typeof(zen.src.menus.ContinueGameMenu).GetField("noActiveGames", flags).GetValue(games);
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return none.activeSelf; }, 5000));
+                LoginTests.run(new zen.src.matchMaking.RequestFriendMatch(new solnerex.core.account.AccountID[0], 1, 1, false));
+                CommandUtil.Execute(games.Show());
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return solnerex.core.Finder.TryFind<zen.src.menus.ContinueGameMenuItem>() != null; }, 5000));
+                var names = (UnityEngine.UI.Text[])typeof(zen.src.menus.ContinueGameMenuItem).GetField("nameLabels", flags).GetValue(solnerex.core.Finder.FindOrThrow<zen.src.menus.ContinueGameMenuItem>());
+                Assert.Equal("<color=teal>" + solnerex.core.account.AccountProvider.Find().Account.Username + "</color>", names[0].text);
+            }, startServer("--platform"));
+        }
+
         /// <summary>
         /// The start's boot up to the game-select menu, then the steps, then the loop reset; with
         /// the port of a server stand-in started with --platform, the settings point at it.
