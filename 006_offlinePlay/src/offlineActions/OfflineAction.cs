@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using solnerex.core;
+using solnerex.core.eventTriggers.clientActions;
+using solnerex.core.eventTriggers.messages.incoming;
 using solnerex.core.match;
 using solnerex.core.match.selection.messages;
 using solnerex.core.match.selection.messages.outgoing;
@@ -58,6 +60,22 @@ namespace offlinePlay.offlineActions
         protected virtual IEnumerable<OfflineAction> undo(OfflineContext context)
         {
             yield break;
+        }
+
+        /// <summary>
+        /// Runs the given action as a step of this one.
+        /// </summary>
+        protected OfflineAction macroAction(OfflineAction action)
+        {
+            return action;
+        }
+
+        /// <summary>
+        /// Has the client run the given client action.
+        /// </summary>
+        protected OfflineAction macroAction(ClientAction action)
+        {
+            return new RunClientAction() { ClientAction = action }.Send();
         }
 
         public IEnumerator<OfflineAction> GetEnumerator()

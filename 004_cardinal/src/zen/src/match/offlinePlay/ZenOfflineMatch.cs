@@ -179,10 +179,21 @@ namespace zen.src.match.offlinePlay
             DedicationPiles = CreateDedications(archetypes);
             LanternPiles = CreateLanterns(archetypes);
 
-            // The scripted tutorial scenarios (TutorialScenario, ExpansionTutorialScenario) are not
-            // built: they need a client action to take a popup down that this program lacks, and
-            // the expansion one is from another version. A tutorial plays its fixed deck and seats.
-            return new MatchAction(Players, null);
+            // The expansion tutorial is checked first, because the plain tutorial test would also
+            // match it. Its scenario (ExpansionTutorialScenario) is from another version and not
+            // built: it plays its fixed deck and seats without one.
+            if (isTutorial && isExpansion)
+            {
+                return new MatchAction(Players, null);
+            }
+            else if (isTutorial)
+            {
+				return new MatchAction(Players, new TutorialScenario());
+            }
+			else
+            {
+				return new MatchAction(Players, null);
+            }
         }
 
 		/// <summary>

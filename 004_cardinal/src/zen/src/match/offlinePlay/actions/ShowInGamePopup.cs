@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using offlinePlay.offlineActions;
+using offlinePlay.offlineContext;
 using solnerex.core.eventTriggers.clientActions;
 using solnerex.core.eventTriggers;
+using solnerex.core.localization;
 
 namespace zen.src.match.offlinePlay.actions
 {
@@ -15,8 +17,7 @@ namespace zen.src.match.offlinePlay.actions
 		private PopupID handle;
 
 		/// <summary>
-		/// Message comes before title here, while ShowPopup takes title before message; keep the
-		/// order straight when calling.
+		/// Message comes before title here, as in ShowPopup; the narrow flag is ShowPopup's modal one.
 		/// </summary>
 		public ShowInGamePopup (string message, string title, bool blocking = false, bool narrow = false)
 		{
@@ -24,24 +25,22 @@ namespace zen.src.match.offlinePlay.actions
 			Message = message;
 			Blocking = blocking;
 			Narrow = narrow;
-			// A fresh id per instance lets undo remove exactly the popup this action showed, even
-			// when several share the same text.
+			// A fresh id per instance, carried by the popup and by the undo that takes it down.
 			this.handle = new PopupID (Guid.NewGuid ());
 		}
 
 		public override IEnumerable<OfflineAction> execute ()
 		{
-			var showPopup = new ShowPopup (handle, Title, Message, Blocking, Narrow);
+			var showPopup = new ShowPopup (new LocalizableText (Message), new LocalizableText (Title), null, handle, Blocking, Narrow);
 			yield return macroAction (showPopup);
 		}
 
 		/// <summary>
-		/// Undo removes the popup by its handle instead of showing anything again.
+		/// Undo takes the popup down: a popup with neither text nor title closes the one shown.
 		/// </summary>
-		protected override IEnumerable<OfflineAction> undo ()
+		protected override IEnumerable<OfflineAction> undo (OfflineContext context)
 		{
-			var removePopup = new RemovePopup (handle);
-			yield return macroAction (removePopup);
+			yield return macroAction (new ShowPopup (null, null, null, handle, Blocking, Narrow));
 		}
 	}
 }
