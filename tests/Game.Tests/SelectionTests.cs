@@ -163,7 +163,8 @@ namespace Game.Tests
         // and its tile placement for the human reaches that scene's selection as a found match's
         // messages do (the session, the game queue of its game and the message consumer), with
         // the spots the match offers. The board takes it from there: the hand's tile is dragged
-        // (the hinter marks each offered spot on the pond) and dropped over a spot, the prompt's
+        // (the hinter marks each offered spot on the pond) and dropped over a spot (the first
+        // drop over (40, 40), not offered, sends the tile back to the hand), the prompt's
         // skip declines each exchange and dedication, the AI takes its turns, every sequence
         // plays without throwing, and the match ends with its final standings.
         [Fact]
@@ -201,7 +202,7 @@ namespace Game.Tests
                 var pond = UnityEngine.Object.FindObjectOfType<zen.src.zen.match.pile.PondArea>().transform;
                 var prompt = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.PromptRenderer>();
                 var shown = prompt.GetComponentInChildren<Animator>(true);
-                int placed = 0, skipped = 0;
+                int placed = 0, skipped = 0, drops = 0;
                 Tuple<int, int> at = null;
                 var hints = new CoordinateHintRenderer[0];
                 Assert.True(PlayerLoop.RunUntil(() =>
@@ -218,13 +219,15 @@ namespace Game.Tests
                     else if (choice is CoordinateNode && drag.dragging != null && UnityEngine.Object.FindObjectsOfType<CoordinateHintRenderer>().Except(hints).Count(h => h.transform.parent == pond) == ((CoordinateNode)choice).validSelections.Count())
                     {
                         // Once the pond shows a hint at each offered spot, the tile is held over
-                        // the last one and let go there.
-                        at = ((CoordinateNode)choice).validSelections.Last();
+                        // the last one and let go there; the first is let go over (40, 40), not
+                        // offered, and goes back to the hand.
+                        at = drops == 0 ? Tuple.Create(40, 40) : ((CoordinateNode)choice).validSelections.Last();
                         var spot = pond.TransformPoint(new Vector3(at.Item1, 0, at.Item2));
                         if (Input.GetMouseButton(0) && Vector3.Distance(drag.droppedAt, spot) < 0.25f)
                         {
                             Input.SetMouseButton(0, false);
-                            placed++;
+                            if (drops++ > 0)
+                                placed++;
                         }
                         else
                             Input.mousePosition = Camera.main.WorldToScreenPoint(spot);

@@ -53,8 +53,8 @@ namespace solnerex.core.match.selection
         }
 
         /// <summary>
-        /// Clears the current node's pick; a node without one backs out to its parent, and the
-        /// root without one declines the offer.
+        /// Clears the current node's pick; a node without one backs out to its parent, clearing the
+        /// parent's pick that led to it, and the root without one declines the offer.
         /// </summary>
         public void Cancel()
         {
@@ -72,6 +72,7 @@ namespace solnerex.core.match.selection
             }
             else
             {
+                Current.Parent.Cancelled();
                 enter(Current.Parent, true);
             }
         }
