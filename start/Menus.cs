@@ -10,8 +10,8 @@ public static partial class Program
     /// The Menus scene: the game-select menu, the title, the tutorial prompts, the solo and
     /// pass-and-play menus, the login form, the games to continue, the rankings and leaderboards,
     /// the rules, the options, the friends list and friend game, the ranked queues, the logout,
-    /// disconnection and error dialogs, the dialogs these menus open, each a dialog with its
-    /// animator, and the click shield, as the scene file would set them.
+    /// disconnection and error dialogs, the challenges, the dialogs these menus open, each a dialog
+    /// with its animator, and the click shield, as the scene file would set them.
     /// </summary>
     private static void createMenus()
     {
@@ -144,6 +144,8 @@ public static partial class Program
         setField(disconnected, "reason", part<UnityEngine.UI.Text>(disconnected));
         var error = dialog(menus, typeof(ErrorDialog));
         setField(error, "message", part<UnityEngine.UI.Text>(error));
+        // The challenges, which the nav bar and the rankings open.
+        challengeDialog(menus);
         // The nav bar, whose buttons open the login, the rules, the rankings, the friends, the
         // options and the logout.
         var nav = new GameObject("GlobalNav").AddComponent<GlobalNav>();
@@ -157,5 +159,31 @@ public static partial class Program
         var title = new GameObject("Title").AddComponent<TitleHider>();
         title.transform.SetParent(menus.transform);
         setField(title, "animator", title.gameObject.AddComponent<Animator>());
+    }
+
+    /// <summary>
+    /// The challenges dialog of the Menus scene and the match scene: the level bar, a row for each
+    /// of the board game's 29 challenges (the active ones are those completed and the next), the
+    /// congratulations and the done buttons.
+    /// </summary>
+    private static void challengeDialog(GameObject scene)
+    {
+        var challenges = dialog(scene, typeof(zen.src.match.monobehaviours.GameChallengeDialogRenderer));
+        var bar = part<zen.src.match.monobehaviours.LevelUpBarRenderer>(challenges);
+        setField(bar, "text", part<UnityEngine.UI.Text>(bar));
+        setField(bar, "XpBar", part<Animator>(bar));
+        setField(challenges, "levelUpBar", bar);
+        setField(challenges, "ChallengeRenderers", Enumerable.Range(0, 29).Select(challenge =>
+        {
+            var row = part<zen.src.match.monobehaviours.ChallengeRenderer>(challenges);
+            foreach (var field in new[] { "nameRenderer", "progressRenderer" })
+                setField(row, field, part<UnityEngine.UI.Text>(row));
+            foreach (var field in new[] { "iconRenderer", "expansionBacker" })
+                setField(row, field, part<UnityEngine.UI.Image>(row));
+            setField(row, "animator", part<Animator>(row));
+            return row;
+        }).ToList());
+        setField(challenges, "congratulations", part<RectTransform>(challenges).gameObject);
+        setField(challenges, "doneButtons", part<RectTransform>(challenges).gameObject);
     }
 }

@@ -9,7 +9,8 @@ public static partial class Program
     /// consumer that plays the match's messages on its own command queue, and the match data the
     /// game state configures; the commands each choice runs, the render pass and its
     /// configurations, the anchors the dedications show on, the camera over the pond, the pond,
-    /// the click and drag, the hints, the options button, menu and resign dialog, and the prompt.
+    /// the click and drag, the hints, the options button, menu, resign and challenges dialogs, and
+    /// the prompt.
     /// </summary>
     private static void createMatch()
     {
@@ -48,6 +49,8 @@ public static partial class Program
         part<zen.src.match.monobehaviours.OptionsMenuButton>(playmat.transform);
         dialog(playmat, typeof(zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer));
         dialog(playmat, typeof(zen.src.match.monobehaviours.renderers.dialogs.ResignDialogRenderer));
+        // The challenges the options menu opens.
+        challengeDialog(playmat);
         var shield = part<zen.src.menus.ClickShield>(playmat.transform);
         setField(shield, "shield", shield.gameObject.AddComponent<CanvasGroup>());
         var prompt = part<zen.src.match.monobehaviours.PromptRenderer>(playmat.transform);

@@ -633,6 +633,62 @@ namespace Game.Tests
             }
         }
 
+        // The challenges from the start: the nav bar's challenges open the Menus scene's dialog
+        // with the player's level and the active challenge with its progress; during an offline
+        // match the playmat options' challenges open the match scene's own dialog, and closing it
+        // lets the paused match's time run again.
+        [Fact]
+        public void TheChallengesOpenFromTheNavBarAndFromThePlaymatsOptions()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            var localizer = L.Localizer;
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                PlayerLoop.Reset();
+                solnerex.core.Finder.ClearCache();
+                PlayerPrefs.DeleteKey(".ChallengeProgressV2");
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                var active = GameObject.Find("Main").GetComponent<zen.src.challenges.ZenChallenges>().ActiveChallenges.Single();
+                zen.src.match.monobehaviours.GameChallengeDialogRenderer shown = null;
+                // Open with its rows rendered: one row for the one active challenge.
+                Func<bool> open = () => (shown = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameChallengeDialogRenderer>()) != null && shown.Visible
+                    && shown.GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().Length == 1;
+
+                solnerex.core.Finder.FindOrThrow<zen.src.menus.GlobalNav>().OpenChallenges();
+                Assert.True(PlayerLoop.RunUntil(open, 200));
+                Assert.Equal("Level 1: Novice", shown.GetComponentInChildren<zen.src.match.monobehaviours.LevelUpBarRenderer>().GetComponentInChildren<UnityEngine.UI.Text>().text);
+                var row = shown.GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().Single();
+                Assert.Equal(new[] { active.Name, "0/1" }, row.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text).ToArray());
+                shown.GoBack();
+                Assert.True(PlayerLoop.RunUntil(() => !shown.Visible, 200));
+
+                CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+                ZenOfflineMatch match = null;
+                Assert.True(PlayerLoop.RunUntil(() => (match = match ?? UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>()) != null && match.Busy, 500));
+                var options = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer>();
+                UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.OptionsMenuButton>().Open();
+                Assert.True(PlayerLoop.RunUntil(() => options.Visible, 100));
+                options.ShowChallenges();
+                Assert.True(PlayerLoop.RunUntil(open, 200));
+                Assert.Same(options.transform.parent, shown.transform.parent);
+                Assert.Equal(active.Name, shown.GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().Single().GetComponentInChildren<UnityEngine.UI.Text>().text);
+                Assert.Equal(0f, Time.timeScale);
+                shown.Close();
+                Assert.True(PlayerLoop.RunUntil(() => !shown.Visible, 200));
+                Assert.Equal(1f, Time.timeScale);
+            }
+            finally
+            {
+                Time.timeScale = 1f;
+                PlayerPrefs.DeleteKey(".ChallengeProgressV2");
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
+        }
+
         // The cheat console's showopponenthand: the opponent's hand, face down until then, is
         // laid out face up from the next pass on, and its hidden-card tooltip goes away.
         [Fact]
