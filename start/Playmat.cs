@@ -9,8 +9,8 @@ public static partial class Program
     /// consumer that plays the match's messages on its own command queue, and the match data the
     /// game state configures; the commands each choice runs, the render pass and its
     /// configurations, the anchors the dedications show on, the camera over the pond, the pond,
-    /// the click and drag, the hints, the options button, menu, resign and challenges dialogs, and
-    /// the prompt.
+    /// the click and drag, the hints, the options button, menu, resign and challenges dialogs, the
+    /// standings and the dialog that leaves for the menus, and the prompt.
     /// </summary>
     private static void createMatch()
     {
@@ -51,6 +51,21 @@ public static partial class Program
         dialog(playmat, typeof(zen.src.match.monobehaviours.renderers.dialogs.ResignDialogRenderer));
         // The challenges the options menu opens.
         challengeDialog(playmat);
+        // The standings the match's results show, four rows on their panel, and the dialog that
+        // leaves the match for the menus.
+        var results = part<zen.src.match.monobehaviours.GameResultsRenderer>(playmat.transform);
+        var panel = part<Animator>(results);
+        setField(results, "panel", panel);
+        setField(results, "yourPlace", part<UnityEngine.UI.Image>(panel));
+        setField(results, "yourPlaceImages", Enumerable.Range(0, 5).Select(place => Resources.Load<Sprite>("YourPlace" + place)).ToArray());
+        foreach (var field in new[] { "numbers", "names", "scores", "eloChanges", "elos" })
+            setField(results, field, Enumerable.Range(0, 4).Select(row => part<UnityEngine.UI.Text>(panel)).ToArray());
+        foreach (var field in new[] { "playerBackers", "nonPlayerBackers" })
+            setField(results, field, Enumerable.Range(0, 4).Select(row => part<RectTransform>(panel).gameObject).ToArray());
+        setField(results, "doneButton", part<UnityEngine.UI.Button>(panel));
+        var resigned = dialog(playmat, typeof(cardinal.GameInit).Assembly.GetType("zen.src.match.monobehaviours.renderers.dialogs.HasResignedDialogRenderer"));
+        foreach (var field in new[] { "username", "unrankedname", "EloChange", "NewEloScore" })
+            setField(resigned, field, part<UnityEngine.UI.Text>(resigned));
         var shield = part<zen.src.menus.ClickShield>(playmat.transform);
         setField(shield, "shield", shield.gameObject.AddComponent<CanvasGroup>());
         var prompt = part<zen.src.match.monobehaviours.PromptRenderer>(playmat.transform);

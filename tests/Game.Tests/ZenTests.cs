@@ -590,7 +590,8 @@ namespace Game.Tests
         // Resigning from the playmat: in an offline match started from the start, the match's
         // options button pauses the match, its Resign goes to the resign dialog, and resigning
         // there resumes time and ends the match with the human resigned and the final standings
-        // sent.
+        // sent. The standings panel shows each player's name and score, in place order, and its
+        // done button brings the player back to the Menus scene's game-select menu.
         [Fact]
         public void ResigningFromThePlaymatsOptionsEndsTheOfflineMatch()
         {
@@ -622,6 +623,23 @@ namespace Game.Tests
                 Assert.Equal(1f, Time.timeScale);
                 Assert.True(UnityEngine.Object.FindObjectOfType<MatchModel>().HasResigned);
                 Assert.Equal(2, results.results.Length);
+
+                // The panel's texts: the four rows' places, names, scores, Elo changes and Elos.
+                var standings = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameResultsRenderer>();
+                var panel = standings.GetComponentInChildren<Animator>(true).gameObject;
+                Assert.True(PlayerLoop.RunUntil(() => panel.activeSelf, 100));
+                var texts = panel.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text).ToArray();
+                Assert.Equal(new[] { "1", "2", "", "" }, texts.Take(4));
+                Assert.Equal(match.GetGameNameScoreList().Select(s => s.Name + " " + s.Score).OrderBy(r => r), new[] { 0, 1 }.Select(row => texts[4 + row] + " " + texts[8 + row]).OrderBy(r => r));
+                Assert.Equal(results.results.Select(r => r.Score).OrderByDescending(v => v).Select(v => v.ToString()), texts.Skip(8).Take(2));
+
+                panel.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+                Assert.False(panel.activeSelf);
+                var main = GameObject.Find("Main");
+                Assert.True(PlayerLoop.RunUntil(() => main.GetComponent<cardinal.SceneChangeModel>().CurrentScene == cardinal.SceneName.Menus
+                    && zen.src.menus.DialogRenderer.Top.GetType().Name == "GameSelectMenu" && zen.src.menus.DialogRenderer.Top.Visible, 600));
+                Assert.True(standings == null);
+                Assert.Equal(1f, Time.timeScale);
             }
             finally
             {

@@ -28,8 +28,9 @@ namespace zen.match
 
         protected override void enqueue(IGameMessage message)
         {
-            queue.Enqueue(message);
+			// The end is checked first, so what it drops is only what was queued before it.
 			checkForGameEndConditions(message);
+            queue.Enqueue(message);
         }
 
         protected override IGameMessage dequeue()

@@ -1,0 +1,39 @@
+using System;
+using System.Collections;
+using System.Linq;
+using solnerex.core;
+using solnerex.core.commands;
+using solnerex.core.match.commands;
+using zen.src.match.monobehaviours;
+using zen.src.match.monobehaviours.renderers.dialogs;
+using zen.src.match.selection.messages;
+
+namespace zen.src.match.commands {
+    /// <summary>
+    /// The match's results: the standings panel shows the players in place order (most points,
+    /// ties to the most favor tokens, then the most lanterns), and its done button leaves the
+    /// match for the menus.
+    /// </summary>
+    public class GameResultsCommand : Command {
+
+        private readonly GameResults results;
+
+        [MessageCommandConstructor]
+        public GameResultsCommand(GameResults results) {
+            this.results = results;
+        }
+
+        protected override IEnumerator execute() {
+            var ranking = results.results
+                .OrderByDescending(entry => entry.Score)
+                .ThenByDescending(entry => entry.Favor)
+                .ThenByDescending(entry => entry.Lanterns)
+                .Select(entry => Tuple.Create(entry.AccountID, entry.Score))
+                .ToArray();
+            var standings = Finder.FindOrThrow<GameResultsRenderer>();
+            standings.DialogClosed.AddListener(() => Finder.FindOrThrow<HasResignedDialogRenderer>().GoToMenus());
+            standings.SetRanking(ranking, results.eloChange, results.newEloRating);
+            yield break;
+        }
+    }
+}
