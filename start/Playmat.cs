@@ -10,7 +10,7 @@ public static partial class Program
     /// game state configures; the commands each choice runs, the render pass and its
     /// configurations, the anchors the dedications show on, the camera over the pond, the pond,
     /// the click and drag, the hints, the options button, menu, resign and challenges dialogs, the
-    /// standings and the dialog that leaves for the menus, and the prompt.
+    /// standings and the dialog that leaves for the menus, the prompt, and the tutorial's popups.
     /// </summary>
     private static void createMatch()
     {
@@ -77,6 +77,16 @@ public static partial class Program
         foreach (var field in new[] { "skipButton", "hideButton", "yesButton", "noButton" })
             setField(prompt, field, part<UnityEngine.UI.Button>(prompt));
         setField(prompt, "positionOverrideTarget", part<RectTransform>(prompt));
+        // The tutorial's popups, a wide and a narrow one, each off until shown, and their texts.
+        var tutorial = part<zen.src.match.monobehaviours.TutorialRenderer>(playmat.transform);
+        foreach (var field in new[] { "wideanimator", "narrowAnimator" })
+        {
+            var popup = part<Animator>(tutorial);
+            popup.gameObject.SetActive(false);
+            setField(tutorial, field, popup);
+        }
+        foreach (var field in new[] { "widePromptText", "narrowPromptText" })
+            setField(tutorial, field, part<UnityEngine.UI.Text>(tutorial));
     }
 
     /// <summary>

@@ -8,9 +8,13 @@ using solnerex.core.account;
 using solnerex.core.attributes;
 using solnerex.core.commands;
 using solnerex.core.data;
+using solnerex.core.eventTriggers.clientActions;
+using solnerex.core.eventTriggers.messages.incoming;
 using solnerex.core.localization;
 using solnerex.core.match;
 using solnerex.core.match.messages;
+using solnerex.core.match.sequence.messages;
+using solnerex.core.session;
 using UnityEngine;
 using Xunit;
 
@@ -185,6 +189,54 @@ namespace Game.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
+
+        // The tutorial from the start: Solo on the game-select menu asks whether to play the
+        // tutorial, and its Yes starts the tutorial match, whose welcome popup (titled, its text on
+        // the match scene's narrow tutorial popup) opens first; once the player closes it, the
+        // popup goes away and the match goes on to ask them for their tile.
+        [Fact]
+        public void TheTutorialMatchShowsItsWelcomePopupAndGoesOnOnceItIsClosed()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            var localizer = L.Localizer;
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                PlayerLoop.Reset();
+                Finder.ClearCache();
+                // Unsaved preferences outlive a test: another test's answer to the tutorial prompt.
+                zen.src.preferences.Prefs.ShowTutorialClient.Set(true);
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                ShowPopup popup = null;
+                GameObject.Find("Main").GetComponent<SessionProvider>().AddListener<SequenceMessage>(m => popup = popup ?? (m.Msg is RunClientAction ? ((RunClientAction)m.Msg).ClientAction as ShowPopup : null));
+                var gameSelect = UnityEngine.Object.FindObjectOfType(typeof(zen.src.menus.DialogRenderer).Assembly.GetType("zen.src.menus.GameSelectMenu"));
+                gameSelect.GetType().GetMethod("PlayOfflineGame").Invoke(gameSelect, null);
+                var prompt = UnityEngine.Object.FindObjectOfType<zen.src.menus.PromptForTutorialMenu>();
+                Assert.True(PlayerLoop.RunUntil(() => prompt.Visible, 200));
+                prompt.Yes();
+
+                zen.src.match.monobehaviours.TutorialRenderer tutorial = null;
+                Func<Animator> open = () => tutorial.GetComponentsInChildren<Animator>().SingleOrDefault();
+                Assert.True(PlayerLoop.RunUntil(() => (tutorial = tutorial ?? UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.TutorialRenderer>()) != null && open() != null, 500));
+                Assert.Equal("Tutorial", popup.Title.DisplayText);
+                Assert.True(open().GetBool("active"));
+                var text = tutorial.GetComponentsInChildren<UnityEngine.UI.Text>().Single(shown => !string.IsNullOrEmpty(shown.text)).text;
+                Assert.StartsWith("Welcome! In Lanterns", text);
+                Assert.EndsWith("the most <color=#008080ff><b>Honor</b></color> wins!", text);
+
+                tutorial.Close();
+                var selection = UnityEngine.Object.FindObjectOfType<solnerex.core.match.selection.Selection>();
+                Assert.True(PlayerLoop.RunUntil(() => open() == null && selection.CurrentOffer is zen.TilePlacementNode, 500));
+            }
+            finally
+            {
+                PlayerPrefs.DeleteKey(".ChallengeProgressV2");
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
             }
         }
     }
