@@ -1,9 +1,14 @@
-// The platform's stand-in (--platform), on its own loopback port: a POST of username and password
-// answers a token (401 with an error body when the password is empty); a JSON POST to .../create
-// makes an account of its username (409 when that username is taken); a websocket answers
-// Authenticate with Authenticated (ServerError for a token it did not hand out), GetProfile with
-// the account's invitations, and CreateInvitation with the InvitationEntry it keeps. Other
-// messages get ServerError. In memory only.
+// The platform's stand-in (--platform), on its own loopback port: a JSON POST to .../create makes
+// an account of its username (the e-mail), password and screen name (409 when that username is
+// taken), and the game server's account of that username, named by the screen name, with a screen
+// name id of its own; a POST of username and password answers a token (403 with an error body when
+// the password is empty, or not the one a made account keeps; a name it did not make signs in with
+// any); a JSON POST to .../changePassword with the token and the old password sets the new one
+// (403 when the old one is not the account's); a GET of .../recoverPassword?username= answers 200
+// for a made account (it sends no mail), 404 otherwise. A websocket answers Authenticate with
+// Authenticated (ServerError for a token it did not hand out), GetProfile with the account's
+// invitations, and CreateInvitation with the InvitationEntry it keeps; a close is answered and the
+// connection ended. Other messages get ServerError. In memory only.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -22,14 +27,16 @@ namespace GameServer
 	{
 		private readonly HttpListener listener = new HttpListener();
 		private readonly ConcurrentDictionary<string, string> usernamesByToken = new ConcurrentDictionary<string, string>();
-		private readonly ConcurrentDictionary<string, bool> created = new ConcurrentDictionary<string, bool>();
+		private readonly ConcurrentDictionary<string, JsonObject> created = new ConcurrentDictionary<string, JsonObject>();
 		private readonly ConcurrentDictionary<string, List<JsonObject>> invitations = new ConcurrentDictionary<string, List<JsonObject>>();
+		private readonly ServerState state;
 		private readonly bool log;
 
 		/// <summary>On the given port, or a free one for 0.</summary>
-		public PlatformEndpoint(bool log, int port)
+		public PlatformEndpoint(ServerState state, int port)
 		{
-			this.log = log;
+			this.state = state;
+			log = state.Log;
 			Port = port;
 			if (port == 0)
 			{
@@ -59,28 +66,52 @@ namespace GameServer
 			if (!context.Request.IsWebSocketRequest)
 			{
 				string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-				if (context.Request.Url.AbsolutePath.EndsWith("/create"))
+				string path = context.Request.Url.AbsolutePath;
+				JsonObject account;
+				if (path.EndsWith("/create"))
 				{
-					bool made = created.TryAdd((string)JsonNode.Parse(body)["username"] ?? "", true);
-					context.Response.StatusCode = made ? 200 : 409;
-					byte[] reply = Encoding.UTF8.GetBytes(made ? "{}" : "Username taken.");
+					var made = JsonNode.Parse(body).AsObject();
+					string email = (string)made["username"] ?? "";
+					bool fresh = created.TryAdd(email, made);
+					// The game server's account of this username (as it keys one signed in by name) takes the screen name.
+					if (fresh) state.ForCredential("user:" + email, (string)made["ScreenName"], null).ScreenNameID = (1000 + created.Count).ToString();
+					context.Response.StatusCode = fresh ? 200 : 409;
+					byte[] reply = Encoding.UTF8.GetBytes(fresh ? "{}" : "Username taken.");
 					context.Response.OutputStream.Write(reply, 0, reply.Length);
 					context.Response.Close();
 					return;
 				}
-				var form = System.Web.HttpUtility.ParseQueryString(body);
-				string username = form["username"];
-				JsonObject answer;
-				if (string.IsNullOrEmpty(username) || string.IsNullOrEmpty(form["password"]))
+				if (path.EndsWith("/recoverPassword"))
 				{
-					context.Response.StatusCode = 401;
-					answer = new JsonObject { ["code"] = 401, ["text"] = "Wrong username or password." };
+					context.Response.StatusCode = created.ContainsKey(context.Request.QueryString["username"] ?? "") ? 200 : 404;
+					context.Response.Close();
+					return;
+				}
+				JsonObject answer;
+				if (path.EndsWith("/changePassword"))
+				{
+					var change = JsonNode.Parse(body);
+					string username;
+					usernamesByToken.TryGetValue((string)change["token"]?["token"] ?? "", out username);
+					if (username != null && created.TryGetValue(username, out account) && (string)account["password"] == (string)change["old_password"])
+					{
+						account["password"] = (string)change["new_password"];
+						answer = new JsonObject();
+					}
+					else answer = refuse(context);
 				}
 				else
 				{
-					string token = Guid.NewGuid().ToString("N");
-					usernamesByToken[token] = username;
-					answer = new JsonObject { ["token"] = token, ["username"] = username, ["account_id"] = accountOf(username) };
+					var form = System.Web.HttpUtility.ParseQueryString(body);
+					string username = form["username"], password = form["password"];
+					if (string.IsNullOrEmpty(username) || string.IsNullOrEmpty(password) || (created.TryGetValue(username, out account) && (string)account["password"] != password))
+						answer = refuse(context);
+					else
+					{
+						string token = Guid.NewGuid().ToString("N");
+						usernamesByToken[token] = username;
+						answer = new JsonObject { ["token"] = token, ["username"] = username, ["account_id"] = accountOf(username) };
+					}
 				}
 				byte[] bytes = Encoding.UTF8.GetBytes(answer.ToJsonString());
 				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -98,6 +129,8 @@ namespace GameServer
 				if (result.MessageType == WebSocketMessageType.Close)
 				{
 					await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
+					// The server ends the connection after the closing handshake; the client waits for that.
+					socket.Dispose();
 					break;
 				}
 				text.Write(buffer, 0, result.Count);
@@ -134,6 +167,13 @@ namespace GameServer
 				byte[] bytes = Encoding.UTF8.GetBytes(reply.ToJsonString());
 				await socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None);
 			}
+		}
+
+		/// <summary>403, with the error body a refused sign-in reads.</summary>
+		private static JsonObject refuse(HttpListenerContext context)
+		{
+			context.Response.StatusCode = 403;
+			return new JsonObject { ["code"] = 403, ["text"] = "Wrong username or password." };
 		}
 
 		private List<JsonObject> invitationsOf(string username)

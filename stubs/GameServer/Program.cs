@@ -49,7 +49,7 @@ namespace GameServer
 			if (location) new Shell(((IPEndPoint)listener.LocalEndpoint).Port + 1, "US").Start();
 			if (platform)
 			{
-				var endpoint = new PlatformEndpoint(state.Log, port == 0 ? 0 : port + 2);
+				var endpoint = new PlatformEndpoint(state, port == 0 ? 0 : port + 2);
 				endpoint.Start();
 				Console.WriteLine("platform on http://127.0.0.1:" + endpoint.Port + "/");
 			}

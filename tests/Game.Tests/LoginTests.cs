@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using cardinal.narthex.commands;
 using cardinal.src.account.creation;
@@ -10,6 +11,7 @@ using cardinal.src.foyer.commands;
 using cardinal.src.login.commands;
 using solnerex.core;
 using solnerex.core.account;
+using solnerex.core.account.registration;
 using solnerex.core.data;
 using solnerex.core.session;
 using solnerex.core.wargServer;
@@ -19,6 +21,8 @@ using solnerex.core.commands;
 using solnerex.core.data.composition;
 using UnityEngine;
 using Xunit;
+using zen.src.match.monobehaviours.renderers.dialogs;
+using zen.src.menus;
 
 namespace Game.Tests
 {
@@ -619,6 +623,126 @@ namespace Game.Tests
             if (className.EndsWith("PlayArea"))
                 attributes.SetAttribute(hydra.attributes.HydraAttributes.Name.Factory(new solnerex.core.localization.LocalizableText("hand")));
             return new solnerex.core.match.messages.SerializedEntity { EntityID = new solnerex.core.match.EntityID(Guid.NewGuid()), OwningPlayerID = owner, EntityName = "com.sylevia.hydra.rules.entities." + className, Attributes = attributes, Children = children };
+        }
+
+        [Fact]
+        public void AWrongPasswordIsRefusedInTheLoginFormAndTheRightOneSignsInByTheScreenName()
+        {
+            bootPlatform(url =>
+            {
+                run(new RegisterNewPlatformAccount(new RegistrationRequest(url, "phoenix", "", "dave@example.org", "secret1", "dave"), TextLocalization.Locale.en_US));
+
+                Assert.Equal("Invalid username or password", login("dave@example.org", "secret2"));
+                Finder.FindOrThrow<ErrorDialog>().Ok();
+                Assert.Null(login("dave@example.org", "secret1"));
+                Assert.Equal("dave", AccountProvider.Find().Account.Username);
+            });
+        }
+
+        [Fact]
+        public void APasswordChangedFromTheOptionsSignsInAgainAfterALogoutInTheSameRun()
+        {
+            bootPlatform(url =>
+            {
+                var form = Finder.FindOrThrow<LoginForm>();
+                Finder.FindOrThrow<GlobalNav>().Login();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top == form, 200));
+                // The form clears its fields a frame after it is on top; the player types after that.
+                PlayerLoop.RunUntil(() => false, 5);
+                form.ToNewAccountForm();
+                foreach (var field in new[] { "emailInput", "usernameInput", "passwordInput", "retypePasswordInput" })
+                    input(form, field).text = field == "emailInput" ? "erin@example.org" : field == "usernameInput" ? "erin" : "secret1";
+                form.Register();
+                var error = Finder.FindOrThrow<ErrorDialog>();
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return error.Visible; }, 5000));
+                error.Ok();
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return DialogRenderer.Top.GetType().Name == "GameSelectMenu"; }, 5000));
+
+                Finder.FindOrThrow<GlobalNav>().OptionsMenu();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is OptionsMenuRenderer, 200));
+                ((OptionsMenuRenderer)DialogRenderer.Top).ShowChangePassword();
+                var change = Finder.FindOrThrow<ChangePasswordDialog>();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top == change, 200));
+                foreach (var field in new[] { "oldPassword", "password1", "password2" })
+                    input(change, field).text = field == "oldPassword" ? "secret1" : "secret2";
+                change.ChangePassword();
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return error.Visible; }, 5000));
+                Assert.Equal("Successfully Changed Your Password", text(error, "message"));
+                error.Ok();
+
+                Finder.FindOrThrow<GlobalNav>().LogOut();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is LogOutConfirmation, 200));
+                ((LogOutConfirmation)DialogRenderer.Top).LogOut();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top.GetType().Name == "GameSelectMenu", 200));
+                Assert.Equal("Invalid username or password", login("erin@example.org", "secret1"));
+                error.Ok();
+                Assert.Null(login("erin@example.org", "secret2"));
+            });
+        }
+
+        /// <summary>
+        /// The start's boot up to the game-select menu with the settings pointed at a server
+        /// stand-in started with --platform (as ZenMenusTests.bootMenus), then the steps, given
+        /// the platform's address.
+        /// </summary>
+        private void bootPlatform(Action<string> steps)
+        {
+            int port = startServer("--platform");
+            var platformLine = servers.Last().StandardOutput.ReadLine();
+            string platform = platformLine.Substring(platformLine.IndexOf("http://")).TrimEnd('/');
+            PlayerLoop.Reset();
+            var localizer = L.Localizer;
+            var prefs = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            var flags = BindingFlags.Static | BindingFlags.NonPublic;
+            // No login of an earlier test is remembered for the boot's silent login.
+            zen.src.preferences.Prefs.RememberAutoLogin.Set(false);
+            var config = (Dictionary<string, string>)typeof(solnerex.core.settings.config.VersionedConfig).GetField("values", flags | BindingFlags.Instance)
+                .GetValue(typeof(solnerex.core.settings.config.definitions.ConfigDefinition).GetField("defaultConfig", flags).GetValue(null));
+            var kept = new Dictionary<string, string>(config);
+            try
+            {
+                config["GatewayHostname"] = "127.0.0.1";
+                config["GatewayPort"] = port.ToString();
+                config["GatewayUseSSL"] = "false";
+                config["PlatformAuthURL"] = platform;
+                config["SocialService"] = "ws" + platform.Substring(4) + "/";
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                steps(platform);
+            }
+            finally
+            {
+                config.Clear();
+                foreach (var pair in kept) config[pair.Key] = pair.Value;
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+            }
+        }
+
+        /// <summary>Logs in from the nav bar's login form; null when signed in, else the error dialog's message.</summary>
+        private static string login(string email, string pass)
+        {
+            Finder.FindOrThrow<GlobalNav>().Login();
+            var form = Finder.FindOrThrow<LoginForm>();
+            Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top == form, 200));
+            input(form, "emailInput").text = email;
+            input(form, "passwordInput").text = pass;
+            form.Login();
+            var error = Finder.FindOrThrow<ErrorDialog>();
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return DialogRenderer.Top.GetType().Name == "GameSelectMenu" || error.Visible; }, 5000));
+            return error.Visible ? text(error, "message") : null;
+        }
+
+        private static UnityEngine.UI.InputField input(object dialog, string field)
+        {
+            return (UnityEngine.UI.InputField)dialog.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+        }
+
+        private static string text(object dialog, string field)
+        {
+            return ((UnityEngine.UI.Text)dialog.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).text;
         }
 
         /// <summary>Executes the command and runs frames, giving the socket threads time, until it ends.</summary>
