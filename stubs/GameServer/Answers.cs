@@ -242,7 +242,7 @@ namespace GameServer
 				{
 					["username"] = account.Username,
 					["accountID"] = account.AccountID.ToString(),
-					["attributes"] = new JsonObject()
+					["attributes"] = account.Attributes()
 				},
 				["sessionID"] = Guid.NewGuid().ToString(),
 				["supplementaryInfo"] = supplementaryInfo

@@ -636,6 +636,7 @@ namespace Game.Tests
                 Finder.FindOrThrow<ErrorDialog>().Ok();
                 Assert.Null(login("dave@example.org", "secret1"));
                 Assert.Equal("dave", AccountProvider.Find().Account.Username);
+                Assert.Equal("dave", text(Finder.FindOrThrow<GlobalNav>(), "username"));
             });
         }
 

@@ -202,7 +202,7 @@ namespace Game.Tests
             platform.GetToken(url + "auth", "ann", "", (s, e) => { status = s; refusal = e; answered = true; });
             Assert.True(waitFor(() => answered));
             Assert.Equal(ApiStatus.ClientError, status);
-            Assert.Equal(401, refusal.Code);
+            Assert.Equal(403, refusal.Code);
             Assert.Null(PlatformProvider.Token);
 
             answered = false;
