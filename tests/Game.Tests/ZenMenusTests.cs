@@ -47,6 +47,10 @@ namespace Game.Tests
             PlayerLoop.Reset();
             solnerex.core.data.ReflectionTypeInitializer.Initialize();
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            // Prefs keep the values read or set before in memory, past the new file: an earlier
+            // login through the form left auto-login on, and the login form's Start would then
+            // log in on its own with the remembered user, and Show wait for it in real time.
+            zen.src.preferences.Prefs.RememberAutoLogin.Set(false);
         }
 
         public void Dispose()
