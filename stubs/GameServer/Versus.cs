@@ -1,7 +1,8 @@
 // The game server stand-in's matchmaking: a queue request (RequestQueueMatch, by its queue name) or
 // a draft game request (HydraPlayDraftGame, all in one queue) is answered with MatchQueueEntered and
 // waits until a second connection asks in the same queue; then both get MatchFound with one new
-// game id and both accounts. CancelMatchRequest takes the connection out of its queue. A waiting
+// game id and both accounts. CancelMatchRequest takes the connection out of its queue;
+// LeaveSpecificQueue out of the queue it names, answered with SpecificQueueLeft of that name. A waiting
 // connection that has closed is dropped when it would be paired. No game is run here.
 using System;
 using System.Collections.Generic;
@@ -21,7 +22,7 @@ namespace GameServer
 		private static readonly object gate = new object();
 		private static readonly Dictionary<string, Waiting> waiting = new Dictionary<string, Waiting>();
 
-		/// <summary>Adds the replies for a match request or its cancel; false for any other message.</summary>
+		/// <summary>Adds the replies for a match request, its cancel or a queue left; false for any other message.</summary>
 		public static bool Answer(Account account, Action<JsonObject> push, string name, JsonObject fields, List<JsonObject> replies)
 		{
 			string queue;
@@ -41,6 +42,15 @@ namespace GameServer
 			{
 				lock (gate) leave(push);
 				replies.Add(Answers.Envelope("MatchQueueLeft", new JsonObject()));
+				return true;
+			}
+			else if (name == "LeaveSpecificQueue")
+			{
+				queue = "queue:" + Answers.Text(fields["queueName"]);
+				Waiting kept;
+				lock (gate)
+					if (waiting.TryGetValue(queue, out kept) && kept.Push == push) waiting.Remove(queue);
+				replies.Add(Answers.Envelope("SpecificQueueLeft", new JsonObject { ["queueName"] = fields["queueName"]?.DeepClone() }));
 				return true;
 			}
 			else return false;

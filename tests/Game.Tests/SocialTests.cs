@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using cardinal.match.spectator.commands;
 using cardinal.match.spectator.messages.incoming;
@@ -23,6 +24,8 @@ using solnerex.core.session;
 using solnerex.core.wargServer;
 using cardinal.src.login.commands;
 using solnerex.core.wargServer.connectors;
+using solnerex.core.matchmaking.messages.outgoing;
+using zen.src.menus;
 using UnityEngine;
 using Xunit;
 
@@ -206,11 +209,40 @@ namespace Game.Tests
             }
         }
 
+        // Signed in from the online menu's ranked games, the player joins the two-player queue and
+        // leaves it: the next two players who join are matched with each other, not with her.
+        [Fact]
+        public void ALeftQueueMatchesNobody()
+        {
+            int port;
+            servers.Add(ServerLinkTests.launchServer(out port, "--platform"));
+            menus(port, platform =>
+            {
+                Finder.FindOrThrow<OnlineGameSelect>().PlayRankedMatch();
+                var ranked = signIn<RankedGameSelect>("ann@example.org");
+                var queue = Finder.FindOrThrow<cardinal.matchMaking.PlayQueue>();
+                ranked.TwoPlayerGame();
+                Assert.True(queue.ContainsQueue("PBMTwoPlayer"));
+                ranked.LeaveQueue("PBMTwoPlayer");
+                Assert.True(ServerLinkTests.waitFor(() => !queue.ContainsQueue("PBMTwoPlayer")));
+
+                var next = new[] { "device-q2", "device-q3" }.Select(device =>
+                {
+                    var session = new GameObject("session").AddComponent<SessionProvider>();
+                    session.Initialize(guest(port, device));
+                    var asked = new cardinal.matchMaking.CardinalMatchmakingSource(session).RequestMatch(new RequestQueueMatch(null, "PBMTwoPlayer", null));
+                    Assert.True(ServerLinkTests.waitFor(() => asked.Status != solnerex.core.matchmaking.Statuses.Requesting));
+                    return asked;
+                }).ToList();
+                Assert.True(ServerLinkTests.waitFor(() => next.All(asked => asked.Status == solnerex.core.matchmaking.Statuses.Found)));
+                Assert.Equal(next[0].GameID, next[1].GameID);
+            });
+        }
+
         /// <summary>A guest's session on the server stand-in, and the friends session granted with it.</summary>
         private WargSession loginWithFriends(int port, string device, out string friendsSession)
         {
-            var mine = connect(new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null));
-            run(new CreateAnonymousAccount(mine, device));
+            var mine = guest(port, device);
             var session = new GameObject("session").AddComponent<SessionProvider>();
             string granted = null;
             session.AddListener<GrantedSocialSession>(msg => granted = new FriendResponse(msg.FriendResponse).SessionID);
@@ -218,6 +250,63 @@ namespace Game.Tests
             Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return granted != null; }, 3000));
             friendsSession = granted;
             return mine;
+        }
+
+        /// <summary>A guest's session on the server stand-in.</summary>
+        private static WargSession guest(int port, string device)
+        {
+            var session = connect(new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null));
+            run(new CreateAnonymousAccount(session, device));
+            return session;
+        }
+
+        /// <summary>
+        /// The start's boot up to the game-select menu, its settings pointed at the server stand-in
+        /// started last (with --platform), then the steps, given the platform's address.
+        /// </summary>
+        private void menus(int port, Action<string> steps)
+        {
+            var line = servers.Last().StandardOutput.ReadLine();
+            string platform = line.Substring(line.IndexOf("http://")).TrimEnd('/');
+            var flags = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(zen.src.preferences.Prefs).TypeHandle);
+            var config = (Dictionary<string, string>)typeof(solnerex.core.settings.config.VersionedConfig).GetField("values", flags)
+                .GetValue(typeof(solnerex.core.settings.config.definitions.ConfigDefinition).GetField("defaultConfig", flags).GetValue(null));
+            var kept = new Dictionary<string, string>(config);
+            var localizer = L.Localizer;
+            try
+            {
+                config["GatewayHostname"] = "127.0.0.1";
+                config["GatewayPort"] = port.ToString();
+                config["GatewayUseSSL"] = "false";
+                config["PlatformAuthURL"] = platform;
+                config["SocialService"] = "ws" + platform.Substring(4) + "/";
+                UnityEngine.Object.DontDestroyOnLoad(Finder.FindOrThrow<CommandExecutor>().gameObject);
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                steps(platform);
+            }
+            finally
+            {
+                config.Clear();
+                foreach (var pair in kept) config[pair.Key] = pair.Value;
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
+        }
+
+        /// <summary>Signs in on the login form the menus went to; returns the menu it continues to.</summary>
+        private static T signIn<T>(string email) where T : DialogRenderer
+        {
+            var form = Finder.FindOrThrow<LoginForm>();
+            Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top == form, 200));
+            foreach (var field in new[] { "emailInput", "passwordInput" })
+                ((UnityEngine.UI.InputField)typeof(LoginForm).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).text = field == "emailInput" ? email : "secret1";
+            form.Login();
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return DialogRenderer.Top is T; }, 5000));
+            // The menu's show ends a frame after it is on top, as the player sees it.
+            PlayerLoop.Frame();
+            return (T)DialogRenderer.Top;
         }
 
         private static WargSession connect(ThrottledGatewayConnector gateway)
