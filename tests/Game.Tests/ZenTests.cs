@@ -590,7 +590,8 @@ namespace Game.Tests
         // Resigning from the playmat: in an offline match started from the start, the match's
         // options button pauses the match, its Resign goes to the resign dialog, and resigning
         // there resumes time and ends the match with the human resigned and the final standings
-        // sent.
+        // sent. The standings panel shows each player's name and score, in place order, and its
+        // done button brings the player back to the Menus scene's game-select menu.
         [Fact]
         public void ResigningFromThePlaymatsOptionsEndsTheOfflineMatch()
         {
@@ -622,6 +623,79 @@ namespace Game.Tests
                 Assert.Equal(1f, Time.timeScale);
                 Assert.True(UnityEngine.Object.FindObjectOfType<MatchModel>().HasResigned);
                 Assert.Equal(2, results.results.Length);
+
+                // The panel's texts: the four rows' places, names, scores, Elo changes and Elos.
+                var standings = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameResultsRenderer>();
+                var panel = standings.GetComponentInChildren<Animator>(true).gameObject;
+                Assert.True(PlayerLoop.RunUntil(() => panel.activeSelf, 100));
+                var texts = panel.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text).ToArray();
+                Assert.Equal(new[] { "1", "2", "", "" }, texts.Take(4));
+                Assert.Equal(match.GetGameNameScoreList().Select(s => s.Name + " " + s.Score).OrderBy(r => r), new[] { 0, 1 }.Select(row => texts[4 + row] + " " + texts[8 + row]).OrderBy(r => r));
+                Assert.Equal(results.results.Select(r => r.Score).OrderByDescending(v => v).Select(v => v.ToString()), texts.Skip(8).Take(2));
+
+                panel.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+                Assert.False(panel.activeSelf);
+                var main = GameObject.Find("Main");
+                Assert.True(PlayerLoop.RunUntil(() => main.GetComponent<cardinal.SceneChangeModel>().CurrentScene == cardinal.SceneName.Menus
+                    && zen.src.menus.DialogRenderer.Top.GetType().Name == "GameSelectMenu" && zen.src.menus.DialogRenderer.Top.Visible, 600));
+                Assert.True(standings == null);
+                Assert.Equal(1f, Time.timeScale);
+            }
+            finally
+            {
+                Time.timeScale = 1f;
+                PlayerPrefs.DeleteKey(".ChallengeProgressV2");
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+                PlayerLoop.Reset();
+                L.Localizer = localizer;
+            }
+        }
+
+        // The challenges from the start: the nav bar's challenges open the Menus scene's dialog
+        // with the player's level and the active challenge with its progress; during an offline
+        // match the playmat options' challenges open the match scene's own dialog, and closing it
+        // lets the paused match's time run again.
+        [Fact]
+        public void TheChallengesOpenFromTheNavBarAndFromThePlaymatsOptions()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            var localizer = L.Localizer;
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                PlayerLoop.Reset();
+                solnerex.core.Finder.ClearCache();
+                PlayerPrefs.DeleteKey(".ChallengeProgressV2");
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                var active = GameObject.Find("Main").GetComponent<zen.src.challenges.ZenChallenges>().ActiveChallenges.Single();
+                zen.src.match.monobehaviours.GameChallengeDialogRenderer shown = null;
+                // Open with its rows rendered: one row for the one active challenge.
+                Func<bool> open = () => (shown = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameChallengeDialogRenderer>()) != null && shown.Visible
+                    && shown.GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().Length == 1;
+
+                solnerex.core.Finder.FindOrThrow<zen.src.menus.GlobalNav>().OpenChallenges();
+                Assert.True(PlayerLoop.RunUntil(open, 200));
+                Assert.Equal("Level 1: Novice", shown.GetComponentInChildren<zen.src.match.monobehaviours.LevelUpBarRenderer>().GetComponentInChildren<UnityEngine.UI.Text>().text);
+                var row = shown.GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().Single();
+                Assert.Equal(new[] { active.Name, "0/1" }, row.GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text).ToArray());
+                shown.GoBack();
+                Assert.True(PlayerLoop.RunUntil(() => !shown.Visible, 200));
+
+                CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+                ZenOfflineMatch match = null;
+                Assert.True(PlayerLoop.RunUntil(() => (match = match ?? UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>()) != null && match.Busy, 500));
+                var options = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer>();
+                UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.OptionsMenuButton>().Open();
+                Assert.True(PlayerLoop.RunUntil(() => options.Visible, 100));
+                options.ShowChallenges();
+                Assert.True(PlayerLoop.RunUntil(open, 200));
+                Assert.Same(options.transform.parent, shown.transform.parent);
+                Assert.Equal(active.Name, shown.GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().Single().GetComponentInChildren<UnityEngine.UI.Text>().text);
+                Assert.Equal(0f, Time.timeScale);
+                shown.Close();
+                Assert.True(PlayerLoop.RunUntil(() => !shown.Visible, 200));
+                Assert.Equal(1f, Time.timeScale);
             }
             finally
             {
