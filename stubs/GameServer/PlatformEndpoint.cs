@@ -6,9 +6,14 @@
 // any); a JSON POST to .../changePassword with the token and the old password sets the new one
 // (403 when the old one is not the account's); a GET of .../recoverPassword?username= answers 200
 // for a made account (it sends no mail), 404 otherwise. A websocket answers Authenticate with
-// Authenticated (ServerError for a token it did not hand out), GetProfile with the account's
-// invitations, and CreateInvitation with the InvitationEntry it keeps; a close is answered and the
-// connection ended. Other messages get ServerError. In memory only.
+// Authenticated (ServerError for a token it did not hand out), GetProfile with the account's friends
+// (each with whether its socket is open) and the invitations it sent and received, CreateInvitation
+// with the InvitationEntry it keeps, also pushed to the invitee's socket; AcceptInvitation makes the
+// two friends (to each a RosterEntry of the other), DeclineInvitation drops the invitation and
+// RemoveRelationship the friendship (to each an InvitationRemoval or RosterRemoval of the other); a
+// close is answered and the connection ended. A socket opening or ending is pushed to the account's
+// friends as its RosterEntry. A platform account's account_id is the id of the game server's account
+// of that username. Other messages get ServerError. In memory only.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -28,7 +33,11 @@ namespace GameServer
 		private readonly HttpListener listener = new HttpListener();
 		private readonly ConcurrentDictionary<string, string> usernamesByToken = new ConcurrentDictionary<string, string>();
 		private readonly ConcurrentDictionary<string, JsonObject> created = new ConcurrentDictionary<string, JsonObject>();
-		private readonly ConcurrentDictionary<string, List<JsonObject>> invitations = new ConcurrentDictionary<string, List<JsonObject>>();
+		private readonly ConcurrentDictionary<string, string> usernamesByAccount = new ConcurrentDictionary<string, string>();
+		private readonly ConcurrentDictionary<string, WebSocket> sockets = new ConcurrentDictionary<string, WebSocket>();
+		/// <summary>Every invitation not yet accepted or declined; the friends of each username. Under the invitations' lock.</summary>
+		private readonly List<JsonObject> invitations = new List<JsonObject>();
+		private readonly Dictionary<string, HashSet<string>> friends = new Dictionary<string, HashSet<string>>();
 		private readonly ServerState state;
 		private readonly bool log;
 
@@ -56,9 +65,12 @@ namespace GameServer
 			new Thread(() => { while (true) { var context = listener.GetContext(); Task.Run(() => serve(context)); } }) { IsBackground = true }.Start();
 		}
 
-		private static string accountOf(string username)
+		/// <summary>The id of the game server's account of that username (as it keys one signed in by name).</summary>
+		private string accountOf(string username)
 		{
-			return "p-" + username;
+			string id = state.ForCredential("user:" + username, username, null).AccountID.ToString();
+			usernamesByAccount[id] = username;
+			return id;
 		}
 
 		private async Task serve(HttpListenerContext context)
@@ -125,7 +137,10 @@ namespace GameServer
 			var text = new MemoryStream();
 			while (socket.State == WebSocketState.Open)
 			{
-				WebSocketReceiveResult result = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
+				WebSocketReceiveResult result;
+				// A broken connection ends like a closed one.
+				try { result = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None); }
+				catch (WebSocketException) { break; }
 				if (result.MessageType == WebSocketMessageType.Close)
 				{
 					await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
@@ -146,7 +161,9 @@ namespace GameServer
 					if (usernamesByToken.TryGetValue((string)message["token"] ?? "", out username))
 					{
 						self = username;
+						sockets[self] = socket;
 						reply = new JsonObject { ["type"] = "Authenticated" };
+						tellFriends(self);
 					}
 					else reply = error("Unknown token.");
 				}
@@ -154,19 +171,87 @@ namespace GameServer
 				else if (type == "GetProfile")
 				{
 					var entries = new JsonArray();
-					lock (invitations) foreach (var entry in invitationsOf(self)) entries.Add(entry.DeepClone());
-					reply = new JsonObject { ["type"] = "Profile", ["friends"] = new JsonArray(), ["invitations"] = entries, ["blocked"] = new JsonArray(), ["max_roster_limit"] = 100 };
+					var roster = new JsonArray();
+					lock (invitations)
+					{
+						foreach (var entry in invitations)
+							if ((string)entry["from_username"] == self || (string)entry["to_username"] == self) entries.Add(entry.DeepClone());
+						foreach (var friend in friendsOf(self)) roster.Add(rosterEntry(friend));
+					}
+					reply = new JsonObject { ["type"] = "Profile", ["friends"] = roster, ["invitations"] = entries, ["blocked"] = new JsonArray(), ["max_roster_limit"] = 100 };
 				}
 				else if (type == "CreateInvitation")
 				{
 					string to = (string)message["username"];
 					reply = new JsonObject { ["type"] = "InvitationEntry", ["from"] = accountOf(self), ["from_username"] = self, ["to"] = accountOf(to), ["to_username"] = to };
-					lock (invitations) invitationsOf(self).Add((JsonObject)reply.DeepClone());
+					lock (invitations) invitations.Add((JsonObject)reply.DeepClone());
+					push(to, (JsonObject)reply.DeepClone());
+				}
+				else if ((type == "AcceptInvitation" || type == "DeclineInvitation" || type == "RemoveRelationship") && usernamesByAccount.TryGetValue((string)message["account_id"] ?? "", out username))
+				{
+					int invited;
+					lock (invitations)
+					{
+						invited = invitations.RemoveAll(i => (string)i["from_username"] == username && (string)i["to_username"] == self);
+						if (type == "AcceptInvitation" && invited > 0) { friendsOf(self).Add(username); friendsOf(username).Add(self); }
+						if (type == "RemoveRelationship") { friendsOf(self).Remove(username); friendsOf(username).Remove(self); }
+					}
+					if (type == "AcceptInvitation")
+					{
+						reply = invited > 0 ? rosterEntry(username) : error("No invitation from that account.");
+						if (invited > 0) push(username, rosterEntry(self));
+					}
+					else
+					{
+						string removal = type == "DeclineInvitation" ? "InvitationRemoval" : "RosterRemoval";
+						reply = new JsonObject { ["type"] = removal, ["account_id"] = accountOf(username) };
+						push(username, new JsonObject { ["type"] = removal, ["account_id"] = accountOf(self) });
+					}
 				}
 				else reply = error("Unsupported message " + type + ".");
-				byte[] bytes = Encoding.UTF8.GetBytes(reply.ToJsonString());
-				await socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None);
+				send(socket, reply);
 			}
+			// Its friends see it gone.
+			if (self != null && sockets.TryRemove(new KeyValuePair<string, WebSocket>(self, socket))) tellFriends(self);
+		}
+
+		/// <summary>Under the invitations' lock.</summary>
+		private HashSet<string> friendsOf(string username)
+		{
+			HashSet<string> kept;
+			if (!friends.TryGetValue(username, out kept)) friends[username] = kept = new HashSet<string>();
+			return kept;
+		}
+
+		/// <summary>The account as its friends list it: with whether its socket is open.</summary>
+		private JsonObject rosterEntry(string username)
+		{
+			return new JsonObject { ["type"] = "RosterEntry", ["account_id"] = accountOf(username), ["username"] = username, ["online"] = sockets.ContainsKey(username) };
+		}
+
+		/// <summary>The account's presence, to each of its friends.</summary>
+		private void tellFriends(string username)
+		{
+			List<string> told;
+			lock (invitations) told = new List<string>(friendsOf(username));
+			foreach (var friend in told) push(friend, rosterEntry(username));
+		}
+
+		/// <summary>To the username's socket, when it has one open.</summary>
+		private void push(string username, JsonObject message)
+		{
+			WebSocket socket;
+			// The socket may have closed since.
+			if (sockets.TryGetValue(username, out socket))
+				try { send(socket, message); }
+				catch (Exception) {}
+		}
+
+		/// <summary>One message at a time a socket, from its own connection or another's push.</summary>
+		private static void send(WebSocket socket, JsonObject message)
+		{
+			byte[] bytes = Encoding.UTF8.GetBytes(message.ToJsonString());
+			lock (socket) socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
 		}
 
 		/// <summary>403, with the error body a refused sign-in reads.</summary>
@@ -174,11 +259,6 @@ namespace GameServer
 		{
 			context.Response.StatusCode = 403;
 			return new JsonObject { ["code"] = 403, ["text"] = "Wrong username or password." };
-		}
-
-		private List<JsonObject> invitationsOf(string username)
-		{
-			return invitations.GetOrAdd(username, _ => new List<JsonObject>());
 		}
 
 		private static JsonObject error(string text)

@@ -26,6 +26,12 @@ using cardinal.src.login.commands;
 using solnerex.core.wargServer.connectors;
 using solnerex.core.matchmaking.messages.outgoing;
 using zen.src.menus;
+using zen.src.menus.friendList;
+using solnerex.core.platform.providers;
+using solnerex.core.platform.websocket;
+using InvitationEntry = solnerex.core.platform.websocket.incoming.InvitationEntry;
+using RosterEntry = solnerex.core.platform.websocket.incoming.RosterEntry;
+using solnerex.core.platform.websocket.outgoing;
 using UnityEngine;
 using Xunit;
 
@@ -207,6 +213,64 @@ namespace Game.Tests
                 PlayerLoop.Reset();
                 L.Localizer = localizer;
             }
+        }
+
+        // Bob, signed in on the platform, invites Ann. Ann, signed in from the nav bar's friends,
+        // finds the invitation in her friends list and accepts it: each then lists the other,
+        // online. Ann puts Bob in a seat of the friend game and challenges him: both list the game.
+        [Fact]
+        public void AnAcceptedInvitationMakesFriendsWhoListTheGameOfAChallenge()
+        {
+            int port;
+            servers.Add(ServerLinkTests.launchServer(out port, "--platform"));
+            menus(port, platform =>
+            {
+                // Bob's sign-in and socket, through the provider before Ann's sign-in takes it over.
+                var provider = Finder.FindOrThrow<PlatformProvider>();
+                bool signedIn = false;
+                provider.GetToken(platform + "/account/v1/zen/auth", "bob@example.org", "secret2", (status, error) => signedIn = true);
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return signedIn; }, 5000));
+                var bob = new PlatformWebSocket("ws" + platform.Substring(4) + "/", "zen", false);
+                var bobsFriends = new PlatformFriends();
+                InvitationEntry sent = null;
+                bob.Dispatcher.AddHandler<RosterEntry>(bobsFriends.AddFriend);
+                bob.Dispatcher.AddHandler<InvitationEntry>(entry => sent = entry);
+                provider.StartCoroutine(bob.Dispatcher.DispatchMessages());
+                bob.Connect(PlatformProvider.Token);
+                Assert.True(ServerLinkTests.waitFor(() => bob.State == PlatformWebSocket.SocketState.Authenticated));
+                bob.Write(new CreateInvitation("ann@example.org"));
+                Assert.True(ServerLinkTests.waitFor(() => sent != null));
+
+                Finder.FindOrThrow<GlobalNav>().OpenFriendsList();
+                signIn<FriendListMenu>("ann@example.org");
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return Finder.TryFind<FriendListMenuItem>() != null; }, 5000));
+                Assert.Equal(sent.From, provider.Invitations.ReceivedInvitations.Single().From);
+                Finder.FindOrThrow<FriendListMenuItem>().AcceptInvite();
+                Assert.True(ServerLinkTests.waitFor(() => bobsFriends.All.Any(f => f.Username == "ann@example.org" && f.Online) && provider.Friends.All.Any(f => f.Username == "bob@example.org" && f.Online)));
+                Assert.Empty(provider.Invitations.All);
+
+                DialogRenderer.Top.Goto<FriendGameMenu>();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is FriendGameMenu, 200));
+                PlayerLoop.Frame();
+                // The first seat scrolled to Bob: his row at its centre.
+                var seat = ((UnityEngine.UI.ScrollRect[])typeof(FriendGameMenu).GetField("friendSlots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(DialogRenderer.Top))[0];
+                var bobsRow = seat.content.GetComponentsInChildren<FriendGameMenuItem>().Single(row => row.type == FriendGameMenuItem.SelectionType.Friend);
+                seat.content.position = Vector3.up;
+                bobsRow.transform.position = seat.transform.position;
+                ((FriendGameMenu)DialogRenderer.Top).SendChallenge();
+                var mine = new zen.src.matchMaking.commands.GetReconnectableGames();
+                run(mine);
+                var bobsGames = new GameObject("session").AddComponent<SessionProvider>();
+                zen.src.matchMaking.messages.PlayerInGames listed = null;
+                bobsGames.AddListener<zen.src.matchMaking.messages.PlayerInGames>(games => listed = games);
+                var bobsSession = connect(new ThrottledGatewayConnector("127.0.0.1", port, false, "test", new Dictionary<string, string>(), null, null, null));
+                run(new cardinal.src.foyer.commands.WargBeamAuthenticate(bobsSession, "bob@example.org", "secret2", "device-c2"));
+                bobsGames.Initialize(bobsSession);
+                bobsGames.WriteSimpleMessage("GetPBMGames");
+                Assert.True(ServerLinkTests.waitFor(() => listed != null));
+                Assert.Equal(mine.Games.Single().gameID, listed.games.Single().gameID);
+                Assert.Equal(new[] { "ann@example.org", "bob@example.org" }, mine.Games.Single().names.Select(n => n.username));
+            });
         }
 
         // Signed in from the online menu's ranked games, the player joins the two-player queue and
