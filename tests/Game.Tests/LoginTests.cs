@@ -683,41 +683,21 @@ namespace Game.Tests
 
         /// <summary>
         /// The start's boot up to the game-select menu with the settings pointed at a server
-        /// stand-in started with --platform (as ZenMenusTests.bootMenus), then the steps, given
+        /// stand-in started with --platform, on a fresh preferences file, then the steps, given
         /// the platform's address.
         /// </summary>
         private void bootPlatform(Action<string> steps)
         {
             int port = startServer("--platform");
-            var platformLine = servers.Last().StandardOutput.ReadLine();
-            string platform = platformLine.Substring(platformLine.IndexOf("http://")).TrimEnd('/');
             PlayerLoop.Reset();
-            var localizer = L.Localizer;
             var prefs = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
-            var flags = BindingFlags.Static | BindingFlags.NonPublic;
-            // No login of an earlier test is remembered for the boot's silent login.
-            zen.src.preferences.Prefs.RememberAutoLogin.Set(false);
-            var config = (Dictionary<string, string>)typeof(solnerex.core.settings.config.VersionedConfig).GetField("values", flags | BindingFlags.Instance)
-                .GetValue(typeof(solnerex.core.settings.config.definitions.ConfigDefinition).GetField("defaultConfig", flags).GetValue(null));
-            var kept = new Dictionary<string, string>(config);
             try
             {
-                config["GatewayHostname"] = "127.0.0.1";
-                config["GatewayPort"] = port.ToString();
-                config["GatewayUseSSL"] = "false";
-                config["PlatformAuthURL"] = platform;
-                config["SocialService"] = "ws" + platform.Substring(4) + "/";
-                Program.CreateFirstScene();
-                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
-                steps(platform);
+                ZenMenusTests.bootMenus(steps, servers.Last(), port);
             }
             finally
             {
-                config.Clear();
-                foreach (var pair in kept) config[pair.Key] = pair.Value;
-                PlayerLoop.Reset();
-                L.Localizer = localizer;
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
             }
         }

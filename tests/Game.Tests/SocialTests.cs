@@ -330,33 +330,8 @@ namespace Game.Tests
         /// </summary>
         private void menus(int port, Action<string> steps)
         {
-            var line = servers.Last().StandardOutput.ReadLine();
-            string platform = line.Substring(line.IndexOf("http://")).TrimEnd('/');
-            var flags = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(zen.src.preferences.Prefs).TypeHandle);
-            var config = (Dictionary<string, string>)typeof(solnerex.core.settings.config.VersionedConfig).GetField("values", flags)
-                .GetValue(typeof(solnerex.core.settings.config.definitions.ConfigDefinition).GetField("defaultConfig", flags).GetValue(null));
-            var kept = new Dictionary<string, string>(config);
-            var localizer = L.Localizer;
-            try
-            {
-                config["GatewayHostname"] = "127.0.0.1";
-                config["GatewayPort"] = port.ToString();
-                config["GatewayUseSSL"] = "false";
-                config["PlatformAuthURL"] = platform;
-                config["SocialService"] = "ws" + platform.Substring(4) + "/";
-                UnityEngine.Object.DontDestroyOnLoad(Finder.FindOrThrow<CommandExecutor>().gameObject);
-                Program.CreateFirstScene();
-                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
-                steps(platform);
-            }
-            finally
-            {
-                config.Clear();
-                foreach (var pair in kept) config[pair.Key] = pair.Value;
-                PlayerLoop.Reset();
-                L.Localizer = localizer;
-            }
+            UnityEngine.Object.DontDestroyOnLoad(Finder.FindOrThrow<CommandExecutor>().gameObject);
+            ZenMenusTests.bootMenus(steps, servers.Last(), port);
         }
 
         /// <summary>Signs in on the login form the menus went to; returns the menu it continues to.</summary>

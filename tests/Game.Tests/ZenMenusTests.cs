@@ -47,10 +47,6 @@ namespace Game.Tests
             PlayerLoop.Reset();
             solnerex.core.data.ReflectionTypeInitializer.Initialize();
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
-            // Prefs keep the values read or set before in memory, past the new file: an earlier
-            // login through the form left auto-login on, and the login form's Start would then
-            // log in on its own with the remembered user, and Show wait for it in real time.
-            zen.src.preferences.Prefs.RememberAutoLogin.Set(false);
         }
 
         public void Dispose()
@@ -402,24 +398,35 @@ namespace Game.Tests
             }, startServer("--platform"));
         }
 
-        /// <summary>
-        /// The start's boot up to the game-select menu, then the steps, then the loop reset; with
-        /// the port of a server stand-in started with --platform, the settings point at it.
-        /// </summary>
         private void bootMenus(Action steps, int port = 0)
+        {
+            bootMenus(platform => steps(), port == 0 ? null : servers.Last(), port);
+        }
+
+        /// <summary>
+        /// The start's boot up to the game-select menu, then the steps, given the platform's
+        /// address, then the loop reset; with a server stand-in started with --platform and its
+        /// port, the settings point at it (the other test classes use it too).
+        /// </summary>
+        internal static void bootMenus(Action<string> steps, Process server, int port)
         {
             var localizer = L.Localizer;
             var flags = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(zen.src.preferences.Prefs).TypeHandle);
+            // Prefs keep the values read or set before in memory, past a new file: an earlier
+            // login through the form left auto-login on, and the login form's Start would then
+            // log in on its own with the remembered user, and Show wait for it in real time.
+            zen.src.preferences.Prefs.RememberAutoLogin.Set(false);
             var config = (Dictionary<string, string>)typeof(solnerex.core.settings.config.VersionedConfig).GetField("values", flags)
                 .GetValue(typeof(solnerex.core.settings.config.definitions.ConfigDefinition).GetField("defaultConfig", flags).GetValue(null));
             var kept = new Dictionary<string, string>(config);
             try
             {
-                if (port != 0)
+                string platform = null;
+                if (server != null)
                 {
-                    var platformLine = servers.Last().StandardOutput.ReadLine();
-                    string platform = platformLine.Substring(platformLine.IndexOf("http://")).TrimEnd('/');
+                    var platformLine = server.StandardOutput.ReadLine();
+                    platform = platformLine.Substring(platformLine.IndexOf("http://")).TrimEnd('/');
                     config["GatewayHostname"] = "127.0.0.1";
                     config["GatewayPort"] = port.ToString();
                     config["GatewayUseSSL"] = "false";
@@ -428,7 +435,7 @@ namespace Game.Tests
                 }
                 Program.CreateFirstScene();
                 Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
-                steps();
+                steps(platform);
             }
             finally
             {
