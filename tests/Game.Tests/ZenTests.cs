@@ -595,25 +595,13 @@ namespace Game.Tests
         [Fact]
         public void ResigningFromThePlaymatsOptionsEndsTheOfflineMatch()
         {
-            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
-            var localizer = L.Localizer;
-            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
-            try
+            bootFirstScene(() =>
             {
-                PlayerLoop.Reset();
-                solnerex.core.Finder.ClearCache();
-                Program.CreateFirstScene();
-                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
                 zen.src.match.selection.messages.GameResults results = null;
                 GameObject.Find("Main").GetComponent<SessionProvider>().AddListener<SequenceMessage>(m => results = results ?? m.Msg as zen.src.match.selection.messages.GameResults);
-                CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
-                ZenOfflineMatch match = null;
-                Assert.True(PlayerLoop.RunUntil(() => (match = match ?? UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>()) != null && match.Busy, 500));
-                var options = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer>();
+                ZenOfflineMatch match;
+                var options = openPlaymatOptions(out match);
                 var resign = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.renderers.dialogs.ResignDialogRenderer>();
-
-                UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.OptionsMenuButton>().Open();
-                Assert.True(PlayerLoop.RunUntil(() => options.Visible, 100));
                 Assert.Equal(0f, Time.timeScale);
                 options.Resign();
                 Assert.True(PlayerLoop.RunUntil(() => resign.Visible, 100));
@@ -640,15 +628,7 @@ namespace Game.Tests
                     && zen.src.menus.DialogRenderer.Top.GetType().Name == "GameSelectMenu" && zen.src.menus.DialogRenderer.Top.Visible, 600));
                 Assert.True(standings == null);
                 Assert.Equal(1f, Time.timeScale);
-            }
-            finally
-            {
-                Time.timeScale = 1f;
-                PlayerPrefs.DeleteKey(".ChallengeProgressV2");
-                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
-                PlayerLoop.Reset();
-                L.Localizer = localizer;
-            }
+            });
         }
 
         // The challenges from the start: the nav bar's challenges open the Menus scene's dialog
@@ -658,16 +638,8 @@ namespace Game.Tests
         [Fact]
         public void TheChallengesOpenFromTheNavBarAndFromThePlaymatsOptions()
         {
-            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
-            var localizer = L.Localizer;
-            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
-            try
+            bootFirstScene(() =>
             {
-                PlayerLoop.Reset();
-                solnerex.core.Finder.ClearCache();
-                PlayerPrefs.DeleteKey(".ChallengeProgressV2");
-                Program.CreateFirstScene();
-                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
                 var active = GameObject.Find("Main").GetComponent<zen.src.challenges.ZenChallenges>().ActiveChallenges.Single();
                 zen.src.match.monobehaviours.GameChallengeDialogRenderer shown = null;
                 // Open with its rows rendered: one row for the one active challenge.
@@ -682,12 +654,8 @@ namespace Game.Tests
                 shown.GoBack();
                 Assert.True(PlayerLoop.RunUntil(() => !shown.Visible, 200));
 
-                CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
-                ZenOfflineMatch match = null;
-                Assert.True(PlayerLoop.RunUntil(() => (match = match ?? UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>()) != null && match.Busy, 500));
-                var options = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer>();
-                UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.OptionsMenuButton>().Open();
-                Assert.True(PlayerLoop.RunUntil(() => options.Visible, 100));
+                ZenOfflineMatch match;
+                var options = openPlaymatOptions(out match);
                 options.ShowChallenges();
                 Assert.True(PlayerLoop.RunUntil(open, 200));
                 Assert.Same(options.transform.parent, shown.transform.parent);
@@ -696,6 +664,26 @@ namespace Game.Tests
                 shown.Close();
                 Assert.True(PlayerLoop.RunUntil(() => !shown.Visible, 200));
                 Assert.Equal(1f, Time.timeScale);
+            });
+        }
+
+        /// <summary>
+        /// The start's boot on a fresh preferences file with no challenge progress, then the
+        /// steps; the time scale, the preferences and the loop are restored after.
+        /// </summary>
+        private static void bootFirstScene(Action steps)
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            var localizer = L.Localizer;
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                PlayerLoop.Reset();
+                solnerex.core.Finder.ClearCache();
+                PlayerPrefs.DeleteKey(".ChallengeProgressV2");
+                Program.CreateFirstScene();
+                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
+                steps();
             }
             finally
             {
@@ -705,6 +693,19 @@ namespace Game.Tests
                 PlayerLoop.Reset();
                 L.Localizer = localizer;
             }
+        }
+
+        /// <summary>A solo offline match started against one AI, and its options opened from the playmat's button.</summary>
+        private static zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer openPlaymatOptions(out ZenOfflineMatch match)
+        {
+            CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+            ZenOfflineMatch started = null;
+            Assert.True(PlayerLoop.RunUntil(() => (started = started ?? UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>()) != null && started.Busy, 500));
+            match = started;
+            var options = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer>();
+            UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.OptionsMenuButton>().Open();
+            Assert.True(PlayerLoop.RunUntil(() => options.Visible, 100));
+            return options;
         }
 
         // The cheat console's showopponenthand: the opponent's hand, face down until then, is
