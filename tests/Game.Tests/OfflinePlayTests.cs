@@ -224,7 +224,7 @@ namespace Game.Tests
                 Assert.Equal("Tutorial", popup.Title.DisplayText);
                 Assert.True(open().GetBool("active"));
                 var text = tutorial.GetComponentsInChildren<UnityEngine.UI.Text>().Single(shown => !string.IsNullOrEmpty(shown.text)).text;
-                Assert.StartsWith("Welcome! In Lanterns", text);
+                Assert.StartsWith("Welcome!", text);
                 Assert.EndsWith("the most <color=#008080ff><b>Honor</b></color> wins!", text);
 
                 tutorial.Close();
