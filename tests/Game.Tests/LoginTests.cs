@@ -212,12 +212,9 @@ namespace Game.Tests
             var gateway = connector(startServer());
             run(new CreateAnonymousAccount(connect(gateway), "device-l"));
             PlayerLoop.Reset();
-            var localizer = L.Localizer;
-            try
+            ZenMenusTests.bootMenus(platform =>
             {
                 // The start's session and the document queue beside it.
-                Program.CreateFirstScene();
-                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
                 var provider = Finder.FindOrThrow<SessionProvider>();
                 var queue = Finder.FindOrThrow<cardinal.src.login.LegalDocQueue>();
 
@@ -240,12 +237,7 @@ namespace Game.Tests
                 provider.Initialize(session);
                 Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return queue.Initialized; }, 3000));
                 Assert.False(queue.HasUnsignedDoc);
-            }
-            finally
-            {
-                PlayerLoop.Reset();
-                L.Localizer = localizer;
-            }
+            }, null, 0);
         }
 
         private sealed class Name : NameLookup
@@ -297,11 +289,8 @@ namespace Game.Tests
         {
             int port = startServer("--friends");
             PlayerLoop.Reset();
-            var localizer = L.Localizer;
-            try
+            ZenMenusTests.bootMenus(platform =>
             {
-                Program.CreateFirstScene();
-                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
                 var provider = Finder.FindOrThrow<SessionProvider>();
 
                 var connection = new NarthexConnect("127.0.0.1", port, "US", "device-n");
@@ -317,12 +306,7 @@ namespace Game.Tests
                 var device = new AuthenticateDevice(connect(connector(port)), "device-n");
                 run(device);
                 Assert.Equal(connection.Session.Authentication.Success.Account.AccountID, device.Authentication.Account.AccountID);
-            }
-            finally
-            {
-                PlayerLoop.Reset();
-                L.Localizer = localizer;
-            }
+            }, null, 0);
         }
 
         [Fact]
@@ -334,12 +318,9 @@ namespace Game.Tests
             var mine = connect(gateway);
             run(new CreateAnonymousAccount(mine, "device-c2"));
             PlayerLoop.Reset();
-            var localizer = L.Localizer;
-            try
+            ZenMenusTests.bootMenus(platform =>
             {
                 // The conversations are kept by the start's chat provider, beside its session.
-                Program.CreateFirstScene();
-                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
                 var provider = Finder.FindOrThrow<SessionProvider>();
                 var chat = Finder.FindOrThrow<solnerex.core.chat.provider.ChatProvider>();
                 provider.Initialize(mine);
@@ -361,12 +342,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { "hello", "hi back" }, lines.Select(line => line.Message));
                 Assert.Equal(friendID, lines[0].SenderID);
                 Assert.Equal(mine.Authentication.Success.Account.AccountID, lines[1].SenderID);
-            }
-            finally
-            {
-                PlayerLoop.Reset();
-                L.Localizer = localizer;
-            }
+            }, null, 0);
         }
 
         [Fact]

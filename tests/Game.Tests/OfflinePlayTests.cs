@@ -199,17 +199,10 @@ namespace Game.Tests
         [Fact]
         public void TheTutorialMatchShowsItsWelcomePopupAndGoesOnOnceItIsClosed()
         {
-            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
-            var localizer = L.Localizer;
-            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
-            try
+            // Unsaved preferences outlive a test: another test's answer to the tutorial prompt.
+            zen.src.preferences.Prefs.ShowTutorialClient.Set(true);
+            ZenTests.bootFirstScene(() =>
             {
-                PlayerLoop.Reset();
-                Finder.ClearCache();
-                // Unsaved preferences outlive a test: another test's answer to the tutorial prompt.
-                zen.src.preferences.Prefs.ShowTutorialClient.Set(true);
-                Program.CreateFirstScene();
-                Assert.True(PlayerLoop.RunUntil(() => Program.BootSteps.All(step => step.Item2()), 600));
                 ShowPopup popup = null;
                 GameObject.Find("Main").GetComponent<SessionProvider>().AddListener<SequenceMessage>(m => popup = popup ?? (m.Msg is RunClientAction ? ((RunClientAction)m.Msg).ClientAction as ShowPopup : null));
                 var gameSelect = UnityEngine.Object.FindObjectOfType(typeof(zen.src.menus.DialogRenderer).Assembly.GetType("zen.src.menus.GameSelectMenu"));
@@ -230,14 +223,7 @@ namespace Game.Tests
                 tutorial.Close();
                 var selection = UnityEngine.Object.FindObjectOfType<solnerex.core.match.selection.Selection>();
                 Assert.True(PlayerLoop.RunUntil(() => open() == null && selection.CurrentOffer is zen.TilePlacementNode, 500));
-            }
-            finally
-            {
-                PlayerPrefs.DeleteKey(".ChallengeProgressV2");
-                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
-                PlayerLoop.Reset();
-                L.Localizer = localizer;
-            }
+            });
         }
     }
 }

@@ -669,9 +669,10 @@ namespace Game.Tests
 
         /// <summary>
         /// The start's boot on a fresh preferences file with no challenge progress, then the
-        /// steps; the time scale, the preferences and the loop are restored after.
+        /// steps; the time scale, the preferences and the loop are restored after (the other test
+        /// classes use it too).
         /// </summary>
-        private static void bootFirstScene(Action steps)
+        internal static void bootFirstScene(Action steps)
         {
             string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
             var localizer = L.Localizer;
