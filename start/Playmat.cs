@@ -32,6 +32,9 @@ public static partial class Program
         anchors.EmperorExchangeChoiceRoot = part<Animator>(anchors);
         anchors.DedicationChoiceRoot = part<zen.src.match.monobehaviours.renderers.CustomChoiceRenderer>(anchors);
         setField(anchors.DedicationChoiceRoot, "Choices", Enumerable.Range(0, 3).Select(choice => part<UnityEngine.UI.Button>(anchors.DedicationChoiceRoot)).ToArray());
+        // The expansion's favor to honor and emperor exchange choices, two buttons each.
+        foreach (var root in new[] { anchors.FavorToHonorRoot, anchors.EmperorExchangeChoiceRoot })
+            setField(root.gameObject.AddComponent<zen.src.match.monobehaviours.renderers.CustomChoiceRenderer>(), "Choices", Enumerable.Range(0, 2).Select(choice => part<UnityEngine.UI.Button>(root)).ToArray());
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.transform.SetParent(playmat.transform);
         camera.AddComponent<Camera>();

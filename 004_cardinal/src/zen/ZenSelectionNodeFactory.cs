@@ -31,6 +31,7 @@ namespace zen
 			SelectionMap.Add(typeof(TileRotationRequired), createTileRotation);
 			SelectionMap.Add(typeof(TradeTargetsRequired), createTradeTargets);
 			SelectionMap.Add(typeof(DiscardTargetsRequired), createDiscardTargets);
+			SelectionMap.Add(typeof(CustomChoiceRequired), message => new CustomChoiceNode((CustomChoiceRequired)message, this));
 			InfoMap.Add(typeof(CoordinateTargetInfo), createCoordinateNode);
 		}
 

@@ -4,6 +4,8 @@ using System.Linq;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match.commands;
+using zen.data;
+using zen.match;
 using zen.src.match.monobehaviours;
 using zen.src.match.monobehaviours.renderers.dialogs;
 using zen.src.match.selection.messages;
@@ -11,8 +13,8 @@ using zen.src.match.selection.messages;
 namespace zen.src.match.commands {
     /// <summary>
     /// The match's results: the standings panel shows the players in place order (most points,
-    /// ties to the most favor tokens, then the most lanterns), and its done button leaves the
-    /// match for the menus.
+    /// ties to the most gift tokens, which only the expansion gives, then the most favor tokens,
+    /// then the most lanterns), and its done button leaves the match for the menus.
     /// </summary>
     public class GameResultsCommand : Command {
 
@@ -24,8 +26,10 @@ namespace zen.src.match.commands {
         }
 
         protected override IEnumerator execute() {
+            var data = ZenMatchData.Find();
             var ranking = results.results
                 .OrderByDescending(entry => entry.Score)
+                .ThenByDescending(entry => data.Entities.GetPlayerEntities(entry.AccountID).Player.GetOne<PlayerData>().GiftTokenCount)
                 .ThenByDescending(entry => entry.Favor)
                 .ThenByDescending(entry => entry.Lanterns)
                 .Select(entry => Tuple.Create(entry.AccountID, entry.Score))

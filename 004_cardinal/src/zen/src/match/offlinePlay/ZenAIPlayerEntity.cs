@@ -16,7 +16,8 @@ using zen.attributes;
 namespace zen.src.match.offlinePlay {
     /// <summary>
     /// Computer opponent that answers tile placement requests by trying placements ranked by
-    /// RewardForPlay; every other selection kind yields nothing.
+    /// RewardForPlay, and a custom choice with its first choice; every other selection kind
+    /// yields nothing.
     /// </summary>
     public class ZenAIPlayerEntity : ZenOfflinePlayer, IOfflineAIPlayer {
         public ZenAIPlayerEntity(AccountID accountID, string name, int turnsRemaining, int level) : 
@@ -71,6 +72,9 @@ namespace zen.src.match.offlinePlay {
             }
             else if (selection is CustomChoiceRequired)
             {
+                // The first choice: a pavilion is built wherever one may be, and no favor is
+                // traded for honor.
+                match.Write(new solnerex.core.match.messages.outgoing.GameCustomChoice(match.GameID, 0, selection.Counter));
             }
             else if (selection is TilePlacementRequired)
             {

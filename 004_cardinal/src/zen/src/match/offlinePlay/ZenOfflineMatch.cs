@@ -10,6 +10,9 @@ using solnerex.core.match;
 using solnerex.core.localization;
 using offlinePlay;
 using offlinePlay.offlineActions;
+using offlinePlay.offlineContext;
+using offlinePlay.offlinePlay.offlineActions;
+using solnerex.core.match.messages.outgoing;
 using offlinePlay.offlineEntities;
 using zen.attributes;
 using zen.enums;
@@ -225,13 +228,27 @@ namespace zen.src.match.offlinePlay
         /// <summary>
         /// One turn: the player places a tile from their hand next to the pond, everyone takes the
         /// lanterns the placement gives them, the player makes their dedications and draws a tile.
+        /// With the expansion the player dedicates before placing, as the client asks it, may build
+        /// a pavilion on the placed tile and may use one of the two drawn rules, each at its point
+        /// of the turn.
         /// </summary>
         public IEnumerable<OfflineAction> PlayerTurn(ZenOfflinePlayer player)
         {
             yield return new ChangeAttribute<AccountID>(ZenAttributes.CurrentTurnPlayer, player.AccountID).Targeting(Playmat);
+            if (Playmat.GetAttributeValue(ZenAttributes.UsedExpansionRuleThisTurn, false).Value)
+            {
+                yield return new ChangeAttribute<bool?>(ZenAttributes.UsedExpansionRuleThisTurn, false).Targeting(Playmat);
+            }
             foreach (var action in Exchange(player))
             {
                 yield return action;
+            }
+            if (isExpansion)
+            {
+                foreach (var action in FavorToHonor(player).Concat(Dedicate(player)).Concat(RotateATile(player)))
+                {
+                    yield return action;
+                }
             }
             yield return new OfflineMessageAction(new TilePlacementRequired
             {
@@ -244,7 +261,7 @@ namespace zen.src.match.offlinePlay
             {
                 yield return action;
             }
-            foreach (var action in Dedicate(player))
+            foreach (var action in Dedicate(player, isExpansion))
             {
                 yield return action;
             }
@@ -255,44 +272,145 @@ namespace zen.src.match.offlinePlay
         }
 
         /// <summary>
+        /// Whether the player may use the drawn rule now: it is in play, no rule was used this turn
+        /// and they can pay its two gift tokens.
+        /// </summary>
+        private bool CanUse(ZenOfflinePlayer player, Rules rule)
+        {
+            return HasActiveRule(rule) && new SpendGiftTokens(2).CanBePaid(new OfflineContext(player));
+        }
+
+        /// <summary>
+        /// The player pays two gift tokens for the rule, and no other rule is used this turn.
+        /// </summary>
+        private IEnumerable<OfflineAction> UseRule(ZenOfflinePlayer player)
+        {
+            yield return new SpendGiftTokens(2).Targeting(player);
+            yield return new ChangeAttribute<bool?>(ZenAttributes.UsedExpansionRuleThisTurn, true).Targeting(Playmat);
+        }
+
+        /// <summary>
         /// While a human holds two favor tokens, they may give a lantern back to the supply for one
         /// of another colour from it, paying the two tokens; an empty trade ends the exchanges.
+        /// With the emperor exchange they may instead, for its rule, take two lanterns of
+        /// different colours for their two tokens, or a wild lantern for one token.
         /// </summary>
         public IEnumerable<OfflineAction> Exchange(ZenOfflinePlayer player)
         {
-            while (!(player is IOfflineAIPlayer) && player.GetAttributeValue(ZenAttributes.FavorTokens, 0) >= 2)
+            while (!(player is IOfflineAIPlayer))
             {
+                var favor = player.GetAttributeValue(ZenAttributes.FavorTokens, 0).Value;
+                var emperor = favor >= 1 && CanUse(player, Rules.EmperorExchange);
+                if (favor < 2 && !emperor)
+                {
+                    yield break;
+                }
                 yield return new OfflineMessageAction(new TradeTargetsRequired
                 {
                     ValidInHand = player.LanternPiles.Values.Where(pile => pile.Children.Any()).Select(pile => pile.EntityID).ToList(),
                     ValidInBank = LanternPiles.Values.Where(pile => pile.Children.Any()).Select(pile => pile.EntityID).ToList(),
-                    CanMakeEmperorExchanges = HasActiveRule(Rules.EmperorExchange),
+                    CanMakeEmperorExchanges = emperor,
                 }, player);
                 var trade = ((TradeTargets)SelectionResponse).trade;
-                if (trade == null || trade.Length != 2)
+                if (trade == null || trade.Length < 2 || trade.Length > 3)
                 {
                     yield break;
                 }
-                var bank = Entities[trade[0]];
-                var hand = Entities[trade[1]];
+                var bank = trade.Take(trade.Length - 1).Select(id => Entities[id]).ToList();
+                var hand = Entities[trade.Last()];
+                var wild = emperor && bank.Count == 1 && bank[0] == LanternPiles[Colors.Rainbow];
+                var cost = wild ? 1 : 2;
+                if (favor < cost || (bank.Count == 2 && (!emperor || bank[0] == bank[1] || bank.Contains(LanternPiles[Colors.Rainbow]))))
+                {
+                    yield break;
+                }
+                if (wild || bank.Count == 2)
+                {
+                    foreach (var action in UseRule(player))
+                    {
+                        yield return action;
+                    }
+                }
                 yield return new Move(LanternPiles[hand.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(hand.Children.First());
-                yield return new Move(player.LanternPiles[bank.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(bank.Children.First());
-                yield return new ChangeAttribute<int?>(ZenAttributes.FavorTokens, player.GetAttributeValue(ZenAttributes.FavorTokens, 0) - 2).Targeting(player);
+                foreach (var pile in bank)
+                {
+                    yield return new Move(player.LanternPiles[pile.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(pile.Children.First());
+                }
+                yield return new ChangeAttribute<int?>(ZenAttributes.FavorTokens, favor - cost).Targeting(player);
             }
+        }
+
+        /// <summary>
+        /// With favor to honor, the player may pay its rule to turn one or two favor tokens into as
+        /// many points of honor; the first choice turns none.
+        /// </summary>
+        public IEnumerable<OfflineAction> FavorToHonor(ZenOfflinePlayer player)
+        {
+            var favor = Math.Min(2, player.GetAttributeValue(ZenAttributes.FavorTokens, 0).Value);
+            if (favor < 1 || !CanUse(player, Rules.FavorToHonor))
+            {
+                yield break;
+            }
+            yield return new OfflineMessageAction(new CustomChoiceRequired
+            {
+                Kind = "FavorToHonor",
+                Prompt = new LocalizableText("Trade <b>Favor</b> for <b>Honor</b>?"),
+                Buttons = Enumerable.Range(0, favor + 1).Select(amount => new LocalizableText(amount == 0 ? "None" : amount.ToString())).ToArray(),
+            }, player);
+            var traded = ((GameCustomChoice)SelectionResponse).Choice;
+            if (traded < 1 || traded > favor)
+            {
+                yield break;
+            }
+            foreach (var action in UseRule(player))
+            {
+                yield return action;
+            }
+            yield return new ModifyAttribute(ZenAttributes.FavorTokens, -traded).Targeting(player);
+            yield return new ModifyAttribute(ZenAttributes.Points, traded).Targeting(player);
+        }
+
+        /// <summary>
+        /// With rotate a tile, a human may pay its rule to turn a tile of the pond that still has
+        /// a free side to another orientation before placing theirs; no tile declines.
+        /// </summary>
+        public IEnumerable<OfflineAction> RotateATile(ZenOfflinePlayer player)
+        {
+            if (player is IOfflineAIPlayer || !CanUse(player, Rules.RotateATile))
+            {
+                yield break;
+            }
+            var tiles = Pond.Children.Where(tile => Pond.TilesNextTo(tile.GetAttributeValue(ZenAttributes.Coordinates, new Coordinates(0, 0))).Count() < 4).ToList();
+            yield return new OfflineMessageAction(new TileRotationRequired { Tiles = tiles.Select(tile => tile.EntityID).ToList() }, player);
+            var rotation = (TileRotation)SelectionResponse;
+            var rotated = tiles.FirstOrDefault(tile => tile.EntityID == rotation.tile);
+            if (rotated == null)
+            {
+                yield break;
+            }
+            foreach (var action in UseRule(player))
+            {
+                yield return action;
+            }
+            yield return new ChangeAttribute<int?>(ZenAttributes.Orientation, rotation.orientation).Targeting(rotated);
         }
 
         /// <summary>
         /// Places the chosen tile and hands out the lanterns: one for each side that matches its
         /// neighbour, and one to every player for the side facing them, while the supply lasts. A
-        /// match against a tile with a platform also gives a favor token.
+        /// match against a tile with a platform also gives a favor token; against a pavilion a gift
+        /// token, and one to the pavilion's owner when that is another player. Then the player may
+        /// build a pavilion on the tile.
         /// </summary>
         public IEnumerable<OfflineAction> TileSelectionFinished(ZenOfflinePlayer player, TilePlacement placement)
         {
             var tile = Entities[placement.tile];
             var coordinates = new Coordinates(placement.locationX, placement.locationY);
             var rewards = Pond.GetRewardsForPlay(player, tile, coordinates, placement.orientation);
-            tile.Has(ZenAttributes.Coordinates, coordinates);
-            tile.Has(ZenAttributes.Orientation, placement.orientation);
+            // The board is told where the tile lies and how it is turned, as the rotate a tile rule
+            // and the placements after it read them.
+            yield return new ChangeAttribute<Coordinates>(ZenAttributes.Coordinates, coordinates).Targeting(tile);
+            yield return new ChangeAttribute<int?>(ZenAttributes.Orientation, placement.orientation).Targeting(tile);
             yield return new Move(Pond, -1).Targeting(tile);
             foreach (var reward in rewards)
             {
@@ -301,40 +419,97 @@ namespace zen.src.match.offlinePlay
                 {
                     yield return new Move(reward.Item1.LanternPiles[reward.Item3]).Targeting(supply.Children.First());
                 }
-                if (reward.Item2 != null)
+                var pavilion = reward.Item2 == null ? -1 : reward.Item2.GetAttributeValue(ZenAttributes.PavilionPlayerOrientation, -1).Value;
+                if (pavilion >= 0)
+                {
+                    yield return new ModifyAttribute(ZenAttributes.GiftTokens, 1).Targeting(reward.Item1);
+                    foreach (var owner in Players.Where(other => other != reward.Item1 && other.GetAttributeValue(ZenAttributes.Orientation, 0) == pavilion))
+                    {
+                        yield return new ModifyAttribute(ZenAttributes.GiftTokens, 1).Targeting(owner);
+                    }
+                }
+                else if (reward.Item2 != null)
                 {
                     yield return new ChangeAttribute<int?>(ZenAttributes.FavorTokens, reward.Item1.GetAttributeValue(ZenAttributes.FavorTokens, 0) + 1).Targeting(reward.Item1);
                 }
             }
+            foreach (var action in PlacePavilion(player, tile, rewards.Any(reward => reward.Item4)))
+            {
+                yield return action;
+            }
         }
 
         /// <summary>
-        /// The lanterns each set takes, one count per colour.
+        /// With the expansion a player with a pavilion left may build it on the tile they placed,
+        /// unless the tile has a platform or a pavilion is next to it; building it gives a gift
+        /// token when the placement matched a colour. The first choice builds it.
+        /// </summary>
+        public IEnumerable<OfflineAction> PlacePavilion(ZenOfflinePlayer player, OfflineEntity tile, bool matched)
+        {
+            var pavilions = player.GetAttributeValue(ZenAttributes.PavilionsRemaining, 0).Value;
+            if (pavilions < 1 || tile.GetAttributeValue(ZenAttributes.HasPlatform, false).Value
+                || Pond.TilesNextTo(tile.GetAttributeValue(ZenAttributes.Coordinates, new Coordinates(0, 0))).Any(other => other.GetAttributeValue(ZenAttributes.PavilionPlayerOrientation, -1) >= 0))
+            {
+                yield break;
+            }
+            yield return new OfflineMessageAction(new CustomChoiceRequired
+            {
+                Kind = "PlacePavilion",
+                Prompt = new LocalizableText("Build a <b>Pavilion</b> on this tile?"),
+                Buttons = new[] { new LocalizableText("Build"), new LocalizableText("Skip") },
+                SourceEntity = tile.EntityID,
+            }, player);
+            if (((GameCustomChoice)SelectionResponse).Choice != 0)
+            {
+                yield break;
+            }
+            yield return new ChangeAttribute<int?>(ZenAttributes.PavilionPlayerOrientation, player.GetAttributeValue(ZenAttributes.Orientation, 0)).Targeting(tile);
+            yield return new ChangeAttribute<int?>(ZenAttributes.PavilionsRemaining, pavilions - 1).Targeting(player);
+            if (matched)
+            {
+                yield return new ModifyAttribute(ZenAttributes.GiftTokens, 1).Targeting(player);
+            }
+        }
+
+        /// <summary>
+        /// The lanterns each set takes, one count per colour; the emperor's sets last.
         /// </summary>
         private static readonly Dictionary<DedicationTypes, int[]> Sets = new Dictionary<DedicationTypes, int[]>
         {
             { DedicationTypes.Four_Of_A_Kind, new[] { 4 } },
             { DedicationTypes.Three_Pair, new[] { 2, 2, 2 } },
             { DedicationTypes.One_Of_Each, new[] { 1, 1, 1, 1, 1, 1, 1 } },
+            { DedicationTypes.Five_Of_A_Kind, new[] { 5 } },
+            { DedicationTypes.Full_House, new[] { 3, 2 } },
+            { DedicationTypes.Five_Unique, new[] { 1, 1, 1, 1, 1 } },
         };
 
         /// <summary>
         /// The dedications the player can make now: a set whose pile still has tokens and whose
-        /// lanterns they hold.
+        /// lanterns they hold; the emperor's sets only while the player may use their rule.
         /// </summary>
-        private List<DedicationTypes> ValidDedications(ZenOfflinePlayer player)
+        private List<DedicationTypes> ValidDedications(ZenOfflinePlayer player, bool emperor)
         {
-            return Sets.Keys.Where(type => DedicationPiles[type].Children.Any() && Pay(player, Sets[type], ColoursByCount(player)) != null).ToList();
+            return Sets.Keys.Where(type => (emperor || !EmperorSets.Contains(type)) && DedicationPiles[type].Children.Any() && Pay(player, Sets[type], ColoursByCount(player)) != null).ToList();
         }
+
+        private static readonly DedicationTypes[] EmperorSets = { DedicationTypes.Five_Of_A_Kind, DedicationTypes.Full_House, DedicationTypes.Five_Unique };
 
         /// <summary>
         /// An AI player makes every dedication it can, the most valuable token first. A human is
         /// asked which dedication to make and with which colours, until they make none or can
-        /// make no more; colours that can't pay for the set are asked again.
+        /// make no more; colours that can't pay for the set are asked again. An emperor's set is
+        /// paid for with its rule. At the end of the turn, with its rule, one dedication of the
+        /// base sets is made, paid for with the rule.
         /// </summary>
-        public IEnumerable<OfflineAction> Dedicate(ZenOfflinePlayer player)
+        public IEnumerable<OfflineAction> Dedicate(ZenOfflinePlayer player, bool endOfTurn = false)
         {
-            for (var valid = ValidDedications(player); valid.Any(); valid = ValidDedications(player))
+            if (endOfTurn && !CanUse(player, Rules.EndOfTurnDedication))
+            {
+                yield break;
+            }
+            Func<List<DedicationTypes>> validNow = () => ValidDedications(player, !endOfTurn && CanUse(player, Rules.EmperorDedication));
+            for (var valid = validNow(); valid.Any(); valid = validNow())
             {
                 DedicationTypes type;
                 List<OfflineEntity> colours;
@@ -345,15 +520,30 @@ namespace zen.src.match.offlinePlay
                 }
                 else
                 {
-                    yield return new OfflineMessageAction(new DedicationTargetsRequired
+                    if (isExpansion)
                     {
-                        Requirements = valid.Select(t => new DedicationRequirements
+                        yield return new OfflineMessageAction(new ExpansionDedicationTargetsRequired
                         {
-                            Dedication = DedicationPiles[t].EntityID,
-                            ValidColors = player.LanternPiles.Where(pile => pile.Key != Colors.Rainbow).Select(pile => pile.Value.EntityID).ToList(),
-                            NumColorsToPick = Sets[t].Length,
-                        }).ToList(),
-                    }, player);
+                            Requirements = valid.Select(t => new ExpansionDedicationRequirements
+                            {
+                                Dedication = DedicationPiles[t].EntityID,
+                                ValidColors = player.LanternPiles.Where(pile => pile.Key != Colors.Rainbow).Select(pile => pile.Value.EntityID).ToList(),
+                                NumColorsToPick = Sets[t],
+                            }).ToList(),
+                        }, player);
+                    }
+                    else
+                    {
+                        yield return new OfflineMessageAction(new DedicationTargetsRequired
+                        {
+                            Requirements = valid.Select(t => new DedicationRequirements
+                            {
+                                Dedication = DedicationPiles[t].EntityID,
+                                ValidColors = player.LanternPiles.Where(pile => pile.Key != Colors.Rainbow).Select(pile => pile.Value.EntityID).ToList(),
+                                NumColorsToPick = Sets[t].Length,
+                            }).ToList(),
+                        }, player);
+                    }
                     var answer = (DedicationTargets)SelectionResponse;
                     if (answer.dedication == null)
                     {
@@ -363,9 +553,16 @@ namespace zen.src.match.offlinePlay
                     colours = ((IEnumerable<EntityID>)answer.dedication[1]).Select(id => Entities[id]).ToList();
                 }
                 var paid = Pay(player, Sets[type], colours);
-                if (paid == null)
+                if (paid == null || !valid.Contains(type))
                 {
                     continue;
+                }
+                if (endOfTurn || EmperorSets.Contains(type))
+                {
+                    foreach (var action in UseRule(player))
+                    {
+                        yield return action;
+                    }
                 }
                 foreach (var lantern in paid)
                 {
@@ -374,6 +571,10 @@ namespace zen.src.match.offlinePlay
                 var token = DedicationPiles[type].Children.First();
                 yield return new Move(player.Dedications).Targeting(token);
                 yield return new ChangeAttribute<int?>(ZenAttributes.Points, player.GetAttributeValue(ZenAttributes.Points, 0) + token.GetAttributeValue(ZenAttributes.Points, 0)).Targeting(player);
+                if (endOfTurn)
+                {
+                    yield break;
+                }
             }
         }
 
@@ -491,7 +692,7 @@ namespace zen.src.match.offlinePlay
 				humanPlayers[i] = new ZenOfflinePlayer(this.HumanAccountIDs[i], humanAccountNames[i], numStartingLanterns);
 				if (isExpansion)
 				{
-					humanPlayers[i].Has(ZenAttributes.PavilionsRemaining, numStartingPavilions);
+					humanPlayers[i].Has(ZenAttributes.PavilionsRemaining, numStartingPavilions).Has(ZenAttributes.GiftTokens, 0);
 				}
 						
 				humanPlayers[i].MoveTo(Playmat);
@@ -507,7 +708,7 @@ namespace zen.src.match.offlinePlay
 				ZenAIPlayerEntity player = new ZenAIPlayerEntity(accountId, names[pos], numStartingLanterns, this.aiLevel);
 				if (isExpansion)
 				{
-					player.Has(ZenAttributes.PavilionsRemaining, numStartingPavilions);
+					player.Has(ZenAttributes.PavilionsRemaining, numStartingPavilions).Has(ZenAttributes.GiftTokens, 0);
 				}
 
 				player.MoveTo(Playmat);

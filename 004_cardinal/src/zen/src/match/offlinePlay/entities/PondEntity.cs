@@ -100,6 +100,15 @@ namespace zen.src.match.offlinePlay.entities
             return result;
         }
 
+        /// <summary>
+        /// The placed tiles on the four sides of the given square.
+        /// </summary>
+        public IEnumerable<OfflineEntity> TilesNextTo(Coordinates coordinate)
+        {
+            var sides = new[] { new Coordinates(0, 1), new Coordinates(1, 0), new Coordinates(0, -1), new Coordinates(-1, 0) }.Select(delta => coordinate + delta).ToList();
+            return Children.Where(child => sides.Contains(child.GetAttributeValue(ZenAttributes.Coordinates, new Coordinates(0, 0))));
+        }
+
 
     }
 }
