@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using game.src.match.history;
 using game.src.match.history.serialization;
@@ -12,11 +13,20 @@ using solnerex.core.eventTriggers.clientActions;
 using solnerex.core.eventTriggers.messages.incoming;
 using solnerex.core.localization;
 using solnerex.core.match;
+using solnerex.core.match.messages.outgoing;
 using solnerex.core.match.messages;
 using solnerex.core.match.sequence.messages;
 using solnerex.core.session;
 using UnityEngine;
 using Xunit;
+using offlinePlay.offlineActions;
+using offlinePlay.offlineEntities;
+using solnerex.core.match.selection;
+using solnerex.core.match.selection.messages;
+using zen;
+using zen.attributes;
+using zen.enums;
+using zen.src.match.offlinePlay;
 
 namespace Game.Tests
 {
@@ -190,6 +200,323 @@ namespace Game.Tests
             {
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
             }
+        }
+
+        // The expansion from the start: Solo on the game-select menu with the expansion toggled on
+        // starts a two-player expansion match. For each rule in turn, the match's drawn rules are
+        // set the way it draws them, and the player is given what the rule needs through the
+        // match's own steps; the board offers the rule at its point of the turn and the match
+        // applies the answer, for two gift tokens: favor to honor, the emperor's exchange of two
+        // lanterns, a tile of the lake rotated, an emperor's dedication before the tile and a
+        // dedication at the end of the turn. Then a pavilion is built on a placed tile. Every other
+        // offer is declined, nothing throws, and when the player resigns tied on points, the one
+        // with more gift tokens is placed first.
+        [Fact]
+        public void ASoloExpansionMatchOffersAndAppliesEachRuleAndAPavilion()
+        {
+            zen.src.preferences.Prefs.ShowTutorialClient.Set(false);
+            ZenTests.bootFirstScene(() =>
+            {
+                var menus = typeof(zen.src.menus.DialogRenderer).Assembly;
+                var gameSelect = UnityEngine.Object.FindObjectOfType(menus.GetType("zen.src.menus.GameSelectMenu"));
+                gameSelect.GetType().GetMethod("PlayOfflineGame").Invoke(gameSelect, null);
+                var solo = UnityEngine.Object.FindObjectOfType(menus.GetType("zen.src.menus.SoloGameOpponentSelectMenu"));
+                Assert.True(PlayerLoop.RunUntil(() => ((UnityEngine.UI.Toggle[])solo.GetType().GetField("difficultyToggles").GetValue(solo)).Any(t => t.isOn), 200));
+                ((UnityEngine.UI.Toggle)solo.GetType().GetField("expansionToggle").GetValue(solo)).isOn = true;
+                solo.GetType().GetMethod("TwoPlayerGame").Invoke(solo, null);
+                Selection selection = null;
+                Assert.True(PlayerLoop.RunUntil(() => (selection = selection ?? UnityEngine.Object.FindObjectOfType<Selection>()) != null && selection.CurrentOffer != null, 600));
+
+                var thrown = new List<string>();
+                Action<string, LogType> heard = (text, type) => { if (type == LogType.Exception) thrown.Add(text); };
+                Debug.Logged += heard;
+                var match = UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>();
+                var human = (ZenOfflinePlayer)match.HumanPlayers.Single();
+                var data = UnityEngine.Object.FindObjectOfType<zen.match.ZenMatchData>();
+                var drag = UnityEngine.Object.FindObjectOfType<ZenClickAndDrag>();
+                var prompt = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.PromptRenderer>();
+                var anchors = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.AnchorProvider>();
+                Func<AttributeDefinition<int?>, OfflineEntity, int> held = (attribute, entity) => entity.GetAttributeValue(attribute, 0).Value;
+                Func<Colors, OfflineEntity> mine = colour => human.LanternPiles[colour];
+                // The match's own steps, run beside its turns so that the board sees them too.
+                Action<OfflineAction[]> arrange = steps => match.Run("arranged", new ChainedAction(steps));
+                // Lanterns of the colour the player can most easily hold the given number of, wild
+                // ones making up what the supply lacks.
+                var colours = new[] { Colors.White, Colors.Blue, Colors.Red, Colors.Green, Colors.Black, Colors.Orange, Colors.Purple };
+                Func<Colors> richest = () => colours.OrderByDescending(c => mine(c).Children.Count() + match.LanternPiles[c].Children.Count()).First();
+                Func<Colors, int, OfflineAction[]> give = (colour, count) => match.LanternPiles[colour].Children.Concat(match.LanternPiles[Colors.Rainbow].Children).Take(count - mine(colour).Children.Count())
+                    .Select(lantern => new Move(mine(lantern.GetAttributeValue(ZenAttributes.Color, Colors.White).Value)).Targeting(lantern)).ToArray();
+                var hand = new SelectionTests.BoardHand(selection);
+                // A tile without a platform, and a spot away from the pavilions, when there are.
+                hand.Tile = tiles => tiles.OrderBy(tile => match.Entities[tile].GetAttributeValue(ZenAttributes.HasPlatform, false).Value).First();
+                hand.Spot = spots => spots.OrderBy(at => match.Pond.TilesNextTo(new Coordinates(at.Item1, at.Item2)).Count(tile => tile.GetAttributeValue(ZenAttributes.PavilionPlayerOrientation, -1) >= 0)).First();
+
+                // The board's command for the offer has entered and waits for the player.
+                var commands = UnityEngine.Object.FindObjectOfType<zen.src.match.selection.components.ZenSelectionNodeCommandFactory>();
+                var fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                Func<ISelectionNode, bool> shown = node => typeof(solnerex.core.selection.SelectionNodeCommandFactory).GetField("currentNode", fields).GetValue(commands) == node
+                    && ((solnerex.core.selection.selectionNodeCommands.SelectionCommand)typeof(solnerex.core.selection.SelectionNodeCommandFactory).GetProperty("CurrentCommand", fields).GetValue(commands)).InIdle;
+                var rules = new[] { Rules.EndOfTurnDedication, Rules.FavorToHonor, Rules.EmperorExchange, Rules.RotateATile, Rules.EmperorDedication };
+                int stage = -1, asked = 0;
+                ISelectionNode last = null;
+                // What the answer to an offer did, checked once the match makes its next offer.
+                Action check = null;
+                ISelectionRoot checkedOffer = null;
+                var steps = new Queue<Action>();
+                var clicks = new Queue<EntityID>();
+                try
+                {
+                    Assert.True(PlayerLoop.RunUntil(() =>
+                    {
+                        var choice = selection.CurrentChoice;
+                        if (hand.Step() || choice == null || choice == last)
+                        {
+                            // One step once the offer's command has shown it and waits; a click on
+                            // what the command made clickable.
+                            if (steps.Count > 0 && shown(choice))
+                            {
+                                steps.Dequeue()();
+                            }
+                            else if (steps.Count == 0 && clicks.Count > 0 && drag.lastClicked == null && drag.ClickableContains(clicks.Peek()))
+                            {
+                                drag.lastClicked = data.Entities[clicks.Dequeue()];
+                            }
+                            return stage > rules.Length;
+                        }
+                        last = choice;
+                        if (check != null && selection.CurrentOffer != checkedOffer)
+                        {
+                            check();
+                            check = null;
+                            asked++;
+                        }
+                        var gift = held(ZenAttributes.GiftTokens, human);
+                        checkedOffer = check == null ? selection.CurrentOffer : checkedOffer;
+                        var points = held(ZenAttributes.Points, human);
+                        // The rule of this stage, until its offer is answered.
+                        var rule = asked == stage && stage < rules.Length ? rules[stage] : (Rules)0;
+                        if (choice is TilePlacementNode && asked > stage)
+                        {
+                            // The next rule, drawn with the one after it, and what it needs.
+                            rule = ++stage < rules.Length ? rules[stage] : (Rules)0;
+                            if (rule != 0)
+                                match.Playmat.Has(ZenAttributes.RuleList, new[] { rule, rules[(stage + 1) % rules.Length] });
+                            var colour = richest();
+                            if (rule == Rules.EndOfTurnDedication)
+                                arrange(give(colour, 4).Concat(new[] { new ChangeAttribute<int?>(ZenAttributes.GiftTokens, 20).Targeting(human) }).ToArray());
+                            else if (rule == Rules.FavorToHonor)
+                                arrange(new[] { new ChangeAttribute<int?>(ZenAttributes.FavorTokens, 1).Targeting(human) });
+                            else if (rule == Rules.EmperorExchange)
+                                arrange(new[] { new ChangeAttribute<int?>(ZenAttributes.FavorTokens, 2).Targeting(human) });
+                            else if (rule == Rules.EmperorDedication)
+                                arrange(give(colour, 5).Concat(new[] { new Move(match.DedicationPiles[DedicationTypes.Five_Of_A_Kind]).Targeting(match.DedicationPiles[DedicationTypes.Four_Of_A_Kind].Children.Last()) }).ToArray());
+                            else if (stage > rules.Length)
+                            {
+                                // Tied on points, more gift tokens and fewer favor tokens.
+                                var ai = match.Players.Single(player => player != human);
+                                arrange(new[] { new ChangeAttribute<int?>(ZenAttributes.Points, held(ZenAttributes.Points, ai)).Targeting(human), new ChangeAttribute<int?>(ZenAttributes.GiftTokens, held(ZenAttributes.GiftTokens, ai) + 1).Targeting(human),
+                                    new ChangeAttribute<int?>(ZenAttributes.FavorTokens, 0).Targeting(human), new ChangeAttribute<int?>(ZenAttributes.FavorTokens, 5).Targeting(ai) });
+                                match.Resign();
+                            }
+                        }
+                        else if (rule == Rules.FavorToHonor && choice.Kind == "FavorToHonor")
+                        {
+                            // The first choice button trades one favor token.
+                            var favor = held(ZenAttributes.FavorTokens, human);
+                            Assert.Equal(new[] { "None", "1", "2" }.Take(Math.Min(favor, 2) + 1), ((ICustomChoice)choice).Choices.Select(c => c.DisplayText));
+                            steps.Enqueue(() => anchors.FavorToHonorRoot.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke());
+                            check = () => Assert.Equal(new[] { favor - 1, points + 1, gift - 2 }, new[] { held(ZenAttributes.FavorTokens, human), held(ZenAttributes.Points, human), held(ZenAttributes.GiftTokens, human) });
+                        }
+                        else if (rule == Rules.EmperorExchange && choice is TradeTargetsNode && ((TradeTargetsNode)choice).CanMakeEmperorExchange)
+                        {
+                            // The emperor's exchange, then two lanterns of the supply and one of the hand.
+                            var trade = (TradeTargetsNode)choice;
+                            var taken = trade.ValidInBank.Select(id => match.Entities[id].GetAttributeValue(ZenAttributes.Color, Colors.White).Value).Where(c => c != Colors.Rainbow).Take(2).ToList();
+                            var given = trade.ValidInHand.Select(id => match.Entities[id].GetAttributeValue(ZenAttributes.Color, Colors.White).Value).First(c => !taken.Contains(c));
+                            var before = new[] { taken[0], taken[1], given }.Select(c => mine(c).Children.Count()).ToArray();
+                            var favor = held(ZenAttributes.FavorTokens, human);
+                            steps.Enqueue(() => anchors.EmperorExchangeChoiceRoot.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke());
+                            foreach (var pile in new[] { match.LanternPiles[taken[0]], match.LanternPiles[taken[1]], mine(given) })
+                                clicks.Enqueue(pile.EntityID);
+                            check = () => Assert.Equal(new[] { before[0] + 1, before[1] + 1, before[2] - 1, favor - 2, gift - 2 }, new[] { taken[0], taken[1], given }.Select(c => mine(c).Children.Count()).Concat(new[] { held(ZenAttributes.FavorTokens, human), held(ZenAttributes.GiftTokens, human) }));
+                        }
+                        else if (rule == Rules.RotateATile && choice is TileRotationNode)
+                        {
+                            // A tile of the lake clicked, turned once and confirmed.
+                            var tile = match.Entities[((TileRotationNode)choice).AvailableSelections.First()];
+                            var facing = held(ZenAttributes.Orientation, tile);
+                            clicks.Enqueue(tile.EntityID);
+                            check = () =>
+                            {
+                                Assert.NotEqual(facing, held(ZenAttributes.Orientation, tile));
+                                Assert.Equal(gift - 2, held(ZenAttributes.GiftTokens, human));
+                            };
+                        }
+                        else if (rule == Rules.RotateATile && choice.Kind == "RotateTileOrientationChoice")
+                        {
+                            steps.Enqueue(prompt.YesClicked);
+                        }
+                        else if ((rule == Rules.EmperorDedication || rule == Rules.EndOfTurnDedication) && choice is DedicationTargetsNode && ((DedicationTargetsNode)choice).AvailableSelections.Any(pile => data.Entities.IsEmperorDedicationPile(pile)) == (rule == Rules.EmperorDedication))
+                        {
+                            // An emperor's set before the tile, four of a kind after it; the colour
+                            // given for it pays.
+                            var set = match.DedicationPiles[rule == Rules.EmperorDedication ? DedicationTypes.Five_Of_A_Kind : DedicationTypes.Four_Of_A_Kind];
+                            var token = set.Children.First();
+                            var colour = colours.OrderByDescending(c => mine(c).Children.Count()).First();
+                            clicks.Enqueue(set.EntityID);
+                            clicks.Enqueue(mine(colour).EntityID);
+                            check = () => Assert.Equal(new object[] { human.Dedications, points + held(ZenAttributes.Points, token), gift - 2 }, new object[] { token.Parent, held(ZenAttributes.Points, human), held(ZenAttributes.GiftTokens, human) });
+                        }
+                        else if (asked == stage && stage == rules.Length && choice.Kind == "PlacePavilion")
+                        {
+                            // The pavilion built on the placed tile.
+                            var tile = match.Entities[((ICustomChoice)choice).SourceEntity];
+                            var left = held(ZenAttributes.PavilionsRemaining, human);
+                            steps.Enqueue(prompt.YesClicked);
+                            check = () => Assert.Equal(new[] { held(ZenAttributes.Orientation, human), left - 1 }, new[] { held(ZenAttributes.PavilionPlayerOrientation, tile), held(ZenAttributes.PavilionsRemaining, human) });
+                        }
+                        else if (choice.Kind == "PlacePavilion")
+                        {
+                            steps.Enqueue(prompt.NoClicked);
+                        }
+                        else if (!(choice is TilePlacementNode) && choice.Parent == null)
+                        {
+                            steps.Enqueue(prompt.SkipClicked);
+                        }
+                        return false;
+                    }, 30000));
+                }
+                finally
+                {
+                    Input.SetMouseButton(0, false);
+                    Debug.Logged -= heard;
+                }
+
+                // The standings, first the player tied on points with more gift tokens.
+                var panel = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameResultsRenderer>().GetComponentInChildren<Animator>(true).gameObject;
+                Assert.True(PlayerLoop.RunUntil(() => panel.activeSelf, 200));
+                Assert.Equal("You", panel.GetComponentsInChildren<UnityEngine.UI.Text>()[4].text);
+                Assert.Empty(thrown);
+            });
+        }
+
+        /// <summary>
+        /// A two-player expansion match on the managers alone, on fresh preferences, parked at the
+        /// player's first offer; the steps are given it, its player and the selections it sends
+        /// the player.
+        /// </summary>
+        static void expansionMatch(Action<ZenOfflineMatch, ZenOfflinePlayer, List<SelectionMessage>> steps)
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                var asked = new List<SelectionMessage>();
+                var host = ZenTests.offlineMatchHost();
+                host.AddComponent<NoChallenges>();
+                host.GetComponent<SessionProvider>().AddListener<SequenceMessage>(m => { if (m.Msg is SelectionMessage) asked.Add((SelectionMessage)m.Msg); });
+                CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, true));
+                ZenOfflineMatch match = null;
+                Assert.True(PlayerLoop.RunUntil(() => (match = match ?? UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>()) != null && asked.Any(), 500));
+                steps(match, (ZenOfflinePlayer)match.HumanPlayers.Single(), asked);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
+
+        /// <summary>A step of the match's turn run on a thread of its own; what it asks the player, if anything.</summary>
+        static SelectionMessage ask(ZenOfflineMatch match, List<SelectionMessage> asked, IEnumerable<OfflineAction> step)
+        {
+            var before = asked.Count;
+            match.Run("rule", new ChainedAction(step));
+            return asked.Count > before ? asked.Last() : null;
+        }
+
+        // The drawn rules at their costs: none is offered while its two gift tokens can't be paid
+        // (favor to honor, rotating a tile, the emperor's exchange and sets, the end of the turn's
+        // dedication). With two, the emperor's exchange of two lanterns that favor can't pay is
+        // refused, and a wild lantern for one favor token is taken; then no rule is offered again
+        // in that turn.
+        [Fact]
+        public void TheExpansionsRulesAreOfferedOnlyWhileTheirCostsCanBePaid()
+        {
+            expansionMatch((match, human, asked) =>
+            {
+                human.Has(ZenAttributes.GiftTokens, 1).Has(ZenAttributes.FavorTokens, 2);
+                foreach (var lantern in match.LanternPiles[Colors.Red].Children.Take(5).ToList())
+                    lantern.MoveTo(human.LanternPiles[Colors.Red]);
+                match.DedicationPiles[DedicationTypes.Four_Of_A_Kind].Children.First().MoveTo(match.DedicationPiles[DedicationTypes.Five_Of_A_Kind]);
+
+                match.Playmat.Has(ZenAttributes.RuleList, new[] { Rules.FavorToHonor, Rules.RotateATile });
+                Assert.Null(ask(match, asked, match.FavorToHonor(human)));
+                Assert.Null(ask(match, asked, match.RotateATile(human)));
+                match.Playmat.Has(ZenAttributes.RuleList, new[] { Rules.EmperorExchange, Rules.EndOfTurnDedication });
+                Assert.Null(ask(match, asked, match.Dedicate(human, true)));
+                var trade = Assert.IsType<TradeTargetsRequired>(ask(match, asked, match.Exchange(human)));
+                Assert.False(trade.CanMakeEmperorExchanges);
+                match.Write(new TradeTargets(trade));
+                match.Playmat.Has(ZenAttributes.RuleList, new[] { Rules.EmperorDedication, Rules.EmperorExchange });
+                var sets = Assert.IsType<ExpansionDedicationTargetsRequired>(ask(match, asked, match.Dedicate(human)));
+                Assert.Equal(new[] { match.DedicationPiles[DedicationTypes.Four_Of_A_Kind].EntityID }, sets.Requirements.Select(set => set.Dedication));
+                match.Write(new DedicationTargets(sets));
+
+                match.Playmat.Has(ZenAttributes.RuleList, new[] { Rules.EmperorExchange, Rules.FavorToHonor });
+                human.Has(ZenAttributes.GiftTokens, 2).Has(ZenAttributes.FavorTokens, 1);
+                Func<int[]> held = () => new[] { Colors.Blue, Colors.Green, Colors.Red, Colors.Rainbow }.Select(colour => human.LanternPiles[colour].Children.Count())
+                    .Concat(new[] { human.GetAttributeValue(ZenAttributes.FavorTokens, 0).Value, human.GetAttributeValue(ZenAttributes.GiftTokens, 0).Value }).ToArray();
+                var before = held();
+                trade = Assert.IsType<TradeTargetsRequired>(ask(match, asked, match.Exchange(human)));
+                Assert.True(trade.CanMakeEmperorExchanges);
+                match.Write(new TradeTargets(trade, match.LanternPiles[Colors.Blue].EntityID, match.LanternPiles[Colors.Green].EntityID, human.LanternPiles[Colors.Red].EntityID));
+                Assert.Equal(before, held());
+                trade = Assert.IsType<TradeTargetsRequired>(ask(match, asked, match.Exchange(human)));
+                match.Write(new TradeTargets(trade, match.LanternPiles[Colors.Rainbow].EntityID, human.LanternPiles[Colors.Red].EntityID));
+                Assert.Equal(new[] { before[0], before[1], before[2] - 1, before[3] + 1, 0, 0 }, held());
+                human.Has(ZenAttributes.GiftTokens, 2).Has(ZenAttributes.FavorTokens, 1);
+                Assert.Null(ask(match, asked, match.FavorToHonor(human)));
+            });
+        }
+
+        // Pavilions at their edges: a placed tile next to a pavilion (the emperor's, on the
+        // starting tile) or with a platform gets no pavilion, nor does a player with none left;
+        // elsewhere the player may build one, which gives a gift token for a placement that
+        // matched. A match against it gives the matching player a gift token, not favor, and its
+        // owner one too.
+        [Fact]
+        public void APavilionIsBuiltAwayFromPavilionsAndPlatformsAndPaysGiftTokensAlsoToItsOwner()
+        {
+            expansionMatch((match, human, asked) =>
+            {
+                var ai = (ZenOfflinePlayer)match.Players.Single(player => player != human);
+                Func<bool, Coordinates, OfflineEntity> lay = (platform, at) =>
+                {
+                    var tile = match.Deck.Children.First(card => card.GetAttributeValue(ZenAttributes.HasPlatform, false).Value == platform);
+                    tile.Has(ZenAttributes.Coordinates, at);
+                    return tile.MoveTo(match.Pond, -1);
+                };
+                Func<OfflineEntity, AttributeDefinition<int?>, int> held = (entity, attribute) => entity.GetAttributeValue(attribute, 0).Value;
+
+                Assert.Null(ask(match, asked, match.PlacePavilion(human, lay(false, new Coordinates(0, 1)), true)));
+                Assert.Null(ask(match, asked, match.PlacePavilion(human, lay(true, new Coordinates(5, 5)), true)));
+                var built = lay(false, new Coordinates(-5, -5));
+                var before = new[] { held(human, ZenAttributes.PavilionsRemaining), held(human, ZenAttributes.GiftTokens) };
+                var choice = Assert.IsType<CustomChoiceRequired>(ask(match, asked, match.PlacePavilion(human, built, true)));
+                Assert.Equal("PlacePavilion", choice.Kind);
+                match.Write(new GameCustomChoice(match.GameID, 0, choice.Counter));
+                Assert.Equal(new[] { held(human, ZenAttributes.Orientation), before[0] - 1, before[1] + 1 }, new[] { held(built, ZenAttributes.PavilionPlayerOrientation), held(human, ZenAttributes.PavilionsRemaining), held(human, ZenAttributes.GiftTokens) });
+                human.Has(ZenAttributes.PavilionsRemaining, 0);
+                Assert.Null(ask(match, asked, match.PlacePavilion(human, lay(false, new Coordinates(5, -5)), true)));
+
+                // The AI's tile beside the pavilion, turned so that a side matches it.
+                var at = new Coordinates(-5, -4);
+                var placement = match.Deck.Children.SelectMany(tile => Enumerable.Range(0, 4).Select(facing => new TilePlacement(match.GameID, tile.EntityID, at.x, at.y, facing)))
+                    .First(play => match.Pond.GetRewardsForPlay(ai, match.Entities[play.tile], at, play.orientation).Any(reward => reward.Item2 == built));
+                var rewarded = new[] { held(ai, ZenAttributes.GiftTokens), held(ai, ZenAttributes.FavorTokens), held(human, ZenAttributes.GiftTokens) };
+                Assert.Null(ask(match, asked, match.TileSelectionFinished(ai, placement)));
+                Assert.Equal(new[] { rewarded[0] + 1, rewarded[1], rewarded[2] + 1 }, new[] { held(ai, ZenAttributes.GiftTokens), held(ai, ZenAttributes.FavorTokens), held(human, ZenAttributes.GiftTokens) });
+            });
         }
 
         // The tutorial from the start: Solo on the game-select menu asks whether to play the

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using solnerex.core.match;
+using solnerex.core.match.messages;
 using solnerex.core.match.selection;
 using solnerex.core.session;
 using UnityEngine;
@@ -187,7 +188,8 @@ namespace Game.Tests
                 var menus = GameObject.Find("Menus");
                 solnerex.core.match.selection.Selection selection = null;
                 zen.src.match.selection.messages.GameResults results = null;
-                main.GetComponent<SessionProvider>().AddListener<SequenceMessage>(m => results = results ?? m.Msg as zen.src.match.selection.messages.GameResults);
+                var sent = new List<IGameMessage>();
+                main.GetComponent<SessionProvider>().AddListener<SequenceMessage>(m => { sent.Add(m.Msg); results = results ?? m.Msg as zen.src.match.selection.messages.GameResults; });
                 Debug.Logged += heard;
 
                 CommandUtil.Execute(new zen.src.match.offlinePlay.StartOfflineMatch(2, new[] { "You" }, false, 5, false));
@@ -198,41 +200,15 @@ namespace Game.Tests
                 // The match sent its state first: the playmat's match data holds its players.
                 var data = UnityEngine.Object.FindObjectOfType<zen.match.ZenMatchData>();
                 Assert.Equal(match.Players.Select(p => p.AccountID).OrderBy(a => a.ToString()), data.Entities.Players.Select(p => p.Player.OwningPlayerID).OrderBy(a => a.ToString()));
-                var drag = UnityEngine.Object.FindObjectOfType<ZenClickAndDrag>();
-                var pond = UnityEngine.Object.FindObjectOfType<zen.src.zen.match.pile.PondArea>().transform;
                 var prompt = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.PromptRenderer>();
                 var shown = prompt.GetComponentInChildren<Animator>(true);
-                int placed = 0, skipped = 0, drops = 0;
-                Tuple<int, int> at = null;
-                var hints = new CoordinateHintRenderer[0];
+                int skipped = 0;
+                // The first tile is let go over (40, 40), not offered, and goes back to the hand.
+                var hand = new BoardHand(selection);
+                hand.Spot = spots => hand.Drops == 0 ? Tuple.Create(40, 40) : spots.Last();
                 Assert.True(PlayerLoop.RunUntil(() =>
                 {
-                    var choice = selection.CurrentChoice;
-                    var tiles = choice is TilePlacementNode ? ((TilePlacementNode)choice).AvailableSelections : Enumerable.Empty<solnerex.core.match.EntityID>();
-                    if (tiles.Any() && drag.dragging == null && drag.dropped == null)
-                    {
-                        // A tile is picked up from the hand and held.
-                        Input.SetMouseButton(0, true);
-                        drag.dragging = data.Entities[tiles.First()];
-                        hints = UnityEngine.Object.FindObjectsOfType<CoordinateHintRenderer>();
-                    }
-                    else if (choice is CoordinateNode && drag.dragging != null && UnityEngine.Object.FindObjectsOfType<CoordinateHintRenderer>().Except(hints).Count(h => h.transform.parent == pond) == ((CoordinateNode)choice).validSelections.Count())
-                    {
-                        // Once the pond shows a hint at each offered spot, the tile is held over
-                        // the last one and let go there; the first is let go over (40, 40), not
-                        // offered, and goes back to the hand.
-                        at = drops == 0 ? Tuple.Create(40, 40) : ((CoordinateNode)choice).validSelections.Last();
-                        var spot = pond.TransformPoint(new Vector3(at.Item1, 0, at.Item2));
-                        if (Input.GetMouseButton(0) && Vector3.Distance(drag.droppedAt, spot) < 0.25f)
-                        {
-                            Input.SetMouseButton(0, false);
-                            if (drops++ > 0)
-                                placed++;
-                        }
-                        else
-                            Input.mousePosition = Camera.main.WorldToScreenPoint(spot);
-                    }
-                    else if ((selection.CurrentOffer is TradeTargetsNode || selection.CurrentOffer is DedicationTargetsNode) && shown.gameObject.activeSelf)
+                    if (!hand.Step() && (selection.CurrentOffer is TradeTargetsNode || selection.CurrentOffer is DedicationTargetsNode) && shown.gameObject.activeSelf)
                     {
                         // The exchange or dedication is declined from its prompt.
                         prompt.SkipClicked();
@@ -242,9 +218,12 @@ namespace Game.Tests
                 }, 20000));
 
                 Assert.Empty(thrown);
-                Assert.Equal(11, placed);
+                Assert.Equal(11, hand.Drops - 1);
                 Assert.Equal(22 + 1, match.Pond.Children.Count());
                 Assert.True(skipped > 0);
+                // A match without the expansion offers none of its rules, pavilions or gift tokens.
+                Assert.DoesNotContain(sent, m => m is TileRotationRequired || m is CustomChoiceRequired || m is ExpansionDedicationTargetsRequired || (m is TradeTargetsRequired && ((TradeTargetsRequired)m).CanMakeEmperorExchanges));
+                Assert.All(match.Players, p => Assert.Equal(0, p.GetAttributeValue(zen.attributes.ZenAttributes.GiftTokens, 0)));
                 var standings = match.GetGameNameScoreList();
                 Assert.Contains(standings, s => s.Name == "You");
                 Assert.Equal(match.Players.Select(p => p.GetAttributeValue(zen.attributes.ZenAttributes.Points, 0).Value).OrderBy(v => v), results.results.Select(r => r.Score).OrderBy(v => v));
@@ -257,6 +236,57 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
                 PlayerLoop.Reset();
                 L.Localizer = localizer;
+            }
+        }
+        /// <summary>
+        /// The player's hand over the board as they place a tile: each frame's Step picks the
+        /// offered tile up from the hand, and once the pond shows a hint at each offered spot holds
+        /// it over the spot and lets it go there; it says whether it was placing a tile.
+        /// </summary>
+        internal sealed class BoardHand
+        {
+            private readonly Selection selection;
+            private readonly ZenClickAndDrag drag = UnityEngine.Object.FindObjectOfType<ZenClickAndDrag>();
+            private readonly zen.match.ZenMatchData data = UnityEngine.Object.FindObjectOfType<zen.match.ZenMatchData>();
+            private readonly Transform pond = UnityEngine.Object.FindObjectOfType<zen.src.zen.match.pile.PondArea>().transform;
+            private CoordinateHintRenderer[] hints = new CoordinateHintRenderer[0];
+            public Func<IList<EntityID>, EntityID> Tile = tiles => tiles.First();
+            public Func<IList<Tuple<int, int>>, Tuple<int, int>> Spot = spots => spots.Last();
+            public int Drops;
+
+            public BoardHand(Selection selection)
+            {
+                this.selection = selection;
+            }
+
+            public bool Step()
+            {
+                var choice = selection.CurrentChoice;
+                if (choice is TilePlacementNode && drag.dragging == null && drag.dropped == null)
+                {
+                    // A tile is picked up from the hand and held.
+                    Input.SetMouseButton(0, true);
+                    drag.dragging = data.Entities[Tile(((TilePlacementNode)choice).AvailableSelections)];
+                    hints = UnityEngine.Object.FindObjectsOfType<CoordinateHintRenderer>();
+                    return true;
+                }
+                var spots = choice is CoordinateNode ? ((CoordinateNode)choice).validSelections.ToList() : null;
+                if (spots == null || drag.dragging == null || UnityEngine.Object.FindObjectsOfType<CoordinateHintRenderer>().Except(hints).Count(h => h.transform.parent == pond) != spots.Count)
+                {
+                    return false;
+                }
+                var at = Spot(spots);
+                var spot = pond.TransformPoint(new Vector3(at.Item1, 0, at.Item2));
+                if (Input.GetMouseButton(0) && Vector3.Distance(drag.droppedAt, spot) < 0.25f)
+                {
+                    Input.SetMouseButton(0, false);
+                    Drops++;
+                }
+                else
+                {
+                    Input.mousePosition = Camera.main.WorldToScreenPoint(spot);
+                }
+                return true;
             }
         }
     }
