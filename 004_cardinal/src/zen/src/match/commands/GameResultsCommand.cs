@@ -4,8 +4,12 @@ using System.Linq;
 using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match.commands;
+using offlineChallenges.events;
+using zen.attributes;
 using zen.data;
+using zen.enums;
 using zen.match;
+using zen.src.challenges.events;
 using zen.src.match.monobehaviours;
 using zen.src.match.monobehaviours.renderers.dialogs;
 using zen.src.match.selection.messages;
@@ -14,7 +18,9 @@ namespace zen.src.match.commands {
     /// <summary>
     /// The match's results: the standings panel shows the players in place order (most points,
     /// ties to the most gift tokens, which only the expansion gives, then the most favor tokens,
-    /// then the most lanterns), and its done button leaves the match for the menus.
+    /// then the most lanterns), and its done button leaves the match for the menus. Played after
+    /// the whole match, it ends the match for the challenges, won by the player placed first, and
+    /// keeps the match's progress.
     /// </summary>
     public class GameResultsCommand : Command {
 
@@ -34,6 +40,9 @@ namespace zen.src.match.commands {
                 .ThenByDescending(entry => entry.Lanterns)
                 .Select(entry => Tuple.Create(entry.AccountID, entry.Score))
                 .ToArray();
+            new ZenMatchEndedEvent(ranking[0].Item1 == data.Player1AccountID, ranking.First(entry => entry.Item1 == data.Player1AccountID).Item2,
+                data.Entities.Playmat.GetAttribute<Rules[]>(ZenAttributes.RuleList).Value != null).Fire();
+            new SaveProgressEvent().Fire();
             var standings = Finder.FindOrThrow<GameResultsRenderer>();
             standings.DialogClosed.AddListener(() => Finder.FindOrThrow<HasResignedDialogRenderer>().GoToMenus());
             standings.SetRanking(ranking, results.eloChange, results.newEloRating);

@@ -21,6 +21,7 @@ using zen.src.match.offlinePlay.entities;
 using zen.src.match.offlinePlay.zen;
 using zen.src.match.offlinePlay.airestrictions;
 using zen.src.match.selection.messages;
+using zen.src.challenges.definitions;
 using zen.src.challenges.events;
 using solnerex.core.match.selection.messages;
 
@@ -226,29 +227,31 @@ namespace zen.src.match.offlinePlay
 		#region Turns
 
         /// <summary>
-        /// One turn: the player places a tile from their hand next to the pond, everyone takes the
-        /// lanterns the placement gives them, the player makes their dedications and draws a tile.
-        /// With the expansion the player dedicates before placing, as the client asks it, may build
-        /// a pavilion on the placed tile and may use one of the two drawn rules, each at its point
-        /// of the turn.
+        /// One turn, passed to the player: they may exchange lanterns and make their dedications
+        /// (before the tile, as the client asks them), then place a tile from their hand next to
+        /// the pond, everyone takes the lanterns the placement gives them, and the player draws a
+        /// tile. A player with no tile left, in the last round, only exchanges and dedicates.
+        /// With the expansion the player may build a pavilion on the placed tile and may use one
+        /// of the two drawn rules, each at its point of the turn.
         /// </summary>
         public IEnumerable<OfflineAction> PlayerTurn(ZenOfflinePlayer player)
         {
-            yield return new ChangeAttribute<AccountID>(ZenAttributes.CurrentTurnPlayer, player.AccountID).Targeting(Playmat);
+            yield return new SequenceAction("PassToPlayer", new ChangeAttribute<AccountID>(ZenAttributes.CurrentTurnPlayer, player.AccountID).Targeting(Playmat));
             if (Playmat.GetAttributeValue(ZenAttributes.UsedExpansionRuleThisTurn, false).Value)
             {
                 yield return new ChangeAttribute<bool?>(ZenAttributes.UsedExpansionRuleThisTurn, false).Targeting(Playmat);
             }
-            foreach (var action in Exchange(player))
+            foreach (var action in Exchange(player).Concat(FavorToHonor(player)).Concat(Dedicate(player)))
             {
                 yield return action;
             }
-            if (isExpansion)
+            if (!player.Hand.Children.Any())
             {
-                foreach (var action in FavorToHonor(player).Concat(Dedicate(player)).Concat(RotateATile(player)))
-                {
-                    yield return action;
-                }
+                yield break;
+            }
+            foreach (var action in RotateATile(player))
+            {
+                yield return action;
             }
             yield return new OfflineMessageAction(new TilePlacementRequired
             {
@@ -261,7 +264,7 @@ namespace zen.src.match.offlinePlay
             {
                 yield return action;
             }
-            foreach (var action in Dedicate(player, isExpansion))
+            foreach (var action in Dedicate(player, true))
             {
                 yield return action;
             }
@@ -331,12 +334,9 @@ namespace zen.src.match.offlinePlay
                         yield return action;
                     }
                 }
-                yield return new Move(LanternPiles[hand.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(hand.Children.First());
-                foreach (var pile in bank)
-                {
-                    yield return new Move(player.LanternPiles[pile.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(pile.Children.First());
-                }
-                yield return new ChangeAttribute<int?>(ZenAttributes.FavorTokens, favor - cost).Targeting(player);
+                yield return new[] { new Move(LanternPiles[hand.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(hand.Children.First()) }
+                    .Concat(bank.Select(pile => new Move(player.LanternPiles[pile.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(pile.Children.First())))
+                    .Concat(new[] { new ChangeAttribute<int?>(ZenAttributes.FavorTokens, favor - cost).Targeting(player) }).AsSequence("TradeCards");
             }
         }
 
@@ -409,9 +409,25 @@ namespace zen.src.match.offlinePlay
             var rewards = Pond.GetRewardsForPlay(player, tile, coordinates, placement.orientation);
             // The board is told where the tile lies and how it is turned, as the rotate a tile rule
             // and the placements after it read them.
-            yield return new ChangeAttribute<Coordinates>(ZenAttributes.Coordinates, coordinates).Targeting(tile);
-            yield return new ChangeAttribute<int?>(ZenAttributes.Orientation, placement.orientation).Targeting(tile);
-            yield return new Move(Pond, -1).Targeting(tile);
+            yield return new SequenceAction("PlacePondTile", new ChangeAttribute<Coordinates>(ZenAttributes.Coordinates, coordinates).Targeting(tile),
+                new ChangeAttribute<int?>(ZenAttributes.Orientation, placement.orientation).Targeting(tile), new Move(Pond, -1).Targeting(tile));
+            yield return Payout(player, rewards).AsSequence("PondTilePayout");
+            foreach (var action in PlacePavilion(player, tile, rewards.Any(reward => reward.Item4)))
+            {
+                yield return action;
+            }
+        }
+
+        /// <summary>
+        /// What a placement pays, reward by reward: the lantern while the supply has one, and for a
+        /// match the favor or gift tokens. The challenges of the human players count the tokens it
+        /// gave them and, when a human placed the tile, the opponents it left without the lantern
+        /// of the side facing them, its supply being out. (The client can't count the tokens: the
+        /// players' attributes it was sent with the game's state are this match's own.)
+        /// </summary>
+        private IEnumerable<OfflineAction> Payout(ZenOfflinePlayer player, List<Tuple<ZenOfflinePlayer, OfflineEntity, Colors, bool>> rewards)
+        {
+            int blocked = 0, favor = 0, gifts = 0;
             foreach (var reward in rewards)
             {
                 var supply = LanternPiles[reward.Item3];
@@ -419,23 +435,38 @@ namespace zen.src.match.offlinePlay
                 {
                     yield return new Move(reward.Item1.LanternPiles[reward.Item3]).Targeting(supply.Children.First());
                 }
+                else if (reward.Item1 != player && !reward.Item4)
+                {
+                    blocked++;
+                }
                 var pavilion = reward.Item2 == null ? -1 : reward.Item2.GetAttributeValue(ZenAttributes.PavilionPlayerOrientation, -1).Value;
                 if (pavilion >= 0)
                 {
                     yield return new ModifyAttribute(ZenAttributes.GiftTokens, 1).Targeting(reward.Item1);
+                    gifts += reward.Item1 is IOfflineAIPlayer ? 0 : 1;
                     foreach (var owner in Players.Where(other => other != reward.Item1 && other.GetAttributeValue(ZenAttributes.Orientation, 0) == pavilion))
                     {
                         yield return new ModifyAttribute(ZenAttributes.GiftTokens, 1).Targeting(owner);
+                        gifts += owner is IOfflineAIPlayer ? 0 : 1;
                     }
                 }
                 else if (reward.Item2 != null)
                 {
                     yield return new ChangeAttribute<int?>(ZenAttributes.FavorTokens, reward.Item1.GetAttributeValue(ZenAttributes.FavorTokens, 0) + 1).Targeting(reward.Item1);
+                    favor += reward.Item1 is IOfflineAIPlayer ? 0 : 1;
                 }
             }
-            foreach (var action in PlacePavilion(player, tile, rewards.Any(reward => reward.Item4)))
+            if (favor > 0)
             {
-                yield return action;
+                new ReceiveFavorTokensEvent(favor).Fire();
+            }
+            if (gifts > 0)
+            {
+                new ReceiveGiftTokensEvent(gifts).Fire();
+            }
+            if (blocked > 0 && !(player is IOfflineAIPlayer))
+            {
+                new BlockedOpponentLanternRewards(blocked).Fire();
             }
         }
 
@@ -468,6 +499,10 @@ namespace zen.src.match.offlinePlay
             if (matched)
             {
                 yield return new ModifyAttribute(ZenAttributes.GiftTokens, 1).Targeting(player);
+                if (!(player is IOfflineAIPlayer))
+                {
+                    new ReceiveGiftTokensEvent(1).Fire();
+                }
             }
         }
 
@@ -564,13 +599,10 @@ namespace zen.src.match.offlinePlay
                         yield return action;
                     }
                 }
-                foreach (var lantern in paid)
-                {
-                    yield return new Move(LanternPiles[lantern.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(lantern);
-                }
                 var token = DedicationPiles[type].Children.First();
-                yield return new Move(player.Dedications).Targeting(token);
-                yield return new ChangeAttribute<int?>(ZenAttributes.Points, player.GetAttributeValue(ZenAttributes.Points, 0) + token.GetAttributeValue(ZenAttributes.Points, 0)).Targeting(player);
+                yield return paid.Select(lantern => new Move(LanternPiles[lantern.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(lantern))
+                    .Concat(new[] { new Move(player.Dedications).Targeting(token), new ChangeAttribute<int?>(ZenAttributes.Points, player.GetAttributeValue(ZenAttributes.Points, 0) + token.GetAttributeValue(ZenAttributes.Points, 0)).Targeting(player) })
+                    .AsSequence("DedicateLanterns");
                 if (endOfTurn)
                 {
                     yield break;
@@ -616,22 +648,12 @@ namespace zen.src.match.offlinePlay
         }
 
         /// <summary>
-        /// The game's end for the challenges of the human players, whose match progress is then
-        /// kept, and the final standings: every player's points, favor tokens and lanterns.
+        /// The final standings: every player's points, favor tokens and lanterns (the client ends
+        /// the match for the challenges once it has played the match up to them).
         /// </summary>
         public override OfflineAction GetGameResults()
         {
-            return new ChainedAction(new AnonymousAction(context =>
-            {
-                var standings = GetGameNameScoreList();
-                var best = standings.Max(pair => pair.Score);
-                foreach (var human in HumanPlayers)
-                {
-                    var points = human.GetAttributeValue(ZenAttributes.Points, 0).Value;
-                    new ZenMatchEndedEvent(points == best, points, isExpansion).Fire();
-                }
-                new offlineChallenges.events.SaveProgressEvent().Fire();
-            }), new global::zen.src.match.selection.messages.GameResults { results = Players.Cast<ZenOfflinePlayer>().Select(p => new GameResultsEntry(p.AccountID, p.GetAttributeValue(ZenAttributes.Points, 0).Value, p.GetAttributeValue(ZenAttributes.FavorTokens, 0).Value, p.LanternPiles.Values.Sum(pile => pile.Children.Count()))).ToArray() }.Send());
+            return new global::zen.src.match.selection.messages.GameResults { results = Players.Cast<ZenOfflinePlayer>().Select(p => new GameResultsEntry(p.AccountID, p.GetAttributeValue(ZenAttributes.Points, 0).Value, p.GetAttributeValue(ZenAttributes.FavorTokens, 0).Value, p.LanternPiles.Values.Sum(pile => pile.Children.Count()))).ToArray() }.Send();
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace zen.src.match.offlinePlay.actions
 {
     /// <summary>
     /// The whole offline match: the game's state, the scenario setup, the deal, turns in seat order until every
-    /// hand is empty, then the game results.
+    /// hand is empty, a last round of turns, then the game results.
     /// </summary>
     public class MatchAction : OfflineAction
     {
@@ -42,7 +42,8 @@ namespace zen.src.match.offlinePlay.actions
                 yield return new Move(player.Hand).Targeting(new TakeFrom(3, match.Deck));
             }
 
-            // A player whose hand is empty has no turn left; the match ends when no one has one.
+            // A player whose hand is empty places no more tiles; once no one has one, everyone has
+            // a last turn to exchange and make dedications, as the tutorial tells at the end.
             while (players.Any(player => ((ZenOfflinePlayer)player).Hand.Children.Any()))
             {
                 foreach (ZenOfflinePlayer player in players.Where(player => ((ZenOfflinePlayer)player).Hand.Children.Any()))
@@ -52,6 +53,10 @@ namespace zen.src.match.offlinePlay.actions
                         yield return action;
                     }
                 }
+            }
+            foreach (var action in players.SelectMany(player => match.PlayerTurn((ZenOfflinePlayer)player)))
+            {
+                yield return action;
             }
 
             yield return match.GetGameResults();

@@ -20,14 +20,15 @@ namespace zen.src.match.offlinePlay.actions
 
 		/// <summary>
 		/// Sends the game as the server sends its state: the playmat with all under it, and the
-		/// accounts of its players in seat order.
+		/// accounts of its players, those playing at this device first: no account the client is
+		/// logged in with sits at an offline match, so it views the match from the first one.
 		/// </summary>
 		public override IEnumerable<OfflineAction> execute ()
 		{
 			yield return new OfflineMessageAction(new SerializedGameState
 			{
 				Entities = playmat.Serialize(),
-				PlayerAccounts = playmat.Children.OfType<OfflinePlayerEntity>().Select(player => player.AccountID).ToArray(),
+				PlayerAccounts = playmat.Children.OfType<OfflinePlayerEntity>().OrderBy(player => player is IOfflineAIPlayer).Select(player => player.AccountID).ToArray(),
 			});
 		}
 	}

@@ -68,8 +68,8 @@ namespace zen.src.match.sequences.zenCommands
 				}
 			}
 				
-			// Fire Wild Lanterns for Last Dedication.
-			if(wildLanternsUsed > 0)
+			// Fire Wild Lanterns for Last Dedication, the player's own.
+			if(wildLanternsUsed > 0 && playerWasInSequence)
 				new UsedWildLanternsForDedicationEvent (wildLanternsUsed).Fire ();
 
 			// Fire Lantern for Dedication for Player!

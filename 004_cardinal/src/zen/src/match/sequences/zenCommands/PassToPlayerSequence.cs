@@ -1,6 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using cardinal.src.match.sequences;
+using solnerex.core;
+using solnerex.core.account;
 using solnerex.core.commands;
 using solnerex.core.match.commands;
 using solnerex.core.match.sequence;
@@ -16,12 +18,14 @@ using zen.src.challenges.events;
 using zen.enums;
 using zen.match;
 using zen.attributes;
+using zen.data;
 
 namespace zen.src.match.sequences.zenCommands
 {
 	/// <summary>
-	/// Yields one frame per command in the sequence without executing any of them, so three
-	/// commands take three frames.
+	/// The turn passing to a player: runs the sequence's commands one after another and starts the
+	/// player's turn with no tile placed yet; a turn of player one starts for the challenges too,
+	/// with the lanterns they hold by colour.
 	/// </summary>
 	public class PassToPlayerSequence : ZenSequence
 	{
@@ -34,7 +38,21 @@ namespace zen.src.match.sequences.zenCommands
 		{
 			foreach (var command in sequence)
 			{
-				yield return null;
+				yield return command.Execute ();
+			}
+
+			var data = Finder.FindOrThrow<ZenMatchData> ();
+			var player = data.Entities.GetPlayerEntities (data.Entities.Playmat.GetAttribute<AccountID> (ZenAttributes.CurrentTurnPlayer).Value);
+			player.Player.GetOne<PlayerData> ().PlacedTileThisTurn = false;
+			if (player == data.Entities.Player1)
+			{
+				new TurnStartedEvent ().Fire ();
+				new BeginATurnWithLanternsEvent (new Dictionary<Colors, int> {
+					{ Colors.White, player.LanternsWhite.Children.Count }, { Colors.Blue, player.LanternsBlue.Children.Count },
+					{ Colors.Red, player.LanternsRed.Children.Count }, { Colors.Green, player.LanternsGreen.Children.Count },
+					{ Colors.Black, player.LanternsBlack.Children.Count }, { Colors.Orange, player.LanternsOrange.Children.Count },
+					{ Colors.Purple, player.LanternsPurple.Children.Count }, { Colors.Rainbow, player.LanternsWild == null ? 0 : player.LanternsWild.Children.Count },
+				}).Fire ();
 			}
 		}
 	}

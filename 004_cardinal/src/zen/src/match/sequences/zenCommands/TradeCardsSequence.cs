@@ -1,23 +1,27 @@
 using cardinal.src.match.sequences;
 using solnerex.core;
 using solnerex.core.commands;
+using solnerex.core.match;
 using solnerex.core.match.commands;
 using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.sequence;
 using solnerex.core.platform;
 using System.Collections;
 using System.Collections.Generic;
+using zen.attributes;
 using zen.enums;
 using zen.match;
 using zen.src.challenges.definitions;
+using zen.src.challenges.events;
 using zen.src.match.animations.commands;
 using zen.src.match.monobehaviours;
 
 namespace zen.src.match.sequences.zenCommands
 {
 	/// <summary>
-	/// Plays a card trade, then reports a challenge event for each card the player receives and a
-	/// lantern event sorted by the colors received.
+	/// Plays a card trade, then reports a challenge event for each card the player receives (and
+	/// for the last one of a colour taken from the supply) and a lantern event sorted by the
+	/// colors received.
 	/// </summary>
 	public class TradeCardsSequence : ZenSequence
 	{
@@ -29,6 +33,13 @@ namespace zen.src.match.sequences.zenCommands
 		// OVERRIDE - Map colors on exchange.
 		protected override IEnumerator executeSequence ()
 		{
+			// Where each lantern comes from, for the last one of a colour taken from the supply.
+			var sources = new Dictionary<EntityMovedCommand, EntityComponent> ();
+			foreach (var move in GetAll<EntityMovedCommand> ())
+			{
+				sources[move] = move.Entity.Parent;
+			}
+
 			yield return CommandUtil.Execute (new ZenSerialSequenceCommand (sequence, context));
 
 			var colors = new Dictionary<Colors, int> ();
@@ -46,6 +57,10 @@ namespace zen.src.match.sequences.zenCommands
 						// One exchange event per card that lands in any player pile, whatever its
 						// color.
 						new MadeExchangeEvent (1).Fire ();
+						if (sources[command].Children.Count == 0)
+						{
+							new LastBankLanternTaken (command.Entity.GetAttribute<Colors?> (ZenAttributes.Color).Value.GetValueOrDefault ()).Fire ();
+						}
 						if (data.Entities.Player1.LanternsBlack.EntityID == command.DestinationID)
 						{
 							// Dictionary.Add throws on a duplicate key, so receiving two lanterns
