@@ -69,14 +69,15 @@ namespace zen.src.challenges {
     public override UnityEvent ChallengeCompleted { get { return challengeCompleted; } }
 
     /// <summary>
-    /// The challenges already completed and checked, in queue order, then the first one that is
-    /// not; recomputed on every enumeration.
+    /// The challenges whose completion has been shown, in queue order, then the first one whose
+    /// completion has not (progress they make after it does not hide the next); recomputed on
+    /// every enumeration.
     /// </summary>
     public override IEnumerable<ChallengeDefinition> ActiveChallenges {
       get {
         foreach (ChallengeDefinition challenge in Challenges) {
           yield return challenge;
-          if (!(challenge.HasBeenChecked && challenge.Completed)) {
+          if (!challenge.LastCheckedProgressCompleted) {
             yield break;
           }
         }

@@ -10,8 +10,8 @@ namespace zen.src.menus
 {
     /// <summary>
     /// Opens the challenge dialog over the current one, counts each active challenge up from the
-    /// progress last shown, then brings in the challenges that follow the completed ones. With
-    /// lockUntilCounted the dialog cannot be closed before the counting ends.
+    /// progress last shown and keeps it as shown, then brings in the challenges that follow the
+    /// completed ones. With lockUntilCounted the dialog cannot be closed before the counting ends.
     /// </summary>
     public class ShowAndUpdateChallengeDialog : Command
     {
@@ -37,6 +37,8 @@ namespace zen.src.menus
             dialog.DoneButtonActive(!lockUntilCounted);
 
             yield return CommandUtil.Execute(dialog.CountUpChallenges(shown));
+            // What was counted up is kept as shown, past the next match's reload of the progress.
+            challenges.SaveProgress();
             yield return CommandUtil.Execute(dialog.ShowNewChallenges(shown, challenges.ActiveChallenges.ToList()));
             dialog.DoneButtonActive(true);
         }
