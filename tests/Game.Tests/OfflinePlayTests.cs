@@ -27,6 +27,7 @@ using zen;
 using zen.attributes;
 using zen.enums;
 using zen.src.match.offlinePlay;
+using zen.src.match.offlinePlay.airestrictions;
 
 namespace Game.Tests
 {
@@ -397,6 +398,86 @@ namespace Game.Tests
                 Assert.True(PlayerLoop.RunUntil(() => panel.activeSelf, 200));
                 Assert.Equal("You", panel.GetComponentsInChildren<UnityEngine.UI.Text>()[4].text);
                 Assert.Empty(thrown);
+            });
+        }
+
+        // What the challenges count, in a solo match from the start whose player has the
+        // challenges up to 140 done, so that each of them still counts what it scores: beside the
+        // player's first turn the match's own steps are run on arranged lanterns and tiles, and the
+        // board plays what they send. A turn starts with the lanterns held by colour (one white
+        // lantern does not count for two, two do). The last white lantern of the supply counts
+        // for the player who takes it, and the opponent it leaves without their facing lantern
+        // counts for the player who placed the tile; neither counts when the opponent places
+        // and takes it. Three platforms matched by one placement count as one gain of three
+        // favor tokens.
+        [Fact]
+        public void TheChallengesCountTheLanternsATurnStartsWithAndWhatAPlacementGivesOrKeepsFromOpponents()
+        {
+            ZenTests.bootFirstScene(() =>
+            {
+                var challenges = GameObject.Find("Main").GetComponent<zen.src.challenges.ZenChallenges>();
+                challenges.CheatChallengeToActive(140);
+                challenges.SaveProgress();
+                Func<int, int> scored = id => challenges.ActiveChallenges.Single(c => c.ChallengeID == id).TurnProgress;
+                CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+                Selection selection = null;
+                Assert.True(PlayerLoop.RunUntil(() => (selection = selection ?? UnityEngine.Object.FindObjectOfType<Selection>()) != null && selection.CurrentOffer is TilePlacementNode, 500));
+                var match = UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>();
+                var human = (ZenOfflinePlayer)match.HumanPlayers.Single();
+                var ai = (ZenOfflinePlayer)match.Players.Single(player => player != human);
+                var messages = GameObject.Find("Main").GetComponent<zen.match.SimpleGameMessageQueue>();
+                var commands = UnityEngine.Object.FindObjectOfType<zen.match.MatchCommandQueue>();
+                // The steps run on a thread of their own, then the board plays all they sent.
+                Action<IEnumerable<OfflineAction>> play = steps =>
+                {
+                    match.Run("arranged", new ChainedAction(steps));
+                    PlayerLoop.Frame();
+                    Assert.True(PlayerLoop.RunUntil(() => messages.Count == 0 && !commands.Active, 500));
+                };
+                // The player left holding the given number of white lanterns, the rest back in the supply.
+                var supply = match.LanternPiles[Colors.White];
+                Func<int, IEnumerable<OfflineAction>> holdWhite = count => human.LanternPiles[Colors.White].Children.ToList().Select(lantern => new Move(supply).Targeting(lantern))
+                    .Concat(Enumerable.Range(0, count).Select(i => new Move(human.LanternPiles[Colors.White]).Targeting(supply.Children.First())));
+                var before = new[] { 10, 30, 50, 130 }.ToDictionary(id => id, scored);
+
+                play(holdWhite(1).Concat(match.PlayerTurn(human).Take(1)));
+                Assert.Equal(before[10], scored(10));
+                play(holdWhite(2).Concat(match.PlayerTurn(human).Take(1)));
+                Assert.Equal(before[10] + 1, scored(10));
+
+                // A white tile placed away from the lake's, by the given player with the given
+                // number of white lanterns left in the supply: the player takes the first.
+                Func<ZenOfflinePlayer, int, int, IEnumerable<OfflineAction>> placeWhite = (player, left, x) =>
+                {
+                    var tile = player.Hand.Children.First();
+                    var extra = supply.Children.Count() - left;
+                    return supply.Children.Take(extra).ToList().Select(lantern => new Move(ai.LanternPiles[Colors.White]).Targeting(lantern))
+                        .Concat(human.LanternPiles[Colors.White].Children.Take(-extra).ToList().Select(lantern => new Move(supply).Targeting(lantern)))
+                        .Concat(new[] { new ChangeAttribute<Colors[]>(ZenAttributes.ColorList, new[] { Colors.White, Colors.White, Colors.White, Colors.White }).Targeting(tile) })
+                        .Concat(match.TileSelectionFinished(player, new TilePlacement(match.GameID, tile.EntityID, x, 30, 0)));
+                };
+                play(placeWhite(human, 2, 30));
+                Assert.Equal(new[] { before[30], before[130] }, new[] { scored(30), scored(130) });
+                play(placeWhite(human, 1, 32));
+                Assert.Equal(new[] { before[30] + 1, before[130] + 1 }, new[] { scored(30), scored(130) });
+                play(placeWhite(ai, 1, 34));
+                Assert.Equal(new[] { before[30] + 1, before[130] + 1 }, new[] { scored(30), scored(130) });
+
+                // A tile placed away from the lake's, between three tiles with platforms whose
+                // sides all have the colour of its own side facing them.
+                var placed = human.Hand.Children.First();
+                var colours = placed.GetAttributeValue(ZenAttributes.ColorList, new Colors[0]);
+                var sides = new[] { new Coordinates(0, 1), new Coordinates(1, 0), new Coordinates(0, -1) };
+                for (var side = 0; side < sides.Length; side++)
+                {
+                    var platform = match.Deck.Children.First();
+                    platform.Has(ZenAttributes.HasPlatform, true).Has(ZenAttributes.ColorList, Enumerable.Repeat(colours[side], 4).ToArray()).Has(ZenAttributes.Coordinates, new Coordinates(20, 20) + sides[side]);
+                    platform.MoveTo(match.Pond, -1);
+                }
+                var favor = human.GetAttributeValue(ZenAttributes.FavorTokens, 0).Value;
+                play(match.TileSelectionFinished(human, new TilePlacement(match.GameID, placed.EntityID, 20, 20, 0)));
+                Assert.Equal(favor + 3, human.GetAttributeValue(ZenAttributes.FavorTokens, 0).Value);
+                Assert.Equal(before[50] + 1, scored(50));
             });
         }
 

@@ -166,8 +166,9 @@ namespace Game.Tests
         // the spots the match offers. The board takes it from there: the hand's tile is dragged
         // (the hinter marks each offered spot on the pond) and dropped over a spot (the first
         // drop over (40, 40), not offered, sends the tile back to the hand), the prompt's
-        // skip declines each exchange and dedication, the AI takes its turns, every sequence
-        // plays without throwing, and the match ends with its final standings.
+        // skip declines each exchange and dedication (asked before the tile, and in a last
+        // round once the tiles are out), the AI takes its turns, every sequence plays without
+        // throwing, and the match ends with its final standings.
         [Fact]
         public void AnOfflineMatchIsPlayedOnTheMatchScenesBoardToItsFinalStandings()
         {
@@ -202,7 +203,8 @@ namespace Game.Tests
                 Assert.Equal(match.Players.Select(p => p.AccountID).OrderBy(a => a.ToString()), data.Entities.Players.Select(p => p.Player.OwningPlayerID).OrderBy(a => a.ToString()));
                 var prompt = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.PromptRenderer>();
                 var shown = prompt.GetComponentInChildren<Animator>(true);
-                int skipped = 0;
+                int skipped = 0, lastRound = 0;
+                var asked = new List<string>();
                 // The first tile is let go over (40, 40), not offered, and goes back to the hand.
                 var hand = new BoardHand(selection);
                 hand.Spot = spots => hand.Drops == 0 ? Tuple.Create(40, 40) : spots.Last();
@@ -211,6 +213,8 @@ namespace Game.Tests
                     if (!hand.Step() && (selection.CurrentOffer is TradeTargetsNode || selection.CurrentOffer is DedicationTargetsNode) && shown.gameObject.activeSelf)
                     {
                         // The exchange or dedication is declined from its prompt.
+                        asked.Add(string.Join(" ", prompt.GetComponentsInChildren<UnityEngine.UI.Text>(true).Select(text => text.text)));
+                        lastRound += match.Players.All(p => !((zen.src.match.offlinePlay.ZenOfflinePlayer)p).Hand.Children.Any()) ? 1 : 0;
                         prompt.SkipClicked();
                         skipped++;
                     }
@@ -221,6 +225,11 @@ namespace Game.Tests
                 Assert.Equal(11, hand.Drops - 1);
                 Assert.Equal(22 + 1, match.Pond.Children.Count());
                 Assert.True(skipped > 0);
+                // The dedications are asked before the tile, none at the end of the turn, and
+                // once more in the last round, when no one has a tile left.
+                Assert.Contains(asked, text => text.StartsWith("Make a Dedication?"));
+                Assert.DoesNotContain(asked, text => text.Contains("End-of-Turn"));
+                Assert.True(lastRound > 0);
                 // A match without the expansion offers none of its rules, pavilions or gift tokens.
                 Assert.DoesNotContain(sent, m => m is TileRotationRequired || m is CustomChoiceRequired || m is ExpansionDedicationTargetsRequired || (m is TradeTargetsRequired && ((TradeTargetsRequired)m).CanMakeEmperorExchanges));
                 Assert.All(match.Players, p => Assert.Equal(0, p.GetAttributeValue(zen.attributes.ZenAttributes.GiftTokens, 0)));

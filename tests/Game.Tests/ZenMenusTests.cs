@@ -296,6 +296,54 @@ namespace Game.Tests
             Assert.Same(rankings, DialogRenderer.Top);
         }
 
+        // The first challenge from the start: solo matches are played on the board, each tile
+        // dragged to a spot it offers and every exchange and dedication skipped from the prompt,
+        // and left from the standings for the menus, until one has begun a turn of the player
+        // with two white lanterns. The nav bar's challenges then count challenge 10 up and bring
+        // in challenge 20 in its place.
+        [Fact]
+        public void MatchesFromTheStartCompleteTheFirstChallengeAndTheNavBarBringsInTheNext()
+        {
+            ZenTests.bootFirstScene(() =>
+            {
+                var challenges = GameObject.Find("Main").GetComponent<ZenChallenges>();
+                var first = challenges.ActiveChallenges.Single();
+                Assert.Equal("Begin a turn with 2 White lanterns.", first.Name);
+                try
+                {
+                    for (var played = 0; !first.Completed; played++)
+                    {
+                        Assert.True(played < 4);
+                        CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+                        solnerex.core.match.selection.Selection selection = null;
+                        Assert.True(PlayerLoop.RunUntil(() => (selection = UnityEngine.Object.FindObjectOfType<solnerex.core.match.selection.Selection>()) != null && selection.CurrentOffer != null, 600));
+                        var hand = new SelectionTests.BoardHand(selection);
+                        var prompt = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.PromptRenderer>();
+                        var shown = prompt.GetComponentInChildren<Animator>(true);
+                        var panel = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameResultsRenderer>().GetComponentInChildren<Animator>(true).gameObject;
+                        Assert.True(PlayerLoop.RunUntil(() =>
+                        {
+                            if (!hand.Step() && selection.CurrentOffer != null && shown.gameObject.activeSelf)
+                                prompt.SkipClicked();
+                            return panel.activeSelf;
+                        }, 20000));
+                        panel.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+                        Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top != null && DialogRenderer.Top.GetType().Name == "GameSelectMenu" && DialogRenderer.Top.Visible, 600));
+                    }
+                }
+                finally
+                {
+                    Input.SetMouseButton(0, false);
+                }
+
+                solnerex.core.Finder.FindOrThrow<GlobalNav>().OpenChallenges();
+                var dialog = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameChallengeDialogRenderer>();
+                Func<string> firstRow = () => string.Join(" ", dialog.GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().First().GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text));
+                Assert.True(PlayerLoop.RunUntil(() => challenges.ActiveChallenges.Count() == 2 && firstRow() == "Collect White lanterns. 0/1", 2000));
+                Assert.True(first.LastCheckedProgressCompleted);
+            });
+        }
+
         // The nav bar's options button, over the game-select menu the boot shows, opens the
         // options menu of the start's Menus scene; going back returns to the game-select menu.
         [Fact]
