@@ -254,13 +254,15 @@ namespace Game.Tests
 
         // The challenges button opens the challenge dialog over the menu: the active challenge
         // counts up from the progress last shown, is marked as shown, and the next challenge
-        // takes its place before the dialog can be closed.
+        // takes its place before the dialog can be closed. In the next match both count on, and
+        // the next stays in though the first counts past what was shown.
         [Fact]
         public void TheChallengeDialogCountsUpAndBringsInTheNextChallenge()
         {
             var host = new GameObject("managers");
             host.AddComponent<CommandExecutor>();
             host.AddComponent<solnerex.core.session.SessionProvider>();
+            host.AddComponent<MatchModel>();
             var challenges = host.AddComponent<ZenChallenges>();
             host.AddComponent(typeof(ZenChallenges).Assembly.GetType("zen.src.challenges.LevelUtil", true));
             challenges.CheatChallengeProgress(0, 1, int.MaxValue);
@@ -294,6 +296,12 @@ namespace Game.Tests
             Assert.True(shown.Visible);
             Assert.True(done.activeSelf);
             Assert.Same(rankings, DialogRenderer.Top);
+
+            challenges.MatchStarted(new GameID(Guid.NewGuid()));
+            new zen.src.challenges.events.BeginATurnWithLanternsEvent(new Dictionary<zen.enums.Colors, int> { { zen.enums.Colors.White, 2 } }).Fire();
+            new ReceiveLanternsEvent(new Dictionary<zen.enums.Colors, int> { { zen.enums.Colors.White, 1 } }, "PondTilePayout").Fire();
+            new offlineChallenges.events.SaveProgressEvent().Fire();
+            Assert.Equal(new[] { 2, 1 }, challenges.ActiveChallenges.Select(challenge => challenge.Progress));
         }
 
         // The first challenge from the start: solo matches are played on the board, each tile
