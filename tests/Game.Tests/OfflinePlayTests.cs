@@ -211,13 +211,17 @@ namespace Game.Tests
         // lanterns, a tile of the lake rotated, an emperor's dedication before the tile and a
         // dedication at the end of the turn. Then a pavilion is built on a placed tile. Every other
         // offer is declined, nothing throws, and when the player resigns tied on points, the one
-        // with more gift tokens is placed first.
+        // with more gift tokens is placed first. The player's challenges, all done so that each
+        // still counts, count each rule used, the pavilion and the expansion game won once.
         [Fact]
         public void ASoloExpansionMatchOffersAndAppliesEachRuleAndAPavilion()
         {
             zen.src.preferences.Prefs.ShowTutorialClient.Set(false);
             ZenTests.bootFirstScene(() =>
             {
+                var challenges = GameObject.Find("Main").GetComponent<zen.src.challenges.ZenChallenges>();
+                challenges.CheatChallengeToActive(300);
+                challenges.SaveProgress();
                 var menus = typeof(zen.src.menus.DialogRenderer).Assembly;
                 var gameSelect = UnityEngine.Object.FindObjectOfType(menus.GetType("zen.src.menus.GameSelectMenu"));
                 gameSelect.GetType().GetMethod("PlayOfflineGame").Invoke(gameSelect, null);
@@ -398,6 +402,9 @@ namespace Game.Tests
                 Assert.True(PlayerLoop.RunUntil(() => panel.activeSelf, 200));
                 Assert.Equal("You", panel.GetComponentsInChildren<UnityEngine.UI.Text>()[4].text);
                 Assert.Empty(thrown);
+                // Favor to honor, the emperor's two lanterns, the end of the turn's dedication, the
+                // pavilion, the rotated tile and the game won.
+                Assert.Equal(new[] { 1, 2, 1, 1, 1, 1 }, new[] { 200, 180, 260, 270, 280, 290 }.Select(id => challenges.ActiveChallenges.Single(c => c.ChallengeID == id)).Select(c => c.Progress - c.Required));
             });
         }
 
