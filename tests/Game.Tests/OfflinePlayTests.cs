@@ -533,7 +533,8 @@ namespace Game.Tests
             expansionMatch((match, human, asked) =>
             {
                 human.Has(ZenAttributes.GiftTokens, 1).Has(ZenAttributes.FavorTokens, 2);
-                foreach (var lantern in match.LanternPiles[Colors.Red].Children.Take(5).ToList())
+                // All the red lanterns, also those the AI may have taken if it played first.
+                foreach (var lantern in match.Players.Cast<ZenOfflinePlayer>().SelectMany(player => player.LanternPiles[Colors.Red].Children).Concat(match.LanternPiles[Colors.Red].Children).ToList())
                     lantern.MoveTo(human.LanternPiles[Colors.Red]);
                 match.DedicationPiles[DedicationTypes.Four_Of_A_Kind].Children.First().MoveTo(match.DedicationPiles[DedicationTypes.Five_Of_A_Kind]);
 
