@@ -420,20 +420,31 @@ namespace zen.src.match.offlinePlay
 
         /// <summary>
         /// What a placement pays, reward by reward: the lantern while the supply has one, and for a
-        /// match the favor or gift tokens. The challenges of the human players count the tokens it
-        /// gave them and, when a human placed the tile, the opponents it left without the lantern
-        /// of the side facing them, its supply being out. (The client can't count the tokens: the
-        /// players' attributes it was sent with the game's state are this match's own.)
+        /// match the favor or gift tokens. The challenges of the human players count the lanterns
+        /// by colour and the tokens it gave them, the last lantern of a colour they took from the
+        /// supply and, when a human placed the tile, the opponents it left without the lantern of
+        /// the side facing them, its supply being out. (The client can't count them: the players'
+        /// attributes it was sent with the game's state are this match's own, and its payout
+        /// sequence is another version's.)
         /// </summary>
         private IEnumerable<OfflineAction> Payout(ZenOfflinePlayer player, List<Tuple<ZenOfflinePlayer, OfflineEntity, Colors, bool>> rewards)
         {
             int blocked = 0, favor = 0, gifts = 0;
+            var lanterns = new Dictionary<Colors, int>();
             foreach (var reward in rewards)
             {
                 var supply = LanternPiles[reward.Item3];
                 if (supply.Children.Any())
                 {
                     yield return new Move(reward.Item1.LanternPiles[reward.Item3]).Targeting(supply.Children.First());
+                    if (!(reward.Item1 is IOfflineAIPlayer))
+                    {
+                        lanterns[reward.Item3] = (lanterns.ContainsKey(reward.Item3) ? lanterns[reward.Item3] : 0) + 1;
+                        if (!supply.Children.Any())
+                        {
+                            new LastBankLanternTaken(reward.Item3).Fire();
+                        }
+                    }
                 }
                 else if (reward.Item1 != player && !reward.Item4)
                 {
@@ -455,6 +466,10 @@ namespace zen.src.match.offlinePlay
                     yield return new ChangeAttribute<int?>(ZenAttributes.FavorTokens, reward.Item1.GetAttributeValue(ZenAttributes.FavorTokens, 0) + 1).Targeting(reward.Item1);
                     favor += reward.Item1 is IOfflineAIPlayer ? 0 : 1;
                 }
+            }
+            if (lanterns.Count > 0)
+            {
+                new ReceiveLanternsEvent(lanterns, "PondTilePayout").Fire();
             }
             if (favor > 0)
             {

@@ -4,14 +4,11 @@ using solnerex.core;
 using solnerex.core.commands;
 using solnerex.core.match;
 using solnerex.core.match.commands;
-using solnerex.core.match.commands.messageCommands;
 using solnerex.core.match.sequence;
 using UnityEngine;
-using zen.attributes;
 using zen.data;
 using zen.enums;
 using zen.match;
-using zen.src.challenges.definitions;
 using zen.src.challenges.events;
 using zen.src.match.animations.commands;
 using zen.src.match.data;
@@ -23,7 +20,7 @@ using zen.src.zen.match.pile;
 
 namespace zen.src.match.sequences {
 	/// <summary>
-	/// Drains each command one after another, yielding a frame per step, so the
+	/// Drains each command's enumerate() one after another, yielding a frame per step, so the
 	/// commands run strictly in order.
 	/// </summary>
 	public class RunAll : Command {
@@ -36,7 +33,7 @@ namespace zen.src.match.sequences {
 
 		protected override IEnumerator execute() {
 			foreach ( var command in sequence ) {
-				foreach ( var i in command ) {
+				foreach ( var i in command.enumerate() ) {
 					yield return null;
 				}
 			}
@@ -46,9 +43,8 @@ namespace zen.src.match.sequences {
 
 namespace zen.src.match.sequences.commands {
 	/// <summary>
-	/// A tile placement's payout: plays the lanterns' moves and the tokens' changes it holds, then
-	/// reports the lanterns player one received to the challenges, by colour, and the last one of
-	/// a colour they took from the supply.
+	/// Counts the lanterns moved by this sequence. Every lantern of a colour already counted once
+	/// earns a token, and every wild earns a gift.
 	/// </summary>
 	public class PondTilePayoutSequence : cardinal.src.match.sequences.ZenSequence {
         [SequenceCommandConstructor("PondTilePayout")]
@@ -56,87 +52,73 @@ namespace zen.src.match.sequences.commands {
             : base(id, name, sequence) { }
 
         protected override IEnumerator executeSequence() {
-            var player = Finder.FindOrThrow<ZenMatchData>().Entities.Player1.Player;
+            var matchData = Finder.FindOrThrow<ZenMatchData>();
+            var tile = context.EntityComponent;
 
-            var colors = new Dictionary<Colors, int>();
-            // Of each colour, the supply its last lantern moved came from and whether player one
-            // took it.
-            var lastTaken = new Dictionary<Colors, KeyValuePair<EntityComponent, bool>>();
-            foreach ( var move in GetAll<EntityMovedCommand>() ) {
-                var color = move.Entity.GetAttribute<Colors?>(ZenAttributes.Color).Value.GetValueOrDefault();
-                var taken = move.Destination.Parent == player;
-                lastTaken[color] = new KeyValuePair<EntityComponent, bool>(move.Entity.Parent, taken);
-                if ( taken ) {
-                    colors[color] = (colors.ContainsKey(color) ? colors[color] : 0) + 1;
+            var produced = new List<Coroutine>();
+            var produced2 = new List<Coroutine>();
+            var produced3 = new List<Coroutine>();
+
+            var colors = new Dictionary<Colors, int> {
+                {Colors.WHITE, 0},
+                {Colors.BLUE, 0},
+                {Colors.RED, 0},
+                {Colors.GREEN, 0},
+                {Colors.BLACK, 0},
+                {Colors.ORANGE, 0},
+                {Colors.PURPLE, 0},
+            };
+
+            var tokens = 0;
+            var gifts = 0;
+
+            var block = sequence.GetEnumerator();
+            try {
+                while ( block.MoveNext() ) {
+                    var child = block.Current;
+
+                    if ( child is EntityMovedCommand ) {
+                        var move = (EntityMovedCommand) child;
+                        foreach ( var ent in move.Entity ) {
+                            if ( ent.GetData<LanternData>() != null ) {
+                                var color = ent.GetData<LanternData>().Color;
+                                // For example, two reds and one blue give colors[RED]=2 and
+                                // colors[BLUE]=1, which is one token.
+                                colors[color]++;
+
+                                if ( colors[color] > 1 ) {
+                                    tokens++;
+                                }
+                            }
+
+                            if ( ent.HasTag(ZenTags.LanternWild) ) {
+                                gifts++;
+                            }
+                        }
+                    }
                 }
+
+                // Effects are yielded from inside the try block so the enumerator is still
+                // disposed if the coroutine is stopped early.
+                if ( tokens > 0 ) {
+                    yield return new GainTokenEffectCommand(context.Owner.Parent, tile, tokens);
+                }
+                if ( gifts > 0 ) {
+                    yield return new GainGiftEffectCommand(context.Owner.Parent, tile, gifts);
+                }
+            } finally {
+                block.Dispose();
             }
 
-            yield return CommandUtil.Execute(new ZenSerialSequenceCommand(sequence, context));
-
-            if ( colors.Count > 0 ) {
-                new ReceiveLanternsEvent(colors, Name).Fire();
+            foreach ( var a in produced ) {
+                yield return a;
             }
-            foreach ( var taken in lastTaken ) {
-                if ( taken.Value.Value && taken.Value.Key.Children.Count == 0 ) {
-                    new LastBankLanternTaken(taken.Key).Fire();
-                }
+            foreach ( var a in produced2 ) {
+                yield return a;
+            }
+            foreach ( var a in produced3 ) {
+                yield return a;
             }
         }
-	}
-
-	/// <summary>
-	/// Marks that the player placed a tile this turn, animates the tile or places it where it was
-	/// dropped, and reports placements made without rotating.
-	/// </summary>
-	public class PlacePondTileSequence : ZenSimpleSequence {
-        [SequenceCommandConstructor("PlacePondTile")]
-        public PlacePondTileSequence(SequenceID id, string name, IList<Command> sequence)
-            : base(id, name, sequence) { }
-
-        /// <summary>
-        /// Drops the click-and-drag hold and resets the orientation override on the dropped tile
-        /// before the placement runs.
-        /// </summary>
-        private IEnumerator releaseClickAndDrag() {
-            var clicker = Finder.FindOrThrow<ZenClickAndDrag>();
-            if ( clicker.dropped != null ) {
-                clicker.dropped.GetOne<OrientationOverrideData>().Reset();
-                clicker.dropped = null;
-            }
-            yield break;
-        }
-
-		protected override SequenceBuilder build(SequenceBuilder sequence) {
-			var move = sequence.First<EntityMovedCommand>();
-			sequence.Prepend(new AtomicAction(() => { move.Entity.Parent.Parent.GetOne<PlayerData>().PlacedTileThisTurn = true; }));
-			// A tile that was not dropped by hand is flown along a curve from its current spot to
-			// the destination. A dropped tile already sits there, so it is not animated.
-			if(move.Entity != Finder.FindOrThrow<PondArea>().LastDropped) {
-				sequence.WrapEverything(everything => new RunCommandsInCurve(move.Entity, context
-					.WithStart(ZenEndPoints.EndPointFor(move.Entity))
-					.WithEnd(ZenEndPoints.EndPointFor(move.Destination)), everything));
-				sequence.Append(new PlaySecondaryRipples(move.Entity));
-			} else {
-				sequence.Prepend(releaseClickAndDrag());
-				sequence.WrapEverything(everything => new RunCommandsInStationaryRequester(move.Entity,
-					context.WithFlavor(ZenKabbageFlavors.DontAnimate), everything));
-				
-				
-				sequence.Append(new AtomicAction(()=> {
-					Finder.FindOrThrow<PondArea>().LastDropped = null;
-				}));
-			}
-			// Only the local Player1 can trigger the no-rotation event, and only when the final
-			// orientation equals the player's ReverseOrientation value.
-			if(move.Entity.Parent.Parent.EntityID == Finder.FindOrThrow<ZenMatchData>().Entities.Player1.Player.EntityID) {
-				sequence.Append(new AtomicAction(() => {
-					int reverse = Finder.FindOrThrow<ZenMatchData>().Entities.Player1.Player.GetOne<PlayerData>().ReverseOrientation;
-					if(move.Entity.GetOne<WaterTileData>().Orientation == reverse) {
-						new TilePlayedWithoutRotating().Fire();
-					}
-				}));
-			}
-			return sequence;
-		}
 	}
 }
