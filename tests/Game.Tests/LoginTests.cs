@@ -617,7 +617,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APasswordChangedFromTheOptionsSignsInAgainAfterALogoutInTheSameRun()
+        public void TheOptionsAfterSignInShowTheFriendCodeAndAPasswordChangedThereSignsInAgainAfterALogout()
         {
             bootPlatform(url =>
             {
@@ -637,6 +637,9 @@ namespace Game.Tests
 
                 Finder.FindOrThrow<GlobalNav>().OptionsMenu();
                 Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is OptionsMenuRenderer, 200));
+                // The friend code: the screen name and its id, as the add-friend dialog accepts it.
+                PlayerLoop.Frame();
+                Assert.Matches(@"^Your Friend Code: erin\+\d{4}$", text(DialogRenderer.Top, "username"));
                 ((OptionsMenuRenderer)DialogRenderer.Top).ShowChangePassword();
                 var change = Finder.FindOrThrow<ChangePasswordDialog>();
                 Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top == change, 200));

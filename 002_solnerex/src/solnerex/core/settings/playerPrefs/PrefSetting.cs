@@ -150,6 +150,11 @@ namespace solnerex.core.settings.playerPrefs
             return setting.Get();
         }
 
+        public override string ToString()
+        {
+            return System.Convert.ToString(Get());
+        }
+
         public override ulong Version
         {
             // Includes the namespace version so switching namespace changes this version as well.
