@@ -660,6 +660,37 @@ namespace Game.Tests
             });
         }
 
+        [Fact]
+        public void FeedbackSentFromTheOptionsIsKeptAndThanksThePlayerAnEmptyTextToo()
+        {
+            PlayerLoop.Reset();
+            ZenMenusTests.bootMenus(platform =>
+            {
+                var error = Finder.FindOrThrow<ErrorDialog>();
+                var feedback = Finder.FindOrThrow<FeedBackDialog>();
+                foreach (var said in new[] { "The tiles are hard to tell apart.", "" })
+                {
+                    Finder.FindOrThrow<GlobalNav>().OptionsMenu();
+                    Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is OptionsMenuRenderer, 200));
+                    ((OptionsMenuRenderer)DialogRenderer.Top).OpenFeedback();
+                    Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top == feedback, 200));
+                    input(feedback, "input").text = said;
+                    feedback.SendFeedback();
+                    Assert.True(PlayerLoop.RunUntil(() => error.Visible, 200));
+                    Assert.Equal("Thank you for the feedback.", text(error, "message"));
+                    Assert.Equal("", input(feedback, "input").text);
+
+                    // The kept feedback: its subject, then the text with the device line after it.
+                    var kept = File.ReadAllLines(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "feedback")).Max());
+                    Assert.Contains("Feedback From: ", kept[0]);
+                    Assert.Equal(said, kept[2]);
+                    Assert.StartsWith(" On Model: ", kept[3]);
+                    error.Ok();
+                    Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top.GetType().Name == "GameSelectMenu", 200));
+                }
+            }, null, 0);
+        }
+
         /// <summary>
         /// The start's boot up to the game-select menu with the settings pointed at a server
         /// stand-in started with --platform, on a fresh preferences file, then the steps, given
