@@ -81,9 +81,6 @@ namespace GameServer
 				case "GetNotifications":
 					replies.Add(Envelope("NotificationsRequested", new JsonObject { ["notificationList"] = new JsonArray() }));
 					break;
-				case "GetQueuesAccountIsIn":
-					replies.Add(Envelope("QueueList", new JsonObject { ["queues"] = new JsonArray() }));
-					break;
 				case "GetPBMGames":
 					replies.Add(Envelope("PlayerInGames", new JsonObject { ["reconnectableGames"] = PlayByMail.Games(account) }));
 					break;

@@ -8,12 +8,14 @@
 // for a made account (it sends no mail), 404 otherwise. A websocket answers Authenticate with
 // Authenticated (ServerError for a token it did not hand out), GetProfile with the account's friends
 // (each with whether its socket is open) and the invitations it sent and received, CreateInvitation
-// with the InvitationEntry it keeps, also pushed to the invitee's socket; AcceptInvitation makes the
+// (the invitee named by e-mail or by friend code, screen name + screen name id) with the
+// InvitationEntry it keeps, also pushed to the invitee's socket, or for an account it does not know
+// (neither made nor signed in) with a ServerError of code 404; AcceptInvitation makes the
 // two friends (to each a RosterEntry of the other), DeclineInvitation drops the invitation and
 // RemoveRelationship the friendship (to each an InvitationRemoval or RosterRemoval of the other); a
 // close is answered and the connection ended. A socket opening or ending is pushed to the account's
 // friends as its RosterEntry. A platform account's account_id is the id of the game server's account
-// of that username. Other messages get ServerError. In memory only.
+// of that username. Other messages get ServerError (code 400). In memory only.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -85,8 +87,14 @@ namespace GameServer
 					var made = JsonNode.Parse(body).AsObject();
 					string email = (string)made["username"] ?? "";
 					bool fresh = created.TryAdd(email, made);
-					// The game server's account of this username (as it keys one signed in by name) takes the screen name.
-					if (fresh) state.ForCredential("user:" + email, (string)made["ScreenName"], null).ScreenNameID = (1000 + created.Count).ToString();
+					// The game server's account of this username (as it keys one signed in by name) takes the screen
+					// name, and the id its friend code ends in.
+					if (fresh)
+					{
+						string id = (1000 + created.Count).ToString();
+						state.ForCredential("user:" + email, (string)made["ScreenName"], null).ScreenNameID = id;
+						made["friendCode"] = made["ScreenName"] + "+" + id;
+					}
 					context.Response.StatusCode = fresh ? 200 : 409;
 					byte[] reply = Encoding.UTF8.GetBytes(fresh ? "{}" : "Username taken.");
 					context.Response.OutputStream.Write(reply, 0, reply.Length);
@@ -165,9 +173,9 @@ namespace GameServer
 						reply = new JsonObject { ["type"] = "Authenticated" };
 						tellFriends(self);
 					}
-					else reply = error("Unknown token.");
+					else reply = error("Unknown token.", 401);
 				}
-				else if (self == null) reply = error("Not authenticated.");
+				else if (self == null) reply = error("Not authenticated.", 401);
 				else if (type == "GetProfile")
 				{
 					var entries = new JsonArray();
@@ -182,10 +190,14 @@ namespace GameServer
 				}
 				else if (type == "CreateInvitation")
 				{
-					string to = (string)message["username"];
-					reply = new JsonObject { ["type"] = "InvitationEntry", ["from"] = accountOf(self), ["from_username"] = self, ["to"] = accountOf(to), ["to_username"] = to };
-					lock (invitations) invitations.Add((JsonObject)reply.DeepClone());
-					push(to, (JsonObject)reply.DeepClone());
+					string to = invitee((string)message["username"] ?? "");
+					if (to == null) reply = error("Account not found.", 404);
+					else
+					{
+						reply = new JsonObject { ["type"] = "InvitationEntry", ["from"] = accountOf(self), ["from_username"] = self, ["to"] = accountOf(to), ["to_username"] = to };
+						lock (invitations) invitations.Add((JsonObject)reply.DeepClone());
+						push(to, (JsonObject)reply.DeepClone());
+					}
 				}
 				else if ((type == "AcceptInvitation" || type == "DeclineInvitation" || type == "RemoveRelationship") && usernamesByAccount.TryGetValue((string)message["account_id"] ?? "", out username))
 				{
@@ -198,7 +210,7 @@ namespace GameServer
 					}
 					if (type == "AcceptInvitation")
 					{
-						reply = invited > 0 ? rosterEntry(username) : error("No invitation from that account.");
+						reply = invited > 0 ? rosterEntry(username) : error("No invitation from that account.", 404);
 						if (invited > 0) push(username, rosterEntry(self));
 					}
 					else
@@ -208,11 +220,20 @@ namespace GameServer
 						push(username, new JsonObject { ["type"] = removal, ["account_id"] = accountOf(self) });
 					}
 				}
-				else reply = error("Unsupported message " + type + ".");
+				else reply = error("Unsupported message " + type + ".", 400);
 				send(socket, reply);
 			}
 			// Its friends see it gone.
 			if (self != null && sockets.TryRemove(new KeyValuePair<string, WebSocket>(self, socket))) tellFriends(self);
+		}
+
+		/// <summary>The username of the account an invitation names by e-mail or by friend code; null for one it does not know.</summary>
+		private string invitee(string name)
+		{
+			if (created.ContainsKey(name) || usernamesByToken.Values.Contains(name)) return name;
+			foreach (var made in created)
+				if ((string)made.Value["friendCode"] == name) return made.Key;
+			return null;
 		}
 
 		/// <summary>Under the invitations' lock.</summary>
@@ -261,9 +282,9 @@ namespace GameServer
 			return new JsonObject { ["code"] = 403, ["text"] = "Wrong username or password." };
 		}
 
-		private static JsonObject error(string text)
+		private static JsonObject error(string text, int code)
 		{
-			return new JsonObject { ["type"] = "ServerError", ["message"] = text };
+			return new JsonObject { ["type"] = "ServerError", ["message"] = text, ["code"] = code };
 		}
 	}
 }
