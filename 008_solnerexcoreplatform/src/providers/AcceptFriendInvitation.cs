@@ -1,12 +1,12 @@
-using System.Collections;
-using solnerex.core.commands;
+using solnerex.core.platform.websocket.incoming;
 
 namespace solnerex.core.platform.providers
 {
 	/// <summary>
-	/// Accepts the friend invitation from that account.
+	/// Accepts the friend invitation from that account; it ends when the platform lists them as a
+	/// friend.
 	/// </summary>
-	public class AcceptFriendInvitation : Command
+	public class AcceptFriendInvitation : PlatformFriendCommand<RosterEntry>
 	{
 		private readonly string accountID;
 
@@ -15,10 +15,14 @@ namespace solnerex.core.platform.providers
 			this.accountID = accountID;
 		}
 
-		protected override IEnumerator execute()
+		protected override void write(PlatformProvider provider)
 		{
-			Finder.FindOrThrow<PlatformProvider>().AcceptFriendInvite(accountID);
-			yield break;
+			provider.AcceptFriendInvite(accountID);
+		}
+
+		protected override bool answers(RosterEntry friend)
+		{
+			return friend.AccountID == accountID;
 		}
 	}
 }

@@ -1,12 +1,12 @@
-using System.Collections;
-using solnerex.core.commands;
+using solnerex.core.platform.websocket.incoming;
 
 namespace solnerex.core.platform.providers
 {
 	/// <summary>
-	/// Declines the friend invitation from that account.
+	/// Waits for the platform to drop the friend invitation from that account, whose decline the
+	/// friends list has already sent through the provider.
 	/// </summary>
-	public class DeclineFriendInvitation : Command
+	public class DeclineFriendInvitation : PlatformFriendCommand<InvitationRemoval>
 	{
 		private readonly string accountID;
 
@@ -15,10 +15,13 @@ namespace solnerex.core.platform.providers
 			this.accountID = accountID;
 		}
 
-		protected override IEnumerator execute()
+		protected override void write(PlatformProvider provider)
 		{
-			Finder.FindOrThrow<PlatformProvider>().DeclineFriendInvite(accountID);
-			yield break;
+		}
+
+		protected override bool answers(InvitationRemoval removal)
+		{
+			return removal.AccountID == accountID;
 		}
 	}
 }

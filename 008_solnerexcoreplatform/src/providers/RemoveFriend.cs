@@ -1,12 +1,12 @@
-using System.Collections;
-using solnerex.core.commands;
+using solnerex.core.platform.websocket.incoming;
 
 namespace solnerex.core.platform.providers
 {
 	/// <summary>
-	/// Ends the friendship with that account, on both sides.
+	/// Ends the friendship with that account, on both sides; it ends when the platform drops them
+	/// from the roster.
 	/// </summary>
-	public class RemoveFriend : Command
+	public class RemoveFriend : PlatformFriendCommand<RosterRemoval>
 	{
 		private readonly string accountID;
 
@@ -15,10 +15,14 @@ namespace solnerex.core.platform.providers
 			this.accountID = accountID;
 		}
 
-		protected override IEnumerator execute()
+		protected override void write(PlatformProvider provider)
 		{
-			Finder.FindOrThrow<PlatformProvider>().RemoveFriend(accountID);
-			yield break;
+			provider.RemoveFriend(accountID);
+		}
+
+		protected override bool answers(RosterRemoval removal)
+		{
+			return removal.AccountID == accountID;
 		}
 	}
 }

@@ -1,12 +1,12 @@
-using System.Collections;
-using solnerex.core.commands;
+using solnerex.core.platform.websocket.incoming;
 
 namespace solnerex.core.platform.providers
 {
 	/// <summary>
-	/// Sends a friend invitation to the account with that email or screen name.
+	/// Sends a friend invitation to the account with that email or screen name; it ends when the
+	/// platform keeps the invitation, or fails with its code (404 for an account it can't find).
 	/// </summary>
-	public class SendFriendInvitation : Command
+	public class SendFriendInvitation : PlatformFriendCommand<InvitationEntry>
 	{
 		private readonly string emailOrScreenname;
 
@@ -15,10 +15,14 @@ namespace solnerex.core.platform.providers
 			this.emailOrScreenname = emailOrScreenname;
 		}
 
-		protected override IEnumerator execute()
+		protected override void write(PlatformProvider provider)
 		{
-			Finder.FindOrThrow<PlatformProvider>().AddFriend(emailOrScreenname);
-			yield break;
+			provider.AddFriend(emailOrScreenname);
+		}
+
+		protected override bool answers(InvitationEntry invitation)
+		{
+			return invitation.From == PlatformProvider.Token.AccountID;
 		}
 	}
 }
