@@ -97,13 +97,12 @@ namespace zen.src.menus.friendList {
       //The order of instantiating the scrolls is EXTREMELY important.
       //If done out of sync your scroll values may be 0 then 100, instead of 0 then 1
       foreach (var friendSlot in this.friendSlots) {
-        //destroy all game object beyond
+        //destroy all game object beyond the first blank lines, at once, so the rows made below
+        //follow the friends as they are now
         var numberOfChildren = this.friends.All.Count + 2 + (2 * this.blankLines);
 
-        // Destroy only takes effect at the end of the frame, so childCount still includes the
-        // doomed rows here.
-        for (int i = numberOfChildren; i < friendSlot.content.childCount; i++) {
-          Destroy(friendSlot.content.GetChild(i).gameObject);
+        for (int i = friendSlot.content.childCount - 1; i >= this.blankLines; i--) {
+          DestroyImmediate(friendSlot.content.GetChild(i).gameObject);
         }
 
         //create new ones for every line where transform doesn't exist.
