@@ -215,48 +215,33 @@ namespace Game.Tests
             }
         }
 
-        // Bob, signed in on the platform, invites Ann. Ann, signed in from the nav bar's friends,
-        // finds the invitation in her friends list and accepts it: each then lists the other,
-        // online. Ann puts Bob in a seat of the friend game and challenges him: both list the game.
+        // Bob, signed in on the platform, invites Ann by her friend code. Ann, signed in from the
+        // nav bar's friends, finds the invitation in her friends list, her friend game offering
+        // nobody and the AI, and accepts it: each then lists the other, online, and the friend
+        // game offers Bob too. Ann puts Bob in a seat of the friend game and challenges him: both
+        // list the game.
         [Fact]
-        public void AnAcceptedInvitationMakesFriendsWhoListTheGameOfAChallenge()
+        public void AnInvitationByFriendCodeAcceptedMakesFriendsWhoListTheGameOfAChallenge()
         {
             int port;
             servers.Add(ServerLinkTests.launchServer(out port, "--platform"));
             menus(port, platform =>
             {
-                // Bob's sign-in and socket, through the provider before Ann's sign-in takes it over.
-                var provider = Finder.FindOrThrow<PlatformProvider>();
-                bool signedIn = false;
-                provider.GetToken(platform + "/account/v1/zen/auth", "bob@example.org", "secret2", (status, error) => signedIn = true);
-                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return signedIn; }, 5000));
-                var bob = new PlatformWebSocket("ws" + platform.Substring(4) + "/", "zen", false);
-                var bobsFriends = new PlatformFriends();
-                InvitationEntry sent = null;
-                bob.Dispatcher.AddHandler<RosterEntry>(bobsFriends.AddFriend);
-                bob.Dispatcher.AddHandler<InvitationEntry>(entry => sent = entry);
-                provider.StartCoroutine(bob.Dispatcher.DispatchMessages());
-                bob.Connect(PlatformProvider.Token);
-                Assert.True(ServerLinkTests.waitFor(() => bob.State == PlatformWebSocket.SocketState.Authenticated));
-                bob.Write(new CreateInvitation("ann@example.org"));
-                Assert.True(ServerLinkTests.waitFor(() => sent != null));
-
-                Finder.FindOrThrow<GlobalNav>().OpenFriendsList();
-                signIn<FriendListMenu>("ann@example.org");
-                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return Finder.TryFind<FriendListMenuItem>() != null; }, 5000));
-                Assert.Equal(sent.From, provider.Invitations.ReceivedInvitations.Single().From);
+                // Ann's code, as her options show it: her screen name and the id of the platform's first made account.
+                var bob = new List<TypedMessage>();
+                var provider = invitedAnn(platform, "ann+1001", bob);
+                var seats = friendGame(FriendGameMenuItem.SelectionType.Unassigned, FriendGameMenuItem.SelectionType.AI);
+                DialogRenderer.Top.Goto<FriendListMenu>();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is FriendListMenu, 200));
                 Finder.FindOrThrow<FriendListMenuItem>().AcceptInvite();
-                Assert.True(ServerLinkTests.waitFor(() => bobsFriends.All.Any(f => f.Username == "ann@example.org" && f.Online) && provider.Friends.All.Any(f => f.Username == "bob@example.org" && f.Online)));
+                Assert.True(ServerLinkTests.waitFor(() => bob.OfType<RosterEntry>().Any(f => f.Username == "ann@example.org" && f.Online) && provider.Friends.All.Any(f => f.Username == "bob@example.org" && f.Online)));
                 Assert.Empty(provider.Invitations.All);
 
-                DialogRenderer.Top.Goto<FriendGameMenu>();
-                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is FriendGameMenu, 200));
-                PlayerLoop.Frame();
+                friendGame(FriendGameMenuItem.SelectionType.Unassigned, FriendGameMenuItem.SelectionType.Friend, FriendGameMenuItem.SelectionType.AI);
                 // The first seat scrolled to Bob: his row at its centre.
-                var seat = ((UnityEngine.UI.ScrollRect[])typeof(FriendGameMenu).GetField("friendSlots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(DialogRenderer.Top))[0];
-                var bobsRow = seat.content.GetComponentsInChildren<FriendGameMenuItem>().Single(row => row.type == FriendGameMenuItem.SelectionType.Friend);
-                seat.content.position = Vector3.up;
-                bobsRow.transform.position = seat.transform.position;
+                var bobsRow = seats[0].content.GetComponentsInChildren<FriendGameMenuItem>().Single(row => row.type == FriendGameMenuItem.SelectionType.Friend);
+                seats[0].content.position = Vector3.up;
+                bobsRow.transform.position = seats[0].transform.position;
                 ((FriendGameMenu)DialogRenderer.Top).SendChallenge();
                 var mine = new zen.src.matchMaking.commands.GetReconnectableGames();
                 run(mine);
@@ -269,14 +254,48 @@ namespace Game.Tests
                 bobsGames.WriteSimpleMessage("GetPBMGames");
                 Assert.True(ServerLinkTests.waitFor(() => listed != null));
                 Assert.Equal(mine.Games.Single().gameID, listed.games.Single().gameID);
-                Assert.Equal(new[] { "ann@example.org", "bob@example.org" }, mine.Games.Single().names.Select(n => n.username));
+                Assert.Equal(new[] { "ann", "bob@example.org" }, mine.Games.Single().names.Select(n => n.username));
             });
         }
 
-        // Signed in from the online menu's ranked games, the player joins the two-player queue and
+        // Bob invites Ann, who declines it from her friends list: Bob hears of it once. From the
+        // list's add-friend dialog, an e-mail no account has is reported as not found, and Bob's
+        // reaches him.
+        [Fact]
+        public void ADeclineIsSentOnceAndAnUnknownEmailIsReportedAsNotFound()
+        {
+            int port;
+            servers.Add(ServerLinkTests.launchServer(out port, "--platform"));
+            menus(port, platform =>
+            {
+                var bob = new List<TypedMessage>();
+                var provider = invitedAnn(platform, "ann@example.org", bob);
+                Finder.FindOrThrow<FriendListMenuItem>().DeclineInvite();
+                Assert.True(ServerLinkTests.waitFor(() => !provider.Invitations.All.Any() && DialogRenderer.Top is FriendListMenu));
+
+                Finder.FindOrThrow<FriendListMenu>().AddFriend();
+                var dialog = Finder.FindOrThrow<AddFriendDialog>();
+                Assert.True(PlayerLoop.RunUntil(() => dialog.Visible, 200));
+                var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                var name = (UnityEngine.UI.InputField)typeof(AddFriendDialog).GetField("emailOrScreenname", flags).GetValue(dialog);
+                name.text = "erin@example.org";
+                dialog.AddFriend();
+                var error = Finder.FindOrThrow<ErrorDialog>();
+                Assert.True(ServerLinkTests.waitFor(() => error.Visible));
+                Assert.Equal("Error sending friend invitation: Account Not Found", ((UnityEngine.UI.Text)typeof(ErrorDialog).GetField("message", flags).GetValue(error)).text);
+                error.Ok();
+                name.text = "bob@example.org";
+                dialog.AddFriend();
+                Assert.True(ServerLinkTests.waitFor(() => DialogRenderer.Top is InvitationSentDialog && bob.OfType<InvitationEntry>().Any(i => i.FromUsername == "ann@example.org")));
+                Assert.Single(bob.OfType<solnerex.core.platform.websocket.incoming.InvitationRemoval>());
+            });
+        }
+
+        // Signed in from the online menu's ranked games, the player joins the two-player queue,
+        // which the ranked menu still lists once she has logged out and signed in again, and
         // leaves it: the next two players who join are matched with each other, not with her.
         [Fact]
-        public void ALeftQueueMatchesNobody()
+        public void AQueueIsListedAfterSigningInAgainAndOnceLeftMatchesNobody()
         {
             int port;
             servers.Add(ServerLinkTests.launchServer(out port, "--platform"));
@@ -286,6 +305,16 @@ namespace Game.Tests
                 var ranked = signIn<RankedGameSelect>("ann@example.org");
                 var queue = Finder.FindOrThrow<cardinal.matchMaking.PlayQueue>();
                 ranked.TwoPlayerGame();
+                Assert.True(queue.ContainsQueue("PBMTwoPlayer"));
+                Finder.FindOrThrow<GlobalNav>().LogOut();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is LogOutConfirmation, 200));
+                ((LogOutConfirmation)DialogRenderer.Top).LogOut();
+                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top.GetType().Name == "GameSelectMenu", 200));
+                bool listed = false;
+                queue.OnQueueUpdated.AddListener(() => listed = true);
+                Finder.FindOrThrow<OnlineGameSelect>().PlayRankedMatch();
+                ranked = signIn<RankedGameSelect>("ann@example.org");
+                Assert.True(ServerLinkTests.waitFor(() => listed));
                 Assert.True(queue.ContainsQueue("PBMTwoPlayer"));
                 ranked.LeaveQueue("PBMTwoPlayer");
                 Assert.True(ServerLinkTests.waitFor(() => !queue.ContainsQueue("PBMTwoPlayer")));
@@ -301,6 +330,48 @@ namespace Game.Tests
                 Assert.True(ServerLinkTests.waitFor(() => next.All(asked => asked.Status == solnerex.core.matchmaking.Statuses.Found)));
                 Assert.Equal(next[0].GameID, next[1].GameID);
             });
+        }
+
+        /// <summary>
+        /// Ann's account made, with her screen name; Bob, signed in on the platform through the
+        /// provider before Ann's sign-in takes it over, invites her by that name on his own socket,
+        /// whose messages go to his list; Ann signs in from the nav bar's friends, and her list
+        /// shows the invitation. Her provider.
+        /// </summary>
+        private static PlatformProvider invitedAnn(string platform, string name, List<TypedMessage> bob)
+        {
+            run(new solnerex.core.account.registration.RegisterNewPlatformAccount(new solnerex.core.account.registration.RegistrationRequest(platform, "zen", "", "ann@example.org", "secret1", "ann"), TextLocalization.Locale.en_US));
+            var provider = Finder.FindOrThrow<PlatformProvider>();
+            bool signedIn = false;
+            provider.GetToken(platform + "/account/v1/zen/auth", "bob@example.org", "secret2", (status, error) => signedIn = true);
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return signedIn; }, 5000));
+            var socket = new PlatformWebSocket("ws" + platform.Substring(4) + "/", "zen", false);
+            socket.Dispatcher.AddHandler<RosterEntry>(bob.Add);
+            socket.Dispatcher.AddHandler<InvitationEntry>(bob.Add);
+            socket.Dispatcher.AddHandler<solnerex.core.platform.websocket.incoming.InvitationRemoval>(bob.Add);
+            provider.StartCoroutine(socket.Dispatcher.DispatchMessages());
+            socket.Connect(PlatformProvider.Token);
+            Assert.True(ServerLinkTests.waitFor(() => socket.State == PlatformWebSocket.SocketState.Authenticated));
+            socket.Write(new CreateInvitation(name));
+            Assert.True(ServerLinkTests.waitFor(() => bob.OfType<InvitationEntry>().Any()));
+
+            Finder.FindOrThrow<GlobalNav>().OpenFriendsList();
+            signIn<FriendListMenu>("ann@example.org");
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return Finder.TryFind<FriendListMenuItem>() != null; }, 5000));
+            Assert.Equal(bob.OfType<InvitationEntry>().Single().From, provider.Invitations.ReceivedInvitations.Single().From);
+            return provider;
+        }
+
+        /// <summary>Goes to the friend game, whose seats each offer these rows; its seats.</summary>
+        private static UnityEngine.UI.ScrollRect[] friendGame(params FriendGameMenuItem.SelectionType[] rows)
+        {
+            DialogRenderer.Top.Goto<FriendGameMenu>();
+            Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is FriendGameMenu, 200));
+            PlayerLoop.Frame();
+            var seats = (UnityEngine.UI.ScrollRect[])typeof(FriendGameMenu).GetField("friendSlots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(DialogRenderer.Top);
+            foreach (var seat in seats)
+                Assert.Equal(rows, seat.content.GetComponentsInChildren<FriendGameMenuItem>().Select(row => row.type));
+            return seats;
         }
 
         /// <summary>A guest's session on the server stand-in, and the friends session granted with it.</summary>
