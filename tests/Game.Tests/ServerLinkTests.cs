@@ -205,6 +205,10 @@ namespace Game.Tests
             Assert.Equal(403, refusal.Code);
             Assert.Null(PlatformProvider.Token);
 
+            // Bob signs in first: an invitation reaches only an account the platform knows.
+            answered = false;
+            platform.GetToken(url + "auth", "bob", "pw", (s, e) => answered = true);
+            Assert.True(waitFor(() => answered));
             answered = false;
             platform.GetToken(url + "auth", "ann", "pw", (s, e) => { status = s; answered = true; });
             Assert.True(waitFor(() => answered));
