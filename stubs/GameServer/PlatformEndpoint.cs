@@ -42,6 +42,8 @@ namespace GameServer
 		private readonly Dictionary<string, HashSet<string>> friends = new Dictionary<string, HashSet<string>>();
 		private readonly ServerState state;
 		private readonly bool log;
+		/// <summary>The last screen name id handed out; each made account takes the next, from 1001.</summary>
+		private int screenNameIDs = 1000;
 
 		/// <summary>On the given port, or a free one for 0.</summary>
 		public PlatformEndpoint(ServerState state, int port)
@@ -91,7 +93,7 @@ namespace GameServer
 					// name, and the id its friend code ends in.
 					if (fresh)
 					{
-						string id = (1000 + created.Count).ToString();
+						string id = Interlocked.Increment(ref screenNameIDs).ToString();
 						state.ForCredential("user:" + email, (string)made["ScreenName"], null).ScreenNameID = id;
 						made["friendCode"] = made["ScreenName"] + "+" + id;
 					}
