@@ -223,13 +223,9 @@ namespace Game.Tests
         [Fact]
         public void AnInvitationByFriendCodeAcceptedMakesFriendsWhoListTheGameOfAChallenge()
         {
-            int port;
-            servers.Add(ServerLinkTests.launchServer(out port, "--platform"));
-            menus(port, platform =>
+            // Ann's code: her screen name and the id of the platform's first made account.
+            invitedAnn("ann+1001", (port, provider, bob) =>
             {
-                // Ann's code, as her options show it: her screen name and the id of the platform's first made account.
-                var bob = new List<TypedMessage>();
-                var provider = invitedAnn(platform, "ann+1001", bob);
                 var seats = friendGame(FriendGameMenuItem.SelectionType.Unassigned, FriendGameMenuItem.SelectionType.AI);
                 DialogRenderer.Top.Goto<FriendListMenu>();
                 Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is FriendListMenu, 200));
@@ -264,12 +260,8 @@ namespace Game.Tests
         [Fact]
         public void ADeclineIsSentOnceAndAnUnknownEmailIsReportedAsNotFound()
         {
-            int port;
-            servers.Add(ServerLinkTests.launchServer(out port, "--platform"));
-            menus(port, platform =>
+            invitedAnn("ann@example.org", (port, provider, bob) =>
             {
-                var bob = new List<TypedMessage>();
-                var provider = invitedAnn(platform, "ann@example.org", bob);
                 Finder.FindOrThrow<FriendListMenuItem>().DeclineInvite();
                 Assert.True(ServerLinkTests.waitFor(() => !provider.Invitations.All.Any() && DialogRenderer.Top is FriendListMenu));
 
@@ -333,33 +325,40 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Ann's account made, with her screen name; Bob, signed in on the platform through the
-        /// provider before Ann's sign-in takes it over, invites her by that name on his own socket,
-        /// whose messages go to his list; Ann signs in from the nav bar's friends, and her list
-        /// shows the invitation. Her provider.
+        /// On a server stand-in with the platform, from the start's menus: Ann's account made, with
+        /// her screen name; Bob, signed in on the platform through the provider before Ann's
+        /// sign-in takes it over, invites her by that name on his own socket, whose messages go to
+        /// his list; Ann signs in from the nav bar's friends, and her list shows the invitation.
+        /// Then the steps, given the game port, her provider and Bob's messages.
         /// </summary>
-        private static PlatformProvider invitedAnn(string platform, string name, List<TypedMessage> bob)
+        private void invitedAnn(string name, Action<int, PlatformProvider, List<TypedMessage>> steps)
         {
-            run(new solnerex.core.account.registration.RegisterNewPlatformAccount(new solnerex.core.account.registration.RegistrationRequest(platform, "zen", "", "ann@example.org", "secret1", "ann"), TextLocalization.Locale.en_US));
-            var provider = Finder.FindOrThrow<PlatformProvider>();
-            bool signedIn = false;
-            provider.GetToken(platform + "/account/v1/zen/auth", "bob@example.org", "secret2", (status, error) => signedIn = true);
-            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return signedIn; }, 5000));
-            var socket = new PlatformWebSocket("ws" + platform.Substring(4) + "/", "zen", false);
-            socket.Dispatcher.AddHandler<RosterEntry>(bob.Add);
-            socket.Dispatcher.AddHandler<InvitationEntry>(bob.Add);
-            socket.Dispatcher.AddHandler<solnerex.core.platform.websocket.incoming.InvitationRemoval>(bob.Add);
-            provider.StartCoroutine(socket.Dispatcher.DispatchMessages());
-            socket.Connect(PlatformProvider.Token);
-            Assert.True(ServerLinkTests.waitFor(() => socket.State == PlatformWebSocket.SocketState.Authenticated));
-            socket.Write(new CreateInvitation(name));
-            Assert.True(ServerLinkTests.waitFor(() => bob.OfType<InvitationEntry>().Any()));
+            int port;
+            servers.Add(ServerLinkTests.launchServer(out port, "--platform"));
+            menus(port, platform =>
+            {
+                run(new solnerex.core.account.registration.RegisterNewPlatformAccount(new solnerex.core.account.registration.RegistrationRequest(platform, "zen", "", "ann@example.org", "secret1", "ann"), TextLocalization.Locale.en_US));
+                var provider = Finder.FindOrThrow<PlatformProvider>();
+                bool signedIn = false;
+                provider.GetToken(platform + "/account/v1/zen/auth", "bob@example.org", "secret2", (status, error) => signedIn = true);
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return signedIn; }, 5000));
+                var socket = new PlatformWebSocket("ws" + platform.Substring(4) + "/", "zen", false);
+                var bob = new List<TypedMessage>();
+                socket.Dispatcher.AddHandler<RosterEntry>(bob.Add);
+                socket.Dispatcher.AddHandler<InvitationEntry>(bob.Add);
+                socket.Dispatcher.AddHandler<solnerex.core.platform.websocket.incoming.InvitationRemoval>(bob.Add);
+                provider.StartCoroutine(socket.Dispatcher.DispatchMessages());
+                socket.Connect(PlatformProvider.Token);
+                Assert.True(ServerLinkTests.waitFor(() => socket.State == PlatformWebSocket.SocketState.Authenticated));
+                socket.Write(new CreateInvitation(name));
+                Assert.True(ServerLinkTests.waitFor(() => bob.OfType<InvitationEntry>().Any()));
 
-            Finder.FindOrThrow<GlobalNav>().OpenFriendsList();
-            signIn<FriendListMenu>("ann@example.org");
-            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return Finder.TryFind<FriendListMenuItem>() != null; }, 5000));
-            Assert.Equal(bob.OfType<InvitationEntry>().Single().From, provider.Invitations.ReceivedInvitations.Single().From);
-            return provider;
+                Finder.FindOrThrow<GlobalNav>().OpenFriendsList();
+                signIn<FriendListMenu>("ann@example.org");
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return Finder.TryFind<FriendListMenuItem>() != null; }, 5000));
+                Assert.Equal(bob.OfType<InvitationEntry>().Single().From, provider.Invitations.ReceivedInvitations.Single().From);
+                steps(port, provider, bob);
+            });
         }
 
         /// <summary>Goes to the friend game, whose seats each offer these rows; its seats.</summary>
