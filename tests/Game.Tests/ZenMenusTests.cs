@@ -189,6 +189,9 @@ namespace Game.Tests
             var session = host.GetComponent<solnerex.core.session.SessionProvider>();
             var challenges = host.AddComponent<ZenChallenges>();
             challenges.CheatChallengeToActive(150);
+            // Kept as the server's answer to the cheat's sync would keep it: the match's start
+            // reloads the kept progress.
+            challenges.SaveProgress();
             var win = challenges.ActiveChallenges.Last();
             Assert.IsType<WinAGame>(win);
             var asked = new Queue<SelectionMessage>();
