@@ -180,20 +180,14 @@ namespace Game.Tests
             }, startServer("--platform"));
         }
 
-        // A won or lost offline match counts for the active "win a game" challenge when it
-        // ends, the match's progress is kept, and the final standings go out as GameResults.
+        // An offline match's final standings go out as GameResults, with every player's points
+        // (the board counts the match's end for the challenges once it has played it).
         [Fact]
-        public void AnOfflineMatchEndCountsForTheActiveChallengeAndSendsTheStandings()
+        public void AnOfflineMatchEndSendsTheStandings()
         {
             var host = ZenTests.offlineMatchHost();
             var session = host.GetComponent<solnerex.core.session.SessionProvider>();
-            var challenges = host.AddComponent<ZenChallenges>();
-            challenges.CheatChallengeToActive(150);
-            // Kept as the server's answer to the cheat's sync would keep it: the match's start
-            // reloads the kept progress.
-            challenges.SaveProgress();
-            var win = challenges.ActiveChallenges.Last();
-            Assert.IsType<WinAGame>(win);
+            host.AddComponent<ZenChallenges>();
             var asked = new Queue<SelectionMessage>();
             GameResults results = null;
             session.AddListener<SequenceMessage>(m =>
@@ -231,9 +225,6 @@ namespace Game.Tests
             Assert.Equal(scores, results.results.ToDictionary(r => r.AccountID, r => r.Score));
             Assert.Equal(match.Players.Sum(p => ((ZenOfflinePlayer)p).Dedications.Children.Sum(d => d.GetAttributeValue(ZenAttributes.Points, 0).Value)), scores.Values.Sum());
             Assert.True(scores.Values.Sum() > 0);
-            var you = ((OfflinePlayerEntity)match.Players.Single(p => !(p is IOfflineAIPlayer))).AccountID;
-            Assert.Equal(scores[you] == scores.Values.Max() ? 1 : 0, win.Progress);
-            Assert.Equal(0, win.TurnProgress);
         }
 
         // The player's level comes from the completed challenges: 14 done is level 2, 9 into the
