@@ -180,20 +180,14 @@ namespace Game.Tests
             }, startServer("--platform"));
         }
 
-        // A won or lost offline match counts for the active "win a game" challenge when it
-        // ends, the match's progress is kept, and the final standings go out as GameResults.
+        // An offline match's final standings go out as GameResults, with every player's points
+        // (the board counts the match's end for the challenges once it has played it).
         [Fact]
-        public void AnOfflineMatchEndCountsForTheActiveChallengeAndSendsTheStandings()
+        public void AnOfflineMatchEndSendsTheStandings()
         {
             var host = ZenTests.offlineMatchHost();
             var session = host.GetComponent<solnerex.core.session.SessionProvider>();
-            var challenges = host.AddComponent<ZenChallenges>();
-            challenges.CheatChallengeToActive(150);
-            // Kept as the server's answer to the cheat's sync would keep it: the match's start
-            // reloads the kept progress.
-            challenges.SaveProgress();
-            var win = challenges.ActiveChallenges.Last();
-            Assert.IsType<WinAGame>(win);
+            host.AddComponent<ZenChallenges>();
             var asked = new Queue<SelectionMessage>();
             GameResults results = null;
             session.AddListener<SequenceMessage>(m =>
@@ -231,9 +225,6 @@ namespace Game.Tests
             Assert.Equal(scores, results.results.ToDictionary(r => r.AccountID, r => r.Score));
             Assert.Equal(match.Players.Sum(p => ((ZenOfflinePlayer)p).Dedications.Children.Sum(d => d.GetAttributeValue(ZenAttributes.Points, 0).Value)), scores.Values.Sum());
             Assert.True(scores.Values.Sum() > 0);
-            var you = ((OfflinePlayerEntity)match.Players.Single(p => !(p is IOfflineAIPlayer))).AccountID;
-            Assert.Equal(scores[you] == scores.Values.Max() ? 1 : 0, win.Progress);
-            Assert.Equal(0, win.TurnProgress);
         }
 
         // The player's level comes from the completed challenges: 14 done is level 2, 9 into the
@@ -257,13 +248,15 @@ namespace Game.Tests
 
         // The challenges button opens the challenge dialog over the menu: the active challenge
         // counts up from the progress last shown, is marked as shown, and the next challenge
-        // takes its place before the dialog can be closed.
+        // takes its place before the dialog can be closed. In the next match both count on, and
+        // the next stays in though the first counts past what was shown.
         [Fact]
         public void TheChallengeDialogCountsUpAndBringsInTheNextChallenge()
         {
             var host = new GameObject("managers");
             host.AddComponent<CommandExecutor>();
             host.AddComponent<solnerex.core.session.SessionProvider>();
+            host.AddComponent<MatchModel>();
             var challenges = host.AddComponent<ZenChallenges>();
             host.AddComponent(typeof(ZenChallenges).Assembly.GetType("zen.src.challenges.LevelUtil", true));
             challenges.CheatChallengeProgress(0, 1, int.MaxValue);
@@ -297,6 +290,60 @@ namespace Game.Tests
             Assert.True(shown.Visible);
             Assert.True(done.activeSelf);
             Assert.Same(rankings, DialogRenderer.Top);
+
+            challenges.MatchStarted(new GameID(Guid.NewGuid()));
+            new zen.src.challenges.events.BeginATurnWithLanternsEvent(new Dictionary<zen.enums.Colors, int> { { zen.enums.Colors.White, 2 } }).Fire();
+            new ReceiveLanternsEvent(new Dictionary<zen.enums.Colors, int> { { zen.enums.Colors.White, 1 } }, "PondTilePayout").Fire();
+            new offlineChallenges.events.SaveProgressEvent().Fire();
+            Assert.Equal(new[] { 2, 1 }, challenges.ActiveChallenges.Select(challenge => challenge.Progress));
+        }
+
+        // The first challenge from the start: solo matches are played on the board, each tile
+        // dragged to a spot it offers and every exchange and dedication skipped from the prompt,
+        // and left from the standings for the menus, until one has begun a turn of the player
+        // with two white lanterns. The nav bar's challenges then count challenge 10 up and bring
+        // in challenge 20 in its place.
+        [Fact]
+        public void MatchesFromTheStartCompleteTheFirstChallengeAndTheNavBarBringsInTheNext()
+        {
+            ZenTests.bootFirstScene(() =>
+            {
+                var challenges = GameObject.Find("Main").GetComponent<ZenChallenges>();
+                var first = challenges.ActiveChallenges.Single();
+                Assert.Equal("Begin a turn with 2 White lanterns.", first.Name);
+                try
+                {
+                    for (var played = 0; !first.Completed; played++)
+                    {
+                        Assert.True(played < 4);
+                        CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+                        solnerex.core.match.selection.Selection selection = null;
+                        Assert.True(PlayerLoop.RunUntil(() => (selection = UnityEngine.Object.FindObjectOfType<solnerex.core.match.selection.Selection>()) != null && selection.CurrentOffer != null, 600));
+                        var hand = new SelectionTests.BoardHand(selection);
+                        var prompt = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.PromptRenderer>();
+                        var shown = prompt.GetComponentInChildren<Animator>(true);
+                        var panel = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameResultsRenderer>().GetComponentInChildren<Animator>(true).gameObject;
+                        Assert.True(PlayerLoop.RunUntil(() =>
+                        {
+                            if (!hand.Step() && selection.CurrentOffer != null && shown.gameObject.activeSelf)
+                                prompt.SkipClicked();
+                            return panel.activeSelf;
+                        }, 20000));
+                        panel.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+                        Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top != null && DialogRenderer.Top.GetType().Name == "GameSelectMenu" && DialogRenderer.Top.Visible, 600));
+                    }
+                }
+                finally
+                {
+                    Input.SetMouseButton(0, false);
+                }
+
+                solnerex.core.Finder.FindOrThrow<GlobalNav>().OpenChallenges();
+                var dialog = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameChallengeDialogRenderer>();
+                Func<string> firstRow = () => string.Join(" ", dialog.GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().First().GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text));
+                Assert.True(PlayerLoop.RunUntil(() => challenges.ActiveChallenges.Count() == 2 && firstRow() == "Collect White lanterns. 0/1", 2000));
+                Assert.True(first.LastCheckedProgressCompleted);
+            });
         }
 
         // The nav bar's options button, over the game-select menu the boot shows, opens the
