@@ -162,9 +162,8 @@ public static partial class Program
     }
 
     /// <summary>
-    /// The challenges dialog of the Menus scene and the match scene: the level bar, a row for each
-    /// of the board game's 29 challenges (the active ones are those completed and the next), the
-    /// congratulations and the done buttons.
+    /// The challenges dialog of the Menus scene and the match scene: the level bar, a row for the
+    /// one active challenge, the congratulations and the done buttons.
     /// </summary>
     private static void challengeDialog(GameObject scene)
     {
@@ -173,7 +172,7 @@ public static partial class Program
         setField(bar, "text", part<UnityEngine.UI.Text>(bar));
         setField(bar, "XpBar", part<Animator>(bar));
         setField(challenges, "levelUpBar", bar);
-        setField(challenges, "ChallengeRenderers", Enumerable.Range(0, 29).Select(challenge =>
+        setField(challenges, "ChallengeRenderers", Enumerable.Range(0, 1).Select(challenge =>
         {
             var row = part<zen.src.match.monobehaviours.ChallengeRenderer>(challenges);
             foreach (var field in new[] { "nameRenderer", "progressRenderer" })

@@ -48,8 +48,10 @@ public static partial class Program
                 field.SetValue(hinter, Resources.Load<Animator>(field.Name));
         hinter.coordinateHintPrefab = hint<CoordinateHintRenderer>("CoordinateHint");
         hinter.tileInHandPrefab = hint<TileHintRenderer>("TileInHandHint").gameObject.AddComponent<Animator>();
-        // The options button, the options menu it pauses the match with and the resign dialog.
-        part<zen.src.match.monobehaviours.OptionsMenuButton>(playmat.transform);
+        // The options button, with the mark a completed challenge shows on it until the challenges
+        // open, the options menu it pauses the match with and the resign dialog.
+        var options = part<zen.src.match.monobehaviours.OptionsMenuButton>(playmat.transform);
+        setField(options.gameObject.AddComponent<zen.src.match.monobehaviours.renderers.ChallengeCompletedSubscriber>(), "target", part<RectTransform>(options).gameObject);
         dialog(playmat, typeof(zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer));
         dialog(playmat, typeof(zen.src.match.monobehaviours.renderers.dialogs.ResignDialogRenderer));
         // The challenges the options menu opens.

@@ -69,15 +69,15 @@ namespace zen.src.challenges {
     public override UnityEvent ChallengeCompleted { get { return challengeCompleted; } }
 
     /// <summary>
-    /// The challenges whose completion has been shown, in queue order, then the first one whose
-    /// completion has not (progress they make after it does not hide the next); recomputed on
-    /// every enumeration.
+    /// The first challenge, in queue order, whose completion the challenges dialog has not shown:
+    /// one completed in a match stays active until the dialog counts it up, and none is once all
+    /// are shown; recomputed on every enumeration.
     /// </summary>
     public override IEnumerable<ChallengeDefinition> ActiveChallenges {
       get {
         foreach (ChallengeDefinition challenge in Challenges) {
-          yield return challenge;
           if (!challenge.LastCheckedProgressCompleted) {
+            yield return challenge;
             yield break;
           }
         }
