@@ -211,8 +211,9 @@ namespace Game.Tests
         // lanterns, a tile of the lake rotated, an emperor's dedication before the tile and a
         // dedication at the end of the turn. Then a pavilion is built on a placed tile. Every other
         // offer is declined, nothing throws, and when the player resigns tied on points, the one
-        // with more gift tokens is placed first. The player's challenges, all done so that each
-        // still counts, count each rule used, the pavilion and the expansion game won once.
+        // with more gift tokens is placed first. The player's challenges, each stage's made the
+        // active one as the stage begins, count each rule used, the pavilion and the expansion
+        // game won once.
         [Fact]
         public void ASoloExpansionMatchOffersAndAppliesEachRuleAndAPavilion()
         {
@@ -220,8 +221,14 @@ namespace Game.Tests
             ZenTests.bootFirstScene(() =>
             {
                 var challenges = GameObject.Find("Main").GetComponent<zen.src.challenges.ZenChallenges>();
-                challenges.CheatChallengeToActive(300);
-                challenges.SaveProgress();
+                // What the active challenge counted is kept as the given one is made active (300: none is).
+                var counted = new Dictionary<int, int>();
+                Action<int> activate = id =>
+                {
+                    var active = challenges.ActiveChallenges.Single();
+                    counted[active.ChallengeID] = active.Progress + active.TurnProgress;
+                    challenges.CheatChallengeToActive(id);
+                };
                 var menus = typeof(zen.src.menus.DialogRenderer).Assembly;
                 var gameSelect = UnityEngine.Object.FindObjectOfType(menus.GetType("zen.src.menus.GameSelectMenu"));
                 gameSelect.GetType().GetMethod("PlayOfflineGame").Invoke(gameSelect, null);
@@ -304,6 +311,7 @@ namespace Game.Tests
                         {
                             // The next rule, drawn with the one after it, and what it needs.
                             rule = ++stage < rules.Length ? rules[stage] : (Rules)0;
+                            activate(new[] { 260, 200, 180, 280, 220, 270, 290 }[stage]);
                             if (rule != 0)
                                 match.Playmat.Has(ZenAttributes.RuleList, new[] { rule, rules[(stage + 1) % rules.Length] });
                             var colour = richest();
@@ -404,13 +412,14 @@ namespace Game.Tests
                 Assert.Empty(thrown);
                 // Favor to honor, the emperor's two lanterns, the end of the turn's dedication, the
                 // pavilion, the rotated tile and the game won.
-                Assert.Equal(new[] { 1, 2, 1, 1, 1, 1 }, new[] { 200, 180, 260, 270, 280, 290 }.Select(id => challenges.ActiveChallenges.Single(c => c.ChallengeID == id)).Select(c => c.Progress - c.Required));
+                activate(300);
+                Assert.Equal(new[] { 1, 2, 1, 1, 1, 1 }, new[] { 200, 180, 260, 270, 280, 290 }.Select(id => counted[id]));
             });
         }
 
-        // What the challenges count, in a solo match from the start whose player has the
-        // challenges up to 140 done, so that each of them still counts what it scores: beside the
-        // player's first turn the match's own steps are run on arranged lanterns and tiles, and the
+        // What the challenges count, in a solo match from the start in which each challenge checked
+        // is made the active one (those before it done) as it is checked: beside the player's first
+        // turn the match's own steps are run on arranged lanterns and tiles, and the
         // board plays what they send. A turn starts with the lanterns held by colour (one white
         // lantern does not count for two, two do). The last white lantern of the supply counts
         // for the player who takes it, and the opponent it leaves without their facing lantern
@@ -423,9 +432,13 @@ namespace Game.Tests
             ZenTests.bootFirstScene(() =>
             {
                 var challenges = GameObject.Find("Main").GetComponent<zen.src.challenges.ZenChallenges>();
-                challenges.CheatChallengeToActive(140);
-                challenges.SaveProgress();
                 Func<int, int> scored = id => challenges.ActiveChallenges.Single(c => c.ChallengeID == id).TurnProgress;
+                // The challenge made the active one, and what it has scored.
+                Func<int, int> activate = id =>
+                {
+                    challenges.CheatChallengeToActive(id);
+                    return scored(id);
+                };
                 CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
                 Selection selection = null;
                 Assert.True(PlayerLoop.RunUntil(() => (selection = selection ?? UnityEngine.Object.FindObjectOfType<Selection>()) != null && selection.CurrentOffer is TilePlacementNode, 500));
@@ -445,12 +458,12 @@ namespace Game.Tests
                 var supply = match.LanternPiles[Colors.White];
                 Func<int, IEnumerable<OfflineAction>> holdWhite = count => human.LanternPiles[Colors.White].Children.ToList().Select(lantern => new Move(supply).Targeting(lantern))
                     .Concat(Enumerable.Range(0, count).Select(i => new Move(human.LanternPiles[Colors.White]).Targeting(supply.Children.First())));
-                var before = new[] { 10, 30, 50, 130 }.ToDictionary(id => id, scored);
+                var before = activate(10);
 
                 play(holdWhite(1).Concat(match.PlayerTurn(human).Take(1)));
-                Assert.Equal(before[10], scored(10));
+                Assert.Equal(before, scored(10));
                 play(holdWhite(2).Concat(match.PlayerTurn(human).Take(1)));
-                Assert.Equal(before[10] + 1, scored(10));
+                Assert.Equal(before + 1, scored(10));
 
                 // A white tile placed away from the lake's, by the given player with the given
                 // number of white lanterns left in the supply: the player takes the first.
@@ -463,12 +476,20 @@ namespace Game.Tests
                         .Concat(new[] { new ChangeAttribute<Colors[]>(ZenAttributes.ColorList, new[] { Colors.White, Colors.White, Colors.White, Colors.White }).Targeting(tile) })
                         .Concat(match.TileSelectionFinished(player, new TilePlacement(match.GameID, tile.EntityID, x, 30, 0)));
                 };
-                play(placeWhite(human, 2, 30));
-                Assert.Equal(new[] { before[30], before[130] }, new[] { scored(30), scored(130) });
-                play(placeWhite(human, 1, 32));
-                Assert.Equal(new[] { before[30] + 1, before[130] + 1 }, new[] { scored(30), scored(130) });
-                play(placeWhite(ai, 1, 34));
-                Assert.Equal(new[] { before[30] + 1, before[130] + 1 }, new[] { scored(30), scored(130) });
+                var x = 30;
+                foreach (var id in new[] { 30, 130 })
+                {
+                    before = activate(id);
+                    // The three tiles placed, dealt from the deck.
+                    play(match.Deck.Children.Take(3).ToList().Zip(new[] { human, human, ai }, (tile, player) => new Move(player.Hand).Targeting(tile)));
+                    play(placeWhite(human, 2, x));
+                    Assert.Equal(before, scored(id));
+                    play(placeWhite(human, 1, x + 2));
+                    Assert.Equal(before + 1, scored(id));
+                    play(placeWhite(ai, 1, x + 4));
+                    Assert.Equal(before + 1, scored(id));
+                    x += 6;
+                }
 
                 // A tile placed away from the lake's, between three tiles with platforms whose
                 // sides all have the colour of its own side facing them.
@@ -482,9 +503,10 @@ namespace Game.Tests
                     platform.MoveTo(match.Pond, -1);
                 }
                 var favor = human.GetAttributeValue(ZenAttributes.FavorTokens, 0).Value;
+                before = activate(50);
                 play(match.TileSelectionFinished(human, new TilePlacement(match.GameID, placed.EntityID, 20, 20, 0)));
                 Assert.Equal(favor + 3, human.GetAttributeValue(ZenAttributes.FavorTokens, 0).Value);
-                Assert.Equal(before[50] + 1, scored(50));
+                Assert.Equal(before + 1, scored(50));
             });
         }
 

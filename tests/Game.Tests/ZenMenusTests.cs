@@ -248,8 +248,8 @@ namespace Game.Tests
 
         // The challenges button opens the challenge dialog over the menu: the active challenge
         // counts up from the progress last shown, is marked as shown, and the next challenge
-        // takes its place before the dialog can be closed. In the next match both count on, and
-        // the next stays in though the first counts past what was shown.
+        // takes its place before the dialog can be closed. In the next match only the next one
+        // counts on.
         [Fact]
         public void TheChallengeDialogCountsUpAndBringsInTheNextChallenge()
         {
@@ -284,7 +284,7 @@ namespace Game.Tests
 
             var slotName = (UnityEngine.UI.Text)typeof(zen.src.match.monobehaviours.ChallengeRenderer).GetField("nameRenderer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(slot);
             ((zen.src.match.monobehaviours.renderers.dialogs.RankingsMenu)rankings).GoToChallenges();
-            Assert.True(PlayerLoop.RunUntil(() => challenges.ActiveChallenges.Count() == 2 && slotName.text == challenges.ActiveChallenges.Last().Name, 2000));
+            Assert.True(PlayerLoop.RunUntil(() => challenges.ActiveChallenges.Single() != first && slotName.text == challenges.ActiveChallenges.Single().Name, 2000));
 
             Assert.Equal(1, first.LastCheckedProgress);
             Assert.True(shown.Visible);
@@ -295,54 +295,99 @@ namespace Game.Tests
             new zen.src.challenges.events.BeginATurnWithLanternsEvent(new Dictionary<zen.enums.Colors, int> { { zen.enums.Colors.White, 2 } }).Fire();
             new ReceiveLanternsEvent(new Dictionary<zen.enums.Colors, int> { { zen.enums.Colors.White, 1 } }, "PondTilePayout").Fire();
             new offlineChallenges.events.SaveProgressEvent().Fire();
-            Assert.Equal(new[] { 2, 1 }, challenges.ActiveChallenges.Select(challenge => challenge.Progress));
+            Assert.Equal(new[] { 1, 1 }, new[] { first.Progress, challenges.ActiveChallenges.Single().Progress });
         }
 
-        // The first challenge from the start: solo matches are played on the board, each tile
-        // dragged to a spot it offers and every exchange and dedication skipped from the prompt,
-        // and left from the standings for the menus, until one has begun a turn of the player
-        // with two white lanterns. The nav bar's challenges then count challenge 10 up and bring
-        // in challenge 20 in its place.
+        // The challenges from the start, one at a time: solo matches are played on the board,
+        // each tile dragged to a spot it offers and every exchange and dedication skipped from the
+        // prompt, and left from the standings for the menus, until challenge 10 is completed. The
+        // next match shows the completion's mark on its options button until the options'
+        // challenges open, count challenge 10 up and bring in challenge 20 in its row. Once a
+        // match completes challenge 20, the nav bar's challenges count it up and bring in
+        // challenge 30 in that row, and nothing throws. With every challenge done, they show the
+        // congratulations and no row.
         [Fact]
-        public void MatchesFromTheStartCompleteTheFirstChallengeAndTheNavBarBringsInTheNext()
+        public void MatchesFromTheStartCompleteTheChallengesOneAtATimeAndTheirDialogBringsInEachNext()
         {
             ZenTests.bootFirstScene(() =>
             {
                 var challenges = GameObject.Find("Main").GetComponent<ZenChallenges>();
                 var first = challenges.ActiveChallenges.Single();
                 Assert.Equal("Begin a turn with 2 White lanterns.", first.Name);
-                try
+                Func<zen.src.match.monobehaviours.GameChallengeDialogRenderer> dialog = () => UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameChallengeDialogRenderer>();
+                Func<string> firstRow = () => string.Join(" ", dialog().GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().First().GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text));
+                var thrown = new List<string>();
+                Action<string, UnityEngine.LogType> heard = (text, type) => { if (type == UnityEngine.LogType.Exception) thrown.Add(text); };
+                UnityEngine.Debug.Logged += heard;
+                solnerex.core.match.selection.Selection selection = null;
+                SelectionTests.BoardHand hand = null;
+                zen.src.match.monobehaviours.PromptRenderer prompt = null;
+                GameObject shown = null, panel = null, mark = null;
+                // A solo match started, with the mark on its options button.
+                Action start = () =>
                 {
-                    for (var played = 0; !first.Completed; played++)
+                    CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+                    Assert.True(PlayerLoop.RunUntil(() => (selection = UnityEngine.Object.FindObjectOfType<solnerex.core.match.selection.Selection>()) != null && selection.CurrentOffer != null, 600));
+                    hand = new SelectionTests.BoardHand(selection);
+                    prompt = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.PromptRenderer>();
+                    shown = prompt.GetComponentInChildren<Animator>(true).gameObject;
+                    panel = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameResultsRenderer>().GetComponentInChildren<Animator>(true).gameObject;
+                    mark = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.renderers.ChallengeCompletedSubscriber>().transform.GetChild(0).gameObject;
+                };
+                // The match played until the condition holds.
+                Func<Func<bool>, bool> playUntil = until => PlayerLoop.RunUntil(() =>
+                {
+                    if (!hand.Step() && selection.CurrentOffer != null && shown.activeSelf)
+                        prompt.SkipClicked();
+                    return until();
+                }, 20000);
+                // The match played to its standings, which are left for the menus.
+                Action finish = () =>
+                {
+                    Assert.True(playUntil(() => panel.activeSelf));
+                    panel.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+                    Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top != null && DialogRenderer.Top.GetType().Name == "GameSelectMenu" && DialogRenderer.Top.Visible, 600));
+                };
+                // Matches played until the challenge is completed.
+                Action<offlineChallenges.ChallengeDefinition> playUntilCompleted = active =>
+                {
+                    for (var played = 0; !active.Completed; played++)
                     {
                         Assert.True(played < 4);
-                        CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
-                        solnerex.core.match.selection.Selection selection = null;
-                        Assert.True(PlayerLoop.RunUntil(() => (selection = UnityEngine.Object.FindObjectOfType<solnerex.core.match.selection.Selection>()) != null && selection.CurrentOffer != null, 600));
-                        var hand = new SelectionTests.BoardHand(selection);
-                        var prompt = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.PromptRenderer>();
-                        var shown = prompt.GetComponentInChildren<Animator>(true);
-                        var panel = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameResultsRenderer>().GetComponentInChildren<Animator>(true).gameObject;
-                        Assert.True(PlayerLoop.RunUntil(() =>
-                        {
-                            if (!hand.Step() && selection.CurrentOffer != null && shown.gameObject.activeSelf)
-                                prompt.SkipClicked();
-                            return panel.activeSelf;
-                        }, 20000));
-                        panel.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
-                        Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top != null && DialogRenderer.Top.GetType().Name == "GameSelectMenu" && DialogRenderer.Top.Visible, 600));
+                        start();
+                        finish();
                     }
+                };
+                try
+                {
+                    playUntilCompleted(first);
+                    start();
+                    Assert.True(playUntil(() => mark.activeSelf));
+                    var options = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.renderers.dialogs.OptionsPlaymatRenderer>();
+                    UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.OptionsMenuButton>().Open();
+                    options.ShowChallenges();
+                    Assert.True(PlayerLoop.RunUntil(() => !mark.activeSelf && firstRow() == "Collect White lanterns. 0/1", 2000));
+                    dialog().Close();
+                    options.Cancel();
+                    finish();
+                    var second = challenges.ActiveChallenges.Single();
+                    playUntilCompleted(second);
+
+                    solnerex.core.Finder.FindOrThrow<GlobalNav>().OpenChallenges();
+                    Assert.True(PlayerLoop.RunUntil(() => second.LastCheckedProgressCompleted && firstRow() == "Collect the last White lantern from the supply. 0/1", 2000));
+                    Assert.Empty(thrown);
+                    challenges.CheatChallengeToActive(300);
+                    dialog().GoBack();
+                    Assert.True(PlayerLoop.RunUntil(() => !dialog().Visible, 200));
+                    solnerex.core.Finder.FindOrThrow<GlobalNav>().OpenChallenges();
+                    var congratulations = (GameObject)typeof(zen.src.match.monobehaviours.GameChallengeDialogRenderer).GetField("congratulations", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog());
+                    Assert.True(PlayerLoop.RunUntil(() => congratulations.activeSelf && dialog().GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().Length == 0, 200));
                 }
                 finally
                 {
                     Input.SetMouseButton(0, false);
+                    UnityEngine.Debug.Logged -= heard;
                 }
-
-                solnerex.core.Finder.FindOrThrow<GlobalNav>().OpenChallenges();
-                var dialog = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameChallengeDialogRenderer>();
-                Func<string> firstRow = () => string.Join(" ", dialog.GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().First().GetComponentsInChildren<UnityEngine.UI.Text>().Select(text => text.text));
-                Assert.True(PlayerLoop.RunUntil(() => challenges.ActiveChallenges.Count() == 2 && firstRow() == "Collect White lanterns. 0/1", 2000));
-                Assert.True(first.LastCheckedProgressCompleted);
             });
         }
 
