@@ -324,6 +324,127 @@ namespace Game.Tests
             Assert.Equal(7, answer.counter);
             Assert.Equal(new[] { b, c }, answer.discard);
         }
+
+        // From the start, a solo match on the board with every exchange and dedication skipped
+        // from the prompt, until the player holds more than 12 lanterns: the dedication before the
+        // tile warns of the discard, then the board asks for the lanterns above 12, which the
+        // player clicks; they go back to the supply, on the board too, and 12 are left.
+        [Fact]
+        public void APlayerOverTwelveLanternsWhoSkipsTheDedicationClicksLanternsBackToTwelve()
+        {
+            bootFirstScene(() =>
+            {
+                CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+                solnerex.core.match.selection.Selection selection = null;
+                Assert.True(PlayerLoop.RunUntil(() => (selection = UnityEngine.Object.FindObjectOfType<solnerex.core.match.selection.Selection>()) != null && selection.CurrentOffer != null, 600));
+                // The active player's lanterns, whose input context the discard turns on; the
+                // start's match scene lacks them.
+                var lanterns = new GameObject("ActivePlayerLanternHeirarchy");
+                lanterns.AddComponent<solnerex.core.input.context.CreateHeirarchicalInputContext>().enabled = false;
+                lanterns.AddComponent<ActivePlayerLanternHeirarchy>();
+                var match = UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>();
+                var human = (ZenOfflinePlayer)match.HumanPlayers.Single();
+                Func<int> held = () => human.LanternPiles.Values.Sum(pile => pile.Children.Count());
+                var data = UnityEngine.Object.FindObjectOfType<zen.match.ZenMatchData>();
+                var drag = UnityEngine.Object.FindObjectOfType<ZenClickAndDrag>();
+                var prompt = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.PromptRenderer>();
+                var shown = prompt.GetComponentInChildren<Animator>(true);
+                Func<string> said = () => prompt.GetComponentsInChildren<UnityEngine.UI.Text>(true)[0].text;
+                var hand = new SelectionTests.BoardHand(selection);
+                string warned = null;
+                try
+                {
+                    Assert.True(PlayerLoop.RunUntil(() =>
+                    {
+                        if (!hand.Step() && selection.CurrentOffer != null && !(selection.CurrentOffer is DiscardTargetsNode) && shown.gameObject.activeSelf)
+                        {
+                            warned = said();
+                            prompt.SkipClicked();
+                        }
+                        return selection.CurrentOffer is DiscardTargetsNode && said().StartsWith("Discard");
+                    }, 20000));
+                }
+                finally
+                {
+                    Input.SetMouseButton(0, false);
+                }
+                var over = held() - 12;
+                Assert.True(over > 0);
+                Assert.Equal("Make a Dedication? (If you skip, you must discard down to 12 lanterns.)", warned);
+                Assert.Equal("Discard " + over + (over == 1 ? " lantern." : " lanterns."), said());
+                var discard = (DiscardTargetsNode)selection.CurrentOffer;
+                Assert.Equal(human.LanternPiles.Values.SelectMany(pile => pile.Children).Select(lantern => lantern.EntityID), discard.ValidInHand);
+                Func<EntityID, EntityID> supply = id => match.LanternPiles[match.Entities[id].GetAttributeValue(ZenAttributes.Color, zen.enums.Colors.White).Value].EntityID;
+                // A lantern not yet picked is clicked at a time, until those above 12 are picked.
+                Assert.True(PlayerLoop.RunUntil(() =>
+                {
+                    if (drag.lastClicked == null && discard.PreviousSelections.Count < over)
+                        drag.lastClicked = data.Entities[discard.AvailableSelections.First()];
+                    return discard.PreviousSelections.Count == over && discard.PreviousSelections.All(id => data.Entities[id].Parent.EntityID == supply(id));
+                }, 600));
+                Assert.Equal(12, held());
+                Assert.All(discard.PreviousSelections, id => Assert.Equal(supply(id), match.Entities[id].Parent.EntityID));
+            });
+        }
+
+        // The discard on the match's own steps: a player holding 12 lanterns is not asked; one
+        // holding 14 is asked for 2 of them, and asked again for too few and for a lantern not
+        // theirs, until 2 of theirs go back to the supply. An AI holding 15 gives up 3 of its
+        // fullest colour and keeps its rainbow lanterns.
+        [Fact]
+        public void TheDiscardIsAskedAboveTwelveOnlyAndAgainOnAWrongAnswerAndTheAIGivesUpItsFullestColour()
+        {
+            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            try
+            {
+                var host = offlineMatchHost();
+                host.AddComponent<TestChallenges>();
+                var asked = new List<SelectionMessage>();
+                host.GetComponent<SessionProvider>().AddListener<SequenceMessage>(m => { if (m.Msg is SelectionMessage) asked.Add((SelectionMessage)m.Msg); });
+                CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
+                ZenOfflineMatch match = null;
+                Assert.True(PlayerLoop.RunUntil(() => (match = match ?? UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>()) != null && asked.Any(), 500));
+                var human = (ZenOfflinePlayer)match.HumanPlayers.Single();
+                var ai = (ZenOfflinePlayer)match.Players.Single(player => player != human);
+                Func<OfflineEntity, zen.enums.Colors> colour = lantern => lantern.GetAttributeValue(ZenAttributes.Color, zen.enums.Colors.White).Value;
+                // Every lantern back in the supply, then the players take the given colours.
+                match.Run("empty", new ChainedAction(match.Players.Cast<ZenOfflinePlayer>().SelectMany(player => player.LanternPiles.Values).SelectMany(pile => pile.Children).ToList()
+                    .Select(lantern => new Move(match.LanternPiles[colour(lantern)]).Targeting(lantern))));
+                Func<ZenOfflinePlayer, int[], IEnumerable<OfflineAction>> take = (player, counts) => new[] { zen.enums.Colors.White, zen.enums.Colors.Rainbow, zen.enums.Colors.Blue, zen.enums.Colors.Red, zen.enums.Colors.Purple, zen.enums.Colors.Orange, zen.enums.Colors.Black }
+                    .SelectMany((c, i) => match.LanternPiles[c].Children.Take(i < counts.Length ? counts[i] : 0).ToList()).Select(lantern => new Move(player.LanternPiles[colour(lantern)]).Targeting(lantern)).ToList();
+                Func<ZenOfflinePlayer, int> held = player => player.LanternPiles.Values.Sum(pile => pile.Children.Count());
+
+                var before = asked.Count;
+                match.Run("twelve", new ChainedAction(take(human, new[] { 0, 0, 0, 0, 5, 5, 2 }).Concat(match.Discard(human))));
+                Assert.Equal(new object[] { 12, before }, new object[] { held(human), asked.Count });
+
+                match.Run("fourteen", new ChainedAction(take(human, new[] { 0, 0, 0, 0, 0, 0, 2 }).Concat(match.Discard(human))));
+                var offer = Assert.IsType<DiscardTargetsRequired>(asked.Last());
+                Assert.Equal(2, offer.NumberToDiscard);
+                Assert.Equal(human.LanternPiles.Values.SelectMany(pile => pile.Children).Select(lantern => lantern.EntityID), offer.ValidInHand);
+                match.Write(new DiscardTargets(offer, offer.ValidInHand[0]));
+                var again = Assert.IsType<DiscardTargetsRequired>(asked.Last());
+                Assert.NotSame(offer, again);
+                match.Write(new DiscardTargets(again, offer.ValidInHand[0], match.LanternPiles[zen.enums.Colors.White].Children.First().EntityID));
+                var third = Assert.IsType<DiscardTargetsRequired>(asked.Last());
+                Assert.NotSame(again, third);
+                Assert.Equal(14, held(human));
+                match.Write(new DiscardTargets(third, offer.ValidInHand[0], offer.ValidInHand[13]));
+                Assert.Equal(12, held(human));
+                Assert.All(new[] { offer.ValidInHand[0], offer.ValidInHand[13] }, id => Assert.Same(match.LanternPiles[colour(match.Entities[id])], match.Entities[id].Parent));
+
+                before = asked.Count;
+                match.Run("ai", new ChainedAction(take(ai, new[] { 5, 5, 3, 2 }).Concat(match.Discard(ai))));
+                Assert.Equal(new[] { 2, 5, 3, 2 }, new[] { zen.enums.Colors.White, zen.enums.Colors.Rainbow, zen.enums.Colors.Blue, zen.enums.Colors.Red }.Select(c => ai.LanternPiles[c].Children.Count()));
+                Assert.Equal(before, asked.Count);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
+
         /// <summary>Stands where the session is: keeps what the selection sends.</summary>
         private sealed class RecordingWriter : MonoBehaviour, ISessionWriter
         {

@@ -228,9 +228,10 @@ namespace zen.src.match.offlinePlay
 
         /// <summary>
         /// One turn, passed to the player: they may exchange lanterns and make their dedications
-        /// (before the tile, as the client asks them), then place a tile from their hand next to
-        /// the pond, everyone takes the lanterns the placement gives them, and the player draws a
-        /// tile. A player with no tile left, in the last round, only exchanges and dedicates.
+        /// (before the tile, as the client asks them) and discard down to 12 lanterns, then place a
+        /// tile from their hand next to the pond, everyone takes the lanterns the placement gives
+        /// them, and the player draws a tile. A player with no tile left, in the last round, only
+        /// exchanges, dedicates and discards.
         /// With the expansion the player may build a pavilion on the placed tile and may use one
         /// of the two drawn rules, each at its point of the turn.
         /// </summary>
@@ -241,7 +242,7 @@ namespace zen.src.match.offlinePlay
             {
                 yield return new ChangeAttribute<bool?>(ZenAttributes.UsedExpansionRuleThisTurn, false).Targeting(Playmat);
             }
-            foreach (var action in Exchange(player).Concat(FavorToHonor(player)).Concat(Dedicate(player)))
+            foreach (var action in Exchange(player).Concat(FavorToHonor(player)).Concat(Dedicate(player)).Concat(Discard(player)))
             {
                 yield return action;
             }
@@ -622,6 +623,36 @@ namespace zen.src.match.offlinePlay
                 {
                     yield break;
                 }
+            }
+        }
+
+        /// <summary>
+        /// A player holding more than 12 lanterns gives those above 12 back to the supply, moved
+        /// as a dedication's lanterns are. A human picks them from their lanterns, and is asked
+        /// again until they pick that many of their own; an AI gives up those of its fullest
+        /// colours first, the order its dedications pay in, and keeps its rainbow lanterns.
+        /// </summary>
+        public IEnumerable<OfflineAction> Discard(ZenOfflinePlayer player)
+        {
+            var hand = player.LanternPiles.Values.SelectMany(pile => pile.Children).ToList();
+            var excess = hand.Count - 12;
+            var discarded = ColoursByCount(player).SelectMany(pile => pile.Children).Take(excess).ToList();
+            while (excess > 0 && !(player is IOfflineAIPlayer))
+            {
+                yield return new OfflineMessageAction(new DiscardTargetsRequired
+                {
+                    ValidInHand = hand.Select(lantern => lantern.EntityID).ToList(),
+                    NumberToDiscard = excess,
+                }, player);
+                discarded = (((DiscardTargets)SelectionResponse).discard ?? new EntityID[0]).Distinct().Select(id => hand.FirstOrDefault(lantern => lantern.EntityID.Equals(id))).ToList();
+                if (discarded.Count == excess && !discarded.Contains(null))
+                {
+                    break;
+                }
+            }
+            if (excess > 0)
+            {
+                yield return discarded.Select(lantern => new Move(LanternPiles[lantern.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(lantern)).AsSequence("DedicateLanterns");
             }
         }
 
