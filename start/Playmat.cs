@@ -82,6 +82,9 @@ public static partial class Program
         foreach (var field in new[] { "skipButton", "hideButton", "yesButton", "noButton" })
             setField(prompt, field, part<UnityEngine.UI.Button>(prompt));
         setField(prompt, "positionOverrideTarget", part<RectTransform>(prompt));
+        // The active player's lanterns, whose input context a discard turns on while the player
+        // picks the lanterns to give back.
+        part<zen.ActivePlayerLanternHeirarchy>(playmat.transform).gameObject.AddComponent<solnerex.core.input.context.CreateHeirarchicalInputContext>().enabled = false;
         // The tutorial's popups, a wide and a narrow one, each off until shown, and their texts.
         var tutorial = part<zen.src.match.monobehaviours.TutorialRenderer>(playmat.transform);
         foreach (var field in new[] { "wideanimator", "narrowAnimator" })

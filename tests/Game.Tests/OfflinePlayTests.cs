@@ -186,6 +186,8 @@ namespace Game.Tests
                         var colours = offer.ValidColors.OrderByDescending(id => match.Entities[id].Children.Count()).Take(offer.NumColorsToPick);
                         match.Write(new zen.DedicationTargets(ask, offer.Dedication, new TargetResponse[] { new EntityListTargetResponse(colours) }));
                     }
+                    else if (ask is zen.DiscardTargetsRequired)
+                        match.Write(new zen.DiscardTargets(ask, ((zen.DiscardTargetsRequired)ask).ValidInHand.Take(((zen.DiscardTargetsRequired)ask).NumberToDiscard).ToArray()));
                     return match != null && match.Players != null && !match.Busy;
                 }, 5000));
 

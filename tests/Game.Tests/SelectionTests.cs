@@ -250,7 +250,8 @@ namespace Game.Tests
         /// <summary>
         /// The player's hand over the board as they place a tile: each frame's Step picks the
         /// offered tile up from the hand, and once the pond shows a hint at each offered spot holds
-        /// it over the spot and lets it go there; it says whether it was placing a tile.
+        /// it over the spot and lets it go there, and clicks a discard's lanterns; it says whether it
+        /// was placing a tile or discarding.
         /// </summary>
         internal sealed class BoardHand
         {
@@ -271,6 +272,14 @@ namespace Game.Tests
             public bool Step()
             {
                 var choice = selection.CurrentChoice;
+                var discard = choice as DiscardTargetsNode;
+                if (discard != null)
+                {
+                    // The lanterns above 12 are clicked, the hand's first first.
+                    if (drag.lastClicked == null && drag.ClickableContains(discard.AvailableSelections[0]))
+                        drag.lastClicked = data.Entities[discard.AvailableSelections[0]];
+                    return true;
+                }
                 if (choice is TilePlacementNode && drag.dragging == null && drag.dropped == null)
                 {
                     // A tile is picked up from the hand and held.

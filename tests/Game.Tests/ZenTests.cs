@@ -337,11 +337,6 @@ namespace Game.Tests
                 CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
                 solnerex.core.match.selection.Selection selection = null;
                 Assert.True(PlayerLoop.RunUntil(() => (selection = UnityEngine.Object.FindObjectOfType<solnerex.core.match.selection.Selection>()) != null && selection.CurrentOffer != null, 600));
-                // The active player's lanterns, whose input context the discard turns on; the
-                // start's match scene lacks them.
-                var lanterns = new GameObject("ActivePlayerLanternHeirarchy");
-                lanterns.AddComponent<solnerex.core.input.context.CreateHeirarchicalInputContext>().enabled = false;
-                lanterns.AddComponent<ActivePlayerLanternHeirarchy>();
                 var match = UnityEngine.Object.FindObjectOfType<ZenOfflineMatch>();
                 var human = (ZenOfflinePlayer)match.HumanPlayers.Single();
                 Func<int> held = () => human.LanternPiles.Values.Sum(pile => pile.Children.Count());
@@ -763,9 +758,9 @@ namespace Game.Tests
             {
                 var active = GameObject.Find("Main").GetComponent<zen.src.challenges.ZenChallenges>().ActiveChallenges.Single();
                 zen.src.match.monobehaviours.GameChallengeDialogRenderer shown = null;
-                // Open with its rows rendered: one row for the one active challenge.
+                // Open with its row rendered: the one row shows the one active challenge.
                 Func<bool> open = () => (shown = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameChallengeDialogRenderer>()) != null && shown.Visible
-                    && shown.GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().Length == 1;
+                    && shown.GetComponentsInChildren<zen.src.match.monobehaviours.ChallengeRenderer>().Single().GetComponentInChildren<UnityEngine.UI.Text>().text == active.Name;
 
                 solnerex.core.Finder.FindOrThrow<zen.src.menus.GlobalNav>().OpenChallenges();
                 Assert.True(PlayerLoop.RunUntil(open, 200));
