@@ -6,7 +6,8 @@
 // any); a JSON POST to .../changePassword with the token and the old password sets the new one
 // (403 when the old one is not the account's); a GET of .../recoverPassword?username= answers 200
 // for a made account (it sends no mail), 404 otherwise. A websocket answers Authenticate with
-// Authenticated (ServerError for a token it did not hand out), GetProfile with the account's friends
+// Authenticated (ServerError for a token it did not hand out; it names an account by its friend
+// code, or by its e-mail when the account has no screen name), GetProfile with the account's friends
 // (each with whether its socket is open) and the invitations it sent and received, CreateInvitation
 // (the invitee named by e-mail or by friend code, screen name + screen name id) with the
 // InvitationEntry it keeps, also pushed to the invitee's socket, or for an account it does not know
@@ -185,7 +186,7 @@ namespace GameServer
 					lock (invitations)
 					{
 						foreach (var entry in invitations)
-							if ((string)entry["from_username"] == self || (string)entry["to_username"] == self) entries.Add(entry.DeepClone());
+							if ((string)entry["from"] == accountOf(self) || (string)entry["to"] == accountOf(self)) entries.Add(entry.DeepClone());
 						foreach (var friend in friendsOf(self)) roster.Add(rosterEntry(friend));
 					}
 					reply = new JsonObject { ["type"] = "Profile", ["friends"] = roster, ["invitations"] = entries, ["blocked"] = new JsonArray(), ["max_roster_limit"] = 100 };
@@ -196,7 +197,7 @@ namespace GameServer
 					if (to == null) reply = error("Account not found.", 404);
 					else
 					{
-						reply = new JsonObject { ["type"] = "InvitationEntry", ["from"] = accountOf(self), ["from_username"] = self, ["to"] = accountOf(to), ["to_username"] = to };
+						reply = new JsonObject { ["type"] = "InvitationEntry", ["from"] = accountOf(self), ["from_username"] = nameOf(self), ["to"] = accountOf(to), ["to_username"] = nameOf(to) };
 						lock (invitations) invitations.Add((JsonObject)reply.DeepClone());
 						push(to, (JsonObject)reply.DeepClone());
 					}
@@ -206,7 +207,7 @@ namespace GameServer
 					int invited;
 					lock (invitations)
 					{
-						invited = invitations.RemoveAll(i => (string)i["from_username"] == username && (string)i["to_username"] == self);
+						invited = invitations.RemoveAll(i => (string)i["from"] == accountOf(username) && (string)i["to"] == accountOf(self));
 						if (type == "AcceptInvitation" && invited > 0) { friendsOf(self).Add(username); friendsOf(username).Add(self); }
 						if (type == "RemoveRelationship") { friendsOf(self).Remove(username); friendsOf(username).Remove(self); }
 					}
@@ -238,6 +239,13 @@ namespace GameServer
 			return null;
 		}
 
+		/// <summary>The name the account is sent by: its friend code, or its e-mail when it has no screen name.</summary>
+		private string nameOf(string username)
+		{
+			JsonObject made;
+			return created.TryGetValue(username, out made) && !string.IsNullOrEmpty((string)made["ScreenName"]) ? (string)made["friendCode"] : username;
+		}
+
 		/// <summary>Under the invitations' lock.</summary>
 		private HashSet<string> friendsOf(string username)
 		{
@@ -249,7 +257,7 @@ namespace GameServer
 		/// <summary>The account as its friends list it: with whether its socket is open.</summary>
 		private JsonObject rosterEntry(string username)
 		{
-			return new JsonObject { ["type"] = "RosterEntry", ["account_id"] = accountOf(username), ["username"] = username, ["online"] = sockets.ContainsKey(username) };
+			return new JsonObject { ["type"] = "RosterEntry", ["account_id"] = accountOf(username), ["username"] = nameOf(username), ["online"] = sockets.ContainsKey(username) };
 		}
 
 		/// <summary>The account's presence, to each of its friends.</summary>

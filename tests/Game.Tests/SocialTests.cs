@@ -217,9 +217,9 @@ namespace Game.Tests
 
         // Bob, signed in on the platform, invites Ann by her friend code. Ann, signed in from the
         // nav bar's friends, finds the invitation in her friends list, her friend game offering
-        // nobody and the AI, and accepts it: each then lists the other, online, and the friend
-        // game offers Bob too. Ann puts Bob in a seat of the friend game and challenges him: both
-        // list the game.
+        // nobody and the AI, and accepts it: each then lists the other, online, by friend code, her
+        // friends list shows his screen name, and the friend game offers Bob too, by his friend
+        // code. Ann puts Bob in a seat of the friend game and challenges him: both list the game.
         [Fact]
         public void AnInvitationByFriendCodeAcceptedMakesFriendsWhoListTheGameOfAChallenge()
         {
@@ -230,12 +230,15 @@ namespace Game.Tests
                 DialogRenderer.Top.Goto<FriendListMenu>();
                 Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is FriendListMenu, 200));
                 Finder.FindOrThrow<FriendListMenuItem>().AcceptInvite();
-                Assert.True(ServerLinkTests.waitFor(() => bob.OfType<RosterEntry>().Any(f => f.Username == "ann@example.org" && f.Online) && provider.Friends.All.Any(f => f.Username == "bob@example.org" && f.Online)));
+                Assert.True(ServerLinkTests.waitFor(() => bob.OfType<RosterEntry>().Any(f => f.Username == "ann+1001" && f.Online) && provider.Friends.All.Any(f => f.Username == "bob+1002" && f.Online)));
                 Assert.Empty(provider.Invitations.All);
+                var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                Assert.Equal("bob", ((UnityEngine.UI.Text)typeof(FriendListMenuItem).GetField("nameLabel", flags).GetValue(Finder.FindOrThrow<FriendListMenuItem>())).text);
 
                 friendGame(FriendGameMenuItem.SelectionType.Unassigned, FriendGameMenuItem.SelectionType.Friend, FriendGameMenuItem.SelectionType.AI);
                 // The first seat scrolled to Bob: his row at its centre.
                 var bobsRow = seats[0].content.GetComponentsInChildren<FriendGameMenuItem>().Single(row => row.type == FriendGameMenuItem.SelectionType.Friend);
+                Assert.Equal("bob+1002", ((UnityEngine.UI.Text)typeof(FriendGameMenuItem).GetField("nameLabel", flags).GetValue(bobsRow)).text);
                 seats[0].content.position = Vector3.up;
                 bobsRow.transform.position = seats[0].transform.position;
                 ((FriendGameMenu)DialogRenderer.Top).SendChallenge();
@@ -250,7 +253,7 @@ namespace Game.Tests
                 bobsGames.WriteSimpleMessage("GetPBMGames");
                 Assert.True(ServerLinkTests.waitFor(() => listed != null));
                 Assert.Equal(mine.Games.Single().gameID, listed.games.Single().gameID);
-                Assert.Equal(new[] { "ann", "bob@example.org" }, mine.Games.Single().names.Select(n => n.username));
+                Assert.Equal(new[] { "ann", "bob" }, mine.Games.Single().names.Select(n => n.username));
             });
         }
 
@@ -278,7 +281,7 @@ namespace Game.Tests
                 error.Ok();
                 name.text = "bob@example.org";
                 dialog.AddFriend();
-                Assert.True(ServerLinkTests.waitFor(() => DialogRenderer.Top is InvitationSentDialog && bob.OfType<InvitationEntry>().Any(i => i.FromUsername == "ann@example.org")));
+                Assert.True(ServerLinkTests.waitFor(() => DialogRenderer.Top is InvitationSentDialog && bob.OfType<InvitationEntry>().Any(i => i.FromUsername == "ann+1001")));
                 Assert.Single(bob.OfType<solnerex.core.platform.websocket.incoming.InvitationRemoval>());
             });
         }
@@ -325,11 +328,11 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// On a server stand-in with the platform, from the start's menus: Ann's account made, with
-        /// her screen name; Bob, signed in on the platform through the provider before Ann's
-        /// sign-in takes it over, invites her by that name on his own socket, whose messages go to
-        /// his list; Ann signs in from the nav bar's friends, and her list shows the invitation.
-        /// Then the steps, given the game port, her provider and Bob's messages.
+        /// On a server stand-in with the platform, from the start's menus: Ann's and Bob's accounts
+        /// made, with their screen names; Bob, signed in on the platform through the provider
+        /// before Ann's sign-in takes it over, invites her by the name given on his own socket,
+        /// whose messages go to his list; Ann signs in from the nav bar's friends, and her list
+        /// shows the invitation. Then the steps, given the game port, her provider and Bob's messages.
         /// </summary>
         private void invitedAnn(string name, Action<int, PlatformProvider, List<TypedMessage>> steps)
         {
@@ -337,7 +340,8 @@ namespace Game.Tests
             servers.Add(ServerLinkTests.launchServer(out port, "--platform"));
             menus(port, platform =>
             {
-                run(new solnerex.core.account.registration.RegisterNewPlatformAccount(new solnerex.core.account.registration.RegistrationRequest(platform, "zen", "", "ann@example.org", "secret1", "ann"), TextLocalization.Locale.en_US));
+                foreach (var (who, password) in new[] { ("ann", "secret1"), ("bob", "secret2") })
+                    run(new solnerex.core.account.registration.RegisterNewPlatformAccount(new solnerex.core.account.registration.RegistrationRequest(platform, "zen", "", who + "@example.org", password, who), TextLocalization.Locale.en_US));
                 var provider = Finder.FindOrThrow<PlatformProvider>();
                 bool signedIn = false;
                 provider.GetToken(platform + "/account/v1/zen/auth", "bob@example.org", "secret2", (status, error) => signedIn = true);
