@@ -1,11 +1,12 @@
 // The game server stand-in's matchmaking: a queue request (RequestQueueMatch, by its queue name) or
 // a draft game request (HydraPlayDraftGame, all in one queue) is answered with MatchQueueEntered and
 // waits until a second connection asks in the same queue; then both get MatchFound with one new
-// game id and both accounts. A queue is waited in by its account, past a new sign-in:
-// GetQueuesAccountIsIn is answered with the QueueList of the queues the account waits in (by name,
-// with the options asked). CancelMatchRequest takes the connection's account out of its queue;
-// LeaveSpecificQueue out of the queue it names, answered with SpecificQueueLeft of that name. A waiting
-// connection that has closed is dropped when it would be paired. No game is run here.
+// game id and both accounts. A queue is waited in by its account, past a new sign-in, and its match
+// found goes to the account's current connection: GetQueuesAccountIsIn is answered with the
+// QueueList of the queues the account waits in (by name, with the options asked). CancelMatchRequest
+// takes the connection's account out of its queue; LeaveSpecificQueue out of the queue it names,
+// answered with SpecificQueueLeft of that name. A waiting connection that has closed is dropped when
+// it would be paired. No game is run here.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -82,7 +83,7 @@ namespace GameServer
 					// The first to queue may have gone since; then this one waits in its place.
 					try
 					{
-						other.Push(Answers.Envelope("MatchFound", new JsonObject { ["gameID"] = gameID, ["players"] = players.DeepClone(), ["gameOptions"] = other.Options }));
+						(other.Account?.Deliver ?? other.Push)(Answers.Envelope("MatchFound", new JsonObject { ["gameID"] = gameID, ["players"] = players.DeepClone(), ["gameOptions"] = other.Options }));
 						replies.Add(Answers.Envelope("MatchFound", new JsonObject { ["gameID"] = gameID, ["players"] = players, ["gameOptions"] = options }));
 						return true;
 					}

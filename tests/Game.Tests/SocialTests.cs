@@ -288,7 +288,9 @@ namespace Game.Tests
 
         // Signed in from the online menu's ranked games, the player joins the two-player queue,
         // which the ranked menu still lists once she has logged out and signed in again, and
-        // leaves it: the next two players who join are matched with each other, not with her.
+        // leaves it: the next two players who join are matched with each other, not with her. She
+        // joins again, logs out and signs in again: the next player who joins is matched with her,
+        // and both are told.
         [Fact]
         public void AQueueIsListedAfterSigningInAgainAndOnceLeftMatchesNobody()
         {
@@ -297,33 +299,46 @@ namespace Game.Tests
             menus(port, platform =>
             {
                 Finder.FindOrThrow<OnlineGameSelect>().PlayRankedMatch();
-                var ranked = signIn<RankedGameSelect>("ann@example.org");
+                signIn<RankedGameSelect>("ann@example.org");
                 var queue = Finder.FindOrThrow<cardinal.matchMaking.PlayQueue>();
-                ranked.TwoPlayerGame();
-                Assert.True(queue.ContainsQueue("PBMTwoPlayer"));
-                Finder.FindOrThrow<GlobalNav>().LogOut();
-                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is LogOutConfirmation, 200));
-                ((LogOutConfirmation)DialogRenderer.Top).LogOut();
-                Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top.GetType().Name == "GameSelectMenu", 200));
-                bool listed = false;
-                queue.OnQueueUpdated.AddListener(() => listed = true);
-                Finder.FindOrThrow<OnlineGameSelect>().PlayRankedMatch();
-                ranked = signIn<RankedGameSelect>("ann@example.org");
-                Assert.True(ServerLinkTests.waitFor(() => listed));
-                Assert.True(queue.ContainsQueue("PBMTwoPlayer"));
-                ranked.LeaveQueue("PBMTwoPlayer");
-                Assert.True(ServerLinkTests.waitFor(() => !queue.ContainsQueue("PBMTwoPlayer")));
-
-                var next = new[] { "device-q2", "device-q3" }.Select(device =>
+                void queuedAndSignedInAgain()
+                {
+                    ((RankedGameSelect)DialogRenderer.Top).TwoPlayerGame();
+                    Assert.True(queue.ContainsQueue("PBMTwoPlayer"));
+                    Finder.FindOrThrow<GlobalNav>().LogOut();
+                    Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top is LogOutConfirmation, 200));
+                    ((LogOutConfirmation)DialogRenderer.Top).LogOut();
+                    Assert.True(PlayerLoop.RunUntil(() => DialogRenderer.Top.GetType().Name == "GameSelectMenu", 200));
+                    bool listed = false;
+                    queue.OnQueueUpdated.AddListener(() => listed = true);
+                    Finder.FindOrThrow<OnlineGameSelect>().PlayRankedMatch();
+                    signIn<RankedGameSelect>("ann@example.org");
+                    Assert.True(ServerLinkTests.waitFor(() => listed));
+                    Assert.True(queue.ContainsQueue("PBMTwoPlayer"));
+                }
+                solnerex.core.matchmaking.State queued(string device)
                 {
                     var session = new GameObject("session").AddComponent<SessionProvider>();
+                    // Kept past the match scene the player's match found takes her to.
+                    UnityEngine.Object.DontDestroyOnLoad(session);
                     session.Initialize(guest(port, device));
                     var asked = new cardinal.matchMaking.CardinalMatchmakingSource(session).RequestMatch(new RequestQueueMatch(null, "PBMTwoPlayer", null));
                     Assert.True(ServerLinkTests.waitFor(() => asked.Status != solnerex.core.matchmaking.Statuses.Requesting));
                     return asked;
-                }).ToList();
+                }
+                queuedAndSignedInAgain();
+                ((RankedGameSelect)DialogRenderer.Top).LeaveQueue("PBMTwoPlayer");
+                Assert.True(ServerLinkTests.waitFor(() => !queue.ContainsQueue("PBMTwoPlayer")));
+                var next = new[] { "device-q2", "device-q3" }.Select(queued).ToList();
                 Assert.True(ServerLinkTests.waitFor(() => next.All(asked => asked.Status == solnerex.core.matchmaking.Statuses.Found)));
                 Assert.Equal(next[0].GameID, next[1].GameID);
+
+                queuedAndSignedInAgain();
+                solnerex.core.matchmaking.messages.incoming.MatchFound found = null;
+                Finder.FindOrThrow<SessionProvider>().AddListener<solnerex.core.matchmaking.messages.incoming.MatchFound>(match => found = match);
+                var matched = queued("device-q4");
+                Assert.True(ServerLinkTests.waitFor(() => found != null && matched.Status == solnerex.core.matchmaking.Statuses.Found));
+                Assert.Equal(matched.GameID, found.GameID);
             });
         }
 
