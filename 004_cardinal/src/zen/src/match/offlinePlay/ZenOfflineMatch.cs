@@ -616,7 +616,7 @@ namespace zen.src.match.offlinePlay
                     }
                 }
                 var token = DedicationPiles[type].Children.First();
-                yield return paid.Select(lantern => new Move(LanternPiles[lantern.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(lantern))
+                yield return ToSupply(paid)
                     .Concat(new[] { new Move(player.Dedications).Targeting(token), new ChangeAttribute<int?>(ZenAttributes.Points, player.GetAttributeValue(ZenAttributes.Points, 0) + token.GetAttributeValue(ZenAttributes.Points, 0)).Targeting(player) })
                     .AsSequence("DedicateLanterns");
                 if (endOfTurn)
@@ -652,8 +652,16 @@ namespace zen.src.match.offlinePlay
             }
             if (excess > 0)
             {
-                yield return discarded.Select(lantern => new Move(LanternPiles[lantern.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(lantern)).AsSequence("DedicateLanterns");
+                yield return ToSupply(discarded).AsSequence("DedicateLanterns");
             }
+        }
+
+        /// <summary>
+        /// The lanterns moved back to the supply pile of their colour.
+        /// </summary>
+        private IEnumerable<OfflineAction> ToSupply(IEnumerable<OfflineEntity> lanterns)
+        {
+            return lanterns.Select(lantern => new Move(LanternPiles[lantern.GetAttributeValue(ZenAttributes.Color, Colors.White).Value]).Targeting(lantern));
         }
 
         /// <summary>
