@@ -262,6 +262,7 @@ namespace Game.Tests
             private CoordinateHintRenderer[] hints = new CoordinateHintRenderer[0];
             public Func<IList<EntityID>, EntityID> Tile = tiles => tiles.First();
             public Func<IList<Tuple<int, int>>, Tuple<int, int>> Spot = spots => spots.Last();
+            public Func<IList<EntityID>, EntityID> Lantern = lanterns => lanterns.First();
             public int Drops;
 
             public BoardHand(Selection selection)
@@ -275,9 +276,10 @@ namespace Game.Tests
                 var discard = choice as DiscardTargetsNode;
                 if (discard != null)
                 {
-                    // The lanterns above 12 are clicked, the hand's first first.
-                    if (drag.lastClicked == null && drag.ClickableContains(discard.AvailableSelections[0]))
-                        drag.lastClicked = data.Entities[discard.AvailableSelections[0]];
+                    // The lanterns above 12 are clicked, the hand's first first unless told otherwise.
+                    var lantern = Lantern(discard.AvailableSelections);
+                    if (drag.lastClicked == null && drag.ClickableContains(lantern))
+                        drag.lastClicked = data.Entities[lantern];
                     return true;
                 }
                 if (choice is TilePlacementNode && drag.dragging == null && drag.dropped == null)

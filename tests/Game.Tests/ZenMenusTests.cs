@@ -328,7 +328,8 @@ namespace Game.Tests
                 {
                     CommandUtil.Execute(new StartOfflineMatch(2, new[] { "You" }, false, 5, false));
                     Assert.True(PlayerLoop.RunUntil(() => (selection = UnityEngine.Object.FindObjectOfType<solnerex.core.match.selection.Selection>()) != null && selection.CurrentOffer != null, 600));
-                    hand = new SelectionTests.BoardHand(selection);
+                    // A discard gives up the hand's last lanterns, so the White ones the challenges ask for are kept.
+                    hand = new SelectionTests.BoardHand(selection) { Lantern = lanterns => lanterns.Last() };
                     prompt = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.PromptRenderer>();
                     shown = prompt.GetComponentInChildren<Animator>(true).gameObject;
                     panel = UnityEngine.Object.FindObjectOfType<zen.src.match.monobehaviours.GameResultsRenderer>().GetComponentInChildren<Animator>(true).gameObject;
