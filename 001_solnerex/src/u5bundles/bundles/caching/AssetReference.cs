@@ -68,6 +68,10 @@ namespace solnerex.u5bundles.bundles.caching
                     {
                         cache.Add(assetRequest.AssetName, assetRequest.Asset);
                     }
+                    if (disposed)
+                    {
+                        yield break;
+                    }
                     Asset = assetRequest.Asset;
                     // Any final state other than Loaded leaves Asset null.
                     AssetRefCounter.AddReference(Asset);
