@@ -31,7 +31,7 @@ public class PositionBlendRootModule : RenderRootModule
 
         // Example: start 0.25, end 0.5 gives the current position a weight of 0.25, so the three
         // weights sum to 1.
-        float f = 1 - totalWeight;
+        float f = 1 - (positionStartBlend + positionEndBlend);
         Vector3 v1 = config.Transform.position;
         Vector3 v2 = root.ActualStartPoint.position;
         Vector3 v3 = root.transform.position;
