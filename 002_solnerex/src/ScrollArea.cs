@@ -666,10 +666,9 @@ public class ScrollArea : MonoBehaviour, IDWDSizableElement, IHideable {
 		
 		// A content offset is turned into a scroll fraction of the overflow on each axis. For
 		// example, with content 400 wide in an area 200 wide, 20 units gives 0.1 before dividing
-		// by the scale. When the content is no larger than the area, the divisor is zero or
-		// negative.
-		float percentageX = relative.x / (Scrollable.size.x - Size.x);
-		float percentageY = relative.y / (Scrollable.size.y - Size.y);
+		// by the scale. When the content is no larger than the area, that axis does not scroll.
+		float percentageX = Scrollable.size.x > Size.x ? relative.x / (Scrollable.size.x - Size.x) : 0;
+		float percentageY = Scrollable.size.y > Size.y ? relative.y / (Scrollable.size.y - Size.y) : 0;
 		
 		newScroll.x += percentageX / ViewportScale;
 		newScroll.y += percentageY / ViewportScale;
