@@ -53,7 +53,7 @@ public class EntityListTargetResponse : TargetResponse
 
     public override int GetHashCode()
     {
-        return EntityList.GetHashCode();
+        return EntityList.Distinct().Aggregate(0, (hash, id) => hash ^ EqualityComparer<EntityID>.Default.GetHashCode(id));
     }
 }
 
