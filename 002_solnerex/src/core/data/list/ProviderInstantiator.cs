@@ -47,6 +47,7 @@ namespace core.data.list
 			{
 				// Every key of oldItems is also a key of items, so this lookup finds the child for
 				// each missing item.
+				items[ missing ].transform.SetParent( null, false );
 				Destroy( items[ missing ].gameObject );
 				items.Remove( missing );
 			}
