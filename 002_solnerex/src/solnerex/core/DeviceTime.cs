@@ -32,7 +32,7 @@ namespace solnerex.core {
                 }
 
                 using(var timeFormat = dateClass.CallStatic<AndroidJavaObject>("getTimeFormat", currentActivity)) {
-					using(var deviceTime = systemCalendar.Call<AndroidJavaObject>("getTime")) {
+					using(var deviceTime = new AndroidJavaObject("java.util.Date")) {
 						deviceTimeString = timeFormat.Call<string>("format", deviceTime);
 					}
 				}
