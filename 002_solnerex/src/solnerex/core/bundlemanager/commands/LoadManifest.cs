@@ -205,6 +205,7 @@ namespace solnerex.core.bundlemanager.commands
             catch (Exception e)
             {
                 UnityEngine.Debug.LogException(e);
+                throw;
             }
         }
 
