@@ -127,6 +127,20 @@ namespace Game.Tests
             }
         }
 
+        // A manifest version that is not a number ends the preload in error, as a missing one does.
+        [Fact]
+        public void APreloadWhoseManifestVersionIsNoNumberEndsInError()
+        {
+            TestBundleConfig config;
+            bundleSetup(out config);
+            System.IO.File.WriteAllText(config.AssetURL + "bundles/pc/manifest.version", "<html>");
+            new GameObject("executor").AddComponent<solnerex.core.commands.CommandExecutor>();
+            var preloader = new GameObject("preloader").AddComponent<GamePreloader>();
+            preloader.PreloadForLocale(TextLocalization.Locale.en_US);
+            Assert.True(PlayerLoop.RunUntil(() => preloader.CurrentState == cardinal.src.assetBundles.commands.HydraPreloadBundles.States.Complete, 50));
+            Assert.True(preloader.Error);
+        }
+
         // The session's preload: manifest version, then the gzipped manifest downloaded from the
         // asset URL (which the version step must leave intact), then its preload bundles.
         [Fact]

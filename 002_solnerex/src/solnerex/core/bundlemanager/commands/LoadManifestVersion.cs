@@ -53,10 +53,17 @@ namespace solnerex.core.bundlemanager.commands
             }
             else
             {
-                status = ErrorInfo.NONE;
-                // int.Parse throws if the response body is not a plain integer.
-                int version = int.Parse(www.text);
-                ManifestInfo = new ManifestInfo { File = manifestFile, VersionFile = manifestVersionFile, Version = version };
+                // A response body that is not a plain integer is recorded as a failure.
+                int version;
+                if (int.TryParse(www.text, out version))
+                {
+                    status = ErrorInfo.NONE;
+                    ManifestInfo = new ManifestInfo { File = manifestFile, VersionFile = manifestVersionFile, Version = version };
+                }
+                else
+                {
+                    status = AssetBundleErrorCodes.Get_MANIFEST_VERSION_DOWNLOAD_ERROR_PREFIX(www);
+                }
             }
         }
 
