@@ -32,7 +32,7 @@ namespace solnerex.core.bundles {
         private AssetBundleRequest request { get; set; }
         public string Error { 
             get {
-                if(errorCode.Length >= 0) {
+                if(errorCode.Length > 0) {
                     return errorCode;
                 } else if(request != null) {
                     return request.Error;
@@ -135,6 +135,7 @@ namespace solnerex.core.bundles {
                             }
                             bundleManager.HandleError(bundleName, request.Error);
                         }
+                        State = AssetRequestStates.Failed;
                     }
                 }
                 
