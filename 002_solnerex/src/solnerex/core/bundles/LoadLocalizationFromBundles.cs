@@ -147,9 +147,10 @@ namespace solnerex.core.bundles {
         }
         
         IEnumerator fileParser() {
-            // All files go through one transaction, which ends only once both lists are empty.
+            // All files go through one transaction, which ends once the queue is empty and no
+            // download remains or one has failed.
             if(Localizer.BeginTransaction()) {
-                while(requests.Count > 0 || loadedRequests.Count > 0) {
+                while((requests.Count > 0 && Error == null) || loadedRequests.Count > 0) {
                     while(loadedRequests.Count > 0) {
                         LocalizationFileInfo txtFile = loadedRequests.Dequeue();
                         Localizer.SetPairs(locEnumerator(txtFile));
