@@ -96,6 +96,19 @@ namespace Game.Tests
             Assert.IsType<InvalidOperationException>(command.Status().Exception);
         }
 
+        // A command that fails under a blocking input context gives the input back.
+        [Fact]
+        public void ABlockingInputContextIsRemovedWhenItsCommandThrows()
+        {
+            var contexts = new GameObject("events").AddComponent<UnityEngine.EventSystems.EventSystem>().gameObject.AddComponent<solnerex.core.input.context.InputContextManager>();
+            var command = new AtomicAction(() => { throw new InvalidOperationException("boom"); }).WithBlockingInputContext().WithExceptionHandling();
+
+            command.AsCommand().Execute();
+
+            Assert.Equal(-1, command.Status().Code);
+            Assert.Null(contexts.ActiveContext);
+        }
+
         [Fact]
         public void TheQueueRunsOneCommandAtATimeInOrder()
         {

@@ -17,12 +17,18 @@ namespace solnerex.core.commands
         {
             var blockingInputContext = new InputContext(Enumerable.Empty<UnityEngine.UI.Selectable>(), Enumerable.Empty<UnityEngine.UI.Selectable>(), Enumerable.Empty<InputAction>(), suppressGlobalInput: true);
             EventSystem.current.GetComponent<InputContextManager>().PushContext(blockingInputContext);
-            foreach (var command in innerCommand.AsCommand())
+            try
             {
-                yield return command;
+                foreach (var command in innerCommand.AsCommand())
+                {
+                    yield return command;
+                }
             }
-            // Removes the same instance that was pushed above, not whatever context is on top.
-            EventSystem.current.GetComponent<InputContextManager>().RemoveContext(blockingInputContext);
+            finally
+            {
+                // Removes the same instance that was pushed above, not whatever context is on top.
+                EventSystem.current.GetComponent<InputContextManager>().RemoveContext(blockingInputContext);
+            }
         }
 
         public static InterruptCommandOnAction WithInterruptOnAction(this IEnumerator interruptable, Func<bool> shouldInterrupt)
