@@ -13,9 +13,11 @@ namespace solnerex.core.input.context {
         private readonly Dictionary<string, List<UnityEvent>> inputActionLookup = new Dictionary<string, List<UnityEvent>>();
 
 		/// <summary>
-		/// Reused on every call so dispatching does not allocate a new list.
+		/// Reused on every non-nested call so dispatching does not allocate a new list.
 		/// </summary>
 		private readonly List<UnityEvent> actionsScratchBuffer = new List<UnityEvent>();
+
+		private int dispatchDepth;
 
         // add an input action to be executed whenever the specified input is chosen.
         // objects should always remember to unregister their input!
@@ -48,17 +50,23 @@ namespace solnerex.core.input.context {
 			if(inputActionLookup.TryGetValue(inputId, out events)) {
 				// copy the actions into our buffer every time we encounter a specific input,
 				// so invoked actions may change the registrations while we iterate.
-				actionsScratchBuffer.Clear();
-				actionsScratchBuffer.AddRange(events);
+				var buffer = dispatchDepth == 0 ? actionsScratchBuffer : new List<UnityEvent>();
+				buffer.Clear();
+				buffer.AddRange(events);
 
-				foreach(var eventToInvoke in actionsScratchBuffer) {
-					// A null entry comes from an InputAction whose Action was never set. It is
-					// logged instead of thrown so the remaining actions still run.
-					if(eventToInvoke != null) {
-						eventToInvoke.Invoke();
-					} else {
-						Debug.LogErrorFormat("GlobalInputDispatcher.ExecuteInput: Action list for input id {0} has a null action.", inputId);
+				dispatchDepth++;
+				try {
+					foreach(var eventToInvoke in buffer) {
+						// A null entry comes from an InputAction whose Action was never set. It is
+						// logged instead of thrown so the remaining actions still run.
+						if(eventToInvoke != null) {
+							eventToInvoke.Invoke();
+						} else {
+							Debug.LogErrorFormat("GlobalInputDispatcher.ExecuteInput: Action list for input id {0} has a null action.", inputId);
+						}
 					}
+				} finally {
+					dispatchDepth--;
 				}
 			}
 		}
