@@ -28,6 +28,7 @@ namespace solnerex.core.layout.itemlist
             startingPosition.ApplyToTransform(rend.transform);
             rend.Data = data;
             rend.Index = index;
+            rend.Selected = selected;
             renderers.Add(rend);
             return rend;
         }
