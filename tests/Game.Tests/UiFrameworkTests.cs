@@ -320,6 +320,15 @@ namespace Game.Tests
             notifications.Acknowledge(rewards);
             Assert.False(notifications.TryGet<cardinal.src.rewards.messages.incoming.HaveSomeRewards>(out found));
             Assert.Same(later, Assert.Single(notifications.Unseen));
+
+            // After a disconnect the list is loaded again, and the notice left unacknowledged
+            // shows again.
+            session.DispatchOfflineMessage(new solnerex.core.session.SessionProvider.Disconnected(solnerex.core.wargServer.WargSession.DisconnectReasons.Logout, System.Net.Sockets.SocketError.Success), true);
+            load = new solnerex.core.data.async.LoadAsyncData(notifications);
+            Finder.FindOrThrow<CommandExecutor>().Execute(load);
+            session.DispatchOfflineMessage(new solnerex.core.notifications.messages.incoming.NotificationsRequested { NotificationList = new[] { later } }, true);
+            Assert.True(PlayerLoop.RunUntil(() => load.Completed, 10));
+            Assert.Same(later, Assert.Single(notifications.Unseen));
         }
 
         // The landing waits until the daily goals and the message of the day have loaded, then

@@ -114,6 +114,7 @@ namespace solnerex.core.notifications
 		private void handle(SessionProvider.Disconnected evt)
 		{
 			writableAll.Clear();
+			processedNotifications.Clear();
 			loading = false;
 			Initialized = false;
 			markDirty();
