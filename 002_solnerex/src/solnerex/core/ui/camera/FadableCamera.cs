@@ -45,8 +45,8 @@ namespace solnerex.core.ui.camera
 			}
 			else
 			{
-				// The material is created once here, so a shader assigned after Awake is not used
-				// by it.
+				// The material is created once here; a shader assigned after Awake is applied to it
+				// by Assign.
 				material = new Material(shader);
 			}
 		}
@@ -124,6 +124,10 @@ namespace solnerex.core.ui.camera
 			if (!Application.isMobilePlatform)
 			{
 				shader = newShader;
+				if (material != null)
+				{
+					material.shader = newShader;
+				}
 			}
 		}
 	}
