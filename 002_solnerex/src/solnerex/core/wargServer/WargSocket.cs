@@ -95,7 +95,7 @@ namespace solnerex.core.wargServer
 						{
 							var certValidator = new CertificateValidator(serverCertificates, true, true);
 							netStream = new SslStream(client.GetStream(), false, certValidator.ValidateRemoteCertificate, certValidator.SelectLocalCertificate);
-							((SslStream)netStream).AuthenticateAsClient("solnerex", clientCertificates, SslProtocols.Tls, true);
+							((SslStream)netStream).AuthenticateAsClient("solnerex", clientCertificates, SslProtocols.Tls12 | SslProtocols.Tls13, true);
 						}
 						else netStream = client.GetStream();
 						currentState = State.Connected;
