@@ -17,7 +17,7 @@ namespace solnerex.core.widgets.motion{
 		/// Target must be assigned before enabling; re-enabling captures a new offset.
 		/// </summary>
 		public void OnEnable(){
-			_initialOffset = Target.position - transform.position;
+			_initialOffset = transform.position - Target.position;
 		}
 
 		public void LateUpdate(){
