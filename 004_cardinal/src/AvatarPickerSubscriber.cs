@@ -80,9 +80,8 @@ class AvatarPickerSubscriber : VersionedSubscriber<SelectedRace>
 
     public void Paginate(bool isLeft)
     {
-        // Ignored while any portrait is inactive or mid-animation, since SetPortrait throws when
-        // busy.
-        if (portraits.All(activeAndReady))
+        // Ignored while any shown portrait is mid-animation, since SetPortrait throws when busy.
+        if (!portraits.Any(p => p.isActiveAndEnabled && p.Busy))
         {
             StartCoroutine(clickShieldUpDuringPaginate());
             // Wraps around at both ends of raceList, e.g. left from Argonian goes to WoodElf.
@@ -113,17 +112,12 @@ class AvatarPickerSubscriber : VersionedSubscriber<SelectedRace>
         }
     }
 
-    private bool activeAndReady(AvatarPickerRenderer render)
-    {
-        return render.isActiveAndEnabled && !render.Busy;
-    }
-
     private IEnumerator clickShieldUpDuringPaginate()
     {
         clickShield.SetClickShieldStatus(true, true);
         //allow everything to register busy
         yield return null;
-        while (!portraits.All(activeAndReady))
+        while (portraits.Any(p => p.isActiveAndEnabled && p.Busy))
         {
             yield return null;
         }
