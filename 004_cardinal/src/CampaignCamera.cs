@@ -203,7 +203,7 @@ public class CampaignCamera : MonoBehaviour
 	{
 		Camera cam = GetComponent<Camera>();
 		// The plane goes through xzPlane's position with its local up as the normal.
-		Plane plane = new Plane(xzPlane.TransformPoint(Vector3.up), xzPlane.position);
+		Plane plane = new Plane(xzPlane.up, xzPlane.position);
 		Vector3 point = new Vector3(0.5f, 0.5f, 0f);
 
 		Ray ray = cam.ViewportPointToRay(point);
