@@ -49,9 +49,10 @@ public class CardProgressionSelectData : DataComponent {
 
 
             ArchetypeComponent from = null;
-            // An unknown ID is only logged. The entry is kept with a null key component.
+            // An unknown ID is logged and the entry is skipped.
             if (!archetypes.All.TryGetValue(pair.Key, out from)) {
                 Debug.LogError(string.Format("Cannot show evolve-from unrecognized archetype: {0}", pair.Key));
+                continue;
             }
 
             var list = new List<ArchetypeComponent>();
@@ -66,7 +67,7 @@ public class CardProgressionSelectData : DataComponent {
                 list.Add(to);
             }
 
-            // A second unknown source ID would add a second null key and throw.
+            // Only known source archetypes reach this point, so the key is never null.
             pairs.Add(from, list.AsReadOnly());
         }
         offer = new ReadOnlyDictionary<ArchetypeComponent, ReadOnlyCollection<ArchetypeComponent>>(pairs);
