@@ -70,6 +70,12 @@ public class CardTileEffect : MonoBehaviour
 			routine.Stop();
 		}
 
+		if (hintSound != null && hintSound.IsPlaying())
+		{
+			hintSound.Stop();
+		}
+		hintSound = null;
+
 		for (int i = 0; i < effects.Length; ++i)
 		{
 			effects[i].gameObject.SetActive(false);
