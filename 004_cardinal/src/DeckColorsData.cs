@@ -28,7 +28,7 @@ public class DeckColorsData : ColorsData {
     protected override void updateColors() {
         // The two versions are summed into one change key, e.g. 3 + 5 = 8; colours are rebuilt
         // only when the key differs from the last one seen.
-        ulong version = this.attribute.Version + deck.Piles.Version;
+        ulong version = (this.attribute != null ? this.attribute.Version : 0) + deck.Piles.Version;
 
         if (this.cached != version) {
             this.cached = version;
@@ -36,7 +36,7 @@ public class DeckColorsData : ColorsData {
 
             // An explicit colour attribute takes precedence; colours come from the general pile
             // only when it is null.
-            if (this.attribute.Value != null)
+            if (this.attribute != null && this.attribute.Value != null)
                 this.newColors.NonAllocatingUnionWith(this.attribute.Value);
             else {
                 Pile generalPile;
