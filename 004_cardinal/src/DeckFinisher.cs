@@ -148,7 +148,7 @@ public class DeckFinisher
             arch => ArchetypeUtil.FindArchetypeProgenitor(arch.Archetype).ArchetypeID
         ).ToDictionary(
             group => group.Key,
-            Enumerable.Count
+            group => group.Sum(stack => stack.Count)
         );
 
         // Premium stacks go in first so they use up the per-card copy limit before non-premium
