@@ -238,7 +238,10 @@ public class HydraSelectionControl : MonoBehaviour, IDragSource
             // The helpers see the offer before queued clicks are processed for this frame.
             dragSelection.Update(offer);
             dragAnimator.Update(offer);
-            overflowUI.UpdateSelection(offer);
+            if (overflowUI != null)
+            {
+                overflowUI.UpdateSelection(offer);
+            }
             cursors.UpdateSelection(offer);
             hintStep1Selection.UpdateSelection(offer);
 
@@ -405,7 +408,7 @@ public class HydraSelectionControl : MonoBehaviour, IDragSource
 
                     // On touch, hand cards under a targeted selection are not queued, leaving them
                     // to the drag handling.
-                    if (enqueue && evt.Press is TouchPress)
+                    if (enqueue && entity != null && evt.Press is TouchPress)
                     {
                         if (entity.Parent == selectionModel.Entities.Player1.Hand)
                         {
@@ -943,7 +946,10 @@ public class HydraSelectionControl : MonoBehaviour, IDragSource
     void OnDestroy()
     {
         // Undoes each registration made in Start.
-        eventNotifierManager.UnRegister("EscapePressed", -1, this.EscapePressed);
+        if (eventNotifierManager != null)
+        {
+            eventNotifierManager.UnRegister("EscapePressed", -1, this.EscapePressed);
+        }
 
         onDestroyed.Invoke();
         onDestroyed.RemoveAllListeners();
@@ -955,7 +961,10 @@ public class HydraSelectionControl : MonoBehaviour, IDragSource
             c.RemoveListener<CardClicked>(handleClick);
         }
 
-        dragProvider.Unregister(this);
+        if (dragProvider != null)
+        {
+            dragProvider.Unregister(this);
+        }
     }
 
     public UnityEvent OnDestroyed { get { return onDestroyed; } }
