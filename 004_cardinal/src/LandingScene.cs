@@ -60,8 +60,9 @@ public class LandingScene : global::UnityEngine.MonoBehaviour
     // The gold tutorial runs only when no special open mode was requested.
     if (model.OpenMode == default(LandingModel.OpenModes))
       yield return exe.Execute(new GoldTutorial());
-    // profileTutorial came from TryFind and is used without a null check.
-    profileTutorial.CheckForTutorial();
+    // profileTutorial came from TryFind and may be null.
+    if (profileTutorial != null)
+      profileTutorial.CheckForTutorial();
 
     if(model.OpenMode == LandingModel.OpenModes.DeckSelect)
     {
@@ -75,9 +76,10 @@ public class LandingScene : global::UnityEngine.MonoBehaviour
   {
     PacksTutorialPrompt packsTutorial;
     solnerex.core.Finder.TryFind(out packsTutorial);
-    packsTutorial.SetButtonStatusesFromFunnel();
+    if (packsTutorial != null)
+      packsTutorial.SetButtonStatusesFromFunnel();
     // When the pack tutorial is hidden, the profile funnel sets the button states instead.
-    if (!Prefs.ShowPackTutorial)//if the pack tutorial doesn't show, set the button statuses from profile funnel
+    if (!Prefs.ShowPackTutorial && profileTutorial != null)//if the pack tutorial doesn't show, set the button statuses from profile funnel
       profileTutorial.SetButtonStatusesFromFunnel();
   }
 }
