@@ -37,13 +37,14 @@ public class ListCardArea : MatchCardsRequester
 		get { return _Cards; }
 		set
 		{
-			// Resetting cardsVersion makes the next layout pass rebuild for the new list, unless
-			// that list's Version also reads 0. The offset is reset without marking dirty.
+			// Resetting cardsVersion and marking dirty makes the next layout pass rebuild for the
+			// new list. The offset is reset as well.
 			if( _Cards != value )
 			{
 				cardsVersion = 0;
 				_Cards = value;
 				_Offset = 0;
+				markDirty();
 			}
 		}
 	}
