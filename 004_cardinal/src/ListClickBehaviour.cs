@@ -10,6 +10,7 @@ using solnerex.core.input;
 public abstract class ListClickBehaviour : MonoBehaviour 
 {
 	protected VersionedListRenderer list;
+	private InputManager inputManager;
 
 	protected ListClickBehaviour()
 	{
@@ -21,7 +22,16 @@ public abstract class ListClickBehaviour : MonoBehaviour
 		list = GetComponent<VersionedListRenderer>();
 		transform.AddListener<ClickedEvent>(click);
 		// Listens to every press globally so presses outside any item reach nonItemMouseEvent.
-		InputManager.Find().AddListener<PressStartedEvent>(looseMouseEvent);
+		inputManager = InputManager.Find();
+		inputManager.AddListener<PressStartedEvent>(looseMouseEvent);
+	}
+
+	private void OnDestroy()
+	{
+		if(inputManager != null)
+		{
+			inputManager.RemoveListener<PressStartedEvent>(looseMouseEvent);
+		}
 	}
 
 	private void looseMouseEvent(PressStartedEvent evt)
