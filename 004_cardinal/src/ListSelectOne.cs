@@ -51,8 +51,8 @@ public class ListSelectOne : ListSelectionBehavior
 		{
 			var list = GetComponent<VersionedListRenderer>();
 			var itemEnumerator = ((System.Collections.IEnumerable)list.Model).GetEnumerator();
-			itemEnumerator.MoveNext();
-			Set(itemEnumerator.Current);
+			if(itemEnumerator.MoveNext())
+				Set(itemEnumerator.Current);
 		}
 	}
 
