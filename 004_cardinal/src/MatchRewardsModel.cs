@@ -189,8 +189,8 @@ public class MatchRewardsModel {
 				ChestReward cr = (ChestReward) reward;
 
 				if (cr.Rewards != null && cr.Rewards.Length > 0) {
-					// Unlike the level-up pass, a chest here never sets any, even when it adds an
-					// entry.
+					// As in the level-up pass, a non-empty chest sets any.
+					any = true;
 					if (cr.Rewards[0] is hydra.products.LevelUpReward) {
 						var x = (hydra.products.LevelUpReward) cr.Rewards[0];
 						progressionOffer = new CardProgressionOffer(x.CardProgressionOffer);
