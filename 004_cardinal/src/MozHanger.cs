@@ -95,8 +95,11 @@ public class MozHanger : MozBaseHanger, IView<IMozHangerModel>
             this.attachmentIcon.SetActive(isAttachmentHanger);
         }
 
-        // Only the icon for the current model type is turned on; icons from an earlier model stay
-        // as they were.
+        // Only the icon for the current model type is turned on; icons from an earlier model are
+        // turned off.
+        this.keywordIcon.gameObject.SetActive(this.Data is KeywordHangerModel);
+        this.statusIcon.gameObject.SetActive(this.Data is StatusHangerModel);
+        this.suppressEffectIcon.gameObject.SetActive(this.Data is SuppressEffectHangerModel);
         if (this.Data is KeywordHangerModel)
         {
             KeywordHangerModel hangerData = (KeywordHangerModel)this.Data;
