@@ -19,10 +19,11 @@ public class PavilionMeshRenderer : VersionedSubscriber<WaterTileData>
 
 	protected override void dirtyUpdate()
 	{
-		// Only spawns while none has been created yet; orientation stays at -1 here, so repeated
-		// updates can spawn again.
+		// Only spawns while none has been created yet; orientation is recorded here, so repeated
+		// updates do not spawn again.
 		if (Model.PavilionPlayerOrientation >= 0 && orientation == -1)
 		{
+			orientation = Model.PavilionPlayerOrientation;
 			// Values of 4 or more use the instant show trigger instead of the add animation.
 			if (Model.PavilionPlayerOrientation >= 4)
 			{

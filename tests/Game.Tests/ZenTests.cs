@@ -270,6 +270,32 @@ namespace Game.Tests
             Assert.Equal(1.6f, layout.Transforms[1].position.z, 3);
         }
 
+        // A lake tile that gains a pavilion raises one pavilion on it, however many changes the
+        // tile goes through afterwards.
+        [Fact]
+        public void ATileThatGainsAPavilionRaisesItOnceThroughLaterChanges()
+        {
+            PlayerLoop.Reset();
+            var attributes = new MutableAttributes();
+            var water = new zen.data.WaterTileData(attributes.AsReadOnly);
+            var tile = new GameObject("tile");
+            tile.AddComponent<SubscriptionProvider>().Data = new solnerex.core.data.composition.DataComposition(water);
+            var platform = new GameObject("platform");
+            platform.AddComponent<Animator>();
+            var pavilion = tile.AddComponent<PavilionMeshRenderer>();
+            typeof(PavilionMeshRenderer).GetField("platforms", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(pavilion, Enumerable.Repeat(platform, 5).ToArray());
+            PlayerLoop.Frame();
+            Assert.Equal(0, tile.transform.childCount);
+
+            attributes.GetAttribute(ZenAttributes.PavilionPlayerOrientation).Value = 1;
+            PlayerLoop.Frame();
+            attributes.GetAttribute(ZenAttributes.Orientation).Value = 2;
+            PlayerLoop.Frame();
+            attributes.GetAttribute(ZenAttributes.ColorList).Value = new[] { zen.enums.Colors.Red };
+            PlayerLoop.Frame();
+            Assert.Equal(1, tile.transform.childCount);
+        }
+
         // A player's pile object takes its player index from the seat it sits under, once; a seat
         // with no player (-1) gives no pile entity.
         [Fact]
