@@ -20,7 +20,7 @@ public class PlaymatLaneScrolls : MonoBehaviour {
     [SerializeField]private Transform lane2Root;
 
     private void Awake() {
-        // Awake passes null prefab names to Resources.Load for both lanes.
+        // Awake passes null prefab names, so no scroll is placed under either lane.
         configureScrolls(null, null);
     }
 
@@ -49,7 +49,11 @@ public class PlaymatLaneScrolls : MonoBehaviour {
     }
 
     private void configureScrolls(string lane1, string lane2) {
-        GameObjectUtil.Instantiate(Resources.Load(lane1), lane1Root);
-        GameObjectUtil.Instantiate(Resources.Load(lane2), lane2Root);
+        if (lane1 != null) {
+            GameObjectUtil.Instantiate(Resources.Load(lane1), lane1Root);
+        }
+        if (lane2 != null) {
+            GameObjectUtil.Instantiate(Resources.Load(lane2), lane2Root);
+        }
     }
 }
