@@ -151,8 +151,10 @@ public class RevealPackCard : MonoBehaviour {
                     cardCollider = cardAnchor.Instantiate<Collider>();
                 }
                 cardInstance.Data = toSet;
-                // The face stays hidden until runReveal turns it on after the burst delay.
+                // The face stays hidden, and the back shown, until runReveal swaps them after the
+                // burst delay.
                 cardAnchor.gameObject.SetActive(false);
+                unrevealedTransform.SetActive(true);
             }
         }
     }
@@ -203,7 +205,7 @@ public class RevealPackCard : MonoBehaviour {
 
         yield return new WaitForSeconds(getBurstDelay(rarity));
         cardAnchor.gameObject.SetActive(true);
-        unrevealedTransform.SetActive(true);
+        unrevealedTransform.SetActive(false);
         // This raises the version, which lets rarity indicators react to the reveal.
         revealData.Revealed = true;
 
