@@ -87,8 +87,8 @@ namespace cardinal.deck
             removeModelListener();
 
             data.GetOne(out selectedData);
-            // The deck list is optional on the data. If it is absent, null reaches the generator.
-            StartCoroutine(initialize(data.TryGetOne<SimpleListComponent<DeckComponent>>().List));
+            // The deck list is optional on the data. If it is absent, no deck items are generated.
+            StartCoroutine(initialize(data.TryGetOne<SimpleListComponent<DeckComponent>>()?.List));
         }
 
         void removeModelListener()
@@ -107,7 +107,10 @@ namespace cardinal.deck
             ModeData deckSelectMode;
             data.TryGetOne(out deckSelectMode);
             items.Clear();
-            yield return CardinalListUtil.GenerateItemsAsync(availableDecks, this, transform, items, 1, 3);
+            if (availableDecks != null)
+            {
+                yield return CardinalListUtil.GenerateItemsAsync(availableDecks, this, transform, items, 1, 3);
+            }
             foreach (var newItem in items)
             {
                 var toggle = newItem.gameObject.GetComponentInChildren<Toggle>();
