@@ -12,25 +12,27 @@ namespace cardinal.emotes {
     public class PlayerEmoteData : EmoteData {
         private readonly ReadOnlyAttribute<account.BEAMID> userID;
         private readonly CardinalSocialProvider socialProvider;
+        private readonly BlockedUserListener blockedUserListener;
         private bool isBlocked;
 
         public PlayerEmoteData(ReadOnlyAttribute<string> avatarVoice, ReadOnlyAttribute<account.BEAMID> beamID) : base(avatarVoice) {
             // Block state is read at construction and then kept current through the social
             // provider's events.
             Finder.FindOrThrow(out socialProvider);
-            socialProvider.OnBlockedUserAdded += handleBlockedUserUpdate;
-            socialProvider.OnBlockedUserRemoved += handleBlockedUserUpdate;
+            blockedUserListener = new BlockedUserListener(this);
+            socialProvider.OnBlockedUserAdded += blockedUserListener.Handle;
+            socialProvider.OnBlockedUserRemoved += blockedUserListener.Handle;
             userID = beamID;
             isBlocked = SocialUtil.isBlockedUser(userID.Value);
         }
 
         /// <summary>
-        /// Unsubscribes in the finalizer; while still subscribed the provider holds a reference to
-        /// this object.
+        /// Unsubscribes in the finalizer; while still subscribed the provider holds only a weak
+        /// reference to this object.
         /// </summary>
         ~PlayerEmoteData() {
-            socialProvider.OnBlockedUserAdded -= handleBlockedUserUpdate;
-            socialProvider.OnBlockedUserRemoved -= handleBlockedUserUpdate;
+            socialProvider.OnBlockedUserAdded -= blockedUserListener.Handle;
+            socialProvider.OnBlockedUserRemoved -= blockedUserListener.Handle;
         }
 
         public bool IsBlocked
@@ -62,6 +64,21 @@ namespace cardinal.emotes {
         public override void Enqueue(src.emotes.AvatarLine line) {
             if (!isBlocked) {
                 base.Enqueue(line);
+            }
+        }
+
+        private sealed class BlockedUserListener {
+            private readonly System.WeakReference<PlayerEmoteData> owner;
+
+            public BlockedUserListener(PlayerEmoteData owner) {
+                this.owner = new System.WeakReference<PlayerEmoteData>(owner);
+            }
+
+            public void Handle(Friend friend) {
+                PlayerEmoteData target;
+                if (owner.TryGetTarget(out target)) {
+                    target.handleBlockedUserUpdate(friend);
+                }
             }
         }
 
