@@ -165,7 +165,7 @@ namespace cardinal.landing
 			if(aState == StoryStateData.States.Completed)
 				return mixedTypeSort(a, b, campaignFirst: false);
 			else if(aState == StoryStateData.States.Available)
-				return storySort(a.GetOne<StoryRootComponent>(), b.GetOne<StoryRootComponent>());
+				return mixedTypeSort(a, b, campaignFirst: true);
 			else
 				return mixedTypeSort(a, b, campaignFirst: true);
 		}
