@@ -44,6 +44,8 @@ namespace cardinal.match.UI
             var choices = selection.CustomChoices;
             if(choices != null)
             {
+                if(buttons.Count > 0)
+                    cleanupButtons();
                 for(int i = 0; i < choices.Length; i++)
                 {
                     var choice = choices[i];
