@@ -78,6 +78,8 @@ namespace cardinal.match.data
 			updateTimers();
 			if(timer == null)
 			{
+				if(exists)
+					markDirty();
 				exists   = false;
 				running  = false;
 				rate     = 0;
