@@ -19,6 +19,7 @@ public class PersistedEffects : RenderRequester
 {
 	private readonly List<PersistedEffectsInfo> renderers = new List<PersistedEffectsInfo>();
 	private readonly List<PersistedEffectsInfo> removing = new List<PersistedEffectsInfo>();
+	private readonly HashSet<PersistedEffectsInfo> signalled = new HashSet<PersistedEffectsInfo>();
 
     public PersistedEffect PresentedUnitHighlight;
 
@@ -52,7 +53,7 @@ public class PersistedEffects : RenderRequester
 	}
 	
 	/// <summary>
-	/// Only marks the first matching entry; the instance is signalled and pruned during the next
+	/// Only marks the first matching entry not already being removed; the instance is signalled and pruned during the next
 	/// render update, not here.
 	/// </summary>
 	public void Remove(DataComposition entity, PersistedEffect effect)
@@ -63,7 +64,7 @@ public class PersistedEffects : RenderRequester
 		foreach(PersistedEffectsInfo i in renderers)
 		{
 			// Matches on the prefab passed to Add, not on the instance.
-			if(i.Entity == entity && i.Prefab == effect)
+			if(i.Entity == entity && i.Prefab == effect && !signalled.Contains(i) && !removing.Contains(i))
 			{
 				info = i;
 				break;
@@ -99,7 +100,7 @@ public class PersistedEffects : RenderRequester
 		// if it isn't then add it to the removal list
 		foreach(PersistedEffectsInfo info in renderers)
 		{
-			if(!cards.ContainsKey(info.Entity))
+			if(!cards.ContainsKey(info.Entity) && !signalled.Contains(info) && !removing.Contains(info))
 			{
 				// Remove only adds to the removing list, so the renderers list is not modified
 				// while it is being iterated.
@@ -111,6 +112,7 @@ public class PersistedEffects : RenderRequester
 		// that way they can destroy their children, if they need to
 		foreach(PersistedEffectsInfo info in removing)
 		{
+			signalled.Add(info);
 			info.Instance.SignalDestroy();
 		}
 		removing.Clear();
@@ -118,6 +120,7 @@ public class PersistedEffects : RenderRequester
 		// Entries stay in the list until Unity reports the instance destroyed, which may take
 		// several frames if SignalDestroy animates first.
 		renderers.RemoveAll(destroyed);
+		signalled.RemoveWhere(destroyed);
 	}
 	private bool destroyed(PersistedEffectsInfo info)
 	{
