@@ -232,6 +232,7 @@ namespace cardinal.match.selection
         private void step1(bool fromCancel)
         {
             this.step = Steps.One;
+            this.responses.Clear();
 
             // Clearing the step 1 choice here is what makes a later pass report no selection.
             this.model.Step1Selection = null;
