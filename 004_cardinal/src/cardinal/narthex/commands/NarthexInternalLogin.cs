@@ -47,7 +47,7 @@ namespace cardinal.narthex.commands
 
 			// Read before sending so AuthType is still available after the AuthModesData component
 			// is destroyed.
-			AuthType = loginAuthModeTokenData.Selection;
+			AuthType = loginAuthModeTokenData.SelectedValue;
 			AuthenticateRequest authenticateRequest = request.GetPayload<AuthenticateRequest>();
 			authenticateRequest.BeamAppAbbreviation = connection.NarthexGame;
 			authenticateRequest.Anycode = false;
