@@ -25,7 +25,7 @@ namespace cardinal.preload.android
 				using (var localFileStream = new System.IO.FileStream(localPath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
 				{
 				    long contentLength = localFileStream.Length;
-					using (var fileStream = new System.IO.FileStream(outPath, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+					using (var fileStream = new System.IO.FileStream(outPath + ".part", System.IO.FileMode.Create, System.IO.FileAccess.Write))
 					{
 						var buffer = new byte[32 * 1000];
 
@@ -76,7 +76,7 @@ namespace cardinal.preload.android
 
 					using (var dataStream = response.GetResponseStream())
 					{						
-						using (var fs = System.IO.File.OpenWrite(outPath))
+						using (var fs = System.IO.File.Create(outPath + ".part"))
 						{
 							var buffer = new byte[32 * 1000];
 
@@ -107,6 +107,12 @@ namespace cardinal.preload.android
 					}
 				}
 			}
+
+			if (System.IO.File.Exists(outPath))
+			{
+				System.IO.File.Delete(outPath);
+			}
+			System.IO.File.Move(outPath + ".part", outPath);
 
 			Debug.Log("Finishing command");
 
