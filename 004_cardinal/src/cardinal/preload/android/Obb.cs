@@ -37,7 +37,7 @@ namespace cardinal.preload.android {
         public static void ForceUnityNormalRemountOfObb()
         {
             var obbLoader = new AndroidJavaClass("com.sylevia.cardinal.ObbLoader");
-            obbLoader.Call("NormalLaunch");                       
+            obbLoader.CallStatic("NormalLaunch");                       
         }
 
 
