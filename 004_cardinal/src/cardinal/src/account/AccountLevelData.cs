@@ -99,7 +99,10 @@ namespace cardinal.src.account
                 if(this.currentActivePlayerCharacter != null)
                 {
                     this.updateCurrentLevelIfNeeded();
-                    this.experience = this.currentActivePlayerCharacter.Experience;
+                    if(this.currentActivePlayerCharacter != null)
+                    {
+                        this.experience = this.currentActivePlayerCharacter.Experience;
+                    }
                 }
                 
                 return this.experience;
