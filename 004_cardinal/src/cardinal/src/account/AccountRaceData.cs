@@ -73,6 +73,11 @@ namespace cardinal.src.account
 					}
 				}
 
+				if (this.currentActivePlayerCharacter == null)
+				{
+					return;
+				}
+
 				// When the avatar is not found, the previous race is kept (Invalid at first).
 				if(this.archetypes.All.TryGetValue(currentActivePlayerCharacter.selectedAvatar, out avatarArchetype))
                 {
