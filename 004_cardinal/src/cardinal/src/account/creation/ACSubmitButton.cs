@@ -17,8 +17,8 @@ namespace cardinal.src.account.creation
         protected override void dataChanged()
         {
             base.dataChanged();
-            // Clearing only on null; a new non-null data source appends to the existing list
-            // without clearing it first.
+            validatedData.Clear();
+            // The list is rebuilt from the current data source on every change.
             if (null == data)
             {
                 validatedData.Clear();
