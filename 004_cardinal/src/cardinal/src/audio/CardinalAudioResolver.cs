@@ -46,7 +46,7 @@ namespace cardinal.src.audio
 				item.Clip = Resources.Load<AudioClip>(clipRef);
 
 				// lookup in prebundled assets
-				if (item.Clip == null && bundles.Initialized)
+				if (item.Clip == null && bundles != null && bundles.Initialized)
 				{
 					// The bundle lookup uses the file name of the unprefixed ClipReference, not
 					// clipRef.
@@ -98,7 +98,7 @@ namespace cardinal.src.audio
 
 		private void addClips(AudioItem item, IList<AssetRequest<AudioClip>> clips)
 		{
-			if (item == null)
+			if (item == null || bundles == null)
 				return;
 
 			foreach (var si in item.subItems)
