@@ -284,6 +284,7 @@ public class CampaignProvider : UnityEngine.MonoBehaviour
                     if (!chapter.Completed && chapter.Available)
                     {
                         changed = true;
+                        this.completed = false;
                         lastMission = chapter;
                         break;
                     }
