@@ -165,9 +165,10 @@ namespace cardinal.src.campaign2.ui
             // At or past the last reachable act the right button is hidden.
             if (actIndex >= highestActIndex())
             {
-                actIndex = allActs.Count - 1;
+                actIndex = Mathf.Min(actIndex, allActs.Count - 1);
                 pageRight.gameObject.SetActive(false);
             }
+            actOffset = actIndex - chapterActIndex;
         }
     }
 }
