@@ -191,6 +191,10 @@ namespace cardinal.src.card
 			// effects are switched off after the delay.
 			if( hint )
 			{
+				if(hintSound != null && hintSound.IsPlaying())
+				{
+					hintSound.Stop();
+				}
 				hintSound = AudioController.Play("Db_tileholdloop");
 			}
 			else
