@@ -46,10 +46,10 @@ namespace cardinal.src.card
 			// Zero forces the template to be chosen again for the new data.
 			cachedVersion = 0;
 
-			// Without render mode data, initialized stays as it was and no template is chosen.
-			if (Data.TryGetOne(out renderMode))
+			// Without render mode data, initialized is cleared and no template is chosen.
+			initialized = Data.TryGetOne(out renderMode);
+			if (initialized)
 			{
-				initialized = true;
 				updateIfNeeded();
 			}
 		}
