@@ -40,14 +40,19 @@ namespace cardinal.src.card
 
 				idx++;
 			}
+
+			if (isActiveAndEnabled)
+			{
+				animatorControl.SetInteger(animationID_ColorLeft, getColorID(color1));
+				animatorControl.SetInteger(animationID_ColorMonoRight, getColorID(color2));
+			}
 		}
 
 		protected override void onEnable()
 		{
 			base.onEnable();
 
-			// The colours reach the animator only on enable. Changes while enabled are stored and
-			// applied on the next enable.
+			// The colours reach the animator on enable and whenever they change while enabled.
 			animatorControl.SetInteger(animationID_ColorLeft, getColorID(color1));
 			animatorControl.SetInteger(animationID_ColorMonoRight, getColorID(color2));
 		}
