@@ -17,7 +17,7 @@ namespace cardinal.src.cardsScreen.paging
         private int unsafeCount;
 
         /// <summary>
-        /// The paging flags start false until updateButtons runs through a Count change, Reset or
+        /// The paging flags are set by updateButtons here and again on a Count change, Reset or
         /// paging.
         /// </summary>
         public PagingModel(int count, int pageSize)
@@ -33,6 +33,7 @@ namespace cardinal.src.cardsScreen.paging
             this.unsafeIndex = 0;
             this.unsafePageSize = pageSize;
             this.unsafeCount = count;
+            this.updateButtons();
         }
 
         public int Index
