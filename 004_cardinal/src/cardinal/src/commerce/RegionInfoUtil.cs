@@ -182,8 +182,8 @@ namespace cardinal.src.commerce
 
     private static IEnumerable<CurrencyFormatter> getManualFormatters(string countryCode)
     {
-      // Unlike the other lookups, this one does not call assertLookup, so it depends on an earlier
-      // call having loaded the lookup.
+      // Like the other lookups, this one calls assertLookup, so the lookup is loaded on first use.
+      assertLookup();
       foreach(KeyValuePair<string, NumberFormatInfo> pair in lookup.LocaleToNumberFormatInfo)
       {
         if (pair.Key.EndsWith(countryCode, StringComparison.OrdinalIgnoreCase))
@@ -196,6 +196,7 @@ namespace cardinal.src.commerce
     public static DateTimeFormatInfo GetDateTimeFormatInfo(string locale)
     {
       // A locale missing from a table keeps the invariant default for that field.
+      assertLookup();
       DateTimeFormatInfo dateTimeFormatInfo = new DateTimeFormatInfo();
       string shortDatePattern;
       if( lookup.LocaleToShortDatePattern.TryGetValue( locale , out shortDatePattern ) )
