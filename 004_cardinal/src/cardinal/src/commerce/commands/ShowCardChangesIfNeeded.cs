@@ -49,8 +49,8 @@ namespace cardinal.src.commerce.commands
                         var archetypes = Finder.FindOrThrow<Archetypes>();
                         var payload = (FullSellbackNotice)notice.Payload;
                         // Milliseconds until expiry, truncated to whole seconds. Example:
-                        // 5,430,000 ms gives 1h 30m 30s. Hours beyond 24 land in Days, which the
-                        // message does not show.
+                        // 5,430,000 ms gives 1h 30m 30s. Whole days are shown as part of the
+                        // total hours.
                         var time = (payload.Expiry.milliseconds - WargTime.now.milliseconds);
                         var fromNow = new System.TimeSpan(0, 0, (int)time/1000);
 
@@ -62,7 +62,7 @@ namespace cardinal.src.commerce.commands
                             new cardinal.data.SimpleListComponent<ArchetypeComponent>(archetypeComponents),
                             new CardUpdatesDataComponent(
                                 L.LT("cardUpdates.informationalDialog.title"), 
-                                L.LT("cardUpdates.informationalDialog.messageWithTimer", fromNow.Hours, fromNow.Minutes, fromNow.Seconds, payload.Archetypes.Count)
+                                L.LT("cardUpdates.informationalDialog.messageWithTimer", (int)fromNow.TotalHours, fromNow.Minutes, fromNow.Seconds, payload.Archetypes.Count)
                             ));
 
                         yield return new ShowDialog(dialog, data);
