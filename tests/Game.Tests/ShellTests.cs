@@ -383,6 +383,39 @@ namespace Game.Tests
             Assert.Equal(1, pressed);
         }
 
+        // A handler that takes itself off the escape key's event when it is called (a one-shot)
+        // leaves the handlers after it to run, and is not called on the next press.
+        [Fact]
+        public void AnEscapeHandlerThatRemovesItselfLetsTheNextOneRun()
+        {
+            var go = new GameObject("session");
+            var managerType = typeof(EscapeButtonBehaviour).Assembly.GetType("cardinal.src.common.EventNotifierManager");
+            var manager = go.AddComponent(managerType);
+            int once = 0, next = 0;
+            Func<bool> oneShot = null;
+            oneShot = () =>
+            {
+                once++;
+                managerType.GetMethod("UnRegister").Invoke(manager, new object[] { EscapeButtonBehaviour.EscapePressed, 0, oneShot });
+                return false;
+            };
+            managerType.GetMethod("Register").Invoke(manager, new object[] { EscapeButtonBehaviour.EscapePressed, 0, oneShot });
+            managerType.GetMethod("Register").Invoke(manager, new object[] { EscapeButtonBehaviour.EscapePressed, 1, (Func<bool>)(() => { next++; return true; }) });
+            go.AddComponent<EscapeButtonBehaviour>();
+            PlayerLoop.Frame();
+
+            for (int i = 0; i < 2; i++)
+            {
+                Input.SetKey(KeyCode.Escape, true);
+                PlayerLoop.Frame();
+                Input.SetKey(KeyCode.Escape, false);
+                PlayerLoop.Frame();
+                PlayerLoop.Frame();
+            }
+            Assert.Equal(1, once);
+            Assert.Equal(2, next);
+        }
+
         // A voiceover ducks the music by its category's configuration, and can leave it ducked.
         [Fact]
         public void AVoiceoverDucksTheMusicByItsCategory()

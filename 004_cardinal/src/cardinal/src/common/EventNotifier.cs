@@ -90,10 +90,15 @@ namespace cardinal.src.common
             bool consumed = false;
             // Lower numbers run first; for example priorities 5, -1 and 2 run in the order -1, 2,
             // 5.
-            var priorities = prioritizedHandlers.Keys.OrderBy(x => x);
+            var priorities = prioritizedHandlers.Keys.OrderBy(x => x).ToList();
             foreach (var priority in priorities)
             {
-                foreach (var callback in prioritizedHandlers[priority])
+                List<Func<bool>> handlers;
+                if (!prioritizedHandlers.TryGetValue(priority, out handlers))
+                {
+                    continue;
+                }
+                foreach (var callback in handlers.ToList())
                 {
                     try
                     {
