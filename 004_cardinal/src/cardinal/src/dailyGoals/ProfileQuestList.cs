@@ -31,10 +31,17 @@ namespace cardinal.src.dailyGoals
 		private int maxQuestCount = 3;
 
 		private List<SubscriptionProvider> items = new List<SubscriptionProvider>();
+		private SubscriptionProvider futureSlot;
 
 		protected override void modelChanged ()
 		{
 			base.modelChanged();
+
+			if (futureSlot != null)
+			{
+				Destroy(futureSlot.gameObject);
+				futureSlot = null;
+			}
 
 			// Only entries beyond those already spawned get a prefab, so items[i] matches
 			// model.List[i] for quest entries.
@@ -49,7 +56,7 @@ namespace cardinal.src.dailyGoals
 
 			if(items.Count < maxQuestCount)
 			{
-				items.Add(GameObjectUtil.Instantiate(futureSlotPrefab, transform));
+				futureSlot = GameObjectUtil.Instantiate(futureSlotPrefab, transform);
 			}
 		}
 
