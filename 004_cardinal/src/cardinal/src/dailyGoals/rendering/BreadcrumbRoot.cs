@@ -98,6 +98,12 @@ namespace cardinal.src.dailyGoals.rendering
 
 					if(model.Quest == null)
 					{
+						if(dirty)
+						{
+							configure();
+							dirty = model.Quest != null;
+						}
+
 						setActive(instance, false);
 					}
 					else
