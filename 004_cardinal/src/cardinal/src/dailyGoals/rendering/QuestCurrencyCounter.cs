@@ -77,8 +77,8 @@ namespace cardinal.src.dailyGoals.rendering
 
 		public int GetCurrencyCount()
 		{
-			// Parses the rendered, localized text.
-			return int.Parse(currencyRenderer.text);
+			// Returns the count the label is rendering.
+			return (int)currencyCount;
 		}
 
 		public IEnumerator CountCurrency()
