@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using solnerex.core.data.composition;
 
 namespace cardinal.src.data
@@ -14,9 +15,9 @@ namespace cardinal.src.data
 			get { return selection; }
 			set
 			{
-				// Calls Equals on the new value, so assigning null for a reference type throws
-				// NullReferenceException.
-				if (!value.Equals(selection))
+				// Compares with the default equality comparer, so assigning null for a reference type
+				// is handled.
+				if (!EqualityComparer<T>.Default.Equals(value, selection))
 				{
 					selection = value;
 					markDirty();
