@@ -35,7 +35,7 @@ namespace cardinal.src.deckEditor
                 playedVO = true;
                 // Only on a draft's single and final pick, and only when neither tutorial will
                 // show.
-                if (model.Draft.PickNum == 1 && model.Draft.RemainingPicks == 1)
+                if (model.Draft != null && model.Draft.PickNum == 1 && model.Draft.RemainingPicks == 1)
                 {
                     if (!Prefs.ShowArenaCardSelectionTutorial)
                     {
