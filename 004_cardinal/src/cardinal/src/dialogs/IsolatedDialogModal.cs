@@ -69,7 +69,7 @@ namespace cardinal.src.dialogs
 			// Cameras are looked up once per open, and Close restores that same set.
 			fadedCameras = Camera.allCameras.Where(camera => !exemptSet.Contains(camera));
 			graphicRaycasters = FindObjectsOfType<GraphicRaycaster>();
-			fadeCommand = new CameraFade(fadedCameras.Select(camera => camera.GetComponent<FadableCamera>()).Where((FadableCamera fader) => fader != null), Color.black, 0, 1, fadeDuration, iTween.GetEasingFunction(iTween.EaseType.easeInOutSine).Invoke).Then((CameraFade fade) => setCameras(fadedCameras, graphicRaycasters, false)).AsCommand();
+			fadeCommand = new CameraFade(fadedCameras.Select(camera => camera.GetComponent<FadableCamera>()).Where((FadableCamera fader) => fader != null), Color.black, 0, 1, fadeDuration, iTween.GetEasingFunction(iTween.EaseType.easeInOutSine).Invoke).Then((CameraFade fade) => { if (open) { setCameras(fadedCameras, graphicRaycasters, false); } }).AsCommand();
 			yield return fadeCommand.Execute();
 		}
 
