@@ -48,6 +48,8 @@ namespace cardinal.src.dialogs {
 
 			skipRequested = false;
 			skipDelayFinished = false;
+			earlyPlayVORequested = false;
+			voStarted = false;
 			// Presses within the first half second are ignored so the press that opened the dialog
 			// cannot skip it.
 			StartCoroutine(skipDelayTimer());
@@ -58,6 +60,7 @@ namespace cardinal.src.dialogs {
 				// An animation event may start the voice-over before opening completes; it then
 				// plays to completion or skip inside this loop.
 				if (earlyPlayVORequested) {
+					earlyPlayVORequested = false;
 					vo = startVO();
 
 					yield return null;
