@@ -83,8 +83,8 @@ namespace cardinal.src.emotes
                 cachedPhaseVersion = playmatData.Version;
                 var phase = playmatData.Phase;
                 // Emotes are blocked before the game has a phase and during StartGame. This is
-                // only checked when the playmat version changes; on other frames the last branch
-                // makes the menu interactable again.
+                // checked here when the playmat version changes; on other frames the last branch
+                // applies the same rule to the current phase.
                 if (phase == null || phase == Phases.StartGame)
                     interactable = false;
                 else
@@ -92,7 +92,8 @@ namespace cardinal.src.emotes
             }
             else
             {
-                interactable = true;
+                interactable = initialized && playmatData.Phase != null
+                               && playmatData.Phase != Phases.StartGame;
             }
         }
 
