@@ -66,6 +66,7 @@ namespace cardinal.src.foyer.commands
 				if(timeout > 0f && start + timeout < Time.unscaledTime)
 				{
 					thread.Abort();
+					yield return null;
 				}
 				else
 				{
