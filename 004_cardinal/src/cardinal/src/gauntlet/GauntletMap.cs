@@ -203,11 +203,16 @@ namespace cardinal.src.gauntlet
 
             MatchmakingProvider matching = DataProvider.Get<MatchmakingProvider>();
 
-            // playClicked is always true here, so this loop never waits; matching.Current is read
-            // right away.
-            while (!playClicked && matching.Current == null)
+            // Waits while queued until the provider has registered a current request; a cancel in
+            // the meantime ends this run of the coroutine.
+            while (playClicked && matching.Current == null)
             {
                 yield return null;
+            }
+
+            if (!playClicked)
+            {
+                yield break;
             }
 
             State state = matching.Current;
