@@ -122,9 +122,10 @@ namespace cardinal.src.gauntlet {
     private IEnumerator initialize() {
       using (LoadAsyncData loader = new LoadAsyncData()) {
         // Wait for CommerceServiceLocator to send out the currency.
-        if (wallet.Get(getCurrencyName(), out budget)) {
-          budget.WaitForPersonalization(loader);
+        while (!wallet.Get(getCurrencyName(), out budget)) {
+          yield return null;
         }
+        budget.WaitForPersonalization(loader);
 
         yield return null;
 
