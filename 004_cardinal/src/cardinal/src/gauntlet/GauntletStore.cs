@@ -88,6 +88,9 @@ namespace cardinal.src.gauntlet
 
             GauntletModel gauntlet = Finder.FindOrThrow<GauntletModel>();
 
+            session = Finder.FindOrThrow<solnerex.core.session.SessionProvider>();
+            sessionOptions = Finder.FindOrThrow<ISessionOptions>();
+
             // Assigning tournamentDef is what lets Update start working, since Update does nothing
             // while it is null.
             tournamentDef = tournamentsProvider.SelectedTournament;
