@@ -311,7 +311,7 @@ namespace cardinal.src.glossary
         {
             for (var i = tabs.Count - 1; i >= 0; --i)
             {
-                Destroy(tabs[i]);
+                Destroy(tabs[i].gameObject);
             }
             tabs.Clear();
 
