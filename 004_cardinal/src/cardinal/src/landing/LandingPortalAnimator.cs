@@ -52,8 +52,8 @@ namespace cardinal.src.landing
 			animState = AnimState.In;
 			
 			animator.SetBool("Active", true);
-			// Input stays off after fading in as well as after fading out.
-			canvasGroup.interactable = false;
+			// Input is turned back on when fading in.
+			canvasGroup.interactable = true;
 			
 			while(!doneAnimating)
 				yield return null;
