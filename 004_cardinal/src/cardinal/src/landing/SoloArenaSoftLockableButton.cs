@@ -16,7 +16,7 @@ namespace cardinal.src.landing
 		protected override void start() {
 			AdventureProvider currenQuest;
 			Finder.TryFind<AdventureProvider> (out currenQuest);
-			soloArenaInProgress = currenQuest.Quest.State != AdventureModel.States.NONE;
+			soloArenaInProgress = currenQuest != null && currenQuest.Quest.State != AdventureModel.States.NONE;
 		}
 
 		protected override Status setStatusFromSoftLock(Status status) {
