@@ -30,6 +30,8 @@ namespace cardinal.src.login
 
         bool hasToggle { get { return optionalToggleLabel != null; } }
 
+        readonly List<GameObject> lines = new List<GameObject>();
+
         bool initialized;
         bool scrolledToBottom;
         bool toggled;
@@ -47,6 +49,12 @@ namespace cardinal.src.login
             // Splitting on both tags and dropping empty entries gives one line per paragraph. An
             // empty body adds no lines.
             var paragraphs = Model.TextBody.Split(paraTokens, StringSplitOptions.RemoveEmptyEntries);
+
+            foreach (var oldLine in lines)
+            {
+                Destroy(oldLine);
+            }
+            lines.Clear();
 
             foreach (var paragraph in paragraphs)
             {
@@ -156,6 +164,7 @@ namespace cardinal.src.login
             datum = System.Text.RegularExpressions.Regex.Replace(datum, "&.{0,5};", string.Empty);
 
             var line = GameObjectUtil.Instantiate(linePrefab, body);
+            lines.Add(line);
             var text = line.GetComponent<Text>();
             text.text = datum;
         }
