@@ -25,7 +25,7 @@ namespace cardinal.src.login
 		{
 			session = solnerex.core.Finder.FindOrThrow<SessionProvider> ();
 
-			// Listeners are never removed here, so the session keeps calling this object after it
+			// Listeners are removed in OnDestroy, so the session stops calling this object once it
 			// is destroyed.
 			session.AddListener<SessionProvider.Connected> (onConnected);
 			session.AddListener<SessionProvider.Disconnected> (onDisconnected);
@@ -34,6 +34,14 @@ namespace cardinal.src.login
 			if (session.Initialized)
 				onConnected (null);
 
+		}
+
+		void OnDestroy ()
+		{
+			if (session == null)
+				return;
+			session.RemoveListener<SessionProvider.Connected> (onConnected);
+			session.RemoveListener<SessionProvider.Disconnected> (onDisconnected);
 		}
 
 		void onConnected (SessionProvider.Connected evt)
