@@ -140,6 +140,7 @@ namespace cardinal.src.login.anonymous.commands
 					{
 						linkAccount = null;
 						waitForRewards = false;
+						legalDocsRemaining = false;
 					}
 
 					if (linkAccount != null)
