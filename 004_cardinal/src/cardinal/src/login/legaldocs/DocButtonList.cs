@@ -48,6 +48,10 @@ namespace cardinal.src.login.legaldocs
             {
                 buttons[0].gameObject.SetActive(false);
             }
+            else if (buttons.Count > 0)
+            {
+                buttons[0].gameObject.SetActive(true);
+            }
         }
     }
 }
