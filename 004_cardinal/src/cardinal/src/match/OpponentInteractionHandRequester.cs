@@ -133,6 +133,7 @@ namespace cardinal.src.match
 								config.Transform = animatingCurrentBackToHand.Value.Animator.GetTransformAtTime(dur);
 								if(dur >= animatingCurrentBackToHand.Value.Animator.GetDuration())
 								{
+									Object.Destroy(animatingCurrentBackToHand.Value.Animator.gameObject);
 									animatingCurrentBackToHand = null;
 									// Restarting the clock makes the Player2 hand slide-out begin
 									// from zero once the return finishes.
@@ -278,10 +279,18 @@ namespace cardinal.src.match
 					{
 						var data = cards[newInteractedEntity.Composition];
 
+						if(animatingCurrentBackToHand != null)
+						{
+							Object.Destroy(animatingCurrentBackToHand.Value.Animator.gameObject);
+						}
 						animatingCurrentBackToHand = new AnimatingBackWithPathAnimatorData(newInteractedEntity, data.Transform, backFromDrag, cachedTransform);
 					}
 					else
 					{
+						if(animatingCurrentBackToHand != null)
+						{
+							Object.Destroy(animatingCurrentBackToHand.Value.Animator.gameObject);
+						}
 						animatingCurrentBackToHand = null;
 					}
 				}
