@@ -223,7 +223,7 @@ namespace hydra.match.commands.sequences {
 
                         #region playCard Refactoring
                         //summon
-                        if (PlayedCardType == CardTypes.Creature && !hasPortalFX && startPoint.HasValue && startPoint.Value.IsCreatedCardArea() && !end.Value.IsSupportArea()) {
+                        if (PlayedCardType == CardTypes.Creature && !hasPortalFX && startPoint.HasValue && startPoint.Value.IsCreatedCardArea() && !(end.HasValue && end.Value.IsSupportArea())) {
                             childCommand = new KabbageAnimateMove(childCommand, context, PlayedCardID, destinationID);
                             if (this.ShouldPlaySummonSFX) {
                                 PlaySummonSoundCommand playSummonSound = new PlaySummonSoundCommand(playedCard, null);
@@ -287,7 +287,7 @@ namespace hydra.match.commands.sequences {
                                 isPresentCommand = true;
                             } else {
                                 // A predicted play draws under regular gameplay animations.
-                                Command anim = moveAnimations.GetAnim(playedCard, startPoint.Value, end.Value, isPredictPlay ? MatchCardLayer.UnderlayGameplayAnimation : MatchCardLayer.GameplayAnimation);
+                                Command anim = startPoint.HasValue && end.HasValue ? moveAnimations.GetAnim(playedCard, startPoint.Value, end.Value, isPredictPlay ? MatchCardLayer.UnderlayGameplayAnimation : MatchCardLayer.GameplayAnimation) : new Noop();
 
                                 if (isDiscard) {
                                     // Discards run the animation asynchronously so the dissolve is

@@ -64,7 +64,8 @@ namespace cardinal.src.match.animations.commands
             if (!endPoint.HasValue)
                 endPoint = endPointsData.GetEndPoint(destination);
 
-            moves[card] = context.WithStart(startPoint.Value).WithEnd(endPoint.Value);
+            if (startPoint.HasValue && endPoint.HasValue)
+                moves[card] = context.WithStart(startPoint.Value).WithEnd(endPoint.Value);
 
             // Every animator starts from the same sample, taken before any of them is created.
             var initial = SampleUtil.GetCards(MatchCardLayer.GameplayAnimation);

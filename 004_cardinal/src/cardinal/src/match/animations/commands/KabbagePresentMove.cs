@@ -78,7 +78,8 @@ namespace cardinal.src.match.animations.commands
                     // The card sample is taken again because the first animation has changed the
                     // layer.
                     initial = SampleUtil.GetCards(MatchCardLayer.GameplayAnimation);
-                    var moveFromPresentPrefab = kabbages.GetPrefab(context.WithEnd(moveAnims.GetEndPoint(destinationID).Value).WithStart(presentEndPoint.Value));
+                    var destinationEndPoint = moveAnims.GetEndPoint(destinationID);
+                    var moveFromPresentPrefab = destinationEndPoint.HasValue ? kabbages.GetPrefab(context.WithEnd(destinationEndPoint.Value).WithStart(presentEndPoint.Value)) : null;
                     if (moveFromPresentPrefab != null)
                     {
                         // postCommand runs only after the present area is cleared, inside the
@@ -103,6 +104,7 @@ namespace cardinal.src.match.animations.commands
 
             // Every failed path still runs postCommand, so later steps in the sequence are not
             // dropped.
+            Presenting = false;
             if (failed && postCommand != null)
             {
                 var leftoverWork = postCommand;
