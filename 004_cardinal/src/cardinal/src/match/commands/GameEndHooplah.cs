@@ -143,7 +143,7 @@ namespace cardinal.src.match.commands
                 var matchEndAnimator = Finder.FindOrThrow<MatchEndAnimator>();
                 // Observers see no rewards and always return to the main menu.
                 yield return new While(() => playEffect != null && !playEffect.Completed)
-                    .Then(x => effect != null && !effect.Completed, effect.Skip)
+                    .Then(x => effect != null && !effect.Completed, () => effect.Skip())
                     .Then(matchEndAnimator.CloseAndWait())
                     .Then(new ChangeScene(SceneName.MainMenu));
             }
