@@ -30,7 +30,7 @@ namespace cardinal.src.match.effects {
         // Healing gets a plus sign; for example, 5 shows as "+5".
         text.Text = string.Format("+{0}", damageAmount.ToString());
       } else {
-        text.Text = (damageAmount != 0) ? damageAmount.ToString() : string.Format("-{0}", damageAmount.ToString());
+        text.Text = (damageAmount == 0) ? damageAmount.ToString() : string.Format("-{0}", damageAmount.ToString());
       }
     }
 
