@@ -33,8 +33,8 @@ namespace cardinal.src.match.effects.runes {
                     Vector2 cardPosition = Camera.main.WorldToScreenPoint(rune.transform.position);
                     Vector2 pressPos = input.Presses[0].Current.Position;
                     float distance = Vector2.Distance(cardPosition, pressPos);
-                    // Not clamped, so this turns negative past maxDistance pixels.
-                    return (1 - (distance / maxDistance))*maxGlow;
+                    // Clamped, so this stays at zero past maxDistance pixels.
+                    return Mathf.Max(0f, 1 - (distance / maxDistance))*maxGlow;
                 }
             } else if(input.Presses.Count == 0 && dragBroken){
                 dragBroken = false;
