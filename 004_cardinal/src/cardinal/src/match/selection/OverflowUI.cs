@@ -158,6 +158,7 @@ namespace cardinal.src.match.selection
 					CanceledLastSelection = true;
 
 					Hide();
+					showOverlow = false;
 				}
 
 				currentOffer = offer;
