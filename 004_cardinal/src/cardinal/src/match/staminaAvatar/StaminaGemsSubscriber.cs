@@ -61,9 +61,9 @@ namespace cardinal.src.match.staminaAvatar
 
             // Gems from index Current up to the total are the pending ones, e.g. indices 2 to 4
             // for 2 current and 3 total.
-            for(int i = model.Current; i < newGems; i++)
+            for(int i = 0; i < newGems; i++)
             {
-                ((StaminaGem)gems[i]).Glowing = true;
+                ((StaminaGem)gems[i]).Glowing = i >= model.Current;
             }
         }
     }
