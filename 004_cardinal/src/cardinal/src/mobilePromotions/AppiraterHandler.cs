@@ -109,17 +109,10 @@ namespace cardinal.src.mobilePromotions
 				Debug.Log("_DidOptToRemindLater");
 			}
 
-			AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-
-			activity.Call ("runOnUiThread", 
-				new AndroidJavaRunnable (delegate() {
-					using (AndroidJavaClass appirate = new AndroidJavaClass ("com.sbstrm.appirater.Appirater")) 
-					{
-						retval = appirate.GetStatic<bool>("DidOptToRemindLater");
-					}
-				})
-			);
+			using (AndroidJavaClass appirate = new AndroidJavaClass ("com.sbstrm.appirater.Appirater")) 
+			{
+				retval = appirate.GetStatic<bool>("DidOptToRemindLater");
+			}
 
 			return retval;
 		}
@@ -128,17 +121,10 @@ namespace cardinal.src.mobilePromotions
 		{
 			bool retval = false;
 
-			AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-
-			activity.Call ("runOnUiThread", 
-				new AndroidJavaRunnable (delegate() {
-					using (AndroidJavaClass appirate = new AndroidJavaClass ("com.sbstrm.appirater.Appirater")) 
-					{
-						retval = appirate.GetStatic<bool>("AppiraterDialogOpen");
-					}
-				})
-			);
+			using (AndroidJavaClass appirate = new AndroidJavaClass ("com.sbstrm.appirater.Appirater")) 
+			{
+				retval = appirate.GetStatic<bool>("AppiraterDialogOpen");
+			}
 
 			return retval;
 		}
@@ -152,6 +138,8 @@ namespace cardinal.src.mobilePromotions
 
 			Prefs.RateMyAppHasSeen.Set(true);
 			_PopRateAppRequest(getLocalizedMessageStrings());
+			// The pop runs later on the UI thread, so a frame passes before the dialog is checked.
+			yield return null;
 
 			while(_AppiraterDialogOpen())
 			{
