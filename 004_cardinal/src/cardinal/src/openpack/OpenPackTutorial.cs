@@ -22,6 +22,7 @@ namespace cardinal.src.openpack
 		[SerializeField] private GameObject dragHinter = null;
 
 		private GameObject packDoinkerInstance;
+		private CardinalSocialProvider registeredSocial;
 
 		private bool tutorialComplete = false;
 		public bool TutorialComplete { get { return tutorialComplete; } }
@@ -29,6 +30,15 @@ namespace cardinal.src.openpack
 		private void Awake()
 		{
 			setActive(dragHinter, false);
+		}
+
+		private void OnDestroy()
+		{
+			if (registeredSocial != null)
+			{
+				registeredSocial.UnregisterEndorser(this);
+				registeredSocial = null;
+			}
 		}
 
 		public IEnumerator ShowTutorialsIfNeeded()
@@ -43,6 +53,7 @@ namespace cardinal.src.openpack
 
 			CardinalSocialProvider social = Finder.FindOrThrow<CardinalSocialProvider>();
 			social.RegisterEndorser(this);
+			registeredSocial = social;
 
 			packDoinkerInstance = packStackArea.GetComponentInChildren<RuntimeInstantiator>().Instantiate(packsDoinkerPrefab);
 
@@ -76,6 +87,7 @@ namespace cardinal.src.openpack
 				yield return null;
 
 			social.UnregisterEndorser(this);
+			registeredSocial = null;
 			tutorialComplete = true;
 		}
 
