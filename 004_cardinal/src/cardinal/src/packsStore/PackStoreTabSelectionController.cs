@@ -122,8 +122,7 @@ namespace cardinal.src.packsStore
 			{
 				this.animator.SetBool(this.packCountTrigger, true);
 			}
-			// getProduct uses First, so a count with no matching product throws instead of
-			// returning null.
+			// getProduct uses FirstOrDefault, so a count with no matching product returns null.
 			this.selectedIAPProduct = getProduct((int)button.NumPacks);
 			StartCoroutine(updatePurchaseButtonInteractibility());
 		}
@@ -193,7 +192,7 @@ namespace cardinal.src.packsStore
 		}
 
 		/// <summary>
-		/// Picks from the pack list or the ticket list according to dataType and throws when no
+		/// Picks from the pack list or the ticket list according to dataType and returns null when no
 		/// product has this item count.
 		/// </summary>
 		private HydraProductData getProduct(int bundleCount)
@@ -201,11 +200,11 @@ namespace cardinal.src.packsStore
 			HydraProductData data = null;
 			if (this.dataType == TabDataType.Packs)
 			{
-				data = this.products.PackProducts.First(x => x.ItemCount == bundleCount);
+				data = this.products.PackProducts.FirstOrDefault(x => x.ItemCount == bundleCount);
 			}
 			else if (this.dataType == TabDataType.Tickets)
 			{
-				data = this.products.TicketProducts.First( x => x.ItemCount == bundleCount);
+				data = this.products.TicketProducts.FirstOrDefault( x => x.ItemCount == bundleCount);
 			}
 
 			return data;
