@@ -132,7 +132,7 @@ namespace cardinal.src.prefabs
 			var newContext = new KabbageContext(this);
 			// Builds a lazy chain over the previous sequence instead of copying, so each call adds
 			// one more iterator layer to enumerate.
-			newContext.flavors = append(newContext.flavors, flavor);
+			newContext.flavors = append(newContext.Flavors, flavor);
 			return newContext;
 		}
 
