@@ -235,11 +235,14 @@ namespace cardinal.src.profile
             CardSetUtil.Initialize(profileData.Collection);
 
             // Picks the highest set number that is not blacklisted and has at least one collected
-            // card; Max() throws if no set qualifies.
+            // card; if no set qualifies, the highest set number that is not blacklisted is used.
             int maxSetNum = profileData.Collection.Sets
                     .Where(set => !blacklistedSets.Contains(set.setNum) && set.countByRarity.Any(rarity => rarity.collected > 0))
-                    .Select(set => set.setNum)
-                    .Max();
+                    .Select(set => (int?)set.setNum)
+                    .Max()
+                ?? profileData.Collection.Sets
+                    .Where(set => !blacklistedSets.Contains(set.setNum))
+                    .Max(set => set.setNum);
 
             // Replaces the whole shared composition, so every subscriber reading ProfileData or
             // VersionedTitleData sees the new profile together.
