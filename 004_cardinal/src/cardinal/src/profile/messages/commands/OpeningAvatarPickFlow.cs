@@ -88,9 +88,8 @@ namespace cardinal.src.profile.messages.commands {
                 }
             }
             else {
-                // This ChangeScene is constructed but never yielded, so nothing in this method
-                // executes it.
-                new ChangeScene(SceneName.Campaign);
+                // Without the autoplay preference, the flow returns to the campaign scene.
+                yield return new ChangeScene(SceneName.Campaign);
             }
         }
     }
