@@ -31,9 +31,9 @@ namespace cardinal.src.profile.rendering
             // bestRanks is set from the already toggled currentRanks, so exactly one of the two is
             // active afterwards.
             bestRanks.SetActive(!currentRanks.activeSelf);
-            // Arenas always return to the current display whatever the rank state.
-            currentArenas.SetActive(true);
-            bestArenas.SetActive(false);
+            // Arenas follow the rank state, so current or best is shown for both.
+            currentArenas.SetActive(currentRanks.activeSelf);
+            bestArenas.SetActive(bestRanks.activeSelf);
             updateTooltip();
         }
 
