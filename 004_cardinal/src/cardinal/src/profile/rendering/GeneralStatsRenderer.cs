@@ -11,7 +11,12 @@ namespace cardinal.src.profile.rendering
 
         protected override void dirtyUpdate()
         {
-            // Sorted by displayed name; each refresh adds new items without clearing earlier ones.
+            // Sorted by displayed name; each refresh replaces the items from the previous one.
+            foreach (Transform child in transform) {
+                if (child.GetComponent<GeneralStatItemRenderer>() != null) {
+                    UnityEngine.Object.Destroy(child.gameObject);
+                }
+            }
             var Stats = model.Profile.Stats.OrderBy(x => x.Name.DisplayText).ToList();
             for (int i = 0; i < Stats.Count(); i++) {
                 GeneralStatItemRenderer stat = GameObjectUtil.Instantiate(GeneralStatItemPrefab, transform);
