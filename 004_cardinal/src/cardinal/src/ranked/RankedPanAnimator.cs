@@ -116,6 +116,7 @@ namespace cardinal.src.ranked
         /// </summary>
         public Coroutine PanDown()
         {
+            isUp = false;
             waitingOnPan = true;
             animator.SetTrigger(PAN_DOWN_KEY);
             return StartCoroutine(wait());
