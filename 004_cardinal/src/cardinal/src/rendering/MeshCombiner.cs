@@ -95,6 +95,7 @@ namespace cardinal.src.rendering
 
         public void RebuildIfNeeded()
         {
+            pieces.RemoveAll(p => p == null);
             ulong version = currentVersion;
 
             var rebuild = cachedVersion != version;
