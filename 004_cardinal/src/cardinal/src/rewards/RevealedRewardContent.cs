@@ -77,6 +77,7 @@ namespace cardinal.src.rewards
 				if (Prefab != null) {
 					instance = GameObjectUtil.Instantiate(Prefab, transform);
 					instance.Data = model.InternalContent;
+					instantiated = true;
 				}
 			}
 		}
