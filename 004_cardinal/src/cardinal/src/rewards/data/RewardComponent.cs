@@ -445,6 +445,7 @@ namespace cardinal.src.rewards.data
                 Debug.LogError("Unexpected currency type: " + reward.CurrencyType);
                 return;
             }
+            container = container != RewardContainers.NONE ? container : RewardContainers.Bag;
             configureComponent(ref component, composition, contentType, container);
             composition.GetOne<AmountEarned>().Increment(reward.RewardAmount);
         }
