@@ -52,8 +52,7 @@ namespace cardinal.src.scenes.transitions {
         protected override IEnumerator fadeIn() {
             // After these scene types only the ui elements animate in; any other previous type
             // also fades the camera up from black.
-            if(previousSceneType == SceneTransitionType.FadeToBlack || 
-                previousSceneType == SceneTransitionType.Deckbuilder ||
+            if(previousSceneType == SceneTransitionType.Deckbuilder ||
                 previousSceneType == SceneTransitionType.Playmat) {
                 uiElements.SetTrigger("FadeIn");
             } else {
