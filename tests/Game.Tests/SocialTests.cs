@@ -204,6 +204,14 @@ namespace Game.Tests
                 social.OnFriendRemoved += friend => removed = friend;
                 Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); if (added == null) social.UpdateAllData(); return added != null; }, 3000));
 
+                // The friend who comes online is listed online, with what they are doing, though
+                // nothing listens for the provider's status changes (the program's friends list
+                // does not).
+                Assert.Equal(Friend.FriendPresenceStatus.Offline, added.CurrentPresenceStatus);
+                run(them.SetPersonalStatus(UserPresenceStatus.online, "InStore").AsCommand());
+                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); social.UpdateAllData(); return added.CurrentPresenceStatus == Friend.FriendPresenceStatus.Online; }, 3000));
+                Assert.Equal(RichStatus.InStore, social.CurrentFriends.Single().CurrentRichStatus);
+
                 social.Unfriend(added);
                 Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return removed != null; }, 3000));
                 Assert.Empty(social.CurrentFriends);

@@ -313,6 +313,9 @@ namespace cardinal.src.social.provider
 			if (sessionProvider != null)
 			{
 				sessionProvider.RemoveListener<GrantedSocialSession>(onSocialSessionGranted);
+				sessionProvider.RemoveListener<MatchRequested>(onIncomingMatchRequest);
+				sessionProvider.RemoveListener<MatchRequestWithSpecificClientFailed>(handleMatchRequestRejected);
+				sessionProvider.RemoveListener<MatchRequestRejected>(handleMatchRequestRejected);
 			}
 		}
 
@@ -421,9 +424,8 @@ namespace cardinal.src.social.provider
 				
 				taldenoFriendsService.OnFriendStatusChanged += delegate(Friendship friendship, Status newStatus)
 				{
-					// The status is only applied when someone is listening, so the stored Friend
-					// keeps stale status while there are no subscribers.
-					if(OnFriendStatusChanged != null)
+					// The status is always applied to the stored Friend; the event only fires
+					// when someone is listening.
 					{
 						Friend friendWhoChanged = GetFriendByAccountID(new BEAMID(friendship.friend.buid));
 						if(friendWhoChanged != null)
