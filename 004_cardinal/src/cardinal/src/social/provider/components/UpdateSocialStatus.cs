@@ -56,8 +56,8 @@ namespace cardinal.src.social.provider.components
 			sessionProvider = solnerex.core.Finder.FindOrThrow<SessionProvider>();
 			sessionProvider.AddListener<SessionProvider.Disconnected> (onDisconnected);
 
-			// The queue entered and queue left messages are not removed in OnDestroy; only the
-			// Disconnected listener is.
+			// The queue entered and queue left listeners are removed in OnDestroy, along with the
+			// Disconnected listener.
 			sessionProvider.AddListener<MatchQueueEntered>(handleMatchMakingUpdate);
 			sessionProvider.AddListener<MatchQueueLeft>(handleMatchMakingUpdate);
 
@@ -82,6 +82,8 @@ namespace cardinal.src.social.provider.components
 			if (sessionProvider != null)
 			{
 				sessionProvider.RemoveListener<SessionProvider.Disconnected> (onDisconnected);
+				sessionProvider.RemoveListener<MatchQueueEntered>(handleMatchMakingUpdate);
+				sessionProvider.RemoveListener<MatchQueueLeft>(handleMatchMakingUpdate);
 			}
 		}
 
