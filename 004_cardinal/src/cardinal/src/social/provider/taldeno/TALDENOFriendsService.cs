@@ -247,9 +247,13 @@ namespace cardinal.src.social.provider.taldeno {
 
             if ( this.OnFriendAdded != null ) {
                 foreach ( Friendship f in addedFriends ) {
-                    // This indexer throws if the status fetch failed or skipped a new friend,
-                    // since the error callback is empty and no entry is added.
-                    this.OnFriendAdded( f, this.statusByFriendship[f] );
+                    // A new friend whose status fetch failed or was skipped is reported, and
+                    // stored, as offline.
+                    Status addedStatus;
+                    if ( !this.statusByFriendship.TryGetValue( f, out addedStatus ) ) {
+                        addedStatus = this.statusByFriendship[f] = new Status { status = EnumUtil.GetName( UserPresenceStatus.offline ) };
+                    }
+                    this.OnFriendAdded( f, addedStatus );
                 }
             }
         }
@@ -342,9 +346,8 @@ namespace cardinal.src.social.provider.taldeno {
                 } else if ( isStringAnEmailAddress( friendSearchTerm ) ) {
                     // For email addresses, we only issue a friend request if there is an exact (and only one) search result.
                     if ( userSearchResults.Count == 1 ) {
-                        // This passes a string buid to an InitiateFriendRequest overload; the
-                        // overload is resolved by the argument types.
-                        CommandUtil.Execute( this.InitiateFriendRequest( userSearchResults[0].buid, onSuccess, onFailure, onError ) );
+                        // The single result's buid is sent a friend request directly.
+                        CommandUtil.Execute( this.InitiateFriendRequestByBUID( new BEAMID( userSearchResults[0].buid ), onSuccess, onError ) );
                     } else if( onFailure != null ) {
                         onFailure( new LocalizedString( "social.sendfriendrequest.NoExactEmailMatch.body", friendSearchTerm ) );
                     }
@@ -701,11 +704,12 @@ namespace cardinal.src.social.provider.taldeno {
             var qP = queryParams;
             var incomingFriendReq = new List<FriendRequest>();
 
-            // Only one page is fetched. The start_keys written into qP are never used for another
-            // request, so the result is capped at the first page and at the remaining quota.
+            // Pages are fetched with the start_keys written into qP until there is no next page
+            // or the remaining quota is used up.
+            do {
             yield return sendHTTPGetQuery<FriendRequestsResponse>(
                 "friends/requests",
-                queryParams,
+                qP,
                 delegate ( FriendRequestsResponse response ) {
                     // The page is trimmed to the quota that is left. With a quota of 30 and 40
                     // items returned, only 30 are kept.
@@ -715,7 +719,7 @@ namespace cardinal.src.social.provider.taldeno {
                     incomingFriendReq.AddRange( response.requests_list.GetRange( 0, maxCapacity ) );
                     maxCapacity = this.remainingViewableFriendRequests - incomingFriendReq.Count;
 
-                    getMoreFriendRequests = response.next_start_keys != null;
+                    getMoreFriendRequests = response.next_start_keys != null && maxCapacity > 0;
                     if ( getMoreFriendRequests && maxCapacity > 0 ) {
                         if ( qP != null ) {
                             qP.Clear();
@@ -736,6 +740,7 @@ namespace cardinal.src.social.provider.taldeno {
                     errorCallback( errorResponse );
                     getMoreFriendRequests = false;
                 } );
+            } while ( getMoreFriendRequests );
         }
 
         // Optional queryParams are count and start_keys.
