@@ -75,8 +75,8 @@ namespace cardinal.src.social.ui
 
 		private void updateTooltip()
 		{
-			// Stored unlocalized while the other branches pass through L.LT.
-			tooltipString = canChallengeString;
+			// Passed through L.LT like the other branches.
+			tooltipString = L.LT(canChallengeString);
 			ISocialProvider socialProvider = Finder.FindOrThrow<ISocialProvider>();
 			// The reasons are checked in priority order, so a battle lock hides every later reason
 			// and the generic unavailable text is the fallback.
