@@ -16,12 +16,14 @@ namespace cardinal.src.store {
 		}
 
 		/// <summary>
-		/// A spinner is instantiated on every dirty update while the page is unloaded; only the
-		/// last instance is kept and hidden once loading finishes.
+		/// A spinner is instantiated once while the page is unloaded and reused on later dirty
+		/// updates; it is hidden once loading finishes.
 		/// </summary>
 		protected override void dirtyUpdate() {
 			if(!model.PageLoaded) {
-				instance = spinnerCreator.Instantiate();
+				if(instance == null) {
+					instance = spinnerCreator.Instantiate();
+				}
 				instance.SetActive(true);
 			} else if(instance != null) {
 				instance.SetActive(false);
