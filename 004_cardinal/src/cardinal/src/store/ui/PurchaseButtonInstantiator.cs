@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using solnerex.core;
 using solnerex.core.settings.config.definitions;
@@ -12,6 +13,8 @@ namespace cardinal.src.store.ui
 		GameObject prototype;
 
 		HydraProductData product;
+
+		List<GameObject> clones = new List<GameObject>();
 
 		//============================================================================
 		protected override void start()
@@ -31,11 +34,14 @@ namespace cardinal.src.store.ui
 			else
 				product = data.GetOne<HydraProductData>();
 
-			// Each call adds another set of buttons and never removes the ones already created, so
-			// a second data change produces duplicates.
+			// Each call removes the buttons created by the previous call before adding a new set.
+			foreach(var old in clones)
+				Destroy(old);
+			clones.Clear();
 			for(int i = 0; i < product.Prices.Count; i++)
 			{
 				var child = Instantiate(prototype, transform);
+				clones.Add(child);
 				child.SetActive(true);
 				child.GetComponent<ProductCostRenderer>().Index = i;
 				child.GetComponent<DisableButtonIfCantAfford>().Index = i;
