@@ -47,6 +47,7 @@ namespace cardinal.src.stories
 		private ulong version;
 		private SessionProvider session;
 		private bool initialized;
+		private bool requested;
 
 		/// <summary>
 		/// Version is bumped only when the flag really flips, so setting the same value twice does
@@ -118,14 +119,14 @@ namespace cardinal.src.stories
 		#endregion
 
 		/// <summary>
-		/// The flag is raised before the reply comes back, so repeated calls send GetAllStories
+		/// A request flag is raised before the reply comes back, so repeated calls send GetAllStories
 		/// only once until a disconnect resets it.
 		/// </summary>
 		public void Request()
 		{
-			if(Initialized == false)
+			if(requested == false)
 			{
-				Initialized = true;
+				requested = true;
 
 				session.Write(new GetAllStories());
 			}
@@ -145,7 +146,7 @@ namespace cardinal.src.stories
 				root.Request();
 			}
 
-			// Initialized is set again only after every root reports Initialized. With an empty
+			// Initialized is set only after every root reports Initialized. With an empty
 			// list it can be set at once.
 			CommandUtil.Execute(
 				new While(() => roots.Any(root => root.Value.Initialized == false)
@@ -291,6 +292,7 @@ namespace cardinal.src.stories
 		{
 			mapNodes.Clear();
 			roots.Clear();
+			requested = false;
 			Initialized = false;
 		}
 
