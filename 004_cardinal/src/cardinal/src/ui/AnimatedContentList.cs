@@ -81,11 +81,11 @@ namespace cardinal.src.ui {
 					var pair = previousPage[last];
 					pair.Item1.Hide(last * stagger);
 				}
-				// Only the sign of the total is checked. The wait is hideDuration alone, so items
-				// with a later stagger can still be animating when the destroy runs.
+				// The wait covers the full staggered duration, so every item has finished hiding
+				// when the destroy runs.
 				var totalDuration = getTotalDuration(this.hideStaggerDelay, this.hideDuration, previousPage.Count);
 				if (totalDuration > 0)
-					yield return new WaitForSeconds(this.hideDuration);
+					yield return new WaitForSeconds(totalDuration);
 
 				foreach (var pair in previousPage)
 					GameObject.Destroy(pair.Item1.gameObject);
@@ -109,7 +109,7 @@ namespace cardinal.src.ui {
 
 				var totalDuration = getTotalDuration(this.showStaggerDelay, this.showDuration, nextPage.Count);
 				if (totalDuration > 0)
-					yield return new WaitForSeconds(this.showDuration);
+					yield return new WaitForSeconds(totalDuration);
 			}
 
 			this.busy = false;
