@@ -67,6 +67,7 @@ namespace cardinal.src.ui
 			{
 				
 				Destroy(canvas.gameObject);
+				canvas = null;
 			}
 		}
 
