@@ -40,11 +40,11 @@ namespace cardinal.src.ui
                     System.Math.Floor(model.CurrentSeconds).ToString()
                 );
             } 
-            else if(tooltip.TooltipString != endTurnTooltipString)
+            else if(tooltip.TooltipString != L.LT(endTurnTooltipString))
             {
-                // The key is assigned only when it differs, so repeated updates leave it
+                // The localized text is assigned only when it differs, so repeated updates leave it
                 // unchanged.
-                tooltip.TooltipString = endTurnTooltipString;
+                tooltip.TooltipString = L.LT(endTurnTooltipString);
             }
         }
     }
