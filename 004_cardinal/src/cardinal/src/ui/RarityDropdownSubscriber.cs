@@ -156,6 +156,7 @@ namespace cardinal.src.ui
 			}
 			dropdown.RefreshShownValue();
 
+			dropdown.onValueChanged.RemoveListener(setFilter);
 			dropdown.onValueChanged.AddListener(setFilter);
 		}
 		
