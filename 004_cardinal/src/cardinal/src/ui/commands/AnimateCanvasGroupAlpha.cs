@@ -45,6 +45,7 @@ namespace cardinal.src.ui.commands
 			if (startDelay > 0)
 			{
 				yield return new WaitForSeconds(startDelay);
+				time = Time.time;
 			}
 
 			while (Running == true)
