@@ -61,7 +61,10 @@ namespace cardinal.src.ui.moz
 		{
 			foreach (MozHangerRender child in this.items)
 				if (child != null)
+				{
+					child.transform.SetParent(null, false);
 					Destroy(child.gameObject);
+				}
 			this.items.Clear();
 		}
 		
