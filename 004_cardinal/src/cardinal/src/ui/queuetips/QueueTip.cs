@@ -26,7 +26,7 @@ namespace cardinal.src.ui.queuetips
 		public float WeightChange;
 		
 		private AccountLevelData levelData;
-		private int cachedLevel;
+		private int cachedLevel = int.MinValue;
 		private float currentWeightFromLevel;
 		
 		public QueueTip(QueueTipJSONData jsonData, AccountLevelData levelData)
