@@ -48,7 +48,7 @@ namespace cardinal.src.tutorials
 			{
 				var products = ProductsProvider.Find();
 				var product =
-						products.PackProducts.First(x => x.ItemCount == 1 && x.GetOne<HydraCardSetData>().CardSet == 1);
+						products.PackProducts.First(x => x.ItemCount == 1 && x.GetOne<HydraCardSetData>()?.CardSet == 1);
 				TutorialProduct = product.ArchetypeID;
 				var virtualPrice = product.GetVirtualPrice(hydra.enums.CurrencyNames.Gold);
 				

@@ -85,14 +85,13 @@ namespace cardinal.store.data
 		}
 
 		/// <summary>
-		/// This reads set data without a null check, so once a set is selected, an item lacking
-		/// HydraCardSetData throws.
+		/// Once a set is selected, an item lacking HydraCardSetData does not match the filter.
 		/// </summary>
 		private bool filterBySet(PrefabDataComponent<SelectableListItem> item)
 		{
 			return Sets.Count == 0
 				|| SelectedSetIndex == null 
-				|| Sets[(int)SelectedSetIndex] == ((StoreItemPrefabDataComponent)item).Product.GetOne<HydraCardSetData>().CardSet;
+				|| Sets[(int)SelectedSetIndex] == ((StoreItemPrefabDataComponent)item).Product.GetOne<HydraCardSetData>()?.CardSet;
 		}
 
 		/// <summary>
