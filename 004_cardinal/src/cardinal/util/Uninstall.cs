@@ -49,9 +49,9 @@ namespace cardinal.util
 				{
 					Directory.Delete(Application.persistentDataPath, true);
 
-					// The parent folder is removed only when it holds no files of its own.
+					// The parent folder is removed only when it is empty.
 					string parentDirectory = new DirectoryInfo(Application.persistentDataPath).Parent.FullName;
-					if (Directory.Exists(parentDirectory) && Directory.GetFiles(parentDirectory).Length == 0)
+					if (Directory.Exists(parentDirectory) && Directory.GetFileSystemEntries(parentDirectory).Length == 0)
 					{
 						Directory.Delete(parentDirectory, true);
 					}
@@ -66,7 +66,7 @@ namespace cardinal.util
 					Directory.Delete(Application.temporaryCachePath, true);
 
 					string parentDirectory = new DirectoryInfo(Application.temporaryCachePath).Parent.FullName;
-					if (Directory.Exists(parentDirectory) && Directory.GetFiles(parentDirectory).Length == 0)
+					if (Directory.Exists(parentDirectory) && Directory.GetFileSystemEntries(parentDirectory).Length == 0)
 					{
 						Directory.Delete(parentDirectory, true);
 					}
