@@ -32,9 +32,9 @@ namespace game.src.cheats
 
             // Arrow mode used when no highlight argument is given.
             string mode = "Center";
-            // First throws when nothing matches rather than returning null, so the null check
-            // below never sees a missing highlight.
-            var highlight = cheatInput.First(x => x.Item1.Name == "highlight");
+            // FirstOrDefault returns null when nothing matches, so the null check
+            // below keeps the default mode for a missing highlight.
+            var highlight = cheatInput.FirstOrDefault(x => x.Item1.Name == "highlight");
             if (null != highlight)
             {
                 mode = highlight.Item2;
