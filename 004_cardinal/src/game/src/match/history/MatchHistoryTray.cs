@@ -170,10 +170,10 @@ namespace game.src.match.history
                 }
             }
 
-            if (hasNewItem)
+            if (hasNewItem || slideDuration <= 0)
             {
-                // Runs only when something was added; after removals alone the slides have already
-                // placed every survivor.
+                // Runs when something was added or when there are no slides; after removals alone
+                // with slides enabled, the slides have already placed every survivor.
                 positionItems();
             }
 
