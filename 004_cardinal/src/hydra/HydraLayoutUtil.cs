@@ -38,7 +38,7 @@ namespace hydra
 		public static Vector3 GlobalPositionOfCollider(GameObject gameObject)
 		{
 			var localCenter = ColliderCenter(gameObject);
-			var globalCenter = gameObject.transform.position + gameObject.transform.InverseTransformPoint(localCenter);
+			var globalCenter = gameObject.transform.TransformPoint(localCenter);
 			return globalCenter;
 		}
 
@@ -83,7 +83,7 @@ namespace hydra
 
 			// When there is nothing to scroll, or a size is zero, the result is 0, which also
 			// avoids dividing by zero.
-			if(layoutSize == 0.0f || viewportSize == 0.0f || viewportSize > layoutSize)
+			if(layoutSize == 0.0f || viewportSize == 0.0f || viewportSize >= layoutSize)
 			{
 				scroll = 0.0f;
 			}
