@@ -33,9 +33,12 @@ namespace lotus
             if (isActive) {
                 var color = Model.Color;
                 var viewData = pdm.PlayerViewDataForColor(color);
-                guardianOutline.sprite = viewData.GuardianOutlineIcon;
-                guardianOutline2.sprite = viewData.GuardianOutlineIcon;
-                elderGuardianOutline.sprite = viewData.ElderGuardianOutlineIcon;
+                isActive = null != viewData;
+                if (isActive) {
+                    guardianOutline.sprite = viewData.GuardianOutlineIcon;
+                    guardianOutline2.sprite = viewData.GuardianOutlineIcon;
+                    elderGuardianOutline.sprite = viewData.ElderGuardianOutlineIcon;
+                }
             }
             // Enabled even with no model, so stale sprites from a former player are hidden, not
             // shown.

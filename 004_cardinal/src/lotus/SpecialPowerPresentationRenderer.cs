@@ -63,7 +63,8 @@ namespace lotus
                 PlayerDataManager playerDataManager = Finder.FindOrThrow<PlayerDataManager>();
                 var viewData = playerDataManager.PlayerViewDataForColor(color);
 
-                image.sprite = viewData.ElderGuardianPresentIcon;
+                if (null != viewData)
+                    image.sprite = viewData.ElderGuardianPresentIcon;
             }
         }
 
