@@ -71,6 +71,11 @@ namespace src.match.renderManagement.flavoredRenderProvider
 				}
 			}
 
+			if (resourcePath == null)
+			{
+				return null;
+			}
+
 			// ------ Load the prefab from Resources
 			GameObject prefabAsset = null;
 			// The loaded asset is cached even when it is null or not a GameObject, so a failed
