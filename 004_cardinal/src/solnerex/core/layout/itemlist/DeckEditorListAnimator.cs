@@ -74,19 +74,24 @@ namespace solnerex.core.layout.itemlist {
         int itemsToProcess = (int)Mathf.Min(this.list.Data.Count, transforms.Count);
         for (int i = 0; i < itemsToProcess; i++) {
           VisibilityConfiguration config = this.getConfig(cards, (DataComposition)this.list.Data[i]);
-          config.Transform = transforms[i].ToGlobal(this.list.transform);
+          int layoutIndex = this.Configuration.GetLayoutIndex(i);
+          if (layoutIndex < 0 || layoutIndex >= transforms.Count) {
+            config.Show = false;
+            continue;
+          }
+          config.Transform = transforms[layoutIndex].ToGlobal(this.list.transform);
           config.Show = visibleItems.Contains(i);
         
           // Configurations leased for the first time lack TransformData, so it is added here.
           // Reused ones are updated in place.
           if (!config.Has<TransformData>()) {
-            config.Add(new TransformData(transforms[i], this.list.transform));
+            config.Add(new TransformData(transforms[layoutIndex], this.list.transform));
           } else {
             TransformData transformData = config.GetOne<TransformData>();
             if (transformData.Parent != this.list.transform) {
               transformData.Parent = this.list.transform;
             }
-            transformData.LocalTransform = transforms[i];
+            transformData.LocalTransform = transforms[layoutIndex];
           }
         }
       } else {
