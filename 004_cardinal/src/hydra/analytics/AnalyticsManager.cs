@@ -56,9 +56,9 @@ namespace hydra.analytics
         /// </summary>
         /// <seealso href="http://docs.unity3d.com/ScriptReference/MonoBehaviour.OnApplicationPause.html">OnApplicationPause</seealso>
         /// <seealso href="http://docs.unity3d.com/ScriptReference/MonoBehaviour.OnApplicationQuit.html">OnApplicationQuit</seealso>
-        private void OnApplicationPause()
+        private void OnApplicationPause(bool pauseStatus)
         {
-            if (Application.isMobilePlatform == true)
+            if (pauseStatus && Application.isMobilePlatform == true)
             {
                 onAppExit();
             }
@@ -68,7 +68,8 @@ namespace hydra.analytics
 		{
 			// The logout request is fired directly and never enqueued or batched, and its response
 			// is not checked.
-			handleMsg(new AnalyticsLogOut());
+			if (Enabled)
+				handleMsg(new AnalyticsLogOut());
 		}
 
 		public static void LogAnalyticsMessage(IAnalyticsMessage msg)

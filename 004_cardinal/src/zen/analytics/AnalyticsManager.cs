@@ -77,10 +77,10 @@ namespace zen.analytics
 		    }
 		}
 
-		private void OnApplicationPause()
+		private void OnApplicationPause( bool pauseStatus )
 		{
-		    // This method takes no pause flag, so the end event is sent on every pause callback.
-		    if( Application.isMobilePlatform )
+		    // The end event is sent only when the app is paused, not when it resumes.
+		    if( pauseStatus && Application.isMobilePlatform )
 		    {
                 onAppExit();
 		    }
@@ -88,7 +88,10 @@ namespace zen.analytics
 
 		private void onAppExit()
 		{
-            this.handleMsg( new AnalyticsApplicationEnd() );
+            if( Enabled )
+            {
+                this.handleMsg( new AnalyticsApplicationEnd() );
+            }
 		}
 
 		private void logAnalyticsMessage( IAnalyticsMessage msg )
