@@ -39,7 +39,7 @@ namespace zen.data
 		{
 			get
 			{
-				return name.Value.DisplayText ?? "";
+				return name.Value != null ? (name.Value.DisplayText ?? "") : "";
 			}
 		}
 
