@@ -97,7 +97,7 @@ namespace zen.match.pile {
                         var show = false;
 
                         var j = i - ItemOffset;
-                        if (j < ItemOffset) {
+                        if (j < 0) {
                             j = 0;
                             show = false;
                         } else if (j < itemsShown) {
