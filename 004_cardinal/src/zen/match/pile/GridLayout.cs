@@ -68,6 +68,7 @@ namespace zen.match.pile {
 
         protected override void recalculate() {
             transforms.Clear();
+            totalSize = Vector3.zero;
 
             var gap3 = VectorUtil.ToV3(Gap);
 
