@@ -135,6 +135,30 @@ namespace Game.Tests
             Assert.False(zen.src.preferences.Prefs.RememberAutoLogin.Get());
         }
 
+        // When the server refuses every leaderboard query, the leaderboards come back empty (no
+        // rank, no friend) instead of failing.
+        [Fact]
+        public void RefusedLeaderboardQueriesLeaveTheLeaderboardsEmpty()
+        {
+            new GameObject("managers").AddComponent<CommandExecutor>();
+            var session = new GameObject("session").AddComponent<solnerex.core.session.SessionProvider>();
+            new GameObject("platform").AddComponent<PlatformProvider>();
+            var accounts = session.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+            accounts.SetFactory(new hydra.data.account.HydraAccountProvider());
+            accounts.Initialize(new solnerex.core.account.SerializableAccount { AccountID = new solnerex.core.account.AccountID(Guid.NewGuid()), Username = "ann" });
+            var leaderboards = new zen.src.leaderboards.ShowAndUpdateLeaderboards();
+
+            CommandUtil.Execute(leaderboards);
+            Assert.True(PlayerLoop.RunUntil(() =>
+            {
+                session.DispatchOfflineMessage(new solnerex.core.data.leaderboards.LeaderBoardQueryFailed { Reason = "unavailable" }, false);
+                return leaderboards.Completed;
+            }, 100));
+
+            Assert.Empty(leaderboards.rankings);
+            Assert.Empty(leaderboards.friendRankings);
+        }
+
         // The friends' ranks come back in the server's order and are shown best rank first. The
         // server stand-in ranks the account alone, so this reply of two ranks is handed to the
         // session's listeners as if it had come from the server.

@@ -18,8 +18,8 @@ namespace zen.src.leaderboards
 		
 		private const int numberOfUsers = 20;
 
-		public LeaderBoardEntry[] rankings;
-		public LeaderBoardEntry [] friendRankings;
+		public LeaderBoardEntry[] rankings = new LeaderBoardEntry[0];
+		public LeaderBoardEntry [] friendRankings = new LeaderBoardEntry[0];
 		public AccountID accountID;
 
 		public int rankingIndex = -1;
