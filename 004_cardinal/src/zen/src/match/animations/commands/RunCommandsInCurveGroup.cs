@@ -60,13 +60,12 @@ namespace zen.src.match.animations.commands {
 		}
 
 		protected override IEnumerator execute() {
-			// These are lazy Selects, so each enumeration builds new requesters; the requesters
-			// requested here are not the same objects as those requested in later loops.
-			var sourceIDs = sourceSecondaries.Select(a => new StationaryRequester(a, MatchCardLayer.GameplayAnimation, false));
+			// The requesters are built once, so every loop below works on the same objects.
+			var sourceIDs = sourceSecondaries.Select(a => new StationaryRequester(a, MatchCardLayer.GameplayAnimation, false)).ToList();
 
 			Dictionary<EntityComponent, string> movingPiles = entitiesMoving.ToDictionary(a => a, a => ToCamelCase(matchData.GetPileNameFor(a)));
-			var movingIDs = entitiesMoving.Select(a => new StationaryRequester(a, MatchCardLayer.GameplayAnimation, false));
-			var destinationIDs = destinationSecondaries.Select(a => new StationaryRequester(a, MatchCardLayer.GameplayAnimation, false));
+			var movingIDs = entitiesMoving.Select(a => new StationaryRequester(a, MatchCardLayer.GameplayAnimation, false)).ToList();
+			var destinationIDs = destinationSecondaries.Select(a => new StationaryRequester(a, MatchCardLayer.GameplayAnimation, false)).ToList();
 
 			var containerMap = new Dictionary<DataComposition, VisibilityConfiguration>();
 			// Records each entity's configuration before requesting it. An entity that appears in
@@ -100,9 +99,9 @@ namespace zen.src.match.animations.commands {
 			// arc stuff
 			foreach(var a in sourceIDs.Concat(movingIDs).Concat(destinationIDs))
 			{
-				// For a moving entity, Single finds the entity itself, so it becomes its own
+				// For a moving entity, Single finds the entity itself, and its parent becomes the
 				// container. Single throws if entitiesMoving holds the same entity twice.
-				DataComposition trueCurrentContainer = movingPiles.ContainsKey(a.Entity) ? (DataComposition)entitiesMoving.Single(b => b == a.Entity) : (DataComposition)a.Entity.Parent;
+				DataComposition trueCurrentContainer = movingPiles.ContainsKey(a.Entity) ? (DataComposition)entitiesMoving.Single(b => b == a.Entity).Parent : (DataComposition)a.Entity.Parent;
 				if (movingPiles.ContainsKey(a.Entity)) {
 					if (sourceSecondaries.Contains(a.Entity)) {
 						DataCompositionUtil.Transfer(a.Entity, solnerex.core.data.composition.ChildRelationship.New(trueCurrentContainer, movingPiles[a.Entity]));
@@ -125,8 +124,6 @@ namespace zen.src.match.animations.commands {
 				else {
 					a.Entity.FindOrThrow<RenderAnimator>(context).JumpToEntityAnimation(EntityEvents.Types.EnterDiorama);
 				}
-
-                a.Request();
 			}
 
 			// during command
@@ -164,6 +161,10 @@ namespace zen.src.match.animations.commands {
 			foreach(var a in movingIDs)
 			{
 				a.Entity.ApplyConfiguration(a.Entity.GetConfigurationAtTime(EntityEvents.Info(EntityEvents.Types.PicturePerspective, this)).Value);
+			}
+
+			foreach(var a in sourceIDs.Concat(movingIDs).Concat(destinationIDs)) {
+				a.Dispose();
 			}
 		}
 
