@@ -127,6 +127,20 @@ namespace Game.Tests
             }
         }
 
+        // A manifest version that is not a number ends the preload in error, as a missing one does.
+        [Fact]
+        public void APreloadWhoseManifestVersionIsNoNumberEndsInError()
+        {
+            TestBundleConfig config;
+            bundleSetup(out config);
+            System.IO.File.WriteAllText(config.AssetURL + "bundles/pc/manifest.version", "<html>");
+            new GameObject("executor").AddComponent<solnerex.core.commands.CommandExecutor>();
+            var preloader = new GameObject("preloader").AddComponent<GamePreloader>();
+            preloader.PreloadForLocale(TextLocalization.Locale.en_US);
+            Assert.True(PlayerLoop.RunUntil(() => preloader.CurrentState == cardinal.src.assetBundles.commands.HydraPreloadBundles.States.Complete, 50));
+            Assert.True(preloader.Error);
+        }
+
         // The session's preload: manifest version, then the gzipped manifest downloaded from the
         // asset URL (which the version step must leave intact), then its preload bundles.
         [Fact]
@@ -305,6 +319,15 @@ namespace Game.Tests
 
             notifications.Acknowledge(rewards);
             Assert.False(notifications.TryGet<cardinal.src.rewards.messages.incoming.HaveSomeRewards>(out found));
+            Assert.Same(later, Assert.Single(notifications.Unseen));
+
+            // After a disconnect the list is loaded again, and the notice left unacknowledged
+            // shows again.
+            session.DispatchOfflineMessage(new solnerex.core.session.SessionProvider.Disconnected(solnerex.core.wargServer.WargSession.DisconnectReasons.Logout, System.Net.Sockets.SocketError.Success), true);
+            load = new solnerex.core.data.async.LoadAsyncData(notifications);
+            Finder.FindOrThrow<CommandExecutor>().Execute(load);
+            session.DispatchOfflineMessage(new solnerex.core.notifications.messages.incoming.NotificationsRequested { NotificationList = new[] { later } }, true);
+            Assert.True(PlayerLoop.RunUntil(() => load.Completed, 10));
             Assert.Same(later, Assert.Single(notifications.Unseen));
         }
 
