@@ -81,7 +81,7 @@ class AvatarPickerSubscriber : VersionedSubscriber<SelectedRace>
     public void Paginate(bool isLeft)
     {
         // Ignored while any shown portrait is mid-animation, since SetPortrait throws when busy.
-        if (!portraits.Any(p => p.isActiveAndEnabled && p.Busy))
+        if (!portraits.Any(shownAndBusy))
         {
             StartCoroutine(clickShieldUpDuringPaginate());
             // Wraps around at both ends of raceList, e.g. left from Argonian goes to WoodElf.
@@ -112,12 +112,17 @@ class AvatarPickerSubscriber : VersionedSubscriber<SelectedRace>
         }
     }
 
+    private bool shownAndBusy(AvatarPickerRenderer render)
+    {
+        return render.isActiveAndEnabled && render.Busy;
+    }
+
     private IEnumerator clickShieldUpDuringPaginate()
     {
         clickShield.SetClickShieldStatus(true, true);
         //allow everything to register busy
         yield return null;
-        while (portraits.Any(p => p.isActiveAndEnabled && p.Busy))
+        while (portraits.Any(shownAndBusy))
         {
             yield return null;
         }

@@ -164,8 +164,6 @@ namespace cardinal.landing
 
 			if(aState == StoryStateData.States.Completed)
 				return mixedTypeSort(a, b, campaignFirst: false);
-			else if(aState == StoryStateData.States.Available)
-				return mixedTypeSort(a, b, campaignFirst: true);
 			else
 				return mixedTypeSort(a, b, campaignFirst: true);
 		}

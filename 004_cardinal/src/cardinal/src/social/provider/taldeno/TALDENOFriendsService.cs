@@ -720,7 +720,7 @@ namespace cardinal.src.social.provider.taldeno {
                     maxCapacity = this.remainingViewableFriendRequests - incomingFriendReq.Count;
 
                     getMoreFriendRequests = response.next_start_keys != null && maxCapacity > 0;
-                    if ( getMoreFriendRequests && maxCapacity > 0 ) {
+                    if ( getMoreFriendRequests ) {
                         if ( qP != null ) {
                             qP.Clear();
                         } else {
