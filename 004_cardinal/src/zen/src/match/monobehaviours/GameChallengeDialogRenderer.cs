@@ -165,7 +165,7 @@ namespace zen.src.match.monobehaviours
                 // order, and its renderer animates the swap.
                 for (var i = 0; i < tmpChallengeList.Count; i++)
                 {
-                    if (tmpChallengeList[i].LastCheckedProgressCompleted && i < tmpChallengeList.Count)
+                    if (tmpChallengeList[i].LastCheckedProgressCompleted && challengeToAdd < newChallengeList.Count)
                     {
                         tmpChallengeList[i] = newChallengeList[challengeToAdd];
                         yield return CommandUtil.Execute(ChallengeRenderers[i].TransitionIn(tmpChallengeList[i]));
