@@ -23,7 +23,7 @@ namespace zen.src.match.monobehaviours.renderers {
 
     public bool Visiblity {
       get {
-        return display.GetBool("Visible");
+        return display.GetBool("Active");
       }
       set {
         // Stops any pending SetAnimatorActive so an older run cannot disable the animator after
