@@ -606,7 +606,7 @@ namespace zen.src.match.offlinePlay
 							Dictionary<SpecialPowerTypes, EntityID> specialPowerSelection = entityListInfo.ValidTargets.ToDictionary (a => match.Entities[a].GetAttributeValue<SpecialPowerTypes>(LotusAttributes.SpecialPowerType, SpecialPowerTypes.ElderGuardian), a => a);
 							
 							//Elder Guardians are for greedy AIs! Stop picking it so early
-							if(numOfPlayers == 4 && difficulty >= 0.5f && !hasElderGuardian && UnityEngine.Random.value < 0.75f) {
+							if(numOfPlayers == 4 && difficulty >= 0.5f && !hasElderGuardian && specialPowerSelection.ContainsKey(SpecialPowerTypes.ElderGuardian) && UnityEngine.Random.value < 0.75f) {
 								UnityEngine.Debug.Log("<color=green>[LotusOfflineAIPlayer]</color> Elder Guardians are for dumb AIs only!");
 								return new EntityListTargetResponse(specialPowerSelection[SpecialPowerTypes.ElderGuardian].Only());
 								
