@@ -36,6 +36,7 @@ namespace zen.src.match.offlinePlay.actions
                     var movableTile = deck.RandomElement();
                     // An empty deck yields no tile; that player simply gets nothing this round.
                     if (movableTile == null) continue;
+                    deck.Remove(movableTile);
                     Debug.Log(movableTile.GetType());
 
                     // move tile to hand
