@@ -57,7 +57,7 @@ namespace zen.src.match.offlinePlay.actions
                 var cur = toDedicate[dedicationIndex];
                 var curParent = cur.ParentId ?? 0;
                 var curTile = Match.Entities[curParent] as OfflineTileEntity;
-                var curPond = Match.Entities[curParent] as OfflinePondEntity;
+                var curPond = cur as OfflinePondEntity;
                 // Integer result of 2 divided by 1 or 2: a tie gives 1 point per tile, otherwise
                 // the first tile gives 2 and every later one gives 1.
                 int score = (int)Math.Floor((double)2 / (dedicationType == DedicationTypes.TIE ? 2 : (dedicationIndex == 0 ? 1 : 2)));
