@@ -160,7 +160,7 @@ namespace zen.src.match.offlinePlay.actions
 
 	public class ShowDoinkerOnLastTile : OfflineAction
 	{
-		ArrowID arrowId = new ArrowID (new System.Guid ());
+		ArrowID arrowId = new ArrowID (System.Guid.NewGuid ());
 		public override IEnumerable<OfflineAction> execute ()
 		{
 			// Points at the last TilePlacement in entity order; with no placements the index is -1
@@ -184,7 +184,7 @@ namespace zen.src.match.offlinePlay.actions
 
 	public class ShowDoinkerOnHandPlatforms : OfflineAction
 	{
-		ArrowID arrowId = new ArrowID (new System.Guid ());
+		ArrowID arrowId = new ArrowID (System.Guid.NewGuid ());
 		public override IEnumerable<OfflineAction> execute ()
 		{
 			// The player is found through this action's own EntityID.
@@ -211,7 +211,7 @@ namespace zen.src.match.offlinePlay.actions
 
 	public class ShowDoinkerOnPlatforms : OfflineAction
 	{
-		ArrowID arrowId = new ArrowID (new System.Guid ());
+		ArrowID arrowId = new ArrowID (System.Guid.NewGuid ());
 		public override IEnumerable<OfflineAction> execute ()
 		{
 			// Arrows point at every child of the active pond.
