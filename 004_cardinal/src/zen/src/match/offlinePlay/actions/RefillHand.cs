@@ -24,7 +24,7 @@ namespace zen.src.match.offlinePlay.actions {
             // Stops early once both the player's deck and the wildflower area are empty, so the
             // hand can end short.
             while (player.Hand.Children.Count() < cardsInHand && (player.Deck.Children.Count() > 0 || wildflowerArea.Children.Count() > 0)) {
-                if (player.AutoDrawFromDeck) {
+                if (player.AutoDrawFromDeck && player.Deck.Children.Count() > 0) {
                     yield return new SequenceAction("DrawPetal", new Move(player.Hand)).Targeting<OfflineEntity>(new SingleFrom(player.Deck));
                 }
                 else {
