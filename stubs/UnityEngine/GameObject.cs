@@ -45,6 +45,12 @@ namespace UnityEngine
 
         public string tag { get; set; }
 
+        /// <summary>The active scene for an object in the loop; a prefab asset is in no scene.</summary>
+        public SceneManagement.Scene scene
+        {
+            get { return PlayerLoop.GameObjects.Contains(this) ? SceneManagement.SceneManager.GetActiveScene() : default(SceneManagement.Scene); }
+        }
+
         public int layer { get; set; }
 
         public void SetActive(bool value)

@@ -1,6 +1,8 @@
 // Stand-in for the game engine's Resources: assets shipped with the program. There are no asset
 // files; what is loaded is a blank placeholder of the asked type, named by its path (a component
 // comes on a placeholder prefab of its own).
+using System.Linq;
+
 namespace UnityEngine
 {
     public static class Resources
@@ -41,6 +43,12 @@ namespace UnityEngine
         public static ResourceRequest LoadAsync(string path)
         {
             return new ResourceRequest { asset = Load(path) };
+        }
+
+        /// <summary>Every object of the type, inactive ones too; assets are not kept, so the scene's objects and their components.</summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            return PlayerLoop.GameObjects.SelectMany(go => go.components.Prepend<Object>(go)).OfType<T>().ToArray();
         }
 
         /// <summary>All assets of the type in the folder at path; there are no asset files, so none.</summary>

@@ -17,6 +17,11 @@ namespace UnityEngine.SceneManagement
             get { return name != null; }
         }
 
+        public bool IsValid()
+        {
+            return name != null;
+        }
+
         /// <summary>Scenes are not written, so a loaded scene holds no objects of its own.</summary>
         public GameObject[] GetRootGameObjects()
         {

@@ -20,18 +20,28 @@ namespace zen.src.match.offlinePlay.actions
 
         public override IEnumerable<OfflineAction> execute()
         {
-            // The name must match an active object in the scene, since GameObject.Find does not
-            // return inactive objects.
-            var go = GameObject.Find(id);
+            // The name must match an object in a loaded scene; inactive objects are found as well.
+            var go = findObject();
             go.SetActive(active);
             yield break;
         }
 
         protected override IEnumerable<OfflineAction> undo(OfflineContext context)
         {
-            var go = GameObject.Find(id);
+            var go = findObject();
             go.SetActive(!active);
             yield break;
+        }
+
+        private GameObject findObject()
+        {
+            var found = GameObject.Find(id);
+            if (found != null) return found;
+            foreach (var candidate in Resources.FindObjectsOfTypeAll<GameObject>())
+            {
+                if (candidate.name == id && candidate.scene.IsValid()) return candidate;
+            }
+            return null;
         }
     }
 }
