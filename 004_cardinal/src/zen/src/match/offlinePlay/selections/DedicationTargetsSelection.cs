@@ -44,6 +44,7 @@ namespace zen.src.match.offlinePlay.selections
         }
         protected override IEnumerable<OfflineAction> pickTargets()
         {
+            this.selected = true;
             // Rainbow lanterns lower every threshold below, so 2 rainbows make tea party and trade
             // up available even with all colour piles empty.
             var rainbowLanternCount = (context.Source.OwningPlayer as ZenOfflinePlayer).LanternPiles[Colors.Rainbow].Children.Count();
