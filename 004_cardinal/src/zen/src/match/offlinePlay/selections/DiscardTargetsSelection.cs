@@ -36,6 +36,7 @@ namespace zen.src.match.offlinePlay.selections
 
         protected override IEnumerable<OfflineAction> pickTargets()
         {
+            selected = true;
             var source = context.Source.OwningPlayer as ZenOfflinePlayer;
             var entityIDs = new List<EntityID>();
 
