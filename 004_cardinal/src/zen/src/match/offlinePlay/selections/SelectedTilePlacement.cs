@@ -64,7 +64,10 @@ namespace zen.src.match.offlinePlay.selections
                 // Candidates were built from empty neighbours only, so this check never rejects
                 // one as the shown code stands.
                 if (!grid.Any(a=> a.x == coordinate.x && a.y ==coordinate.y))
+                {
+                    this.selected = true;
                     yield return new OfflineTarget(null, new TilePlacement() { Coordinates = coordinate });
+                }
             }
         }
     }
