@@ -43,6 +43,7 @@ namespace zen.src.match.offlinePlay.selections
 
         protected override IEnumerable<OfflineAction> pickTargets()
         {
+            selected = true;
             // Children without a Coordinates attribute count as occupying (0, 0).
             var occupied = context.Source.Children.Select(a => a.GetAttributeValue(ZenAttributes.Coordinates, new Coordinates(0, 0)));
             foreach (var tile in locatable)
