@@ -38,6 +38,7 @@ namespace zen.src.match.offlinePlay.selections
 
         protected override IEnumerable<OfflineAction> pickTargets()
         {
+            this.selected = true;
             var player = context.Source.OwningPlayer as ZenOfflinePlayer;
 
             // Rainbow is excluded here, so the rainbow pile can only appear in a trade as an
