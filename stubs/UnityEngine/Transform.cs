@@ -96,6 +96,12 @@ namespace UnityEngine
             return new Vector3(unrotated.x / localScale.x, unrotated.y / localScale.y, unrotated.z / localScale.z);
         }
 
+        public Vector3 TransformVector(Vector3 vector)
+        {
+            Vector3 local = localRotation * Vector3.Scale(vector, localScale);
+            return parentTransform == null ? local : parentTransform.TransformVector(local);
+        }
+
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;

@@ -21,7 +21,7 @@ namespace zen.src.match.renderAnimator
         {
             // The offset is only vertical: the world-space height of StaticPath's local position,
             // resolved through root's transform.
-            Vector3 offset = new Vector3(0, root.transform.TransformPoint(root.StaticPath.transform.localPosition).y, 0);
+            Vector3 offset = new Vector3(0, root.transform.TransformVector(root.StaticPath.transform.localPosition).y, 0);
             // Places root at the configured transform plus that height each update, so it follows
             // that transform.
             root.transform.position = config.Transform.position + offset;
