@@ -237,12 +237,13 @@ namespace zen.src.match.selection.nodeCommands
                         // The curve is stored rather than awaited so the player can keep dragging
                         // petals; exitFromAdvance waits on it so the last petal is placed before
                         // the node is left.
+                        var droppedPetal = clickAndDrag.dropped;
+                        clickAndDrag.dropped = null;
                         this.predictPlay = CommandUtil.Execute(
-                            new RunCommandsInCurve(clickAndDrag.dropped, new PrefabFlavorContext().WithFlavors("Player", "FromDrag", "ToFlower"),
+                            new RunCommandsInCurve(droppedPetal, new PrefabFlavorContext().WithFlavors("Player", "FromDrag", "ToFlower"),
                             new AtomicAction(() =>
                                 {
-                                    flowerArea.AddOverride(clickAndDrag.dropped);
-                                    clickAndDrag.dropped = null;
+                                    flowerArea.AddOverride(droppedPetal);
                                 })));
 
                         // Restarting drag with the remaining selections lets a further petal be
