@@ -65,7 +65,7 @@ namespace zen.src.match.sequences.lotusCommands
 					// as the traded ones leave.
 					var oldCrd = movesToTrade.First().Entity.Parent.Children.Except (movesToTrade.Select (a => a.Entity));
 					var tradedMoves = seq.OfType<EntityMovedCommand> ().Where (a => (string)a.Destination.GetAttribute (LotusAttributes.Name).Value == "hand");
-					var newCrd = tradedMoves.First().Destination.Children.Except (movesToTrade.Select (a => a.Entity));
+					var newCrd = tradedMoves.First().Destination.Children.Except (tradedMoves.Select (a => a.Entity));
 					var flavor = context;
 					var playerFlavor=matchData.PlayerFlavorForMove(sequence.First<EntityMovedCommand>());
 					if (playerFlavor != null)
