@@ -63,37 +63,36 @@ namespace zen.src.match.sequences.zenCommands
 						}
 						if (data.Entities.Player1.LanternsBlack.EntityID == command.DestinationID)
 						{
-							// Dictionary.Add throws on a duplicate key, so receiving two lanterns
-							// of one color in a single trade raises an exception.
-							colors.Add (Colors.Black, 1);
+							// Each lantern of a color adds one to that color's count for this trade.
+							colors[Colors.Black] = colors.ContainsKey (Colors.Black) ? colors[Colors.Black] + 1 : 1;
 						}
 						else if (data.Entities.Player1.LanternsBlue.EntityID == command.DestinationID)
 						{
-							colors.Add (Colors.Blue, 1);
+							colors[Colors.Blue] = colors.ContainsKey (Colors.Blue) ? colors[Colors.Blue] + 1 : 1;
 						}
 						else if (data.Entities.Player1.LanternsGreen.EntityID == command.DestinationID)
 						{
-							colors.Add (Colors.Green, 1);
+							colors[Colors.Green] = colors.ContainsKey (Colors.Green) ? colors[Colors.Green] + 1 : 1;
 						}
 						else if (data.Entities.Player1.LanternsOrange.EntityID == command.DestinationID)
 						{
-							colors.Add (Colors.Orange, 1);
+							colors[Colors.Orange] = colors.ContainsKey (Colors.Orange) ? colors[Colors.Orange] + 1 : 1;
 						}
 						else if (data.Entities.Player1.LanternsPurple.EntityID == command.DestinationID)
 						{
-							colors.Add (Colors.Purple, 1);
+							colors[Colors.Purple] = colors.ContainsKey (Colors.Purple) ? colors[Colors.Purple] + 1 : 1;
 						}
 						else if (data.Entities.Player1.LanternsRed.EntityID == command.DestinationID)
 						{
-							colors.Add (Colors.Red, 1);
+							colors[Colors.Red] = colors.ContainsKey (Colors.Red) ? colors[Colors.Red] + 1 : 1;
 						}
 						else if (data.Entities.Player1.LanternsWhite.EntityID == command.DestinationID)
 						{
-							colors.Add (Colors.White, 1);
+							colors[Colors.White] = colors.ContainsKey (Colors.White) ? colors[Colors.White] + 1 : 1;
 						}
 						else if (data.Entities.Player1.LanternsWild.EntityID == command.DestinationID)
 						{
-							colors.Add (Colors.Rainbow, 1);
+							colors[Colors.Rainbow] = colors.ContainsKey (Colors.Rainbow) ? colors[Colors.Rainbow] + 1 : 1;
 						}
 					}
 				}
