@@ -515,6 +515,17 @@ namespace Game.Tests
                 Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return solnerex.core.Finder.TryFind<zen.src.menus.ContinueGameMenuItem>() != null; }, 5000));
                 var names = (UnityEngine.UI.Text[])typeof(zen.src.menus.ContinueGameMenuItem).GetField("nameLabels", flags).GetValue(solnerex.core.Finder.FindOrThrow<zen.src.menus.ContinueGameMenuItem>());
                 Assert.Equal("<color=teal>" + solnerex.core.account.AccountProvider.Find().Account.Username + "</color>", names[0].text);
+
+                // Offline, each tap on the game gives up after 10 seconds with an error, so a
+                // later tap tries again.
+                solnerex.core.Finder.FindOrThrow<solnerex.core.session.SessionProvider>().Terminate();
+                var error = (UnityEngine.UI.Text)typeof(ErrorDialog).GetField("message", flags).GetValue(solnerex.core.Finder.FindOrThrow<ErrorDialog>());
+                for (int tap = 0; tap < 2; tap++)
+                {
+                    error.text = "";
+                    solnerex.core.Finder.FindOrThrow<zen.src.menus.ContinueGameMenuItem>().StartGame();
+                    Assert.True(PlayerLoop.RunUntil(() => error.text.StartsWith("Couldn't connect to game."), 700));
+                }
             }, startServer("--platform"));
         }
 

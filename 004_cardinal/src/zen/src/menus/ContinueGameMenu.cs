@@ -110,8 +110,8 @@ namespace zen.src.menus
         }
 
         /// <summary>
-        /// The reconnecting flag blocks repeated taps from starting several reconnects. It is never
-        /// cleared here, so later calls on this instance do nothing.
+        /// The reconnecting flag blocks repeated taps from starting several reconnects. It is
+        /// cleared when the attempt fails or times out, so a later tap can try again.
         /// </summary>
         public void ReconnectTo(GameID gameID)
         {
@@ -122,8 +122,8 @@ namespace zen.src.menus
                 // out until then.
                 CommandUtil.Execute
                     (new PlayPBMTurnCommand(gameID)
-                    .OrElse(error => Push<ErrorDialog>().WithMessage("Couldn't connect to game. Error: " + error.Code))
                     .InterruptAfter(10f)
+                    .OrElse(error => { reconnecting = false; Push<ErrorDialog>().WithMessage("Couldn't connect to game. Error: " + error.Code); })
                     .WithSpinner(ZenSpinner.Type.Blocking));
             }
         }
