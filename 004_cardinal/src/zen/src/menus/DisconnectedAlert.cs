@@ -22,6 +22,14 @@ namespace zen.src.menus
       }
     }
 
+    private void OnDestroy()
+    {
+      var provider = Finder.TryFind<SessionProvider>();
+      if (provider != null) {
+        provider.RemoveListener<SessionProvider.Disconnected>(this.handleDisconnect);
+      }
+    }
+
     private void handleDisconnect(SessionProvider.Disconnected disconnected)
     {
       switch (Finder.FindOrThrow<MatchModel>().MatchType) {
