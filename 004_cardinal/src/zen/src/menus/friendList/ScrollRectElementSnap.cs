@@ -34,6 +34,10 @@ namespace zen.src.menus.friendList {
 
       var contentRect = content.GetComponent<RectTransform>();
 
+      if (points.Count == 0) {
+        return;
+      }
+
       StartCoroutine(LerpTo(FindNearestPoint(contentRect.anchoredPosition.y)));
     }
 
