@@ -36,7 +36,7 @@ namespace zen.src.zen.match.pile {
             foreach (Animator animator in previouslyHinted)
                 animator.SetBoolQuietly("Hinted", false);
             foreach (Animator animator in previouslySelected)
-                animator.SetBoolQuietly("Hinted", false);
+                animator.SetBoolQuietly("Selected", false);
             previouslyHinted.Clear();
             previouslySelected.Clear();
 
@@ -87,6 +87,7 @@ namespace zen.src.zen.match.pile {
                                 animator.SetBoolQuietly(pileName, true);
                                 seenPiles.Add(pileName);
                                 
+                                animator.SetBoolQuietly("Selected", true);
                                 previouslySelected.Add(animator);
                             }
                         }
