@@ -59,7 +59,7 @@ namespace zen.src.zen.match.pile
 		protected override void start()
 		{
 			base.start();
-			// The starting position is kept as an offset and added back to the camera target.
+			// The starting position is kept as an offset; its height is used for the camera target.
 			offset = transform.position;
 			matchData = solnerex.core.Finder.FindOrThrow<ZenMatchData>();
 			TrackingCamera = Camera.main.GetComponent<TargetTrackingCamera>();
@@ -138,8 +138,7 @@ namespace zen.src.zen.match.pile
 					// With the weight at 0.5, the target lies halfway between the board centre and
 					// the last play.
 					Vector3 middle = bounds.center * (1 - lastPlayCameraWeight) + position * lastPlayCameraWeight;
-					middle.y = 0;
-					middle += offset;
+					middle.y = offset.y;
 					// While the camera is locked to a target, only its zoom and angle are changed.
 					if (!TrackingCamera.LockToTarget)
 					{
