@@ -96,23 +96,24 @@ namespace offlinePlay  {
         /// </summary>
         private IEnumerator Continue(Thread thread) {
             activeThread = thread;
-            while (!activeThread.Stack.IsEmpty()) {
+            while (!thread.Stack.IsEmpty()) {
                 if (logging) {
-                    UnityEngine.Debug.Log("offline match running stack: " + string.Join(", ", activeThread.Stack.Select(@as => @as.Item1.GetType().Name).Reverse().ToArray()));
+                    UnityEngine.Debug.Log("offline match running stack: " + string.Join(", ", thread.Stack.Select(@as => @as.Item1.GetType().Name).Reverse().ToArray()));
                     // With logging on, this yields one frame per step, which slows execution.
                     yield return null;
                 }
-                if (activeThread.Stack.Peek().Item2.MoveNext()) {
-                    var waitForResponse = activeThread.Stack.Peek().Item2.Current as WaitForResponseAction;
+                activeThread = thread;
+                if (thread.Stack.Peek().Item2.MoveNext()) {
+                    var waitForResponse = thread.Stack.Peek().Item2.Current as WaitForResponseAction;
                     if (waitForResponse != null) {
-                        waitingForResponses[waitForResponse.Counter] = activeThread;
+                        waitingForResponses[waitForResponse.Counter] = thread;
                         break;
                     }
-                    var newAction = activeThread.Stack.Peek().Item2.Current;
-                    newAction.InheritContext(activeThread.Stack.Peek().Item1);
-                    activeThread.Stack.Push(Tuple.Create(newAction, newAction.GetEnumerator()));
+                    var newAction = thread.Stack.Peek().Item2.Current;
+                    newAction.InheritContext(thread.Stack.Peek().Item1);
+                    thread.Stack.Push(Tuple.Create(newAction, newAction.GetEnumerator()));
                 } else {
-                    activeThread.Stack.Pop();
+                    thread.Stack.Pop();
                 }
             }
         }

@@ -546,6 +546,20 @@ namespace Game.Tests
             return asked.Count > before ? asked.Last() : null;
         }
 
+        // Steps run on two threads side by side, a step a frame as the match's logging (set in the
+        // inspector) has them: each thread runs its own steps, none is left undone.
+        [Fact]
+        public void StepsOnTwoThreadsSideBySideEachRunTheirOwn()
+        {
+            expansionMatch((match, human, asked) =>
+            {
+                setField(match, "logging", true);
+                match.Run("a", new ChainedAction(new ChangeAttribute<int?>(ZenAttributes.GiftTokens, 7).Targeting(human)));
+                match.Run("b", new ChainedAction(new ChangeAttribute<int?>(ZenAttributes.FavorTokens, 9).Targeting(human)));
+                Assert.True(PlayerLoop.RunUntil(() => human.GetAttributeValue(ZenAttributes.GiftTokens, 0).Value == 7 && human.GetAttributeValue(ZenAttributes.FavorTokens, 0).Value == 9, 50));
+            });
+        }
+
         // The drawn rules at their costs: none is offered while its two gift tokens can't be paid
         // (favor to honor, rotating a tile, the emperor's exchange and sets, the end of the turn's
         // dedication). With two, the emperor's exchange of two lanterns that favor can't pay is
