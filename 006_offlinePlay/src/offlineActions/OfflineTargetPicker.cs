@@ -54,6 +54,7 @@ namespace offlinePlay.offlineActions
             // If the response yields no targets, Succeeded stays false and the wrapped action
             // never runs.
             Succeeded = false;
+            targets.Clear();
             foreach (T target in ParseResponse(Match.SelectionResponse))
             {
                 Succeeded = true;

@@ -84,6 +84,7 @@ namespace offlinePlay.offlineContext
 
         protected override IEnumerable<OfflineAction> pickTargets()
         {
+            autoSelected = null;
             // Each candidate is tested against its own target context, so predicates see the
             // candidate as context.Target.
             EntityID[] validTargets = entities.Where(@_ => propertiesPhrases.All(allow => allow(context.WithTarget(@_)))).Select(@as => @as.EntityID).ToArray();
