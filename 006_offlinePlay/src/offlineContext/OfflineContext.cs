@@ -68,7 +68,7 @@ namespace offlinePlay.offlineContext {
         }
 
         public override string ToString() {
-            return "[OfflineContext Source:" + Source + ", Target:" + Target + "]";
+            return "[OfflineContext Source:" + Source + ", Target:" + target + "]";
         }
     }
 }
