@@ -262,12 +262,13 @@ namespace offlineChallenges
             if (saved != string.Empty)
             {
                 // Format: id:progress,checked,synced with entries joined by |. A stored ID absent
-                // from ChallengesByID throws.
+                // from ChallengesByID is skipped.
                 string[] towerChallenges = saved.Split('|');
                 foreach (string challenge in towerChallenges)
                 {
                     string[] split = challenge.Split(':', ',');
-                    ChallengesByID[int.Parse(split[0])].Load(int.Parse(split[1]), int.Parse(split[2]), int.Parse(split[3]));
+                    if (ChallengesByID.ContainsKey(int.Parse(split[0])))
+                        ChallengesByID[int.Parse(split[0])].Load(int.Parse(split[1]), int.Parse(split[2]), int.Parse(split[3]));
                 }
             }
 
@@ -322,7 +323,7 @@ namespace offlineChallenges
                 ChallengesByID[challenge].Load(
                         dictionary[challenge] + ChallengesByID[challenge].Progress - ChallengesByID[challenge].LastSyncedProgress,
                         ChallengesByID[challenge].LastCheckedProgress,
-                        dictionary[challenge] + ChallengesByID[challenge].Progress - ChallengesByID[challenge].LastSyncedProgress);
+                        dictionary[challenge]);
             foreach (ChallengeDefinition challenge in Challenges)
                 challenge.Load(
                         ChallengesByID[challenge.ChallengeID].Progress,

@@ -183,6 +183,17 @@ namespace Game.Tests
 
                 session.DispatchOfflineMessage(new SyncChallengesSuccess(), true);
                 Assert.Equal(2, challenges.Only.LastSyncedProgress);
+
+                // A gain not sent yet is still to be sent once the server's count is loaded at
+                // login, and stored progress of a challenge no longer listed is passed over.
+                new Scored().Fire();
+                new SaveProgressEvent().Fire();
+                challenges.LoadFromDictionary(new Dictionary<int, int> { { 7, 2 } });
+                Assert.Equal(3, challenges.Only.Progress);
+                Assert.Equal(2, challenges.Only.LastSyncedProgress);
+                PlayerPrefs.SetString(".ChallengeProgressV2", "5:1,0,0|7:3,0,2");
+                challenges.LoadProgress();
+                Assert.Equal(3, challenges.Only.Progress);
             }
             finally
             {
