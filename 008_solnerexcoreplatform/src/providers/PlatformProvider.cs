@@ -351,6 +351,9 @@ namespace solnerex.core.platform.providers
 			while (Application.internetReachability == NetworkReachability.NotReachable) yield return null;
 			if (platformSocket.State == PlatformWebSocket.SocketState.Connecting) {
 				Debug.LogError ("reconnect started while socket is already connecting");
+				// Wait one frame so the field has been assigned by StartCoroutine before it is cleared.
+				yield return null;
+				reconnectCoroutine = null;
 				yield break;
 			}
 			int attempts = 0;
