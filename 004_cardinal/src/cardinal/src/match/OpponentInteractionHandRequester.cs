@@ -133,8 +133,7 @@ namespace cardinal.src.match
 								config.Transform = animatingCurrentBackToHand.Value.Animator.GetTransformAtTime(dur);
 								if(dur >= animatingCurrentBackToHand.Value.Animator.GetDuration())
 								{
-									Object.Destroy(animatingCurrentBackToHand.Value.Animator.gameObject);
-									animatingCurrentBackToHand = null;
+									stopAnimatingBackToHand();
 									// Restarting the clock makes the Player2 hand slide-out begin
 									// from zero once the return finishes.
 									interactionChangedAt = Time.time;
@@ -279,24 +278,27 @@ namespace cardinal.src.match
 					{
 						var data = cards[newInteractedEntity.Composition];
 
-						if(animatingCurrentBackToHand != null)
-						{
-							Object.Destroy(animatingCurrentBackToHand.Value.Animator.gameObject);
-						}
+						stopAnimatingBackToHand();
 						animatingCurrentBackToHand = new AnimatingBackWithPathAnimatorData(newInteractedEntity, data.Transform, backFromDrag, cachedTransform);
 					}
 					else
 					{
-						if(animatingCurrentBackToHand != null)
-						{
-							Object.Destroy(animatingCurrentBackToHand.Value.Animator.gameObject);
-						}
-						animatingCurrentBackToHand = null;
+						stopAnimatingBackToHand();
 					}
 				}
 
 				lastAnimationDisplayed = currentAnimationType;
 				currentlyInteractedEntity = newInteractedEntity;
+			}
+		}
+
+		/// <summary>Destroys the path animator of a return to the hand in progress, and forgets the return.</summary>
+		private void stopAnimatingBackToHand()
+		{
+			if(animatingCurrentBackToHand != null)
+			{
+				Object.Destroy(animatingCurrentBackToHand.Value.Animator.gameObject);
+				animatingCurrentBackToHand = null;
 			}
 		}
 
