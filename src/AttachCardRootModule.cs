@@ -6,7 +6,7 @@ using solnerex.core.data.composition;
 public class AttachCardRootModule : RenderRootModule
 {
     [SerializeField]
-    private int executionOrder = (int)CoreExecutionLayers.ConfigureRenderer;
+    private int executionOrder = CoreExecutionLayers.ConfigureRenderer;
     protected override int ExecutionOrder
     {
         get { return executionOrder; }

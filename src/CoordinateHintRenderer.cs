@@ -42,7 +42,7 @@ public class CoordinateHintRenderer : MonoBehaviour
 	{
 		// The enum value is used directly as an index, so colorPrefabs must hold one entry per
 		// Colors member in enum order, and anchors one per Directions member.
-		Transform hint = Instantiate(colorPrefabs[(int)color]) as Transform;
+		Transform hint = Instantiate(colorPrefabs[(int)color]);
 		// Parenting before zeroing the local transform makes the hint sit exactly on the anchor,
 		// taking its rotation and scale.
 		hint.parent = anchors[(int)direction];

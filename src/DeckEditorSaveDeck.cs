@@ -47,7 +47,7 @@ internal class DeckEditorSaveDeck : Subscriber<DeckDoneData>
         var saveDeck = new SaveDeckToServer(model.SaveData.DeckEditor.AsSerializableDeck());
         yield return CommandUtil.Execute(saveDeck);
         // An empty GUID marks a deck that has never been saved.
-        var isNewDeck = (Guid)(TypedID<DeckID>)model.SaveData.DeckEditor.DeckID == Guid.Empty;
+        var isNewDeck = (Guid)model.SaveData.DeckEditor.DeckID == Guid.Empty;
 
         if (saveDeck.Success)
         {

@@ -4,11 +4,7 @@ using solnerex.core.data.composition;
 
 public class DialogButtonsData : VersionedDataComponent {
     #region Constructor
-    /// <summary>
-    /// The cast selects the params overload with a null array, not an array holding one null
-    /// button.
-    /// </summary>
-    public DialogButtonsData() : this((SimpleDialogButtonModel[])null) {}
+    public DialogButtonsData() : this(null) {}
 
     public DialogButtonsData(params SimpleDialogButtonModel[] buttons) : this(false, (IEnumerable<SimpleDialogButtonModel>)buttons) { }
     public DialogButtonsData(bool cornerClosable, params SimpleDialogButtonModel[] buttons) : this(cornerClosable, (IEnumerable<SimpleDialogButtonModel>)buttons) { }

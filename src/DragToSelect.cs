@@ -49,7 +49,7 @@ public class DragToSelect : IRenderRequester
 
 	public Vector2? DragPosition
 	{
-		get { return DragPress != null ? DragPress.Current.Position : (Vector2?)null; }
+		get { return DragPress != null ? DragPress.Current.Position : null; }
 	}
 
 	public DragToSelect(HydraSelectionControl selection, HydraMatchData match)

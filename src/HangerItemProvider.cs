@@ -21,7 +21,7 @@ public class HangerItemProvider : MonoBehaviour, IItemProvider {
     /// </summary>
     public IListItem RequestRenderer(object data, bool selected, int index, LocalTransform startingPosition) {
         var prefab = DefaultBounds;
-        var instantiatedUnityComponent = (MonoBounds)GameObjectUtil.Instantiate(prefab);
+        var instantiatedUnityComponent = GameObjectUtil.Instantiate(prefab);
         var item = GameObjectUtil.GetMonoInterfaceOrThrow<IListItem>(instantiatedUnityComponent.gameObject);
         item.Data = data;
         item.Index = index;

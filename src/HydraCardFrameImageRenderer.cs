@@ -41,7 +41,7 @@ public class HydraCardFrameImageRenderer : VersionedSubscriber<ColorsData>
     protected override ulong version
     {
         // A missing component contributes zero to the version.
-        get { return base.version + (ulong)(renderMode != null ? renderMode.Version : 0L) + (ulong)(premium != null ? premium.Version : 0L); }
+        get { return base.version + (renderMode != null ? renderMode.Version : 0L) + (premium != null ? premium.Version : 0L); }
     }
 
     public void UpdateMaterial()

@@ -38,7 +38,7 @@ public class HydraCardHealthRenderer : VersionedSubscriber<HydraHealth>
     {
         // Adds the card type's version so a type change also triggers a redraw; isWounded is not
         // part of the version.
-        get { return base.version + (ulong)(cardType != null ? cardType.Version : 0L); }
+        get { return base.version + (cardType != null ? cardType.Version : 0L); }
     }
 
     protected override void dirtyUpdate()

@@ -32,7 +32,7 @@ public class HydraCardStrengthRenderer : VersionedSubscriber<HydraStrength>
 
     protected override ulong version
     {
-        get { return base.version + (ulong)(cardType != null ? cardType.Version : 0L); }
+        get { return base.version + (cardType != null ? cardType.Version : 0L); }
     }
 
     protected override void dirtyUpdate()

@@ -17,7 +17,7 @@ public class HydraHealthRenderer : AttributeAsColoredString<HydraHealth> {
 	/// Adding the card type version makes a card type change mark the renderer dirty too.
 	/// </summary>
 	protected override ulong version {
-		get { return base.version + (ulong)(cardType != null ? cardType.Version : 0); }
+		get { return base.version + (cardType != null ? cardType.Version : 0); }
 	}
 	
 	protected override void dirtyUpdate() {

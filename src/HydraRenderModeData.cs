@@ -133,7 +133,7 @@ public class HydraRenderModeData : VersionedDataComponent
 				+ keywords.Version
 				+ typeAttribute.Version
 				+ inPlay.Version
-				+ (ulong)(entity != null ? entity.Version : 0);
+				+ (entity != null ? entity.Version : 0);
 		}
 	}
 	#endregion

@@ -20,7 +20,7 @@ public class LanternMeshRenderer : VersionedSubscriber<WaterTileData>
 		if (model.Colors != null) {
 			// index % 4 picks one of four lantern slots, and the group is turned by index*90
 			// degrees, so index 1 is rotated 90 and index 5 uses slot 1 too.
-			lanternGroup = (GameObject) Instantiate(lanterns[(int)model.Colors[index % 4]] as GameObject, transform.position, Quaternion.identity);
+			lanternGroup = (GameObject) Instantiate(lanterns[(int)model.Colors[index % 4]], transform.position, Quaternion.identity);
 			lanternGroup.transform.parent = transform;
 			lanternGroup.transform.localRotation = Quaternion.Euler(0,index*90,0);
 			lanternGroup.transform.localScale = Vector3.one;

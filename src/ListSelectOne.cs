@@ -50,7 +50,7 @@ public class ListSelectOne : ListSelectionBehavior
 		if(behavior == Behaviors.AutoSelectFirst && selected.Count == 0)
 		{
 			var list = GetComponent<VersionedListRenderer>();
-			var itemEnumerator = ((System.Collections.IEnumerable)list.Model).GetEnumerator();
+			var itemEnumerator = list.Model.GetEnumerator();
 			if(itemEnumerator.MoveNext())
 				Set(itemEnumerator.Current);
 		}

@@ -35,6 +35,6 @@ public class MatchDefeatDialogData : VersionedDataComponent
   {
     // Adds the tip's version only when a tip is present, so a change to either string bumps the
     // combined version.
-    get { return base.Version + reason.Version + (ulong)( tip == null ? 0 : tip.Version ); }
+    get { return base.Version + reason.Version + (tip == null ? 0 : tip.Version); }
   }
 }

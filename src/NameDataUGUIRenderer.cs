@@ -15,8 +15,7 @@ public class NameDataUGUIRenderer : VersionedSubscriber<NameData>
 
 	protected override void dirtyUpdate()
 	{
-		// The model is cast to NameLookup and has to be of that type.
-		this.textArea.text = ((NameLookup)this.model).Name;
+		this.textArea.text = model.Name;
 	}
 
 	private Text textArea;

@@ -11,7 +11,7 @@ public class PositionBlendRootModule : RenderRootModule
     private float positionEndBlend;
 
     [SerializeField]
-    private int executionOrder = (int)CoreExecutionLayers.Blend;
+    private int executionOrder = CoreExecutionLayers.Blend;
     protected override int ExecutionOrder
     {
         get { return executionOrder; }

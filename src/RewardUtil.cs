@@ -168,7 +168,7 @@ public static class RewardUtil {
                     // gives 50 while 50..100 gives null.
                     int? retval2 = x.StartRange == x.StopRange
                         ? x.StartRange
-                        : (int?)null;
+                        : null;
                     addToGold(ref goldPromise, ref minGoldAmount, retval2);
                 }		
                 else {
@@ -180,7 +180,7 @@ public static class RewardUtil {
                 if (x.CurrencyType == HydraAttributes.GoldCurrency.Key) {
                     int? retval2 = x.StartRange == x.StopRange
                         ? x.StartRange
-                        : (int?)null;
+                        : null;
                     addToGold(ref goldPromise, ref minGoldAmount, retval2);
                 }		
                 else {

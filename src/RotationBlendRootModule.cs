@@ -11,7 +11,7 @@ public class RotationBlendRootModule : RenderRootModule
     private float rotationEndBlend;
 
     [SerializeField]
-    private int executionOrder = (int)CoreExecutionLayers.Blend;
+    private int executionOrder = CoreExecutionLayers.Blend;
     protected override int ExecutionOrder
     {
         get { return executionOrder; }

@@ -26,7 +26,7 @@ public struct ScreenResolution:IComparable<ScreenResolution>, IComparable
 		}
 		else
 		{
-			Aspect = (float) Width/ (float) Height;
+			Aspect = Width / (float) Height;
 		}
 	}
 	public static IEnumerable<ScreenResolution> FullScreens

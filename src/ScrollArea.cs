@@ -636,7 +636,7 @@ public class ScrollArea : MonoBehaviour, IDWDSizableElement, IHideable {
 				_hScroll = GameObjectUtil.GetComponentByPathOrSilence<ScrollBarView>(transform, "hScroll");
 
 				if(!_hScroll.Exists() && hScrollPrefab != null) {
-					_hScroll = (ScrollBarView) Instantiate(hScrollPrefab);
+					_hScroll = Instantiate(hScrollPrefab);
 					GameObjectUtil.ParentToAndZero(_hScroll.transform, this.transform);
 				}
 			}
@@ -651,7 +651,7 @@ public class ScrollArea : MonoBehaviour, IDWDSizableElement, IHideable {
 				_vScroll = GameObjectUtil.GetComponentByPathOrSilence<ScrollBarView>(transform, "vScroll");
 
 				if(!_vScroll.Exists() && vScrollPrefab != null) {
-					_vScroll = (ScrollBarView) Instantiate(vScrollPrefab);
+					_vScroll = Instantiate(vScrollPrefab);
 					GameObjectUtil.ParentToAndZero(_vScroll.transform, this.transform);
 				}
 			}

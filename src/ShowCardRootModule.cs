@@ -9,7 +9,7 @@ public class ShowCardRootModule : RenderRootModule
     private bool visible;
 
     [SerializeField]
-    private int executionOrder = (int)CoreExecutionLayers.ConfigureRenderer;
+    private int executionOrder = CoreExecutionLayers.ConfigureRenderer;
     protected override int ExecutionOrder
     {
         get { return executionOrder; }

@@ -17,9 +17,7 @@ public class ZenCheatParser : ICheatParser
 
 	public string ParseArchetypeIDParam(string input, IEnumerable<Tuple<CheatArgumentDefinition, string>> args)
 	{
-		// The cast uses Unity's equality, so a destroyed Archetypes object also counts as null and
-		// is looked up again.
-		if ((UnityEngine.Object)archetypes == (UnityEngine.Object)null)
+		if (archetypes == null)
 		{
 			Finder.FindOrThrow(out archetypes);
 		}

@@ -13,7 +13,7 @@ namespace cardinal.commerce
         /// <summary>
         /// The currency is always Rmt; price and purchasability come from the store catalog entry.
         /// </summary>
-        public RMTPriceData(string rmtProductId) : base((int) CurrencyNames.Rmt)
+        public RMTPriceData(string rmtProductId) : base(CurrencyNames.Rmt)
         {
             this.rmtProductId = rmtProductId;
             Finder.FindOrThrow(out store);

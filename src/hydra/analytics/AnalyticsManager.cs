@@ -130,24 +130,24 @@ namespace hydra.analytics
 
 		public bool Enabled
 		{
-			get { return (ConfigDefinition<bool>)Prefs.AnalyticsEnabled; }
+			get { return Prefs.AnalyticsEnabled; }
 		}
 
 		public string Hostname
 		{
-			get { return (ConfigDefinition<string>)Prefs.AnalyticsHostname; }
+			get { return Prefs.AnalyticsHostname; }
 		}
 
 		public int ProductId
 		{
-			get { return (ConfigDefinition<int>)Prefs.AnalyticsProductId; }
+			get { return Prefs.AnalyticsProductId; }
 		}
 
 		public byte[] SignatureSalt
 		{
 			get
 			{
-				string salt = (ConfigDefinition<string>)Prefs.AnalyticsSignatureSalt;
+				string salt = Prefs.AnalyticsSignatureSalt;
 				// Two bytes per char in machine byte order, so a 5-character salt gives a 10-byte
 				// HMAC key.
 				var bytes = new byte[salt.Length * sizeof(char)];

@@ -145,8 +145,8 @@ namespace hydra.match {
 
         public IRank GetRank(AccountID player) {
             uint legend, progress;
-            uint? legendRank = legendRanks.TryGetValue(player, out legend) ? legend : (uint?)null;
-            uint? rank = rankProgress.TryGetValue(player, out progress) ? progress : (uint?)null;
+            uint? legendRank = legendRanks.TryGetValue(player, out legend) ? legend : null;
+            uint? rank = rankProgress.TryGetValue(player, out progress) ? progress : null;
 
             return Finder.FindOrThrow<RankProvider>().CalculateRank(legendRank, rank);
         }

@@ -272,7 +272,7 @@ namespace zen.attributes
 
             System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
             {
-                return ((System.Collections.IEnumerable)list).GetEnumerator();
+                return list.GetEnumerator();
             }
 
             #endregion

@@ -33,7 +33,7 @@ public class SimpleSequenceCommands : SequenceCommands {
     }
   }
   protected override SequenceCommand Generic(SequenceID id, string name, IHasAttributes attributes, IList<Command> sequence) {
-    return (SequenceCommand) new GenericSequence(id, name, sequence);
+    return new GenericSequence(id, name, sequence);
   }
 }
 }

@@ -96,7 +96,7 @@ namespace cardinal.match.data
 			exists   = true;
 			running  = timer.Running && !timer.Paused;
 			// ChangeRate is divided by 1000, e.g. 1500 gives 1.5.
-			rate     = ((float) timer.ChangeRate) / 1000.0f;
+			rate     = timer.ChangeRate / 1000.0f;
 			current  = (float) timer.Current.TotalSeconds;
 			max      = (float) timer.Max.TotalSeconds;
 		}

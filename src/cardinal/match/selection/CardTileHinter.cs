@@ -88,7 +88,7 @@ namespace cardinal.match.selection
         {
             get
             {
-                return base.version + (ulong)(this.selection != null ? this.selection.Indicators.Version : 0);
+                return base.version + (this.selection != null ? this.selection.Indicators.Version : 0);
             }
         }
     }

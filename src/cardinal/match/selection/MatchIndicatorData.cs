@@ -99,8 +99,7 @@ namespace cardinal.match.selection {
                 //Set indicators
 
                 mutableMatchIndicators.Set(MatchIndicators.Selected, selected);
-				// Both sides are cast to the typed ID so the comparison is made between IDs.
-				mutableMatchIndicators.Set(MatchIndicators.SelectionPlayable, (ID)hinting.SelectionPlayable == (ID)entity.EntityID);
+				mutableMatchIndicators.Set(MatchIndicators.SelectionPlayable, hinting.SelectionPlayable == entity.EntityID);
 
                 // The Reaction indicator is only true for cards in the reaction pile that have the
                 // Prophecy keyword.

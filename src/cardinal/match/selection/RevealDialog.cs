@@ -173,7 +173,7 @@ namespace cardinal.match.selection
             return new DataComposition
             {
                 new DialogTitleData(title),
-                new DialogCardsData((IVersionedList<EntityComponent>)cards),
+                new DialogCardsData(cards),
                 new DialogReturnData(),
                 buttons
             };

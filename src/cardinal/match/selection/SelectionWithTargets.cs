@@ -248,7 +248,7 @@ namespace cardinal.match.selection
             this.model.Buttons.AllowPass = !Message.Forced;
             this.model.Buttons.PassLabel = SelectionLabels.EndTurn;
             // The server may mark ending the turn as the suggested action; absent means false.
-            this.model.Buttons.ServerSuggestedPass = getBoolParam((Dictionary<string, object>)this.Message.SelectionParams, "GreenEndTurnButton") ?? false;
+            this.model.Buttons.ServerSuggestedPass = getBoolParam(Message.SelectionParams, "GreenEndTurnButton") ?? false;
 
 
             if (this.model.Indicators.Selectable.Count == 0)

@@ -48,7 +48,7 @@ namespace cardinal.narthex.commands
                 Finder.FindOrThrow<AccountProvider>().Account.GetOne<AccountGuestData>().IsGuest)
             {
                 legalDocs = new SignFakeEULAIfNeeded(deviceID, narthexRoot);
-                yield return legalDocs as IEnumerator;
+                yield return legalDocs;
             }
             else
             {

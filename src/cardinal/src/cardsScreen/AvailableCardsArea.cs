@@ -34,7 +34,7 @@ namespace cardinal.src.cardsScreen
 		protected override void modelChanged()
 		{
 			base.modelChanged();
-			area.Model = (DeckEditList) model;
+			area.Model = model;
 			// Draft state is read again on each model change, so the page choice follows entry
 			// into or out of a draft.
 			inDraft = data.Has<cardinal.adventure.DraftData>();

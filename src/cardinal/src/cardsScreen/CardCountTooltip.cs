@@ -50,7 +50,7 @@ namespace cardinal.src.cardsScreen {
 		/// <summary>
 		/// Adding the mode version makes a mode switch alone refresh the tooltip.
 		/// </summary>
-		protected override ulong version => base.version + (ulong)(mode?.Version ?? 0);
+		protected override ulong version => base.version + (mode?.Version ?? 0);
 
 		string deckCountUnderTooltip = "deckBuilder.tooltip.cardcountlow";
 		string deckCountOverTooltip = "deckBuilder.tooltip.cardcounthigh";

@@ -35,7 +35,7 @@ namespace cardinal.src.cardsScreen
         /// </summary>
         protected override void modelChanged()
         {
-            area.Model = model as DeckEditList;
+            area.Model = model;
             inDraft = data.Has<DraftData>();
         }
 

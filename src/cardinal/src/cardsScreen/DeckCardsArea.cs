@@ -30,9 +30,7 @@ namespace cardinal.src.cardsScreen
         protected override void modelChanged()
         {
             base.modelChanged();
-            // The cast throws if the model is not a DeckEditList, so this area only works with
-            // deck lists of that type.
-            area.Model = (DeckEditList)model;
+            area.Model = model;
         }
 
         ICardPage IPagePrefabProvider.GetPagePrefab()

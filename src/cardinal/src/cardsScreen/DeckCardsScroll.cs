@@ -19,9 +19,7 @@ namespace cardinal.src.cardsScreen
         protected override void modelChanged()
         {
             base.modelChanged();
-            // The cast assumes the DeckCards model is a DeckEditList. Any other type throws an
-            // InvalidCastException here.
-            area.Model = (DeckEditList) model;
+            area.Model = model;
         }
 
         public LayoutAreaScroll GetPrefab()

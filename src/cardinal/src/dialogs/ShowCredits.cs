@@ -48,7 +48,7 @@ namespace cardinal.src.dialogs
                 if (request.StatusCode.HasValue)
                 {
                     message = "url.credits.error.message";
-                    error.Code = ERROR_STATUS_PREFIX + (int)request.StatusCode.Value;
+                    error.Code = ERROR_STATUS_PREFIX + request.StatusCode.Value;
                 }
                 else
                 {

@@ -30,7 +30,7 @@ namespace cardinal.src.localization
 
                 return forcedLocale
                        ?? config
-                       ?? ((PrefDefinition<TextLocalization.Locale?>) preference).Get().Get()
+                       ?? preference.Get().Get()
                        ?? defaultLocale;
             }
         }
@@ -154,7 +154,7 @@ namespace cardinal.src.localization
                 TextLocalization.Locale loc;
                 // An unparsable or unsupported config value is ignored so the lookup falls through
                 // to the saved preference.
-                if (EnumUtil.TryParse((string)(ConfigDefinition<string>)Prefs.Locale, out loc) && IsSupported(loc))
+                if (EnumUtil.TryParse((string)Prefs.Locale, out loc) && IsSupported(loc))
                 {
                     return loc;
                 }
@@ -179,7 +179,7 @@ namespace cardinal.src.localization
             assertInitialized();
             if (LocaleChangeAllowed)
             {
-                TextLocalization.Locale? loc = ((PrefDefinition<TextLocalization.Locale?>) preference).Get().Get();
+                TextLocalization.Locale? loc = preference.Get().Get();
 
                 if (!loc.HasValue)
                 {
@@ -201,7 +201,7 @@ namespace cardinal.src.localization
                 throw new ArgumentException("Locale is not supported: " + locPref);
             }
 
-            ((PrefDefinition<TextLocalization.Locale?>) preference).Set(locPref);
+            preference.Set(locPref);
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace cardinal.src.ui {
     /// </summary>
     public void ManualClick()
     {
-		transform.DispatchEvent(new cards.data.CardClicked(((DataComponent)Data).Composition, null));
+		transform.DispatchEvent(new cards.data.CardClicked(Data.Composition, null));
     }
 
     public ArchetypeComponent Model {

@@ -39,7 +39,7 @@ namespace hydra.deckeditor.commands
                 yield return showWarning(new LocalizedString("deckbuilder.ui.saveDialog.header"), failure);
                 yield break;
             }
-            var isNewDeck = (Guid)(TypedID<DeckID>)deckSave.DeckEditor.DeckID == Guid.Empty;
+            var isNewDeck = (Guid)deckSave.DeckEditor.DeckID == Guid.Empty;
             var save = new SaveDeckToServer(deckSave.DeckEditor.AsSerializableDeck());
             yield return save;
             if (!save.Success)

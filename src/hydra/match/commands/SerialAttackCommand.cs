@@ -77,7 +77,7 @@ namespace hydra.match.commands
             }
 
             // No strike effect plays on a defender about to die; its death animation covers it.
-            Command slash = !defenderDies ? (Command)(new AttackSlashEffectCommand(initial, combatData, false, attackStrike.StrikeEffect)) : new Noop();
+            Command slash = !defenderDies ? new AttackSlashEffectCommand(initial, combatData, false, attackStrike.StrikeEffect) : new Noop();
             executor.Execute(new ExecuteParallel(animIn, playHitSound, slash));
 
             while (!animIn.Completed)
@@ -138,7 +138,7 @@ namespace hydra.match.commands
             if (combatData.DefenderEntity.TryGetOne(out defendAttack))
             {
                 // Null means the defender was not damaged this attack.
-                defendAttack.Hit = combatData.DamageToDefender == null ? (int?)null : combatData.DamageToDefender.DamageAmount;
+                defendAttack.Hit = combatData.DamageToDefender == null ? null : combatData.DamageToDefender.DamageAmount;
             }
             
             var deaths = new List<CardDeathCommand>();

@@ -67,7 +67,7 @@ namespace lotus.renderer.manager
 							rendererRemoved(renderers[item].instance);
 						}
 
-						GameObject instance = (GameObject)GameObject.Instantiate(prefab);
+						GameObject instance = GameObject.Instantiate(prefab);
 						instance.transform.parent = transform;
 						renderers[item] = new RenderEntry(instance, prefab);
 						rendererCreated(instance);

@@ -100,7 +100,7 @@ namespace solnerex.core.bundles {
                         }
                         loadedRequests.Enqueue(new LocalizationFileInfo(request.Asset.text, request.AssetName, request.Version, localeString));
                         loadedFiles++;
-                        Percent = (float)loadedFiles / (float)totalFiles;
+                        Percent = loadedFiles / (float)totalFiles;
                         requests.RemoveAt(i);
                     }
                 }

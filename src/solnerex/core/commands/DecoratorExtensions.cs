@@ -79,7 +79,7 @@ namespace solnerex.core.commands
         /// </summary>
         public static IFailable ThenMaybe<T>(this T command, Action<T> then) where T : IFailable
         {
-            IFailable safeCommand = ((IEnumerator)command).WithExceptionHandling();
+            IFailable safeCommand = command.WithExceptionHandling();
             return new FailableEither(
                 safeCommand,
                 then: () => new AtomicAction(() => then(command)).Validate(_ => ErrorInfo.NONE),
@@ -88,7 +88,7 @@ namespace solnerex.core.commands
 
         public static IFailable ThenMaybe<T>(this T command, Func<T, IEnumerator> then) where T : IFailable
         {
-            IFailable safeCommand = ((IEnumerator)command).WithExceptionHandling();
+            IFailable safeCommand = command.WithExceptionHandling();
             return new FailableEither(
                 safeCommand,
                 then: () => then(command).Validate(_ => ErrorInfo.NONE),
@@ -97,7 +97,7 @@ namespace solnerex.core.commands
 
         public static IFailable ThenMaybe<T>(this T command, Func<T, IFailable> then) where T : IFailable
         {
-            IFailable safeCommand = ((IEnumerator)command).WithExceptionHandling();
+            IFailable safeCommand = command.WithExceptionHandling();
             return new FailableEither(
                 safeCommand,
                 then: () => then(command),

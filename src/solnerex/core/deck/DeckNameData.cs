@@ -32,7 +32,7 @@ namespace solnerex.core.deck
         /// <summary>
         /// Sums every source, so a change in any of them invalidates the cached name.
         /// </summary>
-        public override ulong Version => base.Version + nameAttribute.Version + (ulong)(deck?.Version ?? 0);
+        public override ulong Version => base.Version + nameAttribute.Version + (deck?.Version ?? 0);
 
         protected override string name()
         {

@@ -41,7 +41,7 @@ namespace solnerex.core.match
             this._OwningPlayerID = owningPlayerID;
             this.attributes = attributes;
 
-            children = new VersionedList<EntityComponent>((EqualityComparer<EntityComponent>)null);
+            children = new VersionedList<EntityComponent>(null);
             Children = children.AsReadOnly;
         }
 
@@ -108,7 +108,7 @@ namespace solnerex.core.match
                     _Version++;
                 }
 
-                return _Version + ((IVersionedModel)Children).Version;
+                return _Version + Children.Version;
             }
         }
 

@@ -68,13 +68,13 @@ namespace zen.src.menus
     {
       Time.timeScale = 1f;
       Hide();
-      CommandUtil.Execute(((System.Collections.IEnumerator)HydraCameraFade.GetFadeToBlack())
-       .Then((System.Collections.IEnumerator)new ChangeScene(SceneName.Menus))
-       .Then((System.Action)(() => 
-            CommandUtil.Execute(Finder.FindOrThrow<GameSelectMenu>().Show())))
-       .Then((System.Action)(() => DialogRenderer.Top.Goto<LoginForm>().ThenContinueTo<ContinueGameMenu>())
-            ).Then((System.Action)(() => HydraCameraFade.JumpToBlack())
-            ).Then((System.Collections.IEnumerator)HydraCameraFade.GetFadeFromBlack()));
+      CommandUtil.Execute(HydraCameraFade.GetFadeToBlack()
+       .Then(new ChangeScene(SceneName.Menus))
+       .Then(() =>
+            CommandUtil.Execute(Finder.FindOrThrow<GameSelectMenu>().Show()))
+       .Then(() => DialogRenderer.Top.Goto<LoginForm>().ThenContinueTo<ContinueGameMenu>()
+            ).Then(() => HydraCameraFade.JumpToBlack()
+            ).Then(HydraCameraFade.GetFadeFromBlack()));
     }
   }
 }

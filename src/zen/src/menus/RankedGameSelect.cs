@@ -94,7 +94,7 @@ namespace zen.src.menus
         void onMatchQueueFailed(MatchQueueJoinFailed evt)
         {
             // A failed join replaces this menu with the queue popup showing the server's reason.
-            this.Goto<QueuePopup>().QueueFailed((string)evt.Reason);
+            this.Goto<QueuePopup>().QueueFailed(evt.Reason);
         }
 
         void onMatchQueueEntered(MatchQueueEntered evt)

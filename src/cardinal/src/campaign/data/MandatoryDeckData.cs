@@ -19,8 +19,7 @@ namespace cardinal.src.campaign.data
 
         public bool HasMandatoryDeck
         {
-            // Cast to TypedID so the null test works on the ID type.
-            get { return (TypedID<DeckID>)attribute.Value != null; }
+            get { return attribute.Value != null; }
         }
 
         public override ulong Version

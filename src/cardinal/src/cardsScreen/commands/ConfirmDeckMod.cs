@@ -45,7 +45,7 @@ namespace cardinal.src.cardsScreen.commands
                 // The message names one deck, two decks, or the first two of many.
                 if (decksToChange.Count == 1)
                 {
-                    message = new LocalizedString("soulTrap.modifyDecks.message.One", (object)decksToChange.First().Key.GetOne<NameLookup>().Name);
+                    message = new LocalizedString("soulTrap.modifyDecks.message.One", decksToChange.First().Key.GetOne<NameLookup>().Name);
                 }
                 else
                 {

@@ -247,7 +247,7 @@ namespace cardinal.src.cardsScreen.data {
                         } else {
                             this.noSummonReason.Set("cardinfo.summon.tooltip.cannotsummonspecial");
                         }
-                    } else if ((long)singles.Summonable(ArchetypeID) - price.CountToAdd < 1) {
+                    } else if (singles.Summonable(ArchetypeID) - price.CountToAdd < 1) {
                         this.allowSummon = false;
                         this.noSummonReason.Set("cardinfo.summon.tooltip.maxOwned");
                     } else if (budget < priceSummon) { //can't afford

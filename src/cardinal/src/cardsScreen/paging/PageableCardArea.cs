@@ -375,7 +375,7 @@ namespace cardinal.src.cardsScreen.paging
             {
                 // Adding the tab version makes a tab or filter change count as a model change and
                 // trigger dirtyUpdate.
-                return base.currentModelVersion + (ulong) (this.tabs != null ? this.tabs.Version : 0);
+                return base.currentModelVersion + (this.tabs != null ? this.tabs.Version : 0);
             }
         }
 

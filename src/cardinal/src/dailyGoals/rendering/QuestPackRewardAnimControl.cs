@@ -32,7 +32,7 @@ namespace cardinal.src.dailyGoals.rendering
                 // Event_TriggerPackUpdate adds one back; for example 5 packs with 3 earned shows
                 // 2, then 3, 4, 5.
                 ownedPacks = (Finder.FindOrThrow<OwnedPacksProvider>().Model.TotalOpenableCount) - (uint)rewardValue.Value;
-                animator.SetInteger(packCounterAnimParamName, (int)rewardValue.Value);
+                animator.SetInteger(packCounterAnimParamName, rewardValue.Value);
                 animator.SetBool(packRewardAnimParamName, true);
                 packsCount.text = ownedPacks.ToString();
             }

@@ -54,7 +54,7 @@ namespace cardinal.src.deck.selection
             // preference is showing. It also needs a selected deck that passes the selectable deck
             // filter and an unlocked difficulty.
             base.Enabled = accountProvider.Initialized
-                && !(bool)(ServerSettingDefinition<bool>)Prefs.ShowDeckModTutorial
+                && !(bool)Prefs.ShowDeckModTutorial
                 && selected.Selected != null
                 && DeckUtil.SelectableDecksFilter(selected.Selected)
                 && !selectedDifficultyLocked();
@@ -102,7 +102,7 @@ namespace cardinal.src.deck.selection
         {
             get
             {
-                var version = (ulong)(SelectedDifficulty != null ? SelectedDifficulty.Version : 0);
+                var version = SelectedDifficulty != null ? SelectedDifficulty.Version : 0;
                 return version;
             }
         }

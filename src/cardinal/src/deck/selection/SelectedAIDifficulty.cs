@@ -20,7 +20,7 @@ namespace cardinal.src.deck.selection
         /// The default constructor starts from the last practiced difficulty and the account's
         /// unlock level. It throws if no account provider exists.
         /// </summary>
-        public SelectedAIDifficulty() : this((AIDifficulties)(PrefDefinition<AIDifficulties>)Prefs.LastPracticeDifficulty,
+        public SelectedAIDifficulty() : this((AIDifficulties)Prefs.LastPracticeDifficulty,
                                              Finder.FindOrThrow<AccountProvider>().Account.GetOne<FeatureLocks>().MaxDifficultyUnlocked)
         {
         }

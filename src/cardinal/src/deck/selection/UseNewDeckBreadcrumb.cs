@@ -49,7 +49,7 @@ namespace cardinal.src.deck.selection
             {
                 // Adding the breadcrumb's version means a quest change also triggers dirtyUpdate.
                 // Before start it adds 0.
-                return base.version + (ulong)(breadModel != null ? breadModel.Version : 0);
+                return base.version + (breadModel != null ? breadModel.Version : 0);
             }
         }
     }

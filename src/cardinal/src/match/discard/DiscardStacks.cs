@@ -75,7 +75,7 @@ namespace cardinal.src.match.discard
       bool isDirty;
       // A changed list version means children were added or removed; otherwise each child's own
       // version is compared.
-      if (cachedList != ((IVersionedModel)parent.Children).Version)
+      if (cachedList != parent.Children.Version)
       {
         isDirty = true;
       }
@@ -109,7 +109,7 @@ namespace cardinal.src.match.discard
     {
       if (cacheIsDirty())
       {
-        cachedList = ((IVersionedModel)parent.Children).Version;
+        cachedList = parent.Children.Version;
         cachedChildren.Clear();
         tempToRemove.Clear();
         // Every existing stack starts as a removal candidate; reused ones are taken off below.

@@ -52,10 +52,10 @@ namespace cardinal.src.match.discard
             HydraHealth health;
             // Cards without health or strength get null here, so they only group with other cards
             // that also lack them.
-            int? healthVal = entity.TryGetOne(out health) ? health.Value : (int?) null;
+            int? healthVal = entity.TryGetOne(out health) ? health.Value : null;
 
             HydraStrength strength;
-            int? strengthVal = entity.TryGetOne(out strength) ? strength.Value : (int?) null;            
+            int? strengthVal = entity.TryGetOne(out strength) ? strength.Value : null;            
             var cardType = entity.GetOne<HydraCardTypeData>();
             
             return new EntityGroupingKey

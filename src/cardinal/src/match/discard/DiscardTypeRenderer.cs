@@ -68,7 +68,7 @@ namespace cardinal.src.match.discard {
       // Starts high so the first measured size always replaces it.
       float size = int.MaxValue;
       TextGenerator gen = new TextGenerator();
-      var recttransform = (RectTransform)creatures.Text.rectTransform;
+      var recttransform = creatures.Text.rectTransform;
       var settings = creatures.Text.GetGenerationSettings(recttransform.rect.size);
       settings.resizeTextForBestFit = true;
       settings.scaleFactor = 1;

@@ -34,7 +34,7 @@ namespace cardinal.src.match.staminaAvatar
         {
             get
             {
-                return base.version + (ulong)(stamina != null ? stamina.Version : 0);
+                return base.version + (stamina != null ? stamina.Version : 0);
             }
         }
 

@@ -36,7 +36,7 @@ namespace cardinal.src.matchMaking.commands
             var options = new Dictionary<string, string> { { "ScenarioID", scenario.ScenarioID.ToString() } };
             State state = matchMaking.RequestMatch(new RequestQueueMatch(deck, QueueName.HydraSinglePlayer.ToString(), options));
 
-            IShowDialog waitDialog = isAutoplay ? (IShowDialog)new ShowSpinner() : new ShowMatchMakingDialog(state, false);
+            IShowDialog waitDialog = isAutoplay ? new ShowSpinner() : new ShowMatchMakingDialog(state, false);
             CommandUtil.Execute(waitDialog);
             while (state.IsActive && state.Status != Statuses.Found && !waitDialog.Completed)
             {

@@ -222,7 +222,7 @@ namespace cardinal.src.rewards.rendering
 					// The tutorial shows only once a gems reward on the page has been opened; the
 					// preference passed to the command is the same one checked here.
 					if(Finder.FindOrThrow<SessionProvider>().Initialized &&
-					   (bool)(ServerSettingDefinition<bool>)Prefs.ShowSoulGemsDroppedTutorial &&
+					   (bool)Prefs.ShowSoulGemsDroppedTutorial &&
 					   (reward.Reward.ContentType == InternalRewardType.Type.Gems) &&
 					   !reward.Unopened)
 					{

@@ -65,7 +65,7 @@ namespace cardinal.src.store.commands
 			IFailable command = new IAPStorePurchase(store, product);
 			// Steps through the inner command's enumerator here, so its yields pass straight
 			// through this coroutine.
-			System.Collections.IEnumerator steps = (System.Collections.IEnumerator) command;
+			System.Collections.IEnumerator steps = command;
 			while (steps.MoveNext()) {
 				yield return steps.Current;
 			}

@@ -21,14 +21,14 @@ namespace cardinal.src.stories.data
 
 		public DifficultyLevel Difficulty
 		{
-			get { return (PrefDefinition<DifficultyLevel>)Prefs.SelectedStoryDifficulty; }
+			get { return Prefs.SelectedStoryDifficulty; }
 		}
 
 		public void Select(DifficultyLevel difficulty)
 		{
 			if (Difficulty != difficulty)
 			{
-				((PrefDefinition<DifficultyLevel>)Prefs.SelectedStoryDifficulty).Set(difficulty);
+                Prefs.SelectedStoryDifficulty.Set(difficulty);
 				markDirty();
 			}
 		}

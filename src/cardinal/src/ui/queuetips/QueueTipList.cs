@@ -47,7 +47,7 @@ namespace cardinal.src.ui.queuetips
 			percentileSum = 0f;
 			foreach(QueueTip availableTip in availableQueueTips)
 			{
-				float percentileToAdd = availableTip.CurrentWeightFromLevel / (float)weightSum;
+				float percentileToAdd = availableTip.CurrentWeightFromLevel / weightSum;
 				percentileSum += percentileToAdd;
 				if (percentileSum >= percentile)
 				{
@@ -108,7 +108,7 @@ namespace cardinal.src.ui.queuetips
 
 			// Resources.Load takes a path relative to a Resources folder, without the file
 			// extension.
-			TextAsset jsonFile = (TextAsset)Resources.Load<TextAsset>(path);
+			TextAsset jsonFile = Resources.Load<TextAsset>(path);
 			
 			QueueTipContainer jsonContainer;
 			JSON.Deserialize(jsonFile.text, out jsonContainer);

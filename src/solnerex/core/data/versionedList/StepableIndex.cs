@@ -176,8 +176,8 @@ namespace solnerex.core.data.versionedList {
                         i2 %= TotalItems;
                     }
 
-                    previousIndex = hasPrev? (int?)i1 : null;
-                    nextIndex = hasNext? (int?)i2 : null;
+                    previousIndex = hasPrev? i1 : null;
+                    nextIndex = hasNext? i2 : null;
                 }
 
             }

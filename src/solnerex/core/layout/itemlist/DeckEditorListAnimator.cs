@@ -71,7 +71,7 @@ namespace solnerex.core.layout.itemlist {
         
         // Only as many items as have both data and a transform are processed; extra data items get
         // no configuration.
-        int itemsToProcess = (int)Mathf.Min(this.list.Data.Count, transforms.Count);
+        int itemsToProcess = Mathf.Min(this.list.Data.Count, transforms.Count);
         for (int i = 0; i < itemsToProcess; i++) {
           VisibilityConfiguration config = this.getConfig(cards, (DataComposition)this.list.Data[i]);
           int layoutIndex = this.Configuration.GetLayoutIndex(i);

@@ -34,7 +34,7 @@ namespace solnerex.core.widgets.input{
             StartCoroutine(
                 HigherOrder.Repeat(() =>
                     // Wait until the action is triggered; the wait can be interrupted when this is disabled.
-            		((IFailable)(innerCoroutine = new UntilGlobalInputAction(ActionName).WithInterrupt()))
+            		(innerCoroutine = new UntilGlobalInputAction(ActionName).WithInterrupt())
 
             		    // Once the previous command has finished, invoke the handlers.
             		    .ThenMaybe(() =>{

@@ -93,7 +93,7 @@ namespace zen.src.match.monobehaviours
 			// Progress starts at the level's initial fill and reaches 1 when all required
 			// challenges are done. For example, with an initial fill of 0.2 and 2 of 4 challenges
 			// done: 0.2 + 0.8 * 0.5 = 0.6.
-			return value.GetCurrentLevel().InitialFillPercentage + (1f - value.GetCurrentLevel().InitialFillPercentage) * ((float)value.GetChallengesCompletedForLevel() / (float)value.GetChallengesRequiredAtCurrentLevel());
+			return value.GetCurrentLevel().InitialFillPercentage + (1f - value.GetCurrentLevel().InitialFillPercentage) * (value.GetChallengesCompletedForLevel() / (float)value.GetChallengesRequiredAtCurrentLevel());
 		}
 
 		private LevelUtil PlayerLevel;

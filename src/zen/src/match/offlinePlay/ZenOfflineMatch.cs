@@ -219,7 +219,7 @@ namespace zen.src.match.offlinePlay
         {
             return Players.Select(
                 a =>
-                new GameNameScorePair(a.GetAttributeValue(ZenAttributes.Name, new LocalizableText("")).ID, ((OfflinePlayerEntity) a).GetAttributeValue(ZenAttributes.Points, 0).Value))
+                new GameNameScorePair(a.GetAttributeValue(ZenAttributes.Name, new LocalizableText("")).ID, a.GetAttributeValue(ZenAttributes.Points, 0).Value))
                     .ToArray();
         }
 		#endregion

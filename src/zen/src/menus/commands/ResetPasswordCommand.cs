@@ -22,7 +22,7 @@ namespace zen.src.menus.commands
             var ppd = Finder.FindOrThrow<PlatformProvider>();
             string url = (string)Prefs.PlatformAuthURL + RECOVER_PASSWORD_URL;
             string formattedUrl = string.Format(url, WWW.EscapeURL(Username));
-            ppd.ForgotPassword(formattedUrl, (System.Action<bool, string>)((success, errorMessageLocKey) => this.handleForgotPassword(success, errorMessageLocKey)));
+            ppd.ForgotPassword(formattedUrl, (success, errorMessageLocKey) => this.handleForgotPassword(success, errorMessageLocKey));
             while (!Complete)
                 yield return null;
         }

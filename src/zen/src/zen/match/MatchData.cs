@@ -58,13 +58,13 @@ namespace zen.src.zen.match {
       // An offline match supplies the seat's account; otherwise the signed-in account is required
       // and FindOrThrow throws if its provider is absent.
       OfflineMatch offlineMatch = solnerex.core.Finder.TryFind<OfflineMatch>();
-      if ((UnityEngine.Object) offlineMatch != (UnityEngine.Object) null)
+      if (offlineMatch != null)
         accountID = offlineMatch.ActiveAccountID;
       else
         accountID = solnerex.core.Finder.FindOrThrow<AccountProvider>().Account.AccountID;
       AccountID[] playerAccounts = ReorderAccounts(state, accountID);
       Entities = new SimpleEntities(playerAccounts, state.Entities, this);
-      solnerex.core.Finder.FindOrThrow<EntitiesProvider>().Initialize((Entities) Entities);
+      solnerex.core.Finder.FindOrThrow<EntitiesProvider>().Initialize(Entities);
       this.Initialized = true;
     }
 

@@ -56,15 +56,15 @@ public class SimpleEntities : Entities {
 
 		//ReadOnly
 		ReadOnlyAttributes roAttributes = entity;
-        new DataComposition((DataComponent) entity, (DataComponent) new NameData(roAttributes.GetAttribute(LotusAttributes.Name)), (DataComponent) new CardImageData(roAttributes.GetAttribute(LotusAttributes.CardImage)), (DataComponent) new TriggeredComponent());
+        new DataComposition(entity, new NameData(roAttributes.GetAttribute(LotusAttributes.Name)), new CardImageData(roAttributes.GetAttribute(LotusAttributes.CardImage)), new TriggeredComponent());
         // Role follows depth: no parent is the playmat, an owned child of the root is a player,
         // anything else is a card or pile.
         if (parent == null) {
             this.configurator.ConfigurePlaymat(entity);
-        } else if (parent.Parent == null && owningPlayerID != (AccountID) null) {
+        } else if (parent.Parent == null && owningPlayerID != null) {
             // Passes the owner's position in PlayerAccounts, or -1 if the owner is not listed
             // there.
-            this.configurator.ConfigurePlayer(entity, CollectionUtil.FirstIndexOf<AccountID>((IEnumerable<AccountID>) this.PlayerAccounts, (Predicate<AccountID>) (a => a == owningPlayerID)));
+            this.configurator.ConfigurePlayer(entity, CollectionUtil.FirstIndexOf<AccountID>(PlayerAccounts, a => a == owningPlayerID));
         } else {
             this.configurator.ConfigureEntity(entity);
         }
@@ -95,18 +95,18 @@ public class SimpleEntities : Entities {
     public override EntityComponent GetPlayerPile(int playerIndex, string pile) {
         // Only the upper bound is checked; a negative index still throws from the array.
         if (playerIndex >= this.Players.Length)
-            return (EntityComponent) null;
+            return null;
         return this.GetPileForPlayer(this.Players[playerIndex], pile);
     }
 
     public EntityComponent GetPileForPlayer(EntityComponent player, string pile) {
         // First throws InvalidOperationException when no child matches, unlike GetPlaymatPile,
         // which throws KeyNotFoundException with the pile name.
-        return player.Children.First<EntityComponent>((Func<EntityComponent, bool>) (c => this.isEntityNamed(c, pile)));
+        return player.Children.First<EntityComponent>(c => this.isEntityNamed(c, pile));
     }
 
     public override EntityComponent GetPlaymatPile(string pile) {
-        EntityComponent entityComponent = this.Playmat.Children.FirstOrDefault<EntityComponent>((Func<EntityComponent, bool>) (c => this.isEntityNamed(c, pile)));
+        EntityComponent entityComponent = this.Playmat.Children.FirstOrDefault<EntityComponent>(c => this.isEntityNamed(c, pile));
         if (entityComponent == null) throw new System.Collections.Generic.KeyNotFoundException("Couldn't find a playmat pile named " + pile);
         return entityComponent;
     }

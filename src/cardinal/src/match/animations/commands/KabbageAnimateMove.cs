@@ -34,7 +34,7 @@ namespace cardinal.src.match.animations.commands
         /// destination is null here, so secondaries need ignoreSecondaries or usable endpoints.
         /// </summary>
         public KabbageAnimateMove(Command innerCommand, KabbageContext context, EntityID entity, MatchCurves.EndPoint? startPoint, MatchCurves.EndPoint? endPoint, bool ignoreSecondaries = false)
-            : this(innerCommand, context, entity, (EntityID)null)
+            : this(innerCommand, context, entity, null)
         {
             this.startPoint = startPoint;
             this.endPoint = endPoint;

@@ -27,7 +27,7 @@ namespace zen.src.match.offlinePlay.actions
         {
             // Paying the full amount held is allowed: with 3 tokens a cost of 3 passes and leaves
             // 0.
-            return ((OfflineAttributes)payContext.Source.OwningPlayer).GetAttributeValue(ZenAttributes.GiftTokens, 0) >= number;
+            return payContext.Source.OwningPlayer.GetAttributeValue(ZenAttributes.GiftTokens, 0) >= number;
         }
     }
 }

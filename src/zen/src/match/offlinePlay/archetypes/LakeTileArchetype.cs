@@ -14,7 +14,7 @@ namespace zen.src.match.offlinePlay.archetypes
  			// as a pavilion.
  			if (platformImage == "goldPavilion") {
 				Has (ZenAttributes.CardType, CardTypes.LakeTile);
-				Has (ZenAttributes.PlatformImage, (string)null);
+				Has (ZenAttributes.PlatformImage, null);
 				Has (ZenAttributes.HasPlatform, false);
 				Has (ZenAttributes.ColorList, colors);
 				Has (ZenAttributes.PavilionPlayerOrientation, 4);

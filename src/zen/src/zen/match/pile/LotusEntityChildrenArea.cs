@@ -16,7 +16,7 @@ namespace zen.src.zen.match.pile {
         private EntityComponent entityComponent;
         protected override IList<EntityComponent> Entities {
             get {
-                return entityComponent == null ? (IList<EntityComponent>)empty : entityComponent.Children;
+                return entityComponent == null ? empty : entityComponent.Children;
             }
         }
 

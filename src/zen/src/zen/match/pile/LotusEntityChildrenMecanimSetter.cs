@@ -35,7 +35,7 @@ namespace zen.src.zen.match.pile {
             get {
                 // Before the entity is found, an empty list stands in so updates walk nothing
                 // instead of failing on null.
-                return entityComponent == null ? (IList<EntityComponent>)empty : entityComponent.Children;
+                return entityComponent == null ? empty : entityComponent.Children;
             }
         }
 

@@ -15,7 +15,7 @@ namespace zen.src.zen.match.renderer {
         void Start () {
             // Width over height, set once at start, so a later resize is not reflected; 1920 by
             // 1080 gives about 1.78.
-            GetComponent<Animator>().SetFloat("AspectRatio", (float)Screen.width / (float)Screen.height);
+            GetComponent<Animator>().SetFloat("AspectRatio", Screen.width / (float)Screen.height);
         }
     }
 }
