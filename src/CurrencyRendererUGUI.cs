@@ -1,70 +1,66 @@
-using System;
+using cardinal.src.localization;
+using solnerex.core.commands;
 using solnerex.core.commerce;
 using solnerex.core.data.async;
-using solnerex.core.commands;
-
-using System.Globalization;
-using solnerex.core;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Shows the wallet amount of currency type T in the attached Text, redrawing only when the
-/// currency's Version changes.
-/// </summary>
 [RequireComponent(typeof(Text))]
-public abstract class CurrencyRendererUGUI<T> : MonoBehaviour
-    where T : CurrencyData
+public abstract class CurrencyRendererUGUI : MonoBehaviour
 {
+	protected Text label;
+	WalletProvider wallet;
+	LocaleProvider localeProvider;
+	ICurrencyWallet currency;
+	ulong cached;
 
-    Text label;
-    WalletProvider wallet;
-    CurrencyData currency;
-    UInt64 cached = 0;
+	protected abstract int getCurrencyName();
 
-    protected CurrencyRendererUGUI()
-    {
+	/// <summary>
+	/// Clears the label so nothing stale shows until the wallet has loaded.
+	/// </summary>
+	void Awake()
+	{
+		label = GetComponent<Text>();
+		label.text = null;
+	}
 
-    }
+	void Start()
+	{
+		wallet = solnerex.core.Finder.FindOrThrow<WalletProvider>();
+		solnerex.core.Finder.FindOrThrow<CommandExecutor>().Execute(new LoadAsyncData(wallet));
 
-    void Awake()
-    {
-        label = GetComponent<Text>();
+		solnerex.core.Finder.TryFind(out localeProvider);
+	}
 
-        // Blank until the wallet has loaded, so no stale or default amount is shown.
-        label.text = null;
-    }
-    void Start()
-    {
-        wallet = Finder.FindOrThrow<WalletProvider>();
+	/// <summary>
+	/// Drops the currency when the wallet goes uninitialized and resets cached to 0, so the label
+	/// is redrawn once it comes back.
+	/// </summary>
+	void Update()
+	{
+		if (wallet.Initialized && currency == null)
+		{
+			currency = wallet.Get(this.getCurrencyName());
+		}
+		else if (!wallet.Initialized && currency != null)
+		{
+			currency = null;
+			cached = 0;
+		}
 
-        Finder.FindOrThrow<CommandExecutor>().Execute(new LoadAsyncData(wallet));
-    }
+		if (wallet.Initialized && currency != null && cached != currency.Version)
+		{
+			cached = currency.Version;
+			dirtyUpdate();
+		}
+	}
 
-    void Update()
-    {
-        // When the wallet reports it is not initialized, the cached currency and version are
-        // dropped so a reload redraws the label.
-        if (wallet.Initialized && currency == null)
-            currency = wallet.Wallet.GetOne<T>();
-
-        else if (!wallet.Initialized && currency != null)
-        {
-            currency = null;
-            cached = 0;
-        }
-
-        // A Version that matches the cached one skips formatting; the cache begins at zero.
-        if (wallet.Initialized && currency != null && cached != currency.Version)
-        {
-            cached = currency.Version;
-            dirtyUpdate();
-        }
-    }
-
-    void dirtyUpdate()
-    {
-        // Invariant culture with grouping, so 1234567 shows as "1,234,567" and 0 shows as "0".
-        label.text = String.Format(CultureInfo.InvariantCulture, "{0:#,#0}", currency.Value);
-    }
+	/// <summary>
+	/// Assumes a locale provider was found in Start; TryFind there may leave it null.
+	/// </summary>
+	protected virtual void dirtyUpdate()
+	{
+		label.text = localeProvider.LocalizeNumberFormat(currency.GetValue());
+	}
 }

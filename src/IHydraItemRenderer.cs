@@ -1,10 +1,8 @@
-using solnerex.core;
 using solnerex.core.layout.itemlist;
-using UnityEngine;
 
 /// <summary>
-/// Combines the untyped renderer, game object and list item with a typed Data property.
+/// An item renderer of a list whose data type is not known to the caller: clicks find it on the
+/// hit objects and hand its Data, Selected and Index on untyped.
 /// </summary>
-public interface IHydraItemRenderer<T> : IHydraItemRenderer, IGameObject, IListItem {
-    T Data { get; set; }
+public interface IHydraItemRenderer : IListItem {
 }

@@ -1,60 +1,29 @@
-using System;
-using solnerex.core.alerts;
+using System.Collections.Generic;
 using solnerex.core;
 using UnityEngine;
 
 namespace cardinal.src.errorHandling {
-	/// <summary>
-	/// Pairs a localization key with the error; the error code is passed as the format argument.
-	/// </summary>
-	public struct ErrorLog {
-		public string Key;
-		public ErrorInfo Error;
+    /// <summary>
+    /// First in, first out. Dequeue on an empty queue throws InvalidOperationException, so check
+    /// Count first.
+    /// </summary>
+    public class ErrorQueue : MonoBehaviour {
+        private readonly Queue<ErrorLog> queue = new Queue<ErrorLog>();
 
-		public ErrorLog(string key, ErrorInfo error) {
-			Key = key;
-			Error = error;
-		}
+        public int Count {
+            get { return queue.Count; }
+        }
 
-		public override string ToString() {
-			return L.LT(Key, Error.Code);
-		}
-	}
+        public void Enqueue(ErrorLog log) {
+            queue.Enqueue(log);
+        }
 
-	public class ErrorQueueAlert : Alert {
-		public ErrorQueueAlert(ErrorLog error) : base(
-			new solnerex.core.localization.LocalizedString(error.Key, error.Error.Code),
-			new solnerex.core.localization.LocalizedString("common.dialog.ok")
-		) {}
-	}
+        public ErrorLog Dequeue() {
+            return queue.Dequeue();
+        }
 
-	public class ErrorToAlert : MonoBehaviour {
-		private ErrorQueue errors;
-		private AlertQueue alerts;
-
-		private void Start() {
-			Finder.FindOrThrow(out errors);
-			Finder.FindOrThrow(out alerts);
-		}
-
-		/// <summary>
-		/// Drains the whole queue each frame, logging each error and any exception before showing
-		/// it as an alert.
-		/// </summary>
-		private void Update() {
-			while (errors.Count > 0) {
-				var error = errors.Dequeue();
-
-				Debug.LogError(error.ToString());
-
-				if (error.Error.Exception != null) {
-					Debug.LogException(error.Error.Exception);
-				}
-
-				alerts.Enqueue(
-					new ErrorQueueAlert(error)
-				);
-			}
-		}
-	}
+        public static ErrorQueue Find() {
+            return Finder.FindOrThrow<ErrorQueue>();
+        }
+    }
 }

@@ -1,61 +1,69 @@
-using System.Collections.Generic;
-using solnerex.core.data.leaderboards;
-using System.Collections;
-using solnerex.core.session;
-using solnerex.core.commands;
+namespace zen.src.leaderboards {
+    using System.Collections;
+    using System.Collections.Generic;
+    using solnerex.core;
+    using solnerex.core.commands;
+    using solnerex.core.data.leaderboards;
+    using solnerex.core.session;
+    using UnityEngine;
 
-namespace zen.src.leaderboards
-{
-	/// <summary>
-	/// Fetches a slice of the "zen" board by rank; Entries stays null until the response arrives.
-	/// </summary>
-	public class UserLeaderboardsCommand : Command, IFailable
-	{
-		public LeaderBoardEntry[] Entries;
-		
-		private ErrorInfo status = ErrorInfo.NONE;
-		
-		private SessionProvider session;
+    /// <summary>
+    /// Asks for the player's own position on the "zen" board, with top entries above and bottom
+    /// entries below.
+    /// </summary>
+    internal class UserLeaderboardsCommand : Command, IFailable {
+        public global::LeaderBoardEntry[] Entries;
+        private int top;
+        private int bottom;
+        private SessionProvider session;
+        private ErrorInfo status = ErrorInfo.NONE;
 
-		private int startRank, count;
+        public UserLeaderboardsCommand (int top, int bottom) {
+            this.top = top;
+            this.bottom = bottom;
+        }
 
-		
-		public UserLeaderboardsCommand(int start, int count) {
-			this.startRank = start;
-			this.count = count;
-		}
+        protected override IEnumerator execute() {
+            this.session = SessionProvider.Find();
 
-		override protected IEnumerator execute() {
-			session = SessionProvider.Find();
-			
-			session.AddListener <LeaderBoardRankings>( HandleLeaderboardRankings);
-			session.AddListener <LeaderBoardQueryFailed>( HandleFailure);
-			// The end rank is startRank + count; e.g. start 11, count 9 asks for 11 to 20.
-			session.Write(new GetLeaderboardRankings("zen", startRank, startRank + count));
-			// Polls each frame until a handler sets Entries or marks failure.
-			while (Entries == null && status.Succeeded) {
-				yield return null;
-			}
-		}
-		
-		private void HandleLeaderboardRankings(LeaderBoardRankings msg) {
-			// Entries keep the server's order and are not sorted here.
-			Entries = msg.Entries ["zen"];
-			session.RemoveListener <LeaderBoardRankings>( HandleLeaderboardRankings);
-			session.RemoveListener <LeaderBoardQueryFailed>( HandleFailure);
-		}
-		
-		/// <summary>
-		/// Listeners are removed on failure too, so a late response is ignored.
-		/// </summary>
-		private void HandleFailure(LeaderBoardQueryFailed msg) {
-			status = ErrorInfo.COUNT;
-			session.RemoveListener <LeaderBoardRankings>( HandleLeaderboardRankings);
-			session.RemoveListener <LeaderBoardQueryFailed>( HandleFailure);
-		}
-		
-		public ErrorInfo Status() {
-			return status;
-		}
-	}
+            // Above and Below are filled from top and bottom, in that order.
+            GetUserRankingView req = new GetUserRankingView {
+                Above = this.top,
+                Below = this.bottom,
+                BoardNames = new List<string>() {
+                    "zen"
+                },
+            };
+
+            // Listeners go in before Write so that no reply can arrive while nobody is listening.
+            session.AddListener<LeaderBoardUserRankings>(HandleLeaderBoardUserRankings);
+            session.AddListener<LeaderBoardQueryFailed>(HandleFailure);
+            session.Write(req);
+
+            // Waits frame by frame until Entries is set or a failure sets status. There is no
+            // timeout.
+            while (Entries == null && status.Succeeded) {
+                yield return null;
+            }
+        }
+
+        private void HandleLeaderBoardUserRankings(LeaderBoardUserRankings msg) {
+            // The key "zen" must match the board name in the request, or this lookup throws.
+            this.Entries = msg.Entries["zen"];
+            // Both listeners are removed here and in HandleFailure, so whichever message comes
+            // first ends the query.
+            session.RemoveListener<LeaderBoardUserRankings>(HandleLeaderBoardUserRankings);
+            session.RemoveListener<LeaderBoardQueryFailed>(HandleFailure);
+        }
+
+        private void HandleFailure(LeaderBoardQueryFailed msg) {
+            status = ErrorInfo.ERROR_GENERIC;
+            session.RemoveListener<LeaderBoardUserRankings>(HandleLeaderBoardUserRankings);
+            session.RemoveListener<LeaderBoardQueryFailed>(HandleFailure);
+        }
+
+        public ErrorInfo Status () {
+            return status;
+        }
+    }
 }
