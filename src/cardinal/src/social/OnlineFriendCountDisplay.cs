@@ -13,16 +13,16 @@ namespace cardinal.src.social
 
 		protected override void dirtyUpdate()
 		{
-			int num = 0;
+			int onlineFriends = 0;
 			foreach (Friend item in base.model.List)
 			{
 				if (item.IsOnline)
 				{
-					num++;
+					onlineFriends++;
 				}
 			}
 			// The localized title gets online count first and total second, for example 3 of 10.
-			label.text = string.Format(L.LT("social.friendslist.title"), num, base.model.List.Count);
+			label.text = string.Format(L.LT("social.friendslist.title"), onlineFriends, base.model.List.Count);
 		}
 	}
 }

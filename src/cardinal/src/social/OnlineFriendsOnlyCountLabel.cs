@@ -12,15 +12,15 @@ namespace cardinal.src.social
 		protected override void dirtyUpdate()
 		{
 			// Shows only the number of online friends, with no total.
-			int num = 0;
+			int onlineFriends = 0;
 			foreach (Friend item in base.model.List)
 			{
 				if (item.IsOnline)
 				{
-					num++;
+					onlineFriends++;
 				}
 			}
-			GetComponent<Text>().text = num.ToString();
+			GetComponent<Text>().text = onlineFriends.ToString();
 		}
 	}
 }

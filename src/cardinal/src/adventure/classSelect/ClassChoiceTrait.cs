@@ -28,16 +28,16 @@ namespace cardinal.src.adventure.classSelect
 		protected override void modelChanged()
 		{
 			Colors colors = Colors.Neutral;
-			int num = 0;
+			int position = 0;
 			IEnumerator<Colors> enumerator = base.model.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
-				if (num == index)
+				if (position == index)
 				{
 					colors = enumerator.Current;
 					break;
 				}
-				num++;
+				position++;
 			}
 			string key = string.Format(locKey, colors.ToString().ToLower());
 			label.text = L.LT(key);

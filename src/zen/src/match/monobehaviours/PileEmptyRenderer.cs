@@ -8,8 +8,8 @@ namespace zen.src.match.monobehaviours
 		protected override void dirtyUpdate()
 		{
 			// The object is shown only when the pile has no children.
-			int num = base.Data.GetOne<EntityComponent>().Children.Count<EntityComponent>();
-			base.gameObject.SetActive(num == 0);
+			int children = base.Data.GetOne<EntityComponent>().Children.Count<EntityComponent>();
+			base.gameObject.SetActive(children == 0);
 		}
 	}
 }

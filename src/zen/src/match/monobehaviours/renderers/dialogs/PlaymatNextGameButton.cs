@@ -49,12 +49,12 @@ namespace zen.src.match.monobehaviours.renderers.dialogs
 			// picks one that has not been visited yet as the target.
 			CommandUtil.Execute(new global::zen.src.matchMaking.commands.GetReconnectableGames().ThenMaybe(delegate(global::zen.src.matchMaking.commands.GetReconnectableGames reconnectableGames)
 			{
-				int num = 0;
+				int waitingGames = 0;
 				foreach (global::zen.src.matchMaking.commands.ReconnectData reconnectData in reconnectableGames.Games)
 				{
 					if (reconnectData.myTurn && reconnectData.gameID != this.currentGameID)
 					{
-						num++;
+						waitingGames++;
 						if (!this.nextGame.previouslyVisitedGames.Contains(reconnectData.gameID))
 						{
 							// When several games qualify, the last unvisited one in the list wins.
@@ -76,10 +76,10 @@ namespace zen.src.match.monobehaviours.renderers.dialogs
 					}
 				}
 				// With no waiting games the button is hidden and the count is left blank.
-				if (num > 0)
+				if (waitingGames > 0)
 				{
 					this.animator.gameObject.SetActive(true);
-					this.GameCount.text = num.ToString();
+					this.GameCount.text = waitingGames.ToString();
 				}
 				else
 				{
