@@ -45,7 +45,7 @@ public class PacksBackButton : VersionedView<OpenPackModel>
 		// Read once at start, so a change to the preference later in the scene does not switch
 		// prefabs.
 		bool showTutorials = Prefs.ShowPackTutorial;
-		TriggeredInstantiator graftBox = showTutorials ? tutorialBackButtonInstantiator : backButtonInstantiator;
+		TriggeredInstantiator instantiator = showTutorials ? tutorialBackButtonInstantiator : backButtonInstantiator;
 
 		PackOpenScene packOpenScene;
 		Finder.FindOrThrow(out packOpenScene);
@@ -68,7 +68,7 @@ public class PacksBackButton : VersionedView<OpenPackModel>
 			}
 		}
 
-		GameObject instance = graftBox.Instantiate();
+		GameObject instance = instantiator.Instantiate();
 		backButton = instance.GetComponentInChildren<Button>();
 
 		// Only in tutorial mode with an avatar selected does back lead to the campaign, not the
