@@ -82,8 +82,7 @@ namespace cardinal.src.foyer.commands
 							{
 								while (iterator.MoveNext())
 								{
-									object step = iterator.Current;
-									yield return step;
+									yield return iterator.Current;
 								}
 							}
 							finally
@@ -147,8 +146,7 @@ namespace cardinal.src.foyer.commands
 							{
 								while (createIterator.MoveNext())
 								{
-									object step = createIterator.Current;
-									yield return step;
+									yield return createIterator.Current;
 								}
 							}
 							finally
@@ -176,8 +174,7 @@ namespace cardinal.src.foyer.commands
 							{
 								while (legalDocsIterator.MoveNext())
 								{
-									object step = legalDocsIterator.Current;
-									yield return step;
+									yield return legalDocsIterator.Current;
 								}
 							}
 							finally
