@@ -95,24 +95,24 @@ namespace cardinal.src.match.effects
 			{
 				var globalized = config.Transform;
 
-				float locale = Time.time - startTime;
+				float elapsed = Time.time - startTime;
 
-				if (step1Delay > 0 && locale < step1Delay)
+				if (step1Delay > 0 && elapsed < step1Delay)
 				{
 					// still delaying. Stick at the initial value
-					DebugInfo = string.Format("Step 1 Delay {0:0.00}/{1:0.00}", locale, step1Delay);
+					DebugInfo = string.Format("Step 1 Delay {0:0.00}/{1:0.00}", elapsed, step1Delay);
 					globalized = config.Transform;
 				}
 				else
 				{
 					// Max(0, ...) keeps a negative delay from shifting later phases. Example:
 					// step1Delay 0.5 and elapsed 1.2 put step 1 at 0.7.
-					locale -= Mathf.Max(0, step1Delay);
+					elapsed -= Mathf.Max(0, step1Delay);
 
 					//compute at step 1
-					if (step1Duration > 0 && locale < step1Duration)
+					if (step1Duration > 0 && elapsed < step1Duration)
 					{
-						float normalized = locale / step1Duration;
+						float normalized = elapsed / step1Duration;
 
 						globalized = GlobalTransform.Lerp(config.Transform, globalTransform, step1Curve.Evaluate(normalized));
 						DebugInfo = string.Format("Step 1: {0}%", Mathf.FloorToInt(normalized * 100));
@@ -121,23 +121,23 @@ namespace cardinal.src.match.effects
 					{
 						// Example: delay 0.5, step1Duration 1 and elapsed 2.0 leave 0.5 for the
 						// step-2 delay check.
-						locale -= Mathf.Max(0, step1Duration);
+						elapsed -= Mathf.Max(0, step1Duration);
 
 						//delay for step 2
-						if (step2Delay > 0 && locale < step2Delay)
+						if (step2Delay > 0 && elapsed < step2Delay)
 						{
 							// still delaying. Stick at the intermediate value
-							DebugInfo = string.Format("Step 2 Delay {0:0.00}/{1:0.00}", locale, step2Delay);
+							DebugInfo = string.Format("Step 2 Delay {0:0.00}/{1:0.00}", elapsed, step2Delay);
 							globalized = globalTransform;
 						}
 						else
 						{
-							locale -= Mathf.Max(0, step2Delay);
+							elapsed -= Mathf.Max(0, step2Delay);
 
 							//compute at step 2
-							if (step2Duration > 0 && locale < step2Duration)
+							if (step2Duration > 0 && elapsed < step2Duration)
 							{
-								float normalized = locale / step2Duration;
+								float normalized = elapsed / step2Duration;
 								globalized = GlobalTransform.Lerp(globalTransform, config.Transform, step2Curve.Evaluate(normalized));
 
 								DebugInfo = string.Format("Step 2: {0}%", Mathf.FloorToInt(normalized * 100));
