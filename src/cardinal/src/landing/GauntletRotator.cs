@@ -76,8 +76,8 @@ namespace cardinal.src.landing
         {
           // Rebuilt every frame from the server time, so the state and its deadline follow the
           // clock.
-          var piecewise = new GauntletTimerMoment(tournament, session.Session.ServerTimeNow(), sessionOptions.LeaderboardBuffer);
-          timer.Text = string.Format("{0} {1}", getStateText(piecewise.State), getStateTimer(piecewise.NextExpiration));
+          var moment = new GauntletTimerMoment(tournament, session.Session.ServerTimeNow(), sessionOptions.LeaderboardBuffer);
+          timer.Text = string.Format("{0} {1}", getStateText(moment.State), getStateTimer(moment.NextExpiration));
         }
       }
     }
