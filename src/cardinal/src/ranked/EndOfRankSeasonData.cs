@@ -30,9 +30,9 @@ namespace cardinal.src.ranked
         /// </summary>
         public bool TryConsumeRewardDisplay()
         {
-            bool directive = !consumed && pendingRewards.Value != null;
+            bool shouldDisplay = !consumed && pendingRewards.Value != null;
             consumed = true;
-            return directive;
+            return shouldDisplay;
         }
 
         /// <summary>
