@@ -18,7 +18,7 @@ namespace cardinal.src.ui.moz
 
         protected override void updateContentState()
         {
-            var method = CurrentContent as ICardinalMozContent;
+            var mozContent = CurrentContent as ICardinalMozContent;
             var localsource = CurrentSource as MonoBehaviour;
 
             cardinal.src.cardsScreen.IMozMarkup markup = null;
@@ -29,14 +29,14 @@ namespace cardinal.src.ui.moz
             markup = localsource.GetComponentInParent<cardinal.src.cardsScreen.IMozMarkup>();
             }
 
-            if (method != null)
+            if (mozContent != null)
             {
-                if (method.Hangers != null)
+                if (mozContent.Hangers != null)
                 {
-                    method.Hangers.HangersOnly = markup == null ? hangersOnly : markup.HangersOnly;
-                    method.Hangers.HangersDirection = hangersDirection;
+                    mozContent.Hangers.HangersOnly = markup == null ? hangersOnly : markup.HangersOnly;
+                    mozContent.Hangers.HangersDirection = hangersDirection;
                 }
-                method.SetAnimationMode(animationMode);
+                mozContent.SetAnimationMode(animationMode);
             }
             // Settings are applied before the base update so activation reads the new values.
             base.updateContentState();
