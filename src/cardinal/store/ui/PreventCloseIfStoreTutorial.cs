@@ -22,10 +22,10 @@ namespace cardinal.store.ui
 			StoreTutorial tut;
 			if (Finder.TryFind(out tut) && tut.ShowingPackStoreTutorial)
 			{
-				var drag = GetComponent<DialogCloseOnModalClick>();
-				if (drag != null)
+				var closeOnModalClick = GetComponent<DialogCloseOnModalClick>();
+				if (closeOnModalClick != null)
 				{
-					drag.enabled = false;
+					closeOnModalClick.enabled = false;
 				}
 
 				var bg = GetComponent<DialogCloseOnEscape>();
