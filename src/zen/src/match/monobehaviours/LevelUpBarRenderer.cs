@@ -32,15 +32,14 @@ namespace zen.src.match.monobehaviours
 		public IEnumerator ChallengeCompleted()
 		{
 			ZenLevel newLevel = this.PlayerLevel.GetCurrentLevel();
-			IEnumerator eisenhorn = null;
+			IEnumerator enumerator = null;
 			this.XpBar.SetBool(this.ProgressingProperty, true);
 			if (this.cachedLevel.Level != newLevel.Level)
 			{
-				eisenhorn = this.MoveProgressBar(this.cachedFillAmount, 1f);
-				while (eisenhorn.MoveNext())
+				enumerator = this.MoveProgressBar(this.cachedFillAmount, 1f);
+				while (enumerator.MoveNext())
 				{
-					object obj = eisenhorn.Current;
-					yield return obj;
+					yield return enumerator.Current;
 				}
 				this.XpBar.SetTrigger(this.LeveledUpProperty);
 				this.XpBar.SetFloat(this.ProgressProperty, 0f);
@@ -50,11 +49,10 @@ namespace zen.src.match.monobehaviours
 				Prefs.SelectedTray.Set(newLevel.Level);
 			}
 			float num = this.ConvertToFillAmount(this.PlayerLevel);
-			eisenhorn = this.MoveProgressBar(this.cachedFillAmount, num);
-			while (eisenhorn.MoveNext())
+			enumerator = this.MoveProgressBar(this.cachedFillAmount, num);
+			while (enumerator.MoveNext())
 			{
-				object obj2 = eisenhorn.Current;
-				yield return obj2;
+				yield return enumerator.Current;
 			}
 			this.XpBar.SetBool(this.ProgressingProperty, false);
 			this.cachedFillAmount = num;
