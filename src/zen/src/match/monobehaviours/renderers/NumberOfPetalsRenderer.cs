@@ -41,7 +41,7 @@ namespace zen.src.match.monobehaviours.renderers {
         }
 
 		protected override void dirtyUpdate() {
-			var plakard = Model.GetAttribute<int?>(LotusAttributes.NumberOfPetals).Value ?? 0;
+			var numberOfPetals = Model.GetAttribute<int?>(LotusAttributes.NumberOfPetals).Value ?? 0;
 
             // Entities that have not been introduced keep their current display.
             if (!Model.Introduced)
@@ -55,13 +55,13 @@ namespace zen.src.match.monobehaviours.renderers {
 				text.color = colors[player];
             }
 
-            text.text = plakard.ToString();
+            text.text = numberOfPetals.ToString();
 
 
 			// Slot 1 holds the petal material. petals[0] matches 3 petals, so counts below 3,
 			// including the default 0, index out of range.
 			Destroy(materials[1]);
-			materials[1] = Instantiate(petals[plakard-3]);
+			materials[1] = Instantiate(petals[numberOfPetals-3]);
             cardMeshRenderer.materials = materials;
 
 		}
