@@ -322,7 +322,7 @@ namespace zen.src.match.offlinePlay
 									bool opponentHasGuardians = highestOpponentsGuardiansPerFlower[petals] > 0;
 
 									//try to block opponents on their winning lilies
-									int woofMan = 0;
+									int guardiansToAdd = 0;
 									IEnumerable<OfflineEntity> cardsToPlay = null;
 
 									if(actionsRemaining == 2){
@@ -338,7 +338,7 @@ namespace zen.src.match.offlinePlay
 										cardsToPlay = possibleCards.OrderBy(a=>a.GetAttributeValue<int>(LotusAttributes.NumberOfGuardians,0)).Take(possibleCardCount);	//far fewer cards on second action
 
 										if(possibleCardCount >= remainingSlots){
-											woofMan += cardsToPlay.Sum(a=>a.GetAttributeValue<int>(LotusAttributes.NumberOfGuardians,0));
+											guardiansToAdd += cardsToPlay.Sum(a=>a.GetAttributeValue<int>(LotusAttributes.NumberOfGuardians,0));
 										}
 									}
 
@@ -346,7 +346,7 @@ namespace zen.src.match.offlinePlay
 									// add is positive and the lead is within one of the open
 									// slots. Its target and the cards to follow up with are then
 									// stored for the second action.
-									if(yourGuardians+woofMan>0 && Mathf.Abs(yourGuardians-remainingSlots)<=1){
+									if(yourGuardians+guardiansToAdd>0 && Mathf.Abs(yourGuardians-remainingSlots)<=1){
 										aiChoice.targetEntityID = card.EntityID;
 										aiChoice.petals = petals;
 										aiChoice.preferFlowerBecauseWePlayedGuardianOnIt = true;
