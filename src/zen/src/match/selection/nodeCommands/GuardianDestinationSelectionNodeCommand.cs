@@ -88,8 +88,8 @@ namespace zen.src.match.selection.nodeCommands
                         EntityComponent from = this.clickAndDrag.dropped.Parent;
                         // A name id starting with "flower" marks a guardian moved from a flower
                         // rather than from elsewhere.
-                        int drawn = clickAndDrag.dropped.GetAttribute<int?>(LotusAttributes.NumberOfGuardians).Value.Value;
-                        (new YourGuardianMoved(drawn, from.GetAttribute<LocalizableText>(LotusAttributes.Name).Value.ID.StartsWith("flower"),
+                        int numberOfGuardians = clickAndDrag.dropped.GetAttribute<int?>(LotusAttributes.NumberOfGuardians).Value.Value;
+                        (new YourGuardianMoved(numberOfGuardians, from.GetAttribute<LocalizableText>(LotusAttributes.Name).Value.ID.StartsWith("flower"),
                                                flower.GetAttribute<int?>(LotusAttributes.NumberOfPetals).Value.Value)).Fire();
                         yield return CommandUtil.Execute(
                             new RunCommandsInCurve(this.clickAndDrag.dropped, new PrefabFlavorContext().WithFlavors(flavors),
