@@ -667,12 +667,12 @@ namespace zen.src.match.offlinePlay
 			var possibleWildflowers = lotusMatch.WildflowerArea.Children.Where(a=>a.GetAttributeValue<int>(LotusAttributes.NumberOfPetals, 0) == petals).Count();
 			// The wildflowers we could draw are limited both by open hand slots and by matching
 			// wildflowers on offer.
-			var whichChillsWild = Mathf.Min(slotsRemaining, possibleWildflowers);
+			var drawableWildflowers = Mathf.Min(slotsRemaining, possibleWildflowers);
 
 			var slotsAvailable = lotusMatch.Garden[petals].Children;
 			var petalsRemaining = petals - slotsAvailable.Where (a => a.GetAttributeValue<CardTypes>(LotusAttributes.CardType, CardTypes.Guardian) == CardTypes.Petal).Count ();
 
-			if (petalsRemaining <= whichChillsWild) {
+			if (petalsRemaining <= drawableWildflowers) {
 				return youControlFlower ? 2 : 1; //youControlFlower -> 2, youDontControlFlower -> 1
 			}
 			return 0;
