@@ -51,13 +51,13 @@ public class ScreenLogger : MonoBehaviour {
 	}
 	
 	void OnGUI() {
-		int num = 0;
+		int line = 0;
 		foreach(string msg in msgs) {
 			// Lines are spaced by y, so the first line sits at top 0, not at y.
-			GUI.Label(new Rect(x, y * num, width, height), msg, style);
-			num++;
+			GUI.Label(new Rect(x, y * line, width, height), msg, style);
+			line++;
 		}
 		
-		GUI.Label(new Rect(x, y * num, width, height), "Showing Screen Logger", style);
+		GUI.Label(new Rect(x, y * line, width, height), "Showing Screen Logger", style);
 	}
 }

@@ -22,9 +22,9 @@ namespace cardinal.src.campaign
             LocalizableText value = attributes.GetAttribute<LocalizableText>(HydraAttributes.Description).Value;
             string displayText = value.DisplayText;
             // Splits on "\n" only, so a "\r" left by CRLF text stays at the end of each line.
-            string[] array = displayText.Split(new string[] { "\n" }, System.StringSplitOptions.None);
-            int num = 0;
-            foreach (var dialog in array)
+            string[] lines = displayText.Split(new string[] { "\n" }, System.StringSplitOptions.None);
+            int lineNumber = 0;
+            foreach (var dialog in lines)
             {
                 // Empty and one-character lines are skipped and do not advance the frame counter,
                 // so voice-over numbering stays dense.
@@ -32,25 +32,25 @@ namespace cardinal.src.campaign
                 {
                     continue;
                 }
-                num++;
+                lineNumber++;
                 string name;
                 string text;
                 // A speaker is recognised by a bold closing ":</b>"; the colon is dropped and
                 // "</b>" is put back so the name stays well-formed markup.
-                string[] array2 = dialog.Split(new string[] { ":</b>" }, System.StringSplitOptions.None);
-                if (array2.Length > 1)
+                string[] parts = dialog.Split(new string[] { ":</b>" }, System.StringSplitOptions.None);
+                if (parts.Length > 1)
                 {
-                    name = array2[0] + "</b>";
-                    text = array2[1];
+                    name = parts[0] + "</b>";
+                    text = parts[1];
                 }
                 else
                 {
                     name = string.Empty;
                     text = dialog;
                 }
-                // num is 1-based here, so the first kept line of the fourth counted chapter gets
+                // lineNumber is 1-based here, so the first kept line of the fourth counted chapter gets
                 // "ch04_001".
-                string voHandle = getVOLine(scenario, num);
+                string voHandle = getVOLine(scenario, lineNumber);
                 CampaignDialogFrameModel item = new CampaignDialogFrameModel(name, text, voHandle);
                 list.Add(item);
             }

@@ -39,21 +39,21 @@ namespace cardinal.src.landing
 			this.campaign = CampaignProvider.Find();
 			this.animator = base.GetComponent<Animator> ();
 			this.featureLocks = Finder.FindOrThrow<AccountProvider>().Account.GetOne<FeatureLocks> ();
-			bool flag;
+			bool locked;
 			// A mode starts in the locked pose while it is still locked or while its unlock
 			// animation is still pending, so the unlock trigger later has a locked state to
 			// animate out of.
-			if (flag = (this.featureLocks.BattleLocked || Prefs.ShowBattleUnlocksAnim.Get().Get()))
+			if (locked = (this.featureLocks.BattleLocked || Prefs.ShowBattleUnlocksAnim.Get().Get()))
 			{
-				this.animator.SetBool ("BattleLocked", flag);
+				this.animator.SetBool ("BattleLocked", locked);
 			}
-			if (flag = (this.featureLocks.ArenaSoloLocked || Prefs.ShowArenaSoloUnlockAnim.Get().Get()))
+			if (locked = (this.featureLocks.ArenaSoloLocked || Prefs.ShowArenaSoloUnlockAnim.Get().Get()))
 			{
-				this.animator.SetBool ("ArenaSoloLocked", flag);
+				this.animator.SetBool ("ArenaSoloLocked", locked);
 			}
-			if (flag = (this.featureLocks.ArenaVersusLocked || Prefs.ShowArenaVsUnlockAnim.Get().Get()))
+			if (locked = (this.featureLocks.ArenaVersusLocked || Prefs.ShowArenaVsUnlockAnim.Get().Get()))
 			{
-				this.animator.SetBool ("ArenaVsLocked", flag);
+				this.animator.SetBool ("ArenaVsLocked", locked);
 			}
 		}
 

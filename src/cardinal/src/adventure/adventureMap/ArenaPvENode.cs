@@ -36,14 +36,14 @@ namespace cardinal.src.adventure.adventureMap
 
 		protected override void updateNode(AdventureNodeModel nodeModel, bool animated)
 		{
-			bool flag = false;
+			bool showBossLock = false;
 			// The lock is shown only for an uncompleted boss with no failures while the preference
 			// is still set. Every other node type clears it.
 			if (nodeModel.Type == AdventureNodeType.QuestBoss)
 			{
-				flag = model.State != AdventureNodeState.Complete && model.FailCount <= 0 && Prefs.ShowArenaBossLockAnim;
+				showBossLock = model.State != AdventureNodeState.Complete && model.FailCount <= 0 && Prefs.ShowArenaBossLockAnim;
 			}
-			animator.SetBool(bossLockState, flag);
+			animator.SetBool(bossLockState, showBossLock);
 			// Locked nodes always reset colours, whatever nodeModel.Colors holds. Unlocked nodes
 			// without colours get the parameterless SetColors.
 			if (model.IsLocked)

@@ -426,7 +426,7 @@ public class CampaignProvider : UnityEngine.MonoBehaviour
             throw new IndexOutOfRangeException("Zero is not a valid chapter number. Chapters are index-by-one.");
         }
    
-        UInt32 num = 0;
+        UInt32 gameChapters = 0;
         var campaign = scenarios.Roots.First(scen => scen.Parent == null);
         {
             foreach (var act in campaign.Children)
@@ -435,8 +435,8 @@ public class CampaignProvider : UnityEngine.MonoBehaviour
                 {
                     if (IsGameScene(chapter))
                     {
-                        ++num;
-                        if(num == chapterNumber) //we have a match
+                        ++gameChapters;
+                        if(gameChapters == chapterNumber) //we have a match
                         {
                             scenario = chapter;
                             break;
@@ -451,7 +451,7 @@ public class CampaignProvider : UnityEngine.MonoBehaviour
         }
         if(scenario == null)
         {
-            throw new IndexOutOfRangeException(String.Format("{0} is not a valid chapter number. There are only {1} index-by-one chapters in the campaign.", chapterNumber, num));
+            throw new IndexOutOfRangeException(String.Format("{0} is not a valid chapter number. There are only {1} index-by-one chapters in the campaign.", chapterNumber, gameChapters));
         }
 
         return scenario;

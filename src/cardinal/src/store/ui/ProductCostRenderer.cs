@@ -77,9 +77,9 @@ namespace cardinal.src.store.ui {
 			if (buttonComponent != null)
 				buttonComponent.Text = text;
 			else {
-				var text2 = GetComponent<Text>();
-				if (text2 != null)
-					text2.text = text;
+				var textComponent = GetComponent<Text>();
+				if (textComponent != null)
+					textComponent.text = text;
 				else {
 					var skinText = GetComponent<ButtonSkinText>();
 					if (skinText != null)

@@ -48,14 +48,14 @@ namespace zen.src.match.monobehaviours
 				this.cachedFillAmount = 0f;
 				Prefs.SelectedTray.Set(newLevel.Level);
 			}
-			float num = this.ConvertToFillAmount(this.PlayerLevel);
-			enumerator = this.MoveProgressBar(this.cachedFillAmount, num);
+			float fillAmount = this.ConvertToFillAmount(this.PlayerLevel);
+			enumerator = this.MoveProgressBar(this.cachedFillAmount, fillAmount);
 			while (enumerator.MoveNext())
 			{
 				yield return enumerator.Current;
 			}
 			this.XpBar.SetBool(this.ProgressingProperty, false);
-			this.cachedFillAmount = num;
+			this.cachedFillAmount = fillAmount;
 			yield break;
 		}
 

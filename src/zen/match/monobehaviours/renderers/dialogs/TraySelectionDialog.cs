@@ -22,17 +22,17 @@ namespace zen.match.monobehaviours.renderers.dialogs
 		public override IEnumerator Show()
 		{
 			yield return base.Show();
-			int num = Prefs.SelectedTray.Get().Get();
-			int num2 = Finder.FindOrThrow<LevelUtil>().GetCurrentLevel().Level;
-			if (num == -1 || num > num2)
+			int tray = Prefs.SelectedTray.Get().Get();
+			int level = Finder.FindOrThrow<LevelUtil>().GetCurrentLevel().Level;
+			if (tray == -1 || tray > level)
 			{
-				num = num2;
+				tray = level;
 			}
 			for (int i = 0; i < this.trayList.Count<Button>(); i++)
 			{
-				this.trayList[i].interactable = (i <= num2 - 1);
+				this.trayList[i].interactable = (i <= level - 1);
 			}
-			this.SelectTray(num - 1);
+			this.SelectTray(tray - 1);
 			yield break;
 		}
 
