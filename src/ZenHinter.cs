@@ -246,30 +246,30 @@ public class ZenHinter : RenderRequester
 			}
 		}
 		deadRenderers.Clear();
-		foreach (KeyValuePair<DataComposition, Animator> current2 in dyingRenderers)
+		foreach (KeyValuePair<DataComposition, Animator> dying in dyingRenderers)
 		{
 			// A destroyed Animator compares equal to null in Unity, so entries whose object has
 			// gone are collected and removed after the loop rather than during it.
-			if (current2.Value != null)
+			if (dying.Value != null)
 			{
-				getConfig(cards, current2.Key).GetOne<VisibilityConfiguration>().Transform.ApplyToTransform(current2.Value.transform);
+				getConfig(cards, dying.Key).GetOne<VisibilityConfiguration>().Transform.ApplyToTransform(dying.Value.transform);
 			}
 			else
 			{
-				deadRenderers.Add(current2.Key);
+				deadRenderers.Add(dying.Key);
 			}
 		}
-		foreach (DataComposition current3 in deadRenderers)
+		foreach (DataComposition dead in deadRenderers)
 		{
-			dyingRenderers.Remove(current3);
+			dyingRenderers.Remove(dead);
 		}
 		// Retired hints get the Finished flag and move to the dying set; from here on they follow
 		// their card only through the dying loop on later passes.
-		foreach (DataComposition current2 in staleRenderers)
+		foreach (DataComposition stale in staleRenderers)
 		{
-			renderers[current2].SetBool("Finished", true);
-			dyingRenderers[current2] = renderers[current2];
-			renderers.Remove(current2);
+			renderers[stale].SetBool("Finished", true);
+			dyingRenderers[stale] = renderers[stale];
+			renderers.Remove(stale);
 		}
 	}
 

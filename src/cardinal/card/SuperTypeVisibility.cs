@@ -26,8 +26,7 @@ namespace cardinal.card
 				// The child is shown when the card has any one of the valid supertypes; an empty
 				// list keeps it hidden.
 				bool isActive = false;
-				Supertypes[] array = validTypes;
-				foreach (Supertypes type in array)
+				foreach (Supertypes type in validTypes)
 				{
 					if (base.model.Supertypes.Contains(type))
 					{

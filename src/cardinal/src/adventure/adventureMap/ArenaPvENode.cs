@@ -48,26 +48,23 @@ namespace cardinal.src.adventure.adventureMap
 			// without colours get the parameterless SetColors.
 			if (model.IsLocked)
 			{
-				AdventureNodeColors[] array = nodeColors;
-				foreach (AdventureNodeColors adventureNodeColors in array)
+				foreach (AdventureNodeColors nodeColor in nodeColors)
 				{
-					adventureNodeColors.ResetColors();
+					nodeColor.ResetColors();
 				}
 			}
 			else if (nodeModel.Colors == null)
 			{
-				AdventureNodeColors[] array = nodeColors;
-				foreach (AdventureNodeColors adventureNodeColors2 in array)
+				foreach (AdventureNodeColors nodeColor in nodeColors)
 				{
-					adventureNodeColors2.ResetColors();
+					nodeColor.ResetColors();
 				}
 			}
 			else
 			{
-				AdventureNodeColors[] array = nodeColors;
-				foreach (AdventureNodeColors adventureNodeColors3 in array)
+				foreach (AdventureNodeColors nodeColor in nodeColors)
 				{
-					adventureNodeColors3.SetColors(nodeModel.Colors);
+					nodeColor.SetColors(nodeModel.Colors);
 				}
 			}
 			loader.AssetName = nodeModel.Image;
