@@ -27,7 +27,7 @@ namespace cardinal.src.account
         private IEnumerator Start()
         {
             var account = Finder.Find<AccountComponent>();
-            var currentScenarioID = ((ArchetypeID)account[HydraAttributes.ActiveCharacter].Value);
+            var activeCharacterID = ((ArchetypeID)account[HydraAttributes.ActiveCharacter].Value);
             var playerAvatarProvider = PlayerAvatarProvider.Find();
             BundleLoader<Material> characterAvatarBundleLoader = null;
 
@@ -42,7 +42,7 @@ namespace cardinal.src.account
                 if (playerAvatarProvider.playerAvatarArchetypes.Contains(avatarArchetype.ID) && avatarArchetype[PlayerAttributes.AvailableCharacterID] == null) {
                     Debug.LogErrorFormat(this, "'{0}' archetype in avatars is missing an Avatar Character ID, this needs to match with the ID assigned in the 'availableCharacters' list in the player progression archetypes!", avatarArchetype.Name);
                 }
-                if (avatarArchetype[PlayerAttributes.AvailableCharacterID] == null || avatarArchetype[PlayerAttributes.AvailableCharacterID] != currentScenarioID) {
+                if (avatarArchetype[PlayerAttributes.AvailableCharacterID] == null || avatarArchetype[PlayerAttributes.AvailableCharacterID] != activeCharacterID) {
                     continue;
                 }
                 // A matching avatar without a proxy archetype is skipped, and the search goes on

@@ -86,12 +86,12 @@ internal partial class ArenaPlayerNode : ArenaNodeBase {
 
         if(found)
         {
-            AccountComponent acc2 = DataProvider.Get<AccountProvider>().Account;
+            AccountComponent account = DataProvider.Get<AccountProvider>().Account;
             AccountTitleData titleData;
             DataComposition playerIntroData = new DataComposition(new DataComponent[0]);
             // The title is added only when present and non-empty, so the intro can carry just the
             // name.
-            if(acc2.Composition.TryGetOne(out titleData))
+            if(account.Composition.TryGetOne(out titleData))
             {
                 string title = titleData.LocalizedTitle;
                 if(!string.IsNullOrEmpty(title))
@@ -101,7 +101,7 @@ internal partial class ArenaPlayerNode : ArenaNodeBase {
             }
             // Components are cloned so the intro composition does not share instances with the
             // live account data.
-            playerIntroData.Add(acc2.GetOne<NameLookup>().Clone());
+            playerIntroData.Add(account.GetOne<NameLookup>().Clone());
             playerIntro.Data = playerIntroData;
         }
     }
