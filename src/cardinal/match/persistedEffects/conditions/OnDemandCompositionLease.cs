@@ -88,9 +88,9 @@ namespace cardinal.match.persistedEffects.conditions {
 		/// no effect is kept on it.
 		/// </summary>
 		public bool IsEntityActive() {
-			var isSuppressed = false;
+			var isActive = false;
 			if ( Mode != null && Config != null ) {
-				isSuppressed = Config.Show
+				isActive = Config.Show
 				               && (
 					               Mode.Mode == ModeData.DisplayMode.Detailed ||
 					               Mode.Mode == ModeData.DisplayMode.Hand ||
@@ -101,7 +101,7 @@ namespace cardinal.match.persistedEffects.conditions {
 					               );
 			}
 
-			return isSuppressed;
+			return isActive;
 		}
 	}
 }

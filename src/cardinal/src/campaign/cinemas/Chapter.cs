@@ -30,8 +30,8 @@ namespace cardinal.src.campaign.cinemas
             // For example, the image "forest" resolves to "Campaign/Transcripts/movie/forest".
             string videoPath = string.Format(RESOURCES_PATH, image);
             Chapter chapterData;
-            var allyTextAsset = Resources.Load<TextAsset>(videoPath);
-            if (allyTextAsset == null)
+            var transcriptAsset = Resources.Load<TextAsset>(videoPath);
+            if (transcriptAsset == null)
             {
                 // A missing asset gives null; callers must handle a null chapter.
                 chapterData = null;
@@ -41,7 +41,7 @@ namespace cardinal.src.campaign.cinemas
             {
                 // JSON keys map through the JsonName attributes; missing keys leave fields at
                 // their defaults.
-                JSON.Deserialize(allyTextAsset.text, out chapterData);
+                JSON.Deserialize(transcriptAsset.text, out chapterData);
             }
 
             //Validate the transcript for common errors that could be hard to find
