@@ -71,8 +71,8 @@ namespace cardinal.match.selection
                     EntityComponent result = null;
                     if (!match.Entities.All.TryGetValue(id, out result) && !selectionModel.Entities.All.TryGetValue(id, out result))
                     {
-                        var datum = string.Format("Could not find EntityID {0} in either the animation nor true data timeline", id);
-                        throw new System.Exception(datum);
+                        var message = string.Format("Could not find EntityID {0} in either the animation nor true data timeline", id);
+                        throw new System.Exception(message);
                     }
                     entities.Add(result);
                 }

@@ -31,9 +31,9 @@ namespace cardinal.src.audio
 
             transform.position = new Vector3(transform.transform.position.x, preferredY, transform.transform.position.z);
             
-            var action = new Playmat3DSound(audioID, entity, transform, followEntity);
-            sounds.Add(action);
-            return action;
+            var sound = new Playmat3DSound(audioID, entity, transform, followEntity);
+            sounds.Add(sound);
+            return sound;
         }
 
         /// <summary>

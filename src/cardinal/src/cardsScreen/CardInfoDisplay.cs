@@ -155,8 +155,8 @@ namespace cardinal.src.cardsScreen
                 // The archetype is remembered before showing, so the collection can return to it
                 // afterwards.
                 collection.RememberedArchetype = id;
-                var card = model.Stacks;
-                cardInfo = new ShowCardInfo( id, card, archetypes, singles, prices, this, walletProvider.Get( CurrencyNames.SoulGems ), usage );
+                var stacks = model.Stacks;
+                cardInfo = new ShowCardInfo( id, stacks, archetypes, singles, prices, this, walletProvider.Get( CurrencyNames.SoulGems ), usage );
                 // Unsaved deck edits are saved before the dialog opens, so actions in the dialog
                 // work against the saved deck.
                 executor.Execute( saveIfNeeded().Then( cardInfo ) );
