@@ -80,7 +80,7 @@ public class ZenHinter : RenderRequester
 	/// </summary>
 	private Animator GetPrefabFor(DataComposition card)
 	{
-		NameData n1;
+		NameData nameData;
 		if (card.Has<WaterTileData>())
 		{
 			WaterTileData data = card.GetOne<WaterTileData>();
@@ -90,9 +90,9 @@ public class ZenHinter : RenderRequester
 			}
 			return tileInHandPrefab;
 		}
-		else if(card.TryGetOne<NameData>(out n1))
+		else if(card.TryGetOne<NameData>(out nameData))
 		{
-		    string name = n1.Value.ID;
+		    string name = nameData.Value.ID;
 			if (name.Contains("dedication_pile"))
 			{
 				return dedicationPrefab;

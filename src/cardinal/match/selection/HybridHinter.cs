@@ -224,8 +224,8 @@ public class HybridHinter : RenderRequester
 		// Skips the component lookup when nothing was newly selected this frame.
 		if(newSelected.Count > 0)
 		{
-			EntityComponent entityID = data.GetOne<EntityComponent>();
-			isSelected = newSelected.Contains(entityID.EntityID);
+			EntityComponent entity = data.GetOne<EntityComponent>();
+			isSelected = newSelected.Contains(entity.EntityID);
 		}
 
 		// get the actual prefab

@@ -229,11 +229,11 @@ namespace cardinal.src.campaign.ui
 
 		private IEnumerator playCutscene(bool isReplay = false)
 		{
-			string hero = campaign.Selected.GetOne<CardImageData>().Image;
-			Transcript script = Chapter.LoadFromResources(hero).PreGame;
+			string image = campaign.Selected.GetOne<CardImageData>().Image;
+			Transcript script = Chapter.LoadFromResources(image).PreGame;
 			if (script == null)
 			{
-				Debug.LogError("Transcript for " + hero + " is null!");
+				Debug.LogError("Transcript for " + image + " is null!");
 				yield break;
 			}
 			// Interaction is disabled before any await so the controls cannot be used during a
