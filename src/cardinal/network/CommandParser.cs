@@ -29,18 +29,18 @@ namespace cardinal.network
 			};
 
 
-		private SessionProvider queue;
+		private SessionProvider session;
 		private GameMessageQueueBase gameQueue;
 		private CommandExecutor executor;
 
 		private void Start()
 		{
 			executor = Finder.FindOrThrow<CommandExecutor>();
-			DataProvider.Get(out queue);
+			DataProvider.Get(out session);
 			gameQueue = DataProvider.Get<GameMessageQueueBase>();
 			// Kept across scene loads so the network listener stays registered.
 			DontDestroyOnLoad(this);
-			queue.AddListener<NetworkMessageEvent>(handle);
+			session.AddListener<NetworkMessageEvent>(handle);
 		}
 
 		private void handle(NetworkMessageEvent message)
@@ -61,7 +61,7 @@ namespace cardinal.network
 				if(gameMessage.GameID != gameQueue.GameID)
 				{
 					Debug.LogWarning("Received unexpected game message. GameID does not match");
-					queue.Write(new LogClientError("InvalidGameMessage","GameID does not match",new System.Collections.Generic.Dictionary<string,string>
+					session.Write(new LogClientError("InvalidGameMessage","GameID does not match",new System.Collections.Generic.Dictionary<string,string>
 					{
 						{ "expected",gameQueue.GameID == null ? string.Empty : (string) gameQueue.GameID },
 						{ "received",gameMessage.GameID == null ? string.Empty : (string) gameMessage.GameID },
