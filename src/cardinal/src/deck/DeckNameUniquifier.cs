@@ -71,10 +71,10 @@ namespace cardinal.src.deck
                 string suffix = string.Format("({0})", number);
                 // The base is cut so the full name fits 24 characters. The suffix "(12)" is 4
                 // characters long, so the base is cut to 20.
-                int charSlug = CHAR_LIMIT - suffix.Length;
-                if (uniqueName.Length > charSlug)
+                int maxBaseLength = CHAR_LIMIT - suffix.Length;
+                if (uniqueName.Length > maxBaseLength)
                 {
-                    name = uniqueName.Substring(0, charSlug);
+                    name = uniqueName.Substring(0, maxBaseLength);
                 }
                 else
                 {
@@ -100,10 +100,9 @@ namespace cardinal.src.deck
             endsWith = charIndex > 0;
             if (endsWith)
             {
-                string num = string.Empty;
-                num = name.Substring(charIndex + 1, name.Length - charIndex - 2);
+                string suffixText = name.Substring(charIndex + 1, name.Length - charIndex - 2);
                 int suffix = 0;
-                if (int.TryParse(num, out suffix))
+                if (int.TryParse(suffixText, out suffix))
                 {
                     suffixNum = suffix;
                 }
