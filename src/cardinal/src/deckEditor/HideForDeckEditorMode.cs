@@ -5,7 +5,7 @@ using UnityEngine;
 namespace cardinal.src.deckEditor
 {
     /// <summary>
-    /// Deactivates this object when the current mode shares no flag with the configured flavor. It
+    /// Deactivates this object when the current mode shares a flag with the configured flavor. It
     /// never reactivates the object.
     /// </summary>
     public class HideForDeckEditorMode : Subscriber<DeckEditorMode>
@@ -20,11 +20,10 @@ namespace cardinal.src.deckEditor
         {
             DeckEditorModes currentMode = model.CurrentMode;
 
-            // The name is inverted: the value is true when there is no overlap, and the object is
-            // hidden in that case.
-            bool matchingMode = (flavor & currentMode) == 0;
+            // True when there is no overlap; the object is hidden when there is one.
+            bool isNotTargetMode = (flavor & currentMode) == 0;
 
-            if(matchingMode == false)
+            if(isNotTargetMode == false)
             {
                 gameObject.SetActive(false);
             }
