@@ -174,9 +174,9 @@ namespace cardinal.src.gauntlet
 				foreach (RewardDefinition reward in msg.Rewards)
 				{
 					// Pack rewards go to the Book container; all other rewards go to the Bag.
-					var active = reward is hydra.products.PackReward;
+					var isPack = reward is hydra.products.PackReward;
 
-					if (active)
+					if (isPack)
 					{
 						RewardComponent component = RewardComponent.Create(reward, RewardContainers.Book);
 						rewardList.Add(component);
