@@ -76,17 +76,17 @@ namespace cardinal.src.match.commands.effectCommands
 			followEffect = instance.GetComponent<UIFollowEffect>();
 			followEffect.Init(card);
 
-			string locale = null;
+			string localizedText = null;
 			foreach (string format in formatLst)
 			{
 				string toLocalize = string.Format(format, Effect.Keyword);
-				if (L.TryLocalize(toLocalize, out locale))
+				if (L.TryLocalize(toLocalize, out localizedText))
 				{
 					break;
 				}
 			}
 
-			followEffect.Text = locale;
+			followEffect.Text = localizedText;
 		}
 	}
 }
