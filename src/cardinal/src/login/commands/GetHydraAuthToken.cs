@@ -47,18 +47,18 @@ namespace cardinal.src.login.commands
             try
             {
                 session.Write(Outgoing.StartAuthentication("Hydra"));
-                var obj = session.Read();
+                var response = session.Read();
                 // Any other reply type counts as failure with error 1400010, the same code used
                 // for exceptions.
-                if (obj is RequestedHydraAuthToken)
+                if (response is RequestedHydraAuthToken)
                 {
                     Success = true;
-                    HydraToken = (RequestedHydraAuthToken)obj;
+                    HydraToken = (RequestedHydraAuthToken)response;
                 }
                 else
                 {
                     Error = (ErrorInfo)1400010;
-                    Debug.LogError("Unexpected response: " + obj);
+                    Debug.LogError("Unexpected response: " + response);
                 }
             }
             catch (Exception e)
