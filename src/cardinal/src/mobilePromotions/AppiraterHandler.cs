@@ -11,7 +11,7 @@ namespace cardinal.src.mobilePromotions
 		private static bool loggedIn = false;
 		private static bool debugOn = false;
 		private static bool initializedAndroidPlugin = false;
-		private static AndroidJavaRunnable ayl;
+		private static AndroidJavaRunnable changeLanguageRunnable;
 
 		/// <summary>
 		/// Initialize all the UI dialog settings
@@ -29,7 +29,7 @@ namespace cardinal.src.mobilePromotions
 				AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
 				activity.Call ("runOnUiThread", 
-					ayl ?? (ayl = new AndroidJavaRunnable (delegate() {
+					changeLanguageRunnable ?? (changeLanguageRunnable = new AndroidJavaRunnable (delegate() {
 						using (AndroidJavaClass appirate = new AndroidJavaClass ("com.sbstrm.appirater.Appirater")) 
 						{
 							appirate.CallStatic("changeLanguage", getBodyText(), getNoThanksText(), getRemindMeLaterText(), getRateTheAppText());
