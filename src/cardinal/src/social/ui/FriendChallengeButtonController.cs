@@ -152,12 +152,12 @@ namespace cardinal.src.social.ui
 			innerVersion++;
 		}
 
-		private void onReceivedFriendChallenge(FriendChallenge obj)
+		private void onReceivedFriendChallenge(FriendChallenge challenge)
 		{
 			markDirty();
 		}
 
-		private void onRejectedFriendChallenge(FriendChallenge obj)
+		private void onRejectedFriendChallenge(FriendChallenge challenge)
 		{
 			markDirty();
 		}
@@ -167,12 +167,12 @@ namespace cardinal.src.social.ui
 			markDirty();
 		}
 
-		private void onOutgoingChallengeChanged(FriendChallenge arg1, FriendChallengeResult arg2)
+		private void onOutgoingChallengeChanged(FriendChallenge challenge, FriendChallengeResult result)
 		{
 			markDirty();
 		}
 
-		private void onIncomingChallengeChanged(FriendChallenge arg1, FriendChallengeResult arg2)
+		private void onIncomingChallengeChanged(FriendChallenge challenge, FriendChallengeResult result)
 		{
 			markDirty();
 		}
