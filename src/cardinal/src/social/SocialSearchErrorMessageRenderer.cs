@@ -55,8 +55,7 @@ namespace cardinal.src.social
         /// </summary>
         public bool VerifyInputTextMinLength(string text, int minSearchLength)
         {
-            var trueOrFalse = (text.Length >= minSearchLength);
-            return trueOrFalse;
+            return (text.Length >= minSearchLength);
         }
     }
 }

@@ -72,8 +72,7 @@ namespace cardinal.src.match.renderManagement
         {
             get
             {
-                DataComposition data = this.provider.Data;
-                return data;
+                return this.provider.Data;
             }
         }
 

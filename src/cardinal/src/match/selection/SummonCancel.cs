@@ -93,8 +93,7 @@ namespace cardinal.src.match.selection {
 
 		#region Geometry
 		private EntityID getEntity() {
-			EntityID retval = this.selection.Buttons.AllowCancel ? this.selection.SourceID : null;
-			return retval;
+			return this.selection.Buttons.AllowCancel ? this.selection.SourceID : null;
 		}
 
 		private void updateRenderer(VisibilityConfiguration config) {
