@@ -73,8 +73,8 @@ namespace cardinal.src.ranked.SeasonTimer
             var rank = Model.Current;
             rankText.text = rank.RankToName();
 
-            var finder = Finder.FindOrThrow<RankSeasonProvider>();
-            var cardCount = finder.GetMonthlyRewardCountForRank(rank);
+            var seasonProvider = Finder.FindOrThrow<RankSeasonProvider>();
+            var cardCount = seasonProvider.GetMonthlyRewardCountForRank(rank);
             cardCountText.text = string.Format(L.LT("collection.monthlycard.cardsEarnedCounter"), cardCount);
 
             anim.SetInteger("CardInfo_CardCount", cardCount);
