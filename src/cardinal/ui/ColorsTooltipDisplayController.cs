@@ -39,7 +39,7 @@ namespace cardinal.ui {
 				if (this.clickDelegate != null) {
 					var entry = new EventTrigger.Entry();
 					entry.eventID = EventTriggerType.PointerClick;
-					entry.callback.AddListener((clickDelegateButton) => { this.clickDelegate.OnSubmit(null); } );
+					entry.callback.AddListener((eventData) => { this.clickDelegate.OnSubmit(null); } );
 					trigger.triggers.Add(entry);
 				}
 			}
