@@ -106,8 +106,8 @@ namespace solnerex.core.match.sequence
                 }
                 else
                 {
-                    var message1 = (StopSequence)message.Msg;
-                    if (message1.SequenceID != currentSequenceID)
+                    var stopMessage = (StopSequence)message.Msg;
+                    if (stopMessage.SequenceID != currentSequenceID)
                     {
                         error = new ErrorInfo
                         {
@@ -147,14 +147,14 @@ namespace solnerex.core.match.sequence
             }
             else if (message.Msg is StartSequence)
             {
-                var message1 = (StartSequence)message.Msg;
-                var sequence = new InProgressSequence(message1.SequenceID, message1.Name, message1.Attributes);
+                var startMessage = (StartSequence)message.Msg;
+                var sequence = new InProgressSequence(startMessage.SequenceID, startMessage.Name, startMessage.Attributes);
 
                 this.sequences.Push(sequence);
 
                 if (this.logging)
                 {
-                    UnityEngine.Debug.Log("Starting Sequence: " + message1.Name);
+                    UnityEngine.Debug.Log("Starting Sequence: " + startMessage.Name);
                 }
             }
             else if (inProgress != null)
