@@ -73,10 +73,10 @@ namespace solnerex.core.match.sequence.commands
         /// </summary>
         protected sealed override IEnumerator execute()
         {
-            IEnumerator context = executeSequence();
-            while (context.MoveNext())
+            IEnumerator enumerator = executeSequence();
+            while (enumerator.MoveNext())
             {
-                yield return context.Current;
+                yield return enumerator.Current;
             }
 
             // A first pass counts, so the name array below can be sized exactly.
