@@ -72,10 +72,10 @@ namespace zen.src.match.sequences.commands {
             var tokens = 0;
             var gifts = 0;
 
-            var block = sequence.GetEnumerator();
+            var enumerator = sequence.GetEnumerator();
             try {
-                while ( block.MoveNext() ) {
-                    var child = block.Current;
+                while ( enumerator.MoveNext() ) {
+                    var child = enumerator.Current;
 
                     if ( child is EntityMovedCommand ) {
                         var move = (EntityMovedCommand) child;
@@ -107,7 +107,7 @@ namespace zen.src.match.sequences.commands {
                     yield return new GainGiftEffectCommand(context.Owner.Parent, tile, gifts);
                 }
             } finally {
-                block.Dispose();
+                enumerator.Dispose();
             }
 
             foreach ( var a in produced ) {
