@@ -134,9 +134,9 @@ namespace zen.match.pile {
         /// </summary>
         Vector3 computeOffset(EntityComponent card, Vector3 itemSize, Vector3 gap3) {
             var cp = card.GetOne<WaterTileData>().Coordinates;
-            var core = new Vector3(cp.x, 0, cp.y);
-            return Vector3.Scale(itemSize, core)
-                 + Vector3.Scale(gap3, core);
+            var coords = new Vector3(cp.x, 0, cp.y);
+            return Vector3.Scale(itemSize, coords)
+                 + Vector3.Scale(gap3, coords);
         }
 
         public void SetCards(IVersionedList<EntityComponent> contents) {
