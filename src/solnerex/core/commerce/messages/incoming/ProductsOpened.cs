@@ -39,13 +39,13 @@ public static class ProductsOpenedUtil
     private static bool getBoolOrDefault(ProductsOpened message, string key, bool defaultValue)
     {
         var value = defaultValue;
-        object obj;
-        if(tryGetAdditionalData(message, key, out obj))
+        object rawValue;
+        if(tryGetAdditionalData(message, key, out rawValue))
         {
             // A value that is present but not a bool falls back to the default without any
             // warning.
-            if(obj is bool)
-                value = (bool)obj;
+            if(rawValue is bool)
+                value = (bool)rawValue;
         }
 
         return value;
