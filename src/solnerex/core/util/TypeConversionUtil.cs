@@ -82,7 +82,7 @@ namespace solnerex.core.util
 			var constructor = targetType.GetConstructor(new[] { sourceType });
 			return constructor == null
 				? null
-                : x => constructor.Invoke(new[] { x });
+				: x => constructor.Invoke(new[] { x });
 		}
 
 		private static bool HasConstructorConversion(Type sourceType, Type targetType)
@@ -131,7 +131,7 @@ namespace solnerex.core.util
 			}
 
 			return conversionMethod == null ?
-                 null : x => conversionMethod.Invoke(null, new[] { x });
+				null : x => conversionMethod.Invoke(null, new[] { x });
 		}
 
 		private static bool HasOperatorConversion(Type sourceType, Type targetType)

@@ -28,7 +28,7 @@ namespace cardinal.src.stories.data
 		{
 			if (Difficulty != difficulty)
 			{
-                Prefs.SelectedStoryDifficulty.Set(difficulty);
+				Prefs.SelectedStoryDifficulty.Set(difficulty);
 				markDirty();
 			}
 		}

@@ -52,17 +52,17 @@ namespace cardinal.src.social.provider.taldeno {
             // Each init step runs only if the previous validation finds no FatalError, so a failed
             // fetch stops the chain before OnInitialized fires. The friends list must load first
             // because the statuses and the request quota both read lastSeenFriends.
-            CommandUtil.Execute(this.initializeFriendsList()
-                .Validate(cmd => FatalError)
-                .ThenMaybe(this.initializeFriendStatuses())
-                .Validate<IFailable>(cmd => FatalError)
-                .ThenMaybe(this.initializeFriendRequestsList())
-                .Validate<IFailable>(cmd => FatalError)
-                .ThenMaybe(this.initializeBlockedList())
-                .Validate<IFailable>(cmd => FatalError)
-                .ThenMaybe(this.initializeRemainingSentFriendsRequest())
-                .Validate<IFailable>(cmd => FatalError)
-                .ThenMaybe(this.fireOnInitializedEvent()));
+            CommandUtil.Execute( this.initializeFriendsList()
+                .Validate( cmd => FatalError )
+                .ThenMaybe( this.initializeFriendStatuses() )
+                .Validate<IFailable>( cmd => FatalError )
+                .ThenMaybe( this.initializeFriendRequestsList() )
+                .Validate<IFailable>( cmd => FatalError )
+                .ThenMaybe( this.initializeBlockedList() )
+                .Validate<IFailable>( cmd => FatalError )
+                .ThenMaybe( this.initializeRemainingSentFriendsRequest() )
+                .Validate<IFailable>( cmd => FatalError )
+                .ThenMaybe( this.fireOnInitializedEvent() ) );
         }
 
         public ErrorInfo FatalError {

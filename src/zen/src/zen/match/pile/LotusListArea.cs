@@ -65,7 +65,7 @@ namespace zen.src.zen.match.pile {
 
                 // Centres the row: with max 3 the offsets are -1, 0 and 1 times step; with max 4
                 // they are -1.5, -0.5, 0.5 and 1.5.
-                vconfig.Transform = new LocalTransform((i - (max / 2f-0.5f)) * step, Vector3.one, Quaternion.identity).ToGlobal(transform);
+                vconfig.Transform = new LocalTransform((i - (max/2f-0.5f)) * step, Vector3.one, Quaternion.identity).ToGlobal(transform);
                 vconfig.Show = showCard;
 
                 i++;

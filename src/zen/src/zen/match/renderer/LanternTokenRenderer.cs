@@ -18,7 +18,7 @@ namespace zen.src.zen.match.renderer
 			// updates never spawn a second one.
 			if( transform.childCount == 0 )
 			{
-				GameObject lanternSparks = Instantiate(prefabs[(int)model.Color]);
+				GameObject lanternSparks = Instantiate( prefabs[(int)model.Color] );
 				lanternSparks.transform.parent = transform;
 				lanternSparks.transform.localPosition = Vector3.zero;
 				lanternSparks.transform.localRotation = Quaternion.identity;
