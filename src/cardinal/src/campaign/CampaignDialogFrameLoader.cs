@@ -48,8 +48,8 @@ namespace cardinal.src.campaign
                     name = string.Empty;
                     text = dialog;
                 }
-                // lineNumber is 1-based here, so the first kept line of the fourth counted chapter gets
-                // "ch04_001".
+                // lineNumber is 1-based here, so the first kept line of the fourth counted chapter
+                // gets "ch04_001".
                 string voHandle = getVOLine(scenario, lineNumber);
                 CampaignDialogFrameModel item = new CampaignDialogFrameModel(name, text, voHandle);
                 list.Add(item);
