@@ -267,8 +267,9 @@ namespace offlineChallenges
                 foreach (string challenge in towerChallenges)
                 {
                     string[] split = challenge.Split(':', ',');
-                    if (ChallengesByID.ContainsKey(int.Parse(split[0])))
-                        ChallengesByID[int.Parse(split[0])].Load(int.Parse(split[1]), int.Parse(split[2]), int.Parse(split[3]));
+                    ChallengeDefinition stored;
+                    if (ChallengesByID.TryGetValue(int.Parse(split[0]), out stored))
+                        stored.Load(int.Parse(split[1]), int.Parse(split[2]), int.Parse(split[3]));
                 }
             }
 

@@ -53,8 +53,8 @@ public class PersistedEffects : RenderRequester
 	}
 	
 	/// <summary>
-	/// Only marks the first matching entry not already being removed; the instance is signalled and pruned during the next
-	/// render update, not here.
+	/// Only marks the first matching entry not already being removed; the instance is signalled
+	/// and pruned during the next render update, not here.
 	/// </summary>
 	public void Remove(DataComposition entity, PersistedEffect effect)
 	{
@@ -64,7 +64,7 @@ public class PersistedEffects : RenderRequester
 		foreach(PersistedEffectsInfo i in renderers)
 		{
 			// Matches on the prefab passed to Add, not on the instance.
-			if(i.Entity == entity && i.Prefab == effect && !signalled.Contains(i) && !removing.Contains(i))
+			if(i.Entity == entity && i.Prefab == effect && !leaving(i))
 			{
 				info = i;
 				break;
@@ -100,7 +100,7 @@ public class PersistedEffects : RenderRequester
 		// if it isn't then add it to the removal list
 		foreach(PersistedEffectsInfo info in renderers)
 		{
-			if(!cards.ContainsKey(info.Entity) && !signalled.Contains(info) && !removing.Contains(info))
+			if(!cards.ContainsKey(info.Entity) && !leaving(info))
 			{
 				// Remove only adds to the removing list, so the renderers list is not modified
 				// while it is being iterated.
@@ -121,6 +121,13 @@ public class PersistedEffects : RenderRequester
 		// several frames if SignalDestroy animates first.
 		renderers.RemoveAll(destroyed);
 		signalled.RemoveWhere(destroyed);
+	}
+	/// <summary>
+	/// True once the entry is marked for removal or already signalled to destroy itself.
+	/// </summary>
+	private bool leaving(PersistedEffectsInfo info)
+	{
+		return signalled.Contains(info) || removing.Contains(info);
 	}
 	private bool destroyed(PersistedEffectsInfo info)
 	{

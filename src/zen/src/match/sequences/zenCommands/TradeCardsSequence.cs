@@ -64,35 +64,35 @@ namespace zen.src.match.sequences.zenCommands
 						if (data.Entities.Player1.LanternsBlack.EntityID == command.DestinationID)
 						{
 							// Each lantern of a color adds one to that color's count for this trade.
-							colors[Colors.Black] = colors.ContainsKey (Colors.Black) ? colors[Colors.Black] + 1 : 1;
+							countLantern (colors, Colors.Black);
 						}
 						else if (data.Entities.Player1.LanternsBlue.EntityID == command.DestinationID)
 						{
-							colors[Colors.Blue] = colors.ContainsKey (Colors.Blue) ? colors[Colors.Blue] + 1 : 1;
+							countLantern (colors, Colors.Blue);
 						}
 						else if (data.Entities.Player1.LanternsGreen.EntityID == command.DestinationID)
 						{
-							colors[Colors.Green] = colors.ContainsKey (Colors.Green) ? colors[Colors.Green] + 1 : 1;
+							countLantern (colors, Colors.Green);
 						}
 						else if (data.Entities.Player1.LanternsOrange.EntityID == command.DestinationID)
 						{
-							colors[Colors.Orange] = colors.ContainsKey (Colors.Orange) ? colors[Colors.Orange] + 1 : 1;
+							countLantern (colors, Colors.Orange);
 						}
 						else if (data.Entities.Player1.LanternsPurple.EntityID == command.DestinationID)
 						{
-							colors[Colors.Purple] = colors.ContainsKey (Colors.Purple) ? colors[Colors.Purple] + 1 : 1;
+							countLantern (colors, Colors.Purple);
 						}
 						else if (data.Entities.Player1.LanternsRed.EntityID == command.DestinationID)
 						{
-							colors[Colors.Red] = colors.ContainsKey (Colors.Red) ? colors[Colors.Red] + 1 : 1;
+							countLantern (colors, Colors.Red);
 						}
 						else if (data.Entities.Player1.LanternsWhite.EntityID == command.DestinationID)
 						{
-							colors[Colors.White] = colors.ContainsKey (Colors.White) ? colors[Colors.White] + 1 : 1;
+							countLantern (colors, Colors.White);
 						}
 						else if (data.Entities.Player1.LanternsWild.EntityID == command.DestinationID)
 						{
-							colors[Colors.Rainbow] = colors.ContainsKey (Colors.Rainbow) ? colors[Colors.Rainbow] + 1 : 1;
+							countLantern (colors, Colors.Rainbow);
 						}
 					}
 				}
@@ -129,6 +129,16 @@ namespace zen.src.match.sequences.zenCommands
 			}
 			provider.bankShown = false;
 			yield break;
+		}
+
+		/// <summary>
+		/// Adds one lantern of the color to this trade's count.
+		/// </summary>
+		private static void countLantern (Dictionary<Colors, int> colors, Colors color)
+		{
+			int count;
+			colors.TryGetValue (color, out count);
+			colors[color] = count + 1;
 		}
 	}
 }
