@@ -398,6 +398,10 @@ namespace Game.Tests
                         {
                             steps.Enqueue(prompt.SkipClicked);
                         }
+                        // In the pavilion's stage the hand's tiles lose their platforms, so the
+                        // tile placed can take one before the tiles run out.
+                        if (choice is TilePlacementNode && asked == stage && stage == rules.Length)
+                            arrange(human.Hand.Children.Select(tile => new ChangeAttribute<bool?>(ZenAttributes.HasPlatform, false).Targeting(tile)).ToArray());
                         return false;
                     }, 30000));
                 }
