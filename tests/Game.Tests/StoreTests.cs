@@ -400,6 +400,26 @@ namespace Game.Tests
             Assert.Equal("shiny", reward.ContentFlavor);
         }
 
+        // A container's drop variant reaches its animators, a hidden one that has not yet woken
+        // as well once it is shown.
+        [Fact]
+        public void AContainersDropVariantReachesAnAnimatorShownLater()
+        {
+            var container = new GameObject("container").AddComponent<RandomDrop>();
+            var hidden = new GameObject("drop");
+            hidden.SetActive(false);
+            hidden.transform.SetParent(container.transform, false);
+            hidden.AddComponent<Animator>();
+            hidden.AddComponent<RewardContainerAnimator>();
+            var animator = hidden.AddComponent<RandomDropAnimator>();
+
+            container.SetDropInt(2);
+            hidden.SetActive(true);
+            PlayerLoop.Frame();
+
+            Assert.Equal(2, animator.DropInt);
+        }
+
         // A single card's price tier follows its rarity and whether it is premium; a card without
         // a rarity has none.
         [Fact]

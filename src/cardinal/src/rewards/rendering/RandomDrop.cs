@@ -4,8 +4,8 @@ using UnityEngine;
 namespace cardinal.src.rewards.rendering
 {
     /// <summary>
-    /// Picks one of Count drop variants and pushes the index to every child animator, including
-    /// inactive ones.
+    /// Picks one of Count drop variants and pushes the index to every active child animator; an
+    /// inactive one may not have woken yet and takes the index in its Start when shown.
     /// </summary>
     public class RandomDrop : MonoBehaviour
     {
@@ -30,7 +30,7 @@ namespace cardinal.src.rewards.rendering
                 throw new IndexOutOfRangeException();
             }
             dropInt = value;
-            RandomDropAnimator[] anims = GetComponentsInChildren<RandomDropAnimator>(true);
+            RandomDropAnimator[] anims = GetComponentsInChildren<RandomDropAnimator>();
             foreach (RandomDropAnimator anim in anims)
             {
                 anim.DropInt = value;
