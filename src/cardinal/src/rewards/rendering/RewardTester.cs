@@ -464,17 +464,16 @@ namespace cardinal.src.rewards.rendering
         }
 
         /// <summary>
-        /// Built once and cached. useTestingProducts carries over between archetypes: it is only
-        /// recomputed on a deck or campaign, so the last one seen decides whether later products of
-        /// any type are kept.
+        /// Built once and cached. Every product is kept except decks and campaigns whose name
+        /// contains "product.".
         /// </summary>
         private void assertProducts()
         {
             if (productsByType.Count == 0)
             {
-                bool useTestingProducts = true;
                 foreach (var arch in archetypes.All)
                 {
+                    bool useTestingProducts = true;
                     HydraProductData productData;
                     if (arch.Value.TryGetOne(out productData))
                     {
@@ -486,8 +485,7 @@ namespace cardinal.src.rewards.rendering
                         if (productData.ProductType == hydra.enums.ProductTypes.Decks
                             || productData.ProductType == hydra.enums.ProductTypes.Campaigns)
                         {
-                            // Decks and campaigns whose name contains "product." switch collection
-                            // off until another deck or campaign switches it back on.
+                            // Decks and campaigns whose name contains "product." are left out.
                             useTestingProducts = !arch.Value.GetOne<solnerex.core.data.composition.NameLookup>().Name.Contains("product.");
                         }
 
