@@ -14,18 +14,17 @@ namespace cardinal.src.store
         Browser webBrowser = null;
         protected override void modelChanged()
         {
+            GetComponent<RawImage>().color = Color.black; //calling this as a safeguard against flickering on desktop login.
             // On mobile no page loads, so PageLoaded is not changed and the image stays black.
             if (!Application.isMobilePlatform)
             {
+                // Reset before the load starts, since WhenReady may call back at once when the
+                // browser is already ready; loadFinished then sets it to true.
+                model.PageLoaded = false;
                 webBrowser = GetComponent<Browser>();
                 webBrowser.LoadURL(model.URL, true);
                 webBrowser.WhenReady(loadFinished);
-
-                // Reset after the load has started; WhenReady is expected to call back later, and
-                // loadFinished then sets it to true.
-                model.PageLoaded = false;
             }
-            GetComponent<RawImage>().color = Color.black; //calling this as a safeguard against flickering on desktop login.
         }
 
         private void loadFinished()
