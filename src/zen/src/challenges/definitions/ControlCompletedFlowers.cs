@@ -5,7 +5,7 @@ using zen.src.challenges.events;
 namespace zen.src.challenges.definitions
 {
 	/// <summary>
-	/// Scores completed flowers you control.
+	/// Scores completed flowers of the configured petal count that you control.
 	/// </summary>
 	public class ControlCompletedFlowers : ChallengeDefinition
 	{
@@ -19,7 +19,7 @@ namespace zen.src.challenges.definitions
 		protected override int scoreEvent (OfflineChallenges.Event evt)
 		{
 			FlowerCompleted completedEvent = evt as FlowerCompleted;
-			if (completedEvent != null && completedEvent.youControlled) {
+			if (completedEvent != null && completedEvent.youControlled && completedEvent.numberOfPetals == numberOfPetals) {
 				return 1;
 			}
 			return 0;
