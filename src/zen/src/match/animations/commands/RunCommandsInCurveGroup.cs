@@ -129,13 +129,10 @@ namespace zen.src.match.animations.commands {
 			// during command
 			foreach (Command command in innerCommands)
             {
-				// Only AttributesResetCommand is delayed. It is never yielded itself; only the
-				// waits around it run.
+				// Only AttributesResetCommand is delayed. It runs between the waits around it.
 				if (shouldDelay(command)) {
 					yield return new WaitForPointsInTime(EntityEvents.Types.PicturePerspective, this);
-					if (!(command is AttributesResetCommand)) {
-						yield return command;
-					}
+					yield return command;
 
 					// The wait runs to 1.2 on ClearDiorama's progress scale, which goes past the 1
 					// used for the end state above.
