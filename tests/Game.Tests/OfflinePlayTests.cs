@@ -564,6 +564,17 @@ namespace Game.Tests
             });
         }
 
+        // An attribute removed from an entity with no archetype is gone: read by its key it has
+        // no value, and the entity's attributes listed no longer hold it.
+        [Fact]
+        public void AnAttributeRemovedFromOfflineAttributesIsNeitherReadNorListed()
+        {
+            var attributes = new OfflineAttributes(null).Has(ZenAttributes.GiftTokens, 3);
+            attributes.RemoveAttribute(ZenAttributes.GiftTokens);
+            Assert.Null(attributes.GetAttribute(ZenAttributes.GiftTokens).Value);
+            Assert.DoesNotContain(attributes, attribute => attribute.Value != null);
+        }
+
         // The drawn rules at their costs: none is offered while its two gift tokens can't be paid
         // (favor to honor, rotating a tile, the emperor's exchange and sets, the end of the turn's
         // dedication). With two, the emperor's exchange of two lanterns that favor can't pay is

@@ -86,6 +86,7 @@ namespace offlinePlay.offlineEntities
         public void RemoveAttribute<T>(AttributeDefinition<T> attribute)
         {
             actualAttributes.Remove(attribute.Key);
+            attributes.ClearAttribute(attribute);
         }
 
         /// <summary>
