@@ -239,6 +239,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACampaignsRewardDeckIsGrantedOnceALoadedDeckShadowsIt()
+        {
+            var decks = new GameObject("session").AddComponent<Decks>();
+            decks.SetSource(new DeckList());
+            var scenario = new MutableAttributes(null);
+            scenario.SetAttribute(hydra.attributes.HydraAttributes.HydraMandatoryDeck.Factory(new DeckID(Guid.NewGuid())));
+            var rewardDeck = scenario.GetAttribute(hydra.attributes.HydraAttributes.HydraMandatoryDeck);
+            var reward = new cardinal.campaign.data.CampaignDeckReward(null, rewardDeck, decks);
+            Assert.False(reward.DeckAlreadyGranted);
+
+            var attributes = new MutableAttributes(null);
+            attributes.SetAttribute(hydra.attributes.HydraAttributes.ShadowFor.Factory(rewardDeck.Value));
+            var copy = decks.Create(new SerializableDeck { DeckID = new DeckID(Guid.NewGuid()), Name = "Copy", Attributes = attributes, Piles = new Dictionary<string, ArchetypeID[]>() });
+            copy.Composition.Add(new CampaignDeckData(copy));
+            Assert.True(reward.DeckAlreadyGranted);
+        }
+
+        [Fact]
         public void TheCollectionFillsFromTheServersCountsAndShowsThem()
         {
             ReflectionTypeInitializer.Initialize();

@@ -29,8 +29,8 @@ namespace cardinal.campaign.data
                 }
                 
                 bool canRewardDeck = true;
-                // The result is true when no deck is a shadow of the reward deck, so the name
-                // reads against this value.
+                // The deck can still be rewarded while no deck is a shadow of the reward deck; it
+                // was granted once one is.
                 foreach (var kvp in decks.All)
                 {
                     var deckToCheck = kvp.Value;
@@ -43,7 +43,7 @@ namespace cardinal.campaign.data
                     }
                 }
 
-                return canRewardDeck;
+                return !canRewardDeck;
             }
         }
     }
