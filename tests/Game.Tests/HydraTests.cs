@@ -166,6 +166,25 @@ namespace Game.Tests
             Assert.Equal("deckbuilder.ui.deckmax.default.body", failure.Key);
         }
 
+        // An entity's name follows its name attribute when its stats stay the same.
+        [Fact]
+        public void AnEntitysNameFollowsARenameThatLeavesItsStats()
+        {
+            PlayerLoop.Reset();
+            new GameObject("session").AddComponent<Archetypes>().SetSource(new Source());
+            var attributes = new MutableAttributes(HydraAttributes.Definitions);
+            ReadOnlyAttributes read = attributes;
+            attributes.GetAttribute(HydraAttributes.Name).Value = new LocalizableText("wolf");
+            var name = new EntityNameLookup(read);
+            new DataComposition(new DataComponent[] { name, new cardinal.src.data.HydraEntityKeywordData(read) });
+            Assert.Equal("wolf", name.Name);
+
+            ulong version = name.Version;
+            attributes.GetAttribute(HydraAttributes.Name).Value = new LocalizableText("direwolf");
+            Assert.True(name.Version > version);
+            Assert.Equal("direwolf", name.Name);
+        }
+
         class Owned : solnerex.core.collection.ICollectionSource
         {
             public readonly Dictionary<ArchetypeID, solnerex.core.collection.CardCount> counts = new Dictionary<ArchetypeID, solnerex.core.collection.CardCount>();

@@ -82,9 +82,10 @@ namespace cardinal.data
             }
 
             var currentStatsVersion = statsVersion;
-            // Markup is worked out again only when a stat, suppression, in-play or keyword version
-            // changes; otherwise the cached name and markup are returned.
-            if (currentStatsVersion != lastStatsVersion)
+            // Name and markup are worked out again only when the base name or a stat,
+            // suppression, in-play or keyword version changes; otherwise the cached name and
+            // markup are returned.
+            if (currentStatsVersion != lastStatsVersion || displayName != baseName)
             {
                 lastStatsVersion = currentStatsVersion;
                 displayName = baseName;
