@@ -82,13 +82,13 @@ namespace hydra.match.commands.sequences
 
         private void getPresentArea (EntityComponent entity, HydraMatchData match, out MatchCurves.EndPoint point, out CardPresentArea area)
         {
-            // Both branches pick player 1's right present area and endpoint.
+            // The controlling player's right present area and endpoint.
             if (entity.GetOne<ControllingPlayerData> ().ControlledByPlayer1) {
                 area = match.Player1PresentRight;
                 point = MatchCurves.EndPoint.Player1PresentRight;
             } else {
-                area = match.Player1PresentRight;
-                point = MatchCurves.EndPoint.Player1PresentRight;
+                area = match.Player2PresentRight;
+                point = MatchCurves.EndPoint.Player2PresentRight;
             }
         }
         
