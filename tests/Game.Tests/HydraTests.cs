@@ -574,17 +574,20 @@ namespace Game.Tests
             Assert.Equal("player2DeathEffect", Assert.Single(played).name);
         }
 
-        // A present sequence shows the card introduced in it in the present area until the reset
-        // that follows, then takes it back; the steps between run while it is shown.
-        [Fact]
-        public void APresentSequenceShowsItsIntroducedCardUntilItsReset()
+        // A present sequence shows the card introduced in it in its controlling player's present
+        // area until the reset that follows, then takes it back; the steps between run while it
+        // is shown.
+        [Theory]
+        [InlineData("p1")]
+        [InlineData("p2")]
+        public void APresentSequenceShowsItsIntroducedCardUntilItsReset(string controller)
         {
             var managers = matchManagers();
             managers.AddComponent<Configurations>();
             var match = new GameObject("match").AddComponent<HydraMatchData>();
-            var hand = entity("hand1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand",
+            var hand = entity("hand", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand",
                 entity("card", "me", "com.sylevia.hydra.rules.entities.HydraCard", null));
-            ((MutableAttributes)hand.Attributes).SetAttribute(HydraAttributes.HydraControllingPlayer.Factory(new EntityID(Id("p1"))));
+            ((MutableAttributes)hand.Attributes).SetAttribute(HydraAttributes.HydraControllingPlayer.Factory(new EntityID(Id(controller))));
             match.Configure(new SerializedGameState
             {
                 PlayerAccounts = new[] { new AccountID(Id("them")), new AccountID(Id("me")) },
@@ -602,14 +605,19 @@ namespace Game.Tests
             var farm = curves.AddComponent<cardinal.src.prefabs.KabbageFarm>();
             typeof(cardinal.src.prefabs.KabbageFarm).GetField("kabbages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .SetValue(farm, new cardinal.src.prefabs.KabbageLookup());
-            var area = new GameObject("present").AddComponent<CardPresentArea>();
-            typeof(CardPresentArea).GetField("area", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(area, CardPresentArea.Area.Player1Right);
+            var areaField = typeof(CardPresentArea).GetField("area", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var mine = new GameObject("mine").AddComponent<CardPresentArea>();
+            areaField.SetValue(mine, CardPresentArea.Area.Player1Right);
+            var theirs = new GameObject("theirs").AddComponent<CardPresentArea>();
+            areaField.SetValue(theirs, CardPresentArea.Area.Player2Right);
+            var area = controller == "p1" ? mine : theirs;
+            var other = controller == "p1" ? theirs : mine;
             PlayerLoop.Frame();
 
             var card = new EntityID(Id("card"));
             var intro = new solnerex.core.match.commands.messageCommands.EntityIntroducedCommand(new EntityIntroduced { EntityID = card, EntityName = "card", AttributeMap = new MutableAttributes(HydraAttributes.Definitions) });
-            solnerex.core.data.composition.DataComposition shown = null;
-            var look = new AtomicAction(() => shown = area.Card);
+            solnerex.core.data.composition.DataComposition shown = null, shownInOther = null;
+            var look = new AtomicAction(() => { shown = area.Card; shownInOther = other.Card; });
             var reset = new solnerex.core.match.commands.messageCommands.AttributesResetCommand(new AttributesReset { EntityID = card });
             solnerex.core.match.sequence.commands.ISequenceToCommandFactory sequences = new hydra.match.delorean.HydraSequenceCommands();
             var command = sequences.Create(new solnerex.core.match.sequence.SequenceID(Id("seq")), "Present", null, new List<Command> { intro, look, reset }, true);
@@ -618,64 +626,8 @@ namespace Game.Tests
 
             Assert.True(PlayerLoop.RunUntil(() => command.Completed, 2000));
             Assert.Same(match.Entities.All[card].Composition, shown);
+            Assert.Null(shownInOther);
             Assert.Null(area.Card);
-        }
-
-        // The opponent's card is shown in the opponent's present area, not the player's.
-        [Fact]
-        public void APresentSequenceShowsTheOpponentsCardInTheirPresentArea()
-        {
-            var managers = matchManagers();
-            managers.AddComponent<Configurations>();
-            var match = new GameObject("match").AddComponent<HydraMatchData>();
-            var hand = entity("hand2", "them", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand",
-                entity("card", "them", "com.sylevia.hydra.rules.entities.HydraCard", null));
-            ((MutableAttributes)hand.Attributes).SetAttribute(HydraAttributes.HydraControllingPlayer.Factory(new EntityID(Id("p2"))));
-            match.Configure(new SerializedGameState
-            {
-                PlayerAccounts = new[] { new AccountID(Id("them")), new AccountID(Id("me")) },
-                Entities = entity("mat", null, "com.sylevia.hydra.rules.entities.HydraPlayMat", null,
-                    entity("p1", "me", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null,
-                        entity("deck1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "deck"),
-                        entity("discard1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "discard"),
-                        entity("hand1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "hand"),
-                        entity("lane1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "fieldLane"),
-                        entity("lane2", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "shadowLane"),
-                        entity("prophecy1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "prophecyPile"),
-                        entity("left1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "leftEnchantmentArea"),
-                        entity("right1", "me", "com.sylevia.hydra.rules.entities.HydraPlayArea", "rightEnchantmentArea")),
-                    entity("p2", "them", "com.sylevia.hydra.rules.entities.HydraPlayerEntity", null,
-                        entity("deck2", "them", "com.sylevia.hydra.rules.entities.HydraPlayArea", "deck"),
-                        entity("discard2", "them", "com.sylevia.hydra.rules.entities.HydraPlayArea", "discard"),
-                        hand))
-            }, new AccountID(Id("me")));
-            var curves = new GameObject("curves");
-            curves.AddComponent<CardAnimations>().Default = new AnimationClip { name = "default", length = 0.5f };
-            curves.AddComponent<MatchCurves>();
-            curves.AddComponent<MoveAnimations>();
-            var farm = curves.AddComponent<cardinal.src.prefabs.KabbageFarm>();
-            typeof(cardinal.src.prefabs.KabbageFarm).GetField("kabbages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .SetValue(farm, new cardinal.src.prefabs.KabbageLookup());
-            var areaField = typeof(CardPresentArea).GetField("area", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            var mine = new GameObject("mine").AddComponent<CardPresentArea>();
-            areaField.SetValue(mine, CardPresentArea.Area.Player1Right);
-            var theirs = new GameObject("theirs").AddComponent<CardPresentArea>();
-            areaField.SetValue(theirs, CardPresentArea.Area.Player2Right);
-            PlayerLoop.Frame();
-
-            var card = new EntityID(Id("card"));
-            var intro = new solnerex.core.match.commands.messageCommands.EntityIntroducedCommand(new EntityIntroduced { EntityID = card, EntityName = "card", AttributeMap = new MutableAttributes(HydraAttributes.Definitions) });
-            solnerex.core.data.composition.DataComposition shown = null, shownInMine = null;
-            var look = new AtomicAction(() => { shown = theirs.Card; shownInMine = mine.Card; });
-            var reset = new solnerex.core.match.commands.messageCommands.AttributesResetCommand(new AttributesReset { EntityID = card });
-            solnerex.core.match.sequence.commands.ISequenceToCommandFactory sequences = new hydra.match.delorean.HydraSequenceCommands();
-            var command = sequences.Create(new solnerex.core.match.sequence.SequenceID(Id("seq")), "Present", null, new List<Command> { intro, look, reset }, true);
-            command.Execute();
-
-            Assert.True(PlayerLoop.RunUntil(() => command.Completed, 2000));
-            Assert.Same(match.Entities.All[card].Composition, shown);
-            Assert.Null(shownInMine);
-            Assert.Null(theirs.Card);
         }
     }
 }
