@@ -35,8 +35,8 @@ namespace cardinal
 
             TextLocalization.CurrentLocale = locale;
 
-            // debugMode switches off the current localizer while the database loads.
-            L.Localizer.Disabled = debugMode;
+            // debugMode switches off the database, which becomes the localizer once it has loaded.
+            db.Disabled = debugMode;
             L.Localizer.Clear();
 
             // The database replaces the localizer only after it reports it is initialized.

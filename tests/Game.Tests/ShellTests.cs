@@ -95,6 +95,39 @@ namespace Game.Tests
             }
         }
 
+        // Debug mode shows each text's key in place of its string.
+        [Fact]
+        public void InDebugModeTheKeysShowInPlaceOfTheStrings()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "shell-tests-" + Guid.NewGuid());
+            string previous = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir);
+            var localizer = L.Localizer;
+            try
+            {
+                var go = new GameObject("localization");
+                go.AddComponent<CommandExecutor>();
+                var session = go.AddComponent<SessionProvider>();
+                go.AddComponent<LocalizationDB>();
+                go.AddComponent<SqliteLocaleRepository>();
+                var provider = go.AddComponent<LocalizationProvider>();
+                PlayerLoop.Frame();
+
+                Assert.True(run(new cardinal.InitLocalization(TextLocalization.Locale.en_US, true)));
+                provider.Request();
+                receive(session, "en_US", "login.title", "Welcome");
+                Assert.True(provider.Initialized);
+                Assert.Equal("login.title", L.LT("login.title"));
+            }
+            finally
+            {
+                L.Localizer = localizer;
+                PlayerLoop.Reset();
+                Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", previous);
+                Directory.Delete(dir, true);
+            }
+        }
+
         // The options menu saves the chosen language; the next start reads it back.
         [Fact]
         public void AChosenLanguageIsSavedAndReadBackAtTheNextStart()

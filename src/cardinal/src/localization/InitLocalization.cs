@@ -45,8 +45,8 @@ namespace cardinal.src.localization
 
 			TextLocalization.CurrentLocale = locale;
 			
-			// In debug mode the localizer is disabled.
-			L.Localizer.Disabled = debugMode;
+			// In debug mode the database, which replaces the localizer below, is disabled.
+			localizationDB.Disabled = debugMode;
 			
 			// Clears the old localizer before replacing it, so none of its strings stay behind.
 			L.Localizer.Clear();
