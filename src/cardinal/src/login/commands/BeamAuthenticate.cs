@@ -61,8 +61,8 @@ namespace cardinal.src.login.commands {
 		/// </summary>
 		public bool Success {
 			get {
-				// Error is only assigned on failure paths, so reading Success after a successful
-				// run depends on Error having been set elsewhere.
+				// Error is only assigned on failure paths; left unassigned it is the default
+				// ErrorInfo, code 0, a success.
 				return this.Error.Succeeded;
 			}
 		}
@@ -102,6 +102,8 @@ namespace cardinal.src.login.commands {
 						Error = new ErrorInfo(){ Code = 1400020, Exception = cmd.Exception};
 					} else if(this.session.Authentication.Error != null){
 						Error = (ErrorInfo)AuthenticationErrorCodes.Get_HYDRA_AUTH_SERVER_ERROR(this.session.Authentication.Error);
+					} else {
+						Error = (ErrorInfo)AuthenticationErrorCodes.Get_BEAM_AUTH_FAILED(this.session.Authentication.Failure);
 					}
 				}
 				
