@@ -346,7 +346,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFriendComingOnlineIsAnnouncedOnceASessionAndJoinsTheFriendsList()
+        public void AFriendComingOnlineIsAnnouncedAtEachSignInAndJoinsTheFriendsList()
         {
             new GameObject("social").AddComponent<cardinal.src.social.FriendsListsViewModel>();
             var alert = new GameObject("alert").AddComponent<cardinal.src.social.DisplaySocialNotification>();
@@ -372,14 +372,19 @@ namespace Game.Tests
             injector.OnFriendStatusChanged(rook);
             Assert.False(string.IsNullOrEmpty(label.text));
 
-            // Offline and back again in the same session: no second alert.
+            // Idle is still online: no second alert.
             label.text = "";
             alert.Event_DisplayFinished();
+            rook.CurrentPresenceStatus = cardinal.src.social.data.Friend.FriendPresenceStatus.Idle;
+            injector.OnFriendStatusChanged(rook);
+            Assert.Equal("", label.text);
+
+            // Offline and back again: the new sign-in is announced.
             rook.CurrentPresenceStatus = cardinal.src.social.data.Friend.FriendPresenceStatus.Offline;
             injector.OnFriendStatusChanged(rook);
             rook.CurrentPresenceStatus = cardinal.src.social.data.Friend.FriendPresenceStatus.Online;
             injector.OnFriendStatusChanged(rook);
-            Assert.Equal("", label.text);
+            Assert.False(string.IsNullOrEmpty(label.text));
         }
 
         [Fact]

@@ -96,14 +96,14 @@ namespace cardinal.src.social
 
 		public void OnFriendStatusChanged(Friend friend)
 		{
-			// The alert fires only on an offline-to-online transition; the cache is written only
-			// here, so an offline status is never stored back.
+			// The alert fires only on an offline-to-online transition; every status is cached, so
+			// each sign-in after an offline one alerts again.
 			if (friend.IsOnline && !wasFriendLastSeenAsOnline(friend))
 			{
 				string onlineStatusString = string.Format(L.LT("social.friendonlinealert.label"), friend.Username);
 				displaySocialNotification.QueueNotification(onlineStatusString, 1.0f);
-				cacheFriendIsOnlineStatus(friend);
 			}
+			cacheFriendIsOnlineStatus(friend);
 		
 			// Rather then trying to look through all loaded pages and change the status on the friend in the list, just reload the top of the list.
 			// List manager sees that this is dirty and will reload everything instead.
