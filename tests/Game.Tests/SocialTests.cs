@@ -131,6 +131,40 @@ namespace Game.Tests
             Assert.Equal("InStore", presence.presence_id);
         }
 
+        // A long friends list scrolled to its middle: the rows kept and the paddings that stand in
+        // for the rest take the whole list's height, and the first row kept sits just below the
+        // top padding, where the layout puts it.
+        [Fact]
+        public void AScrolledFriendsListKeepsTheWholeListsHeight()
+        {
+            new GameObject("watchdog").AddComponent<MemoryWatchdog>();
+            var pane = new GameObject("pane");
+            pane.AddComponent<SubscriptionProvider>().Data = new solnerex.core.data.composition.DataComposition(new FriendsList(
+                Enumerable.Range(0, 10).Select(i => new Friend(new cardinal.account.BEAMID(Guid.NewGuid()), "friend" + i, Friend.FriendPresenceStatus.Online))));
+            var row = new GameObject("row");
+            row.AddComponent<UnityEngine.UI.LayoutElement>().minHeight = 80;
+            var body = new GameObject("body").AddComponent<RectTransform>();
+            var layout = body.gameObject.AddComponent<UnityEngine.UI.VerticalLayoutGroup>();
+            layout.spacing = 10;
+            var scrollbar = new GameObject("scrollbar").AddComponent<UnityEngine.UI.Scrollbar>();
+            scrollbar.value = 0.5f;
+            var list = new GameObject("list");
+            list.transform.SetParent(pane.transform);
+            var monitor = list.AddComponent<FriendsListRenderUpdater>();
+            var fields = new Dictionary<string, object> { { "linePrototype", row.AddComponent<SubscriptionProvider>() }, { "scrollbar", scrollbar },
+                { "viewport", new GameObject("viewport").AddComponent<RectTransform>() }, { "body", body }, { "alert", new GameObject("alert").AddComponent<UnityEngine.UI.Image>() },
+                { "documentLayoutGroup", layout }, { "toggle", new GameObject("toggle").AddComponent<UnityEngine.UI.Toggle>() }, { "spinner", new GameObject("spinner").AddComponent<CanvasGroup>() } };
+            foreach (var field in fields)
+                typeof(SocialPaneScrollMonitor<Friend, FriendsList>).GetField(field.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(monitor, field.Value);
+            ((CanvasGroup)fields["spinner"]).alpha = 0f;
+            PlayerLoop.Frame();
+
+            var rows = body.GetComponentsInChildren<SubscriptionProvider>();
+            Assert.InRange(rows.Length, 2, 9);
+            Assert.Equal(10 * 80 + 9 * 10, layout.padding.top + rows.Length * 80 + (rows.Length - 1) * 10 + layout.padding.bottom);
+            Assert.Equal(-(layout.padding.top + 40f), rows[0].transform.localPosition.y);
+        }
+
         [Fact]
         public void ABlockedPlayerIsListedAsBlockedAndTheirFriendRequestIsDropped()
         {

@@ -291,7 +291,7 @@ namespace cardinal.src.social
         }
 
         /// <summary>
-        /// Padding equals the height of the rows not rendered plus the spacing between them, so the
+        /// Padding equals the height of the rows not rendered plus one spacing for each, so the
         /// scroll range matches the full list.
         /// </summary>
         private void UpdateScrollPadding(int firstActive, int lastActive)
@@ -303,22 +303,15 @@ namespace cardinal.src.social
             {
                 top += renderData[i].minHeight;
 
-                // No spacing is added after the last hidden row above, because the layout group
-                // already puts spacing before the first rendered row.
-                if (i < firstActive - 1)
-                {
-                    top += documentLayoutGroup.spacing;
-                }
+                // The layout group puts spacing only between rendered rows, not beside the
+                // padding, so each hidden row brings its own.
+                top += documentLayoutGroup.spacing;
             }
 
             for (int i = lastActive + 1; i < renderData.Count; ++i)
             {
                 bottom += renderData[i].minHeight;
-
-                if (i < renderData.Count - 1)
-                {
-                    bottom += documentLayoutGroup.spacing;
-                }
+                bottom += documentLayoutGroup.spacing;
             }
 
             // Padding is an int, so fractional heights are truncated.
