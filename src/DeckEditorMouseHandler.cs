@@ -108,6 +108,10 @@ public class DeckEditorMouseHandler : Subscriber<DeckEditorMode>, IDragSource
       if (cardInfo.Allowed)
       {
         var from = GameObjectUtil.GetComponentInVisualAncestry<ArchetypeStackCardRenderer>(evt.Press.Down.Hit.Value.Transforms);
+        if (from == null)
+        {
+          return;
+        }
         var src = from.Model.GetOne<ArchetypeSourceData>().Source;
         if (src == ArchetypeSourceData.Sources.Collection)
         {

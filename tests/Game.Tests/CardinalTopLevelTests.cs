@@ -244,6 +244,42 @@ namespace Game.Tests
             Assert.Same(data, clicked[0].Card);
         }
 
+        /// <summary>
+        /// The deck editor's mouse handler, in collection mode with card info allowed, in a scene
+        /// without the optional mouse-over provider.
+        /// </summary>
+        private DeckEditorMouseHandler deckEditorMouseHandler()
+        {
+            Finder.ClearCache();
+            var gold = new Gold();
+            managers.AddComponent<WalletProvider>().SetSource(gold);
+            managers.AddComponent<DragProvider>();
+            new GameObject("input").AddComponent<solnerex.core.input.InputManager>();
+            var info = managers.AddComponent<cardinal.src.cardsScreen.CardInfoDisplay>();
+            info.enabled = false;
+            var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(cardinal.src.cardsScreen.CardInfoDisplay).GetField("walletProvider", flags).SetValue(info, managers.GetComponent<WalletProvider>());
+            typeof(cardinal.src.cardsScreen.CardInfoDisplay).GetField("editorMode", flags).SetValue(info, new hydra.deckeditor.data.DeckEditorMode(DeckEditorModes.Collection));
+            typeof(Subscriber<cardinal.src.cardsScreen.TotalCollectionData>).GetField("_model", flags).SetValue(info, new cardinal.src.cardsScreen.TotalCollectionData(null));
+            Assert.True(info.Allowed);
+            var handler = new GameObject("DeckEditor").AddComponent<DeckEditorMouseHandler>();
+            PlayerLoop.Frame();
+            return handler;
+        }
+
+        [Fact]
+        public void ALongTouchAwayFromTheCardsInTheDeckEditorShowsNothing()
+        {
+            var handler = deckEditorMouseHandler();
+            var background = new GameObject("Background");
+            background.transform.SetParent(handler.transform);
+            var down = new solnerex.core.input.InputSample(Vector2.zero, Time.unscaledTime, new solnerex.core.input.InputHit(new[] { background.transform, handler.transform }));
+            var touch = System.Activator.CreateInstance(typeof(solnerex.core.input.Press).Assembly.GetType("solnerex.core.input.MutableTouchPress"), new object[] { (System.Action)(() => { }), down, 0 });
+            var press = (solnerex.core.input.Press)touch.GetType().GetProperty("AsReadOnly").GetValue(touch);
+
+            Assert.Null(Record.Exception(() => solnerex.core.events.EventExtensions.DispatchEvent(handler.transform, new solnerex.core.input.click.LongPressStartedEvent(press, handler.transform))));
+        }
+
         private sealed class Session : cardinal.src.ISessionOptions
         {
             public bool Initialized => true;
