@@ -169,7 +169,7 @@ public class DeckEditorMouseHandler : Subscriber<DeckEditorMode>, IDragSource
         }
         else
         {
-          startedOnCard = (mouseOver.MouseOverCard != null);
+          startedOnCard = (mouseOver != null && mouseOver.MouseOverCard != null);
         }
       }
     }

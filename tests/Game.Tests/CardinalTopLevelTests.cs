@@ -280,6 +280,25 @@ namespace Game.Tests
             Assert.Null(Record.Exception(() => solnerex.core.events.EventExtensions.DispatchEvent(handler.transform, new solnerex.core.input.click.LongPressStartedEvent(press, handler.transform))));
         }
 
+        [Fact]
+        public void AMousePressInTheDeckEditorWithoutAMouseOverProviderIsNotOnACard()
+        {
+            var handler = deckEditorMouseHandler();
+            var logged = new System.Collections.Generic.List<LogType>();
+            System.Action<string, LogType> heard = (text, type) => logged.Add(type);
+            Debug.Logged += heard;
+
+            Input.SetMouseButton(0, true);
+            PlayerLoop.Frame();
+            bool pressing = handler.PressingOnCard;
+            Input.SetMouseButton(0, false);
+            PlayerLoop.Frame();
+            Debug.Logged -= heard;
+
+            Assert.False(pressing);
+            Assert.DoesNotContain(LogType.Exception, logged);
+        }
+
         private sealed class Session : cardinal.src.ISessionOptions
         {
             public bool Initialized => true;
