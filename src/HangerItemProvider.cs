@@ -16,8 +16,8 @@ public class HangerItemProvider : MonoBehaviour, IItemProvider {
     }
 
     /// <summary>
-    /// The starting position is applied before parenting, so it is set in the transform's own space
-    /// and then carried under this provider.
+    /// The starting position is applied before parenting, and parenting keeps it as the local
+    /// place, so the item sits at that place within this provider.
     /// </summary>
     public IListItem RequestRenderer(object data, bool selected, int index, LocalTransform startingPosition) {
         var prefab = DefaultBounds;
@@ -27,7 +27,7 @@ public class HangerItemProvider : MonoBehaviour, IItemProvider {
         item.Index = index;
         item.Selected = selected;
         startingPosition.ApplyToTransform(item.transform);
-        item.transform.parent = transform;
+        item.transform.SetParent(transform, false);
         renderers.Add(item);
         return item;
     }

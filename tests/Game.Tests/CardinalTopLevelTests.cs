@@ -299,6 +299,29 @@ namespace Game.Tests
             Assert.DoesNotContain(LogType.Exception, logged);
         }
 
+        private sealed class HangerItem : MonoBehaviour, solnerex.core.layout.itemlist.IListItem
+        {
+            public object Data { get; set; }
+            public bool Selected { get; set; }
+            public int Index { get; set; }
+        }
+
+        [Fact]
+        public void AHangerItemSitsAtItsStartingPlaceWithinAMovedProvider()
+        {
+            var prefab = new GameObject("HangerItem");
+            prefab.AddComponent<HangerItem>();
+            var provider = new GameObject("Hanger").AddComponent<HangerItemProvider>();
+            provider.DefaultBounds = prefab.AddComponent<solnerex.core.layout.itemlist.SimpleBounds>();
+            provider.transform.position = new Vector3(10f, 0f, 0f);
+            provider.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+
+            var item = provider.RequestRenderer("coat", false, 0, new LocalTransform(new Vector3(1f, 2f, 3f), Vector3.one, Quaternion.identity));
+
+            Assert.Same(provider.transform, item.transform.parent);
+            Assert.Equal(new Vector3(1f, 2f, 3f), item.transform.localPosition);
+        }
+
         private sealed class Session : cardinal.src.ISessionOptions
         {
             public bool Initialized => true;
