@@ -330,6 +330,67 @@ namespace Game.Tests
             Assert.False(buttons["hardButton"].interactable);
             Assert.Equal("deckselect.hard.locked.reason", buttons["hardButton"].GetComponent<solnerex.core.ui.ugui.tooltips.StringTooltipSource>().TooltipString);
         }
+
+        private sealed class RankedAccounts : solnerex.core.account.IAccountFactory
+        {
+            public solnerex.core.account.AccountComponent Create(solnerex.core.account.SerializableAccount account)
+            {
+                var component = hydra.data.account.HydraAccountProvider.Create(account);
+                component.Composition.Add(new cardinal.src.ranked.CurrentRankData(component.Attributes));
+                return component;
+            }
+        }
+
+        // The deck picker in its dialog: the player switches to ranked, and the command reports
+        // the ranked choice once the dialog has closed.
+        [Fact]
+        public void TheDeckPickerReportsARankedChoiceAfterItsDialogCloses()
+        {
+            PlayerLoop.Reset();
+            solnerex.core.Finder.ClearCache();
+            solnerex.core.data.ReflectionTypeInitializer.Initialize();
+            string previous = System.Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+            System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid() + ".json"));
+            try
+            {
+                ShellTests.dialogScene();
+                var common = CommonDialogs.Find();
+                typeof(CommonDialogs).GetField("deckSelect", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(common, common.MessagePrefab);
+                var session = new GameObject("session").AddComponent<solnerex.core.session.SessionProvider>();
+                session.gameObject.AddComponent<MemoryWatchdog>();
+                session.gameObject.AddComponent<solnerex.core.switchboard.FeatureSwitchboard>();
+                session.gameObject.AddComponent<solnerex.core.deck.Decks>().SetSource(new DeckList());
+                var accounts = session.gameObject.AddComponent<solnerex.core.account.AccountProvider>();
+                accounts.SetFactory(new RankedAccounts());
+                accounts.Initialize(new solnerex.core.account.SerializableAccount { Attributes = new MutableAttributes(zen.attributes.ZenAttributes.Definitions) });
+                session.gameObject.AddComponent<solnerex.core.settings.serverSettings.storage.WargServerSettingStorage>();
+                session.gameObject.AddComponent<cardinal.src.ranked.RankProvider>().SetSource(new cardinal.src.ranked.WargRankedSource(session, accounts));
+                session.DispatchOfflineMessage(global::JSON.Deserialize("{\"name\":\"RankedSystemRanksTable\",\"value\":{\"ranks\":[{\"rankNum\":1,\"minProgressToAchieve\":0,\"rewards\":[]}],\"map\":{\"0\":200,\"1\":105,\"2\":100,\"3\":0},\"firstSerpentRank\":2}}"), true);
+                PlayerLoop.Frame();
+
+                var pick = new cardinal.src.deck.selection.ShowDeckSelect(cardinal.src.deck.selection.DeckSelectMode.FriendChallenge, null);
+                solnerex.core.Finder.FindOrThrow<solnerex.core.commands.CommandExecutor>().Execute(pick);
+                cardinal.src.dialogs.Dialog dialog = null;
+                Assert.True(PlayerLoop.RunUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<cardinal.src.dialogs.Dialog>().FirstOrDefault(d => d.gameObject.activeInHierarchy)) != null, 20));
+                var frame = dialog.GetComponentInChildren<cardinal.src.dialogs.DialogFrame>();
+                frame.ShowContent();
+                frame.SignalOpenComplete();
+                Assert.True(PlayerLoop.RunUntil(() => dialog.State == cardinal.src.dialogs.DialogState.Open, 20));
+                var data = dialog.GetComponent<SubscriptionProvider>().Data;
+                data.GetOne<cardinal.src.deck.selection.SelectedVersusMode>().IsRanked = true;
+                dialog.Close();
+                Assert.True(PlayerLoop.RunUntil(() => frame.State == cardinal.src.dialogs.DialogState.Closing, 20));
+                frame.SignalCloseComplete();
+                Assert.True(PlayerLoop.RunUntil(() => pick.Completed, 20));
+
+                Assert.True(pick.IsRankedSelected);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
+            }
+        }
     }
 
     [Collection("Engine")]

@@ -97,6 +97,7 @@ namespace cardinal.src.deck.selection {
       SelectedDeck = DeckSelectModel.GetSelectedDeck(data);
       SelectedDifficulty = DeckSelectModel.GetDifficultySelected(data);
       SelectedMode = DeckSelectModel.GetSelectedMode(data);
+      IsRankedSelected = DeckSelectModel.GetIsRankedSelected(data);
     }
 
     /// <summary>
