@@ -172,6 +172,36 @@ namespace Game.Tests
             tabs.SelectTab(cardinal.src.cardsScreen.paging.ColorTabs.Neutral);
             Assert.Equal("Gear", tabs.FilteredCollection.Single().GetOne<ArchetypeStack>().Archetype.GetOne<NameLookup>().Name);
         }
+
+        // The deck editor's view toggles, saved as on in the scene, wake switched off and locked
+        // before any model is given to them, without error.
+        [Fact]
+        public void ViewTogglesSavedOnWakeOffAndLocked()
+        {
+            PlayerLoop.Reset();
+            var errors = new List<string>();
+            System.Action<string, LogType> heard = (text, type) => { if (type == LogType.Exception) errors.Add(text); };
+            Debug.Logged += heard;
+            try
+            {
+                foreach (var kind in new[] { typeof(cardinal.src.deckEditor.composition.uguiRenderer.CardModeButton) })
+                {
+                    var go = new GameObject(kind.Name);
+                    go.SetActive(false);
+                    var toggle = go.AddComponent<UnityEngine.UI.Toggle>();
+                    toggle.isOn = true;
+                    kind.GetField("toggle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(go.AddComponent(kind), toggle);
+                    go.SetActive(true);
+                    Assert.False(toggle.isOn);
+                    Assert.False(toggle.interactable);
+                }
+            }
+            finally
+            {
+                Debug.Logged -= heard;
+            }
+            Assert.Empty(errors);
+        }
     }
     [Collection("Engine")]
     public class DeckChoiceTests
