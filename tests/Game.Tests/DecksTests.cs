@@ -184,7 +184,7 @@ namespace Game.Tests
             Debug.Logged += heard;
             try
             {
-                foreach (var kind in new[] { typeof(cardinal.src.deckEditor.composition.uguiRenderer.CardModeButton) })
+                foreach (var kind in new[] { typeof(cardinal.src.deckEditor.composition.uguiRenderer.CardModeButton), typeof(cardinal.src.deckEditor.composition.uguiRenderer.ViewAllButton) })
                 {
                     var go = new GameObject(kind.Name);
                     go.SetActive(false);

@@ -12,12 +12,13 @@ namespace cardinal.src.deckEditor.composition.uguiRenderer
 
         private void Awake()
         {
+            // Switched off before the listener is attached, as it has no model to set yet.
+            toggle.isOn = false;
+
             toggle.onValueChanged.AddListener(handle);
 
 			// The toggle stays off and locked until the SoulMode model first arrives.
 			toggle.interactable = false;
-
-            toggle.isOn = false;
         }
 
         protected override void dirtyUpdate()
