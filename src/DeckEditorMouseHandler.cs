@@ -108,6 +108,10 @@ public class DeckEditorMouseHandler : Subscriber<DeckEditorMode>, IDragSource
       if (cardInfo.Allowed)
       {
         var from = GameObjectUtil.GetComponentInVisualAncestry<ArchetypeStackCardRenderer>(evt.Press.Down.Hit.Value.Transforms);
+        if (from == null)
+        {
+          return;
+        }
         var src = from.Model.GetOne<ArchetypeSourceData>().Source;
         if (src == ArchetypeSourceData.Sources.Collection)
         {
@@ -165,7 +169,7 @@ public class DeckEditorMouseHandler : Subscriber<DeckEditorMode>, IDragSource
         }
         else
         {
-          startedOnCard = (mouseOver.MouseOverCard != null);
+          startedOnCard = (mouseOver != null && mouseOver.MouseOverCard != null);
         }
       }
     }
