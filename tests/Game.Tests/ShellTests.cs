@@ -53,8 +53,9 @@ namespace Game.Tests
             session.DispatchOfflineMessage(new AllLocalizationReleases { Locale = locale, Releases = release("Login", key, value), Version = "1" }, true);
         }
 
-        [Fact]
-        public void ChangingTheLanguageShowsTheNewLocalesStrings()
+        // The first scene's localization objects, with the player's data in a folder of its own;
+        // the localizer and locale are put back afterwards.
+        private static void withLocalization(Action<SessionProvider, LocalizationProvider> body)
         {
             string dir = Path.Combine(Path.GetTempPath(), "shell-tests-" + Guid.NewGuid());
             string previous = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
@@ -69,7 +70,23 @@ namespace Game.Tests
                 go.AddComponent<SqliteLocaleRepository>();
                 var provider = go.AddComponent<LocalizationProvider>();
                 PlayerLoop.Frame();
+                body(session, provider);
+            }
+            finally
+            {
+                L.Localizer = localizer;
+                TextLocalization.CurrentLocale = TextLocalization.Locale.en_US;
+                PlayerLoop.Reset();
+                Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", previous);
+                Directory.Delete(dir, true);
+            }
+        }
 
+        [Fact]
+        public void ChangingTheLanguageShowsTheNewLocalesStrings()
+        {
+            withLocalization((session, provider) =>
+            {
                 Assert.True(run(new cardinal.InitLocalization(TextLocalization.Locale.en_US)));
                 provider.Request();
                 receive(session, "en_US", "login.title", "Welcome");
@@ -84,48 +101,21 @@ namespace Game.Tests
                 provider.Request();
                 receive(session, "de_DE", "login.title", "Willkommen");
                 Assert.Equal("Willkommen", L.LT("login.title"));
-            }
-            finally
-            {
-                L.Localizer = localizer;
-                TextLocalization.CurrentLocale = TextLocalization.Locale.en_US;
-                PlayerLoop.Reset();
-                Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", previous);
-                Directory.Delete(dir, true);
-            }
+            });
         }
 
         // Debug mode shows each text's key in place of its string.
         [Fact]
         public void InDebugModeTheKeysShowInPlaceOfTheStrings()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "shell-tests-" + Guid.NewGuid());
-            string previous = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir);
-            var localizer = L.Localizer;
-            try
+            withLocalization((session, provider) =>
             {
-                var go = new GameObject("localization");
-                go.AddComponent<CommandExecutor>();
-                var session = go.AddComponent<SessionProvider>();
-                go.AddComponent<LocalizationDB>();
-                go.AddComponent<SqliteLocaleRepository>();
-                var provider = go.AddComponent<LocalizationProvider>();
-                PlayerLoop.Frame();
-
                 Assert.True(run(new cardinal.InitLocalization(TextLocalization.Locale.en_US, true)));
                 provider.Request();
                 receive(session, "en_US", "login.title", "Welcome");
                 Assert.True(provider.Initialized);
                 Assert.Equal("login.title", L.LT("login.title"));
-            }
-            finally
-            {
-                L.Localizer = localizer;
-                PlayerLoop.Reset();
-                Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", previous);
-                Directory.Delete(dir, true);
-            }
+            });
         }
 
         // The options menu saves the chosen language; the next start reads it back.
