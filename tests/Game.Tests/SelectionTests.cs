@@ -210,7 +210,7 @@ namespace Game.Tests
                 hand.Spot = spots => hand.Drops == 0 ? Tuple.Create(40, 40) : spots.Last();
                 Assert.True(PlayerLoop.RunUntil(() =>
                 {
-                    if (!hand.Step() && (selection.CurrentOffer is TradeTargetsNode || selection.CurrentOffer is DedicationTargetsNode) && shown.gameObject.activeSelf)
+                    if (!hand.Step() && (selection.CurrentOffer is TradeTargetsNode || selection.CurrentOffer is DedicationTargetsNode) && shown.gameObject.activeSelf && !BoardHand.InputBlocked())
                     {
                         // The exchange or dedication is declined from its prompt.
                         asked.Add(string.Join(" ", prompt.GetComponentsInChildren<UnityEngine.UI.Text>(true).Select(text => text.text)));
@@ -268,6 +268,16 @@ namespace Game.Tests
             public BoardHand(Selection selection)
             {
                 this.selection = selection;
+            }
+
+            /// <summary>
+            /// Whether input is blocked, as it is after a skip while the prompt still shows the
+            /// skipped offer's text; a player clicks the prompt only once it is not.
+            /// </summary>
+            public static bool InputBlocked()
+            {
+                var context = UnityEngine.EventSystems.EventSystem.current.GetComponent<solnerex.core.input.context.InputContextManager>().ActiveContext;
+                return context != null && context.SuppressGlobalInput;
             }
 
             public bool Step()

@@ -383,15 +383,12 @@ namespace Game.Tests
                 var shown = prompt.GetComponentInChildren<Animator>(true);
                 Func<string> said = () => prompt.GetComponentsInChildren<UnityEngine.UI.Text>(true)[0].text;
                 var hand = new SelectionTests.BoardHand(selection);
-                // The prompt is clicked as a player can: not while input is blocked, as it is
-                // after a skip, when the prompt still shows the skipped offer's text.
-                var contexts = UnityEngine.EventSystems.EventSystem.current.GetComponent<solnerex.core.input.context.InputContextManager>();
                 string warned = null;
                 try
                 {
                     Assert.True(PlayerLoop.RunUntil(() =>
                     {
-                        if (!hand.Step() && selection.CurrentOffer != null && !(selection.CurrentOffer is DiscardTargetsNode) && shown.gameObject.activeSelf && !(contexts.ActiveContext != null && contexts.ActiveContext.SuppressGlobalInput))
+                        if (!hand.Step() && selection.CurrentOffer != null && !(selection.CurrentOffer is DiscardTargetsNode) && shown.gameObject.activeSelf && !SelectionTests.BoardHand.InputBlocked())
                         {
                             warned = said();
                             prompt.SkipClicked();
