@@ -223,8 +223,8 @@ namespace zen.src.match.selection.commands
         {
             foreach (var hint in this.hints)
             {
-                // Hints are disposed only on advance, so they stay visible if the tree cancels
-                // from here.
+                // Also runs on cancel, as exitFromCancel defaults to this, so the hints are
+                // disposed whichever way the tree leaves this step.
                 hint.Dispose();
             }
             yield break;
