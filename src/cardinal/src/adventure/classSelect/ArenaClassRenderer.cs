@@ -78,7 +78,7 @@ namespace cardinal.src.adventure.classSelect
             }
 
             // Yielding the command lets the coroutine wait for the class change to finish.
-            var changeClass = new AdventureSelectColorCommand(this.model.Colors);
+            var changeClass = new AdventureSelectColorCommand(this.model.Id, adventureProvider.SelectedAdventure.DraftEntryID);
             yield return changeClass;
         }
     }
