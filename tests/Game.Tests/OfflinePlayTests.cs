@@ -23,6 +23,7 @@ using offlinePlay.offlineActions;
 using offlinePlay.offlineEntities;
 using solnerex.core.match.selection;
 using solnerex.core.match.selection.messages;
+using solnerex.core.match.selection.messages.outgoing;
 using zen;
 using zen.attributes;
 using zen.enums;
@@ -561,6 +562,21 @@ namespace Game.Tests
                 match.Run("a", new ChainedAction(new ChangeAttribute<int?>(ZenAttributes.GiftTokens, 7).Targeting(human)));
                 match.Run("b", new ChainedAction(new ChangeAttribute<int?>(ZenAttributes.FavorTokens, 9).Targeting(human)));
                 Assert.True(PlayerLoop.RunUntil(() => human.GetAttributeValue(ZenAttributes.GiftTokens, 0).Value == 7 && human.GetAttributeValue(ZenAttributes.FavorTokens, 0).Value == 9, 50));
+            });
+        }
+
+        // A pick of entities is answered as the client answers every SelectionWithTargetsRequired:
+        // a SelectionWithTargets whose selection holds the chosen entities in its first target
+        // response. The chosen tile is taken into the hand.
+        [Fact]
+        public void AnEntityPickAnsweredWithASelectionWithTargetsTakesTheChosenEntity()
+        {
+            expansionMatch((match, human, asked) =>
+            {
+                var tile = match.Deck.Children.First();
+                var pick = Assert.IsType<SelectionWithTargetsRequired>(ask(match, asked, new[] { new Move(human.Hand).Targeting(new offlinePlay.offlineContext.Selected(1)).WithContext(human) }));
+                match.Write(new SelectionWithTargets(pick, human.EntityID, new TargetResponse[] { new EntityListTargetResponse(new[] { tile.EntityID }) }));
+                Assert.Same(human.Hand, tile.Parent);
             });
         }
 

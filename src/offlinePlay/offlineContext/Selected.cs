@@ -1,5 +1,6 @@
 using offlinePlay.offlineActions;
 using offlinePlay.offlineEntities;
+using solnerex.core.match.selection.messages.outgoing;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -17,7 +18,7 @@ namespace offlinePlay.offlineContext
         /// </summary>
         protected override IEnumerable<OfflineEntity> ParseResponse(object response)
         {
-            var entityList = response as EntityListTargetResponse;
+            var entityList = (response as SelectionWithTargets).selection.targetResponses.First() as EntityListTargetResponse;
             return from entityID in entityList.EntityList
                    select Entities[entityID];
         }
