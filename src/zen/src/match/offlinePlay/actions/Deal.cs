@@ -31,7 +31,7 @@ namespace zen.src.match.offlinePlay.actions
                 {
                     // The -10 default keeps a spot with no slot position from matching any round
                     // index.
-                    var slot = handSpace.Find((entity) => entity.GetAttributeValue<int?>(ZenAttributes.SlotPosition, -10) == i);
+                    var slot = handSpace.Find((entity) => entity.OwningPlayer == player && entity.GetAttributeValue<int?>(ZenAttributes.SlotPosition, -10) == i);
 
                     var movableTile = deck.RandomElement();
                     // An empty deck yields no tile; that player simply gets nothing this round.
