@@ -114,17 +114,17 @@ namespace zen.src.match.monobehaviours.renderers.dialogs
 				Finder.FindOrThrow<MatchModel>().ExpectingRejoin = true;
 				CommandUtil.Execute(HydraCameraFade.GetFadeToBlack().Then(delegate
 				{
-					// Time is frozen while the scene changes and starts again only once the next
-					// turn is playing. The whole chain is interrupted after 10 seconds.
+					// Time is frozen while the scene changes and starts again once the next turn
+					// is playing, or once the chain is interrupted after 10 seconds.
 					Time.timeScale = 0f;
 				}).Then(new ChangeScene(cardinal.SceneName.Menus)).Then(delegate
 				{
 					HydraCameraFade.JumpToBlack();
-				}).Then(new global::zen.src.matchMaking.commands.PlayPBMTurnCommand(this.next).Then(delegate
+				}).Then(new global::zen.src.matchMaking.commands.PlayPBMTurnCommand(this.next))
+					.InterruptAfter(10f).Then(delegate
 					{
 						Time.timeScale = 1f;
-					}))
-					.InterruptAfter(10f));
+					}));
 			}
 		}
 
