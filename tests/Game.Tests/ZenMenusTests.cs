@@ -494,16 +494,7 @@ namespace Game.Tests
             var flags = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
             bootMenus(() =>
             {
-                var select = zen.src.menus.DialogRenderer.Top;
-                select.GetType().GetMethod("ContinueGame").Invoke(select, null);
-                var form = solnerex.core.Finder.FindOrThrow<zen.src.menus.LoginForm>();
-                Assert.True(PlayerLoop.RunUntil(() => zen.src.menus.DialogRenderer.Top == form, 200));
-                ((UnityEngine.UI.InputField)typeof(zen.src.menus.LoginForm).GetField("emailInput", flags).GetValue(form)).text = "ann@example.org";
-                ((UnityEngine.UI.InputField)typeof(zen.src.menus.LoginForm).GetField("passwordInput", flags).GetValue(form)).text = "secret1";
-                form.Login();
-
-                var games = solnerex.core.Finder.FindOrThrow<zen.src.menus.ContinueGameMenu>();
-                Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return zen.src.menus.DialogRenderer.Top == games; }, 5000));
+                var games = continueThroughTheLoginForm();
                 Assert.True(solnerex.core.Finder.FindOrThrow<solnerex.core.session.SessionProvider>().Initialized);
 
                 // With none listed yet, a friend match asked for against the AI is listed on the next
@@ -527,6 +518,26 @@ namespace Game.Tests
                     Assert.True(PlayerLoop.RunUntil(() => error.text.StartsWith("Couldn't connect to game."), 700));
                 }
             }, startServer("--platform"));
+        }
+
+        /// <summary>
+        /// The game-select menu's continue, through the login form with the server stand-in's
+        /// account, up to the games to continue, which it gives.
+        /// </summary>
+        internal static zen.src.menus.ContinueGameMenu continueThroughTheLoginForm()
+        {
+            var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            var select = zen.src.menus.DialogRenderer.Top;
+            select.GetType().GetMethod("ContinueGame").Invoke(select, null);
+            var form = solnerex.core.Finder.FindOrThrow<zen.src.menus.LoginForm>();
+            Assert.True(PlayerLoop.RunUntil(() => zen.src.menus.DialogRenderer.Top == form, 200));
+            ((UnityEngine.UI.InputField)typeof(zen.src.menus.LoginForm).GetField("emailInput", flags).GetValue(form)).text = "ann@example.org";
+            ((UnityEngine.UI.InputField)typeof(zen.src.menus.LoginForm).GetField("passwordInput", flags).GetValue(form)).text = "secret1";
+            form.Login();
+
+            var games = solnerex.core.Finder.FindOrThrow<zen.src.menus.ContinueGameMenu>();
+            Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return zen.src.menus.DialogRenderer.Top == games; }, 5000));
+            return games;
         }
 
         private void bootMenus(Action steps, int port = 0)

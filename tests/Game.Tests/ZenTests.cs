@@ -799,15 +799,7 @@ namespace Game.Tests
                 ZenMenusTests.bootMenus(platform =>
                 {
                     var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-                    var select = zen.src.menus.DialogRenderer.Top;
-                    select.GetType().GetMethod("ContinueGame").Invoke(select, null);
-                    var form = solnerex.core.Finder.FindOrThrow<zen.src.menus.LoginForm>();
-                    Assert.True(PlayerLoop.RunUntil(() => zen.src.menus.DialogRenderer.Top == form, 200));
-                    ((UnityEngine.UI.InputField)typeof(zen.src.menus.LoginForm).GetField("emailInput", flags).GetValue(form)).text = "ann@example.org";
-                    ((UnityEngine.UI.InputField)typeof(zen.src.menus.LoginForm).GetField("passwordInput", flags).GetValue(form)).text = "secret1";
-                    form.Login();
-                    var games = solnerex.core.Finder.FindOrThrow<zen.src.menus.ContinueGameMenu>();
-                    Assert.True(PlayerLoop.RunUntil(() => { System.Threading.Thread.Sleep(1); return zen.src.menus.DialogRenderer.Top == games; }, 5000));
+                    var games = ZenMenusTests.continueThroughTheLoginForm();
 
                     // Two friend matches against the AI, both waiting on this player; the first
                     // listed is entered.
