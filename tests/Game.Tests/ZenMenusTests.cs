@@ -520,11 +520,65 @@ namespace Game.Tests
             }, startServer("--platform"));
         }
 
+        // The playmat's next game button in an online match entered from the games to continue:
+        // it counts the other game waiting on the player's turn, and when the server no longer
+        // answers, going there gives up after 10 seconds with game time running again.
+        [Fact]
+        public void GoingToTheNextGameLetsTimeRunAgainWhenItsTurnNeverLoads()
+        {
+            var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            bootMenus(() =>
+            {
+                try
+                {
+                    var games = continueThroughTheLoginForm();
+
+                    // Two friend matches against the AI, both waiting on this player; the first
+                    // listed is entered.
+                    var none = (GameObject)typeof(zen.src.menus.ContinueGameMenu).GetField("noActiveGames", flags).GetValue(games);
+                    Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return none.activeSelf; }, 5000));
+                    LoginTests.run(new zen.src.matchMaking.RequestFriendMatch(new solnerex.core.account.AccountID[0], 1, 1, false));
+                    LoginTests.run(new zen.src.matchMaking.RequestFriendMatch(new solnerex.core.account.AccountID[0], 1, 1, false));
+                    CommandUtil.Execute(games.Show());
+                    Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return UnityEngine.Object.FindObjectsOfType<zen.src.menus.ContinueGameMenuItem>().Length == 2; }, 5000));
+                    UnityEngine.Object.FindObjectsOfType<zen.src.menus.ContinueGameMenuItem>()[0].StartGame();
+                    var scenes = GameObject.Find("Main").GetComponent<cardinal.SceneChangeModel>();
+                    GameObject playmat = null;
+                    Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return scenes.CurrentScene == cardinal.SceneName.Match && (playmat = GameObject.Find("Playmat")) != null; }, 5000));
+
+                    // The button as the online playmat holds it, with the visited games beside it.
+                    playmat.AddComponent<zen.src.match.monobehaviours.NextGameProvider>();
+                    var body = new GameObject("nextGame").AddComponent<Animator>();
+                    body.gameObject.AddComponent<UnityEngine.UI.Button>();
+                    body.transform.SetParent(playmat.transform);
+                    var count = new GameObject("count").AddComponent<UnityEngine.UI.Text>();
+                    count.transform.SetParent(body.transform);
+                    var button = body.gameObject.AddComponent<zen.src.match.monobehaviours.renderers.dialogs.PlaymatNextGameButton>();
+                    set(button, "animator", body);
+                    set(button, "GameCount", count);
+                    Assert.True(PlayerLoop.RunUntil(() => { Thread.Sleep(1); return count.text == "1"; }, 5000));
+
+                    // The server is gone, and the session has seen the connection drop.
+                    servers.Last().Kill(true);
+                    servers.Last().WaitForExit();
+                    Assert.True(ServerLinkTests.waitFor(() => !solnerex.core.Finder.FindOrThrow<solnerex.core.session.SessionProvider>().Initialized));
+                    button.GotoNextGame();
+                    Assert.True(PlayerLoop.RunUntil(() => Time.timeScale == 0f, 200));
+                    Assert.True(PlayerLoop.RunUntil(() => Time.timeScale == 1f, 1000));
+                    Assert.Equal(cardinal.SceneName.Menus, scenes.CurrentScene);
+                }
+                finally
+                {
+                    Time.timeScale = 1f;
+                }
+            }, startServer("--platform"));
+        }
+
         /// <summary>
         /// The game-select menu's continue, through the login form with the server stand-in's
         /// account, up to the games to continue, which it gives.
         /// </summary>
-        internal static zen.src.menus.ContinueGameMenu continueThroughTheLoginForm()
+        private static zen.src.menus.ContinueGameMenu continueThroughTheLoginForm()
         {
             var flags = BindingFlags.Instance | BindingFlags.NonPublic;
             var select = zen.src.menus.DialogRenderer.Top;

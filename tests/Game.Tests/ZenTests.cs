@@ -784,68 +784,6 @@ namespace Game.Tests
             });
         }
 
-        // The playmat's next game button in an online match entered from the games to continue:
-        // it counts the other game waiting on the player's turn, and when the server no longer
-        // answers, going there gives up after 10 seconds with game time running again.
-        [Fact]
-        public void GoingToTheNextGameLetsTimeRunAgainWhenItsTurnNeverLoads()
-        {
-            string previous = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
-            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
-            int port;
-            var server = ServerLinkTests.launchServer(out port, "--platform");
-            try
-            {
-                ZenMenusTests.bootMenus(platform =>
-                {
-                    var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-                    var games = ZenMenusTests.continueThroughTheLoginForm();
-
-                    // Two friend matches against the AI, both waiting on this player; the first
-                    // listed is entered.
-                    var none = (GameObject)typeof(zen.src.menus.ContinueGameMenu).GetField("noActiveGames", flags).GetValue(games);
-                    Assert.True(PlayerLoop.RunUntil(() => { System.Threading.Thread.Sleep(1); return none.activeSelf; }, 5000));
-                    LoginTests.run(new zen.src.matchMaking.RequestFriendMatch(new AccountID[0], 1, 1, false));
-                    LoginTests.run(new zen.src.matchMaking.RequestFriendMatch(new AccountID[0], 1, 1, false));
-                    CommandUtil.Execute(games.Show());
-                    Assert.True(PlayerLoop.RunUntil(() => { System.Threading.Thread.Sleep(1); return UnityEngine.Object.FindObjectsOfType<zen.src.menus.ContinueGameMenuItem>().Length == 2; }, 5000));
-                    UnityEngine.Object.FindObjectsOfType<zen.src.menus.ContinueGameMenuItem>()[0].StartGame();
-                    var scenes = GameObject.Find("Main").GetComponent<cardinal.SceneChangeModel>();
-                    GameObject playmat = null;
-                    Assert.True(PlayerLoop.RunUntil(() => { System.Threading.Thread.Sleep(1); return scenes.CurrentScene == cardinal.SceneName.Match && (playmat = GameObject.Find("Playmat")) != null; }, 5000));
-
-                    // The button as the online playmat holds it, with the visited games beside it.
-                    playmat.AddComponent<zen.src.match.monobehaviours.NextGameProvider>();
-                    var body = new GameObject("nextGame").AddComponent<Animator>();
-                    body.gameObject.AddComponent<UnityEngine.UI.Button>();
-                    body.transform.SetParent(playmat.transform);
-                    var count = new GameObject("count").AddComponent<UnityEngine.UI.Text>();
-                    count.transform.SetParent(body.transform);
-                    var button = body.gameObject.AddComponent<zen.src.match.monobehaviours.renderers.dialogs.PlaymatNextGameButton>();
-                    set(button, "animator", body);
-                    set(button, "GameCount", count);
-                    Assert.True(PlayerLoop.RunUntil(() => { System.Threading.Thread.Sleep(1); return count.text == "1"; }, 5000));
-
-                    // The server is gone, and the session has seen the connection drop.
-                    server.Kill(true);
-                    server.WaitForExit();
-                    Assert.True(ServerLinkTests.waitFor(() => !solnerex.core.Finder.FindOrThrow<SessionProvider>().Initialized));
-                    button.GotoNextGame();
-                    Assert.True(PlayerLoop.RunUntil(() => Time.timeScale == 0f, 200));
-                    Assert.True(PlayerLoop.RunUntil(() => Time.timeScale == 1f, 1000));
-                    Assert.Equal(cardinal.SceneName.Menus, scenes.CurrentScene);
-                }, server, port);
-            }
-            finally
-            {
-                Time.timeScale = 1f;
-                if (!server.HasExited) server.Kill(true);
-                server.WaitForExit();
-                server.Dispose();
-                Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", previous);
-            }
-        }
-
         // The challenges from the start: the nav bar's challenges open the Menus scene's dialog
         // with the player's level and the active challenge with its progress; during an offline
         // match the playmat options' challenges open the match scene's own dialog, and closing it
